@@ -1,0 +1,150 @@
+namespace SolteVex.Site.Business.Service.OnlinePay
+{
+    using SolteVex.Site.Service;
+    using System;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.Text;
+    using System.Web;
+    using System.Web.UI;
+
+    public class OnlinePay_UPOP_Send : System.Web.UI.Page
+    {
+        private string bargainor_id = string.Empty;
+        private string bargainor_name = string.Empty;
+        private string commodityName = string.Empty;
+        private string customerIp = string.Empty;
+        private string defaultPayType = "ProPay";
+        private string key = string.Empty;
+        private long origQid = -1L;
+        private string orderCurrency = "156";
+        private string orderNo = string.Empty;
+        private string orderTime = string.Empty;
+        private string paygateurl = string.Empty;
+        private long total_fee;
+        private const string transType = "01";
+        private UPOP upop = new UPOP();
+        private const string version = "1.0.0";
+        private const string charset = "UTF-8";
+        private string notify_url = string.Empty;
+        private string return_url = string.Empty;
+        private double money;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!base.IsPostBack)
+            {
+                this.paygateurl = SitePublicValue.IsRunInBeta ? "http://www.epay.lxdns.com/UpopWeb/api/Pay.action" : "https://unionpaysecure.com/api/Pay.action";
+                User user = SolteVex.Site.Service.User.Current();
+                string str = string.Empty;
+                if ((user == null) || !user.IsLogin)
+                {
+                    base.Response.Redirect("Login.aspx", true);
+                }
+                else
+                {
+                    long userId = user.ID;
+                    if (Option.GetBoolean(11116))
+                    {
+                        this.money = Shove._Convert.StrToDouble(Shove._Web.Utility.GetRequest("PayMoney"), 0.0);
+                        int num2 = Shove._Convert.StrToInt(Shove._Web.Utility.GetRequest("OrderType"), -1);
+                        long num3 = Shove._Convert.StrToLong(Shove._Web.Utility.GetRequest("OrderId"), -1L);
+                        string request = Shove._Web.Utility.GetRequest("ResultURL");
+                        request = SitePublicFunction.MergeUrlParas(request, false, new string[] { "OrderId" }, new string[] { num3.ToString() });
+                        switch (num2)
+                        {
+                            case 1:
+                            {
+                                Order order = Order.Create(num3);
+                                if (order.ID < 1L)
+                                {
+                                    SitePublicFunction.SysError(new Exception("无效的订单"));
+                                    return;
+                                }
+                                this.orderNo = order.OrderNo;
+                                this.commodityName = order.ProductNames.Replace("\x3000", " ");
+                                this.orderTime = Shove._Convert.StrToDateTime(order.DateTime.ToString(), DateTime.Now.ToString()).ToString("yyyyMMddHHmmss");
+                                break;
+                            }
+                            case 2:
+                                throw new Exception("此处逻辑停不支持");
+
+                            case 3:
+                                this.commodityName = HttpUtility.HtmlEncode("会员账户充值");
+                                this.orderTime = DateTime.Now.ToString("yyyyMMddHHmmss");
+                                break;
+                        }
+                        this.total_fee = long.Parse(((this.money * 100.0)).ToString());
+                        this.bargainor_name = Option.GetString(11117);
+                        this.bargainor_id = Option.GetString(11118);
+                        this.key = Option.GetString(11119);
+                        this.orderCurrency = Option.GetString(11120);
+                        double num4 = Shove._Convert.StrToDouble(Option.GetString(11121), 0.0) / 100.0;
+                        double num5 = Math.Round((double) (this.money * num4), 2);
+                        this.money += num5;
+                        UserPayDetail.GetNewPayNumber(userId, num3, "UPOP", this.money, num5, num2, request, out this.origQid, out str);
+                        if (this.orderNo == "")
+                        {
+                            this.orderNo = this.origQid.ToString();
+                        }
+                        this.orderNo = this.orderNo.PadLeft(17, '0');
+                        string str4 = Shove._Security.Encrypt.EncryptSES(this.origQid + "," + userId.ToString(), SitePublicFunction.m_Key, "utf-8");
+                        this.return_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Receive.aspx?custom=" + HttpUtility.UrlEncode(str4);
+                        this.notify_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Notify.aspx?custom=" + HttpUtility.UrlEncode(str4);
+                        this.customerIp = base.Request.UserHostAddress;
+                        if (string.IsNullOrEmpty(this.bargainor_name) || string.IsNullOrEmpty(this.bargainor_id) || string.IsNullOrEmpty(this.key))
+                        {
+                            base.Response.Write("<script type=\"text/javascript\">alert(\"参数不齐全，无法充值！\"); window.close();</script>");
+                        }
+                        else
+                        {
+                            Dictionary<string, string> parameters = new Dictionary<string, string>();
+                            parameters.Add("version", "1.0.0");
+                            parameters.Add("charset", "UTF-8");
+                            parameters.Add("transType", "01");
+                            parameters.Add("origQid", "");
+                            parameters.Add("merId", this.bargainor_id);
+                            parameters.Add("merAbbr", this.bargainor_name);
+                            parameters.Add("orderNumber", this.orderNo);
+                            parameters.Add("orderAmount", (this.money * 100.0).ToString());
+                            parameters.Add("orderCurrency", this.orderCurrency);
+                            parameters.Add("orderTime", this.orderTime);
+                            parameters.Add("customerIp", this.customerIp);
+                            parameters.Add("frontEndUrl", this.return_url);
+                            parameters.Add("backEndUrl", this.notify_url);
+                            parameters.Add("commodityUrl", "");
+                            parameters.Add("commodityName", this.commodityName);
+                            parameters.Add("commodityUnitPrice", "");
+                            parameters.Add("commodityQuantity", "");
+                            parameters.Add("commodityDiscount", "");
+                            parameters.Add("transferFee", "");
+                            parameters.Add("customerName", "");
+                            parameters.Add("defaultPayType", this.defaultPayType);
+                            parameters.Add("defaultBankNumber", "");
+                            parameters.Add("transTimeout", "");
+                            parameters.Add("merReserved", "");
+                            parameters.Add("acqCode", "");
+                            parameters.Add("merCode", "");
+                            parameters.Add("signMethod", "MD5");
+                            parameters.Add("signature", this.upop.GetSign(parameters, this.key, "utf-8"));
+                            StringBuilder builder2 = new StringBuilder();
+                            builder2.AppendLine("<html>").AppendLine("<head>");
+                            builder2.AppendLine("<meta http-equiv=\"Content-Type\" content=\"text/html; charset={0}\" />");
+                            builder2.AppendLine("</head>");
+                            builder2.AppendLine("<body onload=\"javascript:document.getElementById('pay_form').submit();\">");
+                            builder2.AppendLine("<form id=\"pay_form\" name=\"pay_form\" action=\"" + this.paygateurl + "\" method=\"POST\">");
+                            foreach (string str5 in parameters.Keys)
+                            {
+                                builder2.AppendLine("<input type='hidden' name='" + str5 + "' id='" + str5 + "' value='" + parameters[str5] + "' />");
+                            }
+                            builder2.AppendLine("<input type=\"submit\" style=\"display:none;\" />");
+                            builder2.AppendLine("</form>");
+                            builder2.AppendLine("</body>").AppendLine("</html>");
+                            this.Page.Response.Write(builder2.ToString());
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

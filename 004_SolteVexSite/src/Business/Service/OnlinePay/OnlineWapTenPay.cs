@@ -1,0 +1,8 @@
+using System.Web;
+
+namespace SolteVex.Site.Business.Service.OnlinePay
+{
+    public class OnlineWapTenPay
+    {
+    }
+}

@@ -1,0 +1,44 @@
+namespace SolteVex.Site.Business.Service.OnlinePay
+{
+    using SolteVex.Site.Log;
+    using System;
+    using System.IO;
+    using System.Net;
+    using System.Text;
+    using System.Web;
+
+    public class Paypal
+    {
+        public bool VerifyIPN(SolteVex.Site.Log.OnlinePayLog log)
+        {
+            try
+            {
+                string gateway = SitePublicValue.IsRunInBeta ? "https://www.sandbox.paypal.com/cgi-bin/webscr" : "https://www.paypal.com/cgi-bin/webscr";
+                HttpWebRequest request = (HttpWebRequest) WebRequest.Create(gateway);
+                request.Method = "POST";
+                request.ContentType = "application/x-www-form-urlencoded";
+                byte[] buffer = HttpContext.Current.Request.BinaryRead(HttpContext.Current.Request.ContentLength);
+                string str2 = Encoding.GetEncoding("gb2312").GetString(buffer);
+                string str3 = str2 + "&cmd=_notify-validate";
+                request.ContentLength = str3.Length;
+                StreamWriter writer = new StreamWriter(request.GetRequestStream(), Encoding.ASCII);
+                writer.Write(str3);
+                writer.Close();
+                StreamReader reader = new StreamReader(request.GetResponse().GetResponseStream());
+                string str4 = reader.ReadToEnd();
+                reader.Close();
+                bool flag = str4 == "VERIFIED";
+                if (!flag)
+                {
+                    log.Info("NotifyResult：验证返回-" + str4);
+                }
+                return flag;
+            }
+            catch (Exception exception)
+            {
+                log.Error("Paypal.VerifyIPN失败", exception);
+                return false;
+            }
+        }
+    }
+}

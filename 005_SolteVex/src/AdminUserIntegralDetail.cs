@@ -1,0 +1,16 @@
+using System;
+using System.Web;
+using System.Web.UI.HtmlControls;
+using SolteVex.Site.Service;
+using SolteVex.Site.Business;
+using SolteVex.Site.Service.Base;
+using Shove;
+
+public partial class AdminUserIntegralDetail : SolteVex.Site.Business.AdminBasePage
+{
+    protected HtmlForm form1;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+
+public partial class WeiXinTDimAttentionUsers : AdminBasePage
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+    }
+}
