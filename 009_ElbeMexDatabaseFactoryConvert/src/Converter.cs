@@ -48,14 +48,14 @@ namespace ElbeMex.DatabaseFactory.Convert
         /// <param name="connection">连接到SQLite数据库的连接</param>
         /// <returns>包含数据库结构的DataBase类的实例，失败时返回null</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private SolteVex.DatabaseFactory.Convert.Model.Database GetDatabase(SQLiteConnection connection)
+        private ElbeMex.DatabaseFactory.Convert.Model.Database GetDatabase(SQLiteConnection connection)
         {
             // Only an already open connection is read. The caller keeps ownership and closes it.
             if (connection == null || connection.State != ConnectionState.Open)
             {
                 return null;
             }
-            SolteVex.DatabaseFactory.Convert.Model.Database db = new SolteVex.DatabaseFactory.Convert.Model.Database();
+            ElbeMex.DatabaseFactory.Convert.Model.Database db = new ElbeMex.DatabaseFactory.Convert.Model.Database();
             SQLiteDataAdapter da = new SQLiteDataAdapter("select name, sql from sqlite_master where type = 'table' order by name;", connection);
             DataTable dt = new DataTable();
             da.Fill(dt);
@@ -92,7 +92,7 @@ namespace ElbeMex.DatabaseFactory.Convert
                                 // value turns into an empty string here.
                                 if (indexdr["sql"] != null && indexdr["sql"].ToString().Trim() != "")
                                 {
-                                    SolteVex.DatabaseFactory.Convert.Model.Index i = new SolteVex.DatabaseFactory.Convert.Model.Index(indexdr["name"].ToString(), indexdr["sql"].ToString());
+                                    ElbeMex.DatabaseFactory.Convert.Model.Index i = new ElbeMex.DatabaseFactory.Convert.Model.Index(indexdr["name"].ToString(), indexdr["sql"].ToString());
                                     t.AddIndex(i);
                                 }
                             }
@@ -111,7 +111,7 @@ namespace ElbeMex.DatabaseFactory.Convert
                 while (drViews.Read())
                 {
                     viewName = drViews["name"].ToString();
-                    db.AddView(new SolteVex.DatabaseFactory.Convert.Model.View(viewName, ReplaceMSSQLViewSnytaxError(drViews["sql"].ToString())));
+                    db.AddView(new ElbeMex.DatabaseFactory.Convert.Model.View(viewName, ReplaceMSSQLViewSnytaxError(drViews["sql"].ToString())));
                 }
             }
             drViews.Close();
@@ -370,7 +370,7 @@ namespace ElbeMex.DatabaseFactory.Convert
                 Description = "连接源数据库发生错误，请检查网站源数据库文件(基本数据库文件)";
                 return false;
             }
-            SolteVex.DatabaseFactory.Convert.Model.Database db = GetDatabase(sqliteConnection);
+            ElbeMex.DatabaseFactory.Convert.Model.Database db = GetDatabase(sqliteConnection);
             if (db == null)
             {
                 sqliteConnection.Close();
@@ -463,7 +463,7 @@ namespace ElbeMex.DatabaseFactory.Convert
                     return false;
                 }
                 //创建索引
-                foreach (SolteVex.DatabaseFactory.Convert.Model.Index index in t.Indexs)
+                foreach (ElbeMex.DatabaseFactory.Convert.Model.Index index in t.Indexs)
                 {
                     cmdCheck.CommandText = index.Sql;
                     try
@@ -623,8 +623,8 @@ namespace ElbeMex.DatabaseFactory.Convert
             //---------------------------------------------------
             //创建视图（因为视图执行时会找数据表，所以视图要放在最后执行）
             //---------------------------------------------------
-            IList<SolteVex.DatabaseFactory.Convert.Model.View> err_Views = new List<SolteVex.DatabaseFactory.Convert.Model.View>();
-            IList<SolteVex.DatabaseFactory.Convert.Model.View> err_Views2 = new List<SolteVex.DatabaseFactory.Convert.Model.View>();
+            IList<ElbeMex.DatabaseFactory.Convert.Model.View> err_Views = new List<ElbeMex.DatabaseFactory.Convert.Model.View>();
+            IList<ElbeMex.DatabaseFactory.Convert.Model.View> err_Views2 = new List<ElbeMex.DatabaseFactory.Convert.Model.View>();
             for (int i = 0; i < db.Views.Count; i++)
             {
                 string view_name = db.Views[i].Name;
@@ -812,7 +812,7 @@ namespace ElbeMex.DatabaseFactory.Convert
                 Description = "连接源数据库发生错误，请检查网站源数据库文件(基本数据库文件)";
                 return false;
             }
-            SolteVex.DatabaseFactory.Convert.Model.Database db = GetDatabase(sqliteConnection);
+            ElbeMex.DatabaseFactory.Convert.Model.Database db = GetDatabase(sqliteConnection);
             if (db == null)
             {
                 sqliteConnection.Close();
@@ -900,7 +900,7 @@ namespace ElbeMex.DatabaseFactory.Convert
                     return false;
                 }
                 //创建索引
-                foreach (SolteVex.DatabaseFactory.Convert.Model.Index index in t.Indexs)
+                foreach (ElbeMex.DatabaseFactory.Convert.Model.Index index in t.Indexs)
                 {
                     // SQLite index statements use brackets or double quotes around names; MySQL
                     // needs backticks.
@@ -1032,8 +1032,8 @@ namespace ElbeMex.DatabaseFactory.Convert
             //---------------------------------------------------
             //创建视图（因为视图执行时会找数据表，所以视图要放在最后执行）
             //---------------------------------------------------
-            IList<SolteVex.DatabaseFactory.Convert.Model.View> err_Views = new List<SolteVex.DatabaseFactory.Convert.Model.View>();
-            IList<SolteVex.DatabaseFactory.Convert.Model.View> err_Views2 = new List<SolteVex.DatabaseFactory.Convert.Model.View>();
+            IList<ElbeMex.DatabaseFactory.Convert.Model.View> err_Views = new List<ElbeMex.DatabaseFactory.Convert.Model.View>();
+            IList<ElbeMex.DatabaseFactory.Convert.Model.View> err_Views2 = new List<ElbeMex.DatabaseFactory.Convert.Model.View>();
             for (int i = 0; i < db.Views.Count; i++)
             {
                 string view_name = db.Views[i].Name;

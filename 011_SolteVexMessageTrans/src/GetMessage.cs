@@ -2,11 +2,9 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using Shove._Security;
-using Shove._Convert;
 
 
 using System.Data.SqlClient;
-using Shove.Database;
 
 using System.Web;
 
