@@ -1102,7 +1102,7 @@ namespace BrareLin
                                                             // Writes the block's edited copy back into the page
                                                             // tree, so the border markup reaches the saved
                                                             // snapshot.
-                                                            hdc[j].InnerHtml = docChile.InnerHtml;
+                                                            hdc[j].InnerHtml = docChile.DocumentNode.InnerHtml;
                                                         }
 
                                                         // Every block that is processed without an exception

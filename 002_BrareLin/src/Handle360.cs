@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using Shove;
 using System.Data;
 using HtmlAgilityPack;
+using HtmlDocument = HtmlAgilityPack.HtmlDocument;
 using System.Text;
 using System.Globalization;
 

@@ -59,6 +59,12 @@ namespace BrareLin.seldatroSwy {
         
         private bool is_erasedField;
         
+        private bool is_platformField;
+        
+        private byte[] resultsField;
+        
+        private string strSerialNumberField;
+        
         /// <remarks/>
         public long id {
             get {
@@ -266,6 +272,37 @@ namespace BrareLin.seldatroSwy {
             }
             set {
                 this.is_erasedField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public bool is_platform {
+            get {
+                return this.is_platformField;
+            }
+            set {
+                this.is_platformField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] Results {
+            get {
+                return this.resultsField;
+            }
+            set {
+                this.resultsField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string StrSerialNumber {
+            get {
+                return this.strSerialNumberField;
+            }
+            set {
+                this.strSerialNumberField = value;
             }
         }
     }
