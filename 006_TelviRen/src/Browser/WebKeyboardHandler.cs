@@ -1,4 +1,3 @@
-using Shove.Security;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
