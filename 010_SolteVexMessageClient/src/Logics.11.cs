@@ -2,9 +2,6 @@ using System;
 using System.Web;
 using System.Reflection;
 using Shove;
-using Shove.Database;
-using Shove.Database.MSSQL;
-using Shove.Security;
 using System.Web.Services;
 
 namespace SolteVex.MessageClient

@@ -4,11 +4,8 @@ using Shove._Security;
 using System.Net.Sockets;
 using Shove._IO;
 using Shove;
-using Shove._Convert;
-using Shove._Web;
-using Shove._Web.WinForm;
+using static Shove._Convert;
 using System.Data.SQLite;
-using Shove._Xml;
 
 namespace SolteVex.MessageClient
 {

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Text.RegularExpressions;
 
 using Shove;
-using Shove.Database;
 using Shove._IO;
 
 namespace SolteVex.MessageClient

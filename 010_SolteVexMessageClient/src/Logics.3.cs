@@ -4,15 +4,7 @@ using System.Windows.Forms;
 using System.Data.SQLite;
 
 using Shove._IO;
-using Shove.Cache;
-using Shove.Database;
-using Shove.Web;
-using Shove.Security;
-using Shove.Database;
-using Shove.Convert;
-using Shove.Collection;
-using Shove.Web.UI;
-using Shove._String;
+using static Shove._String;
 
 namespace SolteVex.MessageClient
 {

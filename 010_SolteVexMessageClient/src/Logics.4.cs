@@ -9,7 +9,6 @@ using System.Xml.Serialization;
  
 using System.Data.SQLite;
 
-using Shove.Database;
 using Shove;
 
 

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using Shove;
 using Shove._IO;
 using System.Net.Sockets;
-using Shove.Components;
 using System.Data.SQLite;
 using System.Reflection;
 

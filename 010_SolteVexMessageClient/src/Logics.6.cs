@@ -6,16 +6,11 @@ using System.Xml.XPath;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using Shove;
-using Shove.Database;
-using Shove._Web;
 using Shove._IO;
-using Shove._IO.Mail;
-using Shove._Convert;
+using static Shove._Convert;
 using Shove._Security;
-using Shove._Web.AntiSqlInjection;
 using System.Reflection;
 
-using SolteVex.Messages;
 
 #endregion
 

@@ -1,11 +1,8 @@
 using System;
 using Shove;
-using Shove._Web;
-using Shove._Reflection;
 using Shove._IO;
-using Shove._Convert;
+using static Shove._Convert;
 using Shove._Security;
-using Shove._Function;
 
 namespace SolteVex.MessageClient
 {

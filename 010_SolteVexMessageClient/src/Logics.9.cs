@@ -2,11 +2,8 @@ namespace SolteVex.MessageClient
 {
     using Microsoft.Win32;
     using Shove;
-    using Shove._Convert;
+    using static Shove._Convert;
     using Shove._Security;
-    using Shove._Xml;
-    using Shove.Messaging;
-    using Shove.Messaging.SocketClient;
     using System;
     using System.Data.Common;
     using System.Net.Sockets;

@@ -1,17 +1,12 @@
 using System;
 using System.Text;
 using Shove;
-using Shove.Cryptography;
-using Shove.Database;
 using Shove._IO;
-using Shove._Web;
-using Shove._Xml;
 using System.Diagnostics;
 using System.Threading;
 using System.Windows.Forms;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
-using Shove.Database.SQLite;
 
 namespace SolteVex.MessageClient
 {

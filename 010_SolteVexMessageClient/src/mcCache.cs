@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using Shove._IO;
 using Shove;
-using Shove._Convert;
+using static Shove._Convert;
 using Shove._Security;
 using System.Data;
 using System.Data.SQLite;

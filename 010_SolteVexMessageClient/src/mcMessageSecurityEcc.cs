@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using Shove._Security;
 using Shove._IO;
 using System.Windows.Forms;
-using Shove._Convert;
+using static Shove._Convert;
 using System.Data.SQLite;
 using System.IO;
 

@@ -195,6 +195,19 @@ namespace SolteVex.MessageClient
         }
 
         /// <summary>
+        /// 获取网络返回的数据（UTF-8 文本）
+        /// </summary>
+        /// <returns>返回的xml内容，失败时为null</returns>
+        public string RecvDataToString()
+        {
+            bool talkOk = true;
+            byte[] recvData = RecvDataToBytes(ref talkOk);
+            if (recvData == null)
+                return null;
+            return Encoding.UTF8.GetString(recvData);
+        }
+
+        /// <summary>
         /// 发送数据包
         /// </summary>
         /// <param name="data">数据包内容</param>
