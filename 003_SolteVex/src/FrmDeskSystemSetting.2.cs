@@ -397,9 +397,9 @@ namespace SolteVex
         {
             foreach (Control c in (sender as Control).Parent.Controls)
             {
-                if (c.GetType().ToString() == "TelviRen.Controls.ShoveCheckBox")
+                if (c.GetType().ToString() == "TelviRen.Controls.SytazaCheckBox")
                 {
-                    (c as ShoveCheckBox).IsHightLight = !((c as ShoveCheckBox).IsHightLight);
+                    (c as SytazaCheckBox).IsHightLight = !((c as SytazaCheckBox).IsHightLight);
                 }
             }
         }

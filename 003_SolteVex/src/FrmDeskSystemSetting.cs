@@ -449,13 +449,13 @@ namespace SolteVex
             // scanned.
             foreach (Control control in control_base.Parent.Controls)
             {
-                // The type name must match exactly, so only ShoveCheckBox instances are affected.
+                // The type name must match exactly, so only SytazaCheckBox instances are affected.
                 // The radio buttons in the same panel get no highlight from here. The flag is
                 // flipped rather than set, so an Enter and its matching Leave cancel out, and each
                 // control should carry each of the two events once.
-                if (control.GetType().ToString() == "TelviRen.Controls.ShoveCheckBox")
+                if (control.GetType().ToString() == "TelviRen.Controls.SytazaCheckBox")
                 {
-                    (control as TelviRen.Controls.ShoveCheckBox).IsHightLight = !(control as TelviRen.Controls.ShoveCheckBox).IsHightLight;
+                    (control as TelviRen.Controls.SytazaCheckBox).IsHightLight = !(control as TelviRen.Controls.SytazaCheckBox).IsHightLight;
                 }
             }
         }

@@ -12,7 +12,7 @@ namespace SolteVex
         private System.Windows.Forms.Label label_button_my;
         private System.Windows.Forms.Panel panel_title_option;
         private System.Windows.Forms.Label label_button_user;
-        private TelviRen.SytazaSpacingLabel sytazaSpacingLabel1;
+        private TelviRen.ShoveSpacingLabel sytazaSpacingLabel1;
         private WeldeTix btcreate;
         private System.Windows.Forms.Panel panel_user_info;
         private System.Windows.Forms.Label label_update_pwd;

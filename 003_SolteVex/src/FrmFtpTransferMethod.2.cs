@@ -16,17 +16,17 @@ namespace SolteVex
 
         #region 组件
         private Panel panel20;
-        private ShoveCheckBox check_ftp_allow;
+        private SytazaCheckBox check_ftp_allow;
         private Label label_ftp_allow;
         private Panel panel17;
-        private ShoveCheckBox check_ftp_append;
+        private SytazaCheckBox check_ftp_append;
         private Label label_ftp_append;
         private Panel panel18;
-        internal ShoveCheckBox check_ftp_write;
+        internal SytazaCheckBox check_ftp_write;
         private Label label_ftp_write;
         private GroupBox groupBox1;
         private Panel panel21;
-        private ShoveCheckBox check_ftp_cancel;
+        private SytazaCheckBox check_ftp_cancel;
         private Label label_ftp_cancel;
         private Label label2;
         private Label label1;
@@ -131,11 +131,11 @@ namespace SolteVex
             // hovering either one flips that panel's check box.
             foreach (Control item in (sender as Control).Parent.Controls)
             {
-                // Matches by the full type name string, so a subclass of ShoveCheckBox or a
+                // Matches by the full type name string, so a subclass of SytazaCheckBox or a
                 // renamed type is not highlighted.
-                if (item.GetType().ToString() == "TelviRen.Controls.ShoveCheckBox")
+                if (item.GetType().ToString() == "TelviRen.Controls.SytazaCheckBox")
                 {
-                    (item as ShoveCheckBox).IsHightLight = !((item as ShoveCheckBox).IsHightLight);
+                    (item as SytazaCheckBox).IsHightLight = !((item as SytazaCheckBox).IsHightLight);
                 }                
             }
         }
@@ -217,17 +217,17 @@ namespace SolteVex
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(FrmFtpTransferMethod));
             this.panel20 = new Panel();
-            this.check_ftp_allow = new ShoveCheckBox();
+            this.check_ftp_allow = new SytazaCheckBox();
             this.label_ftp_allow = new Label();
             this.panel17 = new Panel();
-            this.check_ftp_append = new ShoveCheckBox();
+            this.check_ftp_append = new SytazaCheckBox();
             this.label_ftp_append = new Label();
             this.panel18 = new Panel();
-            this.check_ftp_write = new ShoveCheckBox();
+            this.check_ftp_write = new SytazaCheckBox();
             this.label_ftp_write = new Label();
             this.groupBox1 = new GroupBox();
             this.panel21 = new Panel();
-            this.check_ftp_cancel = new ShoveCheckBox();
+            this.check_ftp_cancel = new SytazaCheckBox();
             this.label_ftp_cancel = new Label();
             this.label1 = new Label();
             this.label2 = new Label();

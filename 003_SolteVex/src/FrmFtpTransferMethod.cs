@@ -14,17 +14,17 @@ namespace SolteVex
     public class FrmFtpTransferMethod : SolteVex.FrmPopupWindowBase
     {
         private System.Windows.Forms.Panel panel20;
-        private TelviRen.Controls.ShoveCheckBox check_ftp_allow;
+        private TelviRen.Controls.SytazaCheckBox check_ftp_allow;
         private System.Windows.Forms.Label label_ftp_allow;
         private System.Windows.Forms.Panel panel17;
-        private TelviRen.Controls.ShoveCheckBox check_ftp_append;
+        private TelviRen.Controls.SytazaCheckBox check_ftp_append;
         private System.Windows.Forms.Label label_ftp_append;
         private System.Windows.Forms.Panel panel18;
-        internal TelviRen.Controls.ShoveCheckBox check_ftp_write;
+        internal TelviRen.Controls.SytazaCheckBox check_ftp_write;
         private System.Windows.Forms.Label label_ftp_write;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.Panel panel21;
-        private TelviRen.Controls.ShoveCheckBox check_ftp_cancel;
+        private TelviRen.Controls.SytazaCheckBox check_ftp_cancel;
         private System.Windows.Forms.Label label_ftp_cancel;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label label1;
@@ -47,17 +47,17 @@ namespace SolteVex
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmFtpTransferMethod));
             this.panel20 = new System.Windows.Forms.Panel();
-            this.check_ftp_allow = new TelviRen.Controls.ShoveCheckBox();
+            this.check_ftp_allow = new TelviRen.Controls.SytazaCheckBox();
             this.label_ftp_allow = new System.Windows.Forms.Label();
             this.panel17 = new System.Windows.Forms.Panel();
-            this.check_ftp_append = new TelviRen.Controls.ShoveCheckBox();
+            this.check_ftp_append = new TelviRen.Controls.SytazaCheckBox();
             this.label_ftp_append = new System.Windows.Forms.Label();
             this.panel18 = new System.Windows.Forms.Panel();
-            this.check_ftp_write = new TelviRen.Controls.ShoveCheckBox();
+            this.check_ftp_write = new TelviRen.Controls.SytazaCheckBox();
             this.label_ftp_write = new System.Windows.Forms.Label();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.panel21 = new System.Windows.Forms.Panel();
-            this.check_ftp_cancel = new TelviRen.Controls.ShoveCheckBox();
+            this.check_ftp_cancel = new TelviRen.Controls.SytazaCheckBox();
             this.label_ftp_cancel = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
@@ -422,7 +422,7 @@ namespace SolteVex
         }
 
         /// <summary>
-        /// Flips the highlight of every ShoveCheckBox in the sender's panel, so the box and label
+        /// Flips the highlight of every SytazaCheckBox in the sender's panel, so the box and label
         /// of one option light up together. Because it flips rather than sets, it relies on enter
         /// and leave arriving in pairs. The match is by exact type name, so subclasses are not
         /// highlighted.
@@ -431,8 +431,8 @@ namespace SolteVex
         {
             foreach (Control c in ((Control)sender).Parent.Controls)
             {
-                if (c.GetType().ToString() == "TelviRen.Controls.ShoveCheckBox")
-                    ((ShoveCheckBox)c).IsHightLight = !((ShoveCheckBox)c).IsHightLight;
+                if (c.GetType().ToString() == "TelviRen.Controls.SytazaCheckBox")
+                    ((SytazaCheckBox)c).IsHightLight = !((SytazaCheckBox)c).IsHightLight;
             }
         }
 

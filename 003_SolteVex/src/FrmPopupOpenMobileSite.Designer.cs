@@ -35,8 +35,8 @@ namespace SolteVex
             this.label3 = new System.Windows.Forms.Label();
             this.labStyle3 = new System.Windows.Forms.Label();
             this.labStyle4 = new System.Windows.Forms.Label();
-            this.cb4 = new TelviRen.Controls.ShoveCheckBox();
-            this.cb3 = new TelviRen.Controls.ShoveCheckBox();
+            this.cb4 = new TelviRen.Controls.SytazaCheckBox();
+            this.cb3 = new TelviRen.Controls.SytazaCheckBox();
             this.llbStyle4 = new System.Windows.Forms.LinkLabel();
             this.llbStyle3 = new System.Windows.Forms.LinkLabel();
             this.label7 = new System.Windows.Forms.Label();
@@ -44,10 +44,10 @@ namespace SolteVex
             this.label8 = new System.Windows.Forms.Label();
             this.label10 = new System.Windows.Forms.Label();
             this.label6 = new System.Windows.Forms.Label();
-            this.cb1 = new TelviRen.Controls.ShoveCheckBox();
+            this.cb1 = new TelviRen.Controls.SytazaCheckBox();
             this.label9 = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
-            this.cb2 = new TelviRen.Controls.ShoveCheckBox();
+            this.cb2 = new TelviRen.Controls.SytazaCheckBox();
             this.labStyle2 = new System.Windows.Forms.Label();
             this.labSiteStyle = new System.Windows.Forms.Label();
             this.llbStyle1 = new System.Windows.Forms.LinkLabel();
@@ -505,10 +505,10 @@ namespace SolteVex
         private TelviRen.ShoveTextBox2 tbDomain;
         private System.Windows.Forms.Label label10;
         private System.Windows.Forms.Label label6;
-        private TelviRen.Controls.ShoveCheckBox cb1;
+        private TelviRen.Controls.SytazaCheckBox cb1;
         private System.Windows.Forms.Label label9;
         private System.Windows.Forms.Label label5;
-        private TelviRen.Controls.ShoveCheckBox cb2;
+        private TelviRen.Controls.SytazaCheckBox cb2;
         private System.Windows.Forms.Label labStyle2;
         private System.Windows.Forms.Label labSiteStyle;
         private System.Windows.Forms.LinkLabel llbStyle1;
@@ -520,8 +520,8 @@ namespace SolteVex
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.LinkLabel llbStyle3;
         private System.Windows.Forms.LinkLabel llbStyle4;
-        private TelviRen.Controls.ShoveCheckBox cb3;
-        private TelviRen.Controls.ShoveCheckBox cb4;
+        private TelviRen.Controls.SytazaCheckBox cb3;
+        private TelviRen.Controls.SytazaCheckBox cb4;
         private System.Windows.Forms.Label labStyle4;
         private System.Windows.Forms.Label labStyle3;
         private System.Windows.Forms.Panel pnlIamge;

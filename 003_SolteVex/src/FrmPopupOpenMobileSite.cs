@@ -166,9 +166,9 @@ namespace SolteVex
         /// </summary>
         private void chkStyle_MouseLeave(object sender, EventArgs e)
         {
-            if (sender is ShoveCheckBox)
+            if (sender is SytazaCheckBox)
             {
-                (sender as ShoveCheckBox).IsHightLight = false;
+                (sender as SytazaCheckBox).IsHightLight = false;
             }
             else if (sender is Label)
             {
@@ -178,9 +178,9 @@ namespace SolteVex
 
         private void chkStyle_MouseEnter(object sender, EventArgs e)
         {
-            if (sender is ShoveCheckBox)
+            if (sender is SytazaCheckBox)
             {
-                (sender as ShoveCheckBox).IsHightLight = true;
+                (sender as SytazaCheckBox).IsHightLight = true;
             }
             else if (sender is Label)
             {
@@ -192,9 +192,9 @@ namespace SolteVex
         /// </summary>
         private void chkStyle_Click(object sender, EventArgs e)
         {
-            if (sender is ShoveCheckBox)
+            if (sender is SytazaCheckBox)
             {
-                (sender as ShoveCheckBox).Checked = !(sender as ShoveCheckBox).Checked;
+                (sender as SytazaCheckBox).Checked = !(sender as SytazaCheckBox).Checked;
             }
         }
         /// <summary>

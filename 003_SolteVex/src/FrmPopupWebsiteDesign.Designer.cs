@@ -23,10 +23,10 @@ namespace SolteVex
 		private System.ComponentModel.IContainer components;
         private PictureBox pictureBox1;
         private Panel panel2;
-	    private ShovePictureLink btnBrowseFolder;
-	    private ShovePictureLink btnDownloadFileServer;
-	    private ShovePictureLink btnCancel;
-	    private ShovePictureLink btnOpenWebDesign;
+	    private SytazaPictureLink btnBrowseFolder;
+	    private SytazaPictureLink btnDownloadFileServer;
+	    private SytazaPictureLink btnCancel;
+	    private SytazaPictureLink btnOpenWebDesign;
 	    private ShoveSpacingLabel labInfo;
 
 	    //注意:以下过程是 Windows 窗体设计器所必需的
@@ -37,10 +37,10 @@ namespace SolteVex
             this.components = new System.ComponentModel.Container();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.panel2 = new System.Windows.Forms.Panel();
-            this.btnBrowseFolder = new ShovePictureLink();
-            this.btnDownloadFileServer = new ShovePictureLink();
-            this.btnOpenWebDesign = new ShovePictureLink();
-            this.btnCancel = new ShovePictureLink();
+            this.btnBrowseFolder = new SytazaPictureLink();
+            this.btnDownloadFileServer = new SytazaPictureLink();
+            this.btnOpenWebDesign = new SytazaPictureLink();
+            this.btnCancel = new SytazaPictureLink();
             this.labInfo = new TelviRen.ShoveSpacingLabel(this.components);
 
             this.pContentButtom.SuspendLayout();

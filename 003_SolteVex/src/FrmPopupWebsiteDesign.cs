@@ -151,10 +151,10 @@ namespace SolteVex
         private System.ComponentModel.IContainer components = null;
         private PictureBox pictureBox1;
         private Panel panel2;
-        private ShovePictureLink btnBrowseFolder;
-        private ShovePictureLink btnDownloadFileServer;
-        private ShovePictureLink btnCancel;
-        private ShovePictureLink btnOpenWebDesign;
+        private SytazaPictureLink btnBrowseFolder;
+        private SytazaPictureLink btnDownloadFileServer;
+        private SytazaPictureLink btnCancel;
+        private SytazaPictureLink btnOpenWebDesign;
         private ShoveSpacingLabel labInfo;
 
         private void InitializeComponent()
@@ -162,10 +162,10 @@ namespace SolteVex
             this.components = new System.ComponentModel.Container();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.panel2 = new System.Windows.Forms.Panel();
-            this.btnBrowseFolder = new SolteVex.ShovePictureLink();
-            this.btnDownloadFileServer = new SolteVex.ShovePictureLink();
-            this.btnOpenWebDesign = new SolteVex.ShovePictureLink();
-            this.btnCancel = new SolteVex.ShovePictureLink();
+            this.btnBrowseFolder = new SolteVex.SytazaPictureLink();
+            this.btnDownloadFileServer = new SolteVex.SytazaPictureLink();
+            this.btnOpenWebDesign = new SolteVex.SytazaPictureLink();
+            this.btnCancel = new SolteVex.SytazaPictureLink();
             this.labInfo = new TelviRen.ShoveSpacingLabel(this.components);
             this.pContentButtom.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbClose)).BeginInit();

@@ -31,8 +31,8 @@ namespace SolteVex
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.lb_title_min = new System.Windows.Forms.Label();
             this.lblClose = new System.Windows.Forms.Label();
-            this.cbRember = new TelviRen.Controls.ShoveCheckBox();
-            this.cbAutoLogin = new TelviRen.Controls.ShoveCheckBox();
+            this.cbRember = new TelviRen.Controls.SytazaCheckBox();
+            this.cbAutoLogin = new TelviRen.Controls.SytazaCheckBox();
             this.lblLoading = new System.Windows.Forms.Label();
             this.tbPwd = new TelviRen.ShoveCustomTextBox();
             this.panelTitle = new System.Windows.Forms.PictureBox();
@@ -404,8 +404,8 @@ namespace SolteVex
         private System.Windows.Forms.Panel lbkeyboard;
         private TelviRen.Controls.ShoveContextMenuStrip MenuId;
         private System.Windows.Forms.ToolTip toolTip1;
-        protected internal TelviRen.Controls.ShoveCheckBox cbRember;
-        protected internal TelviRen.Controls.ShoveCheckBox cbAutoLogin;
+        protected internal TelviRen.Controls.SytazaCheckBox cbRember;
+        protected internal TelviRen.Controls.SytazaCheckBox cbAutoLogin;
         private System.Windows.Forms.Label lblLoading;
         protected internal TelviRen.ShoveCustomTextBox tbPwd;
         private System.Windows.Forms.PictureBox panelTitle;

@@ -1120,8 +1120,8 @@ namespace SolteVex
         private System.Windows.Forms.Panel lbkeyboard;
         private TelviRen.Controls.ShoveContextMenuStrip MenuId;
         private System.Windows.Forms.ToolTip toolTip1;
-        protected internal TelviRen.Controls.ShoveCheckBox cbRember;
-        protected internal TelviRen.Controls.ShoveCheckBox cbAutoLogin;
+        protected internal TelviRen.Controls.SytazaCheckBox cbRember;
+        protected internal TelviRen.Controls.SytazaCheckBox cbAutoLogin;
         private System.Windows.Forms.Label lblLoading;
 
         protected override void Dispose(bool disposing)
@@ -1153,8 +1153,8 @@ namespace SolteVex
             this.tbPwd = new TelviRen.ShoveCheckTextBox();
             this.MenuId = new TelviRen.Controls.ShoveContextMenuStrip();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-            this.cbRember = new TelviRen.Controls.ShoveCheckBox();
-            this.cbAutoLogin = new TelviRen.Controls.ShoveCheckBox();
+            this.cbRember = new TelviRen.Controls.SytazaCheckBox();
+            this.cbAutoLogin = new TelviRen.Controls.SytazaCheckBox();
             this.lblLoading = new System.Windows.Forms.Label();
             this.weldeTix2 = new SolteVex.UControl.Detail.WeldeTix();
             this.btok = new SolteVex.UControl.Detail.WeldeTix();

@@ -62,9 +62,9 @@ namespace SolteVex
         private Label label11;
         private Label label8;
         private Label label9;
-        private ShoveRadioButton rbt_BaseInfo_girl;
+        private SytazaRadioButton rbt_BaseInfo_girl;
         private Label label10;
-        private ShoveRadioButton rbt_BaseInfo_boy;
+        private SytazaRadioButton rbt_BaseInfo_boy;
         private FrmApplicationDesk m_frmDesk = null;
         private UC_MyCreate_UserList m_uC_myCreate_UserList = null;
         private bool isEdit = false;
@@ -370,9 +370,9 @@ namespace SolteVex
             ComponentResourceManager resources = new ComponentResourceManager(typeof(UC_BaseInfo));
             this.panel_C_BaseInfo = new Panel();
             this.label9 = new Label();
-            this.rbt_BaseInfo_girl = new ShoveRadioButton();
+            this.rbt_BaseInfo_girl = new SytazaRadioButton();
             this.label10 = new Label();
-            this.rbt_BaseInfo_boy = new ShoveRadioButton();
+            this.rbt_BaseInfo_boy = new SytazaRadioButton();
             this.label8 = new Label();
             this.pl_BaseInfo_NeedActive_Show = new Panel();
             this.lbl_isEmailVerify = new Label();

@@ -17,9 +17,9 @@ namespace SolteVex
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UC_SetPwd));
             this.panel_C_SetPwd = new System.Windows.Forms.Panel();
-            this.tbConfirmPass = new TelviRen.SytazaTextBox2();
-            this.tbNewPass = new TelviRen.SytazaTextBox2();
-            this.tbOldPass = new TelviRen.SytazaTextBox2();
+            this.tbConfirmPass = new TelviRen.ShoveTextBox2();
+            this.tbNewPass = new TelviRen.ShoveTextBox2();
+            this.tbOldPass = new TelviRen.ShoveTextBox2();
             this.bt_SetPwd_Cancel = new SolteVex.UControl.Detail.WeldeTix();
             this.bt_change_password = new SolteVex.UControl.Detail.WeldeTix();
             this.label9 = new System.Windows.Forms.Label();
@@ -193,9 +193,9 @@ namespace SolteVex
         }
 
         private System.Windows.Forms.Panel panel_C_SetPwd;
-        private TelviRen.SytazaTextBox2 tbConfirmPass;
-        private TelviRen.SytazaTextBox2 tbNewPass;
-        private TelviRen.SytazaTextBox2 tbOldPass;
+        private TelviRen.ShoveTextBox2 tbConfirmPass;
+        private TelviRen.ShoveTextBox2 tbNewPass;
+        private TelviRen.ShoveTextBox2 tbOldPass;
         public SolteVex.UControl.Detail.WeldeTix bt_SetPwd_Cancel;
         public SolteVex.UControl.Detail.WeldeTix bt_change_password;
         private System.Windows.Forms.Label label9;

@@ -21,7 +21,7 @@ namespace SolteVex.BuildSite.Main
             this.tvNavigates = new System.Windows.Forms.TreeView();
             this.textBox1 = new System.Windows.Forms.TextBox();
             this.lbNabigateName = new TelviRen.ShoveSpacingLabel(this.components);
-            this.shoveChecked1 = new TelviRen.Controls.ShoveChecked();
+            this.shoveChecked1 = new TelviRen.Controls.SytazaChecked();
             this.label1 = new System.Windows.Forms.Label();
             this.cbNavigate = new System.Windows.Forms.ComboBox();
             this.lbNavigate = new System.Windows.Forms.Label();
@@ -200,7 +200,7 @@ namespace SolteVex.BuildSite.Main
         private System.Windows.Forms.TextBox textBox1;
         private TelviRen.ShoveSpacingLabel lbNabigateName;
         private System.Windows.Forms.Label label1;
-        private TelviRen.Controls.ShoveChecked shoveChecked1;
+        private TelviRen.Controls.SytazaChecked shoveChecked1;
         private System.Windows.Forms.ComboBox cbNavigate;
         private System.Windows.Forms.Label lbNavigate;
     }

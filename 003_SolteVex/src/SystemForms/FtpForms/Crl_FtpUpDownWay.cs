@@ -7,11 +7,11 @@ namespace SolteVex.SystemForms.FtpForms
 {
     public class Crl_FtpUpDownWay : UserControl
     {
-        internal TelviRen.Controls.ShoveCheckBox action_cover;
+        internal TelviRen.Controls.SytazaCheckBox action_cover;
         private GroupBox groupBox1;
-        internal TelviRen.Controls.ShoveCheckBox allwaysuseset;
-        internal TelviRen.Controls.ShoveCheckBox action_jump;
-        internal TelviRen.Controls.ShoveCheckBox action_continue;
+        internal TelviRen.Controls.SytazaCheckBox allwaysuseset;
+        internal TelviRen.Controls.SytazaCheckBox action_jump;
+        internal TelviRen.Controls.SytazaCheckBox action_continue;
         private Label label1;
         private Label label3;
         private Label label2;
@@ -38,7 +38,7 @@ namespace SolteVex.SystemForms.FtpForms
         /// Makes the three actions behave as one exclusive choice. All are cleared first and the
         /// chosen one is set last, so it always ends checked, even when it was already checked.
         /// </summary>
-        private void SelectOnly( TelviRen.Controls.ShoveCheckBox select)
+        private void SelectOnly( TelviRen.Controls.SytazaCheckBox select)
         {
             this.action_continue.Checked = false;
             this.action_cover.Checked = false;
@@ -80,13 +80,13 @@ namespace SolteVex.SystemForms.FtpForms
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Crl_FtpUpDownWay));
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.action_cover = new TelviRen.Controls.ShoveCheckBox();
+            this.action_cover = new TelviRen.Controls.SytazaCheckBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.action_continue = new TelviRen.Controls.ShoveCheckBox();
+            this.action_continue = new TelviRen.Controls.SytazaCheckBox();
             this.label2 = new System.Windows.Forms.Label();
-            this.action_jump = new TelviRen.Controls.ShoveCheckBox();
+            this.action_jump = new TelviRen.Controls.SytazaCheckBox();
             this.label3 = new System.Windows.Forms.Label();
-            this.allwaysuseset = new TelviRen.Controls.ShoveCheckBox();
+            this.allwaysuseset = new TelviRen.Controls.SytazaCheckBox();
             this.label4 = new System.Windows.Forms.Label();
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();
