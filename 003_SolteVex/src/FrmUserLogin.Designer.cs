@@ -166,7 +166,7 @@ namespace SolteVex
             this.tbEIMSID.Size = new System.Drawing.Size(125, 16);
             this.tbEIMSID.TabIndex = 20;
             this.tbEIMSID.Text = "犀牛云账号/手机";
-            this.tbEIMSID.TextTypes = TelviRen.ShoveCheckTextBox.EnumTextTypes.Normal;
+            this.tbEIMSID.TextTypes = TelviRen.ShoveCheckTextBox.EnumTextTypes.默认;
             this.tbEIMSID.TextChanged += new System.EventHandler(this.tbEIMSID_TextChanged);
             // 
             // MenuId

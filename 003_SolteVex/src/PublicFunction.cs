@@ -16,7 +16,7 @@ using SolteVex.Properties;
 
 namespace SolteVex
 {
-    class PublicFunction
+    partial class PublicFunction
     {
         [System.Runtime.InteropServices.DllImport("wininet.dll")]
         private extern static bool InternetGetConnectedState(out int Description, int ReservedValue);  

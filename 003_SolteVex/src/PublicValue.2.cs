@@ -4,7 +4,6 @@ using SolteVex.MessageClient;
 using SolteVex.PublicClass;
 using WeifenLuo.WinFormsUI.Docking;
 using System.Windows.Forms;
-using SolteVex.SiteDesigning;
 using System.Data.SQLite;
 
 namespace SolteVex

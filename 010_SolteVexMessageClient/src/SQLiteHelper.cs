@@ -10,7 +10,7 @@ namespace SolteVex.MessageClient
     /// <summary>
     /// SQLiteHelper 的摘要说明
     /// </summary>
-    internal class SQLiteHelper
+    public class SQLiteHelper
     {
         #region SQLite相关操作方法
         /// <summary>

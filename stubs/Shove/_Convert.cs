@@ -60,5 +60,27 @@ namespace Shove
             }
             return DateTime.Parse(defaultValue);
         }
+
+        /// <summary>
+        /// The rows of an XML document as a table: the repeated child elements of the root become rows,
+        /// their child elements (or attributes) columns. Null when the text is no XML.
+        /// </summary>
+        public static System.Data.DataTable XMLToDataTable(string xml)
+        {
+            if (string.IsNullOrEmpty(xml))
+            {
+                return null;
+            }
+            try
+            {
+                System.Data.DataSet ds = new System.Data.DataSet();
+                ds.ReadXml(new System.IO.StringReader(xml));
+                return ds.Tables.Count > 0 ? ds.Tables[0] : new System.Data.DataTable();
+            }
+            catch
+            {
+                return null;
+            }
+        }
     }
 }

@@ -14,5 +14,17 @@ namespace Shove
             chars[index] = c;
             return new string(chars);
         }
+
+        /// <summary>The string with its characters in reverse order.</summary>
+        public static string Reverse(string str)
+        {
+            if (string.IsNullOrEmpty(str))
+            {
+                return str;
+            }
+            char[] chars = str.ToCharArray();
+            System.Array.Reverse(chars);
+            return new string(chars);
+        }
     }
 }

@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 namespace TelviRen.SkinHelper
 {
     /// <summary>圆角路径: builds the outline of a rectangle whose chosen corners are rounded.</summary>
-    internal class GraphicsPathHelper
+    public class GraphicsPathHelper
     {
         /// <summary>
         /// Returns the closed outline of rect with the corners named by style rounded by arcs of

@@ -69,6 +69,44 @@ namespace Shove._Security
             }
         }
 
+        /// <summary>
+        /// Text encrypted with the key (3DES, UTF-8 text, Base64 result).
+        /// </summary>
+        public static string EncryptString(string key, string input)
+        {
+            return Encrypt3DES(input, key, "utf-8");
+        }
+
+        /// <summary>
+        /// The text that EncryptString gave for the same key; empty when it does not decrypt.
+        /// </summary>
+        public static string UnEncryptString(string key, string input)
+        {
+            try
+            {
+                return Decrypt3DES(input, key, "utf-8");
+            }
+            catch
+            {
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// EncryptString with the library's own key.
+        /// </summary>
+        public static string EncryptString(string input)
+        {
+            return EncryptString(DefaultKey, input);
+        }
+
+        public static string UnEncryptString(string input)
+        {
+            return UnEncryptString(DefaultKey, input);
+        }
+
+        private const string DefaultKey = "Shove._Security.Encrypt";
+
         private static SymmetricAlgorithm SesAlgorithm(string key)
         {
             byte[] k = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(key ?? ""));
