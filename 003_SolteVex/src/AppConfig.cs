@@ -66,6 +66,12 @@ namespace SolteVex
             return result;
         }
 
+        /// <summary>
+        /// 应用图标：下载保存的目录与桌面使用的目录
+        /// </summary>
+        public static string Isv_Application_Save_ICO_Directory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "AppIco", "Save") + Path.DirectorySeparatorChar;
+        public static string Isv_Application_ICO_Directory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "AppIco") + Path.DirectorySeparatorChar;
+
         #endregion
 
         #region 登录状态
@@ -95,6 +101,12 @@ namespace SolteVex
         /// 服务器返回的全部用户数
         /// </summary>
         public static string PublicStrEimsAllUsersCount = "";
+
+        /// <summary>
+        /// 本机网站列表、被授权网站列表的数据版本（置 0 时下次心跳重新取）
+        /// </summary>
+        public static long Dict_Sites_Version = 0;
+        public static long Dict_Siteslist_Version = 0;
 
         /// <summary>
         /// 站点升级时复制文件出错

@@ -1,3 +1,4 @@
+using SolteVex.MessageClient;
 using Microsoft.Win32;
 using TelviRen;
 using System;

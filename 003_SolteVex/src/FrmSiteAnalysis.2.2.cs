@@ -1,3 +1,4 @@
+using SolteVex.MessageClient;
 using System;
 using System.ComponentModel;
 using System.Data;

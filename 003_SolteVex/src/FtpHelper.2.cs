@@ -1,3 +1,4 @@
+using SolteVex.MessageClient;
 namespace SolteVex
 {
     using global::SolteVex.MessageClient;

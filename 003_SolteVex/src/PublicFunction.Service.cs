@@ -11,7 +11,10 @@ namespace SolteVex
         /// <summary>
         /// 后台服务名称
         /// </summary>
-        public static string ServiceName = PublicValue.ServiceName;
+        public static string ServiceName
+        {
+            get { return PublicValue.ServiceName; }
+        }
 
         /// <summary>
         /// 服务是否在运行、是否是云服务

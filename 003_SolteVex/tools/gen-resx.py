@@ -151,6 +151,39 @@ DSTR = '''
 
 
 
+def forms():
+    """One .resx per form class (keys of all its files: the class may have two versions), beside its first file.
+    Prints the csproj lines that embed them."""
+    import collections
+    groups = collections.OrderedDict()
+    for path in sorted(glob.glob(os.path.join(SRC, '**', '*.cs'), recursive=True)):
+        text = open(path, encoding='utf-8', errors='replace').read()
+        m = re.search(r'ComponentResourceManager\(typeof\(([A-Za-z_.]+)\)\)', text)
+        if not m:
+            continue
+        cls = m.group(1)
+        if '.' not in cls:
+            ns = re.search(r'^\s*namespace ([A-Za-z_.]+)', text, re.M)
+            cls = (ns.group(1) + '.' if ns else '') + cls
+        groups.setdefault(cls, []).append(path)
+    lines = []
+    for cls, paths in groups.items():
+        entries = {}
+        for path in paths:
+            text = open(path, encoding='utf-8', errors='replace').read()
+            for cast, key in re.findall(r'\(\(([A-Za-z.]+)\)\(resources\.GetObject\("([^"]+)"\)\)\)', text):
+                if cast.endswith('ImageListStreamer'):
+                    continue
+                entries[key] = 'icon' if cast.endswith('Icon') else 'image'
+            for key in re.findall(r'resources\.GetString\("([^"]+)"\)', text):
+                entries[key] = 'text'
+        base = re.sub(r'(\.(Designer|Designed|\d+))*\.cs$', '', paths[0])
+        write(base + '.resx', sorted(entries.items()))
+        rel = os.path.relpath(base + '.resx', ROOT).replace(os.sep, '/')
+        lines.append('    <EmbeddedResource Include="%s" LogicalName="%s.resources" />' % (rel, cls))
+    return lines
+
+
 def form(designer):
     text = open(designer, encoding='utf-8', errors='replace').read()
     entries = {}
@@ -165,7 +198,9 @@ def form(designer):
 
 if __name__ == '__main__':
     ensure_files()
-    if sys.argv[1] == 'props':
+    if sys.argv[1] == 'forms':
+        print('\n'.join(forms()))
+    elif sys.argv[1] == 'props':
         for n, k in props():
             print(n, k)
     else:

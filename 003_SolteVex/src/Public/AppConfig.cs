@@ -1,3 +1,4 @@
+using SolteVex.MessageClient;
 namespace SolteVex.Public
 {
     using System;

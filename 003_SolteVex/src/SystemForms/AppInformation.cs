@@ -1,3 +1,4 @@
+using SolteVex.MessageClient;
 using Shove;
 using System.Data;
 using SolteVex.PublicClass;

@@ -1,3 +1,4 @@
+using SolteVex.MessageClient;
 namespace SolteVex.SystemForms
 {
     using Shove;

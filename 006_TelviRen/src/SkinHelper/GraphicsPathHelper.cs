@@ -12,7 +12,7 @@ namespace TelviRen.SkinHelper
         /// the given diameter. With correction the right and bottom edges move in by one pixel,
         /// so that an outline drawn with a pen stays inside rect.
         /// </summary>
-        internal static GraphicsPath CreatePath(Rectangle rect, int radius, RoundStyle style, bool correction)
+        public static GraphicsPath CreatePath(Rectangle rect, int radius, RoundStyle style, bool correction)
         {
             GraphicsPath path = new GraphicsPath();
             int fix = correction ? 1 : 0;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace SolteVex.SystemForms.UserSettingControl
 {
     /// <summary>
-    /// 窗体阴影皮肤：一个跟随主窗体、略大于它、置于其后的半透明窗体。
+    /// 窗体阴影皮肤：比主窗体四周各大一点、放在主窗体后面的窗体，露出的一圈就是阴影边框。
     /// 随主窗体移动、改变大小、显示隐藏，主窗体关闭时随之关闭。
     /// </summary>
     public class SkinForm : Form
@@ -19,8 +19,7 @@ namespace SolteVex.SystemForms.UserSettingControl
             this.FormBorderStyle = FormBorderStyle.None;
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.Manual;
-            this.BackColor = Color.Black;
-            this.Opacity = 0.2;
+            this.BackColor = Color.FromArgb(160, 160, 160);
             this.Name = "SkinForm";
             main.LocationChanged += Main_Changed;
             main.SizeChanged += Main_Changed;
@@ -32,7 +31,10 @@ namespace SolteVex.SystemForms.UserSettingControl
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
+            // 显示时即使指定了所有者，也放到主窗体后面（被所有的窗体总在所有者之上，会盖住主窗体）
+            this.Owner = null;
             Follow();
+            this.SendToBack();
             main.BringToFront();
         }
 
