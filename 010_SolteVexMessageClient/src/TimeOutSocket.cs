@@ -190,10 +190,8 @@ namespace SolteVex.MessageClient
 
                 RequestState state = (RequestState)ar.AsyncState;
                 state.host = Dns.EndResolve(ar);
-                // allDone is set before isResolveDone, so the waiting thread can check the flag
-                // before it becomes true.
-                allDone.Set();
                 isResolveDone = true;
+                allDone.Set();
 
             }
             catch (ArgumentNullException ae)

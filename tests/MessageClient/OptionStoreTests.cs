@@ -15,6 +15,8 @@ namespace SolteVex.Tests.MessageClient
         public OptionStoreTests()
         {
             string dir = AppFolder.Prepare();
+            // A start from the option table asks the cloud server for the latest version.
+            CloudFixture.Start();
             // Each test starts from the shipped state: an empty option table and the first-run file.
             SQLiteHelper.ExecuteNonQuery("delete from T_Options");
             configFile = Path.Combine(dir, "System.test.config");
