@@ -4,7 +4,8 @@
 //     "<message>..."            a controller request in plain UTF-8 XML (instruction 101),
 //     01 02 03 + public key     the key exchange: answered with a 12-character client id, the
 //                               24-character session key encrypted to the client's key by the
-//                               EccEncry stand-in, and the server key that decrypts it,
+//                               EccEncry stand-in, and the server key that decrypts it (a server
+//                               key sent back in a later exchange stands for the client's key),
 //     client id + cipher text   a <msg> request under the session key (Shove Ses cipher),
 //                               answered under the same key; a length of 0 asks for a new key.
 //   The relay EIMS_MessageClient_Proxy(string) carries the same payloads as Base64 over SOAP.
@@ -35,6 +36,7 @@ namespace CloudServer
         private readonly CloudStore store;
         private readonly Instructions instructions;
         private readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
+        private readonly Dictionary<string, byte[]> issuedKeys = new Dictionary<string, byte[]>();
         private readonly List<TcpListener> listeners = new List<TcpListener>();
         private readonly int httpPort;
         private volatile bool running;
@@ -233,6 +235,16 @@ namespace CloudServer
         private byte[] KeyExchange(byte[] payload)
         {
             byte[] clientKey = Tail(payload, 3);
+            // After its first exchange the client sends back the server key it was given (it
+            // keeps that key in place of its own public key); it stands for the client's key.
+            lock (sessions)
+            {
+                byte[] original;
+                if (issuedKeys.TryGetValue(Convert.ToBase64String(clientKey), out original))
+                {
+                    clientKey = original;
+                }
+            }
             Session session = new Session { ClientId = RandomText(12) };
             string key = RandomText(24);
             mcMessageSecurityEcc ecc = new mcMessageSecurityEcc();
@@ -246,6 +258,7 @@ namespace CloudServer
             lock (sessions)
             {
                 sessions[session.ClientId] = session;
+                issuedKeys[Convert.ToBase64String(Tail(sealedKey, 24))] = clientKey;
             }
             byte[] reply = new byte[12 + sealedKey.Length];
             Encoding.ASCII.GetBytes(session.ClientId).CopyTo(reply, 0);
