@@ -16,8 +16,12 @@ namespace SolteVex.Tests.MessageClient
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             if (!dir.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
+                // Mono keeps the domain's live setup behind this property.
                 PropertyInfo p = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance);
-                ((AppDomainSetup)p.GetValue(AppDomain.CurrentDomain, null)).ApplicationBase = dir + Path.DirectorySeparatorChar;
+                if (p != null)
+                {
+                    ((AppDomainSetup)p.GetValue(AppDomain.CurrentDomain, null)).ApplicationBase = dir + Path.DirectorySeparatorChar;
+                }
             }
             return AppDomain.CurrentDomain.BaseDirectory;
         }
