@@ -122,7 +122,7 @@ namespace SolteVex
             this.pTop.BackColor = Color.FromArgb(45, 120, 200);
             this.pTop.BackgroundImage = Resources.client_desk_sub_top_background;
             this.pTop.Dock = DockStyle.Top;
-            this.pTop.Height = 44;
+            this.pTop.Size = new Size(1000, 44);
             this.pTop.Name = "pTop";
             this.pTop.Controls.Add(this.bgDeskTopLeft);
             this.pTop.Controls.Add(this.lbSiteName);

@@ -105,11 +105,12 @@ namespace SolteVex
             // 
             // pContent
             // 
+            this.pContent.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.pContent.BackColor = Color.White;
-            this.pContent.Controls.Add(this.pContentButtom);
             this.pContent.Controls.Add(this.pContentTop);
-            this.pContent.Dock = DockStyle.Fill;
+            this.pContent.Location = new Point(1, 32);
             this.pContent.Name = "pContent";
+            this.pContent.Size = new Size(398, 157);
             // 
             // pContentTop
             // 
@@ -119,11 +120,13 @@ namespace SolteVex
             // 
             // pContentButtom
             // 
+            this.pContentButtom.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.pContentButtom.BackColor = Color.White;
             this.pContentButtom.Controls.Add(this.btnCencel);
             this.pContentButtom.Controls.Add(this.btnConfirm);
-            this.pContentButtom.Dock = DockStyle.Bottom;
+            this.pContentButtom.Location = new Point(1, 189);
             this.pContentButtom.Name = "pContentButtom";
-            this.pContentButtom.Size = new Size(400, 50);
+            this.pContentButtom.Size = new Size(398, 50);
             // 
             // btnConfirm
             // 
@@ -144,17 +147,20 @@ namespace SolteVex
             // side and bottom borders
             // 
             this.pClient_left_center.BackColor = Color.FromArgb(249, 249, 248);
-            this.pClient_left_center.Dock = DockStyle.Left;
+            this.pClient_left_center.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
+            this.pClient_left_center.Location = new Point(0, 32);
             this.pClient_left_center.Name = "pClient_left_center";
             this.pClient_left_center.Size = new Size(1, 100);
             this.pRightContent.BackColor = Color.FromArgb(249, 249, 248);
-            this.pRightContent.Dock = DockStyle.Right;
+            this.pRightContent.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
+            this.pRightContent.Location = new Point(399, 32);
             this.pRightContent.Name = "pRightContent";
             this.pRightContent.Size = new Size(1, 100);
             this.pBottom.BackColor = Color.FromArgb(249, 249, 248);
             this.pBottom.Controls.Add(this.pRightBottom);
             this.pBottom.Controls.Add(this.pLeftBottom);
-            this.pBottom.Dock = DockStyle.Bottom;
+            this.pBottom.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.pBottom.Location = new Point(0, 239);
             this.pBottom.Name = "pBottom";
             this.pBottom.Size = new Size(400, 1);
             this.pLeftBottom.Dock = DockStyle.Left;
@@ -169,6 +175,7 @@ namespace SolteVex
             this.AutoScaleMode = AutoScaleMode.None;
             this.BackColor = Color.White;
             this.ClientSize = new Size(400, 240);
+            this.Controls.Add(this.pContentButtom);
             this.Controls.Add(this.pContent);
             this.Controls.Add(this.pClient_left_center);
             this.Controls.Add(this.pRightContent);

@@ -489,9 +489,9 @@ namespace SolteVex
             PublicValue.messageLogics.set_user_state(PublicValue.currentLoginedUser.ID, 1, ref str);
 
 
-            // For a form shown with ShowDialog this ends the dialog, but the remaining steps still
-            // run on this thread.
-            this.DialogResult = DialogResult.OK;
+            // Ends the dialog on the form's own thread (a window is closed from the thread that made it);
+            // the remaining steps still run on this thread.
+            this.Invoke((MethodInvoker)delegate { this.DialogResult = DialogResult.OK; });
 
             //加载个人信息
             Get_User_Login_State();

@@ -1,15 +1,7 @@
--- Shared client database (Data/Templates/Models.s3db): settings and the dictionaries the server sends.
-CREATE TABLE T_Options ([Id] INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, [Key] NVARCHAR(50) NOT NULL, [Value] NVARCHAR(50) NULL);
-INSERT INTO T_Options ([Key], [Value]) VALUES ('system_version_num', '1.0.0,1');
-INSERT INTO T_Options ([Key], [Value]) VALUES ('system_server_version_num', '1.0.0,1');
-INSERT INTO T_Options ([Key], [Value]) VALUES ('system_sp_filename', ' ');
-INSERT INTO T_Options ([Key], [Value]) VALUES ('system_is_auto_update', '0');
-INSERT INTO T_Options ([Key], [Value]) VALUES ('system_soft_type', '1');
-INSERT INTO T_Options ([Key], [Value]) VALUES ('system_default_form', '0');
-INSERT INTO T_Options ([Key], [Value]) VALUES ('system_last_login_user', '');
-INSERT INTO T_Options ([Key], [Value]) VALUES ('system_last_login_password', '');
-INSERT INTO T_Options ([Key], [Value]) VALUES ('system_is_auto_login', '0');
-INSERT INTO T_Options ([Key], [Value]) VALUES ('system_is_record_password', '0');
+-- Shared client database (Data/Templates/Models.s3db): 010's option and server cache (T_Options, T_ServerInfo; SystemConfig fills
+-- T_Options from System.config at the first start) and the dictionaries the server sends that the desktop program reads.
+CREATE TABLE T_Options([Id] INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, [Key] NVARCHAR(50) NOT NULL, VALUE NVARCHAR(50) NULL);
+CREATE TABLE T_ServerInfo (Id INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT,Name TEXT NOT NULL,Ip TEXT NOT NULL,Port INTEGER NOT NULL,Type integer NOT NULL);
 CREATE TABLE T_Applications ([Id] INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, [UnifyId] INTEGER, [Name] NVARCHAR(100), [TypeId] INTEGER, [EimsId] INTEGER, [State] INTEGER DEFAULT 1, [Order] INTEGER DEFAULT 0,
   [is_private] INTEGER DEFAULT 0, [is_system] INTEGER DEFAULT 0, [is_auto_install] INTEGER DEFAULT 0, [is_show_on_desk] INTEGER DEFAULT 1, [install_count] INTEGER DEFAULT 0, [all_users_count] INTEGER DEFAULT 0,
   [Price] NUMERIC DEFAULT 0, [PriceUnit] NVARCHAR(20), [IsFree] INTEGER DEFAULT 1, [Description] NTEXT, [Ico] NTEXT, [LinkUrl] NVARCHAR(500), [CreateDate] DATETIME);

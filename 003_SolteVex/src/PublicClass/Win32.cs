@@ -17,6 +17,12 @@ namespace SolteVex.PublicClass
         {
             Control c = Control.FromHandle(hwnd);
             if (c == null) return false;
+            if (c.InvokeRequired)
+            {
+                // 从其他线程调用时交给窗体所在线程去做，不等它完成
+                c.BeginInvoke(new MethodInvoker(delegate { AnimateWindow(hwnd, dwTime, dwFlags); }));
+                return true;
+            }
             if ((dwFlags & AW_HIDE) == AW_HIDE)
             {
                 c.Visible = false;
