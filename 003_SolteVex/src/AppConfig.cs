@@ -121,6 +121,141 @@ namespace SolteVex
 
         #endregion
 
+        #region 网站、控件与 FTP 发布
+
+        /// <summary>
+        /// 网站工程的扩展名
+        /// </summary>
+        public static string SDExtension = ".eims";
+
+        /// <summary>
+        /// 新建网站的默认目录（用户数据目录下）
+        /// </summary>
+        public static string DefaultSitePath = Site_User_Sites_Default_Path.TrimEnd(Path.DirectorySeparatorChar);
+
+        /// <summary>
+        /// 控件：解压目录、下载的压缩包目录、解压临时目录；下载控件出错
+        /// </summary>
+        public static string App_System_Control_Path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Controls") + Path.DirectorySeparatorChar;
+        public static string App_System_Control_Zipfile_Path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Controls", "Zip") + Path.DirectorySeparatorChar;
+        public static string App_System_Control_UnzipFile_Path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Controls", "Unzip") + Path.DirectorySeparatorChar;
+        public static bool App_System_Control_IsDown_Error = false;
+
+        /// <summary>
+        /// FTP 发布的状态：工程目录、当前进度文字、错误、是否取消、是否退出传输事件、站点库能否上传
+        /// </summary>
+        public static string App_System_Ftp_Project_Path = "";
+        public static string App_System_Ftp_Current_State = "";
+        public static string App_System_Ftp_Error = "";
+        public static bool App_System_Ftp_Cancel = false;
+        public static bool App_System_Ftp_IsExitFtpEvent = false;
+        public static bool App_System_Ftp_Is_Can_Sqlite = false;
+        public static bool App_System_CanFtpEnable = true;
+
+        public static void App_System_Ftp_Error_Clear()
+        {
+            App_System_Ftp_Error = "";
+        }
+
+        public static void App_System_Ftp_ReSet_State()
+        {
+            App_System_Ftp_Error = "";
+            App_System_Ftp_Cancel = false;
+            App_System_Ftp_Current_State = "";
+            App_System_Ftp_IsExitFtpEvent = false;
+        }
+
+        #endregion
+
+        #region 服务器地址（本机的服务）
+
+        public static string DesignUrl = "http://127.0.0.1:8080/Account/GeteWay.aspx";
+        public static string SiteUpDateUrl = "http://127.0.0.1:8080/update/site/";
+        public static string http_UpdatePatch_Path = "http://127.0.0.1:8080/update/patch/";
+        public static string UpdateLog_Link = "http://127.0.0.1:8080/update/log.aspx";
+        public static string DownInstallUrl = "http://127.0.0.1:8080/update/SolteVexSetup.exe";
+        public static string Message_ReviewUrl = "http://127.0.0.1:8080/message/Review.aspx";
+        public static string Message_ReviewUrl_List = "http://127.0.0.1:8080/message/ReviewList.aspx";
+        public static string SDUrlTransferFileAddr = "http://127.0.0.1:8080/sd/TransferFile.ashx";
+        public static string SDUrlUpLoadFileAddr = "http://127.0.0.1:8080/sd/UpLoadFile.ashx";
+        public static string SDUrlUpLoadFilePageView = "http://127.0.0.1:8080/sd/UpLoadView.aspx";
+        public static string SDUrlBLHelpingAddr = "http://127.0.0.1:8080/sd/BLHelping.ashx";
+        public static string SDUrlPageBlock = "http://127.0.0.1:8080/sd/PageBlock.ashx";
+        public static string SDUrlBuildCreate = "http://127.0.0.1:8080/sd/BuildCreate.ashx";
+        public static string SDUrlDownLoadDomain = "http://127.0.0.1:8080/sd/download/";
+        public static string SDUrlDownLoadViewDomain = "http://127.0.0.1:8080/sd/view/";
+
+        #endregion
+
+        #region 本机环境
+
+        /// <summary>
+        /// 开机自动运行的注册表位置与项名；产品编号
+        /// </summary>
+        public static string SubAutoRunKey_Path32 = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
+        public static string SubAutoRunKey_Path64 = @"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Run";
+        public static string SubAutoRunKey = "SolteVex";
+        public static string SubKeyName = @"SOFTWARE\SolteVex";
+        public static string ProductId = "SolteVex";
+
+        /// <summary>
+        /// 是 Windows XP；用系统自带浏览器（非 Windows 时没有其他浏览器引擎）
+        /// </summary>
+        public static bool IsWindowsXP = Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major == 5;
+        public static bool IsApplyBrowserIE = true;
+        public static bool HideBrowserErrorMenu = true;
+        public static bool App_Debug_IsShow_Menu = false;
+
+        /// <summary>
+        /// 取服务器版本出错时的提示
+        /// </summary>
+        public static string Desk_Get_Server_Version_Error = "获取服务器版本信息失败，请检查网络连接。";
+
+        /// <summary>
+        /// 桌面网站列表的宽度
+        /// </summary>
+        public static int Desk_Win_Width = 200;
+
+        public static void Desk_Win_Width_Reset()
+        {
+            Desk_Win_Width = 200;
+        }
+
+        /// <summary>
+        /// 消息详细内容的模板（Data/Templates/Message.htm）
+        /// </summary>
+        public static string Msg_template_path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Templates", "Message.htm");
+
+        public static string Msg_template_html()
+        {
+            try
+            {
+                return File.Exists(Msg_template_path) ? File.ReadAllText(Msg_template_path) : "";
+            }
+            catch
+            {
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// 把修改过的系统配置保存到本机
+        /// </summary>
+        public static void Initizlize_SSC()
+        {
+            PublicValue.systemConfig.Save();
+        }
+
+        /// <summary>
+        /// 错误日志（记入 App_Log/Info.log）
+        /// </summary>
+        public static void WriteErrLog(string errTitle, Exception ex)
+        {
+            PublicFunction.Record("错误", errTitle + ":" + (ex == null ? "" : ex.ToString()));
+        }
+
+        #endregion
+
         #region 界面
 
         /// <summary>

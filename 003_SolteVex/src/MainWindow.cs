@@ -3,18 +3,14 @@
 using System;
 using System.Windows.Forms;
 using System.Data;
-using Shove.Log;
 using SolteVex.Properties;
 using WeifenLuo.WinFormsUI.Docking;
 using Shove;
 using System.Data.SQLite;
 using System.Text;
-using SolteVex.FileContributeClient;
-using SolteVex.SMapDataViews;
 using SolteVex.PublicClass;
 using System.Runtime.InteropServices;
 using SolteVex.Ajax;
-using SolteVex.UI.WebControls;
 using System.Data.OleDb;
 
 #endregion

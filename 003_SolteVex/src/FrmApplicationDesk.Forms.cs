@@ -1,0 +1,315 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using SolteVex.MessageClient;
+using SolteVex.SystemForms;
+
+namespace SolteVex
+{
+    /// <summary>
+    /// 应用桌面中打开其他窗体的部分：桌面图标、嵌入窗体的前进后退、各功能按钮和账号激活提示。
+    /// </summary>
+    public partial class FrmApplicationDesk
+    {
+        private FrmDeskMessage frmDeskMessage;
+
+        partial void AfterLogin()
+        {
+            ReplayThisDesk();
+
+            // 账号未激活时，桌面显示后提示激活（FrmActiveWarn → SoftActive）
+            if (!PublicValue.currentLoginedUser.mobile_verified)
+            {
+                this.Shown += delegate
+                {
+                    FrmActiveDisplay display = new FrmActiveDisplay(this);
+                    display.Show(this);
+                    new FrmActiveWarn(this, display).Show(display);
+                };
+            }
+        }
+
+        #region 桌面
+
+        /// <summary>
+        /// 重新摆放桌面图标：显示在桌面上的应用（T_Applications）和网站（t_sites、t_usesites）
+        /// </summary>
+        public void ReplayThisDesk()
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new MethodInvoker(ReplayThisDesk));
+                return;
+            }
+            pDesk.SuspendLayout();
+            pDesk.Controls.Clear();
+
+            DataTable apps = SQLiteHelper.GetDataTable("select [UnifyId],[Name] from T_Applications where [State] = 1 and [is_show_on_desk] = 1 order by [Order]");
+            if (apps != null)
+            {
+                foreach (DataRow dr in apps.Rows)
+                {
+                    long appId = Shove._Convert.StrToLong(dr["UnifyId"].ToString(), -1);
+                    Desk_App_ICO ico = new Desk_App_ICO(this);
+                    ico.Text = dr["Name"].ToString();
+                    ico.ImageControl = IsvHelper.GetAppICO(appId);
+                    ico.InitializeData(appId, appId, dr["Name"].ToString());
+                    ico.Click += delegate { OpenApplication(appId); };
+                    pDesk.Controls.Add(ico);
+                }
+            }
+
+            foreach (string table in new string[] { "t_sites", "t_usesites" })
+            {
+                DataTable sites = SQLiteHelper.GetDataTable("select [UnifyId],[Name],[site_alias],[application_id] from " + table + " where [is_show_on_desk] = 1", PublicValue.currentLoginedUser.ID);
+                if (sites == null) continue;
+                foreach (DataRow dr in sites.Rows)
+                {
+                    long siteId = Shove._Convert.StrToLong(dr["UnifyId"].ToString(), -1);
+                    long appId = Shove._Convert.StrToLong(dr["application_id"].ToString(), 1);
+                    string name = string.IsNullOrEmpty(dr["site_alias"].ToString()) ? dr["Name"].ToString() : dr["site_alias"].ToString();
+                    Desk_App_ICO ico = new Desk_App_ICO(this);
+                    ico.Text = name;
+                    ico.ImageControl = IsvHelper.GetAppICO(appId);
+                    ico.InitializeData(appId, siteId, name);
+                    ico.Click += delegate { OpenSite(siteId); };
+                    pDesk.Controls.Add(ico);
+                }
+            }
+            pDesk.ResumeLayout();
+        }
+
+        /// <summary>
+        /// 显示桌面（隐藏嵌入的窗体）
+        /// </summary>
+        public void DisplayDesk()
+        {
+            DeskFormCollection.Hide();
+            pDesk.Visible = true;
+            pDesk.BringToFront();
+            p_Top_Left_Down.Height = 32;
+            p_Top_Right_Down.Height = 32;
+            BackEnable = DeskFormCollection.Count > 0;
+            GoEnable = false;
+            DeskFormCollection.Index = -1;
+        }
+
+        /// <summary>
+        /// 在桌面中打开一个已加入 p_Main 的窗体，并记入前进后退的历史
+        /// </summary>
+        public void LoadAppForm(Form frm)
+        {
+            DeskFormCollection.Hide();
+            pDesk.Visible = false;
+            DeskFormCollection.Add(frm);
+            Control current = DeskFormCollection.Current;
+            if (current != null)
+            {
+                current.Show();
+                current.BringToFront();
+            }
+            BackEnable = true;
+            GoEnable = DeskFormCollection.CanGoForward;
+        }
+
+        partial void GoBack()
+        {
+            if (DeskFormCollection.Index <= 0)
+            {
+                DisplayDesk();
+                return;
+            }
+            Control c = DeskFormCollection.Parent;
+            ShowHistory(c);
+        }
+
+        partial void GoForward()
+        {
+            Control c = DeskFormCollection.Next;
+            ShowHistory(c);
+        }
+
+        partial void GoHome()
+        {
+            ReSetSiteListText(this, "应用桌面");
+            DisplayDesk();
+            shovegif1.Visible = false;
+        }
+
+        private void ShowHistory(Control c)
+        {
+            if (c == null) return;
+            DeskFormCollection.Hide();
+            pDesk.Visible = false;
+            c.Show();
+            c.BringToFront();
+            BackEnable = DeskFormCollection.CanGoBack;
+            GoEnable = DeskFormCollection.CanGoForward;
+        }
+
+        private void Embed(Form frm)
+        {
+            Control old = DeskFormCollection.GetControlByName(frm.Name);
+            if (old != null && old != frm && !old.IsDisposed)
+            {
+                DeskFormCollection.Delete(old);
+                p_Main.Controls.Remove(old);
+                old.Dispose();
+            }
+            frm.TopLevel = false;
+            frm.FormBorderStyle = FormBorderStyle.None;
+            frm.Dock = DockStyle.Fill;
+            if (frm.Tag == null) frm.Tag = "form";
+            p_Main.Controls.Add(frm);
+            LoadAppForm(frm);
+        }
+
+        #endregion
+
+        #region 功能按钮
+
+        private void OpenSite(long siteId)
+        {
+            Sites site = Sites.GetSiteInformationByUnifyId(siteId, PublicValue.currentLoginedUser.ID);
+            if (site == null) return;
+            PublicValue.nowSite.SiteId = site.UnifyId.ToString();
+            PublicValue.nowSite.SiteName = site.Name;
+            PublicValue.nowSite.Company = site.Company;
+            ReSetSiteListText(this, string.IsNullOrEmpty(site.Alias) ? site.Name : site.Alias);
+            OpenSiteManager();
+        }
+
+        private void OpenApplication(long appId)
+        {
+            FrmDeskAppShop shop = Open_App_Shop();
+            Sub_UC_App_List uc = new Sub_UC_App_List(appId);
+            uc.Name = string.Format("label_app_installed|{0}", appId);
+            uc.Tag = string.Format("label_app_installed|{0}", appId);
+            shop.SubAppItemsClick(uc, new EventArgs());
+        }
+
+        partial void OpenSiteList()
+        {
+            FrmSiteCbList list = new FrmSiteCbList(this);
+            list.StartPosition = FormStartPosition.Manual;
+            list.Location = lbSiteName.PointToScreen(new Point(0, lbSiteName.Height));
+            list.Show(this);
+        }
+
+        partial void OpenSiteManager()
+        {
+            Embed(new FrmSiteAnalysis(this));
+        }
+
+        partial void OpenAppShop()
+        {
+            Open_App_Shop();
+        }
+
+        /// <summary>
+        /// 打开应用商店（嵌入桌面）
+        /// </summary>
+        public FrmDeskAppShop Open_App_Shop()
+        {
+            FrmDeskAppShop shop = new FrmDeskAppShop(this);
+            Embed(shop);
+            return shop;
+        }
+
+        partial void OpenMessage()
+        {
+            Open_Message();
+        }
+
+        /// <summary>
+        /// 打开消息中心
+        /// </summary>
+        public FrmDeskMessage Open_Message()
+        {
+            if (frmDeskMessage == null || frmDeskMessage.IsDisposed)
+            {
+                frmDeskMessage = new FrmDeskMessage(this);
+            }
+            frmDeskMessage.Show();
+            frmDeskMessage.Activate();
+            return frmDeskMessage;
+        }
+
+        partial void OpenUserSetting()
+        {
+            new FrmDeskUserSetting(this).ShowDialog(this);
+            BindUserInfo();
+        }
+
+        partial void OpenSystemSetting()
+        {
+            new FrmDeskSystemSetting(this).ShowDialog(this);
+        }
+
+        partial void OpenUpdateList()
+        {
+            FrmUpdateList list = new FrmUpdateList(this);
+            list.StartPosition = FormStartPosition.Manual;
+            list.Location = lbUpdateList.PointToScreen(new Point(0, lbUpdateList.Height));
+            list.Show(this);
+        }
+
+        /// <summary>
+        /// 升级当前网站
+        /// </summary>
+        public void UpDate_System()
+        {
+            Sites registerSite = Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1L), PublicValue.currentLoginedUser.ID);
+            if (registerSite == null)
+            {
+                ShoveMessageBox messagebox = new ShoveMessageBox("请在左上角选择需要升级的网站!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                messagebox.ShowDialog(this);
+                return;
+            }
+            try
+            {
+                if (registerSite.Source == 0 || registerSite.Source == 2)
+                {
+                    FtpHelper.UpProjectVersionToString(ref registerSite);
+                    SolteVex.SystemForms.FrmUpgradeFirst fr = new SolteVex.SystemForms.FrmUpgradeFirst();
+                    fr.ShowDialog(this);
+                }
+                else if (registerSite.Source == 1)
+                {
+                    SolteVex.SystemForms.TorneniaUpdate.TorneniaUpgradeFirst frTornenia = new SolteVex.SystemForms.TorneniaUpdate.TorneniaUpgradeFirst();
+                    frTornenia.ShowDialog(this);
+                }
+            }
+            catch
+            {
+                ShoveMessageBox msg = new ShoveMessageBox("升级失败!,请联系管理员", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
+                msg.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// 查看当前网站的版本记录
+        /// </summary>
+        public void View_version()
+        {
+            Sites site = Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1L), PublicValue.currentLoginedUser.ID);
+            if (site == null)
+            {
+                ShoveMessageBox messagebox = new ShoveMessageBox("请在左上角选择需要查看版本的网站!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                messagebox.ShowDialog(this);
+                return;
+            }
+            if (site.Source == (int)AppConfig.YunTypeInstance.SELDATRO)
+            {
+                new SolteVex.ManageWebsite.FrmTorneniaViewVersionList(this).ShowDialog(this);
+            }
+            else
+            {
+                new SolteVex.ManageWebsite.FrmViewVersionList(this).ShowDialog(this);
+            }
+        }
+
+        #endregion
+    }
+}
