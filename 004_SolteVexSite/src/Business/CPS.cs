@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Shove.Database;
 
 namespace SolteVex.Site.Business
 {

@@ -2,8 +2,7 @@ using System;
 using System.Linq;
 using System.Web;
 using System.Data;
-using Sytaza.Database;
-using Sytaza;
+using Shove;
 using Enyim.Caching;
 using Enyim.Caching.Memcached;
 
@@ -102,7 +101,7 @@ namespace SolteVex.Site.Business
                 System.Data.DataTable db_OrederTable = null;
 
                 #region 定义
-                Sytaza.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, true);
+                Shove.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, true);
                 SiteFrontBaseLogic.Order orderLogic1 = new SiteFrontBaseLogic.Order(factory, true);
                 SiteFrontBaseLogic.User userLogic = new SiteFrontBaseLogic.User();
                 System.Data.DataRow userRow = userLogic.QueryByUserId(userId, out erMsg);
@@ -216,7 +215,7 @@ namespace SolteVex.Site.Business
                         DataTable dt_ComentsTable = null;
                         try
                         {
-                            dt_OrderProductTable = factory.Open("F8_OrderDetails", new Sytaza.DatabaseFactory.Factory.FieldCollect("ProductName")
+                            dt_OrderProductTable = factory.Open("F8_OrderDetails", new Shove.DatabaseFactory.Factory.FieldCollect("ProductName")
                             , "Id=" + orderDetailId);
 
                             if (dt_OrderProductTable != null && dt_OrderProductTable.Rows.Count > 0)
@@ -225,7 +224,7 @@ namespace SolteVex.Site.Business
                             }
 
 
-                            dt_ComentsTable = factory.Open("T_ProductComments", new Sytaza.DatabaseFactory.Factory.FieldCollect("Content")
+                            dt_ComentsTable = factory.Open("T_ProductComments", new Shove.DatabaseFactory.Factory.FieldCollect("Content")
                             , "OrderId=" + orderId + " and (ParentId is NULL OR ParentId=-1) and ProductID = (SELECT ProductId FROM F8_OrderDetails WHERE Id=" + orderDetailId + ")");
                             if (dt_ComentsTable != null && dt_ComentsTable.Rows.Count > 0)
                             {
@@ -266,9 +265,9 @@ namespace SolteVex.Site.Business
                 string DepartmentEmailr = string.Empty;
 
                 string[] fd = { "Status" };
-                Sytaza.DatabaseFactory.Factory.FieldCollect fieldCollect = new Sytaza.DatabaseFactory.Factory.FieldCollect(fd);
+                Shove.DatabaseFactory.Factory.FieldCollect fieldCollect = new Shove.DatabaseFactory.Factory.FieldCollect(fd);
                 object[] objvs = { 2 };
-                Sytaza.DatabaseFactory.Factory.FieldValueCollect fieldValueCollect = new Sytaza.DatabaseFactory.Factory.FieldValueCollect(objvs);
+                Shove.DatabaseFactory.Factory.FieldValueCollect fieldValueCollect = new Shove.DatabaseFactory.Factory.FieldValueCollect(objvs);
 
                 if (string.IsNullOrEmpty(membeEmail) && string.IsNullOrEmpty(memberMobile))
                 {
@@ -279,7 +278,7 @@ namespace SolteVex.Site.Business
                 try
                 {
                     db_typeTable = factory.Open("F8_Coupons"
-                        , new Sytaza.DatabaseFactory.Factory.FieldCollect("CouponNo", "MoneyId", "EndTime")
+                        , new Shove.DatabaseFactory.Factory.FieldCollect("CouponNo", "MoneyId", "EndTime")
                         , "TypeId=" + typeId + " and Status=" + 1, string.Empty, 0, 1);
 
                     if (db_typeTable == null || db_typeTable.Rows.Count == 0)
@@ -303,7 +302,7 @@ namespace SolteVex.Site.Business
                     if (!string.IsNullOrEmpty(DepartmentId))
                     {
                         dt_DepartmentTable = factory.Open("F8_Departments"
-                            , new Sytaza.DatabaseFactory.Factory.FieldCollect("Mobile", "Email", "Name","Address")
+                            , new Shove.DatabaseFactory.Factory.FieldCollect("Mobile", "Email", "Name","Address")
                             , "Id=" + DepartmentId);
                         if (dt_DepartmentTable != null && dt_DepartmentTable.Rows.Count > 0)
                         {
@@ -314,7 +313,7 @@ namespace SolteVex.Site.Business
                         }
                     }
 
-                    DataTable dt_MoneyTable = factory.Open("F8_CouponMoney", new Sytaza.DatabaseFactory.Factory.FieldCollect("Money", "CouponType"), "Id=" + couponMoneyId);
+                    DataTable dt_MoneyTable = factory.Open("F8_CouponMoney", new Shove.DatabaseFactory.Factory.FieldCollect("Money", "CouponType"), "Id=" + couponMoneyId);
                     if (dt_MoneyTable == null || dt_MoneyTable.Rows.Count == 0)
                     {
                         FactoryTranscation.CloseConnection(factory, _isOpenTransaction, false, true);

@@ -1,5 +1,4 @@
-using Sytaza.Database;
-using Sytaza;
+using Shove;
 using Enyim.Caching;
 using Enyim.Caching.Memcached;
 
@@ -22,7 +21,7 @@ namespace SolteVex.Site.Business
             /// </summary>
             /// <param name="factory">数据库实例对象</param>
             /// <param name="isOpenTransaction">是否开启事务</param>
-            public EBOption(Sytaza.DatabaseFactory.Factory factory, bool isOpenTransaction)
+            public EBOption(Shove.DatabaseFactory.Factory factory, bool isOpenTransaction)
                 : base(factory, isOpenTransaction)
             {
             }

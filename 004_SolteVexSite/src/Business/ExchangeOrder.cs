@@ -1,8 +1,7 @@
 using System;
 using System.Web;
 using System.Data;
-using Sytaza.Database;
-using Sytaza;
+using Shove;
 using Enyim.Caching;
 using Enyim.Caching.Memcached;
 
@@ -15,7 +14,7 @@ namespace SolteVex.Site.Business
         /// </summary>
         public partial class ExchangeOrder
         {
-            private Sytaza.DatabaseFactory.Factory _factory;
+            private Shove.DatabaseFactory.Factory _factory;
             private bool _isOpenTransaction;
 
             /// <summary>
@@ -28,7 +27,7 @@ namespace SolteVex.Site.Business
             /// </summary>
             /// <param name="factory">数据库实例对象</param>
             /// <param name="isOpenTransaction">是否开启事务</param>
-            public ExchangeOrder(Sytaza.DatabaseFactory.Factory factory, bool isOpenTransaction)
+            public ExchangeOrder(Shove.DatabaseFactory.Factory factory, bool isOpenTransaction)
             {
                 _factory = factory;
                 if (factory == null)
@@ -48,10 +47,10 @@ namespace SolteVex.Site.Business
             /// <param name="values">字段对应的值集合</param>
             /// <param name="erMsg">出错消息</param>
             /// <returns>返回添加活动ID</returns>
-            public long AddExchangeOrder(Sytaza.DatabaseFactory.Factory.FieldCollect fields, Sytaza.DatabaseFactory.Factory.FieldValueCollect values, out string erMsg)
+            public long AddExchangeOrder(Shove.DatabaseFactory.Factory.FieldCollect fields, Shove.DatabaseFactory.Factory.FieldValueCollect values, out string erMsg)
             {
                 erMsg = string.Empty;
-                Sytaza.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
+                Shove.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
                 long line = -1;
                 try
                 {
@@ -82,10 +81,10 @@ namespace SolteVex.Site.Business
             /// <param name="values">字段对应的值集合</param>
             /// <param name="erMsg">出错消息</param>
             /// <returns>成功返回true,失败返回false</returns>
-            public bool AddExchangeDetail(Sytaza.DatabaseFactory.Factory.FieldCollect fields, Sytaza.DatabaseFactory.Factory.FieldValueCollect values, out string erMsg)
+            public bool AddExchangeDetail(Shove.DatabaseFactory.Factory.FieldCollect fields, Shove.DatabaseFactory.Factory.FieldValueCollect values, out string erMsg)
             {
                 erMsg = string.Empty;
-                Sytaza.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
+                Shove.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
                 long line = -1;
                 try
                 {
@@ -118,7 +117,7 @@ namespace SolteVex.Site.Business
             public bool DelExchangeOrder(long id, out string erMsg)
             {
                 erMsg = string.Empty;
-                Sytaza.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
+                Shove.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
                 long line = -1;
                 try
                 {
@@ -161,7 +160,7 @@ namespace SolteVex.Site.Business
             public DataRow GetExchangeOrderByLineId(long id, out string erMsg)
             {
                 erMsg = string.Empty;
-                Sytaza.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
+                Shove.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
                 DataTable dt = null;
                 try
                 {
@@ -192,7 +191,7 @@ namespace SolteVex.Site.Business
             public DataTable GetExchangeOrderByCondition(string condition, out string erMsg)
             {
                 erMsg = string.Empty;
-                Sytaza.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
+                Shove.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
                 DataTable dt = null;
                 try
                 {
@@ -219,7 +218,7 @@ namespace SolteVex.Site.Business
             public DataTable GetExchangeDetailByCondition(string condition, out string erMsg)
             {
                 erMsg = string.Empty;
-                Sytaza.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
+                Shove.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
                 DataTable dt = null;
                 try
                 {

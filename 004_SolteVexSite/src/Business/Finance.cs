@@ -1,8 +1,7 @@
 using System;
 using System.Web;
 using System.Data;
-using Sytaza.Database;
-using Sytaza;
+using Shove;
 using Enyim.Caching;
 using Enyim.Caching.Memcached;
 
@@ -16,7 +15,7 @@ namespace SolteVex.Site.Business
         /// </summary>
         public class Finance
         {
-            private Sytaza.DatabaseFactory.Factory _factory;
+            private Shove.DatabaseFactory.Factory _factory;
             private bool _isOpenTransaction;
 
             /// <summary>
@@ -29,7 +28,7 @@ namespace SolteVex.Site.Business
             /// </summary>
             /// <param name="factory">数据库实例对象</param>
             /// <param name="isOpenTransaction">是否开启事务</param>
-            public Finance(Sytaza.DatabaseFactory.Factory factory, bool isOpenTransaction)
+            public Finance(Shove.DatabaseFactory.Factory factory, bool isOpenTransaction)
             {
                 _factory = factory;
                 if (factory == null)
@@ -62,7 +61,7 @@ namespace SolteVex.Site.Business
                     return null;
                 }
 
-                Sytaza.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
+                Shove.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
                 DataTable dt = null;
                 try
                 {
@@ -101,7 +100,7 @@ namespace SolteVex.Site.Business
             /// <param name="values">字段对应的值集合</param>
             /// <param name="erMsg">出错消息</param>
             /// <returns>成功返回true,失败返回false</returns>
-            public virtual bool AddDrawMoney(Sytaza.DatabaseFactory.Factory.FieldCollect fields, Sytaza.DatabaseFactory.Factory.FieldValueCollect values, out string erMsg)
+            public virtual bool AddDrawMoney(Shove.DatabaseFactory.Factory.FieldCollect fields, Shove.DatabaseFactory.Factory.FieldValueCollect values, out string erMsg)
             {
                 erMsg = string.Empty;
 
@@ -123,7 +122,7 @@ namespace SolteVex.Site.Business
                     }
                 }
 
-                Sytaza.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, true);
+                Shove.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, true);
                 long line = -1;
                 try
                 {
@@ -138,7 +137,7 @@ namespace SolteVex.Site.Business
                     int isIntegralSystem = _Convert.StrToInt(ebLogic.GetEBOptionValueById(11064, out erMsg), 0);
                     if (isIntegralSystem == 1)
                     {
-                        DataTable dt1 = factory.Open("T_Users", new Sytaza.DatabaseFactory.Factory.FieldCollect("Balance")
+                        DataTable dt1 = factory.Open("T_Users", new Shove.DatabaseFactory.Factory.FieldCollect("Balance")
                             , "Id=" + userId);
                         if (dt1 == null || dt1.Rows.Count == 0)
                         {

@@ -8,9 +8,7 @@ using System.Web;
 
 using Shove;
 using Shove.DatabaseFactory;
-using Shove.Net.Web.UI;
 
-using Shove.Net;
 
 namespace SolteVex.Site.Business
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Data;
-using Shove.Database;
 using System.Web;
-using SolteVex.Site.DataAccess;
 
 namespace SolteVex.Site.Business
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Shove;
 using Shove.DatabaseFactory;
-using Shove.Web.UI;
 
 
 namespace SolteVex.Site.Business

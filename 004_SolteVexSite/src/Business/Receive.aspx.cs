@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Shove;
-using Shove.Database;
 
 namespace SolteVex.Site.Business
 {

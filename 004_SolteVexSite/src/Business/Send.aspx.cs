@@ -6,10 +6,8 @@ using System.Web.UI.WebControls;
 
 using System.Data;
 
-using Shove.Net.Web.UI;
 
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 
 using SolteVex.Site;

@@ -7,16 +7,12 @@ using System.Web.Services.Protocols;
 using System.Text.RegularExpressions;
 using System.Text;
 
-using Shove; using Shove.Web; using Shove.Database; using Shove._IO;
-using Shove.Security.Encryption;
+using Shove; using Shove._IO;
 using MySql.Data.MySqlClient;
 using System.Data.SqlClient;
 using Shove.DatabaseFactory;
-using SolteVex.Site.DataBase;
 
-using JdSoft.Apns.Notifications;
 using SolteVex.MessageClient;
-using SolteVex.MessageClient.SignalR;
 using Enyim.Caching;
 
 /// <summary>

@@ -4,15 +4,7 @@ using System.Web;
 using System.Security.Cryptography;
 using System.Net.Mail;
 using Shove;
-using Shove.DataBAO;
-using Shove.Security;
-using Shove.IO.Compression;
-using Shove.Mail;
-using Shove.DataStructure;
-using Shove.DataIntegration;
 using Shove.DatabaseFactory;
-using Shove.Content.BAO;
-using Shove.Content.Publish.Render;
 using SITE = SolteVex.Site.Business.SitePublicFunction;
 
 namespace SolteVex.Site.Business

@@ -4,7 +4,6 @@ using System.Data;
 using System.Text.RegularExpressions;
 using System.Web;
 using Shove;
-using Shove.Database;
 using System.IO;
 using SolteVex.Site.Business;
 

@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Security.Cryptography;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 
 #endregion

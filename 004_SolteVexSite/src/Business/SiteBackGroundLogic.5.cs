@@ -1,7 +1,7 @@
 using System;
 using System.Data;
-using Sytaza;
-using Sytaza.DatabaseFactory;
+using Shove;
+using Shove.DatabaseFactory;
 
 namespace SolteVex.Site.Business
 {
@@ -85,21 +85,21 @@ namespace SolteVex.Site.Business
                     row["id"] = 0;
 
                     string dt = row["DateTime"].ToString();
-                    DateTime dtInfo = Sytaza._Convert.StrToDateTime(dt, DateTime.Now.ToString());
+                    DateTime dtInfo = Shove._Convert.StrToDateTime(dt, DateTime.Now.ToString());
 
                     row["Year"] = dtInfo.Year;
                     row["Month"] = dtInfo.Month;
                     row["Day"] = dtInfo.Day;
 
-                    row["TotalMoneySum"] = Math.Round(Sytaza._Convert.StrToDouble(row["TotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
-                    row["ActualTotalMoneySum"] = Math.Round(Sytaza._Convert.StrToDouble(row["ActualTotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
+                    row["TotalMoneySum"] = Math.Round(Shove._Convert.StrToDouble(row["TotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
+                    row["ActualTotalMoneySum"] = Math.Round(Shove._Convert.StrToDouble(row["ActualTotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
 
                     DataTable dtTemp = Data.Open("VF8_Orders", new Factory.FieldCollect(new string[] { "[PayType] as PayType", "sum(ActualTotalMoney) as ActualTotalMoney" }), dateCase + "='" + row["DateTime"].ToString().Substring(0, 10) + "' and [Status]>1 group by PayType", "", 0, 0);
 
                     DataRow[] drsTemp = dtTemp.Select("PayType=1");
                     if (drsTemp.Length > 0)
                     {
-                        row["Account"] = Sytaza._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
+                        row["Account"] = Shove._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
                     }
                     else
                     {
@@ -109,7 +109,7 @@ namespace SolteVex.Site.Business
                     drsTemp = dtTemp.Select("PayType=2");
                     if (drsTemp.Length > 0)
                     {
-                        row["Cash"] = Sytaza._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
+                        row["Cash"] = Shove._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
                     }
                     else
                     {
@@ -119,7 +119,7 @@ namespace SolteVex.Site.Business
                     drsTemp = dtTemp.Select("PayType=3");
                     if (drsTemp.Length > 0)
                     {
-                        row["Delivery"] = Sytaza._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
+                        row["Delivery"] = Shove._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
                     }
                     else
                     {
@@ -129,7 +129,7 @@ namespace SolteVex.Site.Business
                     drsTemp = dtTemp.Select("PayType=4");
                     if (drsTemp.Length > 0)
                     {
-                        row["Online"] = Math.Round(Sytaza._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
+                        row["Online"] = Math.Round(Shove._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
                     }
                     else
                     {
@@ -191,7 +191,7 @@ namespace SolteVex.Site.Business
                     return 0;
                 }
 
-                return Sytaza._Convert.StrToLong(daOrders.Rows[0]["RowCount"].ToString(), 0);
+                return Shove._Convert.StrToLong(daOrders.Rows[0]["RowCount"].ToString(), 0);
             }
             #endregion
 
@@ -261,20 +261,20 @@ namespace SolteVex.Site.Business
                     row["id"] = 0;
 
                     string dt = row["DateTime"] + "-01";
-                    DateTime dtInfo = Sytaza._Convert.StrToDateTime(dt, DateTime.Now.ToString());
+                    DateTime dtInfo = Shove._Convert.StrToDateTime(dt, DateTime.Now.ToString());
 
                     row["Year"] = dtInfo.Year;
                     row["Month"] = dtInfo.Month;
 
-                    row["TotalMoneySum"] = Math.Round(Sytaza._Convert.StrToDouble(row["TotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
-                    row["ActualTotalMoneySum"] = Math.Round(Sytaza._Convert.StrToDouble(row["ActualTotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
+                    row["TotalMoneySum"] = Math.Round(Shove._Convert.StrToDouble(row["TotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
+                    row["ActualTotalMoneySum"] = Math.Round(Shove._Convert.StrToDouble(row["ActualTotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
 
                     DataTable dtTemp = Data.Open("VF8_Orders", new Factory.FieldCollect(new string[] { "[PayType] as PayType", "sum(ActualTotalMoney) as ActualTotalMoney" }), dateCase + "='" + row["DateTime"].ToString().Substring(0, 7) + "' and [Status]>1 group by PayType", "", 0, 0);
 
                     DataRow[] drsTemp = dtTemp.Select("PayType=1");
                     if (drsTemp.Length > 0)
                     {
-                        row["Account"] = Sytaza._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
+                        row["Account"] = Shove._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
                     }
                     else
                     {
@@ -284,7 +284,7 @@ namespace SolteVex.Site.Business
                     drsTemp = dtTemp.Select("PayType=2");
                     if (drsTemp.Length > 0)
                     {
-                        row["Cash"] = Sytaza._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
+                        row["Cash"] = Shove._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
                     }
                     else
                     {
@@ -294,7 +294,7 @@ namespace SolteVex.Site.Business
                     drsTemp = dtTemp.Select("PayType=3");
                     if (drsTemp.Length > 0)
                     {
-                        row["Delivery"] = Sytaza._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
+                        row["Delivery"] = Shove._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0);
                     }
                     else
                     {
@@ -304,7 +304,7 @@ namespace SolteVex.Site.Business
                     drsTemp = dtTemp.Select("PayType=4");
                     if (drsTemp.Length > 0)
                     {
-                        row["Online"] = Math.Round(Sytaza._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
+                        row["Online"] = Math.Round(Shove._Convert.StrToDouble(drsTemp[0]["ActualTotalMoney"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
                     }
                     else
                     {
@@ -366,7 +366,7 @@ namespace SolteVex.Site.Business
                     return 0;
                 }
 
-                return Sytaza._Convert.StrToLong(daOrders.Rows[0]["RowCount"].ToString(), 0);
+                return Shove._Convert.StrToLong(daOrders.Rows[0]["RowCount"].ToString(), 0);
             }
             #endregion
 
@@ -393,10 +393,10 @@ namespace SolteVex.Site.Business
                     }
 
                     EBOption ebo = new EBOption(Data, true);
-                    int withdrawType = Sytaza._Convert.StrToInt(ebo.GetEBOptionValueById(11064, out erMsg), 0);//0使用可用余额提现  1使用冻结金额提现   2可用余额直接提现
+                    int withdrawType = Shove._Convert.StrToInt(ebo.GetEBOptionValueById(11064, out erMsg), 0);//0使用可用余额提现  1使用冻结金额提现   2可用余额直接提现
 
-                    long userId = Sytaza._Convert.StrToLong(dtDrawMoney.Rows[0]["UserId"].ToString(), 0);
-                    double drawMoney = Sytaza._Convert.StrToDouble(dtDrawMoney.Rows[0]["DrawMoney"].ToString(), 0);
+                    long userId = Shove._Convert.StrToLong(dtDrawMoney.Rows[0]["UserId"].ToString(), 0);
+                    double drawMoney = Shove._Convert.StrToDouble(dtDrawMoney.Rows[0]["DrawMoney"].ToString(), 0);
                     dtDrawMoney = Data.Open("T_Users", new Factory.FieldCollect(new string[] { "Balance", "FreezeMoney" }), "Id=" + dtDrawMoney.Rows[0]["UserId"].ToString(), "", 0, 0);
                     if (dtDrawMoney == null || dtDrawMoney.Rows.Count == 0)
                     {
@@ -407,7 +407,7 @@ namespace SolteVex.Site.Business
 
                     if (withdrawType == 1)
                     {
-                        if (Sytaza._Convert.StrToDouble(dtDrawMoney.Rows[0]["FreezeMoney"].ToString(), 0) < drawMoney)
+                        if (Shove._Convert.StrToDouble(dtDrawMoney.Rows[0]["FreezeMoney"].ToString(), 0) < drawMoney)
                         {
                             FactoryTranscation.CloseConnection(Data, true);
                             erMsg = "会员账户冻结金额不足";
@@ -416,7 +416,7 @@ namespace SolteVex.Site.Business
                     }
                     else if (withdrawType == 2)
                     {
-                        if (Sytaza._Convert.StrToDouble(dtDrawMoney.Rows[0]["Balance"].ToString(), 0) < drawMoney)
+                        if (Shove._Convert.StrToDouble(dtDrawMoney.Rows[0]["Balance"].ToString(), 0) < drawMoney)
                         {
                             FactoryTranscation.CloseConnection(Data, true);
                             erMsg = "会员账户余额不足";
@@ -478,13 +478,13 @@ namespace SolteVex.Site.Business
                         return false;
                     }
 
-                    long userId = Sytaza._Convert.StrToLong(dtDrawMoney.Rows[0]["UserId"].ToString(), -1);
+                    long userId = Shove._Convert.StrToLong(dtDrawMoney.Rows[0]["UserId"].ToString(), -1);
                     string dateTime = SitePublicFunction.FormatDateTimeToString(DateTime.Now);
-                    double drawMoney = Sytaza._Convert.StrToDouble(dtDrawMoney.Rows[0]["DrawMoney"].ToString(), 0);
+                    double drawMoney = Shove._Convert.StrToDouble(dtDrawMoney.Rows[0]["DrawMoney"].ToString(), 0);
                     double cost = costPercent;
                     if (costType == SitePublicEnum.DrawMoneyCostType.标准手续费)
                     {
-                        cost = Sytaza._Convert.StrToDouble(SitePublicFunction.FixedPoint((drawMoney * costPercent)), 0);
+                        cost = Shove._Convert.StrToDouble(SitePublicFunction.FixedPoint((drawMoney * costPercent)), 0);
                     }
 
                     if (Data.Update("F8_DrawMoney", new Factory.FieldCollect(new string[] { "CostType", "CostPercent", "CostMoney", "Status", "PayTime", "PayOperId" }), new Factory.FieldValueCollect(new object[] { costType, costPercent, cost, (int)SitePublicEnum.DrawMoneyStatus.成功, dateTime, operId }), "Id=" + drawMoneyId) <= 0)
@@ -551,7 +551,7 @@ namespace SolteVex.Site.Business
                 }
                 userId = user["Id"].ToString();
 
-                if (Sytaza._Convert.StrToInt(user["Integral"].ToString(), 0) + integral < 0)
+                if (Shove._Convert.StrToInt(user["Integral"].ToString(), 0) + integral < 0)
                 {
                     erMsg = "会员积分不足！";
                     return false;
@@ -670,13 +670,13 @@ namespace SolteVex.Site.Business
 
                 foreach (DataRow row in daOrders.Rows)
                 {
-                    DateTime dt = Sytaza._Convert.StrToDateTime((row["DateTime"]).ToString(), DateTime.Now.ToString());
+                    DateTime dt = Shove._Convert.StrToDateTime((row["DateTime"]).ToString(), DateTime.Now.ToString());
 
                     row["Year"] = dt.Year;
                     row["Month"] = dt.Month;
                     row["Day"] = dt.Day;
 
-                    row["SumActualPrice"] = Math.Round(Sytaza._Convert.StrToDouble(row["SumActualPrice"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
+                    row["SumActualPrice"] = Math.Round(Shove._Convert.StrToDouble(row["SumActualPrice"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
                     if (!string.IsNullOrEmpty(row["Id"].ToString()))
                     {
                         DataTable dtTemp = Data.Open("T_Products", new Factory.FieldCollect(new string[] { "Unit", "Price", "AliaName" }), "Id=" + row["Id"].ToString(), "", 0, 0);
@@ -744,7 +744,7 @@ namespace SolteVex.Site.Business
                     return 0;
                 }
 
-                return Sytaza._Convert.StrToLong(daOrders.Rows[0]["RowCount"].ToString(), 0);
+                return Shove._Convert.StrToLong(daOrders.Rows[0]["RowCount"].ToString(), 0);
             }
             #endregion
 
@@ -765,7 +765,7 @@ namespace SolteVex.Site.Business
 
                 string[] strArray = condition.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 condition = strArray.Length > 0 && strArray[0] != null ? "a." + strArray[0] : string.Empty;
-                int level = strArray.Length > 1 ? Sytaza._Convert.StrToInt(strArray[1], 1) : 1;
+                int level = strArray.Length > 1 ? Shove._Convert.StrToInt(strArray[1], 1) : 1;
 
                 try
                 {
@@ -870,7 +870,7 @@ namespace SolteVex.Site.Business
                     return null;
                 }
 
-                daOrders = this.AddProductLevelType(daOrders, Sytaza._Convert.StrToInt(level.ToString(), 1), out erMsg);
+                daOrders = this.AddProductLevelType(daOrders, Shove._Convert.StrToInt(level.ToString(), 1), out erMsg);
 
                 daOrders.Columns.Add("Year", typeof(int));
                 daOrders.Columns.Add("Month", typeof(int));
@@ -880,13 +880,13 @@ namespace SolteVex.Site.Business
 
                 foreach (DataRow row in daOrders.Rows)
                 {
-                    DateTime dt = Sytaza._Convert.StrToDateTime(row["DateTime"].ToString(), DateTime.Now.ToString());
+                    DateTime dt = Shove._Convert.StrToDateTime(row["DateTime"].ToString(), DateTime.Now.ToString());
 
                     row["Year"] = dt.Year;
                     row["Month"] = dt.Month;
                     row["Day"] = dt.Day;
 
-                    row["SumActualPrice"] = Math.Round(Sytaza._Convert.StrToDouble(row["SumActualPrice"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
+                    row["SumActualPrice"] = Math.Round(Shove._Convert.StrToDouble(row["SumActualPrice"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
 
                     if (!string.IsNullOrEmpty(row["Id"].ToString()))
                     {

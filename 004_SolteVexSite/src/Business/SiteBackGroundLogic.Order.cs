@@ -1,9 +1,8 @@
 using System;
 using System.Data;
 using System.Web;
-using Sytaza;
-using Sytaza.Database;
-using Sytaza.DatabaseFactory;
+using Shove;
+using Shove.DatabaseFactory;
 
 using SiteFrontBaseLogic = SolteVex.Site.Business.SiteFrontBaseLogic;
 

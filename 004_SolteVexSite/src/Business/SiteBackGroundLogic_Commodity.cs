@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Data;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using Shove;
 

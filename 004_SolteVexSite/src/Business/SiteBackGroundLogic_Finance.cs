@@ -1,10 +1,9 @@
 using System;
 using System.Linq;
 using System.Data;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using Shove;
-using SolteVex.Site.Business.OnlinePayLogic.PayLogic;
+using static SolteVex.Site.Business.OnlinePayLogic.PayLogic;
 
 namespace SolteVex.Site.Business
 {

@@ -6,11 +6,9 @@ using System.Security.Cryptography;
 using System.Collections.Generic;
 
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Log;
 using Enyim.Caching;
-using Enyim.Caching.Configuration;
 
 /// <summary>
 /// Site前台基础类

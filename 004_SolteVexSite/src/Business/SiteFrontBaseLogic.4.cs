@@ -4,20 +4,15 @@ using System.Web;
 using System.Web.Services;
 using Shove;
 using Shove._Web;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site;
 using SolteVex.Site.Log;
-using SolteVex.Site.Default;
 using SolteVex.Site.Business;
 using System.Drawing.Imaging;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Security.Cryptography;
-using JdSoft.Apns.Notifications;
-using JdSoft.Apns.Notifications.Push;
 using System.IO;
-using Shove.Web.UI;
 using System.Web.SessionState;
 
 namespace SolteVex.Site.Business

@@ -4,8 +4,6 @@ using System.Security.Cryptography;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.Security;
-using Shove.Database;
-using Shove.Cache;
 using Shove;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Log;

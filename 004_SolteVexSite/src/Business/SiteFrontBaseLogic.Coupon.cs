@@ -1,9 +1,7 @@
 using System;
 using System.Data;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
-using Shove.Security;
 
 namespace SolteVex.Site.Business
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Web;
 using Shove;
 using Shove._Web;
-using Shove.Database;
 using Shove.DatabaseFactory;
 
 namespace SolteVex.Site.Business

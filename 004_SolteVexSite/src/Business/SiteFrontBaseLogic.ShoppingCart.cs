@@ -3,9 +3,7 @@ using System.IO;
 using System.Data;
 using System.Web;
 using Shove;
-using Shove.Database;
 using Shove._Web;
-using Shove._Text;
 using SolteVex.Site.Log;
 
 namespace SolteVex.Site.Business {

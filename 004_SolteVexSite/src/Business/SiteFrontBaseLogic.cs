@@ -4,7 +4,6 @@ using System.Web;
 using Shove;
 using Shove.DatabaseFactory;
 using Enyim.Caching;
-using JdSoft.Apns.Notifications;
 
 namespace SolteVex.Site.Business
 {

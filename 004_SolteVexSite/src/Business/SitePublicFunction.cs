@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Web;
 using System.Web.UI;
-using Shove.Database;
 using System.Data;
 using SolteVex.Site.Log;
 using System.Xml;
@@ -20,7 +19,6 @@ using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service;
 using System.Security.Cryptography;
-using SolteVex.Site.Business.SMS;
 
 
 namespace SolteVex.Site.Business

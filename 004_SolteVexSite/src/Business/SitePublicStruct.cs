@@ -1,25 +1,16 @@
 namespace SolteVex.Site.Business
 {
     using SolteVex.Site.Cache;
-    using SolteVex.Site.Cache.Memcached;
     using SolteVex.Site.Business.Navigate.Base;
-    using SolteVex.Site.Business.Plugins;
     using SolteVex.Site.Business.Query;
     using SolteVex.Site.Business.Navigate;
     using SolteVex.Site.Business.Navigate.AdminRule;
-    using SolteVex.Site.Business.Navigate.Tag;
     using SolteVex.Site.Log;
     using SolteVex.Site.Log.RuntimeLog;
-    using SolteVex.Site.Security;
     using SolteVex.Site.Service.Base;
-    using SolteVex.Service.MobilePhone;
-    using SolteVex.Service.MobilePhoneMessage;
     using Enyim.Caching;
-    using JdSoft.Apns.Notifications;
     using Shove;
-    using Shove.Database;
     using Shove.DatabaseFactory;
-    using Shove.DatabaseFactory.Factory;
     using System;
     using System.Drawing.Imaging;
     using System.Security.Cryptography;

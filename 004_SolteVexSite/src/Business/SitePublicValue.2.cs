@@ -3,7 +3,7 @@ using System.Web;
 using System.Data;
 using System.Web.UI;
 using System.Web.Caching;
-using Sytaza;
+using Shove;
 using SolteVex.Site.Business.Others;
 using SolteVex.Site.Log;
 
@@ -278,7 +278,7 @@ namespace SolteVex.Site.Business
             {
                 // The tag is used as the column name and the number is joined straight into the
                 // filter.
-                _Data = _DBAssi.Factory.Open("F8_Language", new Sytaza.DatabaseFactory.Factory.FieldCollect(_LanguageKey), "Number=" + number, "", 0, 0);
+                _Data = _DBAssi.Factory.Open("F8_Language", new Shove.DatabaseFactory.Factory.FieldCollect(_LanguageKey), "Number=" + number, "", 0, 0);
             }
             catch (Exception exp)
             {

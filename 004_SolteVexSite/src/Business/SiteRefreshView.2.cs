@@ -6,7 +6,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using MySql.Data.MySqlClient;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business.Navigate.Update;
 
 namespace SolteVex.Site.Business

@@ -7,18 +7,13 @@ using System.Xml.Xsl;
 using System.Xml;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Navigate.RuleField;
 using SolteVex.Site.Business.Navigate.Field;
-using SolteVex.Site.Business.Navigate.Query;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
-using SolteVex.Server.Factory;
-using SolteVex.Site.Rule.Public;
 using SolteVex.Business;
 using System.Text.RegularExpressions;
-using SolteVex.Site.Business.Navigate.Type.Temp;
 using DataHelper;
 using System.IO;
 

@@ -1,8 +1,8 @@
 using System;
 using System.Data;
 using System.Web;
-using Sytaza;
-using Sytaza.DatabaseFactory;
+using Shove;
+using Shove.DatabaseFactory;
 
 namespace SolteVex.Site.Business
 {
@@ -14,13 +14,13 @@ namespace SolteVex.Site.Business
 
         public partial class User
         {
-            private Sytaza.DatabaseFactory.Factory _factory;
+            private Shove.DatabaseFactory.Factory _factory;
             private bool _isOpenTransaction;
             public User()
             {
             }
 
-            public User(Sytaza.DatabaseFactory.Factory factory, bool isOpenTransaction)
+            public User(Shove.DatabaseFactory.Factory factory, bool isOpenTransaction)
             {
                 _factory = factory;
                 if (_factory == null)
@@ -336,10 +336,10 @@ namespace SolteVex.Site.Business
                 if (!isHavePassword)
                 {
                     fields.Add("Password");
-                    values.Add(Sytaza._Security.Encrypt.MD5(password + SitePublicFunction.PublicKey));
+                    values.Add(Shove._Security.Encrypt.MD5(password + SitePublicFunction.PublicKey));
                 }
 
-                Factory factory = Sytaza.DatabaseFactory.FactoryTranscation.OpenConnection(this._factory, true);
+                Factory factory = Shove.DatabaseFactory.FactoryTranscation.OpenConnection(this._factory, true);
                 SiteFrontBaseLogic.User transUser = new SiteFrontBaseLogic.User(factory, true);
                 System.Data.DataTable dt = null;
 
@@ -350,7 +350,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Name='" + userName.Replace("'", "''") + "'", out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10003);
                         return -1001;
                     }
@@ -361,7 +361,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Email='" + email.Replace("'", "''") + "'", out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10004);
                         return -1002;
                     }
@@ -372,7 +372,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Mobile='" + mobile.Replace("'", "''") + "'", out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10005);
                         return -1003;
                     }
@@ -383,7 +383,7 @@ namespace SolteVex.Site.Business
                     dt = factory.Open("T_UserGroup", new Factory.FieldCollect("Id"), "[Default]=1", "", 0, 0);
                     if (dt == null || dt.Rows.Count == 0)
                     {
-                        Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10006);
                         return -1005;
                     }
@@ -407,7 +407,7 @@ namespace SolteVex.Site.Business
 
                 if (!(new APISync.User(factory, true)).UserRegister(userName, password, email, HttpContext.Current.Request.UserHostAddress, out erMsg))
                 {
-                    Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                    Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                     erMsg = SitePublicFunction.BuildReturnMsg(10007);
                     return -1;
                 }
@@ -420,7 +420,7 @@ namespace SolteVex.Site.Business
 
                     if (userId <= 0)
                     {
-                        Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10007);
                         return -1;
                     }
@@ -429,14 +429,14 @@ namespace SolteVex.Site.Business
                         new Factory.FieldCollect("UserId", "GroupId"),
                         new Factory.FieldValueCollect(userId, userGroupId)) < 0)
                     {
-                        Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10008);
                         return -1;
                     }
                 }
                 catch (Exception e)
                 {
-                    Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                    Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                     erMsg = e.ToString();
                     SitePublicFunction.RecordError(e);
                     return -1;
@@ -451,11 +451,11 @@ namespace SolteVex.Site.Business
 
                     try
                     {
-                        cpsType = Sytaza._Security.Encrypt.DecryptSES(cpsType, SitePublicFunction.m_Key, "utf-8");
+                        cpsType = Shove._Security.Encrypt.DecryptSES(cpsType, SitePublicFunction.m_Key, "utf-8");
                     }
                     catch (Exception e)
                     {
-                        Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, false);
+                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, false);
                         erMsg = SitePublicFunction.BuildReturnMsg(80001);
                         SitePublicFunction.RecordError(e);
                         return -1004;
@@ -471,7 +471,7 @@ namespace SolteVex.Site.Business
                             cpsReferIP,
                             out erMsg))
                         {
-                            Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                            Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                             return -1;
                         }
                     }
@@ -484,13 +484,13 @@ namespace SolteVex.Site.Business
                             cpsReferIP,
                             out erMsg))
                         {
-                            Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                            Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                             return -1;
                         }
                     }
                 }
 
-                Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, false, true);
+                Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, false, true);
 
                 //处理注册后短信邮件提醒
                 string msg = string.Empty;
@@ -639,7 +639,7 @@ namespace SolteVex.Site.Business
             /// <param name="values">值</param>
             /// <param name="erMsg">错误信息</param>
             /// <returns>操作结果</returns>
-            public virtual bool Add(Sytaza.DatabaseFactory.Factory.FieldCollect fields, Sytaza.DatabaseFactory.Factory.FieldValueCollect values, out string erMsg)
+            public virtual bool Add(Shove.DatabaseFactory.Factory.FieldCollect fields, Shove.DatabaseFactory.Factory.FieldValueCollect values, out string erMsg)
             {
                 erMsg = string.Empty;
 
@@ -774,7 +774,7 @@ namespace SolteVex.Site.Business
             {
                 erMsg = string.Empty;
 
-                Sytaza.DatabaseFactory.Factory factory = Sytaza.DatabaseFactory.FactoryTranscation.OpenConnection(this._factory, true);
+                Shove.DatabaseFactory.Factory factory = Shove.DatabaseFactory.FactoryTranscation.OpenConnection(this._factory, true);
 
                 long res = -1;
                 try
@@ -853,7 +853,7 @@ namespace SolteVex.Site.Business
                     }
                 }
 
-                Factory factory = Sytaza.DatabaseFactory.FactoryTranscation.OpenConnection(this._factory, true);
+                Factory factory = Shove.DatabaseFactory.FactoryTranscation.OpenConnection(this._factory, true);
                 SiteFrontBaseLogic.User transUser = new SiteFrontBaseLogic.User(factory, true);
 
                 if (!string.IsNullOrEmpty(userName))
@@ -861,7 +861,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Name='" + userName.Replace("'", "''") + "' and Id != " + userId, out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10003);
                         return false;
                     }
@@ -872,7 +872,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Email='" + email.Replace("'", "''") + "' and Id != " + userId, out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10004);
                         return false;
                     }
@@ -883,7 +883,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Mobile='" + mobile.Replace("'", "''") + "' and Id != " + userId, out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10005);
                         return false;
                     }
@@ -896,7 +896,7 @@ namespace SolteVex.Site.Business
                 }
                 catch (Exception e)
                 {
-                    Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                    Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                     erMsg = e.ToString();
                     SitePublicFunction.RecordError(e);
                     return false;
@@ -904,7 +904,7 @@ namespace SolteVex.Site.Business
 
                 if (res < 0)
                 {
-                    Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                    Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                     erMsg = SitePublicFunction.BuildReturnMsg(10015);
                     return false;
                 }
@@ -913,11 +913,11 @@ namespace SolteVex.Site.Business
                 {
                     if (transUser.UpdateUserInGroupByUserId(userId, new Factory.FieldCollect("GroupId"), new Factory.FieldValueCollect(userGroupId), out erMsg) == false)
                     {
-                        Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         return false;
                     }
                 }
-                Sytaza.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, false, true);
+                Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, false, true);
 
                 return true;
             }

@@ -10,7 +10,6 @@ using Shove;
 using SolteVex.Site.Log;
 using SolteVex.Site.Cache.Base;
 using SolteVex.Site.Business;
-using SolteVex.Site.Cache.SiteManage;
 using System.Collections;
 
 namespace SolteVex.Site.Cache

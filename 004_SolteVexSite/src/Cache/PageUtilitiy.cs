@@ -3,7 +3,7 @@ using System.IO;
 using System.Web;
 using System.Text;
 using System.Text.RegularExpressions;
-using Sytaza;
+using Shove;
 using System.IO.Compression;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Others;

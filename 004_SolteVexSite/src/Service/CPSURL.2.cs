@@ -1,11 +1,8 @@
 using System;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
-using Shove.Security;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Cache;
 using System.Data;
 using SolteVex.Site.Service.Base;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Navigate.Members;
 
 namespace SolteVex.Site.Service
 {

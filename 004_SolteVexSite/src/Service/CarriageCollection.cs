@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Shove.Database;
 using Shove.DatabaseFactory.Factory;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business;

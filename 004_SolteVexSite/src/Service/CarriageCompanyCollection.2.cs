@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
-using Shove.Database;
 using Shove.DatabaseFactory.Factory;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Sytaza.DatabaseFactory;
+using Shove.DatabaseFactory;
 using System.Data;
 using SolteVex.Site.Business;
 
@@ -32,8 +32,8 @@ namespace SolteVex.Site.Service
 
             // Fields and values are paired by position. A new column needs its value at the same
             // index in the value list.
-            Sytaza.DatabaseFactory.Factory.FieldCollect fields = new Sytaza.DatabaseFactory.Factory.FieldCollect { "CarriageCompanyId", "CountryId", "ProvinceId", "CityId", "AreaId", "Money", "ContinuedHeavyMoney", "IsCashOnDelivery" };
-            Sytaza.DatabaseFactory.Factory.FieldValueCollect id = new Sytaza.DatabaseFactory.Factory.FieldValueCollect {
+            Shove.DatabaseFactory.Factory.FieldCollect fields = new Shove.DatabaseFactory.Factory.FieldCollect { "CarriageCompanyId", "CountryId", "ProvinceId", "CityId", "AreaId", "Money", "ContinuedHeavyMoney", "IsCashOnDelivery" };
+            Shove.DatabaseFactory.Factory.FieldValueCollect id = new Shove.DatabaseFactory.Factory.FieldValueCollect {
                 t.CarriageCompanyId,
                 t.CountryId,
                 t.ProvinceId,
@@ -80,7 +80,7 @@ namespace SolteVex.Site.Service
             }
             try
             {
-                tb = Factory.Open("F8_CarriageCost", new Sytaza.DatabaseFactory.Factory.FieldCollect(CarriageCost.QueryFields),condition, order, beginIndex, pageSize);               
+                tb = Factory.Open("F8_CarriageCost", new Shove.DatabaseFactory.Factory.FieldCollect(CarriageCost.QueryFields),condition, order, beginIndex, pageSize);               
             }
             catch (System.Exception ex)
             {
@@ -117,13 +117,13 @@ namespace SolteVex.Site.Service
         /// </summary>
         public int Count(string condition)
         {
-            Sytaza.DatabaseFactory.Factory factory = new FactoryManager().factory;
+            Shove.DatabaseFactory.Factory factory = new FactoryManager().factory;
 
             DataTable tb = null;
 
             try
             {
-                tb = factory.Open("F8_CarriageCost", new Sytaza.DatabaseFactory.Factory.FieldCollect("count(1) as [RowCount]"), condition, "", 0, 0);
+                tb = factory.Open("F8_CarriageCost", new Shove.DatabaseFactory.Factory.FieldCollect("count(1) as [RowCount]"), condition, "", 0, 0);
             }
             catch (System.Exception ex)
             {
@@ -137,7 +137,7 @@ namespace SolteVex.Site.Service
             {
                 // Reads the count from the RowCount alias set in the field list above. An
                 // unparseable value gives 0.
-                count = Sytaza._Convert.StrToInt(tb.Rows[0]["RowCount"].ToString(), 0);
+                count = Shove._Convert.StrToInt(tb.Rows[0]["RowCount"].ToString(), 0);
             }
             return count;
         }

@@ -3,10 +3,8 @@ using System.Data;
 using System.Collections.Generic;
 
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Station;
 using SolteVex.Site.Cache;
 
 namespace SolteVex.Site.Service

@@ -5,12 +5,7 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
 using Shove;
-using Shove.Web;
-using Shove.Database;
 using Shove.DatabaseFactory;
-using SolteVex.Site.Service.Service06001;
-using SolteVex.Site.Service.Service006;
-using SolteVex.Site.StaticCatch;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 

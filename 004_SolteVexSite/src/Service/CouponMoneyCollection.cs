@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 
 using SolteVex.Site.Business;

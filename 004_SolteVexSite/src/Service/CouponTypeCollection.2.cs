@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
-using Shove.Security;
 namespace SolteVex.Site.Service
 {
     /// <summary>

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Data;
-using Sytaza;
+using Shove;
 using System.Data.SqlClient;
-using SolteVex.Site.Business.Subject.Product;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Subject.HtmlGenerate;
 using SolteVex.Site.Cache;
-using Sytaza.DatabaseFactory;
+using Shove.DatabaseFactory;
 
 namespace SolteVex.Site.Service
 {
@@ -46,7 +44,7 @@ namespace SolteVex.Site.Service
             }
             try
             {
-                rtnDt = Factory.Open("F8_CouponTypes", new Sytaza.DatabaseFactory.Factory.FieldCollect("Id"), condition, string.Empty, beginIndex, pageSize);
+                rtnDt = Factory.Open("F8_CouponTypes", new Shove.DatabaseFactory.Factory.FieldCollect("Id"), condition, string.Empty, beginIndex, pageSize);
             }
             catch (Exception ex)
             {
@@ -68,7 +66,7 @@ namespace SolteVex.Site.Service
             long[] pids = new Int64[rtnDt.Rows.Count];
             foreach (DataRow dr in rtnDt.Rows)
             {
-                pids[count++] = Sytaza._Convert.StrToLong(dr["Id"].ToString(), 0);
+                pids[count++] = Shove._Convert.StrToLong(dr["Id"].ToString(), 0);
             }
             rtnDt.Dispose();
 
@@ -144,7 +142,7 @@ namespace SolteVex.Site.Service
         /// <summary>
         /// 根据条件更新数据.
         /// </summary>
-        public bool Update(Sytaza.DatabaseFactory.Factory.FieldCollect fields, Sytaza.DatabaseFactory.Factory.FieldValueCollect values, string condition, out string erMsg)
+        public bool Update(Shove.DatabaseFactory.Factory.FieldCollect fields, Shove.DatabaseFactory.Factory.FieldValueCollect values, string condition, out string erMsg)
         {
             erMsg = string.Empty;
             return false;

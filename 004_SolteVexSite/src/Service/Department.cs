@@ -7,11 +7,9 @@ using Shove;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Service;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.Base.ObjectIsolated;
 
 using Shove.DatabaseFactory;
 using Shove.DatabaseFactory.Factory;
-using Shove.Database;
 
 namespace SolteVex.Site.Service
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.Caching;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;

@@ -3,8 +3,6 @@ namespace SolteVex.Site.Service
 	using System;
 	using System.Data;
 	using Shove;
-	using Shove.Database;
-	using Shove.DatabaseFactory.DataAccess;
 	using Shove.DatabaseFactory;
 	using SolteVex.Site.Business;
 	using System.Text;

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
-using Sytaza;
-using SolteVex.Site.Business.Subject.HtmlGenerate;
+using Shove;
 using SolteVex.Site.Business;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
@@ -259,7 +258,7 @@ namespace SolteVex.Site.Service
             DataTable rtnDt = null;
             try
             {
-                rtnDt = Factory.Open(this.TableName, new Sytaza.DatabaseFactory.Factory.FieldCollect(QueryFields), "Id=" + id, string.Empty, 0, 0);
+                rtnDt = Factory.Open(this.TableName, new Shove.DatabaseFactory.Factory.FieldCollect(QueryFields), "Id=" + id, string.Empty, 0, 0);
             }
             catch (Exception ex)
             {
@@ -295,10 +294,10 @@ namespace SolteVex.Site.Service
                 return;
             }
 
-            this.ID = Sytaza._Convert.StrToLong(rowInfo["Id"].ToString(), 0);
+            this.ID = Shove._Convert.StrToLong(rowInfo["Id"].ToString(), 0);
             _Content = rowInfo["Content"].ToString();
             // An unparseable SendTime falls back to the current time.
-            _CreateTime = Sytaza._Convert.StrToDateTime(rowInfo["SendTime"].ToString(), System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            _CreateTime = Shove._Convert.StrToDateTime(rowInfo["SendTime"].ToString(), System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             _Title = rowInfo["Title"].ToString();
 
             // Group ids take precedence over ReceiveUser. Group letters get ToType 2 with To
@@ -316,7 +315,7 @@ namespace SolteVex.Site.Service
             {
                 if (rowInfo["ReceiveUser"].ToString() == "system")
                 {
-                    _From = Sytaza._Convert.StrToLong(rowInfo["SenderId"].ToString(), -1);
+                    _From = Shove._Convert.StrToLong(rowInfo["SenderId"].ToString(), -1);
                     this._To = "0";
                     this._ToType = 3;
                 }
@@ -329,7 +328,7 @@ namespace SolteVex.Site.Service
             }
 
             // An unparseable IsSystem value counts as false.
-            this._IsSystem = Sytaza._Convert.StrToBool(rowInfo["IsSystem"].ToString(), false);
+            this._IsSystem = Shove._Convert.StrToBool(rowInfo["IsSystem"].ToString(), false);
 
             this._FromName = rowInfo["Sender"].ToString();
         }

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using System.Data;
 
 namespace SolteVex.Site.Service

@@ -6,7 +6,6 @@ using System.Xml.Linq;
 
 using Shove;
 using Shove._Web;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using Shove.DatabaseFactory.Factory;
 

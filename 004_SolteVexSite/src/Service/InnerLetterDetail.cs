@@ -2,7 +2,6 @@ using System;
 using System.Data;
 
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using Shove.DatabaseFactory.Factory;
 

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Data;
-using Sytaza;
-using Sytaza.ICBC;
-using Sytaza.Web.UI;
+using Shove;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Subject.HtmlGenerate;
-using Sytaza.DatabaseFactory;
+using Shove.DatabaseFactory;
 
 namespace SolteVex.Site.Service
 {
@@ -65,8 +62,8 @@ namespace SolteVex.Site.Service
                 return null;
             }
 
-            Sytaza.DatabaseFactory.Factory.FieldCollect fields = new Sytaza.DatabaseFactory.Factory.FieldCollect { "DateTime", "Content", "TitleId", "UserId" };
-            Sytaza.DatabaseFactory.Factory.FieldValueCollect valus = new Sytaza.DatabaseFactory.Factory.FieldValueCollect
+            Shove.DatabaseFactory.Factory.FieldCollect fields = new Shove.DatabaseFactory.Factory.FieldCollect { "DateTime", "Content", "TitleId", "UserId" };
+            Shove.DatabaseFactory.Factory.FieldValueCollect valus = new Shove.DatabaseFactory.Factory.FieldValueCollect
             {
                 SitePublicFunction.FormatDateTimeToString(t.DateTime),
                 t.ReplyContent, 
@@ -158,7 +155,7 @@ namespace SolteVex.Site.Service
             {
                 rtnDt = Factory.Open(
                 "F8_InnerReplyLetter",
-                new Sytaza.DatabaseFactory.Factory.FieldCollect(InnerLetterDetail.QueryFields),
+                new Shove.DatabaseFactory.Factory.FieldCollect(InnerLetterDetail.QueryFields),
                 condition, order, beginIndex, pageSize);
             }
             catch (Exception ex)
@@ -208,7 +205,7 @@ namespace SolteVex.Site.Service
             }
             try
             {
-                rtnDt = Factory.Open("F8_InnerReplyLetter", new Sytaza.DatabaseFactory.Factory.FieldCollect(InnerLetterDetail.QueryFields), condition, order, beginIndex, pageSize);
+                rtnDt = Factory.Open("F8_InnerReplyLetter", new Shove.DatabaseFactory.Factory.FieldCollect(InnerLetterDetail.QueryFields), condition, order, beginIndex, pageSize);
             }
             catch (Exception ex)
             {
@@ -225,7 +222,7 @@ namespace SolteVex.Site.Service
         /// <summary>
         /// 根据条件更新数据.
         /// </summary>
-        public bool Update(Sytaza.DatabaseFactory.Factory.FieldCollect fields, Sytaza.DatabaseFactory.Factory.FieldValueCollect values, string condition, out string erMsg)
+        public bool Update(Shove.DatabaseFactory.Factory.FieldCollect fields, Shove.DatabaseFactory.Factory.FieldValueCollect values, string condition, out string erMsg)
         {
             erMsg = string.Empty;
 

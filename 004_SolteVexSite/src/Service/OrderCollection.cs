@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Sytaza;
-using Sytaza.DatabaseFactory.Factory;
+using Shove;
+using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
 
 namespace SolteVex.Site.Service
@@ -645,7 +645,7 @@ namespace SolteVex.Site.Service
                     dtTemp = this.Factory.Open("F8_Orders", new FieldCollect("count(*) as sumNumber", "sum(ActualTotalMoney) AS sumMoney"), strCycleWhere, string.Empty, 0, 0);
                     if (dtTemp != null && dtTemp.Rows.Count > 0)
                     {
-                        newRow["DealNumber"] = Sytaza._Convert.StrToInt(dtTemp.Rows[0]["sumNumber"].ToString(), 0);
+                        newRow["DealNumber"] = Shove._Convert.StrToInt(dtTemp.Rows[0]["sumNumber"].ToString(), 0);
                         newRow["DealMoney"] = (string.IsNullOrEmpty(dtTemp.Rows[0]["sumMoney"].ToString()) ? "0" : dtTemp.Rows[0]["sumMoney"].ToString());
                     }
                     else
@@ -658,7 +658,7 @@ namespace SolteVex.Site.Service
                     dtTemp = this.Factory.Open("F8_OrderDetails", new FieldCollect("sum(Quantity) as sumNumber"), "OrderId IN (SELECT Id FROM F8_Orders WHERE " + strCycleWhere + ")", string.Empty, 0, 0);
                     if (dtTemp != null && dtTemp.Rows.Count > 0)
                     {
-                        newRow["DealPN"] = Sytaza._Convert.StrToInt(dtTemp.Rows[0]["sumNumber"].ToString(), 0);
+                        newRow["DealPN"] = Shove._Convert.StrToInt(dtTemp.Rows[0]["sumNumber"].ToString(), 0);
                     }
                     else
                     {
@@ -672,7 +672,7 @@ namespace SolteVex.Site.Service
                                             ) AS A", new FieldCollect("count(*) as sumNumber"), "", string.Empty, 0, 0);
                     if (dtTemp != null && dtTemp.Rows.Count > 0)
                     {
-                        newRow["DealUN"] = Sytaza._Convert.StrToInt(dtTemp.Rows[0]["sumNumber"].ToString(), 0);
+                        newRow["DealUN"] = Shove._Convert.StrToInt(dtTemp.Rows[0]["sumNumber"].ToString(), 0);
                     }
                     else
                     {
@@ -683,7 +683,7 @@ namespace SolteVex.Site.Service
                     dtTemp = this.Factory.Open("F8_ReturnOrder", new FieldCollect("count(1) as returnNumber"), strCycleWhere, string.Empty, 0, 0);
                     if (dtTemp != null && dtTemp.Rows.Count > 0)
                     {
-                        newRow["RefundOrder"] = Sytaza._Convert.StrToInt(dtTemp.Rows[0]["returnNumber"].ToString(), 0);
+                        newRow["RefundOrder"] = Shove._Convert.StrToInt(dtTemp.Rows[0]["returnNumber"].ToString(), 0);
                     }
                     else
                     {
@@ -735,7 +735,7 @@ namespace SolteVex.Site.Service
             this.CloseFactory(false);
 
             if (dt.Rows == null || dt.Rows.Count == 0) return 0;
-            return Sytaza._Convert.StrToInt(dt.Rows[0][0].ToString(), 0);
+            return Shove._Convert.StrToInt(dt.Rows[0][0].ToString(), 0);
         }
 
         public int BCount(string condition)
@@ -760,7 +760,7 @@ namespace SolteVex.Site.Service
             this.CloseFactory(false);
 
             if (dt.Rows == null || dt.Rows.Count == 0) return 0;
-            return Sytaza._Convert.StrToInt(dt.Rows[0][0].ToString(), 0);
+            return Shove._Convert.StrToInt(dt.Rows[0][0].ToString(), 0);
         }
 
         /// <summary>
@@ -941,7 +941,7 @@ namespace SolteVex.Site.Service
                 {
                     newRow = returnData.NewRow();
                     newRow["Xaxis"] = dt.Rows[i]["DateTime"].ToString().Replace("-", "/"); //DateTime内容格式为：年，年/月
-                    newRow["Yaxis"] = Sytaza._Convert.StrToDouble(dt.Rows[i]["YaxisField"].ToString(), 0.00);
+                    newRow["Yaxis"] = Shove._Convert.StrToDouble(dt.Rows[i]["YaxisField"].ToString(), 0.00);
                     returnData.Rows.Add(newRow);
                     returnData.AcceptChanges();
                 }

@@ -4,7 +4,6 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Cache.CachePage;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.Generic;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using Shove;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Service.Base;
 using Shove._Web;
 /// <summary>

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.MessageClient;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.Management;
 using System.Web;
 
 namespace SolteVex.Site.Service

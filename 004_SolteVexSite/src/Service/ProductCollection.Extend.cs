@@ -7,22 +7,12 @@ using System.Text;
 using System.Web;
 
 using Shove;
-using Shove.Cache;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using Shove.DatabaseFactory.Factory;
-using Shove.Expression;
-using Shove.Factory;
 
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Messages;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Query;
-using SolteVex.Site.Business.Navigate.Proxy;
-using SolteVex.Site.Business.Promotion;
-using SolteVex.Site.Business.Promotion.Query;
-using SolteVex.Site.Business.Promotion.Navigate.Proxy;
-using SolteVex.Site.Business.Shopping.Navigate.Proxy;
 using SolteVex.Site.Cache;
 
 using SolteVex.Site.Service.Base;

@@ -4,7 +4,7 @@ namespace SolteVex.Site.Service
     using SolteVex.Site.Business;
     using SolteVex.Site.Business.Navigate.Base;
     using SolteVex.Site.Business.Query;
-    using SolteVex.Site.Business.SiteBackGroundLogic;
+    using static SolteVex.Site.Business.SiteBackGroundLogic;
     using SolteVex.Site.Cache;
     using System;
     using System.Collections.Generic;

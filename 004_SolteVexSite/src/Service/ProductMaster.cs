@@ -1,6 +1,5 @@
 using System.Data;
 
-using Shove.Database;
 using SolteVex.Site.Service.Base;
 
 namespace SolteVex.Site.Service

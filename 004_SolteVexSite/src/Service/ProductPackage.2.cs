@@ -4,7 +4,6 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.Generic;
 using System;
 using System.Data;
 using System.Web;

@@ -1,5 +1,4 @@
 using System;
-using Shove.Database;
 using System.Data;
 using SolteVex.Site.Business;
 using SolteVex.Site.Cache;

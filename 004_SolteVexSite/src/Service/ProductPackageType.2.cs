@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Web;
 using System.Data;
 using System.Text;
-using Sytaza;
-using Sytaza.Database;
+using Shove;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
-using Sytaza.DatabaseFactory;
-using FieldCollect = Sytaza.DatabaseFactory.Factory.FieldCollect;
-using FieldValueCollect = Sytaza.DatabaseFactory.Factory.FieldValueCollect;
+using Shove.DatabaseFactory;
+using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
+using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 
 namespace SolteVex.Site.Service
 {

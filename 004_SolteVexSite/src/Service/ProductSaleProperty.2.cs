@@ -1,11 +1,9 @@
 using Shove;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Static;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.Generic;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
-using Sytaza;
-using Sytaza.DatabaseFactory;
+using Shove;
+using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log;
-using FieldCollect = Sytaza.DatabaseFactory.Factory.FieldCollect;
-using FieldValueCollect = Sytaza.DatabaseFactory.Factory.FieldValueCollect;
+using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
+using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 
 namespace SolteVex.Site.Service
 {
@@ -176,15 +176,15 @@ namespace SolteVex.Site.Service
                 ID = -1;
                 return;
             }
-            ID = Sytaza._Convert.StrToLong(rowInfo["Id"].ToString(), 0);
-            MasterId = Sytaza._Convert.StrToLong(rowInfo["MasterId"].ToString(), 0);
-            PropertyId = Sytaza._Convert.StrToLong(rowInfo["PropertyId"].ToString(), 0);
-            ParentPropertyId = Sytaza._Convert.StrToLong(rowInfo["ParentPropertyId"].ToString(), 0);
-            ParentId = Sytaza._Convert.StrToLong(rowInfo["ParentId"].ToString(), 0);
+            ID = Shove._Convert.StrToLong(rowInfo["Id"].ToString(), 0);
+            MasterId = Shove._Convert.StrToLong(rowInfo["MasterId"].ToString(), 0);
+            PropertyId = Shove._Convert.StrToLong(rowInfo["PropertyId"].ToString(), 0);
+            ParentPropertyId = Shove._Convert.StrToLong(rowInfo["ParentPropertyId"].ToString(), 0);
+            ParentId = Shove._Convert.StrToLong(rowInfo["ParentId"].ToString(), 0);
             PropertyLabel = rowInfo["PropertyLabel"].ToString();
             Name = rowInfo["Name"].ToString();
             PropertyImage = rowInfo["PropertyImage"].ToString();
-            ProductId = Sytaza._Convert.StrToLong(rowInfo["ProductId"].ToString(), 0);
+            ProductId = Shove._Convert.StrToLong(rowInfo["ProductId"].ToString(), 0);
         }
 
         /// <summary>

@@ -2,13 +2,13 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Text;
-using Sytaza;
+using Shove;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business;
-using FieldCollect = Sytaza.DatabaseFactory.Factory.FieldCollect;
-using FieldValueCollect = Sytaza.DatabaseFactory.Factory.FieldValueCollect;
+using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
+using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 
 namespace SolteVex.Site.Service
 {

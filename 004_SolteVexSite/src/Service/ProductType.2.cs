@@ -4,8 +4,6 @@ using System.Data;
 using System.Web;
 
 using Shove;
-using Shove.Database;
-using Shove.DataStructure;
 
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
@@ -13,7 +11,7 @@ using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;

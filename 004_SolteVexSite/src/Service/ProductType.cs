@@ -4,12 +4,10 @@ using System.Data;
 using System.Web;
 using System.Linq;
 using Shove;
-using Shove.Web.UI;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Query;
-using SolteVex.Site.Data;
 using SolteVex.Site.Cache;
 
 namespace SolteVex.Site.Service

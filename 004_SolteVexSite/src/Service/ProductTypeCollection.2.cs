@@ -4,13 +4,12 @@ using System.Text;
 using System;
 
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Service.Base;
 
 namespace SolteVex.Site.Service

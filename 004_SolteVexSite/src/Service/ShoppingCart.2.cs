@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Collections.Generic;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using Shove._Web;
 using SolteVex.Site.Cache;

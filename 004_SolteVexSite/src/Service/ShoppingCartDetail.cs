@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Shove._Web;
-using Shove.Database;
 using SolteVex.Site.Business;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Service.Base;

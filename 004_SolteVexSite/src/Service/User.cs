@@ -5,8 +5,6 @@ using System.Data;
 using System.IO;
 using System.Web;
 using Shove;
-using Shove.Web.UI;
-using Shove.Collections;
 using SolteVex.Site.Data;
 using SolteVex.Site.Business;
 using System.Threading;

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 
 using SolteVex.Site.Service.Base;
-using ShoveException = Shove.ShoveException;
 using SitePublicFunction = SolteVex.Site.Business.SitePublicFunction;
 using SitePublicEnum = SolteVex.Site.Business.SitePublicEnum;
 using SitePublicSet = SolteVex.Site.Business.SitePublicSet;

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;

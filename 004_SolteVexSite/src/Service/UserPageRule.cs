@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Shove.Database;
 using System.Data;
 using SolteVex.Site.Service.Base;
 using System;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.OnlinePayLogic;
-using SolteVex.Site.Business.OnlinePayLogic.PayLogic;
+using static SolteVex.Site.Business.OnlinePayLogic.PayLogic;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;

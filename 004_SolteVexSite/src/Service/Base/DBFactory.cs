@@ -7,7 +7,6 @@ using SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Business;
 using System.Web;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.RuleEngine.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Cache.Base;
 

@@ -5,10 +5,9 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Data;
 using System.Linq;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Process;
 namespace SolteVex.Site.Service.Base
 {
     /// <summary>

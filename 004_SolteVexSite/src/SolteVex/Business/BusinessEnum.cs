@@ -1,4 +1,3 @@
-using Shove.Database;
 
 namespace SolteVex.Business
 {
