@@ -4,7 +4,7 @@ namespace SolteVex.Site.Business
     using SolteVex.Site.Business.Navigate;
     using SolteVex.Site.Business.Navigate.Base;
     using SolteVex.Site.Business.Navigate.AdminRule;
-    using SolteVex.Site.Log.RuntimeLog;
+    using static SolteVex.Site.Log.RuntimeLog;
     using Shove;
     using System.Web;
     using System.Web.Security;

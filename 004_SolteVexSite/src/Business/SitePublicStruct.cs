@@ -6,7 +6,7 @@ namespace SolteVex.Site.Business
     using SolteVex.Site.Business.Navigate;
     using SolteVex.Site.Business.Navigate.AdminRule;
     using SolteVex.Site.Log;
-    using SolteVex.Site.Log.RuntimeLog;
+    using static SolteVex.Site.Log.RuntimeLog;
     using SolteVex.Site.Service.Base;
     using Enyim.Caching;
     using Shove;

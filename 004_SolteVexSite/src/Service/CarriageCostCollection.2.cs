@@ -4,7 +4,7 @@ using System.Data;
 
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 
 namespace SolteVex.Site.Service
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using Shove;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
 using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Cache;

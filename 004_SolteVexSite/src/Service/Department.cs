@@ -9,7 +9,7 @@ using SolteVex.Site.Business.Service;
 using SolteVex.Site.Service.Base;
 
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 
 namespace SolteVex.Site.Service
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Shove;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
 using static SolteVex.Site.Business.SitePublicEnum;
 using System.Data;

@@ -7,7 +7,7 @@ using System.Xml.Linq;
 using Shove;
 using Shove._Web;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Service;

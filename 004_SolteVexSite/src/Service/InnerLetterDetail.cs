@@ -3,7 +3,7 @@ using System.Data;
 
 using Shove;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;

@@ -8,7 +8,7 @@ using System.Web;
 
 using Shove;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;

@@ -1,9 +1,9 @@
 namespace SolteVex.Site.Service
 {
-    using SolteVex.Site.Log.RuntimeLog;
+    using static SolteVex.Site.Log.RuntimeLog;
     using SolteVex.Site.Service.Base;
     using Shove;
-    using Shove.DatabaseFactory.Factory;
+    using static Shove.DatabaseFactory.Factory;
     using System;
     using System.Collections;
     using System.Collections.Generic;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using Shove;
 using SolteVex.Site.Cache;
-using SolteVex.Site.Log.RuntimeLog;
+using static SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;

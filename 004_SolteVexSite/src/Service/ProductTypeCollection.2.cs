@@ -4,7 +4,7 @@ using System.Text;
 using System;
 
 using Shove;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Business.Navigate.Base;

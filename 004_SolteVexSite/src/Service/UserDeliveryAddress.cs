@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using Shove;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
 /// <summary>
 /// 訂單物流信息 

@@ -1,6 +1,6 @@
 namespace SolteVex.Site.Service
 {
-    using Shove.DatabaseFactory.Factory;
+    using static Shove.DatabaseFactory.Factory;
     using SolteVex.Site.Business;
     using SolteVex.Site.Service.Base;
     using System;

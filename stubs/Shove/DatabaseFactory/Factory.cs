@@ -70,6 +70,11 @@ namespace Shove.DatabaseFactory
         private string Quote(string name)
         {
             name = name.Trim();
+            // count() is the library's short form of count(*).
+            if (name.ToLower() == "count()")
+            {
+                return "count(*)";
+            }
             if (!Regex.IsMatch(name, @"^\w+$"))
             {
                 return name;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using Shove.DatabaseFactory;
 using System.Threading;
-using SolteVex.Site.Log.RuntimeLog;
+using static SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Business;
 using System.Web;
 using SolteVex.Site.Business.Navigate.Base;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using System.Data;
 
 namespace SolteVex.Site.Service.Base

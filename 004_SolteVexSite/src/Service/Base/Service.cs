@@ -6,7 +6,7 @@ using System.Data;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Log.RuntimeLog;
+using static SolteVex.Site.Log.RuntimeLog;
 
 namespace SolteVex.Site.Service.Base
 {
