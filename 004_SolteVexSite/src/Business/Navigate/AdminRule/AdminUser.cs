@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using Shove;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Navigate.User;
 using SolteVex.Site.Log;
 using SolteVex.Site.Cache;
 

@@ -5,10 +5,8 @@ using System.Text;
 
 using Shove.Database;
 using Shove;
-using Shove.IO;
 
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.Model;
 
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;

@@ -5,8 +5,6 @@ using Shove;
 using DataHelper;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Navigate.SEO;
-using SolteVex.Site.Business.Navigate.SEO.SEOFactory;
 using SolteVex.Site.Cache;
 
 namespace SolteVex.Site.Business.Navigate.AdminRule

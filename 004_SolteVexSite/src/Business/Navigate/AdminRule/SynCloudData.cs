@@ -2,7 +2,6 @@ using System;
 using System.Data;
 
 using Shove;
-using Shove.Web;
 
 using SolteVex.Business;
 using SolteVex.Site.Business;

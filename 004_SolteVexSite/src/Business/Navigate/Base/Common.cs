@@ -1,7 +1,6 @@
 using System;
 using Shove;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.Field;
 
 namespace SolteVex.Site.Business.Navigate.Base
@@ -9,7 +8,7 @@ namespace SolteVex.Site.Business.Navigate.Base
     /// <summary>
     /// 基础的常用数据类
     /// </summary>
-    public class Common : Service
+    public class Common : SolteVex.Site.Service.Base.Service
     {
         #region IData的方法
 
@@ -61,12 +60,12 @@ namespace SolteVex.Site.Business.Navigate.Base
         #endregion
 
         /// <summary>
-        /// Always calls the overload with true.
+        /// 常用数据没有自己的数据表，无可更新
         /// </summary>
-        public override bool Update(out string erMsg)
+        public bool Update(out string erMsg)
         {
             erMsg = string.Empty;
-            return Update(true, out erMsg);
+            return false;
         }
     }
 }

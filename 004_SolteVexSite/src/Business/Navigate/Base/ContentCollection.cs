@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business.Navigate;
 
@@ -38,7 +38,7 @@ namespace SolteVex.Site.Business.Navigate.Base
         /// <param name="order">排序方式</param>
         /// <param name="beginIndex">开始索引</param>
         /// <param name="pageSize">一页显示的数量，如果为小于等于0表示获取所有</param>
-        public List<IDataContent> ChildrensByObject(Navigate.SitePublicEnum.DeviceDataType dataType, string condition, string order, int beginIndex, int pageSize)
+        public List<IDataContent> ChildrensByObject(SitePublicEnum.DeviceDataType dataType, string condition, string order, int beginIndex, int pageSize)
         {
             long[] ids = QueryCacheProxy.Create(dataType, TableID, condition, order, beginIndex, pageSize).Result;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Shove.Database;
-using Shove.Cache;
 using Shove;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Public;

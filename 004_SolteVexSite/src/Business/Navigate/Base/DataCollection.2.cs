@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Shove.Database;
 using Shove;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using System.Data.SqlClient;
 using System.Web;
 using System.Diagnostics;

@@ -2,14 +2,14 @@ using System.Collections.Generic;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service.Base;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 
 namespace SolteVex.Site.Business.Navigate.Base
 {
     /// <summary>
     /// 实现数据集接口
     /// </summary>
-    public abstract class DataCollection : Service.Base.DBFactory, IDataCollection
+    public abstract class DataCollection : SolteVex.Site.Service.Base.DBFactory, IDataCollection
     {
         /// <summary>
         /// -1 means no table has been chosen yet; subclasses set TableID in their constructors, as
@@ -24,7 +24,7 @@ namespace SolteVex.Site.Business.Navigate.Base
             get { return _TableID; }
             // Setting TableID also resolves TableName, so the two stay in step as long as
             // TableName is not assigned on its own.
-            set { _TableID = value; TableName = Service.Base.Table.Create(value).Name; }
+            set { _TableID = value; TableName = Table.Create(value).Name; }
         }
         /// <summary>
         /// 表名字
@@ -112,6 +112,14 @@ namespace SolteVex.Site.Business.Navigate.Base
         /// <param name="condition">条件</param>
         /// <param name="erMsg">出错信息</param>
         public abstract bool Remove(string condition, out string erMsg);
+        /// <summary>
+        /// 清空数据
+        /// </summary>
+        /// <param name="erMsg">出错信息</param>
+        public virtual bool Clear(out string erMsg)
+        {
+            return Remove(string.Empty, out erMsg);
+        }
 
         /// <summary>
         /// 更新多条记录采用过滤器只会判断基本条件
@@ -155,15 +163,15 @@ namespace SolteVex.Site.Business.Navigate.Base
         public virtual int Count(string condition)
         {
             // Uses the device of the current visit, cast to DeviceDataType.
-            return Count((Navigate.SitePublicEnum.DeviceDataType)Cache.CachePage.CurrentVisitDevice, condition);
+            return Count((SitePublicEnum.DeviceDataType)Cache.CachePage.CurrentVisitDevice, condition);
         }
         /// <summary>
         /// 返回集合数
         /// </summary>
         /// <param name="condition">查询条件</param>
-        public virtual int Count(Navigate.SitePublicEnum.DeviceDataType deviceType, string condition)
+        public virtual int Count(SitePublicEnum.DeviceDataType deviceType, string condition)
         {
-            List<Service.Base.IService> array = Count(deviceType, condition, null);
+            List<SolteVex.Site.Service.Base.IService> array = Count(deviceType, condition, null);
 
             // With no statistic rows the count is 0; otherwise only the first row's "Count"
             // property is read, so this overload is for counts without grouping.
@@ -176,16 +184,16 @@ namespace SolteVex.Site.Business.Navigate.Base
         /// </summary>
         /// <param name="condition">查询条件</param>
         /// <param name="groupBy">要分组字段</param>
-        public List<Service.Base.IService> Count(string condition, string[] groupBy)
+        public List<SolteVex.Site.Service.Base.IService> Count(string condition, string[] groupBy)
         {
-            return Count((Navigate.SitePublicEnum.DeviceDataType)Cache.CachePage.CurrentVisitDevice, condition, groupBy);
+            return Count((SitePublicEnum.DeviceDataType)Cache.CachePage.CurrentVisitDevice, condition, groupBy);
         }
         /// <summary>
         /// 返回统计集合
         /// </summary>
         /// <param name="condition">查询条件</param>
         /// <param name="groupBy">要分组字段</param>
-        public List<Service.Base.IService> Count(Navigate.SitePublicEnum.DeviceDataType deviceType, string condition, string[] groupBy)
+        public List<SolteVex.Site.Service.Base.IService> Count(SitePublicEnum.DeviceDataType deviceType, string condition, string[] groupBy)
         {
             return QueryCacheProxy.Create(deviceType, TableID, condition, groupBy).RowCount;
         }

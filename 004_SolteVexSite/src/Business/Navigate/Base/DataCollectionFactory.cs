@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using Shove;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Business.Navigate.Public;
 

@@ -4,19 +4,10 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 
-using SolteVex.Site.Business.Web;
-using SolteVex.Site.Business.Apps;
-using SolteVex.Site.Message.Mobile;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Scheme;
-using SolteVex.Site.SiteTable;
 using SolteVex.Site.Business.Query;
-using SolteVex.Site.Business.History;
-using SolteVex.Site.Business.Navigate.Type;
-using SolteVex.Site.Business.Site;
-using SolteVex.Site.Express.BaseTemplate;
 
 namespace SolteVex.Site.Business.Navigate.Base
 {

@@ -5,7 +5,7 @@ using SolteVex.Site.Service.Base;
 using System.Collections.Concurrent;
 using System.Data;
 using Shove;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using System.Reflection;
 using SolteVex.Site.Log;
 namespace SolteVex.Site.Business.Navigate.Base
@@ -131,11 +131,11 @@ namespace SolteVex.Site.Business.Navigate.Base
         /// <summary>
         /// 栏目类型的实例
         /// </summary>
-        public Query.Types.Interface.IDataType Type
+        public IDataType Type
         {
             get
             {
-                return (Query.Types.Interface.IDataType)GetExtendProperty("Type");
+                return (IDataType)GetExtendProperty("Type");
             }
         }
 

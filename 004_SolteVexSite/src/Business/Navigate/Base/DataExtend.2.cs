@@ -1,10 +1,9 @@
 using System;
 using System.Data;
 
-using Sytaza;
-using Sytaza.DatabaseFactory.Factory;
+using Shove;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Query;
-using SolteVex.Site.Data;
 using SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Service.Base;
 

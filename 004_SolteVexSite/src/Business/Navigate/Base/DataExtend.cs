@@ -9,7 +9,7 @@ namespace SolteVex.Site.Business.Navigate.Base
     /// <summary>
     /// 扩展数据基类
     /// </summary>
-    public abstract class DataExtend : Service.Base.Service, IDataExtend
+    public abstract class DataExtend : SolteVex.Site.Service.Base.Service, IDataExtend
     {
         #region 标准属性
         /// <summary>

@@ -1,10 +1,8 @@
 using System;
 using System.Data;
-using Sytaza;
-using Sytaza.DatabaseFactory.Factory;
-using SolteVex.Site.Business.LocalCache;
+using Shove;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Query;
-using SolteVex.Site.Data;
 using SolteVex.Site.Log.RuntimeLog;
 
 namespace SolteVex.Site.Business.Navigate.Base

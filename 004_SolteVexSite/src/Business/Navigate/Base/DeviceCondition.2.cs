@@ -1,6 +1,5 @@
 using System.Web;
 using Shove;
-using Shove.Web;
 using Shove.Database;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;

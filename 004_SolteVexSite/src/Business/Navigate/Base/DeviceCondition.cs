@@ -1,7 +1,6 @@
 using Shove;
 using Shove.Database;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.Navigate.Data;
 using SolteVex.Site.Business.Navigate.Public;
 
 namespace SolteVex.Site.Business.Navigate.Base

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Service.Base;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using CC = SolteVex.Site.Service.Base.ICollection<SolteVex.Site.Business.Navigate.Base.IDataContent>;
 
 namespace SolteVex.Site.Business.Navigate.Base

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Service.Base;
-using Shove.DatabaseFactory.Factory;
 using CC = SolteVex.Site.Service.Base.ICollection<SolteVex.Site.Business.Navigate.Base.IService>;
 
 namespace SolteVex.Site.Business.Navigate.Base

@@ -1,4 +1,3 @@
-using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.AdminRule;
 
 namespace SolteVex.Site.Business.Navigate.Base

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Service.Base;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using CC = SolteVex.Site.Service.Base.ICollection<SolteVex.Site.Business.Navigate.Base.IDataType>;
 
 namespace SolteVex.Site.Business.Navigate.Base
@@ -85,10 +85,10 @@ namespace SolteVex.Site.Business.Navigate.Base
         /// <summary>
         /// Grouped counts; each returned item holds the group values and its count.
         /// </summary>
-        List<Service.Base.IService> Count(string condition,string[] groupBy);
+        List<SolteVex.Site.Service.Base.IService> Count(string condition,string[] groupBy);
         /// <summary>
         /// Grouped counts restricted to one device type.
         /// </summary>
-        List<Service.Base.IService> Count(SitePublicEnum.DeviceDataType deviceType, string condition, string[] groupBy);
+        List<SolteVex.Site.Service.Base.IService> Count(SitePublicEnum.DeviceDataType deviceType, string condition, string[] groupBy);
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Reflection;
 using System.Web;
-using Sytaza;
+using Shove;
 
 namespace SolteVex.Site.Business.Navigate.Base
 {

@@ -62,6 +62,17 @@ namespace SolteVex.Site.Business.Navigate.Base
         public abstract bool Update(out string erMsg);
 
         /// <summary>
+        /// 修改数据
+        /// </summary>
+        /// <param name="isClearCache">是否清除缓存</param>
+        /// <param name="erMsg">错误信息</param>
+        /// <returns>成功返回true失败返回false</returns>
+        public virtual bool Update(bool isClearCache, out string erMsg)
+        {
+            return Update(out erMsg);
+        }
+
+        /// <summary>
         /// 清除缓存
         /// </summary>
         public abstract void ClearCache();

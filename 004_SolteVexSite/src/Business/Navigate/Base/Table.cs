@@ -1,5 +1,5 @@
-using Sytaza;
-using Sytaza.DatabaseFactory.Factory;
+using Shove;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Service.Base;
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ namespace SolteVex.Site.Business.Navigate.Base {
     /// Describes one row of T_Tables. Loaded rows are kept in a static cache keyed by table ID for
     /// the life of the process.
     /// </summary>
-    public class Table : Service {
+    public class Table : SolteVex.Site.Service.Base.Service {
         #region 字段
 
         /// <summary>

@@ -5,7 +5,7 @@ using System.Text;
 using Shove._Web;
 using Shove;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using Shove.Database;
 using System.Data;
 using SolteVex.Site.Service.Base;

@@ -1,9 +1,7 @@
 using System.IO;
 using System.Data;
 using Shove;
-using Shove.IO;
 using Shove.Database;
-using Shove.Web.UI;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Query;

@@ -2,7 +2,6 @@ using System.Data;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;
-using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Query;
 using System.Data.Common;
 using SolteVex.Site.Business.Navigate.Field;

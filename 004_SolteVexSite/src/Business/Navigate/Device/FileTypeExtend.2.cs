@@ -1,12 +1,6 @@
 using System.Data;
 using Shove;
 using Shove.Database;
-using SolteVex.Site.Business.Navigate.Config;
-using SolteVex.Site.Business.Page;
-using SolteVex.Site.Security;
-using SolteVex.Site.Business.Visit;
-using SolteVex.Site.Business.Organization;
-using SolteVex.Site.Security.Authentication;
 
 namespace SolteVex.Site.Business.Navigate.Device
 {

@@ -1,7 +1,6 @@
 using System.Data;
 
-using Sytaza;
-using Sytaza.DatabaseFactory.Factory;
+using Shove;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Log.RuntimeLog;

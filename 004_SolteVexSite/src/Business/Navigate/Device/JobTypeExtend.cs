@@ -1,8 +1,6 @@
 using System.Data;
 
 using Shove;
-using Shove.Databases;
-using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Device;
 using SolteVex.Site.Business.Navigate.Public;

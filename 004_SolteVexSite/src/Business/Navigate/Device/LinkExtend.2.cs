@@ -2,11 +2,6 @@ using System;
 using System.Data;
 using Shove;
 using Shove.Database;
-using SolteVex.Site.Business.Navigate.Model;
-using SolteVex.Site.Business.Page;
-using SolteVex.Site.Business.Visit;
-using SolteVex.Site.Security;
-using SolteVex.Site.Security.Authentication;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;

@@ -3,11 +3,6 @@ using System.Data;
 using System.Web;
 using Shove;
 using Shove.Database;
-using SolteVex.Site.Business.Navigate.Model;
-using SolteVex.Site.Business.Page;
-using SolteVex.Site.Business.Visit;
-using SolteVex.Site.Security;
-using SolteVex.Site.Security.Authentication;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 

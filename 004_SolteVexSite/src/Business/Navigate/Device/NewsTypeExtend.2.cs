@@ -5,7 +5,6 @@ using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Business.Navigate.Public;
 using Shove;
-using Shove.Message;
 using Shove.DatabaseFactory;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;

@@ -1,11 +1,11 @@
 using System;
 using System.Data;
 
-using Sytaza;
-using Sytaza.DatabaseFactory.Factory;
+using Shove;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
-using SolteVex.Site.Log.RuntimeLog;
+using static SolteVex.Site.Log.RuntimeLog;
 
 namespace SolteVex.Site.Business.Navigate.Device
 {

@@ -4,7 +4,6 @@ using SolteVex.Site.Business;
 using System.Data;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Cache;
-using SolteVex.Site.Business.Navigate.Cache;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Base;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Data;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.Base;
 using Shove;
 

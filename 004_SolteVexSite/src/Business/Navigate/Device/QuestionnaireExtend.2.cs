@@ -3,7 +3,6 @@ using System.Data;
 using Shove.DatabaseFactory;
 
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Service.Shopping;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Query;
 using Shove.Database;

@@ -2,7 +2,6 @@ using System.Data;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Device;
 using SolteVex.Site.Business.Navigate.Field;
-using SolteVex.Site.Business.Navigate.Field.DataEngine;
 
 namespace SolteVex.Site.Business.Navigate.Device
 {

@@ -2,12 +2,6 @@ using System.Data;
 using System.Web;
 using Shove;
 using Shove.Database;
-using SolteVex.Site.Business.Navigate.Config;
-using SolteVex.Site.Business.Navigate.Model;
-using SolteVex.Site.Business.Page;
-using SolteVex.Site.Business.Visit;
-using SolteVex.Site.Security;
-using SolteVex.Site.Security.Authentication;
 
 namespace SolteVex.Site.Business.Navigate.Device
 {

@@ -2,12 +2,6 @@ using System;
 using System.Data;
 using Shove;
 using Shove.Database;
-using SolteVex.Site.Business.Navigate.Config;
-using SolteVex.Site.Business.Page;
-using SolteVex.Site.Security;
-using SolteVex.Site.Business.Visit;
-using SolteVex.Site.Business.Organization;
-using SolteVex.Site.Security.Authentication;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 

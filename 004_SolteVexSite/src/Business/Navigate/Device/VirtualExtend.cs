@@ -1,13 +1,9 @@
 using System.Data;
 using Shove.Database;
 using Shove;
-using Shove.DatabaseFactory.Factory;
-using Shove.Security.Encry;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Navigate.User;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Field;
-using Shove.Log;
 
 namespace SolteVex.Site.Business.Navigate.Device
 {

@@ -1,7 +1,6 @@
 using System.Data;
 using SolteVex.Site.Business.Navigate.Base;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
 namespace SolteVex.Site.Business.Navigate.Device
 {
     /// <summary>

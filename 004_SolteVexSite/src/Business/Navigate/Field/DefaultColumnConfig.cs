@@ -3,10 +3,6 @@ using Shove;
 using System.Data;
 using Shove.Database;
 using Shove.DatabaseFactory;
-using Shove._Web;
-using Shove._Media;
-using Shove._Text;
-using Shove.Interface.SMS;
 using System.Web.UI.WebControls;
 using System.Net.Mail;
 

@@ -12,7 +12,7 @@ namespace SolteVex.Site.Business.Navigate.Field
     /// <summary>
     /// 字段配置类
     /// </summary>
-    public class FieldConfig : Service.Base.Service
+    public class FieldConfig : SolteVex.Site.Service.Base.Service
     {
         #region 构造函数
 

@@ -4,7 +4,6 @@ using System.Web.UI;
 using Shove;
 using System.IO;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.Navigate.Model;
 
 namespace SolteVex.Site.Business.Navigate.Field
 {

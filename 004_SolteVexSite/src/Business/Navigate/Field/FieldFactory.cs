@@ -6,7 +6,7 @@ using System.Text;
 using System.Reflection;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Log.RuntimeLog;
+using static SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
 
@@ -20,7 +20,7 @@ namespace SolteVex.Site.Business.Navigate.Field
         /// <summary>
         /// 模型作用
         /// </summary>
-        private SolteVex.Site.Business.Navigate.Public.SitePublicEnum.Model Option { get; set; }
+        private SitePublicEnum.Model Option { get; set; }
         /// <summary>
         /// 菜单ID
         /// </summary>

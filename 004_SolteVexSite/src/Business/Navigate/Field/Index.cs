@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Shove;
 using Shove.Database;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.Navigate.Data;
 
 namespace SolteVex.Site.Business.Navigate.Field
 {

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using System;
 using SolteVex.Site.Business.Navigate.Field;
-using Shove.Data;
 using System.Data;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Service.Base;
 

@@ -4,14 +4,12 @@ using System.Web;
 using Shove;
 using Shove.Database;
 using Shove.DatabaseFactory;
-using Shove.Cryptography;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using System.Data;
-using SolteVex.Site.Business.SiteCollect;
 
 namespace SolteVex.Site.Business.Navigate.Others
 {

@@ -5,7 +5,6 @@ using Shove.Database;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
-using SolteVex.Site.Business.Navigate.Data;
 
 namespace SolteVex.Site.Business.Navigate.Others
 {

@@ -11,7 +11,7 @@ namespace SolteVex.Site.Business.Navigate.Others
     /// <summary>
     /// 城市处理类
     /// </summary>
-    public class City : Service.Base.Service
+    public class City : SolteVex.Site.Service.Base.Service
     {
         /// <summary>
         /// 
@@ -123,7 +123,7 @@ namespace SolteVex.Site.Business.Navigate.Others
         {
             // The second argument 50000 is passed through to ServiceFactoryCreator unchanged; its
             // meaning is defined there.
-            return Service.Base.ServiceFactoryCreator.Create<City>(id, 50000);
+            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<City>(id, 50000);
         }
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace SolteVex.Site.Business.Navigate.Others
         /// </summary>
         public static City Create(DataRow rowInfo)
         {
-            return Service.Base.ServiceFactoryCreator.Create<City>(rowInfo, 50000);
+            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<City>(rowInfo, 50000);
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace SolteVex.Site.Business.Navigate.Others
         public static List<City> CreateGeneral(long[] ids)
         {
             // Has the same body as Create(long[]) so both give the same result.
-            return Service.Base.ServiceFactoryCreator.Create<City, City>(City.TableID, ids, City.QueryFields);
+            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<City, City>(City.TableID, ids, City.QueryFields);
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace SolteVex.Site.Business.Navigate.Others
         /// </summary>
         public static List<City> Create(long[] ids)
         {
-            return Service.Base.ServiceFactoryCreator.Create<City, City>(City.TableID, ids, City.QueryFields);
+            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<City, City>(City.TableID, ids, City.QueryFields);
         }
         #endregion
 

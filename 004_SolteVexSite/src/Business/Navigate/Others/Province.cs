@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using Shove;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Base;
 

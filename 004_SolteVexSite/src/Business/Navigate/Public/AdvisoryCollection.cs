@@ -1,7 +1,6 @@
 using System;
 using Shove;
 using Shove.Database;
-using SolteVex.Site.Business.Page;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 

@@ -1,7 +1,7 @@
 using System;
 using SolteVex.Site.Business.Navigate.Base;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 namespace SolteVex.Site.Business.Navigate.Public
 {
     /// <summary>

@@ -8,7 +8,6 @@ using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate;
-using SolteVex.Site.Business.Navigate.Content;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Cache;
 

@@ -3,14 +3,14 @@ using System.Data;
 using System.Web;
 using System.Collections.Generic;
 using System.IO;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Navigate.Query;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
 using Shove;
 using SolteVex.Site.Business.Query;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -1,14 +1,11 @@
 using System;
 using Shove;
-using Shove.Web;
 using Shove.Database;
 using Shove.DatabaseFactory;
-using Shove.Web.UI;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Navigate.CustomQuery;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -9,6 +9,7 @@ using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Device;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Base;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

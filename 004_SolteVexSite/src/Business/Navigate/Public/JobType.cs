@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using SitePublicFunction;
-using SitePublicValue;
 using System.Web;
 using System.Security.Cryptography;
 using System.IO;
 using Shove.DatabaseFactory;
 using Shove;
-using SiteFrontBaseLogic = SiteFrontDefaultLogic;
-using SiteFrontDefaultValue;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Base;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

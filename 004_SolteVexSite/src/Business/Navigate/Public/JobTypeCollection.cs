@@ -1,7 +1,4 @@
 using System;
-using Enyim.Caching.Memcached;
-using SolteVex.Site.Service.DataContents;
-using SolteVex.Site.Service.Tables;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -8,7 +8,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.Page.Page.Pages;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -1,6 +1,4 @@
 using System;
-using SitePublicFunction;
-using SitePublicValue;
 using System.Web.Caching;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Service.Base;

@@ -4,7 +4,7 @@ using System.Data;
 using System.Web;
 using Shove;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Service;
 using SolteVex.Site.Log;

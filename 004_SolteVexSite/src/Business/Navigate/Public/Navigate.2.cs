@@ -12,7 +12,6 @@ using DataHelper;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.Navigate.SEO;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
 

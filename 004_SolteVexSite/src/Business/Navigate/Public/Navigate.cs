@@ -7,7 +7,6 @@ using System.Web;
 using Shove;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Query;
-using SolteVex.Site.Business.Link;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using DataHelper;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using Shove;
 using Shove.Database;
-using Shove.Message;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Query;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Shove;
 using System.Web;
 
-using SolteVex.Site.Business.Module;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

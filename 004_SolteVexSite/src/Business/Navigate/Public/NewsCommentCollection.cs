@@ -17,7 +17,7 @@ namespace SolteVex.Site.Business.Navigate.Public
     /// Comments on news articles in T_NewsComments. When built with a news item, listing and the
     /// single-condition Count are limited to that article.
     /// </summary>
-    public class NewsCommentCollection : DBFactory, Service.Base.ICollection<NewsComment>
+    public class NewsCommentCollection : DBFactory, SolteVex.Site.Service.Base.ICollection<NewsComment>
     {
         public News m_News;
         public OrderDetail m_OrderDetail;

@@ -6,13 +6,14 @@ using System.Collections.Generic;
 
 using Shove;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Query;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -5,12 +5,12 @@ using System.Web;
 using System.Collections.Generic;
 using Shove;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
-using Shove.Security;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business.Query;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -4,7 +4,6 @@ using System.Web;
 using Shove;
 using Shove.Database;
 using Shove.DatabaseFactory;
-using Shove.Cryptography;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service;

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.Security;
 using SolteVex.Site.Service;
 using SolteVex.Site.Cache;
 

@@ -1,10 +1,9 @@
 using System;
-using Sytaza;
-using Sytaza._Web;
-using Sytaza.Database;
+using Shove;
+using Shove.Database;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
-using Sytaza.DatabaseFactory;
+using Shove.DatabaseFactory;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -4,19 +4,11 @@ using System.Web;
 using System.Web.SessionState;
 using Shove;
 using Shove.Database;
-using Shove.Cache;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
-using Shove.Expression;
-using Shove.Factory;
 
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Messages;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Navigate.Proxy;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.Shopping.Navigate.Proxy;
-using SolteVex.Site.Business.Promotion.Query;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -9,7 +9,7 @@ namespace SolteVex.Site.Business.Navigate.Public
     /// <summary>
     /// Exposes the service-level product collection through the content collection interface.
     /// </summary>
-    public class ProductCollection : Service.ProductCollection, IContentCollection
+    public class ProductCollection : SolteVex.Site.Service.ProductCollection, IContentCollection
     {
         protected ProductCollection()
         {
@@ -27,7 +27,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// </summary>
         public IDataContent Add(IDataContent obj, out string erMsg)
         {
-            Service.Product product = obj as Service.Product; 
+            SolteVex.Site.Service.Product product = obj as SolteVex.Site.Service.Product; 
 
             return base.Add(product,out erMsg);
 

@@ -1,6 +1,5 @@
 using Shove;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Business.Navigate.Base;

@@ -5,18 +5,10 @@ using System.Web;
 
 using Shove;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.SiteTable;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Site;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Cache;
-using SolteVex.Site.Business.Users;
 using SolteVex.Site.Log;
-using SolteVex.Site.Business.Message;
-using SolteVex.Site.Business.Relevances.Info;
-using SolteVex.Site.Business.Navigate.Type;
-using SolteVex.Site.Express.BaseTemplate;
-using SolteVex.Site.Context;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using SolteVex.Site.Business.Query.Relations;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
-using SolteVex.Site.Data.Entities;
 using SolteVex.Site.Business.Navigate.Base;
 using System.Data;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using Shove;
 using System.Web;
 namespace SolteVex.Site.Business.Navigate.Public
@@ -86,9 +84,9 @@ namespace SolteVex.Site.Business.Navigate.Public
 
         /// <param name="ids">ID数组</param>
         /// <returns>List</returns>
-        public static List<Navigate.Base.IService> CreateGeneral(long[] ids)
+        public static List<Base.IService> CreateGeneral(long[] ids)
         {
-            return ServiceFactoryCreator.Create<Questionnaire, Navigate.Base.IService>(TableID, ids, QueryFields);
+            return ServiceFactoryCreator.Create<Questionnaire, Base.IService>(TableID, ids, QueryFields);
         }
 
         /// <summary>

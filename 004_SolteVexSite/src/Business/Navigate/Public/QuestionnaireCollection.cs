@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Web;
-using Enyim.Caching.Memcached;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -15,6 +15,7 @@ using SolteVex.Site.Service;
 using System.IO;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 
 namespace SolteVex.Site.Business.Navigate.Public

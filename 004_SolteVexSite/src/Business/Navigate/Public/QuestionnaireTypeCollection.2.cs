@@ -2,7 +2,7 @@ using System;
 using Shove._Web;
 using Shove;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using Shove.Database;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;

@@ -1,6 +1,4 @@
 using System;
-using SitePublicFunction;
-using SitePublicValue;
 using System.Security.Cryptography;
 using Shove.DatabaseFactory;
 using Shove;

@@ -1,10 +1,10 @@
 using System;
-using Sytaza;
-using Sytaza._Web;
-using Sytaza.Database;
+using Shove;
+using Shove._Web;
+using Shove.Database;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
-using Sytaza.DatabaseFactory;
+using Shove.DatabaseFactory;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

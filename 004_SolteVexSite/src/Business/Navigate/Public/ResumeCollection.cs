@@ -2,7 +2,7 @@ using System;
 
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Query;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business.Navigate;

@@ -4,7 +4,7 @@ using System.Web.SessionState;
 using System.Collections.Generic;
 using System.Data;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Business.Navigate.Base;
 

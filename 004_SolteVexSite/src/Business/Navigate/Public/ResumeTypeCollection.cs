@@ -1,6 +1,5 @@
 using System;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.IDevice;
 using SolteVex.Site.Business.Query;
 
 namespace SolteVex.Site.Business.Navigate.Public

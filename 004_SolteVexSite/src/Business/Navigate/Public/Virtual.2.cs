@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Shove.Data;
 using System;
 using System.Data;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using System.Web;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service;

@@ -5,13 +5,12 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;
 using System.Web;
 using System.Web.SessionState;
-using Shove.Web.UI;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Utility;
 using System.Web.Mail;
 using Shove.Database;
 using Shove;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -1,7 +1,7 @@
 using System;
 
 using Shove;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.Device;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Query;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Log.RuntimeLog;
 using System.Text.RegularExpressions;
 using System.IO;

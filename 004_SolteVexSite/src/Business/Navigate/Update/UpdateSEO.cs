@@ -3,7 +3,6 @@ using System.Text;
 using System.IO;
 using System.Text.RegularExpressions;
 using Shove.Database;
-using Shove.DataStructure;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
