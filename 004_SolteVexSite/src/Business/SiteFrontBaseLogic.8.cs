@@ -5,6 +5,8 @@ using System.Web;
 using System.Web.SessionState;
 using System.Web.Security;
 using Shove;
+using Shove.DatabaseFactory;
+using DatabaseFactory = Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Log;
 

@@ -1,4 +1,5 @@
 using System;
+using IService = SolteVex.Site.Service.Base.IService;
 using System.Collections.Generic;
 using System.Text;
 using System.Web;

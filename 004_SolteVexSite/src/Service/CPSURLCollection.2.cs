@@ -207,6 +207,14 @@ namespace SolteVex.Site.Service
         /// </summary>
         /// <param name="condition"></param>
         /// <returns></returns>
+        /// <summary>
+        /// 统计数量 (paused like the rest of this collection: always 0)
+        /// </summary>
+        public int Count(string condition)
+        {
+            return 0;
+        }
+
         public int BCount(string condition)
         {
             // Delegates to the inherited Count with the raw condition text.

@@ -12,7 +12,7 @@ namespace SolteVex.Site.Service
 	/// <summary>
 	/// 物流公司服务类
 	/// </summary>
-	public class CarriageCompany : Service
+	public class CarriageCompany : Base.Service
 	{
 		/// <summary>
 		/// These are the columns read by the id constructor and by Create(long[]). Init reads each

@@ -10,7 +10,7 @@ namespace SolteVex.Site.Service
     /// <summary>
     /// 类CarriageCost。
     /// </summary>
-    public class CarriageCost : Service
+    public class CarriageCost : Base.Service
     {
         /// <summary>
         /// SELECT 语句查询的字段

@@ -1,4 +1,5 @@
 using System;
+using static Shove.DatabaseFactory.Factory;
 using System.Data;
 using System.Collections.Generic;
 using Shove._Web;
@@ -291,6 +292,30 @@ namespace SolteVex.Site.Service
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// 统计满足条件的记录数
+        /// </summary>
+        public int Count(string condition)
+        {
+            if (!OpenFactory(false))
+            {
+                return 0;
+            }
+            long count = 0;
+            try
+            {
+                count = Factory.GetRowCount("F8_OrdersLog", condition);
+            }
+            catch (Exception ex)
+            {
+                CloseFactory(true);
+                SolteVex.Site.Business.SitePublicFunction.RecordError(ex);
+                return 0;
+            }
+            CloseFactory(false);
+            return (int)count;
         }
 
         public int BCount(string condition)

@@ -191,6 +191,30 @@ namespace SolteVex.Site.Service
 			return true;
 		}
 
+		/// <summary>
+		/// 统计满足条件的记录数
+		/// </summary>
+		public int Count(string condition)
+		{
+			if (!OpenFactory(false))
+			{
+				return 0;
+			}
+			long count = 0;
+			try
+			{
+				count = Factory.GetRowCount("F8_ProductDiscount", condition);
+			}
+			catch (Exception ex)
+			{
+				CloseFactory(true);
+				SolteVex.Site.Business.SitePublicFunction.RecordError(ex);
+				return 0;
+			}
+			CloseFactory(false);
+			return (int)count;
+		}
+
 		public int BCount(string condition)
 		{
 			return Count(condition);

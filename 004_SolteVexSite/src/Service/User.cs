@@ -5,7 +5,6 @@ using System.Data;
 using System.IO;
 using System.Web;
 using Shove;
-using SolteVex.Site.Data;
 using SolteVex.Site.Business;
 using System.Threading;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;

@@ -4,7 +4,6 @@ using System.Data;
 using SolteVex.Site.Service.Base;
 using SitePublicFunction = SolteVex.Site.Business.SitePublicFunction;
 using SitePublicEnum = SolteVex.Site.Business.SitePublicEnum;
-using SitePublicSet = SolteVex.Site.Business.SitePublicSet;
 using Factory = Shove.DatabaseFactory.Factory;
 
 namespace SolteVex.Site.Service
@@ -12,7 +11,7 @@ namespace SolteVex.Site.Service
     /// <summary>
     /// 会员余额明细
     /// </summary>
-    public class UserBalanceDetail : Service
+    public class UserBalanceDetail : Base.Service
     {
         #region 成员 变量,常量
         /// <summary>

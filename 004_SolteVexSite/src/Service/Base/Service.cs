@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Reflection;
@@ -779,14 +779,22 @@ namespace SolteVex.Site.Service.Base
         /// </summary>
         /// <param name="erMsg"></param>
         /// <returns></returns>
-        public abstract bool VerifyAdd(out string erMsg);
+        public virtual bool VerifyAdd(out string erMsg)
+        {
+            erMsg = string.Empty;
+            return true;
+        }
 
         /// <summary>
         /// 验证修改方法
         /// </summary>
         /// <param name="erMsg"></param>
         /// <returns></returns>
-        public abstract bool VerifyUpdate(out string erMsg);
+        public virtual bool VerifyUpdate(out string erMsg)
+        {
+            erMsg = string.Empty;
+            return true;
+        }
         #endregion
 
         #region 虚方法
