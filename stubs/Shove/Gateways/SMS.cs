@@ -1,4 +1,3 @@
-<<<<<<< HEAD
 // Stand-in for Shove.Gateways.SMS (outside library Shove, not served): sends a short message
 // through the SMS gateway. The gateway's address comes from the appSettings key "SMSGateway"
 // (default http://127.0.0.1:8092/sms/send), so runs talk to a local stand-in server. The request
@@ -11,18 +10,11 @@ using System.Data;
 using System.IO;
 using System.Net;
 using System.Text;
-=======
-// Stand-in for Shove.Gateways.SMS (outside library, not served): the text-message gateway. No
-// gateway is reachable from here, so every send is answered as not sent: a table whose first
-// cell is the status -1 and whose second cell is the reason.
-using System.Data;
->>>>>>> h/p004core
 
 namespace Shove.Gateways
 {
     public class SMS
     {
-<<<<<<< HEAD
         internal static string GatewayUrl
         {
             get
@@ -67,17 +59,6 @@ namespace Shove.Gateways
             int comma = reply.IndexOfAny(new char[] { ',', '|' });
             table.Rows.Add(comma < 0 ? reply : reply.Substring(0, comma), comma < 0 ? "" : reply.Substring(comma + 1));
             return ds;
-=======
-        public static DataSet SendSMS(string account, string password, string content, string to)
-        {
-            DataTable table = new DataTable("Result");
-            table.Columns.Add("Status", typeof(int));
-            table.Columns.Add("Description", typeof(string));
-            table.Rows.Add(-1, "No SMS gateway is configured; the message to " + to + " was not sent.");
-            DataSet result = new DataSet();
-            result.Tables.Add(table);
-            return result;
->>>>>>> h/p004core
         }
     }
 }
