@@ -339,7 +339,7 @@ namespace SolteVex.Site.Business
                     values.Add(Shove._Security.Encrypt.MD5(password + SitePublicFunction.PublicKey));
                 }
 
-                Factory factory = Shove.DatabaseFactory.FactoryTranscation.OpenConnection(this._factory, true);
+                Factory factory = FactoryTranscation.OpenConnection(this._factory, true);
                 SiteFrontBaseLogic.User transUser = new SiteFrontBaseLogic.User(factory, true);
                 System.Data.DataTable dt = null;
 
@@ -350,7 +350,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Name='" + userName.Replace("'", "''") + "'", out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10003);
                         return -1001;
                     }
@@ -361,7 +361,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Email='" + email.Replace("'", "''") + "'", out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10004);
                         return -1002;
                     }
@@ -372,7 +372,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Mobile='" + mobile.Replace("'", "''") + "'", out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10005);
                         return -1003;
                     }
@@ -383,7 +383,7 @@ namespace SolteVex.Site.Business
                     dt = factory.Open("T_UserGroup", new Factory.FieldCollect("Id"), "[Default]=1", "", 0, 0);
                     if (dt == null || dt.Rows.Count == 0)
                     {
-                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10006);
                         return -1005;
                     }
@@ -407,7 +407,7 @@ namespace SolteVex.Site.Business
 
                 if (!(new APISync.User(factory, true)).UserRegister(userName, password, email, HttpContext.Current.Request.UserHostAddress, out erMsg))
                 {
-                    Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                    FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                     erMsg = SitePublicFunction.BuildReturnMsg(10007);
                     return -1;
                 }
@@ -420,7 +420,7 @@ namespace SolteVex.Site.Business
 
                     if (userId <= 0)
                     {
-                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10007);
                         return -1;
                     }
@@ -429,14 +429,14 @@ namespace SolteVex.Site.Business
                         new Factory.FieldCollect("UserId", "GroupId"),
                         new Factory.FieldValueCollect(userId, userGroupId)) < 0)
                     {
-                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10008);
                         return -1;
                     }
                 }
                 catch (Exception e)
                 {
-                    Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                    FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                     erMsg = e.ToString();
                     SitePublicFunction.RecordError(e);
                     return -1;
@@ -455,7 +455,7 @@ namespace SolteVex.Site.Business
                     }
                     catch (Exception e)
                     {
-                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, false);
+                        FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, false);
                         erMsg = SitePublicFunction.BuildReturnMsg(80001);
                         SitePublicFunction.RecordError(e);
                         return -1004;
@@ -471,7 +471,7 @@ namespace SolteVex.Site.Business
                             cpsReferIP,
                             out erMsg))
                         {
-                            Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                            FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                             return -1;
                         }
                     }
@@ -484,13 +484,13 @@ namespace SolteVex.Site.Business
                             cpsReferIP,
                             out erMsg))
                         {
-                            Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                            FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                             return -1;
                         }
                     }
                 }
 
-                Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, false, true);
+                FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, false, true);
 
                 //处理注册后短信邮件提醒
                 string msg = string.Empty;
@@ -774,7 +774,7 @@ namespace SolteVex.Site.Business
             {
                 erMsg = string.Empty;
 
-                Shove.DatabaseFactory.Factory factory = Shove.DatabaseFactory.FactoryTranscation.OpenConnection(this._factory, true);
+                Shove.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(this._factory, true);
 
                 long res = -1;
                 try
@@ -853,7 +853,7 @@ namespace SolteVex.Site.Business
                     }
                 }
 
-                Factory factory = Shove.DatabaseFactory.FactoryTranscation.OpenConnection(this._factory, true);
+                Factory factory = FactoryTranscation.OpenConnection(this._factory, true);
                 SiteFrontBaseLogic.User transUser = new SiteFrontBaseLogic.User(factory, true);
 
                 if (!string.IsNullOrEmpty(userName))
@@ -861,7 +861,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Name='" + userName.Replace("'", "''") + "' and Id != " + userId, out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10003);
                         return false;
                     }
@@ -872,7 +872,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Email='" + email.Replace("'", "''") + "' and Id != " + userId, out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10004);
                         return false;
                     }
@@ -883,7 +883,7 @@ namespace SolteVex.Site.Business
                     dt = transUser.QueryByCondition("Mobile='" + mobile.Replace("'", "''") + "' and Id != " + userId, out erMsg);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         erMsg = SitePublicFunction.BuildReturnMsg(10005);
                         return false;
                     }
@@ -896,7 +896,7 @@ namespace SolteVex.Site.Business
                 }
                 catch (Exception e)
                 {
-                    Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                    FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                     erMsg = e.ToString();
                     SitePublicFunction.RecordError(e);
                     return false;
@@ -904,7 +904,7 @@ namespace SolteVex.Site.Business
 
                 if (res < 0)
                 {
-                    Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                    FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                     erMsg = SitePublicFunction.BuildReturnMsg(10015);
                     return false;
                 }
@@ -913,11 +913,11 @@ namespace SolteVex.Site.Business
                 {
                     if (transUser.UpdateUserInGroupByUserId(userId, new Factory.FieldCollect("GroupId"), new Factory.FieldValueCollect(userGroupId), out erMsg) == false)
                     {
-                        Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
+                        FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, true, true);
                         return false;
                     }
                 }
-                Shove.DatabaseFactory.FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, false, true);
+                FactoryTranscation.CloseConnection(factory, this._isOpenTransaction, false, true);
 
                 return true;
             }

@@ -17,7 +17,7 @@ namespace Shove.DatabaseFactory
         private Factory _factory;
 
         public FactoryManager()
-            : this(ConfigurationManager.AppSettings["DataProvider"], ConfigurationManager.AppSettings["ConnectionString"], AppRoot())
+            : this(AppSetting("DataProvider"), AppSetting("ConnectionString"), AppRoot())
         {
         }
 
@@ -54,6 +54,25 @@ namespace Shove.DatabaseFactory
             connectionString = BuildConnectionString(dataProvider, connection, root);
         }
 
+        /// <summary>
+        /// The appSettings value; read from the application domain's configuration file directly
+        /// where the framework resolves the configuration by the calling assembly (Mono in a
+        /// secondary application domain) and so finds nothing.
+        /// </summary>
+        private static string AppSetting(string key)
+        {
+            string value = ConfigurationManager.AppSettings[key];
+            string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            if (value == null && File.Exists(file))
+            {
+                ExeConfigurationFileMap map = new ExeConfigurationFileMap();
+                map.ExeConfigFilename = file;
+                KeyValueConfigurationElement element = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).AppSettings.Settings[key];
+                value = element == null ? null : element.Value;
+            }
+            return value;
+        }
+
         private static string Normalize(string provider)
         {
             return string.IsNullOrEmpty(provider) ? "sqlite" : provider.Trim().ToLower();
@@ -61,7 +80,7 @@ namespace Shove.DatabaseFactory
 
         private static string AppRoot()
         {
-            return HttpRuntime.AppDomainAppPath ?? AppDomain.CurrentDomain.BaseDirectory;
+            return string.IsNullOrEmpty(HttpRuntime.AppDomainAppPath) ? AppDomain.CurrentDomain.BaseDirectory : HttpRuntime.AppDomainAppPath;
         }
 
         private static string BuildConnectionString(string provider, string connection, string root)

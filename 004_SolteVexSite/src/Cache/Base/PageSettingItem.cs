@@ -1,4 +1,3 @@
-using SolteVex.Site.Business.Navigate;
 using Shove._Web;
 using System.Web;
 

@@ -6,7 +6,6 @@ using System.Threading;
 using static SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Business;
 using System.Web;
-using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Cache.Base;
 

@@ -1,0 +1,31 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+
+namespace SolteVex.Tests.Site
+{
+    /// <summary>
+    /// Creates the SQLite file that the test App.config names (App_Data/SiteTests.db) with the
+    /// site table T_PropertyKeys, empty.
+    /// </summary>
+    public static class SiteDatabase
+    {
+        public static string Create()
+        {
+            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data");
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "SiteTests.db");
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + file))
+            {
+                conn.Open();
+                using (SQLiteCommand cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = "create table if not exists T_PropertyKeys (Id integer primary key autoincrement, Name nvarchar(50), ParentId integer, [Type] integer);"
+                        + "delete from T_PropertyKeys;";
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            return file;
+        }
+    }
+}
