@@ -3,7 +3,7 @@ namespace SolteVex.Site.Business
     /// <summary>
     /// 枚举统一
     /// </summary>
-    public class SitePublicEnum
+    public partial class SitePublicEnum
     {
         /// <summary>
         /// Shared status for generated promotion links; 删除 is -1 so deleted rows sort and filter

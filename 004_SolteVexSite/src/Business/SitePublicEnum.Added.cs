@@ -1,0 +1,422 @@
+﻿namespace SolteVex.Site.Business
+{
+    /// <summary>
+    /// 枚举统一: the enumerations and code tables that the site code names under SitePublicEnum
+    /// and that SitePublicEnum.cs does not hold. Members are the ones the code uses, numbered from 1
+    /// in the order first met.
+    /// </summary>
+    public partial class SitePublicEnum
+    {
+        public enum SiteBackGroundMemberOperateType
+        {
+            订单退款 = 1,
+            换货退款 = 2
+        }
+
+        public enum SiteBackGroundOrderStatus
+        {
+            交易成功 = 1
+        }
+
+        public enum OnLinePayOption
+        {
+            Pay_Alipay_Account = 1,
+            Pay_Alipay_PID = 2,
+            Pay_Alipay_KEY = 3,
+            Pay_Tenpay_Account = 4,
+            Pay_Tenpay_PID = 5,
+            Pay_Tenpay_KEY = 6,
+            Pay_ChinaBank_PID = 7,
+            Pay_ChinaBank_MerchantCode = 8,
+            Pay_ChinaBank_Key = 9,
+            Pay_Paypal_ID = 10,
+            Pay_Paypal_KEY = 11,
+            Pay_Paypal_Currency = 12
+        }
+
+        public enum DrawMoneyStatus
+        {
+            已处理 = 1,
+            成功 = 2
+        }
+
+        public enum UserDetailsOperType
+        {
+            提现 = 1,
+            领取手工积分 = 2
+        }
+
+        public enum OrderStatus
+        {
+            已经下单 = 1,
+            物品已经发货 = 2,
+            物品已经收货 = 3,
+            交易成功 = 4,
+            已经支付 = 5,
+            等待付款 = 6,
+            已付款 = 7,
+            WaitPay = 8,
+            WaitAllocated = 9,
+            WaitAccept = 10,
+            Ordered = 11,
+            待付款状态 = 12,
+            等待发货状态 = 13
+        }
+
+        public enum EBOrderPayMode
+        {
+            在线支付 = 1,
+            货到付款 = 2
+        }
+
+        public enum EBOptionIdType
+        {
+            订单消费赠送积分开启 = 1,
+            订单消费赠送积分一元兑换数 = 2
+        }
+
+        public enum ProductType
+        {
+            业务类型 = 1,
+            预约订单 = 2
+        }
+
+        public enum UserPanelLogType
+        {
+            订单状态 = 1
+        }
+
+        public enum UserMoneyIntegralOperationType
+        {
+            消费 = 1
+        }
+
+        public enum IntegralType
+        {
+            消费积分 = 1,
+            推广返还积分 = 2,
+            返还积分 = 3
+        }
+
+        public enum PayType
+        {
+            积分支付 = 1,
+            在线支付 = 2,
+            Customized = 3,
+            Prestore = 4
+        }
+
+        public enum EBOptionEnum
+        {
+            是否在线支付定金 = 1
+        }
+
+        public enum UserOperType
+        {
+            订单 = 1
+        }
+
+        public enum AddCouponType
+        {
+            购物赠送 = 1
+        }
+
+        public enum CarriageCompanyCostType
+        {
+            按省份设置 = 1,
+            统一设置 = 2
+        }
+
+        public enum IntegralOperType
+        {
+            推广 = 1
+        }
+
+        public enum PublicDataType
+        {
+            商品信息 = 1,
+            新闻资讯 = 2,
+            链接推广 = 3,
+            人才招聘 = 4,
+            商品订单 = 5,
+            在线咨询 = 6,
+            资料下载 = 7,
+            简历中心 = 8,
+            在线调查 = 9,
+            购物券表 = 10,
+            商品信息分类 = 11,
+            在线咨询分类 = 12,
+            资料下载分类 = 13,
+            人才招聘分类 = 14,
+            链接推广分类 = 15,
+            新闻资讯分类 = 16,
+            商品订单分类 = 17,
+            调查问卷分类 = 18,
+            简历分类 = 19,
+            购物券分类 = 20,
+            分类导航菜单关联表 = 21
+        }
+
+        public enum ConfigPageType
+        {
+            栏目类别 = 1,
+            类别字段 = 2
+        }
+
+        public enum TableUtility
+        {
+            Id = 1
+        }
+
+        public enum APIErrorCode
+        {
+            F8AC_Error_SiteId = 1,
+            F8AC_Error_Sign = 2,
+            F8AC_Error_TimeFormat = 3,
+            F8AC_Error_BadQuery = 4
+        }
+
+        public enum TableDataType
+        {
+            NAVIGATE = 1,
+            MESSAGE = 2
+        }
+
+        public enum FieldDiffTag
+        {
+            微信商城 = 1
+        }
+
+        public enum InheritParentTypeID
+        {
+            无父类型 = 1,
+            类型上下关系错误 = 2
+        }
+
+        public enum DataType
+        {
+            产品 = 1,
+            新闻 = 2
+        }
+
+        public enum DefaultMsg
+        {
+            systemBusy = 1
+        }
+
+        public enum REKey
+        {
+            SYSY_ERROR = 1
+        }
+
+        public enum ReturnMsg
+        {
+            存储环境错误 = 1
+        }
+
+        public enum Error
+        {
+            FactoryOpenerFail = 1
+        }
+
+        public enum Option
+        {
+            启用币种代号 = 1,
+            贝宝帐户 = 2,
+            在线支付汇率 = 3
+        }
+
+        public enum SiteOptionEnum
+        {
+            在线支付配置_财付通_通信密钥 = 1,
+            在线支付配置_财付通_手续费 = 2,
+            下单设置_是否允许在线支付 = 3,
+            在线支付配置_财付通_商户ID = 4
+        }
+
+        public enum OptionKeys
+        {
+            微信开启 = 1
+        }
+
+        public enum OptionEnabled
+        {
+            关闭 = 1
+        }
+
+        public enum WXContentType
+        {
+            图文 = 1,
+            文本 = 2,
+            图片 = 3,
+            语音 = 4,
+            视频 = 5
+        }
+
+        public enum IsReplyAble
+        {
+            不自动回复 = 1
+        }
+
+        public enum ReplyContentType
+        {
+            图文消息 = 1,
+            文字 = 2,
+            图片 = 3,
+            语音 = 4,
+            视频 = 5
+        }
+
+        public enum ErrorCode
+        {
+            数据库连接失败 = 1,
+            ErrorOpenFactory = 2,
+            ErrorUserSessionOverTime = 3,
+            ErrorCouponStatus = 4,
+            ErrorCouponCanNotBeUsed = 5,
+            无效的用户ID = 6,
+            用户送货地址添加失败 = 7,
+            用户送货地址更新失败 = 8,
+            用户送货地址删除失败 = 9
+        }
+
+        public enum SiteModuleType
+        {
+            产品展示 = 1,
+            新闻列表 = 2
+        }
+
+        public enum SystemConfig
+        {
+            微信公众号AppId = 1,
+            微信公众号AppSecret = 2
+        }
+
+        public enum OptionConstInt
+        {
+            InvitedLetterTransactionRequire = 1
+        }
+
+        public enum CouponItemStatus
+        {
+            Usable = 1
+        }
+
+        public enum CacheDependencyKey
+        {
+            Department = 1
+        }
+
+        public enum ErrorInfo
+        {
+            UserNotExist = 1,
+            UserNotLogout = 2,
+            FactoryOpenerFail = 3,
+            FactoryDealFairt = 4
+        }
+
+        public enum Success
+        {
+            ProductExist = 1
+        }
+
+        public enum ExcepitonType
+        {
+            Error_Can_Not_Get_Author_Info = 1
+        }
+
+        public enum DBFactoryException
+        {
+            Error_Open_Proc = 1
+        }
+
+        public enum InnerLetterTo
+        {
+            指定用户 = 1,
+            指定用户组 = 2,
+            系统信息 = 3
+        }
+
+        public enum ReturnAttribute
+        {
+            DataBaseCannotConnect = 1,
+            CheckRolePower = 2
+        }
+
+        public enum DiscountWay
+        {
+            会员组 = 1,
+            物品类型 = 2
+        }
+
+        public enum ReturnCode
+        {
+            没有要查询的商品 = 1,
+            打开数据库连接失败 = 2,
+            没有设定站推荐收藏商品 = 3
+        }
+
+        public enum PopularityType
+        {
+            热门排行 = 1
+        }
+
+        public enum ErMsgCode
+        {
+            系统错误 = 1
+        }
+
+        /// <summary>
+        /// 返回信息 (message texts; [XXXX] is filled by BuildReturnMsg or by the caller)
+        /// </summary>
+        public static class ReturnMsgType
+        {
+            public const string 服务器遇到未知错误 = "服务器遇到未知错误";
+            public const string 合并购物车失败 = "合并购物车失败";
+            public const string 添加购物车项目有误 = "添加购物车项目有误";
+            public const string 不是有效的配送安装套餐 = "不是有效的配送安装套餐";
+            public const string 套餐下未关联任何配件 = "套餐下未关联任何配件";
+            public const string 相关参数错误 = "相关参数错误";
+            public const string 添加购物车详情失败 = "添加购物车详情失败";
+            public const string 库存不足 = "[XXXX]库存不足";
+            public const string 清空购物车失败 = "清空购物车失败";
+            public const string 购物车ID为空 = "购物车ID为空";
+            public const string 购物车详情ID为空 = "购物车详情ID为空";
+            public const string 更新购物车详情失败 = "更新购物车详情失败";
+            public const string 抬头发票为空 = "抬头发票为空";
+            public const string 没有有效的发票 = "没有有效的发票";
+            public const string 无效的优惠券 = "无效的优惠券";
+            public const string 无效礼品卡 = "无效礼品卡";
+            public const string 积分不足 = "积分不足";
+            public const string 积分金额超限 = "积分金额超限";
+            public const string 配送地区有误 = "配送地区有误";
+            public const string 没有有效的快递方式 = "没有有效的快递方式";
+            public const string 所选地区没有货到付款方式 = "所选地区没有货到付款方式";
+            public const string 超出门户设置的货到付款最高额 = "超出门户设置的货到付款最高额";
+            public const string 不支持的支付方式 = "不支持的支付方式";
+            public const string 支付密码错误 = "支付密码错误";
+            public const string 余额不足 = "余额不足";
+            public const string 生成订单失败 = "生成订单失败";
+        }
+
+        /// <summary>
+        /// 选项编号 (T_Options ids read by Option.GetBoolean / Option.GetInt)
+        /// </summary>
+        public static class OptionKey
+        {
+            public const long 是否开启库存管理 = 1;
+            public const long 购物是否使用会员积分 = 2;
+            public const long 积分可抵现金比例 = 3;
+            public const long 购物车是否显示发票 = 4;
+            public const long 购物车是否显示配送时间 = 5;
+            public const long 购物车是否否显示优惠券 = 6;
+            public const long 购物车是否否显示礼品卡 = 7;
+            public const long 购物是否获取积分 = 8;
+            public const long 积分转换比例 = 9;
+            public const long 是否开启货到付款最高限额 = 10;
+            public const long 货到付款最高限额 = 11;
+            public const long 免保价配送快递费门槛金额 = 12;
+            public const long 是否需要选择配送时间 = 13;
+        }
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for Shove.Database.SQLite (outside library, not served): one-shot statements on a SQLite
+// file: each call opens the connection, runs the SQL and closes it.
+using System.Data;
+using System.Data.SQLite;
+
+namespace Shove.Database
+{
+    public class SQLite
+    {
+        /// <summary>The connection string of the SQLite file at path.</summary>
+        public static string BuildConnectString(string path)
+        {
+            return "Data Source=" + path;
+        }
+
+        public static DataTable Select(string connectionString, string sql, params SQLiteParameter[] parameters)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection(connectionString))
+            using (SQLiteCommand cmd = Command(conn, sql, parameters))
+            using (SQLiteDataReader reader = cmd.ExecuteReader())
+            {
+                DataTable dt = new DataTable();
+                dt.Load(reader);
+                return dt;
+            }
+        }
+
+        public static int ExecuteNonQuery(string connectionString, string sql, params SQLiteParameter[] parameters)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection(connectionString))
+            using (SQLiteCommand cmd = Command(conn, sql, parameters))
+            {
+                return cmd.ExecuteNonQuery();
+            }
+        }
+
+        public static object ExecuteScalar(string connectionString, string sql, params SQLiteParameter[] parameters)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection(connectionString))
+            using (SQLiteCommand cmd = Command(conn, sql, parameters))
+            {
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        private static SQLiteCommand Command(SQLiteConnection conn, string sql, SQLiteParameter[] parameters)
+        {
+            conn.Open();
+            SQLiteCommand cmd = conn.CreateCommand();
+            cmd.CommandText = sql;
+            if (parameters != null)
+            {
+                cmd.Parameters.AddRange(parameters);
+            }
+            return cmd;
+        }
+    }
+}
