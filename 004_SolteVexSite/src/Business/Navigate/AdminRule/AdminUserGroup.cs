@@ -6,7 +6,6 @@ using System.Web.SessionState;
 using Shove;
 using Shove._IO;
 using Shove._Web;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using Shove._Security;
 using SolteVex.Site.Service.Base;
@@ -324,15 +323,15 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
                     _NavigateRules = Rule.Create(ids);
                 }
                 string deviceAttribte = "IsPc";
-                if (CachePage.CurrentVisitDevice == (int)ESiteUserAgent.Mobile)
+                if (CachePage.CurrentVisitDevice == (int)SitePublicEnum.DeviceDataType.手机数据)
                 {
                     deviceAttribte = "IsMobile";
                 }
-                else if (CachePage.CurrentVisitDevice == (int)ESiteUserAgent.Weixin)
+                else if (CachePage.CurrentVisitDevice == (int)SitePublicEnum.DeviceDataType.微信数据)
                 {
                     deviceAttribte = "IsWeixin";
                 }
-                else if (CachePage.CurrentVisitDevice == (int)ESiteUserAgent.App)
+                else if (CachePage.CurrentVisitDevice == (int)SitePublicEnum.DeviceDataType.APP数据)
                 {
                     deviceAttribte = "IsApp";
                 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 
-using Shove.Database;
 using Shove;
 
 using SolteVex.Site.Service.Base;

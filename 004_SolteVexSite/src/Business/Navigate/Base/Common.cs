@@ -1,6 +1,5 @@
 using System;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business.Navigate.Field;
 
 namespace SolteVex.Site.Business.Navigate.Base

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Shove.Database;
 using Shove;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Public;

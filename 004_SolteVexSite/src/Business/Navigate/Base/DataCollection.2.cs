@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Shove.Database;
 using Shove;
 using static Shove.DatabaseFactory.Factory;
 using System.Data.SqlClient;

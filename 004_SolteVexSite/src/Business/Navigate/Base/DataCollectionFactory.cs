@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Business.Navigate.Public;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Data;
 using Shove;
-using Shove.Database;
 
 namespace SolteVex.Site.Business.Navigate.Base
 {

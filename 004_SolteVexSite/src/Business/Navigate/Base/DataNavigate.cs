@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlTypes;
 using System.Collections.Generic;
 using System.Reflection;
-using Shove.Database;
 using SolteVex.Site.Log;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business;

@@ -1,5 +1,4 @@
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Public;
 

@@ -221,7 +221,7 @@ namespace SolteVex.Site.Business.Navigate.Base {
             Table objTable;
 
             foreach (DataRow dr in tabletables.Rows) {
-                tableId = Sytaza._Convert.StrToLong(dr["Id"].ToString(), -1);
+                tableId = Shove._Convert.StrToLong(dr["Id"].ToString(), -1);
                 objTable = new Table(dr);
 
                 tables.Add ( objTable );

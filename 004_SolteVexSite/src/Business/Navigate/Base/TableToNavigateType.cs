@@ -1,4 +1,3 @@
-using Shove.Database;
 using System.Web;
 using Shove;
 namespace SolteVex.Site.Business.Navigate.Base

@@ -6,7 +6,6 @@ using Shove._Web;
 using Shove;
 using Shove.DatabaseFactory;
 using static Shove.DatabaseFactory.Factory;
-using Shove.Database;
 using System.Data;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;

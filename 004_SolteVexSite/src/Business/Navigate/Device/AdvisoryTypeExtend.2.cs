@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 namespace SolteVex.Site.Business.Navigate.Device

@@ -1,5 +1,4 @@
 using System.Data;
-using Shove.Database;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 

@@ -1,6 +1,5 @@
 using System.Data;
 using Shove;
-using Shove.Database;
 
 namespace SolteVex.Site.Business.Navigate.Device
 {

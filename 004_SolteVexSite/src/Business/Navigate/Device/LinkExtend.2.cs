@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Shove;
-using Shove.Database;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 

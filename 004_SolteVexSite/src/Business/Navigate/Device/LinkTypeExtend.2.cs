@@ -1,5 +1,4 @@
 using System.Data;
-using Shove.Database;
 using Shove;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Base;

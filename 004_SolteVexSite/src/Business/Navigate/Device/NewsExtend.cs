@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Web;
 using Shove;
-using Shove.Database;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 

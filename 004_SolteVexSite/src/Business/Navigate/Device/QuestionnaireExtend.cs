@@ -1,7 +1,6 @@
 using System.Data;
 using System.Web;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Web;
 using Shove;
-using Shove.Database;
 
 namespace SolteVex.Site.Business.Navigate.Device
 {

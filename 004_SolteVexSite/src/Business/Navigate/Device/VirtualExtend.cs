@@ -1,5 +1,4 @@
 using System.Data;
-using Shove.Database;
 using Shove;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;

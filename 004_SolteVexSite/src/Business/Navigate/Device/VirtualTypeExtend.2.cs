@@ -1,6 +1,5 @@
 using System.Data;
 using SolteVex.Site.Business.Navigate.Base;
-using Shove.Database;
 namespace SolteVex.Site.Business.Navigate.Device
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Data;
 
-using Shove.Database;
 using Shove;
 
 using SolteVex.Site.Cache;

@@ -1,7 +1,6 @@
 using System;
 using Shove;
 using System.Data;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using System.Web.UI.WebControls;
 using System.Net.Mail;

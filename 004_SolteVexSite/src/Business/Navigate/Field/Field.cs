@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using Shove.Database;
 using System.Data;
 using Shove.DatabaseFactory;
 using System.Data.Common;

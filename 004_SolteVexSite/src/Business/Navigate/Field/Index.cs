@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Service.Base;
 
 namespace SolteVex.Site.Business.Navigate.Field

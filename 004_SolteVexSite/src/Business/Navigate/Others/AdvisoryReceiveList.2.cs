@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-using Shove.Database;
 using Shove;
 
 using SolteVex.Site.Cache;

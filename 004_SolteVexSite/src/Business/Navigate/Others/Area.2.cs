@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log;

@@ -5,7 +5,6 @@ using System.Linq;
 
 using Shove.DatabaseFactory;
 
-using Shove.Database;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Base;
 

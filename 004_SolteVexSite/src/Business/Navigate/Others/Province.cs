@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Shove;
-using Shove.Database;
 using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Base;

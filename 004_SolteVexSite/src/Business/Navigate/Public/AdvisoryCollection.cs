@@ -1,6 +1,5 @@
 using System;
 using Shove;
-using Shove.Database;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 

@@ -4,7 +4,6 @@ using System.Data;
 using System.Web;
 
 using Shove;
-using Shove.Database;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -1,6 +1,5 @@
 using System;
 using SolteVex.Site.Business.Navigate.Base;
-using Shove.Database;
 using static Shove.DatabaseFactory.Factory;
 namespace SolteVex.Site.Business.Navigate.Public
 {

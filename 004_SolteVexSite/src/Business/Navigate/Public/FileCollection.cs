@@ -1,6 +1,5 @@
 using System;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;

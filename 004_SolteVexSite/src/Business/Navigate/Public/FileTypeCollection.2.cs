@@ -1,7 +1,6 @@
 using System;
 using Shove;
 using Shove._Web;
-using Shove.Database;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using Shove.DatabaseFactory;

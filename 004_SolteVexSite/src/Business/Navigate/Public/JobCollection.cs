@@ -35,7 +35,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             dataInfo.LastDevStatus = (dataInfo.IsPc ? "1" : "0") + (dataInfo.IsMobile ? "1" : "0") + (dataInfo.IsWeixin ? "1" : "0") + (dataInfo.IsApp ? "1" : "0");
 
             // 初始化字段和默认值
-            Sytaza.DatabaseFactory.Factory.FieldCollect infoFields = new Sytaza.DatabaseFactory.Factory.FieldCollect 
+            Shove.DatabaseFactory.Factory.FieldCollect infoFields = new Shove.DatabaseFactory.Factory.FieldCollect 
                                                                      { 
                                                                          "DateTime", 
                                                                          "IsAudited", 
@@ -55,7 +55,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                                                                      };
             // The values pair with the fifteen field names by position, so both lists must change
             // together. DateTime is stored as a formatted string.
-            Sytaza.DatabaseFactory.Factory.FieldValueCollect infoValues = new Sytaza.DatabaseFactory.Factory.FieldValueCollect
+            Shove.DatabaseFactory.Factory.FieldValueCollect infoValues = new Shove.DatabaseFactory.Factory.FieldValueCollect
                                                                        {
                                                                            SitePublicFunction.FormatDateTimeToString(dataInfo.DateTime), 
                                                                            dataInfo.IsAudited, 

@@ -2,7 +2,6 @@ using System;
 using System.Web;
 
 using Shove;
-using Shove.Database;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -1,4 +1,3 @@
-using Shove.Database;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Business.Navigate.Base;
 using System;

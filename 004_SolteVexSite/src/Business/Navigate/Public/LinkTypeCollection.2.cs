@@ -1,6 +1,5 @@
 using System;
 using System.Web;
-using Shove.Database;
 using Shove;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Base;

@@ -36,7 +36,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             dataTypeInfo.LastDevStatus = (dataTypeInfo.IsPc ? "1" : "0") + (dataTypeInfo.IsMobile ? "1" : "0") + (dataTypeInfo.IsWeixin ? "1" : "0") + (dataTypeInfo.IsApp ? "1" : "0");
 
             // 初始化字段和默认值
-            Sytaza.DatabaseFactory.Factory.FieldCollect infoFields = new Sytaza.DatabaseFactory.Factory.FieldCollect
+            Shove.DatabaseFactory.Factory.FieldCollect infoFields = new Shove.DatabaseFactory.Factory.FieldCollect
                                                                      { 
                                                                          "NavigateId", 
                                                                          "DeviceP",
@@ -57,7 +57,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                                                                      };
             // The values pair with the sixteen field names by position, so both lists must change
             // together.
-            Sytaza.DatabaseFactory.Factory.FieldValueCollect infoValues = new Sytaza.DatabaseFactory.Factory.FieldValueCollect
+            Shove.DatabaseFactory.Factory.FieldValueCollect infoValues = new Shove.DatabaseFactory.Factory.FieldValueCollect
                                                                        {
                                                                            dataTypeInfo.NavigateId,
                                                                            dataTypeInfo.IsPc, 

@@ -6,7 +6,6 @@ using System.Web;
 using System.Linq;
 
 using Shove;
-using Shove.Database;
 using DataHelper;
 
 using SolteVex.Site.Business.Navigate.Base;

@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.IO;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Query;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;

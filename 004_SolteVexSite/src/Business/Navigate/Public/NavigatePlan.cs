@@ -4,7 +4,6 @@ using System.Data;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Query;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 
 namespace SolteVex.Site.Business.Navigate.Public

@@ -4,7 +4,6 @@ using System.Text;
 using System.Web;
 using System.Data;
 using Shove;
-using Shove.Database;
 
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;

@@ -5,7 +5,6 @@ using System.Data;
 using System.Collections.Generic;
 
 using Shove;
-using Shove.Database;
 using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Query;
 using static SolteVex.Site.Business.SitePublicEnum;

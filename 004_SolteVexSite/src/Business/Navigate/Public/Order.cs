@@ -4,7 +4,6 @@ using System.IO;
 using System.Web;
 using System.Collections.Generic;
 using Shove;
-using Shove.Database;
 using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;

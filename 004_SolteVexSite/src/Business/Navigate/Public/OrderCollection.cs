@@ -1,5 +1,4 @@
 using System;
-using Shove.Database;
 using Shove;
 using System.Web;
 using SolteVex.Site.Business.Navigate.Base;

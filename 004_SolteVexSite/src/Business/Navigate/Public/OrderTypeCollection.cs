@@ -1,6 +1,5 @@
 using System;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using Shove.DatabaseFactory;
@@ -44,8 +43,8 @@ namespace SolteVex.Site.Business.Navigate.Public
             if (objVal.IsMobile) objVal.LastDevStatus = objVal.LastDevStatus + "1"; else objVal.LastDevStatus = objVal.LastDevStatus + "0";
             if (objVal.IsWeixin) objVal.LastDevStatus = objVal.LastDevStatus + "1"; else objVal.LastDevStatus = objVal.LastDevStatus + "0";
             if (objVal.IsApp) objVal.LastDevStatus = objVal.LastDevStatus + "1"; else objVal.LastDevStatus = objVal.LastDevStatus + "0";
-            Sytaza.DatabaseFactory.Factory.FieldCollect fieldCollect = new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[]{"NavigateId","DeviceP","DeviceM","DeviceW","DeviceApp","LastDevStatus","ParentId","HasChild","Hierarchy","ParentIDList","isOpenChecked","AuditBrowsePage","IsMust","IsHide","HtmlSaveDirectory","HtmlFileName"});
-            Sytaza.DatabaseFactory.Factory.FieldValueCollect fieldValueCollect = new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[]{objVal.NavigateId,objVal.IsPc,objVal.IsMobile,objVal.IsWeixin,objVal.IsApp,objVal.LastDevStatus,objVal.ParentId,objVal.HasChild,objVal.Hierarchy,objVal.ParentIDList,objVal.IsOpenChecked,objVal.AuditBrowsePage,objVal.IsMust,objVal.IsHide,objVal.HtmlSaveDirectory,objVal.HtmlFileName});
+            Shove.DatabaseFactory.Factory.FieldCollect fieldCollect = new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"NavigateId","DeviceP","DeviceM","DeviceW","DeviceApp","LastDevStatus","ParentId","HasChild","Hierarchy","ParentIDList","isOpenChecked","AuditBrowsePage","IsMust","IsHide","HtmlSaveDirectory","HtmlFileName"});
+            Shove.DatabaseFactory.Factory.FieldValueCollect fieldValueCollect = new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{objVal.NavigateId,objVal.IsPc,objVal.IsMobile,objVal.IsWeixin,objVal.IsApp,objVal.LastDevStatus,objVal.ParentId,objVal.HasChild,objVal.Hierarchy,objVal.ParentIDList,objVal.IsOpenChecked,objVal.AuditBrowsePage,objVal.IsMust,objVal.IsHide,objVal.HtmlSaveDirectory,objVal.HtmlFileName});
             if (!this.OpenFactory(false))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);

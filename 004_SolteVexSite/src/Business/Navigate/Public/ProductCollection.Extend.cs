@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Web;
 using System.Web.SessionState;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 
 using SolteVex.Site.Business;

@@ -1,5 +1,4 @@
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Business.Navigate.Base;

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.Caching;
 
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;

@@ -3,7 +3,6 @@ using Shove._Web;
 using Shove;
 using Shove.DatabaseFactory;
 using static Shove.DatabaseFactory.Factory;
-using Shove.Database;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business;

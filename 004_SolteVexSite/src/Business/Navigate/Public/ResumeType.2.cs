@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.SessionState;
 using System.Collections.Generic;
 using System.Data;
-using Shove.Database;
 using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Business.Navigate.Base;

@@ -1,6 +1,5 @@
 using System;
 using SolteVex.Site.Business.Navigate.Base;
-using Shove.Database;
 using Shove;
 using SolteVex.Site.Business.Query;
 using Shove.DatabaseFactory;

@@ -7,7 +7,6 @@ using System.Web;
 using System.Web.SessionState;
 using Shove.DatabaseFactory;
 using System.Web.Mail;
-using Shove.Database;
 using Shove;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using IService = SolteVex.Site.Business.Navigate.Base.IService;

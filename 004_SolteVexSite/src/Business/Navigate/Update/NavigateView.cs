@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Text;
 using System.Web;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Device;

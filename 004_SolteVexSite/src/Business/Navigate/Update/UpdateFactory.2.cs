@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using Shove.Database;
 using SolteVex.Site.Log.RuntimeLog;
 using System.Text.RegularExpressions;
 using System.IO;

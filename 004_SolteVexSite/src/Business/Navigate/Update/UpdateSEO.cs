@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.IO;
 using System.Text.RegularExpressions;
-using Shove.Database;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
