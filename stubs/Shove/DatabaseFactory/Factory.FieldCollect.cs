@@ -6,7 +6,7 @@ namespace Shove.DatabaseFactory
 {
     public partial class Factory
     {
-        public class FieldCollect
+        public class FieldCollect : System.Collections.IEnumerable
         {
             private readonly List<string> fields = new List<string>();
 
@@ -38,6 +38,11 @@ namespace Shove.DatabaseFactory
             public string this[int index]
             {
                 get { return fields[index]; }
+            }
+
+            public System.Collections.IEnumerator GetEnumerator()
+            {
+                return fields.GetEnumerator();
             }
         }
     }

@@ -7,7 +7,7 @@ namespace Shove.DatabaseFactory
 {
     public partial class Factory
     {
-        public class FieldValueCollect
+        public class FieldValueCollect : System.Collections.IEnumerable
         {
             private readonly List<object> values = new List<object>();
 
@@ -34,6 +34,11 @@ namespace Shove.DatabaseFactory
             public object this[int index]
             {
                 get { return values[index]; }
+            }
+
+            public System.Collections.IEnumerator GetEnumerator()
+            {
+                return values.GetEnumerator();
             }
         }
     }

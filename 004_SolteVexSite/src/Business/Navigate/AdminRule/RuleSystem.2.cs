@@ -5,6 +5,7 @@ using SolteVex.Site.Service.Base;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Public;
 using System.Collections.Generic;
+using static Shove.DatabaseFactory.Factory;
 
 
 namespace SolteVex.Site.Business.Navigate.AdminRule

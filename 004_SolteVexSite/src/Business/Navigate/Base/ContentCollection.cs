@@ -104,7 +104,7 @@ namespace SolteVex.Site.Business.Navigate.Base
             System.Type ct = null;
             // The content class is looked up before anything is deleted; its name forms the cache
             // keys removed afterwards, so an unsupported type deletes nothing.
-            if (!Navigate.DataClass.Contents.TryGetValue(TableToNavigateType.Create(TableID).NavigateTypeID, out ct))
+            if (!DataClass.Contents.TryGetValue(TableToNavigateType.Create(TableID).NavigateTypeID, out ct))
             {
                 erMsg = "不支持类型";
                 return false;
@@ -150,7 +150,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     masterIds = sb.ToString().TrimStart(',');
                     masterIn = masterIds.Contains(",") ? " in (" + masterIds + ")" : "=" + masterIds;
 
-                    string tableName = Service.Base.Table.Create(extendTableId).Name;
+                    string tableName = Table.Create(extendTableId).Name;
                     // Master rows go first; the product rows below are then found by MasterId.
                     Factory.Delete("T_ProductMaster", "Id" + masterIn);
 
@@ -189,7 +189,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     // For other content types, main rows are deleted by Id and extension rows
                     // whose MasterId holds those same ids.
                     Factory.Delete(TableName, "Id" + inStr);
-                    Factory.Delete(Service.Base.Table.Create(extendTableId).Name, "MasterId" + inStr);
+                    Factory.Delete(Table.Create(extendTableId).Name, "MasterId" + inStr);
                 }
             }
             catch (System.Exception exc)

@@ -18,7 +18,7 @@ namespace SolteVex.Site.Business.Navigate.Base
         /// </summary>
         public static readonly Dictionary<long, Type> Types = new Dictionary<long, Type>
         {
-        { 1, typeof(ProductType) }, { 2, typeof(NewsType) }, { 3, typeof(FileType) }, { 4, typeof(AdvisoryType) },
+        { 1, typeof(SolteVex.Site.Service.ProductType) }, { 2, typeof(NewsType) }, { 3, typeof(FileType) }, { 4, typeof(AdvisoryType) },
         { 6, typeof(LinkType) }, { 7, typeof(OrderType) }, { 8, typeof(JobType) }, { 9, typeof(ResumeType) }, { 11, typeof(QuestionnaireType) },
                { 12, typeof(VirtualType) }
         };

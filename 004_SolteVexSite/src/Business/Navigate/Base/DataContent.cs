@@ -153,7 +153,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     // The extension class is picked by the navigate type of this item's table. A
                     // navigate type with no entry in DataClass.ContentExtends throws
                     // NotImplementedException on first access.
-                    if (DataClass.ContentExtends.TryGetValue(Business.Query.Table.TableToNavigateType.Create(this.TableID).NavigateTypeID, out type) == false)
+                    if (DataClass.ContentExtends.TryGetValue(TableToNavigateType.Create(this.TableID).NavigateTypeID, out type) == false)
                     {
                         throw new NotImplementedException();
                     }
@@ -193,7 +193,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
                     // Same lookup and constructor rule as PCData, with the mobile device type and
                     // its own cache field.
-                    if (DataClass.ContentExtends.TryGetValue(Business.Query.Table.TableToNavigateType.Create(this.TableID).NavigateTypeID, out type) == false)
+                    if (DataClass.ContentExtends.TryGetValue(TableToNavigateType.Create(this.TableID).NavigateTypeID, out type) == false)
                     {
                         throw new NotImplementedException();
                     }
@@ -225,7 +225,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
                     // Same lookup and constructor rule as PCData, with the WeChat device type and
                     // its own cache field.
-                    if (DataClass.ContentExtends.TryGetValue(Business.Query.Table.TableToNavigateType.Create(this.TableID).NavigateTypeID, out type) == false)
+                    if (DataClass.ContentExtends.TryGetValue(TableToNavigateType.Create(this.TableID).NavigateTypeID, out type) == false)
                     {
                         throw new NotImplementedException();
                     }
@@ -257,7 +257,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
                     // Same lookup and constructor rule as PCData, with the app device type and its
                     // own cache field.
-                    if (DataClass.ContentExtends.TryGetValue(Business.Query.Table.TableToNavigateType.Create(this.TableID).NavigateTypeID, out type) == false)
+                    if (DataClass.ContentExtends.TryGetValue(TableToNavigateType.Create(this.TableID).NavigateTypeID, out type) == false)
                     {
                         throw new NotImplementedException();
                     }
@@ -408,7 +408,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     object scalar = null;
                     // The column is read from the extension table mapped from this TableID,
                     // filtered by the extension's ID rather than this item's ID.
-                    tableName = Business.Query.Table.Table.Create(TableRelation.GetExtendTable(this.TableID)).Name;
+                    tableName = Table.Create(TableRelation.GetExtendTable(this.TableID)).Name;
 
                     DateTime time = DateTime.Now;
 
@@ -874,7 +874,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
             // Each row fills one device slot, chosen by its DeviceType column. Call this once per
             // device row, and a later row for the same device replaces the earlier one.
-            if (DataClass.ContentExtends.TryGetValue(Business.Query.Table.TableToNavigateType.Create(this.TableID).NavigateTypeID, out type) == false)
+            if (DataClass.ContentExtends.TryGetValue(TableToNavigateType.Create(this.TableID).NavigateTypeID, out type) == false)
             {
                 throw new NotImplementedException();
             }

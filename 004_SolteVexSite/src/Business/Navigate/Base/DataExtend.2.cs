@@ -4,7 +4,7 @@ using System.Data;
 using Shove;
 using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Query;
-using SolteVex.Site.Log.RuntimeLog;
+using SolteVex.Site.Log;
 using SolteVex.Site.Service.Base;
 
 namespace SolteVex.Site.Business.Navigate.Base
@@ -141,7 +141,7 @@ namespace SolteVex.Site.Business.Navigate.Base
             }
             // The factory is closed before the rows are checked, so both the empty and the found
             // paths leave it closed.
-            CloseFactory();
+            CloseFactory(false);
 
             // No stored row leaves ID at -1, so the object can still be filled in and added.
             if (dt == null || dt.Rows.Count == 0)
@@ -312,7 +312,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsgType.AddUnSuccee);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
 
@@ -334,7 +334,7 @@ namespace SolteVex.Site.Business.Navigate.Base
             if (ID < 1)
             {
                 CloseFactory(true);
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsgType.AddUnSuccee);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             CloseFactory(false);
@@ -360,7 +360,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsgType.AddUnSuccee);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
@@ -376,7 +376,7 @@ namespace SolteVex.Site.Business.Navigate.Base
             }
             // ClearCache runs only after the update succeeds, so the cached type matches the saved
             // TypeId.
-            CloseFactory();
+            CloseFactory(false);
             ClearCache();
             return true;
         }
@@ -421,7 +421,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsgType.AddUnSuccee);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
 
@@ -430,7 +430,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                 if (Factory.Insert(TableName, fields, values) < 1)
                 {
                     CloseFactory(true);
-                    erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsgType.AddUnSuccee);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return false;
                 }
             }
@@ -441,7 +441,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                 RuntimeLog.Write.Error("类名：" + GetType().Name, ex);
                 return false;
             }
-            CloseFactory();
+            CloseFactory(false);
             return true;
         }
 
@@ -474,7 +474,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                 RuntimeLog.Write.Error("类名：" + GetType().Name, ex);
                 return false;
             }
-            CloseFactory();
+            CloseFactory(false);
             // After deleting, ID is reset to -1, so a later AddOrUpdate would insert a new row.
             ID = -1;
 

@@ -5,6 +5,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service.Base;
+using static Shove.DatabaseFactory.Factory;
 
 namespace SolteVex.Site.Business.Navigate.Base
 {
@@ -255,7 +256,7 @@ namespace SolteVex.Site.Business.Navigate.Base
             }
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnValue.DataBaseFactoryOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
 
@@ -279,7 +280,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                 if (ID < 1)
                 {
                     CloseFactory(true);
-                    erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnValue.DataBaseFactoryOpenFail);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return false;
                 }
             }
@@ -312,7 +313,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnValue.DataBaseFactoryOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
@@ -346,7 +347,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnValue.DataBaseFactoryOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
 
@@ -364,7 +365,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                 if (Factory.Insert(TableName, fields, fieldValues) < 1)
                 {
                     CloseFactory(true);
-                    erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnValue.DataBaseFactoryOpenFail);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return false;
                 }
             }

@@ -46,7 +46,7 @@ namespace SolteVex.Site.Business.Navigate.Base {
             if ( id <= 0 )
                 return;
 
-            if ( !OpenFactory ( ) )
+            if ( !OpenFactory(false) )
                 return;
 
             DataTable tableInfo = null;
@@ -87,7 +87,7 @@ namespace SolteVex.Site.Business.Navigate.Base {
             if (string.IsNullOrEmpty(tableName))
                 return;
 
-            if (!OpenFactory())
+            if (!OpenFactory(false))
                 return;
 
             DataTable tableInfo = null;
@@ -194,7 +194,7 @@ namespace SolteVex.Site.Business.Navigate.Base {
                 sIDs.Append(",").Append(id);
             }
 
-            DBFactory objFactory = DBFactory.Create ( );
+            DBFactory objFactory = DBFactory.Create(false);
             DataTable tabletables = null;
 
             try {

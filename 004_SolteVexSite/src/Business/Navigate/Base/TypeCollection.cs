@@ -8,6 +8,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Log;
+using static Shove.DatabaseFactory.Factory;
 
 namespace SolteVex.Site.Business.Navigate.Base
 {
@@ -32,7 +33,7 @@ namespace SolteVex.Site.Business.Navigate.Base
         {
             // Ids come through the query cache and are then turned into objects by the factory for
             // this table.
-            QueryResult qr = QueryCacheProxy.Create(this.TableID, condition, order, beginIndex, pageSize);
+            QueryCacheProxy qr = QueryCacheProxy.Create(this.TableID, condition, order, beginIndex, pageSize);
 
             return DataFactory.CreateByTable(this.TableID).CreateType(qr.Result);
         }
@@ -48,7 +49,7 @@ namespace SolteVex.Site.Business.Navigate.Base
         /// <returns></returns>
         public List<IDataType> ChildrensByObject(SitePublicEnum.DeviceDataType dataType,string condition, string order, int beginIndex, int pageSize)
         {
-            QueryResult qr = QueryCacheProxy.Create(dataType, this.TableID, condition, order, beginIndex, pageSize);
+            QueryCacheProxy qr = QueryCacheProxy.Create(dataType, this.TableID, condition, order, beginIndex, pageSize);
             return DataFactory.CreateByTable(this.TableID).CreateType(qr.Result);
         }
         /// <summary>
@@ -131,7 +132,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
             if (!this.OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnValue.DataBaseFactoryOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try

@@ -159,7 +159,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }
@@ -231,7 +231,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }
@@ -330,7 +330,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }

@@ -87,7 +87,7 @@ namespace SolteVex.Site.Business.Navigate.Device
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SystemMessageEnmu.DataBaseOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
 
@@ -97,7 +97,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 if (ID < 1)
                 {
                     CloseFactory(true);
-                    erMsg = SitePublicFunction.BuildReturnMsg(SystemMessageEnmu.DataBaseOpenFail);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return false;
                 }
             }
@@ -109,7 +109,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }
@@ -132,7 +132,7 @@ namespace SolteVex.Site.Business.Navigate.Device
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SystemMessageEnmu.DataBaseOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
 
@@ -147,7 +147,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 SitePublicFunction.RecordError(ex);
                 return false;
             }
-            CloseFactory();
+            CloseFactory(false);
             return true;
         }
 
@@ -194,7 +194,7 @@ namespace SolteVex.Site.Business.Navigate.Device
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SystemMessageEnmu.DataBaseOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
 
@@ -203,7 +203,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 if (Factory.Insert(TableName, fieldCollect, fieldValueCollect) < 1)
                 {
                     CloseFactory(true);
-                    erMsg = SitePublicFunction.BuildReturnMsg(SystemMessageEnmu.DataBaseOpenFail);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return false;
                 }
             }
@@ -215,7 +215,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }

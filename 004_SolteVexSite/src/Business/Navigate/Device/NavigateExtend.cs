@@ -6,6 +6,7 @@ using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Query;
+using static Shove._Convert;
 
 namespace SolteVex.Site.Business.Navigate.Device
 {
@@ -261,7 +262,7 @@ namespace SolteVex.Site.Business.Navigate.Device
           
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(_Enum.ReturnState.EXC);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
@@ -272,7 +273,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 if (ID < 1)
                 {
                     CloseFactory(true);
-                    erMsg = SitePublicFunction.BuildReturnMsg(_Enum.ReturnState.EXC);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return false;
                 }
             }
@@ -283,7 +284,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 SitePublicFunction.RecordError(er);
                 return false;
             }
-            CloseFactory();
+            CloseFactory(false);
             return true;
         }
 
@@ -330,7 +331,7 @@ namespace SolteVex.Site.Business.Navigate.Device
             AddExtendFieldCollect(ref fieldCol, ref fieldColV);
            if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(_Enum.ReturnState.EXC);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
@@ -345,7 +346,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 SitePublicFunction.RecordError(er);
                 return false;
             }
-            CloseFactory();
+            CloseFactory(false);
             ClearCache();
             return true;
         }
@@ -394,7 +395,7 @@ namespace SolteVex.Site.Business.Navigate.Device
           
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(_Enum.ReturnState.EXC);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
@@ -403,7 +404,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 if (n < 1)
                 {
                     CloseFactory(true);
-                    erMsg = SitePublicFunction.BuildReturnMsg(_Enum.ReturnState.EXC);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return false;
                 }
             }
@@ -414,7 +415,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 SitePublicFunction.RecordError(er);
                 return false;
             }
-            CloseFactory();
+            CloseFactory(false);
             return true;
         }
      
@@ -442,12 +443,12 @@ namespace SolteVex.Site.Business.Navigate.Device
                 SitePublicFunction.RecordError(er);
                 return false;
             }
-            CloseFactory();
+            CloseFactory(false);
             // Reset so a later AddOrUpdate on this object inserts a new row.
             ID = -1;
 
             // Navigation query caches for this device are refreshed only after the row is gone.
-            QueryCacheProxy.DeleteUpdate(DeviceType, (long)SitePublicEnum.TableDataType.NAVIGATE);
+            QueryCacheProxy.DeleteUpdate(DeviceType, Public.Navigate.TableID);
             
             return true;
         }

@@ -166,7 +166,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }
@@ -247,7 +247,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }
@@ -331,7 +331,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }

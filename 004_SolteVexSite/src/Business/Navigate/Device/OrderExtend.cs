@@ -123,7 +123,7 @@ namespace SolteVex.Site.Business.Navigate.Device
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsgType.AddUnSuccee);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
 
@@ -166,7 +166,7 @@ namespace SolteVex.Site.Business.Navigate.Device
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsgType.AddUnSuccee);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
@@ -182,7 +182,7 @@ namespace SolteVex.Site.Business.Navigate.Device
             }
             // Unlike the base Update, this does not call ClearCache, so a cached Type can still
             // reflect the previous TypeId.
-            CloseFactory();
+            CloseFactory(false);
             return true;
         }
 
@@ -221,7 +221,7 @@ namespace SolteVex.Site.Business.Navigate.Device
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsgType.AddUnSuccee);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
 
@@ -230,7 +230,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 if (Factory.Insert(TableName, fields, values) < 1)
                 {
                     CloseFactory(true);
-                    erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsgType.AddUnSuccee);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return false;
                 }
             }
@@ -248,7 +248,7 @@ namespace SolteVex.Site.Business.Navigate.Device
                 CloseFactory(true);
                 return false;
             }
-            CloseFactory();
+            CloseFactory(false);
             return true;
         }
 

@@ -214,7 +214,7 @@ public class ProductTypeExtend : DataTypeExtend
             SitePublicFunction.RecordError(ex);
             return false;
         }
-        CloseFactory();
+        CloseFactory(false);
         return true;
     }
 
@@ -290,7 +290,7 @@ public class ProductTypeExtend : DataTypeExtend
             CloseFactory(true);
             return false;
         }
-        CloseFactory();
+        CloseFactory(false);
         return true;
     }
 
@@ -366,7 +366,7 @@ public class ProductTypeExtend : DataTypeExtend
             SitePublicFunction.RecordError(ex);
             return false;
         }
-        CloseFactory();
+        CloseFactory(false);
         return true;
     }
 

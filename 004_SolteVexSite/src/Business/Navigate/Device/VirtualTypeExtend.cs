@@ -40,7 +40,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         /// <summary>
         /// 自定义字段
         /// </summary>
-        public static string[] CustomerFields = TableFactory.Create(TableRelation.GetMasterTable(TableID)).ExtendCustomerColumns();        
+        public static string[] CustomerFields = TableFactory.Create((int)TableRelation.GetMasterTable(TableID)).ExtendCustomerColumns();        
 
         #region 构造函数
 

@@ -45,13 +45,13 @@ namespace SolteVex.Site.Business.Navigate.Field
                 // listed falls back to the PC column.
                 switch (SolteVex.Site.Cache.CachePage.CurrentVisitDevice)
                 {
-                    case (int)SiteBLL.Type.PageType.EmVisitDevice.PC:
+                    case (int)SitePublicEnum.DeviceDataType.PC数据:
                         return PCFieldsName;
-                    case (int)SiteBLL.Type.PageType.EmVisitDevice.Mobile:
+                    case (int)SitePublicEnum.DeviceDataType.手机数据:
                         return MFieldsName;
-                    case (int)SiteBLL.Type.PageType.EmVisitDevice.WeiXin:
+                    case (int)SitePublicEnum.DeviceDataType.微信数据:
                         return WFieldsName;
-                    case (int)SiteBLL.Type.PageType.EmVisitDevice.App:
+                    case (int)SitePublicEnum.DeviceDataType.APP数据:
                         return AppFieldsName;
                     default:
                         return PCFieldsName;

@@ -4,6 +4,7 @@ using SolteVex.Site.Service.Base;
 using Shove;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Query;
+using Shove.DatabaseFactory;
 
 namespace SolteVex.Site.Business.Navigate.Field
 {
@@ -127,7 +128,7 @@ namespace SolteVex.Site.Business.Navigate.Field
         {
             // Checks configuration only for the given device type. A configuration on another
             // device does not count.
-            return FieldFactory.Create(option, this.NaviagateId).IsExistConfig(typeId, deviceType);
+            return FieldFactory.Create(option, this.NaviagateId).IsExistConfig(2, typeId, deviceType);
         }
 
         #endregion

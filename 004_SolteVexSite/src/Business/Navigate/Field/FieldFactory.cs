@@ -6,7 +6,7 @@ using System.Text;
 using System.Reflection;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
-using static SolteVex.Site.Log.RuntimeLog;
+using SolteVex.Site.Log;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
 
@@ -1023,12 +1023,12 @@ namespace SolteVex.Site.Business.Navigate.Field
             int dataType = Navigate.Public.Navigate.Create(Naviagate).DataTypeId;
 
             //产品
-            if ((int)SitePublicEnum.DataType.产品 == dataType)
+            if ((int)SitePublicEnum.NavigateDataType.产品 == dataType)
             {
                 return FieldCustomer.WeixinProductField(diffFieldTag);
             }
             //新闻
-            if ((int)SitePublicEnum.DataType.新闻 == dataType)
+            if ((int)SitePublicEnum.NavigateDataType.新闻 == dataType)
             {
                 return FieldCustomer.WeixinNewsField(diffFieldTag);
             }

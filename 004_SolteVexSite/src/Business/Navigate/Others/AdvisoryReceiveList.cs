@@ -368,7 +368,7 @@ namespace SolteVex.Site.Business.Navigate.Others
                 // Msg.NoPromiss.
                 if (db.Factory.Update(TableName, fieldKey, fieldValue, "Id=" + ID) < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg(Msg.NoPromiss);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     db.CloseFactory(true);
                     return false;
                 }

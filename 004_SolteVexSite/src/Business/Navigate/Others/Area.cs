@@ -4,6 +4,7 @@ using System.Data;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
+using static Shove.DatabaseFactory.Factory;
 
 namespace SolteVex.Site.Business.Navigate.Others
 {

@@ -64,7 +64,7 @@ namespace SolteVex.Site.Business.Navigate.Others
                 return;
             }
 
-            if (!OpenFactory())
+            if (!OpenFactory(false))
             {
                 return;
             }
@@ -83,7 +83,7 @@ namespace SolteVex.Site.Business.Navigate.Others
                 return;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             if (rowInfo == null || rowInfo.Rows.Count < 1)
             {
@@ -184,7 +184,7 @@ namespace SolteVex.Site.Business.Navigate.Others
 
             DataTable dt = null;
 
-            DBFactory d = DBFactory.Create();
+            DBFactory d = DBFactory.Create(false);
 
             try
             {
@@ -197,7 +197,7 @@ namespace SolteVex.Site.Business.Navigate.Others
                 return list;
             }
 
-            d.CloseFactory();
+            d.CloseFactory(false);
 
             if (dt == null)
             {

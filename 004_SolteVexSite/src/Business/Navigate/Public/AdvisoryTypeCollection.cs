@@ -5,6 +5,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Log;
+using static Shove.DatabaseFactory.Factory;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {
@@ -42,7 +43,7 @@ namespace SolteVex.Site.Business.Navigate.Public
 
             if (!OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnValue.DataBaseFactoryOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
             }
             try
@@ -52,7 +53,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 type.ID = Factory.Insert(TableName, fields, fieldValues);
                 if (type.ID < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnValue.DataBaseFactoryOpenFail);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
                 if (!type.SaveDeviceData(out erMsg))

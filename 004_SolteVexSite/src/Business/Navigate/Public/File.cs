@@ -137,7 +137,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         {
             base.TableID = File.TableID;
 
-            if (id <= 0 || !OpenFactory())
+            if (id <= 0 || !OpenFactory(false))
             {
                 ID = -1;
                 return; //退出
@@ -155,7 +155,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             }
             // The connection is closed before Init runs, so Init only reads the DataRow and never
             // needs the factory.
-            CloseFactory();
+            CloseFactory(false);
 
             if (dtbValue == null || dtbValue.Rows.Count == 0)
             {
@@ -248,7 +248,7 @@ namespace SolteVex.Site.Business.Navigate.Public
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SystemMessageEnmu.DataBaseOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
 
@@ -258,7 +258,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 // the same message as a connection failure.
                 if (Factory.Update(TableName, fieldCollect, fieldValueCollect, "Id=" + ID) < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg(SystemMessageEnmu.DataBaseOpenFail);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     CloseFactory(true);
                     return false;
                 }
@@ -281,7 +281,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 SitePublicFunction.RecordError(ex);
                 return false;
             }
-            CloseFactory();
+            CloseFactory(false);
 
             // The query cache and ClearCache are refreshed only after both writes succeeded.
             QueryCacheProxy.Update(this);
@@ -389,9 +389,9 @@ namespace SolteVex.Site.Business.Navigate.Public
                 objAdvisory.Telephone, objAdvisory.Mobile, objAdvisory.Fax, objAdvisory.Email, objAdvisory.PostCode, objAdvisory.MSN, objAdvisory.QQ, objAdvisory.Company,
                 objAdvisory.CompanyUrl, objAdvisory.Address, objAdvisory.Title, objAdvisory.IsReply, SitePublicFunction.FormatDateTimeToString(objAdvisory.ReplyTime), objAdvisory.IsShowIp, objAdvisory.ClientIp});
 
-            if (!OpenFactory())
+            if (!OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SystemMessageEnmu.DataBaseOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
             }
 
@@ -400,7 +400,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 objAdvisory.ID = Factory.Insert(TableName, fieldCollect, fieldValueCollect);
                 if (objAdvisory.ID < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg(SystemMessageEnmu.DataBaseOpenFail);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
 
@@ -421,7 +421,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 SitePublicFunction.RecordError(ex);
                 return null;
             }
-            CloseFactory();
+            CloseFactory(false);
 
             // Unlike Update, a successful insert refreshes the query cache but does not call
             // ClearCache.
@@ -548,7 +548,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         {
             base.TableID = Advisory.TableID;
 
-            if (id <= 0 || !OpenFactory())
+            if (id <= 0 || !OpenFactory(false))
             {
                 ID = -1;
                 return; //退出
@@ -564,7 +564,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 SitePublicFunction.RecordError(y);
                 return;
             }
-            CloseFactory();
+            CloseFactory(false);
 
             if (dtbValue == null || dtbValue.Rows.Count == 0)
             {
@@ -666,7 +666,7 @@ namespace SolteVex.Site.Business.Navigate.Public
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SystemMessageEnmu.DataBaseOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
 
@@ -674,7 +674,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             {
                 if (Factory.Update(TableName, fieldCollect, fieldValueCollect, "Id=" + ID) < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg(SystemMessageEnmu.DataBaseOpenFail);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     CloseFactory(true);
                     return false;
                 }
@@ -695,7 +695,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 SitePublicFunction.BuildReturnMsg(ex.Message);
                 return false;
             }
-            CloseFactory();
+            CloseFactory(false);
 
             QueryCacheProxy.Update(this);
 

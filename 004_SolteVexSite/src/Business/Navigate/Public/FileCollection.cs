@@ -61,11 +61,11 @@ namespace SolteVex.Site.Business.Navigate.Public
                 _obj.IsAudited, _obj.ReleVirtualType, _obj.HtmlFileName, _obj.UpdateHTML, _obj.HtmlSaveDirectory,
                 _obj.LastDevStatus, _obj.IsPc, _obj.IsMobile, _obj.IsWeixin, _obj.IsApp, _obj.Name, _obj.FileType,
                 _obj.FileUrl, _obj.DownloadCount, _obj.FileSize, _obj.SourceFileUrl);
-            if (!OpenFactory(false)) { erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.DefaultMsg.systemBusy); return null; }
+            if (!OpenFactory(false)) { erMsg = SitePublicFunction.BuildReturnMsg(1); return null; }
             try
             {
                 _obj.ID = Factory.Insert(TableName, _fClc, _fVclc);
-                if (_obj.ID < 1) { erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.DefaultMsg.systemBusy); return null; }
+                if (_obj.ID < 1) { erMsg = SitePublicFunction.BuildReturnMsg(1); return null; }
             }
             catch (Exception e)
             {

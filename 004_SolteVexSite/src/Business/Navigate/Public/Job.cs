@@ -226,7 +226,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             #region 更新数据
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.REKey.SYSY_ERROR);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
@@ -235,7 +235,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 // longer exists.
                 if (Factory.Update(this.TableName, fc, fvc, "Id=" + this.ID) < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.REKey.SYSY_ERROR);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     CloseFactory(true);
                     return false;
                 }

@@ -49,7 +49,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 SitePublicFunction.RecordError(e);
                 return;
             }
-            this.CloseFactory();
+            this.CloseFactory(false);
 
             if ((dt == null) || (dt.Rows.Count == 0))
             { return; }

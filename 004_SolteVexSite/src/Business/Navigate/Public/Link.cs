@@ -221,7 +221,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             // false.
             if( !OpenFactory( true ) )
             {
-                erMsg = SitePublicFunction.BuildReturnMsg( TransactionFailedStatus.FatalError );
+                erMsg = SitePublicFunction.BuildReturnMsg( 1 );
                 return false;
             }
 
@@ -231,7 +231,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 // message before returning false.
                 if( Factory.Update( TableName, fields, values, "Id=" + ID ) < 1 )
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg( TransactionFailedStatus.FatalError );
+                    erMsg = SitePublicFunction.BuildReturnMsg( 1 );
                     CloseFactory( true );
 
                     return false;

@@ -4,6 +4,7 @@ using System.Data;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Query;
 using Shove;
+using Shove.DatabaseFactory;
  
 
 namespace SolteVex.Site.Business.Navigate.Public

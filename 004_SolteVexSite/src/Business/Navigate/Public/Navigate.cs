@@ -172,7 +172,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 // ascending, then newest Id first.
                 string whereString = "ParentId=" + this.ID;
 
-                return NavigateCollection.Create().ChildrensByObject(whereString, "[Order] asc,Id desc");
+                return NavigateCollection.Create().ChildrensByObject(whereString, "[Order] asc,Id desc", 0, 0);
             }
         }
 
@@ -236,7 +236,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             {
                 StringBuilder sb = new StringBuilder();
                 // Only categories whose NavigateId is this section are collected.
-                this.TypeCollection.ChildrensByObject("NavigateId=" + this.ID).ForEach(item =>
+                this.TypeCollection.ChildrensByObject("NavigateId=" + this.ID, string.Empty, 0, 0).ForEach(item =>
                 {
                     sb.Append(",").Append(item.ID);
                 });
@@ -797,7 +797,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             // pairing when adding steps.
             if (this.OpenFactory(true) == false)
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.ReturnMsg.存储环境错误);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
 
                 return false;
             }
@@ -835,7 +835,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 {
                     List<IDataType> types = this.TypeCollection.ChildrensByObject(
                             SitePublicEnum.DeviceDataType.PC数据,
-                            "NavigateId=" + this.ID
+                            "NavigateId=" + this.ID, string.Empty, 0, 0
                         );
 
                     foreach (IDataType type in types)
@@ -857,7 +857,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 {
                     List<IDataType> types = this.TypeCollection.ChildrensByObject(
                             SitePublicEnum.DeviceDataType.手机数据,
-                            "NavigateId=" + this.ID
+                            "NavigateId=" + this.ID, string.Empty, 0, 0
                         );
 
                     foreach (IDataType type in types)
@@ -877,7 +877,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 {
                     List<IDataType> types = this.TypeCollection.ChildrensByObject(
                             SitePublicEnum.DeviceDataType.微信数据,
-                            "NavigateId=" + this.ID
+                            "NavigateId=" + this.ID, string.Empty, 0, 0
                         );
 
                     foreach (IDataType type in types)
@@ -897,7 +897,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 {
                     List<IDataType> types = this.TypeCollection.ChildrensByObject(
                             SitePublicEnum.DeviceDataType.APP数据,
-                            "NavigateId=" + this.ID
+                            "NavigateId=" + this.ID, string.Empty, 0, 0
                         );
 
                     foreach (IDataType type in types)

@@ -41,7 +41,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             // is kept.
             if (!base.OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.系统数据连接异常);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
             }
             FieldCollect fc = new FieldCollect(new string[] {  
@@ -100,7 +100,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             if (t.ID < 1)
             {
                 CloseFactory(true);
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.系统数据连接异常);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
             }
             if (!t.SaveDeviceData(out erMsg))
@@ -221,7 +221,7 @@ namespace SolteVex.Site.Business.Navigate.Public
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.系统数据连接异常);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try

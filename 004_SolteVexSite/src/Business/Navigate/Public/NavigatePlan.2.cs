@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Shove.DatabaseFactory;
+using static Shove.DatabaseFactory.Factory;
 using Shove;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business;

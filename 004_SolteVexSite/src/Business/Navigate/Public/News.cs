@@ -7,6 +7,7 @@ using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;
 using IService = SolteVex.Site.Business.Navigate.Base.IService;
+using static Shove.DatabaseFactory.Factory;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

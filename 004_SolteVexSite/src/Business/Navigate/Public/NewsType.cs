@@ -266,14 +266,14 @@ namespace SolteVex.Site.Business.Navigate.Public
                 AuditBrowsePage,IsMust,IsHide,HtmlSaveDirectory,HtmlFileName,IsAllowComments,IsAllowReplyComments,IsAllowAdvisory,IsAllowReplyAdvisory});
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMessage.ErCreateDB);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
             {
                 if (Factory.Update(TableName, fieldCollect, fieldValueCollect, "Id=" + ID) < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg(ReturnMessage.ErCreateDB);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     CloseFactory(true);
                     return false;
                 }

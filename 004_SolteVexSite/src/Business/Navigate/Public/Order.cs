@@ -132,7 +132,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                     // Quotes are doubled so an order number with an apostrophe stays inside the
                     // string literal of the filter. A null order number becomes an empty string,
                     // which only matches details whose OrderNumber is empty.
-                    dataTable = Factory.Open("T_OrderDetails", new FieldCollect(Navigate.Public.OrderDetail.QueryFields), "OrderNumber='" + (OrderNumber ?? string.Empty).Replace("'", "''") + "'", string.Empty, 0, 0);
+                    dataTable = Factory.Open("T_OrderDetails", new FieldCollect(SolteVex.Site.Business.Navigate.Public.OrderDetail.QueryFields), "OrderNumber='" + (OrderNumber ?? string.Empty).Replace("'", "''") + "'", string.Empty, 0, 0);
                 }
                 catch (Exception ers)
                 {
@@ -148,7 +148,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 if (dataTable == null) return this._OrderDetail;
                 foreach (DataRow row in dataTable.Rows)
                 {
-                    this._OrderDetail.Add(Navigate.Public.OrderDetail.Create(row));
+                    this._OrderDetail.Add(SolteVex.Site.Business.Navigate.Public.OrderDetail.Create(row));
                 }
                 dataTable.Dispose();
                 return this._OrderDetail;
@@ -168,7 +168,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <param name="id">实例的Id。若变量为负数，则实例没有记录相对应。</param>
         public static Order Create(Int64 id)
         {
-            return ServiceFactoryCreator.Create<Order>(id, Cache.CacheGroupType.Order);
+            return ServiceFactoryCreator.Create<Order>(id, (int)SitePublicEnum.DataCacheTime.栏目订单);
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <param name="rowInfo">数据组，以它为唯一参照去创建实例</param>
         public static Order Create(DataRow rowInfo)
         {
-            return ServiceFactoryCreator.Create<Order>(rowInfo, Cache.CacheGroupType.Order);
+            return ServiceFactoryCreator.Create<Order>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目订单);
         }
         public static List<IDataContent> Create(Int64[] ids)
         {

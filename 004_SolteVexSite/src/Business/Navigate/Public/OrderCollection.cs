@@ -4,6 +4,7 @@ using System.Web;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Query;
+using Shove.DatabaseFactory;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

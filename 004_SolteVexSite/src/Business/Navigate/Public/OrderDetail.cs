@@ -6,6 +6,7 @@ using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Service;
 using SolteVex.Site.Cache;
+using static Shove._Convert;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {
@@ -136,7 +137,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 return;
 
             }
-            CloseFactory();
+            CloseFactory(false);
             if (d == null || d.Rows.Count == 0)
             {
                 if (d != null)
@@ -175,7 +176,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <returns></returns>
         public static List<OrderDetail> Create(long[] ids)
         {
-            return ServiceFactoryCreator.Create<OrderDetail, OrderDetail>((long)SitePublicEnum.TableDataType.MESSAGE, ids, OrderDetail.QueryFields);
+            return ServiceFactoryCreator.Create<OrderDetail, OrderDetail>("T_OrderDetails", ids, OrderDetail.QueryFields);
         }
 
         /// <summary>
@@ -201,7 +202,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 SitePublicFunction.RecordError(er);
                 return oList;
             }
-            factory.CloseFactory();
+            factory.CloseFactory(false);
             if (dt == null)
             {
                 return oList;
@@ -319,7 +320,7 @@ namespace SolteVex.Site.Business.Navigate.Public
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(_Enum.ReturnState.EXC);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             long n = -1;
@@ -345,7 +346,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 CloseFactory(true);
                 return false;
             }
-            CloseFactory();
+            CloseFactory(false);
             return true;
         }
         /// <summary>
@@ -384,7 +385,7 @@ namespace SolteVex.Site.Business.Navigate.Public
 
             if (!OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(_Enum.ReturnState.EXC);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             long n = -1;
@@ -401,12 +402,12 @@ namespace SolteVex.Site.Business.Navigate.Public
             }
             if (n < 1)
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(_Enum.ReturnState.EXC);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 CloseFactory(true);
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
             return true;
         }
 
@@ -435,7 +436,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 SitePublicFunction.RecordError(er);
                 return 0;
             }
-            factory.CloseFactory();
+            factory.CloseFactory(false);
             if (dt == null || dt.Rows == null || dt.Rows.Count == 0)
             {
                 return 0;
@@ -471,10 +472,10 @@ namespace SolteVex.Site.Business.Navigate.Public
                 SitePublicFunction.RecordError(er);
                 return new List<OrderDetail>();
             }
-            factory.CloseFactory();
+            factory.CloseFactory(false);
             if (dt == null)
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(_Enum.ReturnState.DATA_EMPTY);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return new List<OrderDetail>();
             }
             int i = 0;

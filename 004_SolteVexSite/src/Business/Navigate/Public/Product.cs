@@ -51,12 +51,12 @@ namespace SolteVex.Site.Business.Navigate.Public
         {
             // The batch uses the service Product's table id and query fields. Cached objects and
             // built rows are service-layer Products.
-            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<SolteVex.Site.Service.Product, IDataContent>(Service.Product.TableID, ids, Service.Product.QueryFields);
+            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<SolteVex.Site.Service.Product, IDataContent>(SolteVex.Site.Service.Product.TableID, ids, SolteVex.Site.Service.Product.QueryFields);
         }
 
         public new static List<IService> CreateGeneral(long[] ids)
         {
-            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<SolteVex.Site.Service.Product, IService>(Service.Product.TableID, ids, Service.Product.QueryFields);
+            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<SolteVex.Site.Service.Product, IService>(SolteVex.Site.Service.Product.TableID, ids, SolteVex.Site.Service.Product.QueryFields);
         }
 
         public static new SolteVex.Site.Service.Product Create(DataRow rowInfo)

@@ -86,7 +86,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         {
             erMsg = string.Empty;
             //格式化详细表(T_QuestionnaireDetail) 中的数据
-            Service.Base.DBFactory factory = Service.Base.DBFactory.Create(false);
+            SolteVex.Site.Service.Base.DBFactory factory = SolteVex.Site.Service.Base.DBFactory.Create(false);
             DataTable DetailTable = null;
             DataTable typeTable = null;
             try
@@ -278,7 +278,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             string sql = string.Empty;
             bool hasParent = true;
             long answerCount = 0;
-            Service.Base.DBFactory factory = Service.Base.DBFactory.Create(false);
+            SolteVex.Site.Service.Base.DBFactory factory = SolteVex.Site.Service.Base.DBFactory.Create(false);
             DataTable nameTable = null;
             try
             {

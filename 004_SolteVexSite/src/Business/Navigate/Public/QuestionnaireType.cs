@@ -160,7 +160,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         public static QuestionnaireType Create(long id)
         {
             QuestionnaireType ret = 
-                ServiceFactoryCreator.Create<QuestionnaireType>(id, SitePublicEnum.无效用户);
+                ServiceFactoryCreator.Create<QuestionnaireType>(id, (int)SitePublicEnum.DataCacheTime.栏目调查问卷类型);
             return ret;
         }
 
@@ -187,7 +187,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         public static QuestionnaireType Create(DataRow rowInfo)
         {
             QuestionnaireType ret = 
-                ServiceFactoryCreator.Create<QuestionnaireType>(rowInfo, SitePublicEnum.无效用户);
+                ServiceFactoryCreator.Create<QuestionnaireType>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目调查问卷类型);
             return ret;
         }
 
@@ -280,7 +280,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             // with true and undoes all of it.
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.系统数据连接异常);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
@@ -289,7 +289,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 // error.
                 if (Factory.Update(TableName, fc, vc, "Id=" + ID) < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.系统数据连接异常);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     CloseFactory(true);
                     return false;
                 }
@@ -487,7 +487,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <param name="id">id标识</param>
         public static OrderType Create(long id)
         {
-            OrderType ret = ServiceFactoryCreator.Create<OrderType>(id, SitePublicEnum.无效用户);
+            OrderType ret = ServiceFactoryCreator.Create<OrderType>(id, (int)SitePublicEnum.DataCacheTime.栏目订单类型);
             return ret;
         }
 
@@ -513,7 +513,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <param name="rowInfo">数据行</param>
         public static OrderType Create(DataRow rowInfo)
         {
-            OrderType ret = ServiceFactoryCreator.Create<OrderType>(rowInfo, SitePublicEnum.无效用户);
+            OrderType ret = ServiceFactoryCreator.Create<OrderType>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目订单类型);
             return ret;
         }
 

@@ -93,7 +93,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 SitePublicFunction.RecordError(e);
                 return null;
             }
-            this.CloseFactory();
+            this.CloseFactory(false);
             #endregion
 
             SolteVex.Site.Business.Query.QueryCacheProxy.Update(inst);

@@ -329,7 +329,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             // false.
             if( !OpenFactory( true ) )
             {
-                erMsg = SitePublicFunction.BuildReturnMsg( TransactionFailedStatus.FatalError );
+                erMsg = SitePublicFunction.BuildReturnMsg( 1 );
                 return false;
             }
 

@@ -8,6 +8,7 @@ using SolteVex.Site.Cache;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service.Base;
 using IService = SolteVex.Site.Business.Navigate.Base.IService;
+using static Shove.DatabaseFactory.Factory;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {
@@ -67,7 +68,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <returns></returns>
         public static Virtual Create(long id)
         {
-            return Service.Base.ServiceFactoryCreator.Create<Virtual>(id, 15);
+            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<Virtual>(id, 15);
         }
         /// <summary>
         /// 创建实例
@@ -77,7 +78,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         public static Virtual Create(DataRow rowInfo)
         {
              
-            return Service.Base.ServiceFactoryCreator.Create<Virtual>(rowInfo, 15);
+            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<Virtual>(rowInfo, 15);
         }
         /// <summary>
         /// 返回通用数据，只是包括ID及公共字段
@@ -87,7 +88,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <returns></returns>
         public static List<IService> CreateGeneral(long[] ids)
         {
-            return Service.Base.ServiceFactoryCreator.Create<Virtual, IService>(Virtual.TableID, ids, Virtual.QueryFields);
+            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<Virtual, IService>(Virtual.TableID, ids, Virtual.QueryFields);
         }
         /// <summary>
         /// 创建实例
@@ -96,7 +97,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <returns></returns>
         public static List<IDataContent> Create(long[] ids)
         {
-            return Service.Base.ServiceFactoryCreator.Create<Virtual, IDataContent>(Virtual.TableID, ids, Virtual.QueryFields);
+            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<Virtual, IDataContent>(Virtual.TableID, ids, Virtual.QueryFields);
         }
         #endregion
 
@@ -223,7 +224,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                this.IsPc, this.IsMobile, this.IsWeixin, this.IsApp,this.ReleId,this.Price,this.ReferencePrice,this.Discount,this.DiscountType);
             if (!this.OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnValue.DataBaseFactoryOpenFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             long rst = -1;

@@ -62,7 +62,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             };
             if (!OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.Error.FactoryOpenerFail);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
             }
             try
@@ -71,7 +71,7 @@ namespace SolteVex.Site.Business.Navigate.Public
 
                 if (t.ID < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.Error.FactoryOpenerFail);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
                 if (!t.SaveDeviceData(out erMsg))

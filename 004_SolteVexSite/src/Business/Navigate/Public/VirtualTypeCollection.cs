@@ -84,7 +84,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 );
            if (!OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(_Enum.ReturnState.EXC);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
             }
             try
@@ -93,7 +93,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 type.ID = Factory.Insert(TableName, fieldCol, fieldColV);
                 if (type.ID < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg(_Enum.ReturnState.EXC);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
 
@@ -121,7 +121,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 return null;
             }
 
-            CloseFactory();
+            CloseFactory(false);
             // The query cache is updated only after the insert, device data and parent sync have
             // all succeeded.
             QueryCacheProxy.Update( type);

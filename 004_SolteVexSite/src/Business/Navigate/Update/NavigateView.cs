@@ -8,6 +8,7 @@ using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Device;
 using SolteVex.Site.Business.Navigate.Public;
+using SolteVex.Site.Business.Navigate.Field;
 
 namespace SolteVex.Site.Business.Navigate.Update
 {
