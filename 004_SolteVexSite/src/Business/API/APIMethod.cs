@@ -4,12 +4,10 @@ namespace SolteVex.Site.Business.API
     using SolteVex.Site.Business.Navigate;
     using SolteVex.Site.Business.Navigate.AdminRule;
     using SolteVex.Site.Business.Navigate.Base;
-    using SolteVex.Site.Log.RuntimeLog;
-    using SolteVex.Site.Security;
+    using static SolteVex.Site.Log.RuntimeLog;
     using SolteVex.Site.Service.Base;
     using Shove;
-    using Shove.Database;
-    using Shove.DatabaseFactory.Factory;
+    using static Shove.DatabaseFactory.Factory;
     using System;
     using System.Collections.Generic;
     using System.Data;

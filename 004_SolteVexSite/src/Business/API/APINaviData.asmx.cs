@@ -9,9 +9,7 @@ namespace SolteVex.Site.Business.API
     using SolteVex.Site.Business.Navigate.Public;
     using SolteVex.Site.Cache;
     using SolteVex.Site.Service.Base;
-    using SolteVex.Site.Service.Public;
     using Shove;
-    using Shove.DataBase;
     using Shove.DatabaseFactory;
     using System;
     using System.Collections.Generic;

@@ -10,7 +10,6 @@ using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.Navigate.Utility;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;

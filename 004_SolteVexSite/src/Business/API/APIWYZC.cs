@@ -2,11 +2,7 @@ using System;
 using Shove;
 using System.Web;
 using System.Web.SessionState;
-using SolteVex.Site.Interface.WebHandle;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.Cache;
-using SolteVex.Site.Business.Crius.Base;
-using SolteVex.Site.Business.Crius.Data;
 
 namespace SolteVex.Site.Business.API
 {

@@ -5,10 +5,8 @@ using System.Web.Services;
 using System.Web.Security;
 
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Navigate.Extend;
 using SolteVex.Site.Business.API;
 using System.Text.RegularExpressions;
 using System.Data;

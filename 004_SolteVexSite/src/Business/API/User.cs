@@ -3,14 +3,6 @@ using System.Web;
 using System.Web.Services;
 using System.Xml.Serialization;
 using System.Data;
-using WebService;
-using MessageClient;
-using SitePublicFunction;
-using SitePublicValue;
-using SiteFrontBaseLogic = SiteFrontDefaultLogic;
-using FactoryTranscation;
-using DLBucketConfig;
-using APNsClient;
 
 namespace SolteVex.Site.Business.API
 {

@@ -7,9 +7,6 @@ using System.Web.UI.WebControls;
 using System.IO;
 using Shove._Web;
 using Shove._Security;
-using SolteVex.Site.Business.PayLogic;
-using SiteBackGroundLogic;
-using SiteFrontBaseLogic;
 using SolteVex.Site.Log;
 
 namespace SolteVex.Site.Business.OnlinePayLogic

@@ -3,10 +3,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using SiteBackGroundLogic;
-using SiteFrontBaseLogic;
 using SolteVex.Site.Log;
-using SolteVex.Site.Business.PayLogic;
 
 namespace SolteVex.Site.Business.OnlinePayLogic
 {

@@ -10,7 +10,6 @@ using System.Xml;
 using Shove;
 using Shove._Security;
 using Shove._Web;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Log;
 using System.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Data.Common;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service;

@@ -1,4 +1,3 @@
-using Shove.Database;
 using Shove;
 using SolteVex.Site.Business.Navigate.Base;
 

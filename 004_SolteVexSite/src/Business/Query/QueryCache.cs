@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Shove.Database;
 using System.Data;
 using Shove;
 using Shove._IO;
@@ -10,9 +9,8 @@ using Shove.DatabaseFactory;
 using System.Text.RegularExpressions;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Log.RuntimeLog;
+using static SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.Webservice;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 

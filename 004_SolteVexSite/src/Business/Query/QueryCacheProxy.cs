@@ -386,7 +386,7 @@ namespace SolteVex.Site.Business.Query
         /// Marks queries on the object's table stale, then drops the object's own cached copy,
         /// keyed "TypeName.ID" (for example "FileType.12"), and finally clears its change tracking.
         /// </summary>
-        public static void Update(Service.Base.Service obj)
+        public static void Update(SolteVex.Site.Service.Base.Service obj)
         {
             Update(obj.TableID);
             CacheData.Remove(obj.GetType().Name + "." + obj.ID);

@@ -3,7 +3,6 @@ using System.Web;
 using System.Text.RegularExpressions;
 using System.Web.Caching;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business.Navigate.Base;
 
 namespace SolteVex.Site.Business.Query

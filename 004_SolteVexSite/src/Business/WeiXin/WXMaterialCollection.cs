@@ -3,7 +3,7 @@ using System.Data;
 using System.IO;
 using Shove;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Service;
 
@@ -12,7 +11,7 @@ namespace SolteVex.Site.Business.WeiXin
     /// <summary>
     /// 微信缩略图
     /// </summary>
-    public class WXThumbnail : Service.Base.Service
+    public class WXThumbnail : SolteVex.Site.Service.Base.Service
     {
         public static long TableID = 157;
         /// <summary>

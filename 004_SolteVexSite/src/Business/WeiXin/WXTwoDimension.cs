@@ -7,11 +7,8 @@ using System.Drawing.Drawing2D;
 using System.Collections.Generic;
 
 using Shove;
-using Shove.IO;
-using Shove.Security;
 using Shove.Gateways.Weixin;
 using Shove.Gateways.Weixin.Gongzhong;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-using Shove.Web;
 using Shove;
 using SolteVex.Business;
 using SolteVex.Site.Log;
@@ -14,7 +13,7 @@ namespace SolteVex.Site.Business.WeiXin
     /// <summary>
     /// 微信会员组
     /// </summary>
-    public class WXUserGroup : Service
+    public class WXUserGroup : SolteVex.Site.Service.Base.Service
     {
         #region 字段
         public static Int64 TableID = 94;

@@ -3,7 +3,7 @@ using System.Data;
 using System.Collections;
 using System.Collections.Generic;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log;
 using Shove;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Others;
 using SolteVex.Site.Service.Base;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Web;
-using JdSoft.Apns.Notifications;
+using Com.Alipay;
 using SolteVex.Site.Log;
 
 namespace SolteVex.Site.Business.Service.OnlinePay

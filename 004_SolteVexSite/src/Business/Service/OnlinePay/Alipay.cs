@@ -12,8 +12,8 @@ using System.Data;
 using System.Net;
 using System.Xml.Linq;
 using System.Data.SqlClient;
-using Sytaza.DatabaseFactory;
-using Sytaza;
+using Shove.DatabaseFactory;
+using Shove;
 
 namespace SolteVex.Site.Business.Service.OnlinePay
 {

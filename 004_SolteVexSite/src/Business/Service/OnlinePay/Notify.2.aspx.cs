@@ -6,7 +6,6 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using System.Data;
 using SolteVex.Site.Log;
-using Sytaza;
 
 namespace SolteVex.Site.Business.Service.OnlinePay
 {

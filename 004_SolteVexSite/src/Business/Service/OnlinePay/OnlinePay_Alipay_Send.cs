@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using SolteVex.Site.Log;
-using Sytaza;
+using Shove;
 
 namespace SolteVex.Site.Business.Service.OnlinePay
 {

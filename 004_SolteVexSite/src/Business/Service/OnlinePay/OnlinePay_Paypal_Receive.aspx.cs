@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service;
 

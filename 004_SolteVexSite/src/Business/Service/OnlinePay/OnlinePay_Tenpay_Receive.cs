@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Shove;
-using Shove.Database;
 using Shove._Security;
 using SolteVex.Site.Business.Service.OnlinePay;
 using System.Web;

@@ -1,11 +1,6 @@
 using System;
-using Sytaza;
 using System.Collections.Generic;
 using System.Web;
-using Sytaza.Security;
-using SolteVex.Site.Business.ConstValue;
-using Sytaza.Database;
-using Sytaza.IO;
   
 using SolteVex.Site.Business;
 

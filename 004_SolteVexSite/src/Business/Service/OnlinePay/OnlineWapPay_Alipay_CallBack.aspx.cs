@@ -1,4 +1,3 @@
-using JdSoft.Apns.Notifications;
 using Shove;
 using Shove._Web;
 using SolteVex.Site.Log;

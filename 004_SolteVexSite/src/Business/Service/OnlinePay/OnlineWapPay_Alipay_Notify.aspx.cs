@@ -1,4 +1,3 @@
-using JdSoft.Apns.Notifications;
 using Shove;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Log;
-using Sytaza;
 
 namespace SolteVex.Site.Business.Service.OnlinePay
 {

@@ -5,7 +5,6 @@ using System.Web.UI;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Log;
-using Sytaza;
 
 namespace SolteVex.Site.Business.Service.OnlinePay
 {
