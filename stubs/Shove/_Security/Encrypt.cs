@@ -69,6 +69,40 @@ namespace Shove._Security
             }
         }
 
+        public static string EncryptSES(string input, string key)
+        {
+            return EncryptSES(input, key, "utf-8");
+        }
+
+        public static string DecryptSES(string input, string key)
+        {
+            return DecryptSES(input, key, "utf-8");
+        }
+
+        // EncryptString/UnEncryptString: 3DES text (Base64) under the given key, or under the
+        // library's own key when none is given.
+        private const string StringKey = "Shove._Security.Encrypt";
+
+        public static string EncryptString(string input)
+        {
+            return EncryptString(input, StringKey);
+        }
+
+        public static string EncryptString(string input, string key)
+        {
+            return Encrypt3DES(input, key, "utf-8");
+        }
+
+        public static string UnEncryptString(string input)
+        {
+            return UnEncryptString(input, StringKey);
+        }
+
+        public static string UnEncryptString(string input, string key)
+        {
+            return Decrypt3DES(input, key, "utf-8");
+        }
+
         private static SymmetricAlgorithm SesAlgorithm(string key)
         {
             byte[] k = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(key ?? ""));

@@ -7,6 +7,7 @@ namespace SolteVex.Site.Business.API
     using static SolteVex.Site.Log.RuntimeLog;
     using SolteVex.Site.Service.Base;
     using Shove;
+    using _Security = Shove._Security;
     using static Shove.DatabaseFactory.Factory;
     using System;
     using System.Collections.Generic;

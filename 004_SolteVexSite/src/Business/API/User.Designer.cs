@@ -18,7 +18,7 @@ namespace SolteVex.Site.Business.API {
                 APIMethod.dtResult(ref result, "-1", "签名错误");
                 return APIMethod.dsReturn(result, cookie);
             }
-            userName = Sytaza._Web.Utility.FilteSqlInfusion(userName);
+            userName = Shove._Web.Utility.FilteSqlInfusion(userName);
             SolteVex.Site.Service.Base.DBFactory dbFactory = SolteVex.Site.Service.Base.DBFactory.Create(true);
             SolteVex.Site.Service.UserCollection users = SolteVex.Site.Service.UserCollection.Create();
             string erMsg = string.Empty;
@@ -41,7 +41,7 @@ namespace SolteVex.Site.Business.API {
                 user.DateTime = System.DateTime.Now;
                 user.Name = userName;
                 user.Email = email;
-                user.Password = Sytaza._Security.Encrypt.MD5(password + SitePublicFunction.PublicKey).ToLower();
+                user.Password = Shove._Security.Encrypt.MD5(password + SitePublicFunction.PublicKey).ToLower();
                 user.Integral = 0;
                 user = users.Add(user, out erMsg);
                 if (user != null) {
@@ -61,7 +61,7 @@ namespace SolteVex.Site.Business.API {
             }
             dbFactory.CloseFactory(false);
             string checkedId = userId.ToString().PadLeft(new System.Random(System.DateTime.Now.Millisecond).Next(10), '0');
-            APIMethod.dtCookie(ref cookie, "CheckedId", string.Empty, System.Web.HttpUtility.UrlEncode(Sytaza._Security.Encrypt.EncryptSES(checkedId, SitePublicFunction.PublicKey, "utf-8")));
+            APIMethod.dtCookie(ref cookie, "CheckedId", string.Empty, System.Web.HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(checkedId, SitePublicFunction.PublicKey, "utf-8")));
             APIMethod.dtResult(ref result, "1", "注册成功");
             return APIMethod.dsReturn(result, cookie);
         }
@@ -78,7 +78,7 @@ namespace SolteVex.Site.Business.API {
                 APIMethod.dtResult(ref result, "-1", "签名错误");
                 return APIMethod.dsReturn(result, cookie);
             }
-            userName = Sytaza._Web.Utility.FilteSqlInfusion(userName);
+            userName = Shove._Web.Utility.FilteSqlInfusion(userName);
             SolteVex.Site.Service.UserCollection users = SolteVex.Site.Service.UserCollection.Create();
             string erMsg = string.Empty;
             System.Collections.Generic.List<SolteVex.Site.Service.User> found = users.ChildrensByObject("Name='" + userName + "'", string.Empty, 0, 0, out erMsg);
@@ -87,7 +87,7 @@ namespace SolteVex.Site.Business.API {
                 return APIMethod.dsReturn(result, cookie);
             }
             SolteVex.Site.Service.User user = found[0];
-            long userId = Sytaza._Convert.StrToLong(user.ID.ToString(), -1);
+            long userId = Shove._Convert.StrToLong(user.ID.ToString(), -1);
             if (userId != -1) {
                 user.LastLoginIp = fromIp;
                 user.Update(out erMsg);
@@ -111,7 +111,7 @@ namespace SolteVex.Site.Business.API {
                 APIMethod.dtResult(ref result, "-1", "签名错误");
                 return APIMethod.dsReturn(result, cookie);
             }
-            userName = Sytaza._Web.Utility.FilteSqlInfusion(userName);
+            userName = Shove._Web.Utility.FilteSqlInfusion(userName);
             SolteVex.Site.Service.UserCollection users = SolteVex.Site.Service.UserCollection.Create();
             string erMsg = string.Empty;
             System.Collections.Generic.List<SolteVex.Site.Service.User> found = users.ChildrensByObject("Name='" + userName + "'", string.Empty, 0, 0, out erMsg);
@@ -119,13 +119,13 @@ namespace SolteVex.Site.Business.API {
                 APIMethod.dtResult(ref result, "-2", "无效的会员");
                 return APIMethod.dsReturn(result, cookie);
             }
-            long userId = Sytaza._Convert.StrToLong(found[0].ID.ToString(), -1);
+            long userId = Shove._Convert.StrToLong(found[0].ID.ToString(), -1);
             SolteVex.Site.Service.Base.DBFactory dbFactory = SolteVex.Site.Service.Base.DBFactory.Create(true);
             try {
-                Sytaza.DatabaseFactory.Factory factory = dbFactory.Factory;
+                Shove.DatabaseFactory.Factory factory = dbFactory.Factory;
                 string tableName = "T_Users";
-                Sytaza.DatabaseFactory.Factory.FieldCollect fields = new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[] { "LastLoginTime", "LastLoginIp", "LoginCount" });
-                factory.Update(tableName, fields, new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[] { SitePublicFunction.FormatDateTimeToString(System.DateTime.Now), fromIp, new Sytaza.DatabaseFactory.Factory.FieldValueCalculate("LoginCount", "case when LoginCount is null then 1 else LoginCount + 1 end") }), "[Id] = " + userId);
+                Shove.DatabaseFactory.Factory.FieldCollect fields = new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "LastLoginTime", "LastLoginIp", "LoginCount" });
+                factory.Update(tableName, fields, new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[] { SitePublicFunction.FormatDateTimeToString(System.DateTime.Now), fromIp, new Shove.DatabaseFactory.Factory.FieldValueCalculate("LoginCount", "case when LoginCount is null then 1 else LoginCount + 1 end") }), "[Id] = " + userId);
             }
             catch (System.Exception ex) {
                 dbFactory.CloseFactory(true);
@@ -136,7 +136,7 @@ namespace SolteVex.Site.Business.API {
             dbFactory.CloseFactory(false);
             APIMethod.dtResult(ref result, "1", "登陆成功");
             string checkedId = userId.ToString().PadLeft(new System.Random(System.DateTime.Now.Millisecond).Next(10), '0');
-            APIMethod.dtCookie(ref cookie, "CheckedId", string.Empty, System.Web.HttpUtility.UrlEncode(Sytaza._Security.Encrypt.EncryptSES(checkedId, SitePublicFunction.PublicKey, "utf-8")));
+            APIMethod.dtCookie(ref cookie, "CheckedId", string.Empty, System.Web.HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(checkedId, SitePublicFunction.PublicKey, "utf-8")));
             return APIMethod.dsReturn(result, cookie);
         }
         
@@ -165,8 +165,8 @@ namespace SolteVex.Site.Business.API {
                 APIMethod.dtResult(ref result, "-1000", "条件为空");
                 return result;
             }
-            condition = Sytaza._Web.Utility.FilteSqlInfusion(condition);
-            Sytaza.DatabaseFactory.Factory factory = new Sytaza.DatabaseFactory.FactoryManager().factory;
+            condition = Shove._Web.Utility.FilteSqlInfusion(condition);
+            Shove.DatabaseFactory.Factory factory = new Shove.DatabaseFactory.FactoryManager().factory;
             try {
                 result = factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs("\r\n                    select Id,[Name],[Sex],[Email],[QQ],[Telephone],[Mobile],[TypeId] as GroupId from T_Users where " + condition));
             }
@@ -200,9 +200,9 @@ namespace SolteVex.Site.Business.API {
             if (!APIMethod.NormallCheck(eimsId, password, ref result)) {
                 return result;
             }
-            Sytaza.DatabaseFactory.Factory factory = new Sytaza.DatabaseFactory.FactoryManager().factory;
+            Shove.DatabaseFactory.Factory factory = new Shove.DatabaseFactory.FactoryManager().factory;
             try {
-                result = factory.Open("T_UserGroup", new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[] { "Id", "Name", "Description", "Default" }), "", "", 0, 0);
+                result = factory.Open("T_UserGroup", new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "Id", "Name", "Description", "Default" }), "", "", 0, 0);
             }
             catch (System.Exception ex) {
                 factory.Close();

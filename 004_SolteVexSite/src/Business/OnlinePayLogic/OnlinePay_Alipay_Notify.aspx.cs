@@ -28,7 +28,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 string seller_email = Request["seller_email"];              //卖家账号
                 long out_trade_no = Shove._Convert.StrToLong(Request["out_trade_no"], -1); //自已交易号
                 //支付信息验证
-                DataRow drAlready = PayLogic.PayLogic.GetAlreadyPayNumber(out_trade_no);
+                DataRow drAlready = PayLogic.GetAlreadyPayNumber(out_trade_no);
                 if (drAlready == null)
                 {
                     log.Warning("支付信息不对称,返回信息为:自已交易号(" + out_trade_no + "),支付宝交易号(" + trade_no + "),支付金额(" + total_fee + "),卖家账号(" + seller_email + ")");
@@ -101,7 +101,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                             return;
                         }
                         double sf = Shove._Convert.StrToDouble(op.GetEBOptionValueByKey("OnlinePay_Alipay_PayFormalitiesFeesScale", out message), 0);//手续费比例
-                        int result = PayLogic.PayLogic.WriteUserAccount(userid, Shove._Convert.StrToLong(out_trade_no.ToString(), -1), total_fee, sf, "系统交易号：" + out_trade_no.ToString() + ",支付宝交易号：" + trade_no.ToString(), alipay.BankCodeAndName()[paytype.ToUpper()], op, user, log);
+                        int result = PayLogic.WriteUserAccount(userid, Shove._Convert.StrToLong(out_trade_no.ToString(), -1), total_fee, sf, "系统交易号：" + out_trade_no.ToString() + ",支付宝交易号：" + trade_no.ToString(), alipay.BankCodeAndName()[paytype.ToUpper()], op, user, log);
                         if (result == 0)
                         {
                             log.Info("在线支付：充值成功！(Notify)支付号：" + out_trade_no);

@@ -7,6 +7,7 @@ using System.Web.UI.HtmlControls;
 using SolteVex.Site.Log;
 using Shove._Web;
 using Shove._Security;
+using static SolteVex.Site.Business.SiteFrontBaseLogic;
 
 namespace SolteVex.Site.Business.OnlinePayLogic
 {
@@ -90,7 +91,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 paymethod = "bankPay";
                 body = "OnlinePay";
                 total_fee = (Convert.ToDouble(payMoney.ToString())).ToString();
-                out_trade_no = PayLogic.PayLogic.GetNewPayNumber(userID, "ALIPAY_" + bankpay, Convert.ToDouble(payMoney.ToString()), fee, Convert.ToDouble(payMoney.ToString()) - fee, orderType, orderID);
+                out_trade_no = PayLogic.GetNewPayNumber(userID, "ALIPAY_" + bankpay, Convert.ToDouble(payMoney.ToString()), fee, Convert.ToDouble(payMoney.ToString()) - fee, orderType, orderID);
                 if (bankpay.ToLower() == "alipay")
                 {
                     paymethod = "directPay";

@@ -122,7 +122,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                         PayLogic.Alipay alipay = new PayLogic.Alipay();
                         s = "<form id=\"tempForm\" action=\"Alipay/Send.aspx\" method=\"post\">";
                         s = s + "<input type=\"hidden\" name=\"PayMoney\" value=\"" + payMoney + "\" />";
-                        s = s + "<input type=\"hidden\" name=\"bankPay\" value=\"" + PayLogic.PayLogic.GetBankCode(alipay.BankCodeAndName(), bankName, "ALIPAY") + "\" />";
+                        s = s + "<input type=\"hidden\" name=\"bankPay\" value=\"" + PayLogic.GetBankCode(alipay.BankCodeAndName(), bankName, "ALIPAY") + "\" />";
                         s = s + "<input type=\"hidden\" name=\"OrderType\" value=\"" + orderType + "\" />";
                         s = s + "<input type=\"hidden\" name=\"OrderId\" value=\"" + orderID + "\" />";
                         s = s + "<input type=\"hidden\" name=\"ResultURL\" value=\"" + HttpUtility.UrlEncode(resultUrl) + "\" /></form>";
@@ -134,7 +134,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                         PayLogic.Tenpay tenpay = new PayLogic.Tenpay();
                         s = "<form id=\"tempForm\" action=\"Tenpay/Send.aspx\" method=\"post\">";
                         s = s + "<input type=\"hidden\" name=\"PayMoney\" value=\"" + payMoney + "\" />";
-                        s = s + "<input type=\"hidden\" name=\"bankPay\" value=\"" + PayLogic.PayLogic.GetBankCode(tenpay.BankCodeAndName(), bankName, "0") + "\" />";
+                        s = s + "<input type=\"hidden\" name=\"bankPay\" value=\"" + PayLogic.GetBankCode(tenpay.BankCodeAndName(), bankName, "0") + "\" />";
                         s = s + "<input type=\"hidden\" name=\"OrderType\" value=\"" + orderType + "\" />";
                         s = s + "<input type=\"hidden\" name=\"OrderId\" value=\"" + orderID + "\" />";
                         s = s + "<input type=\"hidden\" name=\"ResultURL\" value=\"" + HttpUtility.UrlEncode(resultUrl) + "\" /></form>";

@@ -4,6 +4,7 @@ using System.IO;
 using System.Web;
 using System.Xml;
 using Shove;
+using _Security = Shove._Security;
 using SolteVex.Business;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using Shove;
+using _Security = Shove._Security;
 using System.Web;
 using System.Xml;
 using System.Data;

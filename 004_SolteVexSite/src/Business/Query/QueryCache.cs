@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using Shove;
+using _Security = Shove._Security;
 using Shove._IO;
 using Shove.DatabaseFactory;
 using System.Text.RegularExpressions;
@@ -11,6 +12,7 @@ using SolteVex.Site.Cache;
 using SolteVex.Site.Business.Navigate.Base;
 using static SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Service.Base;
+using IService = SolteVex.Site.Service.Base.IService;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using SolteVex.Site.Service.Base;
+using IService = SolteVex.Site.Service.Base.IService;
 using SolteVex.Site.Business.Query;
 using System.Reflection;
 using Shove;

@@ -5,11 +5,11 @@ using Sytaza;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Log.RuntimeLog;
-using Sytaza.DatabaseFactory;
+using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
 using System.Collections.Generic;
-using FieldCollect = Sytaza.DatabaseFactory.Factory.FieldCollect;
-using FieldValueCollect = Sytaza.DatabaseFactory.Factory.FieldValueCollect;
+using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
+using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 
 namespace SolteVex.Site.Business.WeiXin
 {

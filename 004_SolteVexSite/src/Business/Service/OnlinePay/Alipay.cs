@@ -14,6 +14,7 @@ using System.Xml.Linq;
 using System.Data.SqlClient;
 using Shove.DatabaseFactory;
 using Shove;
+using _Web = Shove._Web;
 
 namespace SolteVex.Site.Business.Service.OnlinePay
 {

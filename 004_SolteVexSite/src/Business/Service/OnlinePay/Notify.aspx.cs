@@ -100,7 +100,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 log.Fatal("财付通返回通知签名错误");
                 return;
             }
-            User userInfo = User.Create(UserId);
+            User userInfo = SolteVex.Site.Service.User.Create(UserId);
             if (userInfo.ID < 1)
             {
                 log.Fatal("会员信息异常(Notify),UserId:" + UserId);

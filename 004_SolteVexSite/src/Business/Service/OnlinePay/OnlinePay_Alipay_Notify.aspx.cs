@@ -60,7 +60,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 partner = Option.GetString(10002);
                 key = Option.GetString(10003);
 
-                User UerInfo = User.Create(userid);
+                User UerInfo = SolteVex.Site.Service.User.Create(userid);
                 if (UerInfo.ID < 1)
                 {
                     _log.Fatal("数据库读写错误(Notify)");

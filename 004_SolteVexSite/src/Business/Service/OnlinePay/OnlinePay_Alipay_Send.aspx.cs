@@ -5,7 +5,6 @@ using System.IO;
 using System.Text;
 using System.Web.UI;
 
-using Shove._Data;
 
 using SolteVex.Site.Business.Service.OnlinePay;
 

@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 
 using Shove._Web;
 using Shove;
+using _Web = Shove._Web;
 
 using SolteVex.Site.Service;
 using SolteVex.Site.Business.Service.OnlinePay;
@@ -27,7 +28,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
         /// </summary>
         private void Page_Load(object sender, EventArgs e)
         {
-            User user = User.Current();
+            User user = SolteVex.Site.Service.User.Current();
 
             #region 判断是否登录
             if (user == null || !user.IsLogin)

@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.IO;
 
 using Shove;
-using Shove.Database;
+using _Security = Shove._Security;
 using SolteVex.Site.Service;
 using SolteVex.Site.Log;
 

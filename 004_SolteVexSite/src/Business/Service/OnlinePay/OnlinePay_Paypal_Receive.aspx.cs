@@ -8,6 +8,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Shove;
+using _Security = Shove._Security;
+using _Web = Shove._Web;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service;
 

@@ -42,7 +42,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 
                 if ("0".Equals(pay_result))
                 {
-                    User user = User.Create(userId);
+                    User user = SolteVex.Site.Service.User.Create(userId);
                     if (user.ID < 1)
                     {
                         Response.Write("未知会员信息<br/>");

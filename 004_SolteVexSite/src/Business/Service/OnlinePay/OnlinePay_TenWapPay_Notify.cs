@@ -73,7 +73,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 if ("0".Equals(pay_result))
                 {
 
-                    User user = User.Create(userId);
+                    User user = SolteVex.Site.Service.User.Create(userId);
                     if (user.ID < 1)
                     {
                         Response.Write("fail");

@@ -43,7 +43,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
         protected void Page_Load(object sender, EventArgs e)
         {
             #region 检测
-            User user = User.Current();
+            User user = SolteVex.Site.Service.User.Current();
             //只允许会员支付
             if (user == null || !user.IsLogin)
             {

@@ -82,7 +82,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             long orderId = _Convert.StrToLong(Utility.GetRequest("OrderId"), -1);
             string resultUrl = Utility.GetRequest("ResultURL");
 
-            resultUrl = SitePublicFunction.MergeUrlParas(resultUrl, false, new string[] { "OrderId" }, orderId.ToString());
+            resultUrl = SitePublicFunction.MergeUrlParas(resultUrl, false, new string[] { "OrderId" }, new string[] { orderId.ToString() });
 
             if (!IsPostBack)
             {

@@ -45,11 +45,11 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                     // A relative URL gets the site root prefixed, with "/" added when missing.
                     if (jumpUrl.StartsWith("/"))
                     {
-                        jumpUrl = Sytaza._Web.Utility.GetUrl() + jumpUrl;
+                        jumpUrl = Shove._Web.Utility.GetUrl() + jumpUrl;
                     }
                     else
                     {
-                        jumpUrl = Sytaza._Web.Utility.GetUrl() + @"/" + jumpUrl;
+                        jumpUrl = Shove._Web.Utility.GetUrl() + @"/" + jumpUrl;
                     }
                 }
 
@@ -68,7 +68,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             else
             {
 
-                HttpContext.Current.Response.Write("<script language='javascript'>window.top.location.href='" + HttpUtility.JavaScriptStringEncode(Sytaza._Web.Utility.GetUrl() + @"/OnlinePay1/OK.aspx") + "'</script>");
+                HttpContext.Current.Response.Write("<script language='javascript'>window.top.location.href='" + HttpUtility.JavaScriptStringEncode(Shove._Web.Utility.GetUrl() + @"/OnlinePay1/OK.aspx") + "'</script>");
             }
         }
         

@@ -1,3 +1,4 @@
+using Com.Alipay;
 using Shove;
 using Shove._Web;
 using SolteVex.Site.Log;

@@ -1,3 +1,4 @@
+using Com.Alipay;
 using Shove;
 using System;
 using System.Collections.Generic;

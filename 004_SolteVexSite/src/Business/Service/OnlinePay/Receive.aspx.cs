@@ -26,7 +26,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             long userId = -1;
             try
             {
-                msg = Sytaza._Security.Encrypt.DecryptSES(Request["custom"].ToString().Trim(), SitePublicFunction.PublicKey, "utf-8");
+                msg = Shove._Security.Encrypt.DecryptSES(Request["custom"].ToString().Trim(), SitePublicFunction.PublicKey, "utf-8");
                 if (string.IsNullOrEmpty(msg))
                 {
                     log.Warning("银联返回通知标识无效");
@@ -38,8 +38,8 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                     log.Warning("银联返回通知标识错误");
                     return;
                 }
-                orderId = Sytaza._Convert.StrToLong(custom[0], -1);
-                userId = Sytaza._Convert.StrToLong(custom[1], -1);
+                orderId = Shove._Convert.StrToLong(custom[0], -1);
+                userId = Shove._Convert.StrToLong(custom[1], -1);
                 if (orderId <= 0 || userId <= 0)
                 {
                     log.Warning("银联返回通知标识错误");
@@ -76,7 +76,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 log.Fatal("银联返回支付失败,订单ID:" + orderId + ",返回错误号为:" + respParaTemp["respCode"]);
                 return;
             }
-            User userInfo = User.Create(userId);
+            User userInfo = SolteVex.Site.Service.User.Create(userId);
             if (userInfo.ID < 1)
             {
                 log.Fatal("银联返回通知，订单号:" + orderId + ",会员信息异常(Notify),UserId:" + userId.ToString());
@@ -88,7 +88,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             string url = string.Empty;
             try
             {
-                url = Sytaza._Security.Encrypt.DecryptSES(param, SitePublicFunction.PublicKey, "utf-8");
+                url = Shove._Security.Encrypt.DecryptSES(param, SitePublicFunction.PublicKey, "utf-8");
             }
             catch
             { }
@@ -103,9 +103,9 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 return;
             }
 
-            Double iPounds = Sytaza._Convert.StrToDouble(Option.GetString(11121L), 0);
+            Double iPounds = Shove._Convert.StrToDouble(Option.GetString(11121L), 0);
             //支付成功后更改订单状态
-            Double DBtotal_fee = Sytaza._Convert.StrToDouble(respParaTemp["settleAmount"], 0) / 100; //解密后的订单总金额
+            Double DBtotal_fee = Shove._Convert.StrToDouble(respParaTemp["settleAmount"], 0) / 100; //解密后的订单总金额
             string BankTransId = respParaTemp["qid"];
             #region 记录支付日志
             int Result = UserPayDetail.PayAPINotify(userId, orderId, DBtotal_fee, iPounds, "系统交易号：" + orderId + ",银联交易号：" + BankTransId, "UPOP", log);

@@ -50,12 +50,12 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             long userId = user.ID;
             if (!Option.GetBoolean(11116L)) return;
             ////获取外部参数
-            this.money = Sytaza._Convert.StrToDouble(Sytaza._Web.Utility.GetRequest("PayMoney"), 0);
-            int orderType = Sytaza._Convert.StrToInt(Sytaza._Web.Utility.GetRequest("OrderType"), -1);
-            long orderId = Sytaza._Convert.StrToLong(Sytaza._Web.Utility.GetRequest("OrderId"), -1);
-            string url = Sytaza._Web.Utility.GetRequest("ResultURL");//传递本次操作的类型及页面                 
+            this.money = Shove._Convert.StrToDouble(Shove._Web.Utility.GetRequest("PayMoney"), 0);
+            int orderType = Shove._Convert.StrToInt(Shove._Web.Utility.GetRequest("OrderType"), -1);
+            long orderId = Shove._Convert.StrToLong(Shove._Web.Utility.GetRequest("OrderId"), -1);
+            string url = Shove._Web.Utility.GetRequest("ResultURL");//传递本次操作的类型及页面                 
             url = SitePublicFunction.MergeUrlParas(url, false, new string[] { "OrderId" }, new string[] { orderId.ToString() });
-            string paramsUrl = Sytaza._Security.Encrypt.EncryptSES(url, SitePublicFunction.PublicKey, "utf-8");
+            string paramsUrl = Shove._Security.Encrypt.EncryptSES(url, SitePublicFunction.PublicKey, "utf-8");
             if (orderType == 1)
             {
                 Order newOrder = Order.Create(orderId);
@@ -66,7 +66,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 }
                 this.orderNo = newOrder.OrderNo;
                 this.commodityName = newOrder.ProductNames.Replace("　", " ");
-                this.orderTime = Sytaza._Convert.StrToDateTime(newOrder.DateTime.ToString(), DateTime.Now.ToString()).ToString("yyyyMMddHHmmss");
+                this.orderTime = Shove._Convert.StrToDateTime(newOrder.DateTime.ToString(), DateTime.Now.ToString()).ToString("yyyyMMddHHmmss");
             }
             else if (orderType == 2)//换货单
             {
@@ -91,7 +91,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             this.bargainor_id = Option.GetString(11118L);//商户号
             this.key = Option.GetString(11119L);//支付密钥
             this.orderCurrency = Option.GetString(11120L);//币种
-            Double iPounds = Sytaza._Convert.StrToDouble(Option.GetString(11121L), 0) / 100;
+            Double iPounds = Shove._Convert.StrToDouble(Option.GetString(11121L), 0) / 100;
             #region 写入付款信息
             Double sum = Math.Round(this.money * iPounds, 2);
             this.money += sum;
@@ -104,10 +104,10 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             #endregion
 
             ////支付成功后用于修改订单状态
-            string custom = Sytaza._Security.Encrypt.EncryptSES(origQid + "," + userId.ToString(), SitePublicFunction.m_Key, "utf-8");
+            string custom = Shove._Security.Encrypt.EncryptSES(origQid + "," + userId.ToString(), SitePublicFunction.m_Key, "utf-8");
             ////支持后银联返回前端地址
-            return_url = Sytaza._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Receive.aspx?custom=" + HttpUtility.UrlEncode(custom) + "&params=" + HttpUtility.UrlEncode(paramsUrl);
-            notify_url = Sytaza._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Notify.aspx?custom=" + HttpUtility.UrlEncode(custom);
+            return_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Receive.aspx?custom=" + HttpUtility.UrlEncode(custom) + "&params=" + HttpUtility.UrlEncode(paramsUrl);
+            notify_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Notify.aspx?custom=" + HttpUtility.UrlEncode(custom);
             customerIp = Request.UserHostAddress;
 
             if (string.IsNullOrEmpty(bargainor_name)
