@@ -248,9 +248,8 @@ namespace SolteVex.Site.Business.Navigate.Public
             this.AuditResult = rowInfo["AuditResult"].ToString();
             this.Content = rowInfo["Content"].ToString();
             this.DeviceType = (SitePublicEnum.DeviceDataType)_Convert.StrToInt(rowInfo["DataType"].ToString(), -1);
-            // If DateTime cannot be parsed it falls back to now. The fallback string uses "hh",
-            // the 12-hour clock, so an afternoon time such as 15:00 becomes 03:00.
-            this._DateTime = _Convert.StrToDateTime(rowInfo["DateTime"].ToString(), DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
+            // If DateTime cannot be parsed it falls back to now.
+            this._DateTime = _Convert.StrToDateTime(rowInfo["DateTime"].ToString(), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             this.IsShow = _Convert.StrToBool(rowInfo["IsShow"].ToString(), false);
             this.NickName = rowInfo["NickName"].ToString();
             this.NewsID = _Convert.StrToLong(rowInfo["NewsId"].ToString(), -1);
@@ -265,7 +264,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             this.SupportCount = _Convert.StrToInt(rowInfo["SupportCount"].ToString(), -1);
             this.UserId = _Convert.StrToLong(rowInfo["UserId"].ToString(), -1);
             this.CommentStar = _Convert.StrToInt(rowInfo["CommentStar"].ToString(), -1);
-            this.ReplyDateTime = _Convert.StrToDateTime(rowInfo["ReplyDateTime"].ToString(), DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
+            this.ReplyDateTime = _Convert.StrToDateTime(rowInfo["ReplyDateTime"].ToString(), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             this.ReplyContent = rowInfo["ReplyContent"].ToString();
         }
 
