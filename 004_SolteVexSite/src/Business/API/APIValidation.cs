@@ -2,7 +2,6 @@ using System.Web;
 using System.Web.Services;
 using System.Data;
 using SolteVex.Site.Business.API;
-using SiteBackGroundLogic;
 
 namespace SolteVex.Site.Business.API
 {

@@ -3,6 +3,7 @@ namespace SolteVex.Site.Business.Query
 	using SolteVex.Site.Business.Navigate.Base;
 	using SolteVex.Site.Cache;
 	using SolteVex.Site.Service.Base;
+	using IService = SolteVex.Site.Service.Base.IService;
 	using Shove._Security;
 	using System;
 	using System.Data;

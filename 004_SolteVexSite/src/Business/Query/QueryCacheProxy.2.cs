@@ -5,6 +5,7 @@ using System.Threading;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
+using IService = SolteVex.Site.Service.Base.IService;
 namespace SolteVex.Site.Business.Query
 {
     /// <summary> 查询缓存代理类 </summary>

@@ -1,10 +1,10 @@
 using System;
 using System.IO;
 using System.Data;
-using Sytaza;
+using Shove;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Log.RuntimeLog;
+using static SolteVex.Site.Log.RuntimeLog;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
 using System.Collections.Generic;

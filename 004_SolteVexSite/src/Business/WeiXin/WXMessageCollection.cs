@@ -3,21 +3,16 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using Shove;
 using Shove.Gateways.Weixin.Gongzhong;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Service;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log;
-using SolteVex.Site.Service.Query;
-using Shove.Gateways.Weixin.Gongzhong.Media;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
-using WxPayAPI;
-using Shove.Gateways.Weixin.Gongzhong.User;
 using SolteVex.MessageClient;
-using SolteVex.MessageClient.Entities;
 
 namespace SolteVex.Site.Business.WeiXin
 {
