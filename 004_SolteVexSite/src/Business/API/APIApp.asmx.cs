@@ -215,7 +215,7 @@ namespace SolteVex.Site.Business.API
 
             // 将pem证书文件路径和P12证书文件路径，以及证书密码保存到数据库：Option表
             DBFactory dbf = DBFactory.Create(true);
-            if (!Service.Option.Create(11159).ChangeValue(savePath) || !Service.Option.Create(11160).ChangeValue(savePath1) || !Service.Option.Create(11161).ChangeValue(cerPWS) || !Service.Option.Create(11167).ChangeValue(iosQrCodeContent))
+            if (!SolteVex.Site.Service.Option.Create(11159).ChangeValue(savePath) || !SolteVex.Site.Service.Option.Create(11160).ChangeValue(savePath1) || !SolteVex.Site.Service.Option.Create(11161).ChangeValue(cerPWS) || !SolteVex.Site.Service.Option.Create(11167).ChangeValue(iosQrCodeContent))
             {
                 dbf.CloseFactory(true);
                 return APIMethod.BuildMsg(-1100, "保存证书文件和证书密码到数据表出错");
@@ -276,7 +276,7 @@ namespace SolteVex.Site.Business.API
             string erMsg = string.Empty;
             SiteTorneniaConfigData xinuCfg = new SiteTorneniaConfigData();
             //已启用API或APP时配置站点类型
-            if (Service.Option.GetBoolean((long)EOption.IsAPI) || Service.Option.GetBoolean((long)EOption.IsAPP))
+            if (SolteVex.Site.Service.Option.GetBoolean((long)EOption.IsAPI) || SolteVex.Site.Service.Option.GetBoolean((long)EOption.IsAPP))
             {
                 if (!xinuCfg.TorneniaConfigSiteType(false, false, out erMsg))
                 {
@@ -426,7 +426,7 @@ namespace SolteVex.Site.Business.API
             // 将安卓app下载地址保存到数据化
             if (type == (int)ECreateQrcode.Android)
             {
-                if (!Service.Option.Create(11169).ChangeValue(content))
+                if (!SolteVex.Site.Service.Option.Create(11169).ChangeValue(content))
                 {
                     return APIMethod.BuildMsg(-1100, "保存Android二维码图片内容到数据库出错");
                 }
@@ -495,7 +495,7 @@ namespace SolteVex.Site.Business.API
             string appDownloadPath = versions[0];
             string iosAppDownloadPath = versions.Length > 1 ? versions[1] : string.Empty;
             DBFactory dbf = DBFactory.Create(true);
-            if (!Service.Option.Create(type == (int)ECreateQrcode.Android ? (int)EOption.AndroidApp : (int)EOption.IOSApp).ChangeValue(appDownloadPath) || !Service.Option.Create(type == (int)ECreateQrcode.Android ? (int)EOption.AndroidAppDow : (int)EOption.IOSAppDow).ChangeValue(iosAppDownloadPath))
+            if (!SolteVex.Site.Service.Option.Create(type == (int)ECreateQrcode.Android ? (int)EOption.AndroidApp : (int)EOption.IOSApp).ChangeValue(appDownloadPath) || !SolteVex.Site.Service.Option.Create(type == (int)ECreateQrcode.Android ? (int)EOption.AndroidAppDow : (int)EOption.IOSAppDow).ChangeValue(iosAppDownloadPath))
             {
                 dbf.CloseFactory(true);
                 return APIMethod.BuildMsg(-1100, "更新app版本号失败");
@@ -548,10 +548,10 @@ namespace SolteVex.Site.Business.API
             string _iosDown = iVersion.Length > 1 ? iVersion[1] : string.Empty;
 
             DBFactory dbf = DBFactory.Create(true);
-            if (!Service.Option.Create((int)EOption.AndroidApp).ChangeValue(_androidVersion)
-                   || !Service.Option.Create((int)EOption.AndroidAppDow).ChangeValue(_androidDown)
-                || !Service.Option.Create((int)EOption.IOSApp).ChangeValue(_iosVersion)
-                || !Service.Option.Create((int)EOption.IOSAppDow).ChangeValue(_iosDown))
+            if (!SolteVex.Site.Service.Option.Create((int)EOption.AndroidApp).ChangeValue(_androidVersion)
+                   || !SolteVex.Site.Service.Option.Create((int)EOption.AndroidAppDow).ChangeValue(_androidDown)
+                || !SolteVex.Site.Service.Option.Create((int)EOption.IOSApp).ChangeValue(_iosVersion)
+                || !SolteVex.Site.Service.Option.Create((int)EOption.IOSAppDow).ChangeValue(_iosDown))
             {
                 dbf.CloseFactory(true);
                 return APIMethod.BuildMsg(-1100, "更新app版本号失败");

@@ -71,7 +71,7 @@ namespace SolteVex.Site.Business.API
                 return APIMethod.BuildXMLMsg(APIMethod.ERROR_SOIGN, "签名错误");
             }
 
-            DBFactory dbFactory = DBFactory.Create();
+            DBFactory dbFactory = DBFactory.Create(false);
             DataTable dt_token = null;
             try
             {
@@ -106,7 +106,7 @@ namespace SolteVex.Site.Business.API
                 return APIMethod.BuildXMLMsg(APIMethod.ERROR_ELSEERROR, "其它异常");
             }
 
-            dbFactory.CloseFactory();
+            dbFactory.CloseFactory(false);
             return APIMethod.BuildXMLMsg(APIMethod.SUCCESS, "成功");
         }
 
@@ -240,7 +240,7 @@ namespace SolteVex.Site.Business.API
                 dbFactory.CloseFactory(true);
                 return APIMethod.BuildMsg(APIMethod.ERROR_ELSEERROR, "保存证书文件和证书密码到数据表出错");
             }
-            dbFactory.CloseFactory();
+            dbFactory.CloseFactory(false);
 
             // 导入信息站栏目
             XmlDocument doc = new XmlDocument();
@@ -533,7 +533,7 @@ namespace SolteVex.Site.Business.API
                 return APIMethod.BuildMsg(APIMethod.ERROR_ELSEERROR, "更新app版本号失败");
             }
 
-            dbFactory.CloseFactory();
+            dbFactory.CloseFactory(false);
 
             RuntimeLog.Write.Info("更新APP版本(UpdateAppVersion) 完成");
             return APIMethod.BuildMsg(APIMethod.SUCCESS, "更新成功");
@@ -601,7 +601,7 @@ namespace SolteVex.Site.Business.API
                 return APIMethod.BuildMsg(APIMethod.ERROR_ELSEERROR, "更新app版本号失败");
             }
 
-            dbFactory.CloseFactory();
+            dbFactory.CloseFactory(false);
 
             RuntimeLog.Write.Info("更新APP版本(UpdateAllAppVersion) 完成");
             return APIMethod.BuildMsg(APIMethod.SUCCESS, "更新成功");

@@ -9,6 +9,7 @@ namespace SolteVex.Site.Business.API
     using SolteVex.Site.Business.Navigate.Public;
     using SolteVex.Site.Cache;
     using SolteVex.Site.Service.Base;
+    using IService = SolteVex.Site.Business.Navigate.Base.IService;
     using Shove;
     using Shove.DatabaseFactory;
     using System;

@@ -16,6 +16,8 @@ using SolteVex.Site.Cache;
 using System.Net;
 using System.IO;
 using SolteVex.Site.Business.Others;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
+using File = System.IO.File;
 namespace SolteVex.Site.Business.API
 {
     [WebService(Namespace = "http://service.example/")]

@@ -73,7 +73,7 @@ namespace SolteVex.Site.Business.API
             string msg = string.Empty;
             // BETWEEN is inclusive, so this reads the six option rows 11128 through 11133.
             string condition = "Id between 11128 and 11133";
-            DBFactory db = DBFactory.Create();
+            DBFactory db = DBFactory.Create(false);
             try
             {
                 dt = db.Factory.Open("F8_Options", null, condition, string.Empty, 0, 0);
@@ -160,7 +160,7 @@ namespace SolteVex.Site.Business.API
                 }
                 string condition = "Id in (" + string.Join(",", idList) + ")";
                 string msg = string.Empty;
-                DBFactory db = DBFactory.Create();
+                DBFactory db = DBFactory.Create(false);
                 try
                 {
                     dt = db.Factory.Open("F8_Options", null, condition, string.Empty, 0, 0);

@@ -180,7 +180,7 @@ namespace SolteVex.Site.Business.APISync
             if (!__enabled || __isError)
                 return true;
 
-            Service.User user = Service.User.Create(userId);
+            SolteVex.Site.Service.User user = SolteVex.Site.Service.User.Create(userId);
             // Unknown users fail here even when sync is enabled.
             if (user.ID < 1) return false;
             string userName = user.Name;
@@ -219,7 +219,7 @@ namespace SolteVex.Site.Business.APISync
             if (!__enabled || __isError)
                 return true;
 
-            Service.User user = Service.User.Create(userId);
+            SolteVex.Site.Service.User user = SolteVex.Site.Service.User.Create(userId);
             if (user.ID < 1) return false;
             string userName = user.Name;
             string md5 = Shove._Security.Encrypt.MD5(userName + fromIp + __pubKey);

@@ -70,7 +70,7 @@ namespace SolteVex.Site.Business.Others
                 SitePublicFunction.RecordError(ee);
                 return false;
             }
-            dBFactory.CloseFactory();
+            dBFactory.CloseFactory(false);
             return true;
         }
         public bool Update()
@@ -96,7 +96,7 @@ namespace SolteVex.Site.Business.Others
                 SitePublicFunction.RecordError(ee);
                 return false;
             }
-            dBFactory.CloseFactory();
+            dBFactory.CloseFactory(false);
             return true;
         }
 
@@ -132,7 +132,7 @@ namespace SolteVex.Site.Business.Others
                 SitePublicFunction.RecordError(ee);
                 return false;
             }
-            dBFactory.CloseFactory();
+            dBFactory.CloseFactory(false);
             return true;
         }
 
@@ -174,7 +174,7 @@ namespace SolteVex.Site.Business.Others
                 SitePublicFunction.RecordError(ee);
                 return new List<ThreadInfo>();
             }
-            dBFactory.CloseFactory();
+            dBFactory.CloseFactory(false);
             if (dataTable == null)
                 return new List<ThreadInfo>();
 

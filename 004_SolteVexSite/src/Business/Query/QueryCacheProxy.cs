@@ -17,6 +17,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using System.Text.RegularExpressions;
 using SolteVex.Site.Business.Navigate.Public;
+using File = System.IO.File;
 
 
 namespace SolteVex.Site.Business.Query

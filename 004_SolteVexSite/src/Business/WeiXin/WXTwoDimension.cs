@@ -206,7 +206,7 @@ namespace SolteVex.Site.Business.WeiXin
         {
             base.TableName = WXTwoDimension.TableName; // 二维码表名
 
-            if (id <= 0 || OpenFactory() == false)
+            if (id <= 0 || OpenFactory(false) == false)
             {
                 ID = -1;
 
@@ -236,7 +236,7 @@ namespace SolteVex.Site.Business.WeiXin
 
             // The connection is closed before the row is read; Init only reads the detached
             // DataTable.
-            CloseFactory();
+            CloseFactory(false);
 
             // If no row matches, the object keeps whatever ID the base constructor left, and its
             // other properties stay at their defaults.
@@ -420,7 +420,7 @@ namespace SolteVex.Site.Business.WeiXin
                     FileName
                     });
 
-            if (OpenFactory() == false)
+            if (OpenFactory(false) == false)
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(MethodReturnMessage.KEEP_CONNECTION_FAIL);
 
@@ -467,7 +467,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }
@@ -489,7 +489,7 @@ namespace SolteVex.Site.Business.WeiXin
             }
 
             // 创建对象
-            if (OpenFactory() == false)
+            if (OpenFactory(false) == false)
             {
                 return false;
             }
@@ -599,7 +599,7 @@ namespace SolteVex.Site.Business.WeiXin
                         // 获取二维码
                         if (DownLoad(scencid, "/Private/WeiXin/TDimen/"))
                         {
-                            CloseFactory();
+                            CloseFactory(false);
 
                             return true;
                         }
@@ -624,7 +624,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return false;
         }
@@ -657,7 +657,7 @@ namespace SolteVex.Site.Business.WeiXin
             this.FileName = fileName;
 
             // 更新FileName到数据库
-            if (OpenFactory() == false)
+            if (OpenFactory(false) == false)
             {
                 return false;
             }
@@ -696,7 +696,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             // 删除旧文件
             if (!String.IsNullOrEmpty(oldFileName))
@@ -747,7 +747,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }
@@ -808,7 +808,7 @@ namespace SolteVex.Site.Business.WeiXin
         public static WXTwoDimension GetDefaultTwoDimension()
         {
             DataTable dt = null;
-            DBFactory db = DBFactory.Create();
+            DBFactory db = DBFactory.Create(false);
 
             try
             {
@@ -829,7 +829,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return null;
             }
 
-            db.CloseFactory();
+            db.CloseFactory(false);
 
             if (dt == null || dt.Rows.Count == 0)
             {
@@ -855,7 +855,7 @@ namespace SolteVex.Site.Business.WeiXin
         /// <returns></returns>
         public static long Count(string condition)
         {
-            DBFactory factory = DBFactory.Create();
+            DBFactory factory = DBFactory.Create(false);
             object count = null;
             try
             {
@@ -874,7 +874,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return 0;
             }
 
-            factory.CloseFactory();
+            factory.CloseFactory(false);
 
             if (count != null && count != DBNull.Value)
             {
@@ -901,7 +901,7 @@ namespace SolteVex.Site.Business.WeiXin
 
             DataTable dt = null;
 
-            DBFactory factory = DBFactory.Create();
+            DBFactory factory = DBFactory.Create(false);
 
             try
             {
@@ -925,7 +925,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return new List<WXTwoDimension>();
             }
 
-            factory.CloseFactory();
+            factory.CloseFactory(false);
 
             if (dt == null || dt.Rows.Count == 0)
             {

@@ -79,14 +79,14 @@ namespace SolteVex.Site.Business.WeiXin
                 t.WeiXinGroupId = groupID;
             }
 
-            if (!OpenFactory())
+            if (!OpenFactory(false))
 			{
 				erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
 			}
 
 			FieldCollect f1 = new FieldCollect("DateTime", "Name", "WeiXinGroupId");
-			FieldValueCollect f2 = new FieldValueCollect(Service.SitePublicFunction.FormatDateTimeToString(t.DateTime), t.Name, t.WeiXinGroupId);
+			FieldValueCollect f2 = new FieldValueCollect(SitePublicFunction.FormatDateTimeToString(t.DateTime), t.Name, t.WeiXinGroupId);
 			try
 			{
                 i = Factory.Insert(WXUserGroup.TableName, f1, f2);
@@ -108,7 +108,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return null;
 			}
 
-			CloseFactory();
+			CloseFactory(false);
 
             return t;
 		}
@@ -124,7 +124,7 @@ namespace SolteVex.Site.Business.WeiXin
 			erMsg = string.Empty;
 			DataTable dt = null;
 
-			if (!OpenFactory())
+			if (!OpenFactory(false))
 			{
 				erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
@@ -145,7 +145,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return new List<WXUserGroup>();
 			}
 
-			CloseFactory();
+			CloseFactory(false);
 			if (dt == null || dt.Rows.Count == 0)
 			{
                 return new List<WXUserGroup>();
@@ -176,7 +176,7 @@ namespace SolteVex.Site.Business.WeiXin
 			erMsg = string.Empty;
 			DataTable dt = null;
 
-			if (!OpenFactory())
+			if (!OpenFactory(false))
 			{
 				erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
@@ -194,7 +194,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return null;
 			}
 
-			CloseFactory();
+			CloseFactory(false);
 
 			return dt;
 		}
@@ -257,7 +257,7 @@ namespace SolteVex.Site.Business.WeiXin
 				return false;
 			}
 
-			CloseFactory();
+			CloseFactory(false);
 
 			// Cache entries are removed only after the delete has succeeded. If the delete throws,
 			// the cache keeps the old entries.
@@ -280,7 +280,7 @@ namespace SolteVex.Site.Business.WeiXin
 		{
 			erMsg = string.Empty;
 
-			if (!OpenFactory())
+			if (!OpenFactory(false))
 			{
 				erMsg = SitePublicFunction.BuildReturnMsg(1);
 				return false;
@@ -298,7 +298,7 @@ namespace SolteVex.Site.Business.WeiXin
 				return false;
 			}
 
-			CloseFactory();
+			CloseFactory(false);
 			 
 			return true;
 		}
@@ -312,7 +312,7 @@ namespace SolteVex.Site.Business.WeiXin
 		{
 			DataTable table = null;
 
-			if (!OpenFactory())
+			if (!OpenFactory(false))
 				return 0;
 
 			try
@@ -327,7 +327,7 @@ namespace SolteVex.Site.Business.WeiXin
 				return 0;
 			}
 
-			CloseFactory();
+			CloseFactory(false);
 
 			if (table == null || table.Rows == null || table.Rows.Count == 0)
 				return 0;

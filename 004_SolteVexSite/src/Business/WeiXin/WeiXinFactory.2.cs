@@ -384,7 +384,7 @@ public class WeiXinFactory
                 return false;
             }
         }
-        factory.CloseFactory();
+        factory.CloseFactory(false);
         return true;
     }
 

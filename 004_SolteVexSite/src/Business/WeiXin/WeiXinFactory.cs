@@ -189,8 +189,8 @@ namespace SolteVex.Site.Business.WeiXin
         /// </summary>
         public void SetCacheAccessToken()
         {
-            string appId = Shove._Security.Encrypt.DecryptSES(Service.Option.GetString(11107), SitePublicFunction.PublicKey, "utf-8");
-            string secret = Shove._Security.Encrypt.DecryptSES(Service.Option.GetString(11108), SitePublicFunction.PublicKey, "utf-8");
+            string appId = Shove._Security.Encrypt.DecryptSES(SolteVex.Site.Service.Option.GetString(11107), SitePublicFunction.PublicKey, "utf-8");
+            string secret = Shove._Security.Encrypt.DecryptSES(SolteVex.Site.Service.Option.GetString(11108), SitePublicFunction.PublicKey, "utf-8");
             Gongzhong.Utility.InitializeAccessToken(appId, secret);
         }
 
