@@ -1,15 +1,15 @@
 using System;
 using System.IO;
 using System.Data;
-using Sytaza;
+using Shove;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Log.RuntimeLog;
-using Sytaza.DatabaseFactory;
+using static SolteVex.Site.Log.RuntimeLog;
+using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
 using System.Collections.Generic;
-using FieldCollect = Sytaza.DatabaseFactory.Factory.FieldCollect;
-using FieldValueCollect = Sytaza.DatabaseFactory.Factory.FieldValueCollect;
+using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
+using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 
 namespace SolteVex.Site.Business.WeiXin
 {

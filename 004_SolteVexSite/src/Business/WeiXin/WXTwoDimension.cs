@@ -7,11 +7,8 @@ using System.Drawing.Drawing2D;
 using System.Collections.Generic;
 
 using Shove;
-using Shove.IO;
-using Shove.Security;
 using Shove.Gateways.Weixin;
 using Shove.Gateways.Weixin.Gongzhong;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
@@ -209,7 +206,7 @@ namespace SolteVex.Site.Business.WeiXin
         {
             base.TableName = WXTwoDimension.TableName; // 二维码表名
 
-            if (id <= 0 || OpenFactory() == false)
+            if (id <= 0 || OpenFactory(false) == false)
             {
                 ID = -1;
 
@@ -239,7 +236,7 @@ namespace SolteVex.Site.Business.WeiXin
 
             // The connection is closed before the row is read; Init only reads the detached
             // DataTable.
-            CloseFactory();
+            CloseFactory(false);
 
             // If no row matches, the object keeps whatever ID the base constructor left, and its
             // other properties stay at their defaults.
@@ -423,7 +420,7 @@ namespace SolteVex.Site.Business.WeiXin
                     FileName
                     });
 
-            if (OpenFactory() == false)
+            if (OpenFactory(false) == false)
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(MethodReturnMessage.KEEP_CONNECTION_FAIL);
 
@@ -470,7 +467,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }
@@ -492,7 +489,7 @@ namespace SolteVex.Site.Business.WeiXin
             }
 
             // 创建对象
-            if (OpenFactory() == false)
+            if (OpenFactory(false) == false)
             {
                 return false;
             }
@@ -602,7 +599,7 @@ namespace SolteVex.Site.Business.WeiXin
                         // 获取二维码
                         if (DownLoad(scencid, "/Private/WeiXin/TDimen/"))
                         {
-                            CloseFactory();
+                            CloseFactory(false);
 
                             return true;
                         }
@@ -627,7 +624,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return false;
         }
@@ -660,7 +657,7 @@ namespace SolteVex.Site.Business.WeiXin
             this.FileName = fileName;
 
             // 更新FileName到数据库
-            if (OpenFactory() == false)
+            if (OpenFactory(false) == false)
             {
                 return false;
             }
@@ -699,7 +696,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             // 删除旧文件
             if (!String.IsNullOrEmpty(oldFileName))
@@ -750,7 +747,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return false;
             }
 
-            CloseFactory();
+            CloseFactory(false);
 
             return true;
         }
@@ -811,7 +808,7 @@ namespace SolteVex.Site.Business.WeiXin
         public static WXTwoDimension GetDefaultTwoDimension()
         {
             DataTable dt = null;
-            DBFactory db = DBFactory.Create();
+            DBFactory db = DBFactory.Create(false);
 
             try
             {
@@ -832,7 +829,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return null;
             }
 
-            db.CloseFactory();
+            db.CloseFactory(false);
 
             if (dt == null || dt.Rows.Count == 0)
             {
@@ -858,7 +855,7 @@ namespace SolteVex.Site.Business.WeiXin
         /// <returns></returns>
         public static long Count(string condition)
         {
-            DBFactory factory = DBFactory.Create();
+            DBFactory factory = DBFactory.Create(false);
             object count = null;
             try
             {
@@ -877,7 +874,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return 0;
             }
 
-            factory.CloseFactory();
+            factory.CloseFactory(false);
 
             if (count != null && count != DBNull.Value)
             {
@@ -904,7 +901,7 @@ namespace SolteVex.Site.Business.WeiXin
 
             DataTable dt = null;
 
-            DBFactory factory = DBFactory.Create();
+            DBFactory factory = DBFactory.Create(false);
 
             try
             {
@@ -928,7 +925,7 @@ namespace SolteVex.Site.Business.WeiXin
                 return new List<WXTwoDimension>();
             }
 
-            factory.CloseFactory();
+            factory.CloseFactory(false);
 
             if (dt == null || dt.Rows.Count == 0)
             {

@@ -8,7 +8,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Shove;
-using Shove.Database;
+using _Security = Shove._Security;
+using _Web = Shove._Web;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service;
 
