@@ -193,12 +193,6 @@
             类型上下关系错误 = 2
         }
 
-        public enum DataType
-        {
-            产品 = 1,
-            新闻 = 2
-        }
-
         public enum DefaultMsg
         {
             systemBusy = 1
