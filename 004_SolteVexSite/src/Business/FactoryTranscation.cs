@@ -123,5 +123,17 @@ namespace SolteVex.Site.Business
             factory.Close();
             return true;
         }
+        /// <summary>
+        /// 关闭连接: the caller began the transaction; an error rolls it back, else it is committed.
+        /// </summary>
+        public static bool CloseConnection(Factory factory, bool isError)
+        {
+            return CloseConnection(factory, isError, true);
+        }
+
+        public static bool CloseConnection(Factory factory)
+        {
+            return CloseConnection(factory, false, true);
+        }
 	}
 }

@@ -82,7 +82,7 @@ namespace SolteVex.Site.Business
                         if (!string.IsNullOrEmpty(redirect))
                         {
                             //url解密
-                            string url = Shove._Security.Encrypt.DecryptSES(redirect, SolteVex.Site.SitePublicFunction.m_Key, "utf-8");
+                            string url = Shove._Security.Encrypt.DecryptSES(redirect, SolteVex.Site.Business.SitePublicFunction.m_Key, "utf-8");
                             SolteVex.Site.Business.Service.OnlinePay.OnlinePublicFunction.JumpResultPage(url, string.Empty);
                         }
                         return;

@@ -72,7 +72,7 @@ namespace SolteVex.Site.Business
             }
             orignalReturnUrl = orignalReturnUrl + "OrderID=" + siteOrderId.ToString();
 
-            string redirect = Shove._Security.Encrypt.EncryptSES(orignalReturnUrl, SolteVex.Site.SitePublicFunction.m_Key, "utf-8");
+            string redirect = Shove._Security.Encrypt.EncryptSES(orignalReturnUrl, SolteVex.Site.Business.SitePublicFunction.m_Key, "utf-8");
 
             returnUrl = Shove._Web.Utility.GetUrl() + "/OnlinePay/ICBC/Receive.aspx?" + System.Web.HttpUtility.UrlEncode("Params=" + redirect);
 
@@ -87,7 +87,7 @@ namespace SolteVex.Site.Business
                 System.Data.DataRow drOrder = siteOrder.GetOrderByLineId(siteOrderId, out errorInfo);
                 if (drOrder == null)
                 {
-                    SolteVex.Site.SitePublicFunction.SysError(new Exception("无效的订单"));
+                    SolteVex.Site.Business.SitePublicFunction.SysError(new Exception("无效的订单"));
                     return;
                 }
 
@@ -104,8 +104,8 @@ namespace SolteVex.Site.Business
                 catch (Exception ex)
                 {
                     factory.Close();
-                    SolteVex.Site.SitePublicFunction.RecordError(ex);
-                    SolteVex.Site.SitePublicFunction.SysError(new Exception(ex.Message));
+                    SolteVex.Site.Business.SitePublicFunction.RecordError(ex);
+                    SolteVex.Site.Business.SitePublicFunction.SysError(new Exception(ex.Message));
                     return;
                 }
                 if (dtOrderDetails == null || dtOrderDetails.Rows.Count == 0) return;
@@ -143,8 +143,8 @@ namespace SolteVex.Site.Business
                 }
                 catch (Exception ex)
                 {
-                    SolteVex.Site.SitePublicFunction.RecordMsg("工商银行接口调用错误:"+ex.ToString());
-                    SolteVex.Site.SitePublicFunction.SysError(new Exception("工商银行接口调用错误"));
+                    SolteVex.Site.Business.SitePublicFunction.RecordMsg("工商银行接口调用错误:"+ex.ToString());
+                    SolteVex.Site.Business.SitePublicFunction.SysError(new Exception("工商银行接口调用错误"));
                 }
             }
         }

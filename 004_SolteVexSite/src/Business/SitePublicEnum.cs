@@ -40,7 +40,10 @@ namespace SolteVex.Site.Business
             PC数据 = 1,
             手机数据 = 2,
             微信数据 = 3,
-            APP数据 = 4
+            APP数据 = 4,
+            App = 5,
+            Default = 6,
+            Local = 7
         }
 
         /// <summary>
@@ -88,7 +91,9 @@ namespace SolteVex.Site.Business
             /// not be renumbered.
             /// </summary>
             换货补价 = 901,
-            换货退款 = 902
+            换货退款 = 902,
+            全额支付 = 903,
+            预付支付 = 904
             #endregion
         }
 
@@ -99,7 +104,8 @@ namespace SolteVex.Site.Business
         {
             普通 = 1,
             团购 = 2,
-            秒杀 = 3
+            秒杀 = 3,
+            换货 = 4
         }
 
         /// <summary>
@@ -114,6 +120,10 @@ namespace SolteVex.Site.Business
             来款结价 = 5,
             来料结价 = 6,
             上门付款 = 7,
+            不需付款 = 8,
+            分期支付 = 9,
+            公费充值 = 10,
+            银联在线 = 11
         }
 
         /// <summary>
@@ -160,7 +170,8 @@ namespace SolteVex.Site.Business
             语音 = 3,
             视频 = 4,
             图文 = 5,
-            缩略图 = 6
+            缩略图 = 6,
+            News = 7
         }
 
         /// <summary>
@@ -211,7 +222,8 @@ namespace SolteVex.Site.Business
             过期=4,
             作废=5,
             暂停=6,
-            已删除=7
+            已删除=7,
+            已结清 = 8
         }
 
         /// <summary>
@@ -225,7 +237,9 @@ namespace SolteVex.Site.Business
             企业发票=3,
             个人普通发票=4,
             企业普通发票=5,
-            增值税专用发票=6
+            增值税专用发票=6,
+            公司 = 7,
+            增值税发票 = 8
         }
 
         /// <summary>
@@ -245,7 +259,8 @@ namespace SolteVex.Site.Business
         {
             未审核 = 1,
             通过 = 2,
-            未通过 = 3
+            未通过 = 3,
+            已审核 = 4
         }
 
         public enum AppDeviceType
@@ -470,7 +485,9 @@ namespace SolteVex.Site.Business
             savepath = 94,
             selectuser = 95,
             selectusergroup = 96,
-            Commumication = 97
+            Commumication = 97,
+            内容 = 98,
+            类别 = 99
         }
 
         public enum NavigateDataType
@@ -538,7 +555,8 @@ namespace SolteVex.Site.Business
         public enum ProductDiscountWay
         {
             产品自身折扣 = 1,
-            会员组折扣 = 2
+            会员组折扣 = 2,
+            Multiselect = 3
         }
 
         public enum ProductStatus
@@ -577,7 +595,8 @@ namespace SolteVex.Site.Business
             其他 = -1,
             栏目 = 0,
             类别 = 1,
-            内容 = 2
+            内容 = 2,
+            未指定 = 3
         }
 
         public enum TravelOrderType

@@ -34,6 +34,7 @@ namespace SolteVex.Site.Business
             public bool IsOpenMember;
             public bool IsOpenPWSView;
             public bool IsOpenContentCheck;
+            public bool IsOpenAspxToHtml;
             public bool IsOpenVisitStatistics;
             public bool IsOpenProductDiscount;
             public bool IsOpenOrderAssistDetail;

@@ -894,9 +894,9 @@ namespace SolteVex.Site.Business
             DateTime start = DateTime.Now;
             string dPath = AppDomain.CurrentDomain.BaseDirectory;
             dPath += @"Config/ConfigTorneniaWeixin.xml";
-            if (!File.Exists(dPath))
+            if (!System.IO.File.Exists(dPath))
             {
-                if (File.Exists(dPath + ".bak"))
+                if (System.IO.File.Exists(dPath + ".bak"))
                 {
                     SitePublicFunction.RecordMsg("微信栏目已配置");
                 }
@@ -961,8 +961,8 @@ namespace SolteVex.Site.Business
             {
                 // These four options are emptied before the import. A failed update rolls
                 // everything back.
-                List<Service.Option> locals = Service.Option.Create(new Int64[] { 11105, 11106, 11107, 11108 });
-                foreach (Service.Option it in locals)
+                List<Site.Service.Option> locals = Site.Service.Option.Create(new Int64[] { 11105, 11106, 11107, 11108 });
+                foreach (Site.Service.Option it in locals)
                 {
                     it.Value = string.Empty;
                     if (!it.Update(out erMsg))
@@ -1073,7 +1073,7 @@ namespace SolteVex.Site.Business
             try
             {
 
-                File.Move(dPath, dPath + ".bak");
+                System.IO.File.Move(dPath, dPath + ".bak");
             }
             catch (Exception es)
             {
@@ -1103,8 +1103,8 @@ namespace SolteVex.Site.Business
             DBFactory db = DBFactory.Create(true);
             try
             {
-                if (!Service.Option.Create(11153).ChangeValue(isMasterSite.ToString())
-                 || !Service.Option.Create(11115).ChangeValue(isSubSite.ToString())
+                if (!Site.Service.Option.Create(11153).ChangeValue(isMasterSite.ToString())
+                 || !Site.Service.Option.Create(11115).ChangeValue(isSubSite.ToString())
                     )
                 {
                     db.CloseFactory(true);
@@ -1114,7 +1114,7 @@ namespace SolteVex.Site.Business
                 }
                 // Option 11157 is inserted with the current version only when it does not exist,
                 // so an existing value is never overwritten.
-                if (Service.Option.Create(11157).ID < 1)
+                if (Site.Service.Option.Create(11157).ID < 1)
                 {
                  
                     db.Factory.ExecuteNonQuery(SitePublicFunction.ConvertSqlForDbs("INSERT INTO F8_Options (Id,[Group],[Name],[Key],[Value],IsCanEdit,IsPassword,[Remark]) values (11157,'系统变量', '创建版本', 'SysValue_CreateVersion', '" + SitePublicValue.CurrentVersion + "', 0, 0, '创建版本');"));

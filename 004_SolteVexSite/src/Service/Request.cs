@@ -45,7 +45,7 @@ namespace SolteVex.Site.Service
             // A missing parameter gives an empty string; a present one is passed through
             // FilteSqlInfusion before it is returned.
             if (HttpContext.Current.Request.QueryString[paramName] != null)
-                return _Web.Utility.FilteSqlInfusion(HttpContext.Current.Request.QueryString[paramName]);
+                return Shove._Web.Utility.FilteSqlInfusion(HttpContext.Current.Request.QueryString[paramName]);
             return string.Empty;
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using SolteVex.Site.Business;
 using System.Data;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Log;

@@ -230,7 +230,7 @@ namespace SolteVex.Site.Service.Base
         /// 打开工厂
         /// </summary>
         /// <returns>成功为true 失败为false</returns>
-        public bool OpenFactory(bool inTranscation)
+        public bool OpenFactory(bool inTranscation = false)
         {
             bool isThisFactoryOpened = IsThisFactoryOpened;//是否报告工厂已开启
             bool isThisFactoryInTranscation = IsThisFactoryInTranscation;//是否报告工厂在事务中了
@@ -316,7 +316,7 @@ namespace SolteVex.Site.Service.Base
         /// 关闭工厂
         /// </summary>
         /// <param name="isError">true为发生错误(回滚事务),false为正常关闭(提交事务)</param>
-        public void CloseFactory(bool isError)
+        public void CloseFactory(bool isError = false)
         {
             // Nothing open in this request or thread, so there is nothing to close.
             if (!GetCache<bool>("DBFactory.OpenedFactory"))
@@ -425,7 +425,7 @@ namespace SolteVex.Site.Service.Base
         /// </summary>
         /// <param name="inTranscation">是否为自动事务</param>
         /// <returns></returns>
-        public static DBFactory Create(bool inTranscation)
+        public static DBFactory Create(bool inTranscation = false)
         {
             // The instance is returned even when opening failed, and its Factory is then null
             // unless another open exists.
