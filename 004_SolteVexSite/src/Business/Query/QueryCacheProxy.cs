@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using SolteVex.Site.Service.Base;
+using IService = SolteVex.Site.Service.Base.IService;
 using SolteVex.Site.Business.Query;
 using System.Reflection;
 using Shove;
@@ -16,6 +17,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using System.Text.RegularExpressions;
 using SolteVex.Site.Business.Navigate.Public;
+using File = System.IO.File;
 
 
 namespace SolteVex.Site.Business.Query
@@ -386,7 +388,7 @@ namespace SolteVex.Site.Business.Query
         /// Marks queries on the object's table stale, then drops the object's own cached copy,
         /// keyed "TypeName.ID" (for example "FileType.12"), and finally clears its change tracking.
         /// </summary>
-        public static void Update(Service.Base.Service obj)
+        public static void Update(SolteVex.Site.Service.Base.Service obj)
         {
             Update(obj.TableID);
             CacheData.Remove(obj.GetType().Name + "." + obj.ID);

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 
-using Shove.Database;
 using Shove;
-using Shove.IO;
 
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.Model;
 
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;

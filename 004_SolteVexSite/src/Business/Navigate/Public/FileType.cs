@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.Web;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -8,7 +8,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.Page.Page.Pages;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {
@@ -221,7 +221,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             // false.
             if( !OpenFactory( true ) )
             {
-                erMsg = SitePublicFunction.BuildReturnMsg( TransactionFailedStatus.FatalError );
+                erMsg = SitePublicFunction.BuildReturnMsg( 1 );
                 return false;
             }
 
@@ -231,7 +231,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 // message before returning false.
                 if( Factory.Update( TableName, fields, values, "Id=" + ID ) < 1 )
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg( TransactionFailedStatus.FatalError );
+                    erMsg = SitePublicFunction.BuildReturnMsg( 1 );
                     CloseFactory( true );
 
                     return false;

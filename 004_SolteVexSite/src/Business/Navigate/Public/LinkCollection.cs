@@ -1,6 +1,4 @@
 using System;
-using SitePublicFunction;
-using SitePublicValue;
 using System.Web.Caching;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Service.Base;
@@ -84,7 +82,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 SitePublicFunction.RecordError(e);
                 return null;
             }
-            this.CloseFactory();
+            this.CloseFactory(false);
             #endregion
 
             SolteVex.Site.Business.Query.QueryCacheProxy.Update(inst);

@@ -7,7 +7,6 @@ using System.Web;
 using Shove;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Query;
-using SolteVex.Site.Business.Link;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using DataHelper;
@@ -173,7 +172,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 // ascending, then newest Id first.
                 string whereString = "ParentId=" + this.ID;
 
-                return NavigateCollection.Create().ChildrensByObject(whereString, "[Order] asc,Id desc");
+                return NavigateCollection.Create().ChildrensByObject(whereString, "[Order] asc,Id desc", 0, 0);
             }
         }
 
@@ -237,7 +236,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             {
                 StringBuilder sb = new StringBuilder();
                 // Only categories whose NavigateId is this section are collected.
-                this.TypeCollection.ChildrensByObject("NavigateId=" + this.ID).ForEach(item =>
+                this.TypeCollection.ChildrensByObject("NavigateId=" + this.ID, string.Empty, 0, 0).ForEach(item =>
                 {
                     sb.Append(",").Append(item.ID);
                 });
@@ -798,7 +797,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             // pairing when adding steps.
             if (this.OpenFactory(true) == false)
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.ReturnMsg.存储环境错误);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
 
                 return false;
             }
@@ -836,7 +835,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 {
                     List<IDataType> types = this.TypeCollection.ChildrensByObject(
                             SitePublicEnum.DeviceDataType.PC数据,
-                            "NavigateId=" + this.ID
+                            "NavigateId=" + this.ID, string.Empty, 0, 0
                         );
 
                     foreach (IDataType type in types)
@@ -858,7 +857,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 {
                     List<IDataType> types = this.TypeCollection.ChildrensByObject(
                             SitePublicEnum.DeviceDataType.手机数据,
-                            "NavigateId=" + this.ID
+                            "NavigateId=" + this.ID, string.Empty, 0, 0
                         );
 
                     foreach (IDataType type in types)
@@ -878,7 +877,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 {
                     List<IDataType> types = this.TypeCollection.ChildrensByObject(
                             SitePublicEnum.DeviceDataType.微信数据,
-                            "NavigateId=" + this.ID
+                            "NavigateId=" + this.ID, string.Empty, 0, 0
                         );
 
                     foreach (IDataType type in types)
@@ -898,7 +897,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 {
                     List<IDataType> types = this.TypeCollection.ChildrensByObject(
                             SitePublicEnum.DeviceDataType.APP数据,
-                            "NavigateId=" + this.ID
+                            "NavigateId=" + this.ID, string.Empty, 0, 0
                         );
 
                     foreach (IDataType type in types)

@@ -5,14 +5,14 @@ using System.Data;
 using System.Collections.Generic;
 
 using Shove;
-using Shove.Database;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Query;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Log;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {
@@ -266,14 +266,14 @@ namespace SolteVex.Site.Business.Navigate.Public
                 AuditBrowsePage,IsMust,IsHide,HtmlSaveDirectory,HtmlFileName,IsAllowComments,IsAllowReplyComments,IsAllowAdvisory,IsAllowReplyAdvisory});
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMessage.ErCreateDB);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
             {
                 if (Factory.Update(TableName, fieldCollect, fieldValueCollect, "Id=" + ID) < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg(ReturnMessage.ErCreateDB);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     CloseFactory(true);
                     return false;
                 }

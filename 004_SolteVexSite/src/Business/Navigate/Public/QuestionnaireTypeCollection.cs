@@ -1,6 +1,4 @@
 using System;
-using SitePublicFunction;
-using SitePublicValue;
 using System.Security.Cryptography;
 using Shove.DatabaseFactory;
 using Shove;
@@ -95,7 +93,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 SitePublicFunction.RecordError(e);
                 return null;
             }
-            this.CloseFactory();
+            this.CloseFactory(false);
             #endregion
 
             SolteVex.Site.Business.Query.QueryCacheProxy.Update(inst);

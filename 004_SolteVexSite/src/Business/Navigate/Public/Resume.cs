@@ -8,6 +8,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Log;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {   
@@ -328,7 +329,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             // false.
             if( !OpenFactory( true ) )
             {
-                erMsg = SitePublicFunction.BuildReturnMsg( TransactionFailedStatus.FatalError );
+                erMsg = SitePublicFunction.BuildReturnMsg( 1 );
                 return false;
             }
 
