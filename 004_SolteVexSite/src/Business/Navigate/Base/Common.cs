@@ -7,7 +7,7 @@ namespace SolteVex.Site.Business.Navigate.Base
     /// <summary>
     /// 基础的常用数据类
     /// </summary>
-    public class Common : SolteVex.Site.Service.Base.Service
+    public class Common : Service
     {
         #region IData的方法
 
@@ -58,10 +58,47 @@ namespace SolteVex.Site.Business.Navigate.Base
 
         #endregion
 
+        #region 设备数据(常用数据不分设备，也没有扩展数据)
+
+        public override object GetProperty(SitePublicEnum.DeviceDataType deviceType, string fieldName)
+        {
+            return GetProperty(fieldName);
+        }
+
+        protected override object GetExtendProperty(string fieldName)
+        {
+            return GetProperty(fieldName);
+        }
+
+        protected override object GetExtendProperty(SitePublicEnum.DeviceDataType deviceType, string fieldName)
+        {
+            return GetProperty(fieldName);
+        }
+
+        public override void SetProperty(SitePublicEnum.DeviceDataType deviceType, string fieldName, object value)
+        {
+            SetProperty(fieldName, value);
+        }
+
+        protected override void SetExtendProperty(SitePublicEnum.DeviceDataType deviceType, string fieldName, object value)
+        {
+            SetProperty(fieldName, value);
+        }
+
+        public override void InitExtendData(System.Data.DataRow rowInfo)
+        {
+        }
+
+        public override void ClearCache()
+        {
+        }
+
+        #endregion
+
         /// <summary>
         /// 常用数据没有自己的数据表，无可更新
         /// </summary>
-        public bool Update(out string erMsg)
+        public override bool Update(out string erMsg)
         {
             erMsg = string.Empty;
             return false;
