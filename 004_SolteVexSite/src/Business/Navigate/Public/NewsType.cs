@@ -5,7 +5,6 @@ using System.Data;
 using System.Collections.Generic;
 
 using Shove;
-using Shove.Database;
 using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Query;
 using static SolteVex.Site.Business.SitePublicEnum;
@@ -267,14 +266,14 @@ namespace SolteVex.Site.Business.Navigate.Public
                 AuditBrowsePage,IsMust,IsHide,HtmlSaveDirectory,HtmlFileName,IsAllowComments,IsAllowReplyComments,IsAllowAdvisory,IsAllowReplyAdvisory});
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMessage.ErCreateDB);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
             {
                 if (Factory.Update(TableName, fieldCollect, fieldValueCollect, "Id=" + ID) < 1)
                 {
-                    erMsg = SitePublicFunction.BuildReturnMsg(ReturnMessage.ErCreateDB);
+                    erMsg = SitePublicFunction.BuildReturnMsg(1);
                     CloseFactory(true);
                     return false;
                 }
