@@ -2,6 +2,7 @@ using System.Web;
 using System.Web.Services;
 using System.Data;
 using SolteVex.Site.Business.API;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 
 namespace SolteVex.Site.Business.API
 {

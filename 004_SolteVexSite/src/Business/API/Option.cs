@@ -4,6 +4,7 @@ using System.Web;
 using System.Web.Services;
 using System.Web.Services.Protocols;
 using Shove;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.WeiXin;
 using System.Data;
 using System.Text;

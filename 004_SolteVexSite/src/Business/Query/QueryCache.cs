@@ -10,7 +10,7 @@ using Shove.DatabaseFactory;
 using System.Text.RegularExpressions;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business.Navigate.Base;
-using static SolteVex.Site.Log.RuntimeLog;
+using SolteVex.Site.Log;
 using SolteVex.Site.Service.Base;
 using IService = SolteVex.Site.Service.Base.IService;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
@@ -700,7 +700,7 @@ namespace SolteVex.Site.Business.Query
 
             // State is always stored as 0, whatever the in-memory value.
             fieldValueC.Add(new object[]{
-                AddDateTime.FormatDateTimeToString(),
+                SitePublicFunction.FormatDateTimeToString(AddDateTime),
                 TargetTableID,
                 OrgCondition,
                 Condition,
@@ -710,7 +710,7 @@ namespace SolteVex.Site.Business.Query
                 BeginIndex,
                 PageSize,
                 0,
-                UpdateDateTime.FormatDateTimeToString(),
+                SitePublicFunction.FormatDateTimeToString(UpdateDateTime),
                 ExecutCount,
                 ExecutUseTime
             });
@@ -832,7 +832,7 @@ namespace SolteVex.Site.Business.Query
             });
 
             fieldValueC.Add(new object[]{
-                AddDateTime.FormatDateTimeToString(),
+                SitePublicFunction.FormatDateTimeToString(AddDateTime),
                 TargetTableID,
                 OrgCondition,
                 Condition,
@@ -842,7 +842,7 @@ namespace SolteVex.Site.Business.Query
                 BeginIndex,
                 PageSize,
                 0,
-                UpdateDateTime.FormatDateTimeToString(),
+                SitePublicFunction.FormatDateTimeToString(UpdateDateTime),
                 ExecutCount,
                 ExecutUseTime
             });
