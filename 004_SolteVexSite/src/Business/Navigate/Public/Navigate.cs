@@ -1019,5 +1019,23 @@ namespace SolteVex.Site.Business.Navigate.Public
         }
         #endregion
         #endregion
+        /// <summary>
+        /// 当前类型是否属于当前终端
+        /// </summary>
+        public bool IsCurrentDeviceData
+        {
+            get
+            {
+                int device = SolteVex.Site.Cache.CachePage.CurrentVisitDevice;
+                switch (device)
+                {
+                    case (int)SitePublicEnum.DeviceDataType.PC数据: return IsPc;
+                    case (int)SitePublicEnum.DeviceDataType.手机数据: return IsMobile;
+                    case (int)SitePublicEnum.DeviceDataType.微信数据: return IsWeixin;
+                    case (int)SitePublicEnum.DeviceDataType.APP数据: return IsApp;
+                    default: return this.IsPc;
+                }
+            }
+        }
     }
 }
