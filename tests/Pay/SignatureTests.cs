@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Web;
+using System.Web.Hosting;
+using SolteVex.Site.Business.Service.OnlinePay;
+using Xunit;
+
+namespace SolteVex.Tests.Pay
+{
+    /// <summary>
+    /// The site's own signing rules that the notify pages rest on (Alipay MD5, UnionPay MD5), and
+    /// the WAP Tenpay start against the billing stand-in, which answers that nothing is paid.
+    /// </summary>
+    public class SignatureTests
+    {
+        private const string AlipayNotify = "buyer_email=b@example.com&notify_id=n1&out_trade_no=5&total_fee=100.00&trade_no=2020&trade_status=TRADE_SUCCESS";
+
+        [Fact]
+        public void AlipayNotifyIsVerifiedOnlyWithItsOwnTextAndKey()
+        {
+            string sign = AlipayMD5.Sign(AlipayNotify, "md5key", "utf-8");
+
+            Assert.Equal(32, sign.Length);
+            Assert.True(AlipayMD5.Verify(AlipayNotify, sign, "md5key", "utf-8"));
+            Assert.False(AlipayMD5.Verify(AlipayNotify.Replace("total_fee=100.00", "total_fee=1000.00"), sign, "md5key", "utf-8"));
+            Assert.False(AlipayMD5.Verify(AlipayNotify, sign, "otherkey", "utf-8"));
+            Assert.False(AlipayMD5.Verify(AlipayNotify, null, "md5key", "utf-8"));
+        }
+
+        [Fact]
+        public void UnionPaySignCoversTheFieldsButNotSignatureOrCustom()
+        {
+            UPOP upop = new UPOP();
+            Dictionary<string, string> notify = new Dictionary<string, string>
+            {
+                { "orderNumber", "5" }, { "orderAmount", "10000" }, { "respCode", "00" }, { "merId", "777290058110097" }
+            };
+            string sign = upop.GetSign(notify, "upopkey", "utf-8");
+
+            Dictionary<string, string> withExtras = new Dictionary<string, string>(notify);
+            withExtras["signature"] = sign;
+            withExtras["signMethod"] = "MD5";
+            withExtras["custom"] = "5,7";
+            Assert.Equal(sign, upop.GetSign(withExtras, "upopkey", "utf-8"));
+
+            Dictionary<string, string> tampered = new Dictionary<string, string>(notify);
+            tampered["orderAmount"] = "1";
+            Assert.NotEqual(sign, upop.GetSign(tampered, "upopkey", "utf-8"));
+            Assert.NotEqual(sign, upop.GetSign(notify, "otherkey", "utf-8"));
+        }
+
+        [Fact]
+        public void TenpayWapStartGivesNoPayUrlWhenTheGatewayAnswersNothing()
+        {
+            HttpContext old = HttpContext.Current;
+            HttpContext.Current = new HttpContext(new SimpleWorkerRequest("/", Path.GetTempPath(), "send.aspx", "", new StringWriter()));
+            try
+            {
+                string msg;
+                string url = new TenWapPay().CreateTenWapUrl("", "order 5", "10000", "http://127.0.0.1/callback.aspx", "http://127.0.0.1/notify.aspx", "1900000109", "tenpaykey", "20200101000000", out msg);
+
+                Assert.Equal("", url);
+                Assert.StartsWith("call err:", msg);
+            }
+            finally
+            {
+                HttpContext.Current = old;
+            }
+        }
+    }
+}
