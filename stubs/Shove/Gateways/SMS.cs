@@ -1,6 +1,6 @@
 // Stand-in for Shove.Gateways.SMS (outside library Shove, not served): sends a short message
 // through the SMS gateway. The gateway's address comes from the appSettings key "SMSGateway"
-// (default http://127.0.0.1:8092/sms/send), so runs talk to a local stand-in server. The request
+// (default http://127.0.0.1:8091/sms/send), so runs talk to a local stand-in server. The request
 // is a form post (account, password, content, to); the reply is a DataSet whose first table's
 // first row holds the status code (0 or more: sent; negative: failed) and the reason.
 using System;
@@ -20,7 +20,7 @@ namespace Shove.Gateways
             get
             {
                 string url = ConfigurationManager.AppSettings["SMSGateway"];
-                return string.IsNullOrEmpty(url) ? "http://127.0.0.1:8092/sms/send" : url;
+                return string.IsNullOrEmpty(url) ? "http://127.0.0.1:8091/sms/send" : url;
             }
         }
 
