@@ -138,6 +138,20 @@ namespace SolteVex.Site.Business.WeiXin
         }
 
         /// <summary>
+        /// 保存新消息 (through WXMessageCollection.Add); ID is the new record's on success
+        /// </summary>
+        public bool Add(out string erMsg)
+        {
+            WXMessage added = WXMessageCollection.Create().Add(this, out erMsg);
+            if (added == null || added.ID < 1)
+            {
+                return false;
+            }
+            ID = added.ID;
+            return true;
+        }
+
+        /// <summary>
         /// 更新消息
         /// </summary>
         public bool Update(ref string erMsg)
