@@ -106,26 +106,26 @@ namespace SolteVex.Web.UI.WebControls
                 try
                 {
                     string CharsetTemp = ep.UnEncryptString(base.Request["Charset"]);
-                    SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.CharSet Charset = SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.CharSet.All;
+                    SolteVex.Web.UI.WebControls.Enums.CharSet Charset = SolteVex.Web.UI.WebControls.Enums.CharSet.All;
                     switch ((CharsetTemp))
                     {
                         case "All":
-                            Charset = SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.CharSet.All;
+                            Charset = SolteVex.Web.UI.WebControls.Enums.CharSet.All;
                             break;
                         case "OnlyNumeric":
-                            Charset = SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.CharSet.OnlyNumeric;
+                            Charset = SolteVex.Web.UI.WebControls.Enums.CharSet.OnlyNumeric;
                             break;
                         case "OnlyLetterUpper":
-                            Charset = SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.CharSet.OnlyLetterUpper;
+                            Charset = SolteVex.Web.UI.WebControls.Enums.CharSet.OnlyLetterUpper;
                             break;
                         case "OnlyLetterLower":
-                            Charset = SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.CharSet.OnlyLetterLower;
+                            Charset = SolteVex.Web.UI.WebControls.Enums.CharSet.OnlyLetterLower;
                             break;
                         case "OnlyLetter":
-                            Charset = SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.CharSet.OnlyLetter;
+                            Charset = SolteVex.Web.UI.WebControls.Enums.CharSet.OnlyLetter;
                             break;
                         default:
-                            Charset = SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.CharSet.All;
+                            Charset = SolteVex.Web.UI.WebControls.Enums.CharSet.All;
                             break;
                     }
                     //如果为口算题验证码

@@ -4,7 +4,6 @@ using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
 using System.Windows.Forms;
 using Shove;
-using Shove.Database;
 
 
 namespace SolteVex.Web.UI.WebControls

@@ -1624,7 +1624,7 @@ namespace SolteVex.Web.UI.WebControls
             foreach (IService item in dt)
             {
                 //原数据必添加
-                if (StF.LineStatus != LineStatus.只显示拆分行)
+                if (StF.LineStatus != lineStatus.删除)
                 {
                     // Copies keep only the split field. Every other column of the source row is
                     // dropped from the result.

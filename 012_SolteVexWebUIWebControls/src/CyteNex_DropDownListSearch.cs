@@ -3,7 +3,6 @@ using System.ComponentModel.Design;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using Shove.Database;
 
 namespace SolteVex.Web.UI.WebControls
 {

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using SolteVex.Site.Facade;
+using System.Web.UI;
 
 namespace SolteVex.Web.UI.WebControls
 {

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.Design;
 using System.Web.UI.WebControls;
-using SolteVex.Site.Facade;
 using System.Text;
 using System.Data;
 

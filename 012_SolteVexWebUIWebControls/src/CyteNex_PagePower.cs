@@ -15,8 +15,6 @@ using SolteVex.Site.Business.Navigate.Public;
 using System.IO;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.Base;
-using SolteVex.Site.Business.General;
 
 namespace SolteVex.Web.UI.WebControls
 {
@@ -414,7 +412,7 @@ namespace SolteVex.Web.UI.WebControls
             #region 行级权限
             if (OpenPagePower && this.PowerControlLevel == PowerLevel.行权限)
             {
-                if (HttpContext.Current.Request[this.CParas.Id] == null && this.DF.TableType != SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.TableType.栏目数据)
+                if (HttpContext.Current.Request[this.CParas.Id] == null && this.DF.TableType != SolteVex.Web.UI.WebControls.Enums.TableType.栏目数据)
                 {
                     return;
                 }
@@ -435,19 +433,19 @@ namespace SolteVex.Web.UI.WebControls
                 SolteVex.Site.Business.Navigate.Public.Navigate nv1 = SolteVex.Site.Business.Navigate.Public.Navigate.Create(_Convert.StrToLong(this.DF.NavigateId, -1));
 
                 #region 判断当前栏目是什么类型的，内容类型栏目还是产品等等 必须为相应类型才能转换下去
-                if (this.DF.TableType == SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.TableType.内容数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).ContentTable))
+                if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.内容数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).ContentTable))
                 {
                     //获取栏目表的ID
                     types = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).ContentTableId;
 
                 }
-                else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.TableType.类别数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).TypeTable))
+                else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.类别数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).TypeTable))
                 {
                     //获取栏目表的ID
                     types = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).TypeTableId;
                 }
                 //当导航类型是栏目类型的时候和其他两种相比因为的是栏目所以有所不同
-                else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.TableType.栏目数据 && !string.IsNullOrEmpty(((SolteVex.Site.Service.Base.Service)nv1).GetPropertyToString("Name")))
+                else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.栏目数据 && !string.IsNullOrEmpty(((SolteVex.Site.Service.Base.Service)nv1).GetPropertyToString("Name")))
                 {
                     //获取栏目表的ID
                     currentRowId = _Convert.StrToLong(this.DF.NavigateId, -1);
@@ -637,13 +635,13 @@ namespace SolteVex.Web.UI.WebControls
             SolteVex.Site.Business.Navigate.Base.IService downRow = null;
 
             #region 判断当前栏目是什么类型的，内容类型栏目还是产品等等 必须为相应类型才能转换下去
-            if (this.DF.TableType == SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.TableType.内容数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).ContentTable))
+            if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.内容数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).ContentTable))
             {
                 //获取栏目表的ID
                 recordConetentTable = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).ContentTableId;
                 downRow = nv1.CreateContent(id);
             }
-            else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Attribute.PageRule.Enums.TableType.类别数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).TypeTable))
+            else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.类别数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).TypeTable))
             {
                 //获取栏目表的ID
                 recordConetentTable = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).TypeTableId;

@@ -1,17 +1,10 @@
 using System;
 using DataHelper;
-using Sytaza;
-using Sytaza.Database;
-using Sytaza.Web.UI;
-using SolteVex.Site.Business.Images;
 using SolteVex.Site.Cache;
-using SolteVex.Site.Configure;
 using SolteVex.Site;
 using System.Web;
 using System.Data;
-using Sytaza.Web.UI;
 using System.Web.UI.WebControls;
-using SolteVex.Site.Business.Config;
 
 namespace SolteVex.Web.UI.WebControls
 {
@@ -60,8 +53,8 @@ namespace SolteVex.Web.UI.WebControls
         }
         private bool GetSenderAccount(ref SenderAccount Sender)
         {
-            Sytaza.DatabaseFactory.Factory factory = new Sytaza.DatabaseFactory.FactoryManager().factory;
-            DataTable dt = factory.Open("T_Options", new Sytaza.DatabaseFactory.Factory.FieldCollect("*"), "", "",0, 1);
+            Shove.DatabaseFactory.Factory factory = new Shove.DatabaseFactory.FactoryManager().factory;
+            DataTable dt = factory.Open("T_Options", new Shove.DatabaseFactory.Factory.FieldCollect("*"), "", "",0, 1);
             if (dt == null || dt.Rows.Count == 0)
             {
                 return false;

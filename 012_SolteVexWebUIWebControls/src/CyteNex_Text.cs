@@ -12,10 +12,9 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.Additional;
 using System.Drawing;
 using System.Text.RegularExpressions;
-using Sytaza;
+using Shove;
 namespace SolteVex.Web.UI.WebControls
 {
     [ToolboxData("<{0}:CyteNex_Text runat=server></{0}:CyteNex_Text>")]

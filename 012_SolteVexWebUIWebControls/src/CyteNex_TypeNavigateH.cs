@@ -10,7 +10,6 @@ using Shove;
 using SolteVex.Site.Business;
 
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Navigate.General;
 
 namespace SolteVex.Web.UI.WebControls
 {

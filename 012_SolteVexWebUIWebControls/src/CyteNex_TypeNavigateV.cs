@@ -13,12 +13,9 @@ using System.Data.SqlClient;
 using System.Data.OleDb;
 
 using Shove;
-using Shove.Web.UI;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
 using DataHelper;
-using SolteVex.Site.Business.Navigate.News;
-using Shove.Security;
 
 namespace SolteVex.Web.UI.WebControls
 {

@@ -2,8 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Shove.Database;
-using Shove.IO;
+using SyntaxEditing;
 
 namespace SolteVex.Web.UI.WebControls
 {

@@ -2,12 +2,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.ComponentModel;
 
-using Sytaza;
-using Sytaza.Database;
-using Sytaza.Web.UI;
-using SolteVex.Site.Business.Images;
 using SolteVex.Site.Cache;
-using SolteVex.Site.Configure;
 using SolteVex.Site;
 
 namespace SolteVex.Web.UI.WebControls

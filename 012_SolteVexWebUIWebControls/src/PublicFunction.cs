@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Sytaza;
-using Sytaza.Database;
-using Sytaza.IO;
-using Sytaza.Security;
-using Sytaza.Web;
 using System.Web;
 using System.Data;
 using System.IO;
@@ -13,11 +8,9 @@ using System.Text.RegularExpressions;
 using System.Web.Caching;
 using System.Web.Security;
 using System.Web.UI;
-using Sytaza.DatabaseFactory;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;
-using Sytaza._IO;
 
 namespace SolteVex.Web.UI.WebControls
 {
@@ -353,7 +346,7 @@ public class PublicFunction
 
             string[] cvs = typeids.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
-            long navigateId = Sytaza._Convert.StrToLong(nId, -1);
+            long navigateId = Shove._Convert.StrToLong(nId, -1);
 
             Site.Business.Navigate.Public.Navigate navi = Site.Business.Navigate.Public.Navigate.Create(navigateId);
 
@@ -371,7 +364,7 @@ public class PublicFunction
 
                 {
 
-                    ids[i++] = Sytaza._Convert.StrToLong(typeid, -1);
+                    ids[i++] = Shove._Convert.StrToLong(typeid, -1);
 
                 }
 

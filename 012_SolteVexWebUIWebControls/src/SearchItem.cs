@@ -1,10 +1,5 @@
 using DataHelper;
-using Sytaza;
-using Sytaza.Database;
-using Sytaza.Web.UI;
-using SolteVex.Site.Business.Images;
 using SolteVex.Site.Cache;
-using SolteVex.Site.Configure;
 using SolteVex.Site;
 using System.ComponentModel;
 namespace SolteVex.Web.UI.WebControls
