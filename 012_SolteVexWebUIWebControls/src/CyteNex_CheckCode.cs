@@ -8,9 +8,7 @@ using System.ComponentModel;
 using System.Drawing;
 
 using Shove;
-using Shove.Security;
-using Shove.Data;
-using Shove.Web;
+using Shove._Security;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
 using SolteVex.Site.Business;
