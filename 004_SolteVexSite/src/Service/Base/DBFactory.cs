@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Text;
 using Shove.DatabaseFactory;
 using System.Threading;
-using SolteVex.Site.Log.RuntimeLog;
+using static SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Business;
 using System.Web;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.RuleEngine.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Cache.Base;
 
