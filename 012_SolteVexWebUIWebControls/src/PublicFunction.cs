@@ -668,6 +668,16 @@ public class PublicFunction
             }
             return ip;
         }
-    
+
+    /// <summary>
+    /// 设计时选择.aspx页面的URL编辑器
+    /// </summary>
+    public class AspxUrlEditor : System.Web.UI.Design.UrlEditor
+    {
+        protected override string Filter
+        {
+            get { return "ASPX 页面(*.aspx)|*.aspx|所有文件(*.*)|*.*"; }
+        }
+    }
 }
 }
