@@ -2,9 +2,8 @@ using System;
 using System.Data;
 
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;

@@ -1,8 +1,8 @@
 using System;
+using static Shove.DatabaseFactory.Factory;
 using System.Collections.Generic;
 using System.Data;
 using Shove._Web;
-using Shove.Database;
 using SolteVex.Site.Business;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Service.Base;

@@ -1,6 +1,5 @@
-// Stand-in for the outside library Shove: Shove.Database.SQLite, runs SQL on a SQLite database file
-// (System.Data.SQLite) given its connection string.
-using System;
+// Stand-in for Shove.Database.SQLite (outside library, not served): one-shot statements on a SQLite
+// file: each call opens the connection, runs the SQL and closes it.
 using System.Data;
 using System.Data.SQLite;
 
@@ -8,88 +7,50 @@ namespace Shove.Database
 {
     public class SQLite
     {
-        /// <summary>
-        /// Connection string for the database file at the given path.
-        /// </summary>
-        public static string BuildConnectString(string dataSource)
+        /// <summary>The connection string of the SQLite file at path.</summary>
+        public static string BuildConnectString(string path)
         {
-            SQLiteConnectionStringBuilder b = new SQLiteConnectionStringBuilder();
-            b.DataSource = dataSource;
-            return b.ConnectionString;
+            return "Data Source=" + path;
         }
 
-        /// <summary>
-        /// Rows of a query, or null when the query fails.
-        /// </summary>
         public static DataTable Select(string connectionString, string sql, params SQLiteParameter[] parameters)
         {
-            try
+            using (SQLiteConnection conn = new SQLiteConnection(connectionString))
+            using (SQLiteCommand cmd = Command(conn, sql, parameters))
+            using (SQLiteDataReader reader = cmd.ExecuteReader())
             {
-                using (SQLiteConnection conn = new SQLiteConnection(connectionString))
-                using (SQLiteCommand cmd = Command(conn, sql, parameters))
-                using (SQLiteDataAdapter da = new SQLiteDataAdapter(cmd))
-                {
-                    DataTable dt = new DataTable();
-                    da.Fill(dt);
-                    return dt;
-                }
-            }
-            catch
-            {
-                return null;
+                DataTable dt = new DataTable();
+                dt.Load(reader);
+                return dt;
             }
         }
 
-        /// <summary>
-        /// Rows changed by the statement, or -1 when it fails.
-        /// </summary>
         public static int ExecuteNonQuery(string connectionString, string sql, params SQLiteParameter[] parameters)
         {
-            try
+            using (SQLiteConnection conn = new SQLiteConnection(connectionString))
+            using (SQLiteCommand cmd = Command(conn, sql, parameters))
             {
-                using (SQLiteConnection conn = new SQLiteConnection(connectionString))
-                using (SQLiteCommand cmd = Command(conn, sql, parameters))
-                {
-                    conn.Open();
-                    return cmd.ExecuteNonQuery();
-                }
-            }
-            catch
-            {
-                return -1;
+                return cmd.ExecuteNonQuery();
             }
         }
 
-        /// <summary>
-        /// First column of the first row, or null when there is none or the query fails.
-        /// </summary>
         public static object ExecuteScalar(string connectionString, string sql, params SQLiteParameter[] parameters)
         {
-            try
+            using (SQLiteConnection conn = new SQLiteConnection(connectionString))
+            using (SQLiteCommand cmd = Command(conn, sql, parameters))
             {
-                using (SQLiteConnection conn = new SQLiteConnection(connectionString))
-                using (SQLiteCommand cmd = Command(conn, sql, parameters))
-                {
-                    conn.Open();
-                    object obj = cmd.ExecuteScalar();
-                    return obj == DBNull.Value ? null : obj;
-                }
-            }
-            catch
-            {
-                return null;
+                return cmd.ExecuteScalar();
             }
         }
 
         private static SQLiteCommand Command(SQLiteConnection conn, string sql, SQLiteParameter[] parameters)
         {
-            SQLiteCommand cmd = new SQLiteCommand(sql, conn);
+            conn.Open();
+            SQLiteCommand cmd = conn.CreateCommand();
+            cmd.CommandText = sql;
             if (parameters != null)
             {
-                foreach (SQLiteParameter p in parameters)
-                {
-                    if (p != null) cmd.Parameters.Add(p);
-                }
+                cmd.Parameters.AddRange(parameters);
             }
             return cmd;
         }

@@ -69,6 +69,16 @@ namespace Shove._Security
             }
         }
 
+        public static string EncryptSES(string input, string key)
+        {
+            return EncryptSES(input, key, "utf-8");
+        }
+
+        public static string DecryptSES(string input, string key)
+        {
+            return DecryptSES(input, key, "utf-8");
+        }
+
         /// <summary>
         /// Text encrypted with the key (3DES, UTF-8 text, Base64 result).
         /// </summary>

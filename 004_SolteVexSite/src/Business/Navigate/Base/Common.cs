@@ -1,7 +1,5 @@
 using System;
 using Shove;
-using Shove.Database;
-using Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.Field;
 
 namespace SolteVex.Site.Business.Navigate.Base
@@ -60,13 +58,50 @@ namespace SolteVex.Site.Business.Navigate.Base
 
         #endregion
 
+        #region 设备数据(常用数据不分设备，也没有扩展数据)
+
+        public override object GetProperty(SitePublicEnum.DeviceDataType deviceType, string fieldName)
+        {
+            return GetProperty(fieldName);
+        }
+
+        protected override object GetExtendProperty(string fieldName)
+        {
+            return GetProperty(fieldName);
+        }
+
+        protected override object GetExtendProperty(SitePublicEnum.DeviceDataType deviceType, string fieldName)
+        {
+            return GetProperty(fieldName);
+        }
+
+        public override void SetProperty(SitePublicEnum.DeviceDataType deviceType, string fieldName, object value)
+        {
+            SetProperty(fieldName, value);
+        }
+
+        protected override void SetExtendProperty(SitePublicEnum.DeviceDataType deviceType, string fieldName, object value)
+        {
+            SetProperty(fieldName, value);
+        }
+
+        public override void InitExtendData(System.Data.DataRow rowInfo)
+        {
+        }
+
+        public override void ClearCache()
+        {
+        }
+
+        #endregion
+
         /// <summary>
-        /// Always calls the overload with true.
+        /// 常用数据没有自己的数据表，无可更新
         /// </summary>
         public override bool Update(out string erMsg)
         {
             erMsg = string.Empty;
-            return Update(true, out erMsg);
+            return false;
         }
     }
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using SolteVex.Site.Business.Query;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business.Navigate;
 
@@ -38,7 +38,7 @@ namespace SolteVex.Site.Business.Navigate.Base
         /// <param name="order">排序方式</param>
         /// <param name="beginIndex">开始索引</param>
         /// <param name="pageSize">一页显示的数量，如果为小于等于0表示获取所有</param>
-        public List<IDataContent> ChildrensByObject(Navigate.SitePublicEnum.DeviceDataType dataType, string condition, string order, int beginIndex, int pageSize)
+        public List<IDataContent> ChildrensByObject(SitePublicEnum.DeviceDataType dataType, string condition, string order, int beginIndex, int pageSize)
         {
             long[] ids = QueryCacheProxy.Create(dataType, TableID, condition, order, beginIndex, pageSize).Result;
 
@@ -104,7 +104,7 @@ namespace SolteVex.Site.Business.Navigate.Base
             System.Type ct = null;
             // The content class is looked up before anything is deleted; its name forms the cache
             // keys removed afterwards, so an unsupported type deletes nothing.
-            if (!Navigate.DataClass.Contents.TryGetValue(TableToNavigateType.Create(TableID).NavigateTypeID, out ct))
+            if (!DataClass.Contents.TryGetValue(TableToNavigateType.Create(TableID).NavigateTypeID, out ct))
             {
                 erMsg = "不支持类型";
                 return false;
@@ -150,7 +150,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     masterIds = sb.ToString().TrimStart(',');
                     masterIn = masterIds.Contains(",") ? " in (" + masterIds + ")" : "=" + masterIds;
 
-                    string tableName = Service.Base.Table.Create(extendTableId).Name;
+                    string tableName = Table.Create(extendTableId).Name;
                     // Master rows go first; the product rows below are then found by MasterId.
                     Factory.Delete("T_ProductMaster", "Id" + masterIn);
 
@@ -189,7 +189,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     // For other content types, main rows are deleted by Id and extension rows
                     // whose MasterId holds those same ids.
                     Factory.Delete(TableName, "Id" + inStr);
-                    Factory.Delete(Service.Base.Table.Create(extendTableId).Name, "MasterId" + inStr);
+                    Factory.Delete(Table.Create(extendTableId).Name, "MasterId" + inStr);
                 }
             }
             catch (System.Exception exc)

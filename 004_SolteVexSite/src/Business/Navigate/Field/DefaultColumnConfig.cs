@@ -1,12 +1,7 @@
 using System;
 using Shove;
 using System.Data;
-using Shove.Database;
 using Shove.DatabaseFactory;
-using Shove._Web;
-using Shove._Media;
-using Shove._Text;
-using Shove.Interface.SMS;
 using System.Web.UI.WebControls;
 using System.Net.Mail;
 

@@ -6,13 +6,11 @@ using System.Web;
 using System.Linq;
 
 using Shove;
-using Shove.Database;
 using DataHelper;
 
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.Navigate.SEO;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Service.Base;
 

@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.Web;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
+using static Shove.DatabaseFactory.Factory;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {

@@ -4,11 +4,11 @@ using System.Reflection;
 using System.Text;
 using System.Web;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Device;
 using SolteVex.Site.Business.Navigate.Public;
+using SolteVex.Site.Business.Navigate.Field;
 
 namespace SolteVex.Site.Business.Navigate.Update
 {

@@ -1,4 +1,4 @@
-using JdSoft.Apns.Notifications;
+using Com.Alipay;
 using Shove;
 using Shove._Web;
 using SolteVex.Site.Log;
