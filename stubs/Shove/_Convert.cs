@@ -60,5 +60,19 @@ namespace Shove
             }
             return DateTime.Parse(defaultValue);
         }
+
+        /// <summary>
+        /// The first table of an XML document read as a DataSet (rows are the repeated elements
+        /// under the root); an empty table when the text is empty or holds no rows.
+        /// </summary>
+        public static System.Data.DataTable XMLToDataTable(string xml)
+        {
+            System.Data.DataSet ds = new System.Data.DataSet();
+            if (!string.IsNullOrEmpty(xml))
+            {
+                ds.ReadXml(new System.IO.StringReader(xml));
+            }
+            return ds.Tables.Count > 0 ? ds.Tables[0] : new System.Data.DataTable();
+        }
     }
 }

@@ -304,7 +304,7 @@ namespace SolteVex.Site.Business
                       erMsg = SitePublicFunction.BuildReturnMsg((int)MessagesReturnValue.IsNoHaveProductInfo);
                       return false;
                   }
-                  if (_Convert.StrToInt(orderDt.Rows[0]["Status"].ToString(), 2) > (int)SolteVex.Site.Configure.OrderStatus.WaitingPay) {
+                  if (_Convert.StrToInt(orderDt.Rows[0]["Status"].ToString(), 2) > (int)SitePublicEnum.OrderStatus.WaitingPay) {
                       erMsg = SitePublicFunction.BuildReturnMsg((int)MessagesReturnValue.IsNoCancelOrder);
                       return false;
                   }

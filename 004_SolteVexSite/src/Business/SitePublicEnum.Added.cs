@@ -60,7 +60,8 @@
             WaitAccept = 10,
             Ordered = 11,
             待付款状态 = 12,
-            等待发货状态 = 13
+            等待发货状态 = 13,
+            WaitingPay = 14
         }
 
         public enum EBOrderPayMode
@@ -296,9 +297,12 @@
             Usable = 1
         }
 
-        public enum CacheDependencyKey
+        /// <summary>
+        /// 缓存秒数 of the entities that ServiceFactoryCreator caches
+        /// </summary>
+        public static class CacheDependencyKey
         {
-            Department = 1
+            public const int Department = 3000;
         }
 
         public enum ErrorInfo

@@ -27,7 +27,7 @@ namespace SolteVex.Site.Business
     /// <summary>
     /// 公共函数
     /// </summary>
-    public class SitePublicFunction
+    public partial class SitePublicFunction
     {
         /// <summary>
         /// 用户加密密钥
@@ -927,7 +927,7 @@ namespace SolteVex.Site.Business
         /// <param name="newParasName"></param>
         /// <param name="newParasValue"></param>
         /// <returns></returns>
-        public static string MergeUrlParas(string url, bool isClearOldParas, string[] newParasName, string[] newParasValue)
+        public static string MergeUrlParas(string url, bool isClearOldParas, string[] newParasName, params string[] newParasValue)
         {
             if (string.IsNullOrEmpty(url))
             {

@@ -1,4 +1,5 @@
 using System;
+using static Shove.DatabaseFactory.Factory;
 using System.Collections.Generic;
 using System.Data;
 using Shove;

@@ -451,7 +451,7 @@ namespace SolteVex.Site.Service
             {
                 // Unlike CostType, this makes no null or exception guard, so a failing company
                 // lookup propagates.
-                int carriageWayId = SolteVex.Site.Service.CarriageCompany.Create(this.CarriageCompanyId).CarriageWayId;
+                long carriageWayId = SolteVex.Site.Service.CarriageCompany.Create(this.CarriageCompanyId).CarriageWayId;
                 return SolteVex.Site.Service.Carriage.Create(carriageWayId);
             }
         }

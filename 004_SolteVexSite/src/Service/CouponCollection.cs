@@ -232,7 +232,7 @@ namespace SolteVex.Site.Service
 
             string erMsg = string.Empty;
             string condition = "status = 2 AND EndTime > '" + SitePublicFunction.FormatDateTimeToString(System.DateTime.Now) + "'";
-            List<SolteVex.Site.Business.Station.Coupon> coupons = ChildrensByObject(condition, string.Empty,0,0, out erMsg);
+            List<Coupon> coupons = ChildrensByObject(condition, string.Empty,0,0, out erMsg);
             if (coupons.Count < 1)
             {
                 return "[]";

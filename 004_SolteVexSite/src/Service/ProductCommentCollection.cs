@@ -1,5 +1,6 @@
 namespace SolteVex.Site.Service
 {
+    using SolteVex.Site.Log;
     using static SolteVex.Site.Log.RuntimeLog;
     using SolteVex.Site.Service.Base;
     using Shove;

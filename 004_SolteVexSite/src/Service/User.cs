@@ -137,7 +137,7 @@ namespace SolteVex.Site.Service
                 {
                     return;
                 }
-                _Password = _Security.Encrypt.MD5(value + SitePublicFunction.PublicKey);
+                _Password = Shove._Security.Encrypt.MD5(value + SitePublicFunction.PublicKey);
             }
         }
 
@@ -153,7 +153,7 @@ namespace SolteVex.Site.Service
                 {
                     throw (new Exception(SitePublicFunction.BuildReturnMsg(ReturnTypes.密码不能为空, new string[0])));
                 }
-                _PayPassword = _Security.Encrypt.MD5(value + SitePublicFunction.PublicKey);
+                _PayPassword = Shove._Security.Encrypt.MD5(value + SitePublicFunction.PublicKey);
             }
         }
 
@@ -956,7 +956,7 @@ namespace SolteVex.Site.Service
                 erMsg = SitePublicFunction.BuildReturnMsg(ReturnTypes.密码为空, new string[0]);
                 return false;
             }
-            if (!this.Password.Equals(_Security.Encrypt.MD5(password + SitePublicFunction.PublicKey), StringComparison.InvariantCultureIgnoreCase))
+            if (!this.Password.Equals(Shove._Security.Encrypt.MD5(password + SitePublicFunction.PublicKey), StringComparison.InvariantCultureIgnoreCase))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(ReturnTypes.密码错误, new string[0]);
                 return false;
@@ -992,7 +992,7 @@ namespace SolteVex.Site.Service
             string loginInfo;
             try
             {
-                loginInfo = _Security.Encrypt.DecryptSES(accessKey, SitePublicFunction.PublicKey, "utf-8");
+                loginInfo = Shove._Security.Encrypt.DecryptSES(accessKey, SitePublicFunction.PublicKey, "utf-8");
             }
             catch (Exception ee)
             {
@@ -1590,7 +1590,7 @@ namespace SolteVex.Site.Service
             string strEMailInfo = string.Empty;
             string time = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             string str = user.ID + "," + time + "," + email;
-            str = _Security.Encrypt.EncryptSES(str, SitePublicFunction.PublicKey, "utf-8");
+            str = Shove._Security.Encrypt.EncryptSES(str, SitePublicFunction.PublicKey, "utf-8");
 
             url = url.StartsWith("http://") || url.StartsWith("https://") ? url : "http://" + url;
 
@@ -1643,7 +1643,7 @@ namespace SolteVex.Site.Service
 
             try
             {
-                activeInfo = _Security.Encrypt.DecryptSES(activeInfo, SitePublicFunction.PublicKey, "UTF-8");
+                activeInfo = Shove._Security.Encrypt.DecryptSES(activeInfo, SitePublicFunction.PublicKey, "UTF-8");
             }
             catch
             {

@@ -1,4 +1,5 @@
 using System;
+using static Shove.DatabaseFactory.Factory;
 using System.Data;
 using SolteVex.Site.Service.Base;
 using Shove.DatabaseFactory;

@@ -440,6 +440,14 @@ namespace SolteVex.Site.Service
         }
 
         /// <summary>
+        /// 获取新的支付号 without a page to call back
+        /// </summary>
+        public static bool GetNewPayNumber(long userId, long orderId, string payType, double totallMoney, double formalitiesFees, int orderLogicType, out long payNumber, out string erMsg)
+        {
+            return GetNewPayNumber(userId, orderId, payType, totallMoney, formalitiesFees, orderLogicType, string.Empty, out payNumber, out erMsg);
+        }
+
+        /// <summary>
         /// 联动支付获取新的交易流水号
         /// </summary>
         /// <param name="userId"></param>

@@ -34,6 +34,7 @@ namespace Shove.DatabaseFactory
             public object this[int index]
             {
                 get { return values[index]; }
+                set { values[index] = value; }
             }
 
             public System.Collections.IEnumerator GetEnumerator()

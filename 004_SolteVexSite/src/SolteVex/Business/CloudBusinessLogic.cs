@@ -732,7 +732,7 @@ namespace SolteVex.Business
             DataTable dt = null;
             int parentId = 0;
             // resetTotalRows is passed by reference; its value after the call is not used.
-            int resetTotalRows = 1;
+            long resetTotalRows = 1;
             int resoultInt = -1;
 
             try
