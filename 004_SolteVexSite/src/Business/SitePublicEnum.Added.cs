@@ -7,6 +7,11 @@
     /// </summary>
     public partial class SitePublicEnum
     {
+        /// <summary>
+        /// 运行时错误 (message text)
+        /// </summary>
+        public const string RuntimeError = "RuntimeError";
+
         public enum SiteBackGroundMemberOperateType
         {
             订单退款 = 1,

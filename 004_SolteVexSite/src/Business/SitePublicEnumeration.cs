@@ -182,4 +182,20 @@
             Confirm = 2
         }
     }
+
+    /// <summary>
+    /// OptionManagement: T_Options ids of the option groups, numbered from 1 in the order the code names them.
+    /// </summary>
+    public static class OptionManagement
+    {
+        public enum MyWallet
+        {
+            AppRecharge = 1,
+            WapRecharge_UPOP_Name = 2,
+            WapRecharge_UPOP_MerchantID = 3,
+            WapRecharge_UPOP_Key = 4,
+            WapRecharge_UPOP_Currency = 5,
+            IsDiscount = 6
+        }
+    }
 }

@@ -130,6 +130,7 @@ namespace SolteVex.Site.Business
 
         public class SiteConfig
         {
+            public bool IsOpenDataCache;
             public bool IsShowQRCodeMobile;
             public bool IsShowQRCodeWeiXin;
             public bool IsShowQRCodeAPPAndroid;
