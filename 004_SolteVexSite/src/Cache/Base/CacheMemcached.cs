@@ -56,9 +56,7 @@ namespace SolteVex.Site.Cache.Base
         {
             if (string.IsNullOrEmpty(key) || value == null)
                 return;
-            // StoreMode.Replace only writes when the key already exists, so a first Set for a new
-            // key stores nothing.
-            mc.Store(StoreMode.Replace, key + "." + _version.ToString(), value, DateTime.UtcNow.AddSeconds(cacheTime));
+            mc.Store(StoreMode.Set, key + "." + _version.ToString(), value, DateTime.UtcNow.AddSeconds(cacheTime));
         }
 
         /// <summary>
@@ -71,7 +69,7 @@ namespace SolteVex.Site.Cache.Base
             if (string.IsNullOrEmpty(key) || value == null)
                 return;
             // A long-lived entry expires after 365 days.
-            mc.Store(StoreMode.Replace, key + "." + _version.ToString(), value, DateTime.UtcNow.AddDays(365));
+            mc.Store(StoreMode.Set, key + "." + _version.ToString(), value, DateTime.UtcNow.AddDays(365));
         }
 
         /// <summary>
