@@ -7,6 +7,11 @@
     /// </summary>
     public partial class SitePublicEnum
     {
+        /// <summary>
+        /// 运行时错误 (message text)
+        /// </summary>
+        public const string RuntimeError = "RuntimeError";
+
         public enum SiteBackGroundMemberOperateType
         {
             订单退款 = 1,
@@ -60,7 +65,8 @@
             WaitAccept = 10,
             Ordered = 11,
             待付款状态 = 12,
-            等待发货状态 = 13
+            等待发货状态 = 13,
+            WaitingPay = 14
         }
 
         public enum EBOrderPayMode
@@ -296,9 +302,12 @@
             Usable = 1
         }
 
-        public enum CacheDependencyKey
+        /// <summary>
+        /// 缓存秒数 of the entities that ServiceFactoryCreator caches
+        /// </summary>
+        public static class CacheDependencyKey
         {
-            Department = 1
+            public const int Department = 3000;
         }
 
         public enum ErrorInfo
