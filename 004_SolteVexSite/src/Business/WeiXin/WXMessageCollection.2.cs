@@ -14,6 +14,7 @@ using SolteVex.Site.Service;
 using SolteVex.Site.Log;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
+using ProductCollection = SolteVex.Site.Business.Navigate.Public.ProductCollection;
 namespace SolteVex.Site.Business.WeiXin
 {
     /// <summary>

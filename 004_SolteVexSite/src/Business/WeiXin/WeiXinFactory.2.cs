@@ -222,7 +222,7 @@ public class WeiXinFactory
     {
         // AppId and AppSecret are stored encrypted. A missing value, or one that fails to decrypt,
         // ends the call silently and leaves the access token uninitialised.
-        string appId = Service.Option.GetString((long)SitePublicEnum.SystemConfig.微信公众号AppId);
+        string appId = SolteVex.Site.Service.Option.GetString((long)SitePublicEnum.SystemConfig.微信公众号AppId);
         if (string.IsNullOrEmpty(appId)) return;
 
         try
@@ -231,7 +231,7 @@ public class WeiXinFactory
         }
         catch { return; }
 
-        string appSecret = Service.Option.GetString((long)SitePublicEnum.SystemConfig.微信公众号AppSecret);
+        string appSecret = SolteVex.Site.Service.Option.GetString((long)SitePublicEnum.SystemConfig.微信公众号AppSecret);
         if (string.IsNullOrEmpty(appSecret))
         {
             return;

@@ -90,7 +90,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 
                 //向支付详情表插入一条订单信息
                 long Id = -1;
-                if (!UserPayDetail.GetNewPayNumber(userId, OrderId, "Tenpay", money, poundage, OrderType, out Id, out erMsg))
+                if (!UserPayDetail.GetNewPayNumber(userId, OrderId, "Tenpay", money, poundage, OrderType, string.Empty, out Id, out erMsg))
                 {
                     return;
                 }
