@@ -6,6 +6,7 @@ using System.Drawing.Drawing2D;
 using System.Web;
 using SolteVex.Web.UI.WebControls.Attribute.PageRule;
 using Shove;
+using Shove._Security;
 using SolteVex.Site.Business;
 
 namespace SolteVex.Web.UI.WebControls

@@ -136,7 +136,7 @@ namespace SolteVex.Web.UI.WebControls
             }
             set
             {
-                if (this.CheckType == SolteVex.Web.UI.WebControls.Enums.CheckCodeType.对比输入类型)
+                if (this.CheckType == SolteVex.Web.UI.WebControls.Enums.CheckCodeType.对比输入)
                     base.Width = Math.Max(60, (int)value.Value);
                 else
                     base.Width = Math.Max(90, (int)value.Value);
@@ -158,7 +158,7 @@ namespace SolteVex.Web.UI.WebControls
             }
             set
             {
-                if (this.CheckType == SolteVex.Web.UI.WebControls.Enums.CheckCodeType.对比输入类型)
+                if (this.CheckType == SolteVex.Web.UI.WebControls.Enums.CheckCodeType.对比输入)
                     base.Height = Math.Max(30, (int)value.Value);
                 else
                     base.Height = Math.Max(40, (int)value.Value);
@@ -254,7 +254,7 @@ namespace SolteVex.Web.UI.WebControls
             set
             {
                 this._CheckType = value;
-                if (this.CheckType == SolteVex.Web.UI.WebControls.Enums.CheckCodeType.对比输入类型)
+                if (this.CheckType == SolteVex.Web.UI.WebControls.Enums.CheckCodeType.对比输入)
                 {
                     this.Width = Math.Max(60, (int)this.Width.Value);
                     this.Height = Math.Max(30, (int)this.Height.Value);

@@ -878,7 +878,7 @@ namespace SolteVex.Web.UI.WebControls
             {
                 switch (OS.DataFrom)
                 {
-                    case DataName.非会员数据源和会员数据源:
+                    case DataName.无:
                         // A nested child control (one that has ParentID) and a first-level control
                         // read their rows by parent, from the table name handed down by the parent
                         // row.
@@ -1303,7 +1303,7 @@ namespace SolteVex.Web.UI.WebControls
             if (isInDataSource)
             {
                 //结果数据统计
-                if (SD.SummaryPage == SummaryPage.所有行)
+                if (SD.SummaryPage == SummaryPage.当前页)
                 {
                     Summary(dt);
                 }
@@ -1683,7 +1683,7 @@ namespace SolteVex.Web.UI.WebControls
             long navigateId = -1;
             int DataTableId = -1;
 
-            szDataProvider = SitePublicFunction.GetDataProvider(ref uploadPath);
+            szDataProvider = SitePublicFunction.GetDataProvider(out uploadPath);
             for (int i = 0; i < reletionGroups.Length; i++)
             {
                 string tempReletionWhere = string.Empty;//临时关系
@@ -2084,7 +2084,7 @@ namespace SolteVex.Web.UI.WebControls
             // The display shows "0" until a count or sum replaces it, including the early returns
             // below.
             sumTextBox.Text = "0";
-            if (SD.Type == SummaryType.计算所有行)
+            if (SD.Type == SummaryType.统计个数)
             {
                 if (SD.SummaryPage == SummaryPage.所有页)
                 {
@@ -2426,7 +2426,7 @@ namespace SolteVex.Web.UI.WebControls
         /// <returns></returns>
         private string GetTableWithDataName()
         {
-            if (!string.IsNullOrEmpty(DS.NavigateId) || OS.DataFrom == DataName.非会员数据源和会员数据源)
+            if (!string.IsNullOrEmpty(DS.NavigateId) || OS.DataFrom == DataName.无)
             {
                 return string.Empty;
             }

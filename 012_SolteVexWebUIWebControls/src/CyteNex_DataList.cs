@@ -1337,7 +1337,7 @@ namespace SolteVex.Web.UI.WebControls
                 if (dt1 != null && dt1.Rows.Count > 0)
                 {
                     string sqlProvider = string.Empty;
-                    string dataProvider = SolteVex.Site.Business.SitePublicFunction.GetDataProvider(ref sqlProvider);
+                    string dataProvider = SolteVex.Site.Business.SitePublicFunction.GetDataProvider(out sqlProvider);
                     if (dataProvider == "mysql")
                     {
                         dt = _Factory.Open(tableName, new Factory.FieldCollect(selCols.Split(
@@ -2003,7 +2003,7 @@ namespace SolteVex.Web.UI.WebControls
                             if (dt2 != null && dt2.Rows.Count > 0)
                             {
                                 string sqlProvider = string.Empty;
-                                string dataProvider = SolteVex.Site.Business.SitePublicFunction.GetDataProvider(ref sqlProvider);
+                                string dataProvider = SolteVex.Site.Business.SitePublicFunction.GetDataProvider(out sqlProvider);
                                 if (dataProvider == "mysql")
                                 {
                                     dt1 = _Factory.Open(TbName, null, "LOCATE (CONCAT(',',Id,','),'" + dt2.Rows[0][0].ToString() + "') > 0"
@@ -2180,7 +2180,7 @@ namespace SolteVex.Web.UI.WebControls
         protected virtual void buildPageButton(HtmlTextWriter output)
         {
             /*分页简要模式*/
-            if (PageMode == DataListEnum.PageStyle.NextPrevPages)
+            if (PageMode == DataListEnum.PageStyle.NextPrev)
             {
                 NextPrev(output);
             }

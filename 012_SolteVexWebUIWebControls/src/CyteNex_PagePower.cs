@@ -460,7 +460,7 @@ namespace SolteVex.Web.UI.WebControls
                 }
                 #endregion
 
-                IService recordRow = DataFactory.CreateByTable(types).CreateGeneral(currentRowId);
+                SolteVex.Site.Business.Navigate.Base.IService recordRow = DataFactory.CreateByTable(types).CreateGeneral(currentRowId);
                 SolteVex.Site.Business.Navigate.Field.Field filed = SolteVex.Site.Business.Navigate.Field.Field.Create(types, this.ConditionField);
                 if (recordRow.ID < 1)
                 {
@@ -582,11 +582,11 @@ namespace SolteVex.Web.UI.WebControls
             #endregion
 
             #region R角色级权限
-            if (OpenPagePower && (this.PowerControlLevel == PowerLevel.角色权限))
+            if (OpenPagePower && (this.PowerControlLevel == PowerLevel.页面权限))
             {
                 User user = User.Current();
                 string userGroupNotUsedInfo = "未登陆";
-                if (!user.IsLogin || !user.UserGroup.HasCurrentPageRule(ref userGroupNotUsedInfo))
+                if (!user.IsLogin || !user.UserGroup.HasCurrentPageRule(out userGroupNotUsedInfo))
                 {
                     //未登陆
                     if (IsNotLoginGoto == JumpPage.登陆页面)
@@ -688,7 +688,7 @@ namespace SolteVex.Web.UI.WebControls
                 }
                 int dc = rs.GetPropertyToInteger(this.Fd.DownCountField) + 1;
                 rs.SetProperty(this.Fd.DownCountField, dc);
-                rs.Update(ref msg);
+                rs.Update(out msg);
             }
 
             if (string.IsNullOrEmpty(this.Fd.FileInField))

@@ -207,7 +207,7 @@ namespace SolteVex.Web.UI.WebControls
             //检测映射关系是否存在
             string filePageSets = string.Empty;
             filePageSets = AppDomain.CurrentDomain.BaseDirectory + "Config/SharePage.xml";
-            if (!File.Exists(filePageSets))
+            if (!System.IO.File.Exists(filePageSets))
             {
                 Label lblMsg = this.Page.Form.FindControl("ErrorMsg") as Label;
                 if (lblMsg != null)
@@ -234,11 +234,11 @@ namespace SolteVex.Web.UI.WebControls
                     {
                         if (CachePage.FromDevice == 1)      //来自PC端
                         {
-                            if (SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceType.PC))
+                            if (SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.PC数据))
                             {
                                 jumpToUrl = childNode.Attributes["pcpage"].Value;
                                 if (string.IsNullOrEmpty(jumpToUrl)
-                                    && SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceType.WAP))
+                                    && SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.手机数据))
                                 {
                                     jumpToUrl = childNode.Attributes["mobilepage"].Value;
                                 }
@@ -247,11 +247,11 @@ namespace SolteVex.Web.UI.WebControls
                         }
                         else if (CachePage.FromDevice == 2)
                         {
-                            if (SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceType.WAP))
+                            if (SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.手机数据))
                             {
                                 jumpToUrl = childNode.Attributes["mobilepage"].Value;
                                 if (string.IsNullOrEmpty(jumpToUrl)
-                                    && SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceType.PC))
+                                    && SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.PC数据))
                                 {
                                     jumpToUrl = childNode.Attributes["pcpage"].Value;
                                 }
@@ -284,12 +284,12 @@ namespace SolteVex.Web.UI.WebControls
             if (jumpToUrl.ToLower().Contains("/m/"))
             {
                 typeNname = "手机";
-                _typId = content.GetPropertyToLong(SitePublicEnum.DeviceDataType.Mobile, "TypeId");
+                _typId = content.GetPropertyToLong(SitePublicEnum.DeviceDataType.手机数据, "TypeId");
             }
             else
             {
                 typeNname = "PC";
-                _typId = content.GetPropertyToLong(SitePublicEnum.DeviceDataType.PC, "TypeId");
+                _typId = content.GetPropertyToLong(SitePublicEnum.DeviceDataType.PC数据, "TypeId");
             }
             if (_typId < 1)
             {

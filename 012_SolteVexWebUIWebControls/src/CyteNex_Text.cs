@@ -660,7 +660,7 @@ namespace SolteVex.Web.UI.WebControls
             // on whatever order the query returns.
             if (string.IsNullOrEmpty(order))
             {
-                if (SolteVex.Site.Business.Navigate.Base.TableToNavigateType.Create(table).TableType ==SitePublicEnum.TableType.ContentTable)
+                if (SolteVex.Site.Business.Navigate.Base.TableToNavigateType.Create(table).TableType ==SitePublicEnum.TableType.内容)
                 {
                     order = "[Order],[DateTime] desc";
                 }

@@ -79,28 +79,29 @@ namespace Shove._Security
             return DecryptSES(input, key, "utf-8");
         }
 
-        // EncryptString/UnEncryptString: 3DES text (Base64) under the given key, or under the
-        // library's own key when none is given.
+        // EncryptString/UnEncryptString: 3DES text under the given key, or under the library's own
+        // key when none is given (called on an instance). The text is hex, so that it can stand in a
+        // URL as it is.
         private const string StringKey = "Shove._Security.Encrypt";
 
-        public static string EncryptString(string input)
+        public string EncryptString(string input)
         {
-            return EncryptString(input, StringKey);
+            return EncryptString(StringKey, input);
         }
 
-        public static string EncryptString(string input, string key)
+        public static string EncryptString(string key, string input)
         {
-            return Encrypt3DES(input, key, "utf-8");
+            return ToHex(Convert.FromBase64String(Encrypt3DES(input, key, "utf-8")));
         }
 
-        public static string UnEncryptString(string input)
+        public string UnEncryptString(string input)
         {
-            return UnEncryptString(input, StringKey);
+            return UnEncryptString(StringKey, input);
         }
 
-        public static string UnEncryptString(string input, string key)
+        public static string UnEncryptString(string key, string input)
         {
-            return Decrypt3DES(input, key, "utf-8");
+            return Decrypt3DES(Convert.ToBase64String(FromHex(input)), key, "utf-8");
         }
 
         private static SymmetricAlgorithm SesAlgorithm(string key)

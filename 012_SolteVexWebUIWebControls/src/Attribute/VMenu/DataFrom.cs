@@ -59,7 +59,7 @@ namespace SolteVex.Web.UI.WebControls.Attribute.VMenu
         /// <summary>
         /// New instances start with ItemType as the data type.
         /// </summary>
-        private SitePublicEnum.DeviceDataType _DataType = SitePublicEnum.DeviceDataType.ItemType;
+        private SitePublicEnum.DeviceDataType _DataType = SitePublicEnum.DeviceDataType.PC数据;
 
         /// <summary>
         /// 类别ID
