@@ -670,6 +670,161 @@ public class PublicFunction
         }
 
     /// <summary>
+    /// 当前登录会员的ID,未登录为-1
+    /// </summary>
+    public static int GetSiteUserIDFromCookie()
+    {
+        SolteVex.Site.Service.User user = SolteVex.Site.Service.User.Current();
+        return user.IsLogin ? (int)user.ID : -1;
+    }
+
+    /// <summary>
+    /// 会员安全退出,清除登录信息
+    /// </summary>
+    public static void ClearSiteUserIDFromCookie()
+    {
+        SolteVex.Site.Service.User.Current().Logout();
+    }
+
+    /// <summary>
+    /// 清除Session及缓存中的数据
+    /// </summary>
+    public static void ClearSession(string name)
+    {
+        if (HttpContext.Current != null && HttpContext.Current.Session != null)
+        {
+            HttpContext.Current.Session.Remove(name);
+        }
+        CacheData.Remove(name);
+    }
+
+    /// <summary>
+    /// 添加新闻评论
+    /// </summary>
+    public static bool NewsComment(string dateTime, string nickName, int userId, int newsId, string content, bool show, ref string msg)
+    {
+        SolteVex.Site.Business.Navigate.Public.NewsComment comment = SolteVex.Site.Business.Navigate.Public.NewsComment.Create();
+        comment.DateTime = Shove._Convert.StrToDateTime(dateTime, DateTime.Now.ToString());
+        comment.NickName = nickName;
+        comment.UserId = userId;
+        comment.NewsID = newsId;
+        comment.Content = content;
+        comment.IsShow = show;
+        string erMsg;
+        bool ok = SolteVex.Site.Business.Navigate.Public.NewsCommentCollection.Create().Add(comment, out erMsg) != null;
+        msg = erMsg;
+        return ok;
+    }
+
+    /// <summary>
+    /// 添加产品评论
+    /// </summary>
+    public static bool ProductComment(string dateTime, string nickName, int userId, int productId, string content, bool show, ref string msg)
+    {
+        SolteVex.Site.Service.ProductComment comment = SolteVex.Site.Service.ProductComment.Create();
+        comment.DateTime = Shove._Convert.StrToDateTime(dateTime, DateTime.Now.ToString());
+        comment.NickName = nickName;
+        comment.UserId = userId;
+        comment.ProductID = productId;
+        comment.Content = content;
+        comment.IsShow = show;
+        string erMsg;
+        bool ok = SolteVex.Site.Service.ProductCommentCollection.Create().Add(comment, out erMsg) != null;
+        msg = erMsg;
+        return ok;
+    }
+
+    /// <summary>
+    /// 添加在线咨询,deviceType:1 PC,2 手机,3 微信,4 APP
+    /// </summary>
+    public static bool Advisory(string dateTime, int userId, int typeId, int productId, string authorName, string sex, string company, string companyUrl,
+        string telephone, string fax, string mobile, string address, string postCode, string email, string msn, string qq, string title, string content,
+        bool show, int deviceType, ref string msg)
+    {
+        SolteVex.Site.Business.Navigate.Public.Advisory advisory = SolteVex.Site.Business.Navigate.Public.Advisory.Create();
+        advisory.DateTime = Shove._Convert.StrToDateTime(dateTime, DateTime.Now.ToString());
+        advisory.UserId = userId;
+        advisory.TypeId = typeId;
+        advisory.ProductId = productId;
+        advisory.AuthorName = authorName;
+        advisory.Sex = sex;
+        advisory.Company = company;
+        advisory.CompanyUrl = companyUrl;
+        advisory.Telephone = telephone;
+        advisory.Fax = fax;
+        advisory.Mobile = mobile;
+        advisory.Address = address;
+        advisory.PostCode = postCode;
+        advisory.Email = email;
+        advisory.MSN = msn;
+        advisory.QQ = qq;
+        advisory.Title = title;
+        advisory.IsAudited = show;
+        advisory.IsPc = deviceType == 1;
+        advisory.IsMobile = deviceType == 2;
+        advisory.IsWeixin = deviceType == 3;
+        advisory.IsApp = deviceType == 4;
+        advisory.ClientIp = GetRealIP();
+        if (advisory.ExistProperty("Content"))
+        {
+            advisory.SetProperty("Content", content);
+        }
+        string erMsg;
+        bool ok = SolteVex.Site.Business.Navigate.Public.AdvisoryCollection.Create().Add(advisory, out erMsg) != null;
+        msg = erMsg;
+        return ok;
+    }
+
+    /// <summary>
+    /// Flash播放脚本(页面需已载入CyteNex_FlashPlay)
+    /// </summary>
+    public static string GetFlashPlayJs(string url, int width, int height, bool isTransparent)
+    {
+        return "<script type=\"text/javascript\">CyteNex_FlashPlay('" + url + "'," + width + "," + height + "," + (isTransparent ? 1 : 0) + ")</script>";
+    }
+
+    /// <summary>
+    /// 视频播放
+    /// </summary>
+    public static string GetVideoPlayJs(string url, int width, int height)
+    {
+        return "<video src=\"" + url + "\" width=\"" + width + "\" height=\"" + height + "\" controls=\"controls\"></video>";
+    }
+
+    /// <summary>
+    /// 随页面滚动的元素:距顶部top,滚动后保持在可视区顶部下scrollTop处,居左/居右padding
+    /// </summary>
+    public static string GetFlashScroolJs(string elementId, int top, int scrollTop, Enums.ShowPosition position, int padding)
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.Append("<script type=\"text/javascript\">(function(){");
+        sb.Append("var e=document.getElementById('").Append(elementId).Append("');if(!e){return;}");
+        sb.Append("e.style.position='absolute';e.style.").Append(position == Enums.ShowPosition.居左 ? "left" : "right").Append("='").Append(padding).Append("px';");
+        sb.Append("function m(){var s=document.documentElement.scrollTop||document.body.scrollTop;e.style.top=(s>0?s+").Append(scrollTop).Append(":").Append(top).Append(")+'px';}");
+        sb.Append("m();if(window.addEventListener){window.addEventListener('scroll',m,false);}else{window.attachEvent('onscroll',m);}");
+        sb.Append("})();</script>");
+        return sb.ToString();
+    }
+
+    /// <summary>
+    /// 在可视区内来回飘动的元素,speed为每步的毫秒数
+    /// </summary>
+    public static string GetFloatingJS(string elementId, int speed)
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.Append("<script type=\"text/javascript\">(function(){");
+        sb.Append("var e=document.getElementById('").Append(elementId).Append("');if(!e){return;}");
+        sb.Append("e.style.position='absolute';var x=0,y=0,dx=1,dy=1,t;");
+        sb.Append("function f(){var d=document.documentElement,b=document.body;");
+        sb.Append("var w=(d.clientWidth||b.clientWidth)-e.offsetWidth,h=(d.clientHeight||b.clientHeight)-e.offsetHeight;");
+        sb.Append("x+=dx;y+=dy;if(x<=0||x>=w){dx=-dx;x=Math.max(0,Math.min(x,w));}if(y<=0||y>=h){dy=-dy;y=Math.max(0,Math.min(y,h));}");
+        sb.Append("e.style.left=(x+(d.scrollLeft||b.scrollLeft))+'px';e.style.top=(y+(d.scrollTop||b.scrollTop))+'px';}");
+        sb.Append("t=setInterval(f,").Append(speed).Append(");e.onmouseover=function(){clearInterval(t);};e.onmouseout=function(){t=setInterval(f,").Append(speed).Append(");};");
+        sb.Append("})();</script>");
+        return sb.ToString();
+    }
+
+    /// <summary>
     /// 设计时选择.aspx页面的URL编辑器
     /// </summary>
     public class AspxUrlEditor : System.Web.UI.Design.UrlEditor
