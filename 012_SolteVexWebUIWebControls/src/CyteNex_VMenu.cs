@@ -2105,7 +2105,7 @@ namespace SolteVex.Web.UI.WebControls
                     {
                         curNid = HttpContext.Current.Request[_CParas.NId] == null ? -1 : _Convert.StrToInt(HttpContext.Current.Request[_CParas.NId], -2);
                     }
-                    PageUtilitiy pu = CachePage.PageUtilitiy;
+                    PageUtilitiy pu = new PageUtilitiy(HttpContext.Current);
                     // TrimStart removes every leading 'm', '/' or '\', not a fixed prefix.
                     // "main.aspx" therefore becomes "ain.aspx".
                     string controlCacheName = pu.CurrentPageName.TrimStart(new char[3] { 'm', '/', '\\' });

@@ -776,6 +776,60 @@ public class PublicFunction
     }
 
     /// <summary>
+    /// 提交订单:购买人信息写入订单,购物车中的每个产品(Name/Price/Quantity)写入订单明细
+    /// </summary>
+    public static bool Order(string dateTime, int userId, string orderCode, string buyerName, string buyerCompany, string buyerAddress,
+        string buyerTelephone, string buyerMobile, string buyerFax, string buyerPostCode, string buyerEmail, string buyerQQ, string buyerMSN,
+        List<IService> list, ref string msg)
+    {
+        SolteVex.Site.Service.Order order = SolteVex.Site.Service.Order.Create();
+        order.DateTime = Shove._Convert.StrToDateTime(dateTime, DateTime.Now.ToString());
+        order.UserId = userId;
+        order.OrderNo = orderCode;
+        order.Receiver = buyerName;
+        order.Address = buyerAddress;
+        order.Telephone = buyerTelephone;
+        order.Mobile = buyerMobile;
+        order.PostCode = buyerPostCode;
+        order.Email = buyerEmail;
+        order.Description = "公司:" + buyerCompany + ";传真:" + buyerFax + ";QQ:" + buyerQQ + ";MSN:" + buyerMSN;
+        List<SolteVex.Site.Service.OrderDetail> details = new List<SolteVex.Site.Service.OrderDetail>();
+        StringBuilder names = new StringBuilder();
+        foreach (IService item in list)
+        {
+            SolteVex.Site.Service.OrderDetail detail = SolteVex.Site.Service.OrderDetail.Create();
+            detail.ProductId = item.ID;
+            detail.ProductName = item.GetPropertyToString("Name");
+            detail.Quantity = item.GetPropertyToInteger("Quantity");
+            detail.PriceOrig = item.GetPropertyToDouble("Price");
+            detail.PriceVip = detail.PriceOrig;
+            detail.ActualPrice = detail.PriceOrig;
+            order.TotalMoney += detail.ActualPrice * detail.Quantity;
+            names.Append(names.Length == 0 ? "" : ",").Append(detail.ProductName);
+            details.Add(detail);
+        }
+        order.ProductNames = names.ToString();
+        string erMsg;
+        SolteVex.Site.Service.Order added = SolteVex.Site.Service.OrderCollection.Create().Add(order, out erMsg);
+        if (added == null)
+        {
+            msg = erMsg;
+            return false;
+        }
+        foreach (SolteVex.Site.Service.OrderDetail detail in details)
+        {
+            detail.OrderId = added.ID;
+            if (SolteVex.Site.Service.OrderDetailCollection.Create(added).Add(detail, out erMsg) == null)
+            {
+                msg = erMsg;
+                return false;
+            }
+        }
+        msg = erMsg;
+        return true;
+    }
+
+    /// <summary>
     /// Flash播放脚本(页面需已载入CyteNex_FlashPlay)
     /// </summary>
     public static string GetFlashPlayJs(string url, int width, int height, bool isTransparent)
