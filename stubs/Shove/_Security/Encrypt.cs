@@ -79,14 +79,28 @@ namespace Shove._Security
             return DecryptSES(input, key, "utf-8");
         }
 
+<<<<<<< HEAD
         /// <summary>
         /// Text encrypted with the key (3DES, UTF-8 text, Base64 result).
         /// </summary>
-        public static string EncryptString(string key, string input)
+=======
+        // EncryptString/UnEncryptString: 3DES text under the given key, or under the library's own
+        // key when none is given (called on an instance). The text is hex, so that it can stand in a
+        // URL as it is.
+        private const string StringKey = "Shove._Security.Encrypt";
+
+        public string EncryptString(string input)
         {
-            return Encrypt3DES(input, key, "utf-8");
+            return EncryptString(StringKey, input);
         }
 
+>>>>>>> h/p012
+        public static string EncryptString(string key, string input)
+        {
+            return ToHex(Convert.FromBase64String(Encrypt3DES(input, key, "utf-8")));
+        }
+
+<<<<<<< HEAD
         /// <summary>
         /// The text that EncryptString gave for the same key; empty when it does not decrypt.
         /// </summary>
@@ -108,6 +122,16 @@ namespace Shove._Security
         public static string EncryptString(string input)
         {
             return EncryptString(DefaultKey, input);
+=======
+        public string UnEncryptString(string input)
+        {
+            return UnEncryptString(StringKey, input);
+        }
+
+        public static string UnEncryptString(string key, string input)
+        {
+            return Decrypt3DES(Convert.ToBase64String(FromHex(input)), key, "utf-8");
+>>>>>>> h/p012
         }
 
         public static string UnEncryptString(string input)
