@@ -4,6 +4,7 @@ using System.Web.UI;
 using System.Xml;
 using Shove;
 using SolteVex.Ajax.Admin;
+using Const;
 using SolteVex.Site.Business;
 using SolteVex.MessageClient;
 using SolteVex.Site.Service;
@@ -70,7 +71,7 @@ namespace SolteVex.Ajax
                     }
                     catch
                     {
-                        DataListFunction.GoError(GError.Parameter, "参数错误！", GetType().FullName);
+                        DataListFunction.GoError(AdminErrorNumber.UrlParamError, "参数错误！", GetType().FullName);
                         return;
                     }
                 }
@@ -88,7 +89,7 @@ namespace SolteVex.Ajax
                     {
                         SitePublicFunction.RecordMsg("效验失败:  url:" + Page.Request.Url.ToString() + " t4:" + ClientSite);
 
-                        DataListFunction.GoError(GError.Parameter, "无效的网站或非法访问！", GetType().FullName);
+                        DataListFunction.GoError(AdminErrorNumber.UrlParamError, "无效的网站或非法访问！", GetType().FullName);
                         return;
                     }
 
@@ -110,14 +111,14 @@ namespace SolteVex.Ajax
                     }
                     catch
                     {
-                        DataListFunction.GoError(GError.Parameter, "参数错误！", GetType().FullName);
+                        DataListFunction.GoError(AdminErrorNumber.UrlParamError, "参数错误！", GetType().FullName);
                         return;
                     }
                 }
 
                 if (Usertoken == "" || strtdate == "")
                 {
-                    DataListFunction.GoError(GError.UnLogined, "未登录！", GetType().FullName);
+                    DataListFunction.GoError(AdminErrorNumber.NoLogin, "未登录！", GetType().FullName);
                     return;
                 }
                 DateTime xxx = DateTime.Now;
@@ -127,7 +128,7 @@ namespace SolteVex.Ajax
                 }
                 catch
                 {
-                    DataListFunction.GoError(GError.InvalidSession, "参数错误！", GetType().FullName);
+                    DataListFunction.GoError(AdminErrorNumber.Period, "参数错误！", GetType().FullName);
                     return;
                 }
 
@@ -135,7 +136,7 @@ namespace SolteVex.Ajax
                 //验证登陆令牌
                 if (xxx.AddHours(24) < DateTime.Now)
                 {
-                    DataListFunction.GoError(GError.InvalidSession, "令牌已超时！", GetType().FullName);
+                    DataListFunction.GoError(AdminErrorNumber.Period, "令牌已超时！", GetType().FullName);
                     return;
                 }
                 SitePublicFunction.projectFileName = ClientSite;
@@ -144,7 +145,7 @@ namespace SolteVex.Ajax
                 XmlElement oReply = SitePublicFunction.GetProjectInformation(ref msg);
                 if (oReply == null)
                 {
-                    DataListFunction.GoError(GError.InvalidSession, msg, GetType().FullName);
+                    DataListFunction.GoError(AdminErrorNumber.Period, msg, GetType().FullName);
                     return;
                 }
                 try
@@ -155,7 +156,7 @@ namespace SolteVex.Ajax
                 catch { }
                 if (ProjectOEM != unifyId)
                 {
-                    DataListFunction.GoError(GError.InvalidSession, "非法访问!", GetType().FullName);
+                    DataListFunction.GoError(AdminErrorNumber.Period, "非法访问!", GetType().FullName);
                     return;
                 }
                 SitePublicFunction.SaveCookieParas("loginid", NewOEM);
