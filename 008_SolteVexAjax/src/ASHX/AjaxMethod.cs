@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Text;
 using Shove;
-using Shove.Web;
 using System.Web.SessionState;
 
 
