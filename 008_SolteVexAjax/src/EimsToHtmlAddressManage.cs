@@ -74,7 +74,7 @@ namespace SolteVex.Ajax
                 {
                     // Only pages that lack a category id or a content id are rewritten into
                     // directory form. Pages that have both keep their ".html" address.
-                    if (HtmlTypeId == EimsToHtml.m_DefaultLong || HtmlContentId == EimsToHtml.m_DefaultLong)
+                    if (HtmlTypeId == EimsToHtmlAddressManage.m_DefaultLong || HtmlContentId == EimsToHtmlAddressManage.m_DefaultLong)
                     {
                         relativelyAutoHtml = relativelyAutoHtml.Replace(".html", "");
                         string dir = "";
@@ -290,7 +290,7 @@ namespace SolteVex.Ajax
 			{
 				// With no navigate id the page is never treated as static-first, whatever flag was
 				// stored.
-				if (HtmlNavigateId == EimsToHtml.m_DefaultLong || this.isAspxToHtml == false) //导航不生效，或非以静态页面为主的页面
+				if (HtmlNavigateId == EimsToHtmlAddressManage.m_DefaultLong || this.isAspxToHtml == false) //导航不生效，或非以静态页面为主的页面
 				{
 					return false;
 				}
@@ -412,8 +412,8 @@ namespace SolteVex.Ajax
 						{
 							// A value that does not parse as a number is skipped and adds nothing
 							// to the page number.
-							long tempId = _Convert.StrToLong(searchStrings[i].ToString(), EimsToHtml.m_DefaultLong);
-							if (tempId != EimsToHtml.m_DefaultLong)
+							long tempId = _Convert.StrToLong(searchStrings[i].ToString(), EimsToHtmlAddressManage.m_DefaultLong);
+							if (tempId != EimsToHtmlAddressManage.m_DefaultLong)
 							{
 								ChangePageNumber = string.Format("{0}10{1}", ChangePageNumber, tempId.ToString());//页面中的页码参数使用统一的格式标识(10+页码)匹配为"*-10-*",添加10是为了匹配正确
 							}
@@ -422,11 +422,11 @@ namespace SolteVex.Ajax
 						// it.
 						if (searchStrings[i].Equals("TypeId", StringComparison.OrdinalIgnoreCase) && i + 1 < searchStrings.Length) //解决page_name_t_navigates-1.htm与page_name_t_types_666_682.html匹配问题
 						{
-							HtmlTypeId = _Convert.StrToLong(searchStrings[i + 1].ToString(), EimsToHtml.m_DefaultLong);
+							HtmlTypeId = _Convert.StrToLong(searchStrings[i + 1].ToString(), EimsToHtmlAddressManage.m_DefaultLong);
 						}
 						if (searchStrings[i].Equals("Id", StringComparison.OrdinalIgnoreCase) && i + 1 < searchStrings.Length)
 						{
-							HtmlContentId = _Convert.StrToLong(searchStrings[i + 1].ToString(), EimsToHtml.m_DefaultLong);
+							HtmlContentId = _Convert.StrToLong(searchStrings[i + 1].ToString(), EimsToHtmlAddressManage.m_DefaultLong);
 						}
 					}
 				}
@@ -455,20 +455,20 @@ namespace SolteVex.Ajax
 			string temp = "";
 			// The most specific level wins. Content uses navigate/type/content path plus file
 			// name, then type, then navigate.
-			if (HtmlContentId != EimsToHtml.m_DefaultLong)
+			if (HtmlContentId != EimsToHtmlAddressManage.m_DefaultLong)
 			{
 				temp = EimsToHtml.UrlCombine(this.NavigatePath, this.TypePath);
 				temp = EimsToHtml.UrlCombine(temp, this.ContentPath);
 				temp = EimsToHtml.UrlCombine(temp, this.ContentFileName);
 			}
-			else if (HtmlTypeId != EimsToHtml.m_DefaultLong)
+			else if (HtmlTypeId != EimsToHtmlAddressManage.m_DefaultLong)
 			{
 				temp = EimsToHtml.UrlCombine(this.NavigatePath, this.TypePath);
 				// With no type file name configured, the type path plus the type id is used. For
 				// example "news" and 12 give "news12".
 				temp = EimsToHtml.UrlCombine(temp, this.TypeFileName != "" ? this.TypeFileName : (this.TypePath + this.HtmlTypeId.ToString()));
 			}
-			else if (HtmlNavigateId != EimsToHtml.m_DefaultLong)
+			else if (HtmlNavigateId != EimsToHtmlAddressManage.m_DefaultLong)
 			{
 				temp = EimsToHtml.UrlCombine(this.NavigatePath, this.NavigateFileName);
 			}
@@ -597,8 +597,8 @@ namespace SolteVex.Ajax
 			// the page not marked as static-first.
 			IsAspxToHtml = false;
 			string reValue = "";//通过factory得到的本页面的相关导航目录路径
-			long typeTableId = EimsToHtml.m_DefaultLong;
-			long contentTableId = EimsToHtml.m_DefaultLong;
+			long typeTableId = EimsToHtmlAddressManage.m_DefaultLong;
+			long contentTableId = EimsToHtmlAddressManage.m_DefaultLong;
 			//取得相关导航
 			DataTable dt = null;
 			if (factory != null)
@@ -622,8 +622,8 @@ namespace SolteVex.Ajax
 						}
 						// A null or unparsable related table id falls back to m_DefaultLong. The
 						// name lookup then finds no table, and that level is skipped.
-						typeTableId = dt.Rows[0]["RelatedType"] != null ? _Convert.StrToLong(dt.Rows[0]["RelatedType"].ToString(), EimsToHtml.m_DefaultLong) : EimsToHtml.m_DefaultLong;
-						contentTableId = dt.Rows[0]["RelatedContent"] != null ? _Convert.StrToLong(dt.Rows[0]["RelatedContent"].ToString(), EimsToHtml.m_DefaultLong) : EimsToHtml.m_DefaultLong;
+						typeTableId = dt.Rows[0]["RelatedType"] != null ? _Convert.StrToLong(dt.Rows[0]["RelatedType"].ToString(), EimsToHtmlAddressManage.m_DefaultLong) : EimsToHtmlAddressManage.m_DefaultLong;
+						contentTableId = dt.Rows[0]["RelatedContent"] != null ? _Convert.StrToLong(dt.Rows[0]["RelatedContent"].ToString(), EimsToHtmlAddressManage.m_DefaultLong) : EimsToHtmlAddressManage.m_DefaultLong;
 						string sql = string.Format("select Name from T_Tables where Id ={0}", typeTableId);
 						object o = factory.ExecuteScalar(sql);
 						TypeTableName = o != null ? o.ToString() : "";

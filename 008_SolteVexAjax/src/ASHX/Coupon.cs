@@ -15,7 +15,7 @@ namespace SolteVex.Ajax.ASHX
 			string error = string.Empty;
 			string canUseConponnum = this._context.Request.Form["canUseConponnum"].ToString();
 			int type = Shove._Convert.StrToInt(this._context.Request.Form["type"].ToString(), 1);
-			var currUser = User.Current();
+			var currUser = Site.Service.User.Current();
 			if (!currUser.IsLogin)
 			{
 				this._context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -46,7 +46,7 @@ namespace SolteVex.Ajax.ASHX
 		}
 		public void GetCoupons()
 		{
-			User currUser = User.Current();
+			Site.Service.User currUser = Site.Service.User.Current();
 			if (currUser == null || currUser.ID < 1)
 			{
 				this._context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));

@@ -34,7 +34,7 @@ namespace SolteVex.Ajax.ASHX
         {
             string msg = string.Empty;
 
-            UserDeliveryAddressCollection uda = User.Current().UserDeliveryAddress;
+            UserDeliveryAddressCollection uda = Site.Service.User.Current().UserDeliveryAddress;
             if (uda == null)
             {
                 this._context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -72,7 +72,7 @@ namespace SolteVex.Ajax.ASHX
 
             string msg = string.Empty;
 
-            UserDeliveryAddressCollection uda = User.Current().UserDeliveryAddress;
+            UserDeliveryAddressCollection uda = Site.Service.User.Current().UserDeliveryAddress;
             if (uda == null)
             {
                 this._context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -100,7 +100,7 @@ namespace SolteVex.Ajax.ASHX
 
             string msg = string.Empty;
 
-            UserDeliveryAddressCollection uda = User.Current().UserDeliveryAddress;
+            UserDeliveryAddressCollection uda = Site.Service.User.Current().UserDeliveryAddress;
             if (uda == null)
             {
                 this._context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -183,7 +183,7 @@ namespace SolteVex.Ajax.ASHX
 
             // Update checks sign-in explicitly, whereas Get, Delete, SetDefault and Add rely on
             // UserDeliveryAddress being null for a visitor who is not signed in.
-            User u = User.Current();
+            Site.Service.User u = Site.Service.User.Current();
             if (!u.IsLogin)
             {
                 this._context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -285,7 +285,7 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
 
-            UserDeliveryAddressCollection uda = User.Current().UserDeliveryAddress;
+            UserDeliveryAddressCollection uda = Site.Service.User.Current().UserDeliveryAddress;
             if (uda == null)
             {
                 this._context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -304,7 +304,7 @@ namespace SolteVex.Ajax.ASHX
             userDeliveryAddress.CompanyName = tName;
             userDeliveryAddress.Contacter = contacter;
             userDeliveryAddress.Address = address;
-            userDeliveryAddress.UserId = User.Current().ID;
+            userDeliveryAddress.UserId = Site.Service.User.Current().ID;
             userDeliveryAddress.PostCode = zip;
 
             string msg = string.Empty;

@@ -52,7 +52,7 @@ namespace SolteVex.Ajax.ASHX
                     return;
                 }
             }
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (!user.IsLogin)     //用户没有登陆
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -80,7 +80,7 @@ namespace SolteVex.Ajax.ASHX
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(120003)));
                 return;
             }
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (!user.IsLogin)     //用户没有登陆
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -108,7 +108,7 @@ namespace SolteVex.Ajax.ASHX
         public void UserSendLetter()
         {
             string strErr = string.Empty;
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (!user.IsLogin)     //用户没有登陆
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));

@@ -17,7 +17,6 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Web.UI.WebControls;
-using SolteVex.Site.Service.Plugins;
 using Service = SolteVex.Site.Service;
 
 namespace SolteVex.Ajax.ASHX
@@ -46,7 +45,7 @@ namespace SolteVex.Ajax.ASHX
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10032)));
                 return;
             }
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (!user.IsLogin)     //用户没有登陆
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -109,7 +108,7 @@ namespace SolteVex.Ajax.ASHX
                     return;
                 }
             }
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (!user.IsLogin)     //用户没有登陆
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -162,7 +161,7 @@ namespace SolteVex.Ajax.ASHX
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(20002)));
                 return;
             }
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (!user.IsLogin)     //用户没有登陆
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -196,7 +195,7 @@ namespace SolteVex.Ajax.ASHX
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(20002)));
                 return;
             }
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (!user.IsLogin)     //用户没有登陆
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -232,7 +231,7 @@ namespace SolteVex.Ajax.ASHX
             }
             else
             {
-                User user = User.Current();
+                Site.Service.User user = Site.Service.User.Current();
                 if (!user.IsLogin)     //用户没有登陆
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -367,7 +366,7 @@ namespace SolteVex.Ajax.ASHX
                     return;
             }
             DBFactory factory = DBFactory.Create(true);
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             try
             {
                 if (!user.IsLogin)     //用户没有登陆

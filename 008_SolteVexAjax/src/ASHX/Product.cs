@@ -15,7 +15,6 @@ using Shove.Cache;
 using Shove.Cryptography;
 using Shove.Data.Validate;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Extended;
 using SolteVex.Site.Service;
 
 namespace SolteVex.Ajax.ASHX

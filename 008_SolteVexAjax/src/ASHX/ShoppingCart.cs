@@ -49,7 +49,7 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
 
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             ShoppingCartDetail cartDetail = ShoppingCartDetail.Create(-1);
             cartDetail.ProductId = productId;
             cartDetail.Quantity = 1;
@@ -73,7 +73,7 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
 
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             ShoppingCartDetail cartDetail = ShoppingCartDetail.Create(-1);
             cartDetail.ProductId = productId;
             cartDetail.Quantity = _Convert.StrToInt(_context.Request.Form["quantity"], 0);
@@ -96,7 +96,7 @@ namespace SolteVex.Ajax.ASHX
             string ids = Shove._Web.Utility.FilteSqlInfusion(_context.Request.Form["ids"]);
             string errMsg = string.Empty;
 
-            SolteVex.Site.Service.ShoppingCart cart = SolteVex.Site.Service.ShoppingCart.Create(User.Current());
+            SolteVex.Site.Service.ShoppingCart cart = SolteVex.Site.Service.ShoppingCart.Create(Site.Service.User.Current());
             bool isSuccess = cart.Remove(ids, ref errMsg);
             _context.Response.Write(AjaxMethod.BuildReturnMsg(isSuccess ? 1 : 0, errMsg));
         }
@@ -106,7 +106,7 @@ namespace SolteVex.Ajax.ASHX
         /// </summary>
         public void Get()
         {
-            SolteVex.Site.Service.ShoppingCart cart = SolteVex.Site.Service.ShoppingCart.Create(User.Current());
+            SolteVex.Site.Service.ShoppingCart cart = SolteVex.Site.Service.ShoppingCart.Create(Site.Service.User.Current());
             string cartJSON = cart.ToJSONString();
             bool isSuccess = Option.GetBoolean(11003L);
             _context.Response.Write(AjaxMethod.BuildReturnJSON(isSuccess ? 1 : 0, cartJSON));
@@ -117,7 +117,7 @@ namespace SolteVex.Ajax.ASHX
         /// </summary>
         public void GetCartAllInfo()
         {
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
 
             string errMsg = string.Empty;
             //获取购物车信息
@@ -247,7 +247,7 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
 
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             cartDetail.Quantity = _Convert.StrToInt(_context.Request.Form["quantity"], 0);
             string errMsg = string.Empty;
             bool isSuccess = user.ShoppingCart.Update(cartDetail, ref errMsg);
@@ -283,7 +283,7 @@ namespace SolteVex.Ajax.ASHX
             string remark = Shove._Web.Utility.FilteSqlInfusion(_context.Request.Form["remark"]);
             
             string errMsg = string.Empty;
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (null == user || !user.IsLogin)
             {
                 string noUser = SitePublicFunction.BuildReturnMsg(10011);

@@ -23,12 +23,12 @@ namespace SolteVex.Ajax.ASHX
         {
             // Only a logged-in user may add an invoice. Otherwise the request is answered with
             // message 10011.
-            if (User.Current() == null || !User.Current().IsLogin)
+            if (Site.Service.User.Current() == null || !Site.Service.User.Current().IsLogin)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
                 return;
             }
-            SolteVex.Site.Service.TaxInvoice taxInvoice = SolteVex.Site.Service.TaxInvoice.Create(User.Current());
+            SolteVex.Site.Service.TaxInvoice taxInvoice = SolteVex.Site.Service.TaxInvoice.Create(Site.Service.User.Current());
             // Every text field goes through FilteSqlInfusion before it is stored. Missing region
             // ids default to -1.
             taxInvoice.UnitName = Utility.FilteSqlInfusion(_context.Request.Form["unitName"]);
@@ -59,7 +59,7 @@ namespace SolteVex.Ajax.ASHX
 
             // The owner is set from the session, not from the form, so a caller cannot file an
             // invoice under another account.
-            taxInvoice.UserId = User.Current().ID;
+            taxInvoice.UserId = Site.Service.User.Current().ID;
             string message = string.Empty;
             bool bResult = taxInvoice.Add(out message);
             // On success the new id is returned as the message, so the client can refer to the
@@ -73,8 +73,8 @@ namespace SolteVex.Ajax.ASHX
         public void Get()
         {
             // This is the only action without a login check, and it calls Create with whatever
-            // User.Current() returns. An empty JSON result is reported as message 20050.
-            SolteVex.Site.Service.TaxInvoice taxInvoice = SolteVex.Site.Service.TaxInvoice.Create(User.Current());
+            // Site.Service.User.Current() returns. An empty JSON result is reported as message 20050.
+            SolteVex.Site.Service.TaxInvoice taxInvoice = SolteVex.Site.Service.TaxInvoice.Create(Site.Service.User.Current());
             string json = taxInvoice.ToJSONString();
             if (string.IsNullOrEmpty(json))
             {
@@ -89,7 +89,7 @@ namespace SolteVex.Ajax.ASHX
         /// </summary>
         public void Upate()
         {
-            if (User.Current() == null || !User.Current().IsLogin)
+            if (Site.Service.User.Current() == null || !Site.Service.User.Current().IsLogin)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
                 return;
@@ -97,7 +97,7 @@ namespace SolteVex.Ajax.ASHX
             long taxInvoiceId = _Convert.StrToLong(_context.Request.Form["id"], -1);
             // The record is loaded through the current user. An ID below 1 means no record was
             // found for this user and id, and the request ends with message 20060.
-            SolteVex.Site.Service.TaxInvoice taxInvoice = SolteVex.Site.Service.TaxInvoice.Create(User.Current(), taxInvoiceId);
+            SolteVex.Site.Service.TaxInvoice taxInvoice = SolteVex.Site.Service.TaxInvoice.Create(Site.Service.User.Current(), taxInvoiceId);
             if (taxInvoice.ID < 1)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(20060)));
@@ -138,7 +138,7 @@ namespace SolteVex.Ajax.ASHX
         public void Delete()
         {
 
-            if (User.Current() == null || !User.Current().IsLogin)
+            if (Site.Service.User.Current() == null || !Site.Service.User.Current().IsLogin)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
                 return;
@@ -146,7 +146,7 @@ namespace SolteVex.Ajax.ASHX
             long taxInvoiceId = _Convert.StrToLong(_context.Request.Form["id"], -1);
             // The same ownership lookup as in editing applies, so a missing or foreign id is
             // refused with 20060 before any delete.
-            SolteVex.Site.Service.TaxInvoice taxInvoice = SolteVex.Site.Service.TaxInvoice.Create(User.Current(), taxInvoiceId);
+            SolteVex.Site.Service.TaxInvoice taxInvoice = SolteVex.Site.Service.TaxInvoice.Create(Site.Service.User.Current(), taxInvoiceId);
             if (taxInvoice.ID < 1)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(20060)));

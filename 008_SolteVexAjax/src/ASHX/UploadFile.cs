@@ -4,8 +4,6 @@ using System.IO;
 using Shove.DatabaseFactory;
 using Shove;
 using SolteVex.Site.Business;
-using SolteVex.Site.Service.File.Model;
-using SolteVex.Site.Service.File.BusinessRule;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;

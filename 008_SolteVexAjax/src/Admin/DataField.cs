@@ -6,8 +6,8 @@ using Shove;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.SitePublicEnum;
-using SolteVex.Site.Business.SitePublicValue;
+using static SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicValue;
 using SolteVex.Site.Business.WeiXin;
 using SolteVex.Site.Service.Base;
 

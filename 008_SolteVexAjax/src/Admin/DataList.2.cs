@@ -7,14 +7,12 @@ using Shove;
 using Shove._Web;
 using Shove.Database;
 
-using Resources;
 
 using DataHelper;
 
 using SolteVex.Site.Service;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SitePublicClass;
-using SolteVex.Site.Business.SitePublicValue;
+using static SolteVex.Site.Business.SitePublicValue;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Public;

@@ -15,9 +15,7 @@ using Shove.Database;
 using Shove.Cache;
 using Shove.Cryptography;
 using Shove.Data.Validate;
-using Mis.Web;
 using System.IO;
-using SolteVex.Site.Service.Helper;
 using SolteVex.Site.Business;
 using Shove.IO;
 

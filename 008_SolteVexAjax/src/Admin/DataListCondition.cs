@@ -8,7 +8,6 @@ using Shove;
 using Shove._Web;
 
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SitePublicClass;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Field;

@@ -11,25 +11,12 @@ using SolteVex.Web.UI.WebControls;
 using System.Drawing;
 using SolteVex.Site.Service.Base;
 using Shove;
-using SolteVex.Site.Service.Content.Public;
-using SolteVex.Site.Service.Find.Public;
-using SolteVex.Site.Service.ProductCategory.Public;
 using SolteVex.Site.Business;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.SiteBackGroundLogic;
-using SolteVex.Site.Location.Common;
-using SolteVex.Site.Location.Product;
-using SolteVex.Site.Location.Content;
-using SolteVex.Site.Location.Find;
-using SolteVex.Site.Location.Base;
-using SolteVex.Site.Location.ConstValue;
-using SolteVex.Site.Location.Product.Public;
-using SolteVex.Site.Location.Order.Public;
-using SolteVex.Site.Location.Content.Public;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.MessageClient;
-using SolteVex.Site.Business.Mobile;
 
 namespace SolteVex.Ajax.Admin
 {

@@ -10,7 +10,7 @@ using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.WeiXin;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Web.UI.WebControls;
 using System.Text;
 

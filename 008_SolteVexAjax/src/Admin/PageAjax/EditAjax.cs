@@ -8,12 +8,10 @@ using Shove;
 using Shove._Web;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.Navigate.Model;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.Navigate.Findings;
 using SolteVex.Site.Business.Navigate.Others;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using Shove.DatabaseFactory;
 
 namespace SolteVex.Ajax.Admin.PageAjax

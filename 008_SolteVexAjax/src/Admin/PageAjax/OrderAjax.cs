@@ -5,7 +5,7 @@ using Shove._Web;
 using Shove;
 using Shove._Security;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business;
 using Order = SolteVex.Site.Service.Order;
 

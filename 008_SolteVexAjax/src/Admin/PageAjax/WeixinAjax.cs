@@ -10,7 +10,7 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.WeiXin;
 using SolteVex.Site.Business.Navigate.AdminRule;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Log;
 
 namespace SolteVex.Ajax.Admin.PageAjax
