@@ -13,7 +13,6 @@ using System.Text.RegularExpressions;
 using SolteVex.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using Shove;
-using Shove.Collection;
 using Shove.DatabaseFactory;
 
 

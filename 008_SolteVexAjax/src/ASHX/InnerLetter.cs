@@ -7,10 +7,8 @@ using System.IO;
 
 using System.Xml.Xsl;
 using Shove;
-using Shove._Convert;
 using Shove._Web;
 using Shove._IO;
-using Shove._Design;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;

@@ -5,15 +5,8 @@ using System.Xml.XPath;
 using System.Web.SessionState;
 
 using Shove;
-using Shove.Data;
 using Shove.Database;
-using Shove.DatabaseFactory.Factory;
-using Shove.Web;
-using Shove.Web.UI;
-using Shove.Vertification;
-using Shove.Cache;
-using Shove.Cryptography;
-using Shove.Data.Validate;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 

@@ -7,17 +7,9 @@ using System.Web.SessionState;
 using System.Xml.XPath;
 
 using Shove;
-using Shove.Data;
-using Shove.Web;
-using Shove.Web.UI;
-using Shove.Vertification;
 using Shove.Database;
-using Shove.Cache;
-using Shove.Cryptography;
-using Shove.Data.Validate;
 using System.IO;
 using SolteVex.Site.Business;
-using Shove.IO;
 
 namespace SolteVex.Ajax.Admin
 {

@@ -4,7 +4,7 @@ using System.Web;
 using System.Collections.Generic;
 using DataHelper;
 using Shove;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.WeiXin;
