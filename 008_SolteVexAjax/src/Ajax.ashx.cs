@@ -2,7 +2,6 @@ using AjaxPro;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Shove.Database;
 using System.Data;
 using SolteVex.Site.Business;
 using Shove.DatabaseFactory;

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using System.IO;
 using System.Text;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 using System.Web;
 

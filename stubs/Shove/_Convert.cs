@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace Shove
 {
-    public class _Convert
+    public partial class _Convert
     {
         public static int StrToInt(string str, int defaultValue)
         {

@@ -5,7 +5,6 @@ using System.Xml.XPath;
 using System.Web.SessionState;
 
 using Shove;
-using Shove.Database;
 using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;

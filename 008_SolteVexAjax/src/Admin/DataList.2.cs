@@ -5,7 +5,6 @@ using System.Data;
 
 using Shove;
 using Shove._Web;
-using Shove.Database;
 
 
 using DataHelper;

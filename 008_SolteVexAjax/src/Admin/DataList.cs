@@ -7,7 +7,6 @@ using System.Web.SessionState;
 using System.Xml.XPath;
 
 using Shove;
-using Shove.Database;
 using System.IO;
 using SolteVex.Site.Business;
 

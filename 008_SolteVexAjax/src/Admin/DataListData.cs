@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Web;
-using Shove.Database;
 using System.Data;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;

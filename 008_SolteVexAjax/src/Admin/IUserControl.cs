@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using Shove.Database;
 
 using SitePublicEnum = SolteVex.Site.Business.SitePublicEnum;
 
