@@ -365,7 +365,7 @@ namespace SolteVex.Ajax
             }
             SiteFrontBaseLogic.User user = new SiteFrontBaseLogic.User();
             string strError = "";
-            DataTable dt = user.QueryByCondition("", ref strError);
+            DataTable dt = user.QueryByCondition("", out strError);
             if (dt != null && dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -413,7 +413,7 @@ namespace SolteVex.Ajax
                 return result;
             }
             SiteFrontBaseLogic.SMS sms = new SiteFrontBaseLogic.SMS();
-            DataTable dtSMS = sms.GetSMSDetailByMobile(Mobile, ref result);
+            DataTable dtSMS = sms.GetSMSDetailByMobile(Mobile, out result);
             if (result != "" || dtSMS == null)
             {
                 return result;
@@ -2900,7 +2900,7 @@ namespace SolteVex.Ajax
             }
             int width = 0;
             int height = 0;
-            if (SolteVex.Site.Business.SitePublicFunction.WordToImage(str, font, color, savePath, ref width, ref height))
+            if (SolteVex.Site.Business.SitePublicFunction.WordToImage(str, font, color, savePath, out width, out height))
             {
                 System.IO.FileInfo fileInfo = new System.IO.FileInfo(System.Web.HttpContext.Current.Server.MapPath(savePath));
                 string returnPath = string.Empty;

@@ -68,7 +68,7 @@ namespace SolteVex.Ajax
             get
             {
                 string strXmlFile = "";
-                string DataBase = SitePublicFunction.GetDataProvider(ref strXmlFile);//mssql Mssql2005 mysql
+                string DataBase = SitePublicFunction.GetDataProvider(out strXmlFile);//mssql Mssql2005 mysql
                 if (DataBase == "mssql")//mssql
                 {
                     return true;

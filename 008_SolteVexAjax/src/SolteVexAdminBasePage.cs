@@ -142,7 +142,7 @@ namespace SolteVex.Ajax
                 SitePublicFunction.projectFileName = ClientSite;
 
                 string msg = string.Empty;
-                XmlElement oReply = SitePublicFunction.GetProjectInformation(ref msg);
+                XmlElement oReply = SitePublicFunction.GetProjectInformation(out msg);
                 if (oReply == null)
                 {
                     DataListFunction.GoError(AdminErrorNumber.Period, msg, GetType().FullName);
@@ -163,7 +163,7 @@ namespace SolteVex.Ajax
                 SiteBackGroundLogic.EBOption userIdOption = new SiteBackGroundLogic.EBOption();
                 //UpdateValueByLineId
                 string str = DateTime.Now.ToString();
-                userIdOption.UpdateValueByLineId(11078, str, ref str);
+                userIdOption.UpdateValueByLineId(11078, str, out str);
             }
             else
             {

@@ -206,7 +206,7 @@ namespace SolteVex.Ajax.ASHX
             visit.Page = page;
             visit.IP = _context.Request.UserHostAddress;
 
-            if (visit.Add(ref actionMsg))
+            if (visit.Add(out actionMsg))
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(1, "ok"));
             }

@@ -37,7 +37,7 @@ namespace SolteVex.Ajax.ASHX
 				this._context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(50001)));
 				return;
 			}
-			if (!list[0].Active(currUser, ref error))
+			if (!list[0].Active(currUser, out error))
 			{
 				this._context.Response.Write(AjaxMethod.BuildReturnMsg(0, error));
 				return;

@@ -41,7 +41,7 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
 
-            string jsonData = uda.ToJSONString(ref msg);
+            string jsonData = uda.ToJSONString(out msg);
             string returnStr = string.Empty;
 
             // An empty JSON string is treated as an error, and msg holds the reason; the JSON
@@ -81,7 +81,7 @@ namespace SolteVex.Ajax.ASHX
 
             // Removal is scoped to the current user's collection, so an id that belongs to someone
             // else should not match here.
-            bool isSuccess = uda.Remove("id=" + id, ref msg);
+            bool isSuccess = uda.Remove("id=" + id, out msg);
 
             this._context.Response.Write(AjaxMethod.BuildReturnMsg(isSuccess ? 1 : 0, msg));
         }
@@ -107,7 +107,7 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
 
-            bool isSuccess = uda.SetDefault(id, ref msg);
+            bool isSuccess = uda.SetDefault(id, out msg);
 
             this._context.Response.Write(AjaxMethod.BuildReturnMsg(isSuccess ? 1 : 0, msg));
         }
@@ -211,7 +211,7 @@ namespace SolteVex.Ajax.ASHX
             uda.PostCode = zip;
 
             string msg = string.Empty;
-            bool isSuccess = uda.Update(ref msg);
+            bool isSuccess = uda.Update(out msg);
 
             // This value is always overwritten in both branches below.
             string returnStr = msg;
@@ -220,7 +220,7 @@ namespace SolteVex.Ajax.ASHX
             {
                 // On success the reply is the whole address list of the signed-in user, not only
                 // the updated record, so the client can redraw its list from it.
-                returnStr = AjaxMethod.BuildReturnJSON(1, u.UserDeliveryAddress.ToJSONString(ref msg));
+                returnStr = AjaxMethod.BuildReturnJSON(1, u.UserDeliveryAddress.ToJSONString(out msg));
             }
             else
             {
@@ -308,14 +308,14 @@ namespace SolteVex.Ajax.ASHX
             userDeliveryAddress.PostCode = zip;
 
             string msg = string.Empty;
-            userDeliveryAddress = uda.Add(userDeliveryAddress, ref msg);
+            userDeliveryAddress = uda.Add(userDeliveryAddress, out msg);
 
             string returnStr = string.Empty;
 
             // A returned ID of 0 or less is treated as failure, and msg then carries the reason.
             if (userDeliveryAddress.ID > 0)
             {
-                returnStr = AjaxMethod.BuildReturnJSON(1, uda.ToJSONString(ref msg));
+                returnStr = AjaxMethod.BuildReturnJSON(1, uda.ToJSONString(out msg));
             }
             else
             {

@@ -54,7 +54,7 @@ namespace SolteVex.Ajax.ASHX
             fav.Description = description;
             // This count is filtered by product only, not by user. Two or more existing favourites
             // block the add, so a single one does not.
-            List<SolteVex.Site.Service.Favorite> temp = SolteVex.Site.Service.FavoriteCollection.Create().ChildrensByObject("ProductId=" + proId, string.Empty, 0, 0, ref errMsg);
+            List<SolteVex.Site.Service.Favorite> temp = SolteVex.Site.Service.FavoriteCollection.Create().ChildrensByObject("ProductId=" + proId, string.Empty, 0, 0, out errMsg);
             if (temp.Count > 1)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(30013)));
@@ -63,7 +63,7 @@ namespace SolteVex.Ajax.ASHX
 
 
             FavoriteCollection favs = FavoriteCollection.Create(user);
-            fav = favs.Add(fav, ref errMsg);
+            fav = favs.Add(fav, out errMsg);
 
             // A null result or an ID below 1 means the add failed, and errMsg is sent back.
             if (fav == null || fav.ID < 1)
@@ -101,7 +101,7 @@ namespace SolteVex.Ajax.ASHX
 
             // Deletes this user's favourites for the product; on failure errMsg is returned with
             // status 0.
-            if (user.Favorite.Remove("ProductId=" + proId, ref errMsg))
+            if (user.Favorite.Remove("ProductId=" + proId, out errMsg))
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(1, SitePublicFunction.BuildReturnMsg(30015)));
                 return;

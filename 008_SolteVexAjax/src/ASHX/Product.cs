@@ -49,7 +49,7 @@ namespace SolteVex.Ajax.ASHX
                 record.ProductId = productId;
                 record.DateTime = DateTime.Now;
                 string error = string.Empty;
-                _context.Response.Write(AjaxMethod.BuildReturnMsg(record.Add(ref error) ? 1 : 0, error));
+                _context.Response.Write(AjaxMethod.BuildReturnMsg(record.Add(out error) ? 1 : 0, error));
             }
             else
             {
@@ -102,7 +102,7 @@ namespace SolteVex.Ajax.ASHX
             }
             string error = string.Empty;
             SolteVex.Site.Service.Product product = SolteVex.Site.Service.Product.Create(productId);
-            string result = product.GetFavoritesByCurrentPro(topCount, ref error);
+            string result = product.GetFavoritesByCurrentPro(topCount, out error);
             string jsonResult = string.Empty;
             if (string.IsNullOrEmpty(result))
             {
@@ -133,12 +133,12 @@ namespace SolteVex.Ajax.ASHX
             List<ProductComment> productComments = null;
             if (isOnlyHasImg)
             {
-                productComments = product.Comment.ChildrensByObject("Images is not null", "[DateTime] desc", start, pageSize, ref error);
+                productComments = product.Comment.ChildrensByObject("Images is not null", "[DateTime] desc", start, pageSize, out error);
                 count = product.Comment.Count("Images is not null");
             }
             else
             {
-                productComments = product.Comment.ChildrensByObject("", "[DateTime] desc", start, pageSize, ref error);
+                productComments = product.Comment.ChildrensByObject("", "[DateTime] desc", start, pageSize, out error);
                 count = product.Comment.Count("");
             }
             System.Text.StringBuilder jsonResult = new System.Text.StringBuilder();
@@ -179,7 +179,7 @@ namespace SolteVex.Ajax.ASHX
             string condition = "ProductId = " + id + " and UserId = " + user.ID;
 
             string error = string.Empty;
-            List<SolteVex.Site.Service.Favorite> favoriteInfos = Site.Service.FavoriteCollection.Create().ChildrensByObject(condition, string.Empty, 0, 0, ref error);
+            List<SolteVex.Site.Service.Favorite> favoriteInfos = Site.Service.FavoriteCollection.Create().ChildrensByObject(condition, string.Empty, 0, 0, out error);
             int returnValue = 0;
             if (favoriteInfos != null && favoriteInfos.Count > 0)
             {
@@ -240,7 +240,7 @@ namespace SolteVex.Ajax.ASHX
             {
                 values = new FieldValueCollect(inputValue);
             }
-            return backLogic.UpdateTableByCondition("T_Products", fields, values, "Id in (" + string.Join(",", idList.ToArray()) + ")", ref error);
+            return backLogic.UpdateTableByCondition("T_Products", fields, values, "Id in (" + string.Join(",", idList.ToArray()) + ")", out error);
         }
 
 

@@ -55,7 +55,7 @@ namespace SolteVex.Ajax.ASHX
             cartDetail.Quantity = 1;
 
             string errMsg = string.Empty;
-            bool isSuccess = user.ShoppingCart.AddCompositionProduct(cartDetail, otherProIds, ref errMsg);
+            bool isSuccess = user.ShoppingCart.AddCompositionProduct(cartDetail, otherProIds, out errMsg);
             string json = AjaxMethod.BuildReturnMsg(isSuccess ? 1 : 0, errMsg);
             _context.Response.Write(json);
         }
@@ -83,7 +83,7 @@ namespace SolteVex.Ajax.ASHX
             cartDetail.DepartmentTypeId = _Convert.StrToInt(_context.Request.Form["departmentTypeId"], -1);
 
             string errMsg = string.Empty;
-            bool isSuccess = user.ShoppingCart.AddSingleProduct(cartDetail, ref errMsg);
+            bool isSuccess = user.ShoppingCart.AddSingleProduct(cartDetail, out errMsg);
             string json = AjaxMethod.BuildReturnMsg(isSuccess ? 1 : 0, errMsg);
             _context.Response.Write(json);
         }
@@ -97,7 +97,7 @@ namespace SolteVex.Ajax.ASHX
             string errMsg = string.Empty;
 
             SolteVex.Site.Service.ShoppingCart cart = SolteVex.Site.Service.ShoppingCart.Create(Site.Service.User.Current());
-            bool isSuccess = cart.Remove(ids, ref errMsg);
+            bool isSuccess = cart.Remove(ids, out errMsg);
             _context.Response.Write(AjaxMethod.BuildReturnMsg(isSuccess ? 1 : 0, errMsg));
         }
 
@@ -131,7 +131,7 @@ namespace SolteVex.Ajax.ASHX
 
             //获取地址信息
             UserDeliveryAddressCollection deliveryAddresses = user.UserDeliveryAddress;
-            string deliveryAddressesJSON = deliveryAddresses.ToJSONString(ref errMsg);
+            string deliveryAddressesJSON = deliveryAddresses.ToJSONString(out errMsg);
             
             Carriage carriage = Carriage.Create(-1);
             CarriageCompanyCollection companies = CarriageCompanyCollection.Create();
@@ -205,7 +205,7 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
 
-            double freight = company.GetFreight(countryId, provinceId, cityId, areaId, 0, ref isCOD, ref errMsg);
+            double freight = company.GetFreight(countryId, provinceId, cityId, areaId, 0, out isCOD, out errMsg);
 
             if (freight < 0)
             {
@@ -250,7 +250,7 @@ namespace SolteVex.Ajax.ASHX
             Site.Service.User user = Site.Service.User.Current();
             cartDetail.Quantity = _Convert.StrToInt(_context.Request.Form["quantity"], 0);
             string errMsg = string.Empty;
-            bool isSuccess = user.ShoppingCart.Update(cartDetail, ref errMsg);
+            bool isSuccess = user.ShoppingCart.Update(cartDetail, out errMsg);
             string json = string.Empty;
             if (isSuccess)
             {
@@ -294,7 +294,7 @@ namespace SolteVex.Ajax.ASHX
             int fromDevice = CachePage.FromDevice;
 
             Order order = user.ShoppingCart.BuildOrder(ids, deliveryId, completeAddress, deliveryTime, companyId, 4, payPwd, false, invoiceType
-                , invoiceTitle, taxInvoiceId, userIntegral, couponIds, giftCouponIds, remark, fromDevice, ref errMsg);
+                , invoiceTitle, taxInvoiceId, userIntegral, couponIds, giftCouponIds, remark, fromDevice, out errMsg);
             if (null == order || order.ID < 1)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, errMsg));

@@ -105,14 +105,14 @@ namespace SolteVex.Ajax.ASHX
 			if (string.IsNullOrEmpty(u.Email))
 			{
 				//判断邮箱地址是否重复
-				List<SolteVex.Site.Service.User> listRorc = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(string.Format("Email='{0}'", email), string.Empty, 0, 0, ref erMsg);
+				List<SolteVex.Site.Service.User> listRorc = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(string.Format("Email='{0}'", email), string.Empty, 0, 0, out erMsg);
 				if (listRorc != null && listRorc.Count > 0 && ((SolteVex.Site.Service.Base.Service)listRorc[0]).ID != ((SolteVex.Site.Service.Base.Service)u).ID)
 				{
 					_context.Response.Write(AjaxMethod.BuildReturnMsg(-3, SitePublicFunction.BuildReturnMsg(10004)));
 					return;
 				}
 				u.Email = email;
-				if (!u.Update(ref erMsg)) return;
+				if (!u.Update(out erMsg)) return;
 			}
 			#endregion
 
@@ -128,7 +128,7 @@ namespace SolteVex.Ajax.ASHX
 			else
 			{
 				//判断邮箱地址是否重复
-				List<SolteVex.Site.Service.User> listRorc = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(string.Format("Email='{0}'", email), string.Empty, 0, 0, ref erMsg);
+				List<SolteVex.Site.Service.User> listRorc = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(string.Format("Email='{0}'", email), string.Empty, 0, 0, out erMsg);
 				if (listRorc != null && listRorc.Count > 0 && ((SolteVex.Site.Service.Base.Service)listRorc[0]).ID != ((SolteVex.Site.Service.Base.Service)u).ID)
 				{
 					_context.Response.Write(AjaxMethod.BuildReturnMsg(-3, SitePublicFunction.BuildReturnMsg(10004)));
@@ -136,7 +136,7 @@ namespace SolteVex.Ajax.ASHX
 				}
 				u.Email = email;
 				u.IsEmailValided = false;
-				if (!u.Update(ref erMsg))
+				if (!u.Update(out erMsg))
 				{
 					return;
 				}
@@ -144,7 +144,7 @@ namespace SolteVex.Ajax.ASHX
 			#endregion
 
 			#region 发送激活邮件
-			if (!SolteVex.Site.Service.User.SendEmailActiveURL(verUrl, email, ref erMsg))
+			if (!SolteVex.Site.Service.User.SendEmailActiveURL(verUrl, email, out erMsg))
 			{
 				_context.Response.Write(AjaxMethod.BuildReturnMsg(-2, SitePublicFunction.BuildReturnMsg(10045)));
 				return;
@@ -181,7 +181,7 @@ namespace SolteVex.Ajax.ASHX
 			}
 			string code = string.Empty;
 			string errorMsg = string.Empty;
-			if (!SolteVex.Site.Service.User.SendEmailCode(email, modeType, ref code, ref errorMsg))
+			if (!SolteVex.Site.Service.User.SendEmailCode(email, modeType, out code, out errorMsg))
 			{
 				_context.Response.Write(AjaxMethod.BuildReturnMsg(0, errorMsg));
 				return;
@@ -237,7 +237,7 @@ namespace SolteVex.Ajax.ASHX
 			if (type == 0)
 			{
 				//判断手机是否重复
-				List<SolteVex.Site.Service.User> listRorc = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(string.Format("Mobile='{0}'", mobile), string.Empty, 0, 0, ref erMsg);
+				List<SolteVex.Site.Service.User> listRorc = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(string.Format("Mobile='{0}'", mobile), string.Empty, 0, 0, out erMsg);
 				if (listRorc != null && listRorc.Count > 0 && ((SolteVex.Site.Service.Base.Service)listRorc[0]).ID != ((SolteVex.Site.Service.Base.Service)u).ID)
 				{
 					_context.Response.Write(AjaxMethod.BuildReturnMsg(-3, SitePublicFunction.BuildReturnMsg(10005)));
@@ -245,9 +245,9 @@ namespace SolteVex.Ajax.ASHX
 				}
 				u.Mobile = mobile;
 				u.IsMobileValided = false;
-				if (!u.Update(ref erMsg)) return;
+				if (!u.Update(out erMsg)) return;
 			}
-			if (!SolteVex.Site.Service.User.SendMobileCode(mobile, type, ref code, ref erMsg))
+			if (!SolteVex.Site.Service.User.SendMobileCode(mobile, type, out code, out erMsg))
 			{
 				_context.Response.Write(AjaxMethod.BuildReturnMsg(0, erMsg));
 				return;
@@ -277,14 +277,14 @@ namespace SolteVex.Ajax.ASHX
 			if (type == 0 && string.IsNullOrEmpty(u.Mobile))
 			{
 				//判断手机是否重复
-				List<SolteVex.Site.Service.User> listRorc = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(string.Format("Mobile='{0}'", mobile), string.Empty, 0, 0, ref erMsg);
+				List<SolteVex.Site.Service.User> listRorc = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(string.Format("Mobile='{0}'", mobile), string.Empty, 0, 0, out erMsg);
 				if (listRorc != null && listRorc.Count > 0 && ((SolteVex.Site.Service.Base.Service)listRorc[0]).ID != ((SolteVex.Site.Service.Base.Service)u).ID)
 				{
 					_context.Response.Write(AjaxMethod.BuildReturnMsg(-3, SitePublicFunction.BuildReturnMsg(10005)));
 					return;
 				}
 				u.Mobile = mobile;
-				if (!u.Update(ref erMsg)) return;
+				if (!u.Update(out erMsg)) return;
 			}
 			if (type == 0 && mobile != u.Mobile)
 			{
@@ -296,7 +296,7 @@ namespace SolteVex.Ajax.ASHX
 				_context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10050)));
 				return;
 			}
-			if (!SolteVex.Site.Service.User.SendMobileCode(mobile, type, ref code, ref erMsg))
+			if (!SolteVex.Site.Service.User.SendMobileCode(mobile, type, out code, out erMsg))
 			{
 				_context.Response.Write(AjaxMethod.BuildReturnMsg(0, erMsg));
 				return;
@@ -430,7 +430,7 @@ namespace SolteVex.Ajax.ASHX
 			int type = _Convert.StrToInt(_context.Request.Form["type"].ToString(), -1);
 			if (type == 1)
 			{
-				System.Data.DataTable dtUser = uc.ChildrensByTable(string.Format("Email = '{0}' and IsEmailValided='1'", email), string.Empty, 0, 0, ref erMsg);
+				System.Data.DataTable dtUser = uc.ChildrensByTable(string.Format("Email = '{0}' and IsEmailValided='1'", email), string.Empty, 0, 0, out erMsg);
 				if (dtUser != null && dtUser.Rows.Count > 0)
 				{
 					_context.Response.Write(AjaxMethod.BuildReturnMsg((int)WhetherAble._否, SitePublicFunction.BuildReturnMsg(10056)));
@@ -449,7 +449,7 @@ namespace SolteVex.Ajax.ASHX
 					_context.Response.Write(AjaxMethod.BuildReturnMsg((int)WhetherAble._否, SitePublicFunction.BuildReturnMsg(10044)));
 					return;
 				}
-				if (!u.Update(ref erMsg))
+				if (!u.Update(out erMsg))
 				{
 					_context.Response.Write(erMsg);
 					return;
@@ -458,7 +458,7 @@ namespace SolteVex.Ajax.ASHX
 			}
 			else if (type == 2)
 			{
-				System.Data.DataTable dtUser = uc.ChildrensByTable(string.Format("Email = '{0}'", email), string.Empty, 0, 0, ref erMsg);
+				System.Data.DataTable dtUser = uc.ChildrensByTable(string.Format("Email = '{0}'", email), string.Empty, 0, 0, out erMsg);
 				if (dtUser != null && dtUser.Rows.Count > 0)
 				{
 					_context.Response.Write(AjaxMethod.BuildReturnMsg((int)WhetherAble._否, SitePublicFunction.BuildReturnMsg(10004)));
@@ -495,7 +495,7 @@ namespace SolteVex.Ajax.ASHX
 			int type = _Convert.StrToInt(_context.Request.Form["type"].ToString(), -1);
 			if (type == 1)
 			{
-				System.Data.DataTable dtUser = uc.ChildrensByTable(string.Format("Mobile = '{0}' and IsMobileValided=1", mobile), string.Empty, 0, 0, ref erMsg);
+				System.Data.DataTable dtUser = uc.ChildrensByTable(string.Format("Mobile = '{0}' and IsMobileValided=1", mobile), string.Empty, 0, 0, out erMsg);
 				if (dtUser != null && dtUser.Rows.Count > 0)
 				{
 					_context.Response.Write(AjaxMethod.BuildReturnMsg((int)WhetherAble._否, SitePublicFunction.BuildReturnMsg(10060)));
@@ -514,7 +514,7 @@ namespace SolteVex.Ajax.ASHX
 					_context.Response.Write(AjaxMethod.BuildReturnMsg((int)WhetherAble._否, SitePublicFunction.BuildReturnMsg(10049)));
 					return;
 				}
-				if (!u.Update(ref erMsg))
+				if (!u.Update(out erMsg))
 				{
 					_context.Response.Write(erMsg);
 					return;
@@ -523,7 +523,7 @@ namespace SolteVex.Ajax.ASHX
 			}
 			else if (type == 2)
 			{
-				System.Data.DataTable dtUser = uc.ChildrensByTable(string.Format("Mobile = '{0}'", mobile), string.Empty, 0, 0, ref erMsg);
+				System.Data.DataTable dtUser = uc.ChildrensByTable(string.Format("Mobile = '{0}'", mobile), string.Empty, 0, 0, out erMsg);
 				if (dtUser != null && dtUser.Rows.Count > 0)
 				{
 					_context.Response.Write(AjaxMethod.BuildReturnMsg((int)WhetherAble._否, SitePublicFunction.BuildReturnMsg(10005)));
@@ -659,7 +659,7 @@ namespace SolteVex.Ajax.ASHX
 			u.AreaId = areaId;
 			u.Address = address;
 			u.PostCode = postCode;
-			if (u.Update(ref msg))
+			if (u.Update(out msg))
 			{
 				_context.Response.Write(AjaxMethod.BuildReturnMsg((int)WhetherAble._是, SitePublicFunction.BuildReturnMsg(10071)));
 			}
@@ -691,7 +691,7 @@ namespace SolteVex.Ajax.ASHX
 				}
 				u.Image = Utility.FilteSqlInfusion(_context.Request.Form["ImgSrc"]);
 			}
-			if (u.Update(ref msg))
+			if (u.Update(out msg))
 			{
 				if (!(string.IsNullOrEmpty(oldPhotoPath)))
 				{
@@ -741,7 +741,7 @@ namespace SolteVex.Ajax.ASHX
 			}
 			user.Password = newPwd;
 			string msg = string.Empty;
-			if (!user.Update(ref msg))
+			if (!user.Update(out msg))
 			{
 				_context.Response.Write(AjaxMethod.BuildReturnMsg((int)WhetherAble._否, msg));
 				return;
@@ -786,7 +786,7 @@ namespace SolteVex.Ajax.ASHX
 			}
 			user.PayPassword = newPayPwd;
 			string msg = string.Empty;
-			if (!user.Update(ref msg))
+			if (!user.Update(out msg))
 			{
 				_context.Response.Write(AjaxMethod.BuildReturnMsg((int)WhetherAble._否, msg));
 				return;
@@ -829,9 +829,9 @@ namespace SolteVex.Ajax.ASHX
 				return;
 			}
 			SolteVex.Site.Business.SiteFrontBaseLogic.User u = new SolteVex.Site.Business.SiteFrontBaseLogic.User();
-			u.QueryByName(Utility.FilteSqlInfusion(userName), ref erMsg);
+			u.QueryByName(Utility.FilteSqlInfusion(userName), out erMsg);
 			List<SolteVex.Site.Service.User> listUsers = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(
-				string.Format("Name='{0}'", userName), string.Empty, 0, 1, ref erMsg);
+				string.Format("Name='{0}'", userName), string.Empty, 0, 1, out erMsg);
 			StringBuilder st = new StringBuilder();
 			if (listUsers.Count > 0)
 			{
@@ -935,7 +935,7 @@ namespace SolteVex.Ajax.ASHX
 			}
 			StringBuilder strWhere = new StringBuilder();
 			strWhere.Append("Mobile='").Append(mobile).Append("'");
-			List<SolteVex.Site.Service.User> list = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(strWhere.ToString(), string.Empty, 0, 0, ref erMsg);
+			List<SolteVex.Site.Service.User> list = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(strWhere.ToString(), string.Empty, 0, 0, out erMsg);
 			if (list.Count > 0 && ((SolteVex.Site.Service.Base.Service)list[0]).ID != ((SolteVex.Site.Service.Base.Service)user).ID)
 			{
 				_context.Response.Write(AjaxMethod.BuildReturnMsg(-1, SitePublicFunction.BuildReturnMsg(10005)));
@@ -964,7 +964,7 @@ namespace SolteVex.Ajax.ASHX
 			}
 			StringBuilder strWhere = new StringBuilder();
 			strWhere.Append("Email='").Append(email).Append("'");
-			List<SolteVex.Site.Service.User> list = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(strWhere.ToString(), string.Empty, 0, 0, ref erMsg);
+			List<SolteVex.Site.Service.User> list = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(strWhere.ToString(), string.Empty, 0, 0, out erMsg);
 			if (list.Count > 0 && ((SolteVex.Site.Service.Base.Service)list[0]).ID != ((SolteVex.Site.Service.Base.Service)user).ID)
 			{
 				_context.Response.Write(AjaxMethod.BuildReturnMsg(-1, SitePublicFunction.BuildReturnMsg(10004)));
@@ -987,7 +987,7 @@ namespace SolteVex.Ajax.ASHX
 			}
 			SolteVex.Site.Service.User u = SolteVex.Site.Service.User.Create();
 			List<SolteVex.Site.Service.User> listUser = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(string.Format("Mobile='{0}' and IsMobileValided = 1", mobile),
-					string.Empty, 0, 0, ref msg);
+					string.Empty, 0, 0, out msg);
 			if (listUser.Count > 0)
 			{
 				_context.Response.Write(AjaxMethod.BuildReturnMsg(-1, SitePublicFunction.BuildReturnMsg(10060)));
@@ -1009,7 +1009,7 @@ namespace SolteVex.Ajax.ASHX
 				return;
 			}
 			SolteVex.Site.Service.User u = SolteVex.Site.Service.User.Create();
-			List<SolteVex.Site.Service.User> listUser = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(string.Format("Email='{0}' and IsEmailValided = 1", email), string.Empty, 0, 0, ref msg);
+			List<SolteVex.Site.Service.User> listUser = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(string.Format("Email='{0}' and IsEmailValided = 1", email), string.Empty, 0, 0, out msg);
 			if (listUser.Count > 0)
 			{
 				_context.Response.Write(AjaxMethod.BuildReturnMsg(-1, SitePublicFunction.BuildReturnMsg(10056)));

@@ -1086,7 +1086,7 @@ namespace SolteVex.Ajax.Admin
 
 				// Group data for the move-to dropdown is fetched on every call. If it comes back
 				// null, the slot keeps its default empty fields.
-				List<WXUserGroup> Usergroups = WXUserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, ref Buffer);
+				List<WXUserGroup> Usergroups = WXUserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, out Buffer);
 				if (Usergroups != null)
 				{
 					List<IService> Buffer2 = new List<IService>();
@@ -1225,7 +1225,7 @@ namespace SolteVex.Ajax.Admin
 
 				// Same lookup as the row dropdown, but the first entry reads "移动组" and the handler
 				// gets 2 instead of 1.
-				List<WXUserGroup> Usergroups = WXUserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, ref Buffer);
+				List<WXUserGroup> Usergroups = WXUserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, out Buffer);
 				if (Usergroups != null)
 				{
 					List<IService> Buffer2 = new List<IService>();

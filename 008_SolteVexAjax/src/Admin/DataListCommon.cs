@@ -329,7 +329,7 @@ namespace SolteVex.Ajax.Admin
                         }
                         if (isDataType == SitePublicEnum.DeviceDataType.Weixin)
                         {
-                            if (!navigate.VerifyAdd(ref erMsg))
+                            if (!navigate.VerifyAdd(out erMsg))
                             {
                                 _context.Response.Write("false,设置显示的栏目不允许超过三个！");
                                 return;
@@ -342,7 +342,7 @@ namespace SolteVex.Ajax.Admin
                         navigate.SetProperty(isDataType, "isShow1", false);
                         navigate.SetProperty(isDataType, "IsManage", false);
                     }
-                    if (!navigate.Update(ref erMsg))
+                    if (!navigate.Update(out erMsg))
                     {
                         _context.Response.Write("false," + erMsg);
                         return;
@@ -365,7 +365,7 @@ namespace SolteVex.Ajax.Admin
                                 if (item.ID != iContent.ID)
                                 {
                                     item.SetProperty(field, Field.Create(navigate.ContentTableId, field).ConvertData(value));
-                                    if (isOK && !item.Update(ref erMsg))
+                                    if (isOK && !item.Update(out erMsg))
                                     {
                                         isOK = false;
                                     }
@@ -379,7 +379,7 @@ namespace SolteVex.Ajax.Admin
                     }
                     iContent.SetProperty(isDataType, field, Field.Create(navigate.ContentTableId, field).ConvertData(value));
 
-                    if (!iContent.Update(ref erMsg))
+                    if (!iContent.Update(out erMsg))
                     {
                         _context.Response.Write("false," + erMsg);
                         return;
@@ -392,7 +392,7 @@ namespace SolteVex.Ajax.Admin
                     //判断是否存在设为展示显示的栏目
                     if (int_value == 1 && isDataType == SitePublicEnum.DeviceDataType.Weixin)
                     {
-                        if (!iType.VerifyUpdate(ref erMsg))
+                        if (!iType.VerifyUpdate(out erMsg))
                         {
                             _context.Response.Write("false," + erMsg);
                             return;
@@ -400,7 +400,7 @@ namespace SolteVex.Ajax.Admin
                     }
 
                     iType.SetProperty(field, Field.Create(navigate.TypeTableId, field).ConvertData(value));
-                    if (!iType.Update(ref erMsg))
+                    if (!iType.Update(out erMsg))
                     {
                         _context.Response.Write("false," + erMsg);
                         return;
@@ -428,7 +428,7 @@ namespace SolteVex.Ajax.Admin
                     appsend.ContentId = content.ID;
                     appsend.Status = 0;
                     appsend.TypeId = content.TypeId;
-                    if (!appsend.Add(ref erMsg))
+                    if (!appsend.Add(out erMsg))
                     {
                         _context.Response.Write("false," + erMsg);
                         return;

@@ -481,7 +481,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> usersData()
         {
             string allCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<User>(UserCollection.Create().ChildrensByObject(this.Condition, "Id desc", 0, 0, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<User>(UserCollection.Create().ChildrensByObject(this.Condition, "Id desc", 0, 0, out allCount));
             this.TableControl(iService);
             return iService;
         }
@@ -496,7 +496,7 @@ namespace SolteVex.Ajax.Admin
             string allCount = string.Empty;
             string condition = this.Condition;
             condition += string.IsNullOrEmpty(condition) ? "ParentId=-1" : " and ParentId=-1";
-            List<IService> iService = SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, "[Order],[Id] desc", 0, 0, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, "[Order],[Id] desc", 0, 0, out allCount));
             this.TableControl(iService);
             this.ResetLevel(iService);
             return iService;
@@ -648,7 +648,7 @@ namespace SolteVex.Ajax.Admin
 
             if (this.NavigateId == 28)
             {
-                List<IService> lists = OrderDetailCollection.Create().ReportSaleByCondition(this.Condition, this.BeginIndex, this.PageSize, ref count, ref allCount);
+                List<IService> lists = OrderDetailCollection.Create().ReportSaleByCondition(this.Condition, this.BeginIndex, this.PageSize, out count, out allCount);
                 this.TableControl(lists);
                 return lists;
 
@@ -677,14 +677,14 @@ namespace SolteVex.Ajax.Admin
                     startTime = Shove._Convert.StrToDateTime(startTime.ToString("yyyy-MM-dd 00:00:00"), DateTime.Now.ToShortDateString());
                     endTime = Shove._Convert.StrToDateTime(endTime.ToString("yyyy-MM-dd 23:59:59"), DateTime.Now.ToShortDateString());
                 }
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(UserCollection.Create().ReportTransaction(startTime, endTime, this.BeginIndex, this.PageSize, ref count, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(UserCollection.Create().ReportTransaction(startTime, endTime, this.BeginIndex, this.PageSize, out count, out allCount));
                 this.TableControl(lists);
                 return lists;
 
             }
             else if (this.NavigateId == 31)
             {
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(UserCollection.Create().ReportConsumption(this.Condition, this.BeginIndex, this.PageSize, ref count, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(UserCollection.Create().ReportConsumption(this.Condition, this.BeginIndex, this.PageSize, out count, out allCount));
                 this.TableControl(lists);
                 return lists;
 
@@ -823,13 +823,13 @@ namespace SolteVex.Ajax.Admin
             {
                 //未读消息人数
                 condition += string.IsNullOrEmpty(condition) ? "ReadUserId =0 GROUP BY WXUserId" : " and ReadUserId =0 GROUP BY WXUserId";
-                lists = SitePublicFunction.ToBaseIService<WXMessage>(WXMessageCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount));
+                lists = SitePublicFunction.ToBaseIService<WXMessage>(WXMessageCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -2)
             {
                 //已读消息人数
                 condition += string.IsNullOrEmpty(condition) ? "ReadUserId >0 GROUP BY WXUserId" : " and ReadUserId >0 GROUP BY WXUserId";
-                lists = SitePublicFunction.ToBaseIService<WXMessage>(WXMessageCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount));
+                lists = SitePublicFunction.ToBaseIService<WXMessage>(WXMessageCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -3)
             {
@@ -845,13 +845,13 @@ namespace SolteVex.Ajax.Admin
             {
                 //粉丝管理
                 condition = string.IsNullOrEmpty(condition) ? "Status=" + 1 + "" : "Status=" + 1 + " and " + condition;
-                return SitePublicFunction.ToBaseIService<WXUsers>(WXUsersCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount));
+                return SitePublicFunction.ToBaseIService<WXUsers>(WXUsersCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
 
             }
             else if (this.NavigateId == -6)
             {
                 //标签管理
-                lists = SitePublicFunction.ToBaseIService<WXUserGroup>(WXUserGroupCollection.Create().ChildrensByObject(condition, "", this.BeginIndex, this.PageSize, ref allCount));
+                lists = SitePublicFunction.ToBaseIService<WXUserGroup>(WXUserGroupCollection.Create().ChildrensByObject(condition, "", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -7)
             {
@@ -878,7 +878,7 @@ namespace SolteVex.Ajax.Admin
                 {
                     condition += string.IsNullOrEmpty(condition) ? "Type=4" : " and Type=4";
                 }
-                lists = SitePublicFunction.ToBaseIService<WXMaterial>(WXMaterialCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount));
+                lists = SitePublicFunction.ToBaseIService<WXMaterial>(WXMaterialCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -13)
             {
@@ -893,7 +893,7 @@ namespace SolteVex.Ajax.Admin
             else if (this.NavigateId == -15)
             {
                 //微官网用户
-                return SitePublicFunction.ToBaseIService<WXUsers>(WXUsersCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount));
+                return SitePublicFunction.ToBaseIService<WXUsers>(WXUsersCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
             }
 
 
@@ -915,7 +915,7 @@ namespace SolteVex.Ajax.Admin
             }
 
             string allCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<ProductPropertyKey>(ProductPropertyKey.QueryByObject(Condition, "", 0, 0, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<ProductPropertyKey>(ProductPropertyKey.QueryByObject(Condition, "", 0, 0, out allCount));
             this.ResetLevel(iService);
             this.TableControlForParent(iService);
             return iService;
@@ -931,7 +931,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> carriagecostviewData()
         {
             string allCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<CarriageCost>(CarriageCostCollection.Create().ChildrensByObject(this.Condition, "Id DESC", this.BeginIndex, this.PageSize, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<CarriageCost>(CarriageCostCollection.Create().ChildrensByObject(this.Condition, "Id DESC", this.BeginIndex, this.PageSize, out allCount));
             this.TableControl(iService);
             return iService;
         }
@@ -939,7 +939,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> carriagewayData()
         {
             string AllCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<Carriage>(CarriageCollection.Create().ChildrensByObject(this.Condition, "", this.BeginIndex, this.PageSize, ref AllCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<Carriage>(CarriageCollection.Create().ChildrensByObject(this.Condition, "", this.BeginIndex, this.PageSize, out AllCount));
             this.TableControl(iService);
             return iService;
         }
@@ -956,7 +956,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> carriagecompanyData()
         {
             string AllCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<CarriageCompany>(CarriageCompanyCollection.Create().ChildrensByObject(this.Condition, "", this.BeginIndex, this.PageSize, ref AllCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<CarriageCompany>(CarriageCompanyCollection.Create().ChildrensByObject(this.Condition, "", this.BeginIndex, this.PageSize, out AllCount));
             this.TableControl(iService);
             return iService;
         }
@@ -975,7 +975,7 @@ namespace SolteVex.Ajax.Admin
             {
                 string order = "[DateTime] desc";
                 //用户充值记录
-                List<IService> lists = SitePublicFunction.ToBaseIService<UserPayDetail>(UserPayDetail.QueryUserPayRcords(condition, order, 0, 0, ref allCount));
+                List<IService> lists = SitePublicFunction.ToBaseIService<UserPayDetail>(UserPayDetail.QueryUserPayRcords(condition, order, 0, 0, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
@@ -1038,7 +1038,7 @@ namespace SolteVex.Ajax.Admin
         {
             string allCount = string.Empty;
 
-            List<IService> iService = SitePublicFunction.ToBaseIService<AppList>(AppList.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<AppList>(AppList.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, out allCount));
             this.TableControl(iService);
             return iService;
         }
@@ -1053,7 +1053,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> impower_user_listData()
         {
             string allCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<AdminUser>(AdminUser.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<AdminUser>(AdminUser.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, out allCount));
             this.TableControl(iService);
             return iService;
         }
@@ -1068,7 +1068,7 @@ namespace SolteVex.Ajax.Admin
         {
             AspxToHtml aspxToHtml = new AspxToHtml();
             string allCount = string.Empty;
-            System.Data.DataTable dt = aspxToHtml.GetAspxToHtmlPageByCondition(this.Condition, this.BeginIndex, this.PageSize, ref allCount);
+            System.Data.DataTable dt = aspxToHtml.GetAspxToHtmlPageByCondition(this.Condition, this.BeginIndex, this.PageSize, out allCount);
             List<IService> iService = SitePublicFunction.TableToBaseIServiceList(dt);
             this.TableControl(iService);
             return iService;
@@ -1105,7 +1105,7 @@ namespace SolteVex.Ajax.Admin
         {
             string allCount = string.Empty;
 
-            List<IService> iService = SitePublicFunction.ToBaseIService<AdminUserGroup>(AdminUserGroup.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<AdminUserGroup>(AdminUserGroup.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, out allCount));
             this.ResetLevel(iService);
             this.TableControl(iService);
             return iService;
@@ -1199,7 +1199,7 @@ namespace SolteVex.Ajax.Admin
 
                 string str = string.Empty;
                 string CommentStarName = "CommentStar";
-                string ProviderName = SitePublicFunction.GetDataProvider(ref str);
+                string ProviderName = SitePublicFunction.GetDataProvider(out str);
                 Navigate navigate = Navigate.Create(this.NavigateId);
                 if (ProviderName == "sqlite")
                 {
@@ -1288,7 +1288,7 @@ namespace SolteVex.Ajax.Admin
         {
             string AllCount = string.Empty;
             string condition = this.Condition;
-            List<IService> iService = SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, string.Empty, this.BeginIndex, this.PageSize, ref AllCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, string.Empty, this.BeginIndex, this.PageSize, out AllCount));
             return iService;
         }
 
@@ -1553,7 +1553,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> userintegralData()
         {
             string allCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<UserIntegralDetail>(UserIntegralDetailCollection.Create().ChildrensByObject(this.Condition, string.Empty, 0, 0, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<UserIntegralDetail>(UserIntegralDetailCollection.Create().ChildrensByObject(this.Condition, string.Empty, 0, 0, out allCount));
             this.TableControl(iService);
             return iService;
         }

@@ -17,6 +17,7 @@ using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
 using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.MessageClient;
+using IService = SolteVex.Site.Service.Base.IService;
 
 namespace SolteVex.Ajax.Admin
 {
@@ -411,7 +412,7 @@ namespace SolteVex.Ajax.Admin
                 }
                 BackLogic backLogic = new BackLogic();
                 string languageCondition = string.Empty;
-                DataTable dtProduct = backLogic.GetTableByNameWithCondition("T_Options", string.Empty, ref languageCondition);
+                DataTable dtProduct = backLogic.GetTableByNameWithCondition("T_Options", string.Empty, out languageCondition);
                 if (dtProduct == null || dtProduct.Rows.Count == 0)
                 {
                     return BusinessHelper.MAXUPLOADFILESIZE;

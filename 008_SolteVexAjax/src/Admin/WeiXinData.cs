@@ -201,7 +201,7 @@ namespace SolteVex.Ajax.Admin
             double sumUsersCount = 0;  //关注用户总数
             double percentage = 0;     //当前城市数量百分比
 
-            sumUsersCount = WXUsersCollection.Create().ChildrensByObject(condition, string.Empty, 0, 0, ref erMsg).Count;
+            sumUsersCount = WXUsersCollection.Create().ChildrensByObject(condition, string.Empty, 0, 0, out erMsg).Count;
 
             DBFactory Base = DBFactory.Create(false);
 
@@ -251,7 +251,7 @@ namespace SolteVex.Ajax.Admin
         public static long GetStatisticsUsersYears(string condition, out string erMsg)
         {
             erMsg = string.Empty;
-            string dataProvider = SitePublicFunction.GetDataProvider(ref erMsg);
+            string dataProvider = SitePublicFunction.GetDataProvider(out erMsg);
             long sum = -1;
             string convert = string.Empty;
 
@@ -288,7 +288,7 @@ namespace SolteVex.Ajax.Admin
         public static DataTable GetStatisticsUsersYears(string condition, int beginIndex, int pageSize, out string erMsg)
         {
             erMsg = string.Empty;
-            string dataProvider = SitePublicFunction.GetDataProvider(ref erMsg);
+            string dataProvider = SitePublicFunction.GetDataProvider(out erMsg);
             string convert = string.Empty;
 
             if (dataProvider == @"mssql")
@@ -580,7 +580,7 @@ namespace SolteVex.Ajax.Admin
         public static long GetStatisticsMessage(string condition, out string erMsg)
         {
             erMsg = string.Empty;
-            string dataProvider = SitePublicFunction.GetDataProvider(ref erMsg);
+            string dataProvider = SitePublicFunction.GetDataProvider(out erMsg);
             string convert = string.Empty;
 
             if (dataProvider == @"mssql")
@@ -643,7 +643,7 @@ namespace SolteVex.Ajax.Admin
         public static DataTable GetStatisticsMessage(string condition, int beginIndex, int pageSize, out string erMsg)
         {
             erMsg = string.Empty;
-            string dataProvider = SitePublicFunction.GetDataProvider(ref erMsg);
+            string dataProvider = SitePublicFunction.GetDataProvider(out erMsg);
             string convert = string.Empty;
 
             if (dataProvider == @"mssql")

@@ -51,7 +51,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                 }
                 arl.TypeId = _Convert.StrToLong(typeId, -1);
                 arl.Email = email;
-                if (arl.Update(ref erMsg))
+                if (arl.Update(out erMsg))
                 {
                     _context.Response.Write("1");
                     return;
@@ -74,7 +74,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             arl1.IsUnifyEmail = false;
             arl1.IsSMS = false;
             arl1.IsSystem = false;
-            _context.Response.Write(arl1.Add(ref erMsg).ToString());
+            _context.Response.Write(arl1.Add(out erMsg).ToString());
             
         }
 
@@ -456,7 +456,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             }
             BackLogic bll = new BackLogic();
             string erMsg = string.Empty;
-            DataTable dt = bll.GetTableByNameWithCondition("T_VirtualTypes", "Id=" + typeId.ToString(), ref erMsg);
+            DataTable dt = bll.GetTableByNameWithCondition("T_VirtualTypes", "Id=" + typeId.ToString(), out erMsg);
             if (dt == null || dt.Rows.Count == 0)
             {
                 _context.Response.Write("无效的类别");

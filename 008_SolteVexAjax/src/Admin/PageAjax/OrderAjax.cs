@@ -52,7 +52,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                 condition = SitePublicFunction.GetUrlConditonPara(System.Web.HttpUtility.UrlDecode(condition));
             }
 
-            System.Data.DataTable dt = SolteVex.Site.Service.OrderCollection.Create().MarketTrendData(condition,filterType,type,ref strError);
+            System.Data.DataTable dt = SolteVex.Site.Service.OrderCollection.Create().MarketTrendData(condition,filterType,type,out strError);
 
             StringBuilder strBuilder = new StringBuilder(@"[");
             if (dt != null && dt.Rows.Count > 0)
@@ -118,7 +118,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             order.CarriageWayId = carriageId;
             order.CarriageCompanyId = companyId;
             order.CarriageNo = carriageNo;
-            if (order.Update(ref strErr))
+            if (order.Update(out strErr))
             {
                 if(status == _Convert.StrToInt(order.Status.ToString(),-1))
                 {
@@ -129,10 +129,10 @@ namespace SolteVex.Ajax.Admin.PageAjax
                 //重新赋值订单属性
                 if (SitePublicValue.SiteInfo.IsEBusiness == 1)
                 {
-                    if (_order.ChangeState(status, ref strErr))
+                    if (_order.ChangeState(status, out strErr))
                     {
                         //发送邮件、短信
-                        if (_order.SendOrderStatusMsg(status, ref strErr))
+                        if (_order.SendOrderStatusMsg(status, out strErr))
                         {
                             this._context.Response.Write("true");
                             return;
@@ -140,7 +140,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     }
                 }
                 //递进订单
-                if (ods.ChangeOrderStatus(id, status, ref strErr))
+                if (ods.ChangeOrderStatus(id, status, out strErr))
                 {
                     this._context.Response.Write("true");
                     return;

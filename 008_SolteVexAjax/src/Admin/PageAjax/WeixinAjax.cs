@@ -34,7 +34,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             string ids = Utility.FilteSqlInfusion(_context.Request["Ids"]);
             ids = string.Join(",", Array.ConvertAll(ids.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries), s => _Convert.StrToLong(s, -1).ToString()));
             string strErrorMsg = string.Empty;
-            List<WXMessage> list = WXMessageCollection.Create().ChildrensByObject("WXUserId in (SELECT WXUserId from T_WXMessage where Id in (" + ids.Trim(new char[] { ',' }) + "))", string.Empty, 0, 0, ref strErrorMsg);
+            List<WXMessage> list = WXMessageCollection.Create().ChildrensByObject("WXUserId in (SELECT WXUserId from T_WXMessage where Id in (" + ids.Trim(new char[] { ',' }) + "))", string.Empty, 0, 0, out strErrorMsg);
             DBFactory dbf = DBFactory.Create(true);
             try
             {
@@ -70,7 +70,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             if (sType == 1)
             {
                 if (sGroupIdMayUsers == "-1") sGroupIdMayUsers = "1=1";
-                List<WXUsers> wxUserList = WXUsersCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 10000, ref strErrorMsg);
+                List<WXUsers> wxUserList = WXUsersCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 10000, out strErrorMsg);
                 if (wxUserList.Count == 0)
                 {
                     _context.Response.Write("false,微信会员数据为空！");
@@ -82,17 +82,17 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     if (string.IsNullOrEmpty(item.OpenId) == false)
                         openids += (string.IsNullOrEmpty(openids) ? item.OpenId : ("," + item.OpenId));
                 }
-                ISSuccess = WXMessageCollection.SendFansListMessage(openids, "text", sTextContent, ref strErrorMsg);
+                ISSuccess = WXMessageCollection.SendFansListMessage(openids, "text", sTextContent, out strErrorMsg);
             }
             else
             {
-                List<WXUserGroup> wxuGroupList = WXUserGroupCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 0, ref strErrorMsg);
+                List<WXUserGroup> wxuGroupList = WXUserGroupCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 0, out strErrorMsg);
                 if (wxuGroupList.Count == 0)
                 {
                     _context.Response.Write("false,微信会员组数据为空！");
                     return;
                 }
-                ISSuccess = WXMessageCollection.SendGroupMessage(wxuGroupList[0].WeiXinGroupId.ToString(), "text", sTextContent, ref strErrorMsg);
+                ISSuccess = WXMessageCollection.SendGroupMessage(wxuGroupList[0].WeiXinGroupId.ToString(), "text", sTextContent, out strErrorMsg);
             }
             if (ISSuccess)
                 _context.Response.Write("true");
@@ -115,11 +115,11 @@ namespace SolteVex.Ajax.Admin.PageAjax
             if (lastMsgId > 0)
             {
                 where = where + " and Id >" + lastMsgId;
-                list = WXMessageCollection.Create().ChildrensByObject(where, "Id", 0, 0, ref strErrorMsg);
+                list = WXMessageCollection.Create().ChildrensByObject(where, "Id", 0, 0, out strErrorMsg);
             }
             else
             {
-                list = WXMessageCollection.Create().ChildrensByObject(where, "Id", 0, 20, ref strErrorMsg);
+                list = WXMessageCollection.Create().ChildrensByObject(where, "Id", 0, 20, out strErrorMsg);
             }
             StringBuilder sb = new StringBuilder("[");
             AdminUser user = AdminUser.Current();
@@ -192,7 +192,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             wxm.TextContent = msg;
             wxm.MsgDirection = 2;
             wxm.MsgType = WXMessageType.Text;
-            wxm = WXMessageCollection.Create().Add(wxm, ref strErrorMsg);
+            wxm = WXMessageCollection.Create().Add(wxm, out strErrorMsg);
             if (wxm == null || wxm.ID < 1)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(-4, "记录消息日志失败"));
@@ -267,7 +267,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     if (result < 0)
                     {
                         wxaterial.WXIdentify = mediaId;
-                        if (!wxaterial.Update(ref strErrorMsg))
+                        if (!wxaterial.Update(out strErrorMsg))
                         {
 
                             _context.Response.Write(AjaxMethod.BuildReturnMsg(-6, strErrorMsg));
@@ -285,7 +285,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             wxm.MsgDirection = 2;
             wxm.MsgType = WXMessageType.Image;
             wxm.FileName = radPath;
-            wxm = WXMessageCollection.Create().Add(wxm, ref strErrorMsg);
+            wxm = WXMessageCollection.Create().Add(wxm, out strErrorMsg);
             if (wxm == null || wxm.ID < 1)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(-7, "记录消息日志失败"));
@@ -379,14 +379,14 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     if (result < 0)
                     {
                         wxMaterial.WXIdentify = mediaId;
-                        if (!wxMaterial.Update(ref strErrorMsg))
+                        if (!wxMaterial.Update(out strErrorMsg))
                         {
 
                             _context.Response.Write(AjaxMethod.BuildReturnMsg(-7, strErrorMsg));
                             return;
                         }
                         wxThumbnail.ThumbnailIdentify = thumbnailMediaId;
-                        if (!wxThumbnail.Update(ref strErrorMsg))
+                        if (!wxThumbnail.Update(out strErrorMsg))
                         {
                             _context.Response.Write(AjaxMethod.BuildReturnMsg(-8, strErrorMsg));
                             return;
@@ -407,7 +407,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             wxm.FileName = fileRadPath;
             wxm.FileSize = fileSize;
             wxm.ThumbnailUrl = fileRadPath1;
-            wxm = WXMessageCollection.Create().Add(wxm, ref strErrorMsg);
+            wxm = WXMessageCollection.Create().Add(wxm, out strErrorMsg);
             if (wxm == null || wxm.ID < 1)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(-9, "记录消息日志失败"));
@@ -483,7 +483,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     if (result < 0)
                     {
                         wxMaterial.WXIdentify = mediaId;
-                        if (!wxMaterial.Update(ref strErrorMsg))
+                        if (!wxMaterial.Update(out strErrorMsg))
                         {
                             _context.Response.Write(AjaxMethod.BuildReturnMsg(-6, strErrorMsg));
                             return;
@@ -502,7 +502,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             wxm.WXIdentify = mediaId;
             wxm.FileName = fileRadPath;
             wxm.FileSize = fileSize;
-            wxm = WXMessageCollection.Create().Add(wxm, ref strErrorMsg);
+            wxm = WXMessageCollection.Create().Add(wxm, out strErrorMsg);
             if (wxm == null || wxm.ID < 1)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(-7, "记录消息日志失败"));
@@ -579,7 +579,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                 wxm.Title = newTile;
                 wxm.FileName = radPath;
                 wxm.DetailUrl = detailsUrl;
-                wxm = WXMessageCollection.Create().Add(wxm, ref strErrorMsg);
+                wxm = WXMessageCollection.Create().Add(wxm, out strErrorMsg);
                 if (wxm == null || wxm.ID < 1)
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-5, strErrorMsg));
@@ -600,7 +600,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     wxm.Title = subWxm.Title;
                     wxm.FileName = "/Private/WeiXin/Image/" + subWxm.FileName;
                     wxm.DetailUrl = detailsUrl;
-                    wxm = WXMessageCollection.Create().Add(wxm, ref strErrorMsg);
+                    wxm = WXMessageCollection.Create().Add(wxm, out strErrorMsg);
                     if (wxm == null || wxm.ID < 1)
                     {
                         _context.Response.Write(AjaxMethod.BuildReturnMsg(-6, strErrorMsg));
@@ -647,7 +647,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             if (sType == 1)
             {
                 if (sGroupIdMayUsers == "-1") sGroupIdMayUsers = "1=1";
-                List<WXUsers> wxUserList = WXUsersCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 10000, ref strReturn);
+                List<WXUsers> wxUserList = WXUsersCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 10000, out strReturn);
                 if (wxUserList.Count == 0)
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-2, "无效的参数!")); return;
@@ -658,21 +658,21 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     if (string.IsNullOrEmpty(item.OpenId) == false)
                         openids += (string.IsNullOrEmpty(openids) ? item.OpenId : ("," + item.OpenId));
                 }
-                if (!string.IsNullOrEmpty(openids) && !string.IsNullOrEmpty(wxMaterial.WXIdentify) && !WXMessageCollection.SendFansListMessage(openids, "voice", wxMaterial.WXIdentify, ref strReturn))
+                if (!string.IsNullOrEmpty(openids) && !string.IsNullOrEmpty(wxMaterial.WXIdentify) && !WXMessageCollection.SendFansListMessage(openids, "voice", wxMaterial.WXIdentify, out strReturn))
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-3, "无效的参数!")); return; 
                 }
             }
             else
             {
-                List<WXUserGroup> wxuGroupList = WXUserGroupCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 0, ref strReturn);
+                List<WXUserGroup> wxuGroupList = WXUserGroupCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 0, out strReturn);
                 if (wxuGroupList.Count == 0)
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-4, "无效的微信会员组!"));
                     return;
                 }
                
-                if (!WXMessageCollection.SendGroupMessage(wxuGroupList[0].WeiXinGroupId.ToString(), "voice", wxMaterial.WXIdentify, ref strReturn))
+                if (!WXMessageCollection.SendGroupMessage(wxuGroupList[0].WeiXinGroupId.ToString(), "voice", wxMaterial.WXIdentify, out strReturn))
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-5, "无效的微信会员组!"));
                     return;
@@ -712,12 +712,12 @@ namespace SolteVex.Ajax.Admin.PageAjax
                         wxThumbnail.DateTime=DateTime.Now;
                         wxThumbnail.ThumbnailIdentify = thumbnailMediaId;
                         wxThumbnail.FileName = newname;
-                        if (!wxThumbnail.Add(2, ref strReturn))
+                        if (!wxThumbnail.Add(2, out strReturn))
                         {
                             _context.Response.Write(AjaxMethod.BuildReturnMsg(-3, "添加图文缩略图失败！")); return;
                         }
                     }
-                    if (!WeiXinFactory.Create().UploaMassImageTextMessage(sWeixinMediaId, ref strReturn))
+                    if (!WeiXinFactory.Create().UploaMassImageTextMessage(sWeixinMediaId, out strReturn))
                     {
                         _context.Response.Write(AjaxMethod.BuildReturnMsg(-3, strReturn)); return;
                     }
@@ -731,7 +731,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             if (sType == 1)
             {
                 if (sGroupIdMayUsers == "-1") sGroupIdMayUsers = "1=1";
-                List<WXUsers> wxUserList = WXUsersCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 10000, ref strReturn);
+                List<WXUsers> wxUserList = WXUsersCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 10000, out strReturn);
                 if (wxUserList.Count == 0)
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-4, "无效的参数!")); return;
@@ -742,19 +742,19 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     if (string.IsNullOrEmpty(item.OpenId) == false)
                         openids += (string.IsNullOrEmpty(openids) ? item.OpenId : ("," + item.OpenId));
                 }
-                if ((!string.IsNullOrEmpty(openids)) && (!string.IsNullOrEmpty(wxMaterial.WXIdentify)) && (!WXMessageCollection.SendFansListMessage(openids, "mpnews", wxMaterial.WXIdentify, ref strReturn)))
+                if ((!string.IsNullOrEmpty(openids)) && (!string.IsNullOrEmpty(wxMaterial.WXIdentify)) && (!WXMessageCollection.SendFansListMessage(openids, "mpnews", wxMaterial.WXIdentify, out strReturn)))
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-5, strReturn)); return; 
                 }
             }
             else
             {
-                List<WXUserGroup> wxuGroupList = WXUserGroupCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 0, ref strReturn);
+                List<WXUserGroup> wxuGroupList = WXUserGroupCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 0, out strReturn);
                 if (wxuGroupList.Count == 0)
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-6, "无效的微信会员组!")); return;                     
                 }
-                if (!WXMessageCollection.SendGroupMessage(wxuGroupList[0].WeiXinGroupId.ToString(), "mpnews", wxMaterial.WXIdentify, ref strReturn))
+                if (!WXMessageCollection.SendGroupMessage(wxuGroupList[0].WeiXinGroupId.ToString(), "mpnews", wxMaterial.WXIdentify, out strReturn))
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-7, "无效的微信会员组!")); return; 
                 }
@@ -776,7 +776,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             if (sType == 1)
             {
                 if (sGroupIdMayUsers == "-1") sGroupIdMayUsers = "1=1";
-                List<WXUsers> wxUserList = WXUsersCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 10000, ref strReturn);
+                List<WXUsers> wxUserList = WXUsersCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 10000, out strReturn);
                 if (wxUserList.Count == 0)
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-2, "无效的参数!")); return;
@@ -787,19 +787,19 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     if (string.IsNullOrEmpty(item.OpenId) == false)
                         openids += (string.IsNullOrEmpty(openids) ? item.OpenId : ("," + item.OpenId));
                 }
-                if ((!string.IsNullOrEmpty(openids)) && (!string.IsNullOrEmpty(wxMaterial.WXIdentify)) && !WXMessageCollection.SendFansListMessage(openids, "image", wxMaterial.WXIdentify, ref strReturn))
+                if ((!string.IsNullOrEmpty(openids)) && (!string.IsNullOrEmpty(wxMaterial.WXIdentify)) && !WXMessageCollection.SendFansListMessage(openids, "image", wxMaterial.WXIdentify, out strReturn))
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-3, strReturn)); return;
                 }
             }
             else
             {
-                List<WXUserGroup> wxuGroupList = WXUserGroupCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 0, ref strReturn);
+                List<WXUserGroup> wxuGroupList = WXUserGroupCollection.Create().ChildrensByObject(sGroupIdMayUsers, string.Empty, 0, 0, out strReturn);
                 if (wxuGroupList.Count == 0)
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-4, "无效的微信会员组!")); return;
                 }
-                if (!WXMessageCollection.SendGroupMessage(wxuGroupList[0].WeiXinGroupId.ToString(), "image", wxMaterial.WXIdentify, ref strReturn))
+                if (!WXMessageCollection.SendGroupMessage(wxuGroupList[0].WeiXinGroupId.ToString(), "image", wxMaterial.WXIdentify, out strReturn))
                 {
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(-5, "无效的微信会员组!")); return; 
                 }
@@ -814,7 +814,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             UserIds = Array.ConvertAll(UserIds, s => _Convert.StrToLong(s, -1L).ToString());
             long toGroupId = _Convert.StrToLong(_context.Request["GroupId"], -1L);
             string wh = UserIds.Length > 1 ? "Id in (" + string.Join(",", UserIds) + ")" : "Id=" + UserIds[0];
-            if (WXUsersCollection.Create().MoveUserGroup(wh, toGroupId, ref rms))
+            if (WXUsersCollection.Create().MoveUserGroup(wh, toGroupId, out rms))
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(1, "成功"));
             else
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(-1, rms));
