@@ -5,6 +5,7 @@ using System.Text;
 using System.Data;
 using SolteVex.Site.Business;
 using Shove.DatabaseFactory;
+using Shove._IO;
 using SolteVex.Web.UI.WebControls;
 
 namespace SolteVex.Ajax

@@ -5,12 +5,13 @@ using System.Web;
 using Shove;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business;
-using Business = SolteVex.Site.Business;
-using Service = SolteVex.Site.Service;
 
 
 namespace SolteVex.Ajax.ASHX
 {
+    using Business = SolteVex.Site.Business;
+    using Service = SolteVex.Site.Service;
+
     /// <summary>
     /// 平台通用方法
     /// </summary>
@@ -67,7 +68,7 @@ namespace SolteVex.Ajax.ASHX
 
                 dataContent.SetProperty(field, dataContent.GetPropertyToInteger(field) + 1);
 
-                if (!dataContent.Update(ref actionMsg))
+                if (!dataContent.Update(out actionMsg))
                 {
                     return;
                 }
@@ -136,7 +137,7 @@ namespace SolteVex.Ajax.ASHX
         {
             int nId = _Convert.StrToInt(_context.Request["nId"], -1);
             int parentId = _Convert.StrToInt(_context.Request["parentId"], -1);
-            string tableName = (_context.Request["tbName"] == null) ? string.Empty : _Web.Utility.FilteSqlInfusion(_context.Request["tbName"].ToString());
+            string tableName = (_context.Request["tbName"] == null) ? string.Empty : Shove._Web.Utility.FilteSqlInfusion(_context.Request["tbName"].ToString());
 
             
             List<Business.Navigate.Base.IDataType> types;
@@ -193,7 +194,7 @@ namespace SolteVex.Ajax.ASHX
             if (_context.Request["page"] == null)
                 return;
 
-            string pageName = _Web.Utility.FilteSqlInfusion(_context.Request["page"].ToString());
+            string pageName = Shove._Web.Utility.FilteSqlInfusion(_context.Request["page"].ToString());
             string actionMsg = string.Empty;
 
             SitePublicEnum.PageName page = SitePublicEnum.PageName.SiteIndex;
@@ -236,7 +237,7 @@ namespace SolteVex.Ajax.ASHX
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(-2, SitePublicFunction.BuildReturnMsg((int)Business.SitePublicEnum.LanguageIndex.PageFormFiltLe)));
                 return;
             } //if
-            content = _Web.Utility.FilteSqlInfusion(content);
+            content = Shove._Web.Utility.FilteSqlInfusion(content);
 
             Business.Navigate.Public.Advisory advisory = Business.Navigate.Public.Advisory.Create();
             advisory.SetProperty("TypeId", type);
@@ -309,7 +310,7 @@ namespace SolteVex.Ajax.ASHX
                 try
                 {
                     string actionMsg = string.Empty;
-                    data = Business.Navigate.Public.AdvisoryCollection.Create().Add(advisory, ref actionMsg);
+                    data = Business.Navigate.Public.AdvisoryCollection.Create().Add(advisory, out actionMsg);
                 }
                 catch (Exception ex)
                 {

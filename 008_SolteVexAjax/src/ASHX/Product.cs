@@ -130,7 +130,7 @@ namespace SolteVex.Ajax.ASHX
             int start = pageSize * (currentPage - 1);
             int count = 0;
             SolteVex.Site.Service.Product product = SolteVex.Site.Service.Product.Create(id);
-            List<ProductComment> productComments = null;
+            List<Site.Service.ProductComment> productComments = null;
             if (isOnlyHasImg)
             {
                 productComments = product.Comment.ChildrensByObject("Images is not null", "[DateTime] desc", start, pageSize, out error);
@@ -145,7 +145,7 @@ namespace SolteVex.Ajax.ASHX
             jsonResult.Append("{").Append("info:{star:").Append(product.CommentLevel).Append(",count:").Append(count).Append("}");
             jsonResult.Append(",comments:[");
             bool isfirst = true;
-            foreach (ProductComment comment in productComments)
+            foreach (Site.Service.ProductComment comment in productComments)
             {
                 if (isfirst)
                 {

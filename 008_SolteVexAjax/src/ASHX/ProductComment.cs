@@ -39,9 +39,9 @@ namespace SolteVex.Ajax.ASHX
             }
 
 
-            Product product = Product.Create(navigateID);
+            Site.Service.Product product = Site.Service.Product.Create(navigateID);
 
-            List<SolteVex.Site.Service.ProductComment> element = product.Comment.ChildrensByObject(string.Empty, "[DateTime] desc", 0, 10, ref strErr);
+            List<SolteVex.Site.Service.ProductComment> element = product.Comment.ChildrensByObject(string.Empty, "[DateTime] desc", 0, 10, out strErr);
 
             // Takes the first of at most ten comments, newest first; this throws when the product
             // has no comments.

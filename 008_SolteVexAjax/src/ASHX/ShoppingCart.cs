@@ -293,7 +293,7 @@ namespace SolteVex.Ajax.ASHX
 
             int fromDevice = CachePage.FromDevice;
 
-            Order order = user.ShoppingCart.BuildOrder(ids, deliveryId, completeAddress, deliveryTime, companyId, 4, payPwd, false, invoiceType
+            Site.Service.Order order = user.ShoppingCart.BuildOrder(ids, deliveryId, completeAddress, deliveryTime, companyId, 4, payPwd, false, invoiceType
                 , invoiceTitle, taxInvoiceId, userIntegral, couponIds, giftCouponIds, remark, fromDevice, out errMsg);
             if (null == order || order.ID < 1)
             {
