@@ -925,7 +925,7 @@ namespace SolteVex.Ajax
         [AjaxMethod]
         public DataTable SetDefaultDeliveryAddress(long Id)
         {
-            Log log = new Log("Ajax.ShopCart");
+            SolteVex.Site.Log.OnlinePayLog log = SolteVex.Site.Log.OnlinePayLog.Create("Ajax.ShopCart");
             SiteFrontBaseLogic.User user = new SiteFrontBaseLogic.User();
             string strError = string.Empty;
             long userId = user.IsLogined();
@@ -1771,7 +1771,7 @@ namespace SolteVex.Ajax
         [AjaxMethod]
         public string GetFreight(long CarriageCompanyId, int CountryId, int ProvinceId, int CityId, int AreaId, double SumWeight)
         {
-            Log log = new Log("Ajax.ShopCart");
+            SolteVex.Site.Log.OnlinePayLog log = SolteVex.Site.Log.OnlinePayLog.Create("Ajax.ShopCart");
             SiteFrontBaseLogic.Carriage carriage = new SolteVex.Site.Business.SiteFrontBaseLogic.Carriage();
             string strError = string.Empty;
             bool IsShowFreight = false;

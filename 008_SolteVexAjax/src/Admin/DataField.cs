@@ -11,6 +11,7 @@ using static SolteVex.Site.Business.SitePublicValue;
 using SolteVex.Site.Business.WeiXin;
 using SolteVex.Site.Service.Base;
 
+using IService = SolteVex.Site.Service.Base.IService;
 namespace SolteVex.Ajax.Admin
 {
     /// <summary>

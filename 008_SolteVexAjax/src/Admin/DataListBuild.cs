@@ -20,6 +20,7 @@ namespace SolteVex.Ajax.Admin
     using Model = SolteVex.Site.Business.SitePublicEnum.Model;
     using DeviceDataType = SolteVex.Site.Business.SitePublicEnum.DeviceDataType;
     using NavigateDataType = SolteVex.Site.Business.SitePublicEnum.NavigateDataType;
+    using IService = SolteVex.Site.Service.Base.IService;
 
     public class DataListBuild
     {

@@ -19,6 +19,15 @@ using static SolteVex.Site.Business.SiteBackGroundLogic;
 using System.Xml;
 using IService = SolteVex.Site.Service.Base.IService;
 
+using User = SolteVex.Site.Service.User;
+using Order = SolteVex.Site.Service.Order;
+using OrderCollection = SolteVex.Site.Service.OrderCollection;
+using OrderStatus = SolteVex.Site.Service.OrderStatus;
+using ProductCollection = SolteVex.Site.Service.ProductCollection;
+using WXTwoDimension = SolteVex.Site.Business.WeiXin.WXTwoDimension;
+using Carriage = SolteVex.Site.Service.Carriage;
+using PayWay = SolteVex.Site.Service.PayWay;
+using OrderDetail = SolteVex.Site.Business.Navigate.Public.OrderDetail;
 namespace SolteVex.Ajax.Admin
 {
     /// <summary>
@@ -517,7 +526,7 @@ namespace SolteVex.Ajax.Admin
             string allCount = string.Empty;
             string condition = string.IsNullOrEmpty(this.Condition) ? "Status in (" + OrderStatus.OptionConvertToStatus(this.Option) + ")" : "Status in (" + OrderStatus.OptionConvertToStatus(this.Option) + ") and " + this.Condition;
 
-            List<Order> iServices = OrderCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount);
+            List<Order> iServices = OrderCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount);
             List<IService> iService = SitePublicFunction.ToBaseIService<Order>(iServices);
             this.ResetLevel(iService);
             this.TableControl(iService);
@@ -655,7 +664,7 @@ namespace SolteVex.Ajax.Admin
             }
             else if (this.NavigateId == 29)
             {
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(ProductCollection.Create().ReportTypeSale(this.Condition, this.BeginIndex, this.PageSize, ref count, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(ProductCollection.Create().ReportTypeSale(this.Condition, this.BeginIndex, this.PageSize, out count, out allCount));
                 this.TableControl(lists);
                 return lists;
 
@@ -709,13 +718,13 @@ namespace SolteVex.Ajax.Admin
             if (NavigateId == 24)
             {
                 //财务统计
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderDetailsByCondition(condition, this.BeginIndex, this.PageSize, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderDetailsByCondition(condition, this.BeginIndex, this.PageSize, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
             else if (NavigateId == 25)
             {//订单统计
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderyByCondition(condition, this.BeginIndex, this.PageSize, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderyByCondition(condition, this.BeginIndex, this.PageSize, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
@@ -883,7 +892,7 @@ namespace SolteVex.Ajax.Admin
             else if (this.NavigateId == -13)
             {
                 //二维码列表
-                lists = SitePublicFunction.ToBaseIService<WXTwoDimension>(WXTwoDimension.ChildrensByObject(condition, "", this.BeginIndex, this.PageSize, ref allCount));
+                lists = SitePublicFunction.ToBaseIService<WXTwoDimension>(WXTwoDimension.ChildrensByObject(condition, "", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -14)
             {
@@ -982,19 +991,19 @@ namespace SolteVex.Ajax.Admin
             if (NavigateId == 24)
             {
 
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderyByCondition(condition, this.BeginIndex, this.PageSize, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderyByCondition(condition, this.BeginIndex, this.PageSize, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
             else if (NavigateId == 26)
             {//订单统计
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetDayReportByCondition(condition, this.BeginIndex, this.PageSize, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetDayReportByCondition(condition, this.BeginIndex, this.PageSize, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
             else if (NavigateId == 27)
             {//订单统计
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetMonthReportByCondition(condition, this.BeginIndex, this.PageSize, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetMonthReportByCondition(condition, this.BeginIndex, this.PageSize, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
@@ -1319,7 +1328,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> prolistData()
         {
             string allCount = string.Empty;
-            List<IService> iServices = SitePublicFunction.ToBaseIService<OrderDetail>(OrderDetail.ChildrensByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, ref allCount));
+            List<IService> iServices = SitePublicFunction.ToBaseIService<OrderDetail>(OrderDetail.ChildrensByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, out allCount));
             this.TableControl(iServices);
             return iServices;
         }

@@ -14,6 +14,7 @@ using SolteVex.Site.Business.Navigate.Others;
 using static SolteVex.Site.Business.SiteBackGroundLogic;
 using Shove.DatabaseFactory;
 
+using Questionnaire = SolteVex.Site.Business.SiteBackGroundLogic.Questionnaire;
 namespace SolteVex.Ajax.Admin.PageAjax
 {
     public class EditAjax

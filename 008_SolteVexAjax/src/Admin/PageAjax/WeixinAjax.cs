@@ -13,6 +13,7 @@ using SolteVex.Site.Business.Navigate.AdminRule;
 using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Log;
 
+using WXTwoDimension = SolteVex.Site.Business.WeiXin.WXTwoDimension;
 namespace SolteVex.Ajax.Admin.PageAjax
 {
     public class WeixinAjax 
@@ -837,7 +838,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             obj.DateTime = DateTime.Now;
             obj.IsSystemData = false;
             obj.Type = 2;
-            if (obj.Add(ref rms))
+            if (obj.Add(out rms))
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(1, "成功"));
             else
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(-1, rms));

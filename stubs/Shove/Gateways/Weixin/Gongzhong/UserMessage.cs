@@ -17,9 +17,17 @@ namespace Shove.Gateways.Weixin.Gongzhong
 
     public class UserMessage
     {
-        public static bool SendMessage(Message message, ref string erMsg)
+        /// <summary>
+        /// Sends a customer-service message: 0 when sent, -2 when WeChat no longer knows the media
+        /// (errcode 40007: upload it again), -1 on any other failure.
+        /// </summary>
+        public static int SendMessage(Message message, ref string erMsg)
         {
-            return Utility.Call("POST", "/cgi-bin/message/custom/send", message.ToServiceJson(), true, ref erMsg) != null;
+            if (Utility.Call("POST", "/cgi-bin/message/custom/send", message.ToServiceJson(), true, ref erMsg) != null)
+            {
+                return 0;
+            }
+            return (erMsg ?? "").StartsWith("40007,") ? -2 : -1;
         }
 
         private static Dictionary<string, object> MassBody(string messageType, string mediaId)
