@@ -5,17 +5,8 @@ using System.Xml.XPath;
 using System.Web.SessionState;
 
 using Shove;
-using Shove.Data;
-using Shove.Database;
-using Shove.DatabaseFactory.Factory;
-using Shove.Web;
-using Shove.Web.UI;
-using Shove.Vertification;
-using Shove.Cache;
-using Shove.Cryptography;
-using Shove.Data.Validate;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Extended;
 using SolteVex.Site.Service;
 
 namespace SolteVex.Ajax.ASHX
@@ -58,7 +49,7 @@ namespace SolteVex.Ajax.ASHX
                 record.ProductId = productId;
                 record.DateTime = DateTime.Now;
                 string error = string.Empty;
-                _context.Response.Write(AjaxMethod.BuildReturnMsg(record.Add(ref error) ? 1 : 0, error));
+                _context.Response.Write(AjaxMethod.BuildReturnMsg(record.Add(out error) ? 1 : 0, error));
             }
             else
             {
@@ -111,7 +102,7 @@ namespace SolteVex.Ajax.ASHX
             }
             string error = string.Empty;
             SolteVex.Site.Service.Product product = SolteVex.Site.Service.Product.Create(productId);
-            string result = product.GetFavoritesByCurrentPro(topCount, ref error);
+            string result = product.GetFavoritesByCurrentPro(topCount, out error);
             string jsonResult = string.Empty;
             if (string.IsNullOrEmpty(result))
             {
@@ -139,22 +130,22 @@ namespace SolteVex.Ajax.ASHX
             int start = pageSize * (currentPage - 1);
             int count = 0;
             SolteVex.Site.Service.Product product = SolteVex.Site.Service.Product.Create(id);
-            List<ProductComment> productComments = null;
+            List<Site.Service.ProductComment> productComments = null;
             if (isOnlyHasImg)
             {
-                productComments = product.Comment.ChildrensByObject("Images is not null", "[DateTime] desc", start, pageSize, ref error);
+                productComments = product.Comment.ChildrensByObject("Images is not null", "[DateTime] desc", start, pageSize, out error);
                 count = product.Comment.Count("Images is not null");
             }
             else
             {
-                productComments = product.Comment.ChildrensByObject("", "[DateTime] desc", start, pageSize, ref error);
+                productComments = product.Comment.ChildrensByObject("", "[DateTime] desc", start, pageSize, out error);
                 count = product.Comment.Count("");
             }
             System.Text.StringBuilder jsonResult = new System.Text.StringBuilder();
             jsonResult.Append("{").Append("info:{star:").Append(product.CommentLevel).Append(",count:").Append(count).Append("}");
             jsonResult.Append(",comments:[");
             bool isfirst = true;
-            foreach (ProductComment comment in productComments)
+            foreach (Site.Service.ProductComment comment in productComments)
             {
                 if (isfirst)
                 {
@@ -188,7 +179,7 @@ namespace SolteVex.Ajax.ASHX
             string condition = "ProductId = " + id + " and UserId = " + user.ID;
 
             string error = string.Empty;
-            List<SolteVex.Site.Service.Favorite> favoriteInfos = Site.Service.FavoriteCollection.Create().ChildrensByObject(condition, string.Empty, 0, 0, ref error);
+            List<SolteVex.Site.Service.Favorite> favoriteInfos = Site.Service.FavoriteCollection.Create().ChildrensByObject(condition, string.Empty, 0, 0, out error);
             int returnValue = 0;
             if (favoriteInfos != null && favoriteInfos.Count > 0)
             {
@@ -249,7 +240,7 @@ namespace SolteVex.Ajax.ASHX
             {
                 values = new FieldValueCollect(inputValue);
             }
-            return backLogic.UpdateTableByCondition("T_Products", fields, values, "Id in (" + string.Join(",", idList.ToArray()) + ")", ref error);
+            return backLogic.UpdateTableByCondition("T_Products", fields, values, "Id in (" + string.Join(",", idList.ToArray()) + ")", out error);
         }
 
 
