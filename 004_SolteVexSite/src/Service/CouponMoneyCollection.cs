@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 
 using SolteVex.Site.Business;
@@ -255,6 +254,30 @@ namespace SolteVex.Site.Service
 		#endregion
 
         #region ICollection 成员
+
+        /// <summary>
+        /// 统计满足条件的记录数
+        /// </summary>
+        public int Count(string condition)
+        {
+            if (!OpenFactory(false))
+            {
+                return 0;
+            }
+            long count = 0;
+            try
+            {
+                count = Factory.GetRowCount("F8_CouponMoney", condition);
+            }
+            catch (Exception ex)
+            {
+                CloseFactory(true);
+                SolteVex.Site.Business.SitePublicFunction.RecordError(ex);
+                return 0;
+            }
+            CloseFactory(false);
+            return (int)count;
+        }
 
         public int BCount(string condition)
         {

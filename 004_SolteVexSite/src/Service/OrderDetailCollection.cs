@@ -1,10 +1,11 @@
 using System;
+using IService = SolteVex.Site.Service.Base.IService;
 using System.Collections.Generic;
 using System.Data;
 
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using SolteVex.Site.Business.Navigate.Base;
 using Shove;
 
