@@ -12,7 +12,7 @@ using Shove;
 using SolteVex.Business;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.AdminRule;
-using SolteVex.Site.Log.RuntimeLog;
+using static SolteVex.Site.Log.RuntimeLog;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Service;
 using SolteVex.Web.UI.WebControls;

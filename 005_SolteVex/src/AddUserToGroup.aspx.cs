@@ -6,7 +6,7 @@ using Shove;
 using SolteVex.Business;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.AdminRule;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 
 public class AddUserToGroup : AdminBasePage
 {

@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using Shove;
 
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Report;

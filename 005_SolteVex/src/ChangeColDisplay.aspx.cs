@@ -12,7 +12,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.Shove.Session;
 using SolteVex.Site.Business.Navigate.Field;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business;
 
 /// <summary>

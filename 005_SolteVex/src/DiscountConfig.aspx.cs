@@ -15,7 +15,7 @@ using SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.Shove.Session;
 using SolteVex.Site.Model.SiteBankGroundLogic;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 
 /// <summary>
 /// Shows the wholesale discount tiers of a category or a product, and the virtual category linked

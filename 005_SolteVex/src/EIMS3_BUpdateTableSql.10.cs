@@ -1,5 +1,5 @@
 using System;
-using Shove._Convert;
+using static Shove._Convert;
 using Shove.Database;
 using SolteVex.Site.Business.Config;
 using Shove._IO;

@@ -8,7 +8,7 @@ using System;
 /// into those registers are fixed numbers, so any other script that writes to the same registers
 /// must avoid them.
 /// </summary>
-public static class EIMS3_BUpdateTableSql
+public static partial class EIMS3_BUpdateTableSql
 {
     /// <summary>
     /// Returns the whole upgrade script as one string after ConvertToOtherSQL has processed it. The

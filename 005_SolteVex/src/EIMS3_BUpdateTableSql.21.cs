@@ -3,7 +3,7 @@
 /// static text, and nothing here checks whether a row or column already exists before it is
 /// inserted or added.
 /// </summary>
-public static class EIMS3_BUpdateTableSql
+public static partial class EIMS3_BUpdateTableSql
 {
         /// <summary>
         /// Builds the language-row script for this step. The text is passed through

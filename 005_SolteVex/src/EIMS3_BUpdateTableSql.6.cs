@@ -5,7 +5,7 @@
 /// through UpdateFactory.ConvertToOtherSQL before it is returned. A new upgrade step belongs in
 /// this region as another property built the same way.
 /// </summary>
-public static class EIMS3_BUpdateTableSql
+public static partial class EIMS3_BUpdateTableSql
 {    
     #region VersionSQL
     /// <summary>

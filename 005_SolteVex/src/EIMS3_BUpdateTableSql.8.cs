@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Data.SQLite;
-using Shove._Convert;
+using static Shove._Convert;
 using Shove._IO;
 using Shove._Security;
 using SolteVex.Site.Business.Navigate.Update;

@@ -7,7 +7,7 @@ using System.Data;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Web.UI.WebControls;
-using SolteVex.Web.UI.WebControls.Enums;
+using static SolteVex.Web.UI.WebControls.Enums;
 using SolteVex.BgControls;
 using Shove;
 

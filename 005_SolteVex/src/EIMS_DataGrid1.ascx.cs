@@ -22,7 +22,7 @@ using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
 
-using Shove._Convert;
+using static Shove._Convert;
 
 using IService = SolteVex.Site.Service.Base.IService;
 using BindCommand = SolteVex.Ajax.Admin.DataListField.BindCommand;

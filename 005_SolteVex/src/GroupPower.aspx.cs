@@ -14,7 +14,7 @@ using SolteVex.Business;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Menu;
 using SolteVex.Site.Business.SiteBackGroundLogic;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.Rule;
 
 public partial class GroupPower : System.Web.UI.Page

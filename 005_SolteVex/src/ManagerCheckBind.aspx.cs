@@ -17,7 +17,7 @@ using SolteVex.Message.Client;
 
 using SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.Navigate.Menu;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.Rule;
 
 public partial class Admin_ManagerCheckBind : System.Web.UI.Page

@@ -17,7 +17,7 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Web.UI.WebControls;
 
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.Rule;
 using System.Text.RegularExpressions;
 

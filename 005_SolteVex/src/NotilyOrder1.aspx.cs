@@ -6,7 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Shove.Database;
-using Shove._Convert;
+using static Shove._Convert;
 using Shove._Web;
 using SolteVex.Site.Business;
 using Shove._Text;

@@ -11,7 +11,7 @@ using SolteVex.Site.Business.SiteBackGroundLogic;
 using Shove._Text;
 using Shove._Web;
 using Shove.SMS;
-using Shove._Convert;
+using static Shove._Convert;
 using Shove._Security;
 using SolteVex.Site.Service;
 

@@ -6,7 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.AdminRule;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 
 public partial class OpenWeixinPage : AdminBasePage
 {

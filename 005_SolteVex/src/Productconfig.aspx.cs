@@ -8,7 +8,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using System.Text;
 using SolteVex.Site.Service;
 using System.Web.UI;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Ajax.Admin;
 using Shove;
 using SolteVex.Site.Business;

@@ -21,7 +21,7 @@ using System.IO;
 using SolteVex.Site.Cache;
 
 using SolteVex.Site.Business.Navigate.Menu;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.Rule;
 using SolteVex.Site.Business.Navigate.Field;
 

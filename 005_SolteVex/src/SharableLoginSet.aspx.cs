@@ -7,7 +7,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Shove._Convert;
+using static Shove._Convert;
 using SolteVex.Site.Service;
 
 public class SharableLoginSet : System.Web.UI.Page

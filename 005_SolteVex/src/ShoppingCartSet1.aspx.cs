@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Shove.Database;
 using Shove;
-using Shove._Convert;
+using static Shove._Convert;
 using Shove._Security;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.SiteBackGroundLogic;

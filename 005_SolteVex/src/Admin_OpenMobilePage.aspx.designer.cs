@@ -1,0 +1,8 @@
+//------------------------------------------------------------------------------
+// Control fields of _OpenMobilePage (the page markup's server controls).
+//------------------------------------------------------------------------------
+
+public partial class _OpenMobilePage
+{
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl OpenMobile;
+}

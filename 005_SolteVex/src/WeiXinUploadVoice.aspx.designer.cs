@@ -1,0 +1,8 @@
+//------------------------------------------------------------------------------
+// Control fields of WeiXinUploadVoice (the page markup's server controls).
+//------------------------------------------------------------------------------
+
+public partial class WeiXinUploadVoice
+{
+    protected global::System.Web.UI.WebControls.FileUpload fileUploadVoice;
+}
