@@ -718,7 +718,7 @@ public class ComTransformData : System.Web.Services.WebService
                 }
 
                 string _msg = string.Empty;
-                if (!EIMS3_BPublicFunction.UnZip(zipImgPath, System.IO.Path.Combine(System.Web.HttpContext.Current.Request.MapPath("~/"), "Images\\Upload"), out _msg))
+                if (!EIMS3_BPublicFunction.UnZip(zipImgPath, System.IO.Path.Combine(System.Web.HttpContext.Current.Request.MapPath("~/"), "Images\\Upload"), ref _msg))
                     return -1005;
 
                 try

@@ -46,14 +46,14 @@ public class Admin_WebService_ComTransformDataDetail : System.Web.UI.Page
             string errorMsg = string.Empty;
 
             //验证md5 签名
-            if (!EIMS3_BPublicFunction.CheckSign(new List<object>() { navId, dataType, rowId, field }, sign, ref errorMsg))
+            if (!EIMS3_BPublicFunction.CheckSign(new List<object>() { navId, dataType, rowId, field }, sign, out errorMsg))
             {
                 Response.Write("MD5 签名错误！");
                 return;
             }
 
             // 解密 SES 字段
-            if (!EIMS3_BPublicFunction.DecryptSes(field, ref jiami, ref errorMsg))
+            if (!EIMS3_BPublicFunction.DecryptSes(field, out jiami, out errorMsg))
             {
                 Response.Write("SES 签名错误！");
                 return;
@@ -72,7 +72,7 @@ public class Admin_WebService_ComTransformDataDetail : System.Web.UI.Page
 
             Navigate nav = Navigate.Create(intNavId);
 
-            EIMS3_BPublicFunction.DecryptSes(field, ref jiami, ref errorMsg);
+            EIMS3_BPublicFunction.DecryptSes(field, out jiami, out errorMsg);
             string table = string.Empty;
             string executeSql = string.Empty;
             if (dataType.ToLower() == "t")
