@@ -4,8 +4,6 @@ using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
 using System.Data;
 
-namespace SolteVex.SiteDataManager
-{
     public partial class EIMS3_Update
     {
         /// <summary>
@@ -259,4 +257,3 @@ namespace SolteVex.SiteDataManager
             return true;
         }
     }
-}

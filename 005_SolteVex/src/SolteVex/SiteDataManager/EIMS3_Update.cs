@@ -3,8 +3,6 @@ using System.Data;
 using Shove;
 using SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business;
-namespace SolteVex.SiteDataManager
-{
     public partial class EIMS3_Update
     {
         #region==============================================================
@@ -812,4 +810,3 @@ namespace SolteVex.SiteDataManager
         #endregion==============================================================
 
     }
-}
