@@ -516,11 +516,12 @@ public static class EIMS3_BPublicFunction
     public static EIMS3_BEnum.TableType GetNavigateDatatype(string tableName)
     {
         DBFactory db = DBFactory.Create(false);
-        DataTable dt = null;
+        DataTable tables = null;
+        DataTable navigateTypes = null;
         try
         {
-            dt = db.Factory.Open("T_Navigates", new Shove.DatabaseFactory.Factory.FieldCollect("TypeTable", "ContentTable"),
-                "TypeTable='" + tableName.Replace("'", "''") + "' or ContentTable='" + tableName.Replace("'", "''") + "'", "", 1);
+            tables = db.Factory.Open("T_Tables", new Shove.DatabaseFactory.Factory.FieldCollect("Id", "Name"), "", "", 0, 0);
+            navigateTypes = db.Factory.Open("T_NavigateTypes", new Shove.DatabaseFactory.Factory.FieldCollect("TypeTable", "ContentTable"), "", "", 0, 0);
         }
         catch (Exception ex)
         {
@@ -529,12 +530,31 @@ public static class EIMS3_BPublicFunction
             return EIMS3_BEnum.TableType.非栏目表;
         }
         db.CloseFactory(false);
-        if (dt == null || dt.Rows.Count == 0)
+        if (tables == null || navigateTypes == null)
         {
             return EIMS3_BEnum.TableType.非栏目表;
         }
-        return string.Equals(dt.Rows[0]["TypeTable"].ToString(), tableName, StringComparison.OrdinalIgnoreCase)
-            ? EIMS3_BEnum.TableType.类别表 : EIMS3_BEnum.TableType.内容表;
+        string tableId = null;
+        foreach (DataRow row in tables.Rows)
+        {
+            if (string.Equals(row["Name"].ToString(), tableName, StringComparison.OrdinalIgnoreCase))
+            {
+                tableId = row["Id"].ToString();
+                break;
+            }
+        }
+        foreach (DataRow row in navigateTypes.Rows)
+        {
+            if (row["TypeTable"].ToString() == tableId)
+            {
+                return EIMS3_BEnum.TableType.类别表;
+            }
+            if (row["ContentTable"].ToString() == tableId)
+            {
+                return EIMS3_BEnum.TableType.内容表;
+            }
+        }
+        return EIMS3_BEnum.TableType.非栏目表;
     }
 
     /// <summary>

@@ -102,33 +102,29 @@ public partial class EIMS3_Update
     }
 
     /// <summary>
-    /// 为某一数据类型的全部栏目写入类别表（isType）或内容表的字段配置；已有配置的字段不再写入
+    /// 为某一栏目类型（T_NavigateTypes.Id）的全部栏目写入类别表（isType）或内容表的字段配置；已有配置的字段不再写入
     /// </summary>
-    public void write_tableconfig(bool isType, int dataTypeId, int columnId)
+    public void write_tableconfig(bool isType, int navigateTypeId, int columnId)
     {
         Shove.DatabaseFactory.Factory factory = new Shove.DatabaseFactory.FactoryManager().factory;
         try
         {
-            DataTable navigates = factory.Open("T_Navigates", new Shove.DatabaseFactory.Factory.FieldCollect("Id", "DataTypeId", "TypeTable", "ContentTable"), "", "", 0, 0);
-            if (navigates == null)
+            DataTable navigateTypes = factory.Open("T_NavigateTypes", new Shove.DatabaseFactory.Factory.FieldCollect("Id", "TypeTable", "ContentTable"), "Id=" + navigateTypeId, "", 0, 0);
+            if (navigateTypes == null || navigateTypes.Rows.Count == 0)
+            {
+                return;
+            }
+            long tableId = _Convert.StrToLong(navigateTypes.Rows[0][isType ? "TypeTable" : "ContentTable"].ToString(), -1);
+            DataTable navigates = factory.Open("T_Navigates", new Shove.DatabaseFactory.Factory.FieldCollect("Id"), "TypeId=" + navigateTypeId, "", 0, 0);
+            if (tableId < 1 || navigates == null)
             {
                 return;
             }
             string option = isType ? "type" : "content";
+            DataTable columns = factory.Open("T_TableColumns", new Shove.DatabaseFactory.Factory.FieldCollect("Id", "ColumnAliasName"), "TableId=" + tableId, "", 0, 0);
             foreach (DataRow navigate in navigates.Rows)
             {
-                if (_Convert.StrToInt(navigate["DataTypeId"].ToString(), -1) != dataTypeId)
-                {
-                    continue;
-                }
                 long navigateId = _Convert.StrToLong(navigate["Id"].ToString(), -1);
-                long tableId = GetTableId(factory, navigate[isType ? "TypeTable" : "ContentTable"].ToString());
-                if (tableId < 1)
-                {
-                    continue;
-                }
-
-                DataTable columns = factory.Open("T_TableColumns", new Shove.DatabaseFactory.Factory.FieldCollect("Id", "ColumnAliasName"), "TableId=" + tableId, "", 0, 0);
                 DataTable configs = factory.Open("T_ColumnsConfig", new Shove.DatabaseFactory.Factory.FieldCollect("ColumnId", "Option"), "NavigateId=" + navigateId, "", 0, 0);
                 foreach (DataRow column in columns.Rows)
                 {
@@ -181,21 +177,34 @@ public partial class EIMS3_Update
             result.Add(-1, "users");
             return result;
         }
-        DataTable navigates = factory.Open("T_Navigates", new Shove.DatabaseFactory.Factory.FieldCollect("Id", "TypeTable", "ContentTable"), "", "", 0, 0);
-        if (navigates == null)
+        long tableId = GetTableId(factory, tableName);
+        DataTable navigateTypes = factory.Open("T_NavigateTypes", new Shove.DatabaseFactory.Factory.FieldCollect("Id", "TypeTable", "ContentTable"), "", "", 0, 0);
+        DataTable navigates = factory.Open("T_Navigates", new Shove.DatabaseFactory.Factory.FieldCollect("Id", "TypeId"), "", "", 0, 0);
+        if (tableId < 1 || navigateTypes == null || navigates == null)
         {
             return result;
         }
-        foreach (DataRow row in navigates.Rows)
+        foreach (DataRow navigateType in navigateTypes.Rows)
         {
-            long id = _Convert.StrToLong(row["Id"].ToString(), -1);
-            if (string.Equals(row["TypeTable"].ToString(), tableName, StringComparison.OrdinalIgnoreCase))
+            string option = null;
+            if (_Convert.StrToLong(navigateType["TypeTable"].ToString(), -1) == tableId)
             {
-                result[id] = "type";
+                option = "type";
             }
-            else if (string.Equals(row["ContentTable"].ToString(), tableName, StringComparison.OrdinalIgnoreCase))
+            else if (_Convert.StrToLong(navigateType["ContentTable"].ToString(), -1) == tableId)
             {
-                result[id] = "content";
+                option = "content";
+            }
+            if (option == null)
+            {
+                continue;
+            }
+            foreach (DataRow navigate in navigates.Rows)
+            {
+                if (navigate["TypeId"].ToString() == navigateType["Id"].ToString())
+                {
+                    result[_Convert.StrToLong(navigate["Id"].ToString(), -1)] = option;
+                }
             }
         }
         return result;
