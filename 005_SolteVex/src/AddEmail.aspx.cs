@@ -11,7 +11,6 @@ using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
 using Shove.DatabaseFactory;
 using Shove;
-using SolteVex.Site.Business.Navigate.Commons;
 using SolteVex.Site.Business.Navigate.Others;
 using SolteVex.Site.Business;
 using SolteVex.Web.UI;

@@ -9,16 +9,13 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using Shove;
-using SolteVex.Site.Ajax.Admin;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Navigate.Mobile;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;
-using SolteVex.Admin.Controls.EIMS;
 
 /// <summary>
 /// Sets the WeChat menu options of an existing site column. Adding also updates a PC column, taken

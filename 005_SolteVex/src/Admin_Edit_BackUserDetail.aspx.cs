@@ -10,7 +10,6 @@ using Shove;
 using SolteVex.Business;
 using Shove._Web;
 using SolteVex.Web.UI.WebControls;
-using SolteVex.Site.Business.Host;
 using SolteVex.Site.Business;
 
 public partial class Admin_Edit_BackUserDetail : AdminBasePage

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 

@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI.HtmlControls;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Ad;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;

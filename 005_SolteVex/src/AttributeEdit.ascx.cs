@@ -11,7 +11,6 @@ using SolteVex.Site.Log;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Service.Base.Data;
 
 public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
 {

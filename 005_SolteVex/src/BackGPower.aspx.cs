@@ -12,18 +12,12 @@ using SolteVex.Site.Business;
 using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.Report;
-using SolteVex.Site.Ajax;
 
 using SolteVex.Ajax;
-using Shove.SQL;
 using System.Data;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Service.Base;
 
-using SytaRa.SolteVex_Info.Service.Interface;
-using SytaRa.SolteVex_Info.Service.Info;
-using SytaRa.SolteVex_Info.Service.Factory;
 
 public class BackGPower : AdminBasePage, System.Web.SessionState.IRequiresSessionState
 {

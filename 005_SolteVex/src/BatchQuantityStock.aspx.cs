@@ -7,11 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Shove._Web;
 using Shove;
-using Shove.Database;
-using SolteVex.Admin.Controls.EIMS;
-using SolteVex.Site.Ajax.Admin;
 using SolteVex.Site.Business;
-using SolteVex.Core.Business.Chart;
 
 /// <summary>
 /// Page_Load binds nothing, so fieldList and contentName show only what the markup declares, on

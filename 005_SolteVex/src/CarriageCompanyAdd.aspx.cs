@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Shove.Database;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business.SiteBackGroundLogic;

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business;
-using Shove.Database;
 
 
 public partial class Admin_BusinessManger_CarriageCostDetail : AdminBasePage

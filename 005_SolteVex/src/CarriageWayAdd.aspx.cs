@@ -5,7 +5,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Shove._Web;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 

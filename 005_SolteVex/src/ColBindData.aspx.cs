@@ -5,16 +5,12 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Shove;
-using Shove.Database;
 using Shove._Web;
-using SolteVex.Site.Ajax.Admin;
-using SolteVex.Site.Business.Client;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Public;
 using System.IO;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.Navigate.Mobile;
 using SolteVex.MessageClient;
 
 /// <summary>

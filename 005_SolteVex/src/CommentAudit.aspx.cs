@@ -10,7 +10,6 @@ using Shove;
 using Shove.DatabaseFactory;
 using Shove._Web;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Navigate.User;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.AdminRule;

@@ -1,5 +1,4 @@
 using SolteVex.Site.Business;
-using Shove.Database;
 using System;
 using System.Data;
 using System.Web;

@@ -9,9 +9,7 @@ using System.Xml;
 using Shove;
 using DataHelper;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Synchronization.File;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.WaterMark;
 
 using Navigation = SolteVex.Site.Business.Navigate.Public;
 using NService = SolteVex.Site.Business.Navigate.Public;

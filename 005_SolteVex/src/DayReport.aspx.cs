@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 
 using SolteVex.Site.Business;
 using Shove;
-using Shove.Database;
 
 public partial class Admin_BusinessManger_DayReport : AdminBasePage
 {

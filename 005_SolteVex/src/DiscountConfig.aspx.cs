@@ -6,14 +6,11 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Shove.Database;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.SiteBackGroundLogic;
-using SolteVex.Site.Business.Shove.Session;
-using SolteVex.Site.Model.SiteBankGroundLogic;
 using SolteVex.Site.Service;
 using static SolteVex.Site.Business.SitePublicEnum;
 

@@ -11,7 +11,6 @@ using Shove;
 using Shove._Web;
 using Shove._Security;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Convert;
 using Convert = Shove._Convert;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;

@@ -1,10 +1,7 @@
 using System;
 using static Shove._Convert;
-using Shove.Database;
-using SolteVex.Site.Business.Config;
 using Shove._IO;
 using SolteVex.Site.Business.Navigate.Update;
-using SolteVex.Site.Business.Navigate.Install;
 
 public static partial class EIMS3_BUpdateTableSql
 {

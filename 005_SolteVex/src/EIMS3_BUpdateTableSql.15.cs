@@ -1,8 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 using Shove;
-using Shove.Database;
-using SolteVex.Site.Business.Data;
 
 public static partial class EIMS3_BUpdateTableSql
 {                            

@@ -4,7 +4,6 @@ using System;
 
 using System.Web;
 
-using Shove.Database;
 
 using Shove;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Shove.Database;
 using SolteVex.Site.Business.Navigate.Update;
 
 public static partial class EIMS3_BUpdateTableSql

@@ -1,14 +1,9 @@
 using System;
 using System.Data.SQLite;
-using Shove.Database;
 using Shove;
 
-using SolteVex.MessageClient.Entities;
 using SolteVex.MessageClient;
-using MessageClient.Component;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Entity;
-using SolteVex.Site.Business.Log;
 using SolteVex.Site.Business.Navigate;
 
 public static partial class EIMS3_BUpdateTableSql

@@ -1,6 +1,6 @@
 using System;
 using System.Data.Common;
-using Sytaza.Database;
+using Shove.Database;
 using System.Data.SQLite;
 using SolteVex.Site.Business.Navigate.Update;
 

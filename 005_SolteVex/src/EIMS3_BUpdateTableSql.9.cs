@@ -1,9 +1,7 @@
 using System;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using SolteVex.Site.Business.DataAccess.Strategy;
 using SolteVex.Site.Business.Navigate;
-using SolteVex.Site.Business.V65;
 /// <summary>
 ///更新表SQl
 /// </summary>

@@ -1,8 +1,6 @@
 using System.Web;
 
-using Shove.Database;
 using Shove;
-using Shove.Security;
 using SolteVex.Web.UI.WebControls;
 using SolteVex.Site.Business;
 

@@ -1,4 +1,3 @@
-using Shove.Data1;
 using SolteVex.Site.Business.Navigate.Update;
 
 public static partial class EIMS3_BUpdateTableSql

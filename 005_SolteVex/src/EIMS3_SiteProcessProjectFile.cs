@@ -1,5 +1,4 @@
 using System;
-using Shove.Cryptography;
 using System.IO;
 using System.Web;
 using System.Xml;

@@ -12,8 +12,6 @@ using SolteVex.Site;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Update;
-using Shove.IO;
-using Shove.Data;
 using Shove;
 
 public partial class EIMS3_Update

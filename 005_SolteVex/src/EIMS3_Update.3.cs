@@ -1,27 +1,17 @@
 using System;
 using System.IO;
 using System.Data;
-using SolteVex.Site.Service.DataStruct;
 using SolteVex.Site.Service.User;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.Configuration;
 using System.Threading;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Update;
-using SolteVex.Site.Business.Navigate.Form;
 using SolteVex.Site.Business;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using SolteVex.Site.Log;
 using System.Data.OleDb;
-using SolteVex.Site.Communication.SendMobile;
 using Shove;
-using Shove.Cryptography;
-using Shove.IO;
-using precompiledExamples.SiteDataManager.Controls;
-using precompiledExamples.SiteDataManager;
-using Shove.Database;
-using Shove.SQLConvertor;
 
 /// <summary>
 /// 升级工具除数据升级部分

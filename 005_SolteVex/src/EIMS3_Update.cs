@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using Shove.Database;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.SiteBackGroundLogic;
-using SolteVex.Site.Business.Xml;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Update;
 using System.IO;
@@ -12,8 +10,6 @@ using SolteVex.Web.UI.WebControls;
 using Shove._Web;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Log;
-using SolteVex.Site.Business.SiteView;
-using SolteVex.Site.Business.Template.Visit;
 using SolteVex.Site.Service.Base;
 
 

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business.SiteBackGroundLogic;
 /// <summary>
 /// Summary description for EIMS_C_BCreateIndex

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Xml;
 using SolteVex.Site.Business;
 using Shove;
-using SolteVex.Ajax.Services;
 using SolteVex.Ajax.Admin;
 
 public partial class EIMS_MultiImage : System.Web.UI.UserControl, IUserControl

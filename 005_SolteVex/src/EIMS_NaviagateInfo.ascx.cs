@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
 using Shove;
-using Shove.Database;
 
 using SolteVex.Site.Business;
 

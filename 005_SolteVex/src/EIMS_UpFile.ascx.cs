@@ -11,11 +11,8 @@ using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
 using Shove;
 using System.IO;
-using Shove.IO;
 using System.Drawing.Imaging;
 using System.Data.SqlClient;
-using SolteVex.ShoveWebUI;
-using Shove.Web.UI;
 using System.Xml;
 
 

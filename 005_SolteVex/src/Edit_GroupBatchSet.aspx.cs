@@ -9,11 +9,8 @@ using Shove;
 using SolteVex.Site;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.AdminRule;
-using SolteVex.Site.Business.Navigate.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service.ConfigManager;
-using SolteVex.Site.Service.ConfigManager.Enum;
 using SolteVex.Web.UI.WebControls;
 
 public partial class Admin_Edit_GroupBatchSet : AdminBasePage

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.Security;
 using Shove;
-using Shove.Database;
 using Shove._Web;
 using SolteVex.Ajax;
 using Shove.DatabaseFactory;

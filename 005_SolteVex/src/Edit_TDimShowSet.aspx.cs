@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Shove;
 using System.IO;
-using Shove.Database;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;

@@ -9,9 +9,6 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.Navigate.Public.User;
-using SolteVex.Site.Business.Navigate.Site.User;
-using SolteVex.Site.Business.Navigate.Template;
 using SolteVex.Site.Service;
 using SolteVex.Web.UI.WebControls;
 

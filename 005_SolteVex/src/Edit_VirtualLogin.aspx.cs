@@ -6,21 +6,10 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using SolteVex.Site.Business.SiteFrontBaseLogic;
-using SolteVex.Site.Business.Host;
-using SolteVex.Site.Business.Navigate.Base.WebControls.Content;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Navigate.Base.Decorator;
-using SolteVex.Site.Business.Navigate.Base.DataContainer;
-using SolteVex.Site.Business.Navigate.Base.Decorator.ContentDataContainer;
-using SolteVex.Site.Business.Navigate.Base.WebControls;
-using SolteVex.Site.Business.Navigate.Context;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.Navigate.Public.DataContainer;
-using SolteVex.Site.Business.Navigate.Public.Decorator;
-using SolteVex.Site.Business.Navigate.Public.WebControls;
-using SolteVex.Site.Business.Navigate.Public.WebControls.Content;
 
 public partial class Edit_VirtualLogin : AdminBasePage
 {

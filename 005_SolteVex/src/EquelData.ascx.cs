@@ -8,10 +8,8 @@ using System.Web.UI.HtmlControls;
 
 using Shove;
 
-using SolteVex.Site.Business.Synchronization.File;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.WaterMark;
 
 using Navigation = SolteVex.Site.Business.Navigate.Public;
 using NService = SolteVex.Site.Business.Navigate.Public;

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
-using Shove.Database;
 using Shove;
 
 public partial class ExpenditureReport1 : AdminBasePage

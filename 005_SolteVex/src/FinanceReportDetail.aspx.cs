@@ -10,7 +10,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business;
-using Shove.Database;
 using SolteVex.Site.Service.Base;
 
 public partial class Admin_BusinessManger_FinanceReportDetail : AdminBasePage

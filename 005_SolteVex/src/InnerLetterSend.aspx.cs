@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
-using Shove.Database;
 using Shove;
 
 public partial class InnerLetterSend1 : AdminBasePage

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Shove;
-using Shove.Web.ashx;
 using SolteVex.Site.Business;
 /// <summary>
 /// 单行文本

@@ -7,18 +7,14 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Shove;
-using Shove.Database;
 using SolteVex.Business;
 using Shove.DatabaseFactory;
 using SolteVex.Web.UI.WebControls;
 
 using SolteVex.Site.Business;
-using SolteVex.Message.Client;
 
 using SolteVex.Site.Business.SiteBackGroundLogic;
-using SolteVex.Site.Business.Navigate.Menu;
 using static SolteVex.Site.Business.SitePublicEnum;
-using SolteVex.Site.Business.Navigate.Rule;
 
 public partial class Admin_ManagerCheckBind : System.Web.UI.Page
 {

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Shove;
-using Shove.Database;
 using SolteVex.Business;
 using Shove.DatabaseFactory;
 
@@ -18,7 +17,6 @@ using SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Web.UI.WebControls;
 
 using static SolteVex.Site.Business.SitePublicEnum;
-using SolteVex.Site.Business.Navigate.Rule;
 using System.Text.RegularExpressions;
 
 public partial class SubManagers_ManagerInfo : AdminBasePage

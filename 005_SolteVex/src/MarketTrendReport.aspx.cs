@@ -5,9 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Shove.Database;
 using static Shove._Convert;
-using Shove._Math;
 using Shove._Security;
 using SolteVex.Site.Business;
 

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Shove;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Navigate.User;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Base;

@@ -7,9 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business;
-using Shove.Database;
 using SolteVex.Site.Business.SiteBackGroundLogic;
-using SolteVex.Site.Service.ExceptionExtend;
 using Shove;
 
 public partial class Admin_BusinessManger_PayWayList : AdminBasePage

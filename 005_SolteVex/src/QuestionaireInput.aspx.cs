@@ -12,7 +12,6 @@ using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using Shove._Excel;
-using SolteVex.Site.Business.LogicManager;
 using Shove._Web;
 using System.Text.RegularExpressions;
 

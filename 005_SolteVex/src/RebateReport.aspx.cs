@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using SolteVex.Site.Business;
-using Shove.Database;
 
 public partial class Admin_Business_RebateReport : System.Web.UI.Page
 {

@@ -11,7 +11,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.SessionState;
 using System.Xml;
 using Shove;
-using Shove.Web.ashx;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.IO;
 using Shove;
-using Shove.Database;
 using System.Data.SqlClient;
 using SolteVex.Site.Business;
 using DataHelper;

@@ -5,11 +5,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using SolteVex.Site.Business.Navigate.Field;
-using SolteVex.Site.Business.Navigate.Node;
 using SolteVex.Site.Business;
 using Shove;
-using SolteVex.Site.Service.LocalizationModel;
-using SolteVex.Site.Service.VisitModel;
 using SolteVex.Site.Service.Base;
 using SolteVex.Web.UI.WebControls;
 

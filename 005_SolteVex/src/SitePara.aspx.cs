@@ -8,13 +8,10 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 
 
 using SolteVex.Site.Business.SiteBackGroundLogic;
-using SolteVex.Site.Business.Navigate.Menu;
-using SolteVex.Site.Business.Navigate.Rule;
 using SolteVex.Site.Business;
 public partial class Admin_SubManagers_SiteParasSet : AdminBasePage
 {

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using Sytaza;
+using Shove;
 
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.AdminRule;
@@ -142,7 +142,7 @@ public class MenuNav : System.Web.UI.UserControl
     private void ChangeMenuColor()
     {
         // PC is passed as the fallback when dataType is absent or not a number.
-        SitePublicEnum.DeviceDataType dataType = (SitePublicEnum.DeviceDataType)Sytaza._Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC);
+        SitePublicEnum.DeviceDataType dataType = (SitePublicEnum.DeviceDataType)Shove._Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC);
 
         // Lowercased so the default.aspx test ignores the casing of the request path.
         string url = Request.Url.AbsolutePath.ToLower();
@@ -176,7 +176,7 @@ public class MenuNav : System.Web.UI.UserControl
         {
             return;
         }
-        SitePublicEnum.Model currentType = (SitePublicEnum.Model)Sytaza._Convert.StrToInt(HttpContext.Current.Request["option"], -1);
+        SitePublicEnum.Model currentType = (SitePublicEnum.Model)Shove._Convert.StrToInt(HttpContext.Current.Request["option"], -1);
         //内容管理
         if (currentType == SitePublicEnum.Model.Cms || currentType == SitePublicEnum.Model.CommonTemplate || currentType == SitePublicEnum.Model.DesignTemplate || currentType == SitePublicEnum.Model.NewCms)
         {

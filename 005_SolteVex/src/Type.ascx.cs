@@ -7,26 +7,12 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Shove;
-using Shove.Database;
 
 using System.Xml;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.AdminRule;
-using SolteVex.Site.Business.Navigate.Column;
-using SolteVex.Site.Business.Navigate.News;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.Navigate.SpecialIssue;
-using SolteVex.Site.Business.Navigate.LocalEincy;
-using SolteVex.Site.Business.Navigate.Notice;
-using SolteVex.Site.Business.Navigate.Message;
-using SolteVex.Site.Business.Navigate.Study;
-using SolteVex.Site.Business.Navigate.LifeWork;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.Navigate.Emergency;
-using SolteVex.Site.Business.Navigate.PutOnRecord;
-using SolteVex.Site.Business.Navigate.Consultation;
-using SolteVex.Site.Business.Navigate.PropertySet;
-using SolteVex.Site.Business.Navigate.GovForm;
 
 using DataHelper;
 

@@ -7,7 +7,6 @@ using SolteVex.Web.UI.WebControls;
 using System.Web.UI.WebControls;
 using System.Data;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 

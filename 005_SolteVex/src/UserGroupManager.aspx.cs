@@ -7,15 +7,12 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Shove;
-using Shove.Database;
 using Shove.DatabaseFactory;
 
 using SolteVex.Business;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Navigate.Menu;
 using SolteVex.Site.Business.SiteBackGroundLogic;
 using static SolteVex.Site.Business.SitePublicEnum;
-using SolteVex.Site.Business.Navigate.Rule;
 using SolteVex.Site.Business.Navigate.Field;
 
 public partial class Admin_SubManagers_UserGroupManager : System.Web.UI.Page

@@ -6,7 +6,6 @@ using SolteVex.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using System.Web.UI.WebControls;
-using Shove.Database;
 using Shove;
 
 public partial class Admin_BusinessManger_UserJyRecord : AdminBasePage

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using SolteVex.Site.Business.Navigate.Node;
 using SolteVex.Site.Business;
 public partial class Managers_UserPower : AdminBasePage
 {

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using Sytaza;
+using Shove;
 
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Public;

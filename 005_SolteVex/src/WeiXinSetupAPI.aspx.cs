@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Shove._Utility;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.API;
 using SolteVex.Site.Cache;
@@ -15,7 +14,6 @@ using SolteVex.Site.Service;
 using SolteVex.Web.UI.WebControls;
 using Shove._Security;
 using System.Text;
-using SolteVex.Site.Business.Navigate.Admin;
 using SolteVex.Site.Business.Navigate.AdminRule;
 
 

@@ -1,5 +1,4 @@
 using System;
-using Shove.Database;
 using SolteVex.Site.Business.WeiXin;
 using Shove;
 

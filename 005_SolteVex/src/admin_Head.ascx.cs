@@ -10,7 +10,6 @@ using System.Web.UI;
 using System.Web;
 using System.Web.Profile;
 using System.Web.Security;
-using SolteVex.Site.Business.Models.Base;
 using Shove.DatabaseFactory;
 
 public partial class Head : System.Web.UI.UserControl

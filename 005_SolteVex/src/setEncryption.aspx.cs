@@ -10,7 +10,6 @@ using SolteVex.Site.Business;
 using System.Data.SqlClient;
 using SolteVex.Site.Business.Navigate;
 using Shove.DatabaseFactory;
-using SolteVex.Web.UI.WebControls.WebPaging;
 
 /// <summary>
 /// Edits the setEncryption value of one product. "nId" is required and "Id" names the product.

@@ -21,7 +21,7 @@ public partial class CheckServer : System.Web.UI.Page
     {
         if (!IsPostBack)
         {
-            if(Sytaza._Convert.StrToBool(this.Page.Request["utf8"], false))
+            if(Shove._Convert.StrToBool(this.Page.Request["utf8"], false))
             {
                 this.ConvertUtf8();
                 return;
@@ -403,11 +403,11 @@ public partial class CheckServer : System.Web.UI.Page
         if (SolteVex.Site.Business.SitePublicValue.DataProvider != "sqlite")
             return;
 
-        Sytaza.DatabaseFactory.Factory factory = new Sytaza.DatabaseFactory.FactoryManager().factory;
+        Shove.DatabaseFactory.Factory factory = new Shove.DatabaseFactory.FactoryManager().factory;
         DataTable dt = null;
         try
         {
-            dt = factory.Open("T_News", new  Sytaza.DatabaseFactory.Factory.FieldCollect("Id","Content","M_Content"), "", "", 0, 0);
+            dt = factory.Open("T_News", new  Shove.DatabaseFactory.Factory.FieldCollect("Id","Content","M_Content"), "", "", 0, 0);
             foreach(DataRow dr in dt.Rows)
             {
                 string content = Encoding.UTF8.GetString(Encoding.Convert(
@@ -420,12 +420,12 @@ public partial class CheckServer : System.Web.UI.Page
 			        Encoding.GetEncoding("gb2312").GetBytes(dr["M_Content"].ToString()))).Replace("?" , "&nbsp; ");
 
                 factory.Update("T_News"
-                    , new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[]{"Content", "M_Content"})
-                    , new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[]{content, mContent})
+                    , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Content", "M_Content"})
+                    , new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{content, mContent})
                     ,"Id=" + dr["Id"].ToString());
             }
 
-            dt = factory.Open("T_NewsTypes", new  Sytaza.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
+            dt = factory.Open("T_NewsTypes", new  Shove.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
             foreach(DataRow dr in dt.Rows)
             {
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
@@ -438,13 +438,13 @@ public partial class CheckServer : System.Web.UI.Page
                     Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
 
                 factory.Update("T_NewsTypes"
-                    , new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
-                    , new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
+                    , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
+                    , new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
                     ,"Id=" + dr["Id"].ToString());
             }
 
 
-            dt = factory.Open("T_Products", new  Sytaza.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
+            dt = factory.Open("T_Products", new  Shove.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
             foreach(DataRow dr in dt.Rows)
             {
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
@@ -457,12 +457,12 @@ public partial class CheckServer : System.Web.UI.Page
                     Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
 
                 factory.Update("T_Products"
-                    , new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
-                    , new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
+                    , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
+                    , new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
                     ,"Id=" + dr["Id"].ToString());
             }
 
-            dt = factory.Open("T_ProductTypes", new  Sytaza.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
+            dt = factory.Open("T_ProductTypes", new  Shove.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
             foreach(DataRow dr in dt.Rows)
             {
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
@@ -475,12 +475,12 @@ public partial class CheckServer : System.Web.UI.Page
                     Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
 
                 factory.Update("T_ProductTypes"
-                    , new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
-                    , new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
+                    , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
+                    , new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
                     ,"Id=" + dr["Id"].ToString());
             }
 
-            dt = factory.Open("T_JobTypes", new  Sytaza.DatabaseFactory.Factory.FieldCollect("Id","Introduce"), "", "", 0, 0);
+            dt = factory.Open("T_JobTypes", new  Shove.DatabaseFactory.Factory.FieldCollect("Id","Introduce"), "", "", 0, 0);
             foreach(DataRow dr in dt.Rows)
             {
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
@@ -489,12 +489,12 @@ public partial class CheckServer : System.Web.UI.Page
                     Encoding.GetEncoding("gb2312").GetBytes(dr["Introduce"].ToString()))).Replace("?" , "&nbsp; ");
 
                 factory.Update("T_JobTypes"
-                    , new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce"})
-                    , new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce})
+                    , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce"})
+                    , new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce})
                     ,"Id=" + dr["Id"].ToString());
             }
 
-            dt = factory.Open("T_Jobs", new  Sytaza.DatabaseFactory.Factory.FieldCollect("Id","Description"), "", "", 0, 0);
+            dt = factory.Open("T_Jobs", new  Shove.DatabaseFactory.Factory.FieldCollect("Id","Description"), "", "", 0, 0);
             foreach(DataRow dr in dt.Rows)
             {
                 string content = Encoding.UTF8.GetString(Encoding.Convert(
@@ -503,13 +503,13 @@ public partial class CheckServer : System.Web.UI.Page
 			        Encoding.GetEncoding("gb2312").GetBytes(dr["Description"].ToString()))).Replace("?" , "&nbsp; ");
 
                 factory.Update("T_Jobs"
-                    , new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[]{"Description"})
-                    , new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[]{content})
+                    , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Description"})
+                    , new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{content})
                     ,"Id=" + dr["Id"].ToString());
             }
 
 
-            dt = factory.Open("T_JobTypes", new  Sytaza.DatabaseFactory.Factory.FieldCollect("Id","Introduce"), "", "", 0, 0);
+            dt = factory.Open("T_JobTypes", new  Shove.DatabaseFactory.Factory.FieldCollect("Id","Introduce"), "", "", 0, 0);
             foreach(DataRow dr in dt.Rows)
             {
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
@@ -518,13 +518,13 @@ public partial class CheckServer : System.Web.UI.Page
                     Encoding.GetEncoding("gb2312").GetBytes(dr["Introduce"].ToString()))).Replace("?" , "&nbsp; ");
 
                 factory.Update("T_JobTypes"
-                    , new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce"})
-                    , new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce})
+                    , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce"})
+                    , new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce})
                     ,"Id=" + dr["Id"].ToString());
             }
 
 
-            dt = factory.Open("T_Files", new  Sytaza.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
+            dt = factory.Open("T_Files", new  Shove.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
             foreach(DataRow dr in dt.Rows)
             {
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
@@ -537,12 +537,12 @@ public partial class CheckServer : System.Web.UI.Page
                     Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
 
                 factory.Update("T_Files"
-                    , new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
-                    , new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
+                    , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
+                    , new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
                     ,"Id=" + dr["Id"].ToString());
             }
 
-            dt = factory.Open("T_FileTypes", new  Sytaza.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
+            dt = factory.Open("T_FileTypes", new  Shove.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
             foreach(DataRow dr in dt.Rows)
             {
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
@@ -555,12 +555,12 @@ public partial class CheckServer : System.Web.UI.Page
                     Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
 
                 factory.Update("T_FileTypes"
-                    , new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
-                    , new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
+                    , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
+                    , new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
                     ,"Id=" + dr["Id"].ToString());
             }
 
-            dt = factory.Open("T_LinkTypes", new  Sytaza.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
+            dt = factory.Open("T_LinkTypes", new  Shove.DatabaseFactory.Factory.FieldCollect("Id","Introduce","M_Introduce"), "", "", 0, 0);
             foreach(DataRow dr in dt.Rows)
             {
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
@@ -573,8 +573,8 @@ public partial class CheckServer : System.Web.UI.Page
                     Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
 
                 factory.Update("T_LinkTypes"
-                    , new Sytaza.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
-                    , new Sytaza.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
+                    , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
+                    , new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{introduce, mIntroduce})
                     ,"Id=" + dr["Id"].ToString());
             }
 

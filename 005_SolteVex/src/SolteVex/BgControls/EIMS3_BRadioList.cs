@@ -3,7 +3,6 @@ using System.Xml;
 using System.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using Shove;
-using Shove.Database;
 using System.ComponentModel;
 
 

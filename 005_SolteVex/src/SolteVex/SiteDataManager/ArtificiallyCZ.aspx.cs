@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Shove;
-using Shove.Database;
 using System.Data.SqlClient;
-using Shove.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Shove._Web;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.BackManagement;
 using SolteVex.Site.Business.SiteBackGroundLogic;
 namespace SolteVex.SiteDataManager
 {

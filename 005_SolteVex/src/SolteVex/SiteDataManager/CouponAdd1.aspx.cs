@@ -1,6 +1,5 @@
 using System;
 using Shove;
-using Shove.Database;
 using System.Data;
 using System.Data.SqlClient;
 using Shove._Web;
@@ -9,13 +8,10 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using SolteVex.Web.UI.WebControls;
-using SolteVex.Services.Web.UI.WebControls;
-using SolteVex.Services.Web.UI.WebControls.Enumerations;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.SiteBackGroundLogic;
-using SolteVex.Site.Business.BackManagement;
 namespace SolteVex.SiteDataManager
 {
 public partial class CouponAdd1 : AdminBasePage

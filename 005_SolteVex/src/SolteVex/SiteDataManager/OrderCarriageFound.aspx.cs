@@ -1,14 +1,11 @@
 using System;
 using Shove;
-using Shove.Database;
 using System.Data.SqlClient;
-using Shove.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Shove._Web;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.BackManagement;
 using SolteVex.Site.Business.SiteBackGroundLogic;
 namespace SolteVex.SiteDataManager
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Shove;
-using Shove.Database;
 using System.Data.SqlClient;
 using Shove._Web;
 using SolteVex;
@@ -10,13 +9,10 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using SolteVex.Web.UI.WebControls;
-using SolteVex.Services.Web.UI.WebControls;
-using SolteVex.Services.Web.UI.WebControls.Enumerations;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.SiteBackGroundLogic;
-using SolteVex.Site.Business.BackManagement;
 using SolteVex.Site.Business.Navigate.Base;
 namespace SolteVex.SiteDataManager
 {

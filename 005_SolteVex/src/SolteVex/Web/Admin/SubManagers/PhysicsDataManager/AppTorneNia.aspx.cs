@@ -13,7 +13,6 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
     using Shove;
     using SolteVex.Site.Business;
     using SolteVex.Site.Business.Navigate.Public;
-    using SolteVex.Service;
     
     public class AppTorneNiaEmbedPage : System.Web.UI.Page
     {

@@ -9,7 +9,6 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
     using System.Web.UI.WebControls.WebParts;
     using System.Web.UI.HtmlControls;
     using SolteVex.Site.Service.Base;
-    using SolteVex.Site.Business.Navigate.Statistics;
     using SolteVex.Site.Business.Navigate.Public;
     using SolteVex.Site.Business.Navigate.AdminRule;
     

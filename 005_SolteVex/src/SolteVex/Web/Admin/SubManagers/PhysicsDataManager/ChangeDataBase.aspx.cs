@@ -16,7 +16,6 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
     using SolteVex.Site.Service.Base;
     using SolteVex.Site.Business;
     using MySql.Data.MySqlClient;
-    using Shove.DatabaseFactory.Convert;
     
     public class ChangeDataBase : AdminBasePage
     {

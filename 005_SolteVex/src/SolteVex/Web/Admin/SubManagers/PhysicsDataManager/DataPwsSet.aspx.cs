@@ -16,7 +16,6 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
     using Shove.DatabaseFactory;
     using System.Data.SqlClient;
     using SolteVex.Site.Business.Navigate.AdminRule;
-    using SolteVex.Service;
     using SolteVex.Business;
     using SolteVex.MessageClient;
 
