@@ -1,5 +1,6 @@
 using System;
 using Shove;
+using DatabaseFactory = Shove.DatabaseFactory;
 using Shove._Web;
 using System.Web;
 

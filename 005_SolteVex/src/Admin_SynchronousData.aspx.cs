@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using Shove;
+using DatabaseFactory = Shove.DatabaseFactory;
 using System.Web.UI;
 using System.Data;
 using SolteVex.Site.Business.Navigate.Public;

@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Shove;
+using DatabaseFactory = Shove.DatabaseFactory;
 
 using SolteVex.Site.Business;
 using static SolteVex.Site.Business.SitePublicEnum;
