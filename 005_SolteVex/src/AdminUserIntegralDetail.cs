@@ -6,7 +6,7 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
 using Shove;
 
-public partial class AdminUserIntegralDetail : SolteVex.Site.Business.AdminBasePage
+public partial class AdminUserIntegralDetail : AdminBasePage
 {
     protected HtmlForm form1;
 

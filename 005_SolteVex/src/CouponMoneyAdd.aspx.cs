@@ -5,7 +5,7 @@ using System.Web.UI.HtmlControls;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 
-public partial class Admin_Business_CouponMoneyAdd : SolteVex.Site.Business.AdminBasePage
+public partial class Admin_Business_CouponMoneyAdd : AdminBasePage
 {
     protected HtmlForm form1;
 
