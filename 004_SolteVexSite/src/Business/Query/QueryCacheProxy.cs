@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using SolteVex.Site.Service.Base;
+using IService = SolteVex.Site.Service.Base.IService;
 using SolteVex.Site.Business.Query;
 using System.Reflection;
 using Shove;
@@ -16,6 +17,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using System.Text.RegularExpressions;
 using SolteVex.Site.Business.Navigate.Public;
+using File = System.IO.File;
 
 
 namespace SolteVex.Site.Business.Query
