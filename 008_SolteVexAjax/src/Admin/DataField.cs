@@ -11,6 +11,7 @@ using static SolteVex.Site.Business.SitePublicValue;
 using SolteVex.Site.Business.WeiXin;
 using SolteVex.Site.Service.Base;
 
+using IService = SolteVex.Site.Service.Base.IService;
 namespace SolteVex.Ajax.Admin
 {
     /// <summary>
@@ -1086,7 +1087,7 @@ namespace SolteVex.Ajax.Admin
 
 				// Group data for the move-to dropdown is fetched on every call. If it comes back
 				// null, the slot keeps its default empty fields.
-				List<WXUserGroup> Usergroups = WXUserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, ref Buffer);
+				List<WXUserGroup> Usergroups = WXUserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, out Buffer);
 				if (Usergroups != null)
 				{
 					List<IService> Buffer2 = new List<IService>();
@@ -1225,7 +1226,7 @@ namespace SolteVex.Ajax.Admin
 
 				// Same lookup as the row dropdown, but the first entry reads "移动组" and the handler
 				// gets 2 instead of 1.
-				List<WXUserGroup> Usergroups = WXUserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, ref Buffer);
+				List<WXUserGroup> Usergroups = WXUserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, out Buffer);
 				if (Usergroups != null)
 				{
 					List<IService> Buffer2 = new List<IService>();
