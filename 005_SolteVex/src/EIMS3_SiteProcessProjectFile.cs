@@ -92,7 +92,7 @@ public class EIMS3_SiteProcessProjectFile
                 if (_Xe.GetAttribute("path").Trim() == path)
                     _Xe.SetAttribute("path", path.Replace(oldname, newname));
                 else if (_Xe.GetAttribute("path").Trim().StartsWith(path))
-                    _Xe.SetAttribute("path", _Xe.GetAttribute("path").Replace(path, path.Replace(oldname, newname)));
+                    _Xe.SetAttribute("path", path.Replace(oldname, newname) + _Xe.GetAttribute("path").Trim().Substring(path.Length));
             }
         }
         else
