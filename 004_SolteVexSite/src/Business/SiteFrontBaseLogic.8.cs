@@ -4,9 +4,9 @@ using System.Security.Cryptography;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.Security;
-using Shove.Database;
-using Shove.Cache;
 using Shove;
+using Shove.DatabaseFactory;
+using DatabaseFactory = Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Log;
 

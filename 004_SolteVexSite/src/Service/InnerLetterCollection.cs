@@ -6,9 +6,8 @@ using System.Xml.Linq;
 
 using Shove;
 using Shove._Web;
-using Shove.Database;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Service;
