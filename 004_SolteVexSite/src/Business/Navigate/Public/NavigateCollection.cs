@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.IO;
 using Shove;
-using Shove.Database;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Query;
 using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
@@ -42,7 +41,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             // is kept.
             if (!base.OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.系统数据连接异常);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
             }
             FieldCollect fc = new FieldCollect(new string[] {  
@@ -101,7 +100,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             if (t.ID < 1)
             {
                 CloseFactory(true);
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.系统数据连接异常);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
             }
             if (!t.SaveDeviceData(out erMsg))
@@ -222,7 +221,7 @@ namespace SolteVex.Site.Business.Navigate.Public
 
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.系统数据连接异常);
+                erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
             try
