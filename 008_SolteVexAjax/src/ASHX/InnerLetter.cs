@@ -7,10 +7,8 @@ using System.IO;
 
 using System.Xml.Xsl;
 using Shove;
-using Shove._Convert;
 using Shove._Web;
 using Shove._IO;
-using Shove._Design;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
@@ -52,7 +50,7 @@ namespace SolteVex.Ajax.ASHX
                     return;
                 }
             }
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (!user.IsLogin)     //用户没有登陆
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -80,7 +78,7 @@ namespace SolteVex.Ajax.ASHX
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(120003)));
                 return;
             }
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (!user.IsLogin)     //用户没有登陆
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
@@ -108,7 +106,7 @@ namespace SolteVex.Ajax.ASHX
         public void UserSendLetter()
         {
             string strErr = string.Empty;
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (!user.IsLogin)     //用户没有登陆
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(10011)));
