@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using System.IO;
 using System.Runtime.Serialization.Json;
 using Shove;
-using Shove.Database;
 using System.Web.Security;
 using System.Web.SessionState;
 using System.Web.Profile;

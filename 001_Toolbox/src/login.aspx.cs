@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Runtime.Serialization.Json;
 using Shove;
-using Shove.Database;
 using System.Data;
 using SolteVex.Business;
 using SolteVex.MessageClient;

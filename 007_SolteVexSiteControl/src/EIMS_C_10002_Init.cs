@@ -12,7 +12,6 @@ namespace SolteVex.Site.Control
     using SolteVex.Web.UI.WebControls;
 
     using Shove;
-    using Shove.Database;
 
     /// <summary>
     /// Form control. It writes the page id and template style into a script variable. When member

@@ -7,7 +7,6 @@ using SolteVex.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI;
-using SolteVex.Site.Business.Advertisement;
 using SolteVex.Site.Business.Navigate.Base;
 using Shove._Web;
 using SolteVex.Site.Business.Navigate.Public;

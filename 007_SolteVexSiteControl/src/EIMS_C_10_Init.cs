@@ -5,11 +5,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using DataHelper;
 using Shove;
-using Shove.Database;
-using SolteVex.Site.Business.Exception;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.VC.Service;
 using SolteVex.Site.Service;
 using SolteVex.Web.UI.WebControls;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Navigate.Config;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Web.UI.WebControls;

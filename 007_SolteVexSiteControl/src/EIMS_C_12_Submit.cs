@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Collections.Generic;
 using System.Collections;
-using Shove.Database;
 using Shove._Web;
 using SolteVex.Site.Business;
 

@@ -5,16 +5,13 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using Shove.Database;
 using Shove._Web;
 using System.Data.SqlClient;
 using System.Collections;
 
 using Shove;
 using SolteVex.Web.UI.WebControls;
-using SolteVex.Site.Business.Sys;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.File;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Others;

@@ -1,8 +1,6 @@
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Shove;
-using Shove.Database;
-using SolteVex.Site.Business.Exception;
 using SolteVex.Site.Service;
 using SolteVex.Web.UI.WebControls;
 

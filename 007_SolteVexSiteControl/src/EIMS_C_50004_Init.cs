@@ -8,7 +8,6 @@ namespace SolteVex.Site.Control
     using SolteVex.Site.Business;
 
     using Shove;
-    using Shove.Database;
 
     public class EIMS_C_50004_Init : IControlRun
     {

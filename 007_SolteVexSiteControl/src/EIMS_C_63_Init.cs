@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using Shove.Database;
 using Shove._Web;
 using System.Data.SqlClient;
 using System.Collections;
@@ -13,7 +12,6 @@ using System.Collections;
 using Shove;
 using SolteVex.Web.UI.WebControls;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.Sys;
 using SolteVex.Site.Business.Navigate.Others;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business;

@@ -1,7 +1,6 @@
 namespace SolteVex.Site.Control
 {
     using Shove;
-    using Shove.Database;
     using SolteVex.Site.Business;
     using SolteVex.Site.Service;
     using System.Web.UI;

@@ -24,7 +24,7 @@ namespace Shove._IO
                 lock (locker)
                 {
                     Directory.CreateDirectory(dir);
-                    File.AppendAllText(Path.Combine(dir, DateTime.Now.ToString("yyyy-MM-dd") + ".log"),
+                    System.IO.File.AppendAllText(Path.Combine(dir, DateTime.Now.ToString("yyyy-MM-dd") + ".log"),
                         DateTime.Now.ToString("HH:mm:ss.fff") + "\t" + message + Environment.NewLine, Encoding.UTF8);
                 }
             }

@@ -1,9 +1,8 @@
 using System;
 using System.Data;
 using System.Text;
-using Shove._IO.File;
+using static Shove._IO.File;
 using Shove._Security;
-using Shove._Utility;
 using Shove._Web;
 using System.Web;
 using System.Net;
@@ -14,7 +13,6 @@ using System.Threading;
 using SolteVex.Site.Business;
 using SolteVex.MessageClient;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.MSSQL;
 using SolteVex.Site.Business.Navigate.Base;
 
 
