@@ -8,7 +8,6 @@ using Shove;
 using AjaxPro;
 
 using SolteVex.Site.Business;
-using SolteVex.SiteDataManager;
 using SolteVex.Site.Cache;
 using SolteVex.MessageClient;
 namespace CyviZa.Toolbox
