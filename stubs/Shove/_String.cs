@@ -14,5 +14,40 @@ namespace Shove
             chars[index] = c;
             return new string(chars);
         }
+
+        /// <summary>The string with its characters in reverse order.</summary>
+        public static string Reverse(string str)
+        {
+            if (string.IsNullOrEmpty(str))
+            {
+                return str;
+            }
+            char[] chars = str.ToCharArray();
+            System.Array.Reverse(chars);
+            return new string(chars);
+        }
+
+        /// <summary>The first length characters, followed by "..." when the text was longer.</summary>
+        public static string Cut(string str, int length)
+        {
+            if (str == null || length < 0 || str.Length <= length)
+            {
+                return str;
+            }
+            return str.Substring(0, length) + "...";
+        }
+
+        /// <summary>The text of an HTML fragment (tags removed, entities decoded, white space folded), cut to length.</summary>
+        public static string HtmlTextCut(string html, int length)
+        {
+            if (string.IsNullOrEmpty(html))
+            {
+                return html;
+            }
+            string text = System.Text.RegularExpressions.Regex.Replace(html, "<[^>]*>", " ");
+            text = System.Web.HttpUtility.HtmlDecode(text);
+            text = System.Text.RegularExpressions.Regex.Replace(text, @"\s+", " ").Trim();
+            return Cut(text, length);
+        }
     }
 }

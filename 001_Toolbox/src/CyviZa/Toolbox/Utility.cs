@@ -6,7 +6,6 @@ using Shove._Security;
 using Shove._Web;
 using System.Web;
 using System.Net;
-using Shove._IO;
 using System.IO;
 using System.Web.UI.WebControls;
 using System.Threading;
@@ -799,7 +798,7 @@ namespace CyviZa.Toolbox
                 IService logic = DataFactory.CreateByTable(tbName).CreateGeneral(whereFieldValue);
                 logic.SetProperty(SitePublicEnum.DeviceDataType.Web, fieldName, fieldValue);
                 string strMsger = string.Empty;
-                bool b_isDo = logic.Update(ref strMsger);
+                bool b_isDo = logic.Update(out strMsger);
                 return b_isDo;
             }
             catch (Exception er)
