@@ -62,7 +62,6 @@ namespace Shove
         }
 
         /// <summary>
-<<<<<<< HEAD
         /// The rows of an XML document as a table: the repeated child elements of the root become rows,
         /// their child elements (or attributes) columns. Null when the text is no XML.
         /// </summary>
@@ -82,19 +81,6 @@ namespace Shove
             {
                 return null;
             }
-=======
-        /// The first table of an XML document read as a DataSet (rows are the repeated elements
-        /// under the root); an empty table when the text is empty or holds no rows.
-        /// </summary>
-        public static System.Data.DataTable XMLToDataTable(string xml)
-        {
-            System.Data.DataSet ds = new System.Data.DataSet();
-            if (!string.IsNullOrEmpty(xml))
-            {
-                ds.ReadXml(new System.IO.StringReader(xml));
-            }
-            return ds.Tables.Count > 0 ? ds.Tables[0] : new System.Data.DataTable();
->>>>>>> h/p004core
         }
     }
 }

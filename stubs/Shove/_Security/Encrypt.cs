@@ -79,11 +79,6 @@ namespace Shove._Security
             return DecryptSES(input, key, "utf-8");
         }
 
-<<<<<<< HEAD
-        /// <summary>
-        /// Text encrypted with the key (3DES, UTF-8 text, Base64 result).
-        /// </summary>
-=======
         // EncryptString/UnEncryptString: 3DES text under the given key, or under the library's own
         // key when none is given (called on an instance). The text is hex, so that it can stand in a
         // URL as it is.
@@ -94,35 +89,11 @@ namespace Shove._Security
             return EncryptString(StringKey, input);
         }
 
->>>>>>> h/p012
         public static string EncryptString(string key, string input)
         {
             return ToHex(Convert.FromBase64String(Encrypt3DES(input, key, "utf-8")));
         }
 
-<<<<<<< HEAD
-        /// <summary>
-        /// The text that EncryptString gave for the same key; empty when it does not decrypt.
-        /// </summary>
-        public static string UnEncryptString(string key, string input)
-        {
-            try
-            {
-                return Decrypt3DES(input, key, "utf-8");
-            }
-            catch
-            {
-                return "";
-            }
-        }
-
-        /// <summary>
-        /// EncryptString with the library's own key.
-        /// </summary>
-        public static string EncryptString(string input)
-        {
-            return EncryptString(DefaultKey, input);
-=======
         public string UnEncryptString(string input)
         {
             return UnEncryptString(StringKey, input);
@@ -131,15 +102,9 @@ namespace Shove._Security
         public static string UnEncryptString(string key, string input)
         {
             return Decrypt3DES(Convert.ToBase64String(FromHex(input)), key, "utf-8");
->>>>>>> h/p012
         }
 
-        public static string UnEncryptString(string input)
-        {
-            return UnEncryptString(DefaultKey, input);
-        }
 
-        private const string DefaultKey = "Shove._Security.Encrypt";
 
         private static SymmetricAlgorithm SesAlgorithm(string key)
         {
