@@ -109,6 +109,42 @@ namespace SolteVex.Tests.Pay
             public override int GetTotalEntityBodyLength() { return body.Length; }
 
             public override bool IsEntireEntityBodyIsPreloaded() { return true; }
+
+            public override string MapPath(string virtualPath)
+            {
+                string root = AppDomain.CurrentDomain.BaseDirectory;
+                return string.IsNullOrEmpty(virtualPath) || virtualPath == "/" ? root : Path.Combine(root, virtualPath.TrimStart('/').Replace('/', Path.DirectorySeparatorChar));
+            }
+        }
+
+        /// <summary>
+        /// Makes the test domain look like the site's application root (virtual path "/", the test
+        /// folder), with a web.config beside it that holds the site's database settings and the
+        /// request validation mode of ASP.NET 2.0, under which a page validates its input only
+        /// when it asks to.
+        /// </summary>
+        public static void Host()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            if (AppDomain.CurrentDomain.GetData(".appVPath") == null)
+            {
+                AppDomain.CurrentDomain.SetData(".appVPath", "/");
+                AppDomain.CurrentDomain.SetData(".appPath", root.EndsWith("/") ? root : root + "/");
+            }
+            // Mono reads the validation mode once per domain; the site's own request validation
+            // mode 2.0 is set here as its web.config does.
+            FieldInfo newMode = typeof(HttpRequest).GetField("validateRequestNewMode", BindingFlags.NonPublic | BindingFlags.Static);
+            if (newMode != null)
+            {
+                newMode.SetValue(null, false);
+            }
+            string webConfig = Path.Combine(root, "web.config");
+            if (!File.Exists(webConfig))
+            {
+                File.WriteAllText(webConfig, "<?xml version=\"1.0\"?><configuration><appSettings>"
+                    + "<add key=\"DataProvider\" value=\"sqlite\" /><add key=\"ConnectionString\" value=\"SiteTests.db\" />"
+                    + "</appSettings><system.web><httpRuntime requestValidationMode=\"2.0\" /></system.web></configuration>");
+            }
         }
 
         public static PageRun Run(Page page, string query, string form)
@@ -119,6 +155,7 @@ namespace SolteVex.Tests.Pay
             hierarchy.Root.Level = Level.All;
             hierarchy.Configured = true;
 
+            Host();
             StringWriter output = new StringWriter();
             HttpContext context = new HttpContext(new GatewayRequest(query, form, output));
             HttpContext old = HttpContext.Current;

@@ -113,7 +113,7 @@ namespace SolteVex.Site.Business.WeiXin
 
             if (!OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.RuntimeError);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErMsgCode.系统错误);
                 return null;
             }
             try
@@ -198,7 +198,7 @@ namespace SolteVex.Site.Business.WeiXin
 
             if (!OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.RuntimeError);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErMsgCode.系统错误);
                 return null;
             }
             try
@@ -231,7 +231,7 @@ namespace SolteVex.Site.Business.WeiXin
             DataTable dt = null;
             if (!OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.RuntimeError);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErMsgCode.系统错误);
                 return null;
             }
             try
@@ -288,7 +288,7 @@ namespace SolteVex.Site.Business.WeiXin
             System.Data.DataTable dt = null;
             if (!OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.RuntimeError);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErMsgCode.系统错误);
                 return null;
             }
             try
@@ -354,7 +354,7 @@ namespace SolteVex.Site.Business.WeiXin
             erMsg = string.Empty;
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.RuntimeError);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErMsgCode.系统错误);
                 return false;
             }
 
@@ -467,7 +467,7 @@ namespace SolteVex.Site.Business.WeiXin
             erMsg = string.Empty;
             if (!OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.RuntimeError);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErMsgCode.系统错误);
                 return false;
             }
 
@@ -527,7 +527,7 @@ namespace SolteVex.Site.Business.WeiXin
             erMsg = string.Empty;
             if (!OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.RuntimeError);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErMsgCode.系统错误);
                 return false;
             }
             try

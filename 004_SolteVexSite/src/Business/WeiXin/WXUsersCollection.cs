@@ -94,7 +94,7 @@ namespace SolteVex.Site.Business.WeiXin
             long count = -1;
             if (!this.OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnCode.OpenFactoryFalied);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ReturnCode.打开数据库连接失败);
                 return null;
             }
             try
@@ -381,7 +381,7 @@ namespace SolteVex.Site.Business.WeiXin
             // that enumerate the result directly would throw on null.
             if (!this.OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnCode.OpenFactoryFalied);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ReturnCode.打开数据库连接失败);
                 return null;
             }
             try
@@ -427,7 +427,7 @@ namespace SolteVex.Site.Business.WeiXin
             DataTable dt = null;
             if (!this.OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnCode.OpenFactoryFalied);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ReturnCode.打开数据库连接失败);
                 return null;
             }
             try
@@ -483,7 +483,7 @@ namespace SolteVex.Site.Business.WeiXin
             erMsg = string.Empty;
             if (!this.OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnCode.OpenFactoryFalied);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ReturnCode.打开数据库连接失败);
                 return false;
             }
 
@@ -530,7 +530,7 @@ namespace SolteVex.Site.Business.WeiXin
             erMsg = string.Empty;
             if (!this.OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg((int)ReturnCode.OpenFactoryFalied);
+                erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ReturnCode.打开数据库连接失败);
                 return false;
             }
             try
