@@ -130,7 +130,6 @@ namespace SolteVex.Site.Business
 
         public class SiteConfig
         {
-            public bool IsOpenDataCache;
             public bool IsShowQRCodeMobile;
             public bool IsShowQRCodeWeiXin;
             public bool IsShowQRCodeAPPAndroid;
