@@ -51,5 +51,18 @@ namespace SolteVex.Tests.Pay
             Assert.Contains("银联返回通知签名无效", run.Log);
             Assert.Equal(0, PayDatabase.PayStatus());
         }
+
+        [Fact]
+        public void IcbcReturnWithBadSignatureIsRefused()
+        {
+            string tranData = System.Convert.ToBase64String(System.Text.Encoding.Default.GetBytes(
+                "<?xml version=\"1.0\" encoding=\"GBK\"?><B2CRes><bank><tranStat>1</tranStat><orderid>" + PayDatabase.PayId + "</orderid><amount>10000</amount></bank></B2CRes>"));
+            PageRun run = PageRun.Run(new SolteVex.Site.Business.OnlinePay_ICBC_Receive(),
+                "", "notifyData=" + HttpUtility.UrlEncode(tranData) + "&signMsg=bad");
+
+            Assert.Contains("在线支付:数据验证出错", run.Log);
+            Assert.Contains("/OnlinePay/Fail.aspx", run.Output);
+            Assert.Equal(0, PayDatabase.PayStatus());
+        }
     }
 }
