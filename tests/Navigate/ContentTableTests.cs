@@ -1,0 +1,66 @@
+using System;
+using SolteVex.Site.Business.Navigate.Field;
+using SolteVex.Site.Business.Navigate.Update;
+using Xunit;
+
+namespace SolteVex.Tests.Navigate
+{
+    /// <summary>
+    /// The content system's table work on the site's SQLite file: a content table copied and given
+    /// a column through TableFactory, and a database upgrade batch run through UpdateFactory.
+    /// </summary>
+    public class ContentTableTests
+    {
+        public ContentTableTests()
+        {
+            NavigateDatabase.Create();
+            NavigateDatabase.Execute("insert into T_Links (Name, Url, DeviceP) values ('Debian', 'https://www.debian.org/', 1);");
+        }
+
+        [Fact]
+        public void CopyToCreatesTheTableWithItsRows()
+        {
+            string erMsg;
+
+            Assert.True(TableFactory.Create(7).CopyTo("T_LinksBackup", out erMsg), erMsg);
+
+            Assert.True(TableFactory.ExistTable("T_LinksBackup"));
+            Assert.Equal("Debian", NavigateDatabase.Scalar("select Name from T_LinksBackup"));
+        }
+
+        [Fact]
+        public void AddColumnAltersTheTableAndRegistersTheColumn()
+        {
+            TableFactory table = TableFactory.Create(7);
+
+            Assert.True(table.AddColumn("Remark", "备注", "varchar", "text", 50, 0, string.Empty, false, false, string.Empty, true, false, false));
+
+            Assert.True(table.ExistColumn("Remark"));
+            Assert.Equal(7L, Convert.ToInt64(NavigateDatabase.Scalar("select TableId from T_TableColumns where ColumnName='Remark'")));
+        }
+
+        [Fact]
+        public void AddColumnOfAnExistingColumnRegistersNothing()
+        {
+            Assert.True(TableFactory.Create(7).AddColumn("Url", "网址", "varchar", "text", 200, 0, string.Empty, false, false, string.Empty, true, false, false));
+
+            Assert.Equal(0L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_TableColumns")));
+        }
+
+        [Fact]
+        public void UpgradeBatchAddsTheColumnAndSkipsTheRepeat()
+        {
+            string batch = "ALTER TABLE [T_Links] ADD [Keyword] varchar(50);go;ALTER TABLE [T_Links] ADD [Keyword] varchar(50);go;";
+
+            Assert.True(UpdateFactory.ExcuteUpdateSQL(batch));
+
+            Assert.True(TableFactory.Create(7).ExistColumn("Keyword"));
+        }
+
+        [Fact]
+        public void UpgradeBatchStopsAtAFailingStatement()
+        {
+            Assert.False(UpdateFactory.ExcuteUpdateSQL("UPDATE [T_NoSuchTable] SET [Name]='x';go;"));
+        }
+    }
+}
