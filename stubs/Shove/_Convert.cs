@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace Shove
 {
-    public class _Convert
+    public partial class _Convert
     {
         public static int StrToInt(string str, int defaultValue)
         {
@@ -62,17 +62,25 @@ namespace Shove
         }
 
         /// <summary>
-        /// The first table of an XML document read as a DataSet (rows are the repeated elements
-        /// under the root); an empty table when the text is empty or holds no rows.
+        /// The rows of an XML document as a table: the repeated child elements of the root become rows,
+        /// their child elements (or attributes) columns. Null when the text is no XML.
         /// </summary>
         public static System.Data.DataTable XMLToDataTable(string xml)
         {
-            System.Data.DataSet ds = new System.Data.DataSet();
-            if (!string.IsNullOrEmpty(xml))
+            if (string.IsNullOrEmpty(xml))
             {
-                ds.ReadXml(new System.IO.StringReader(xml));
+                return null;
             }
-            return ds.Tables.Count > 0 ? ds.Tables[0] : new System.Data.DataTable();
+            try
+            {
+                System.Data.DataSet ds = new System.Data.DataSet();
+                ds.ReadXml(new System.IO.StringReader(xml));
+                return ds.Tables.Count > 0 ? ds.Tables[0] : new System.Data.DataTable();
+            }
+            catch
+            {
+                return null;
+            }
         }
     }
 }

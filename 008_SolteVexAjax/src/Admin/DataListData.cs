@@ -3,23 +3,31 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Web;
-using Shove.Database;
 using System.Data;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.Field;
 using Shove;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Others;
 using SolteVex.Site.Business.WeiXin;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using System.Xml;
 using IService = SolteVex.Site.Service.Base.IService;
 
+using User = SolteVex.Site.Service.User;
+using Order = SolteVex.Site.Service.Order;
+using OrderCollection = SolteVex.Site.Service.OrderCollection;
+using OrderStatus = SolteVex.Site.Service.OrderStatus;
+using ProductCollection = SolteVex.Site.Service.ProductCollection;
+using WXTwoDimension = SolteVex.Site.Business.WeiXin.WXTwoDimension;
+using Carriage = SolteVex.Site.Service.Carriage;
+using PayWay = SolteVex.Site.Service.PayWay;
+using OrderDetail = SolteVex.Site.Business.Navigate.Public.OrderDetail;
 namespace SolteVex.Ajax.Admin
 {
     /// <summary>
@@ -482,7 +490,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> usersData()
         {
             string allCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<User>(UserCollection.Create().ChildrensByObject(this.Condition, "Id desc", 0, 0, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<User>(UserCollection.Create().ChildrensByObject(this.Condition, "Id desc", 0, 0, out allCount));
             this.TableControl(iService);
             return iService;
         }
@@ -497,7 +505,7 @@ namespace SolteVex.Ajax.Admin
             string allCount = string.Empty;
             string condition = this.Condition;
             condition += string.IsNullOrEmpty(condition) ? "ParentId=-1" : " and ParentId=-1";
-            List<IService> iService = SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, "[Order],[Id] desc", 0, 0, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, "[Order],[Id] desc", 0, 0, out allCount));
             this.TableControl(iService);
             this.ResetLevel(iService);
             return iService;
@@ -518,7 +526,7 @@ namespace SolteVex.Ajax.Admin
             string allCount = string.Empty;
             string condition = string.IsNullOrEmpty(this.Condition) ? "Status in (" + OrderStatus.OptionConvertToStatus(this.Option) + ")" : "Status in (" + OrderStatus.OptionConvertToStatus(this.Option) + ") and " + this.Condition;
 
-            List<Order> iServices = OrderCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount);
+            List<Order> iServices = OrderCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount);
             List<IService> iService = SitePublicFunction.ToBaseIService<Order>(iServices);
             this.ResetLevel(iService);
             this.TableControl(iService);
@@ -649,14 +657,14 @@ namespace SolteVex.Ajax.Admin
 
             if (this.NavigateId == 28)
             {
-                List<IService> lists = OrderDetailCollection.Create().ReportSaleByCondition(this.Condition, this.BeginIndex, this.PageSize, ref count, ref allCount);
+                List<IService> lists = OrderDetailCollection.Create().ReportSaleByCondition(this.Condition, this.BeginIndex, this.PageSize, out count, out allCount);
                 this.TableControl(lists);
                 return lists;
 
             }
             else if (this.NavigateId == 29)
             {
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(ProductCollection.Create().ReportTypeSale(this.Condition, this.BeginIndex, this.PageSize, ref count, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(ProductCollection.Create().ReportTypeSale(this.Condition, this.BeginIndex, this.PageSize, out count, out allCount));
                 this.TableControl(lists);
                 return lists;
 
@@ -678,14 +686,14 @@ namespace SolteVex.Ajax.Admin
                     startTime = Shove._Convert.StrToDateTime(startTime.ToString("yyyy-MM-dd 00:00:00"), DateTime.Now.ToShortDateString());
                     endTime = Shove._Convert.StrToDateTime(endTime.ToString("yyyy-MM-dd 23:59:59"), DateTime.Now.ToShortDateString());
                 }
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(UserCollection.Create().ReportTransaction(startTime, endTime, this.BeginIndex, this.PageSize, ref count, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(UserCollection.Create().ReportTransaction(startTime, endTime, this.BeginIndex, this.PageSize, out count, out allCount));
                 this.TableControl(lists);
                 return lists;
 
             }
             else if (this.NavigateId == 31)
             {
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(UserCollection.Create().ReportConsumption(this.Condition, this.BeginIndex, this.PageSize, ref count, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(UserCollection.Create().ReportConsumption(this.Condition, this.BeginIndex, this.PageSize, out count, out allCount));
                 this.TableControl(lists);
                 return lists;
 
@@ -710,13 +718,13 @@ namespace SolteVex.Ajax.Admin
             if (NavigateId == 24)
             {
                 //财务统计
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderDetailsByCondition(condition, this.BeginIndex, this.PageSize, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderDetailsByCondition(condition, this.BeginIndex, this.PageSize, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
             else if (NavigateId == 25)
             {//订单统计
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderyByCondition(condition, this.BeginIndex, this.PageSize, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderyByCondition(condition, this.BeginIndex, this.PageSize, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
@@ -824,13 +832,13 @@ namespace SolteVex.Ajax.Admin
             {
                 //未读消息人数
                 condition += string.IsNullOrEmpty(condition) ? "ReadUserId =0 GROUP BY WXUserId" : " and ReadUserId =0 GROUP BY WXUserId";
-                lists = SitePublicFunction.ToBaseIService<WXMessage>(WXMessageCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount));
+                lists = SitePublicFunction.ToBaseIService<WXMessage>(WXMessageCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -2)
             {
                 //已读消息人数
                 condition += string.IsNullOrEmpty(condition) ? "ReadUserId >0 GROUP BY WXUserId" : " and ReadUserId >0 GROUP BY WXUserId";
-                lists = SitePublicFunction.ToBaseIService<WXMessage>(WXMessageCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount));
+                lists = SitePublicFunction.ToBaseIService<WXMessage>(WXMessageCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -3)
             {
@@ -846,13 +854,13 @@ namespace SolteVex.Ajax.Admin
             {
                 //粉丝管理
                 condition = string.IsNullOrEmpty(condition) ? "Status=" + 1 + "" : "Status=" + 1 + " and " + condition;
-                return SitePublicFunction.ToBaseIService<WXUsers>(WXUsersCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount));
+                return SitePublicFunction.ToBaseIService<WXUsers>(WXUsersCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
 
             }
             else if (this.NavigateId == -6)
             {
                 //标签管理
-                lists = SitePublicFunction.ToBaseIService<WXUserGroup>(WXUserGroupCollection.Create().ChildrensByObject(condition, "", this.BeginIndex, this.PageSize, ref allCount));
+                lists = SitePublicFunction.ToBaseIService<WXUserGroup>(WXUserGroupCollection.Create().ChildrensByObject(condition, "", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -7)
             {
@@ -879,12 +887,12 @@ namespace SolteVex.Ajax.Admin
                 {
                     condition += string.IsNullOrEmpty(condition) ? "Type=4" : " and Type=4";
                 }
-                lists = SitePublicFunction.ToBaseIService<WXMaterial>(WXMaterialCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount));
+                lists = SitePublicFunction.ToBaseIService<WXMaterial>(WXMaterialCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -13)
             {
                 //二维码列表
-                lists = SitePublicFunction.ToBaseIService<WXTwoDimension>(WXTwoDimension.ChildrensByObject(condition, "", this.BeginIndex, this.PageSize, ref allCount));
+                lists = SitePublicFunction.ToBaseIService<WXTwoDimension>(WXTwoDimension.ChildrensByObject(condition, "", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -14)
             {
@@ -894,7 +902,7 @@ namespace SolteVex.Ajax.Admin
             else if (this.NavigateId == -15)
             {
                 //微官网用户
-                return SitePublicFunction.ToBaseIService<WXUsers>(WXUsersCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, ref allCount));
+                return SitePublicFunction.ToBaseIService<WXUsers>(WXUsersCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
             }
 
 
@@ -916,7 +924,7 @@ namespace SolteVex.Ajax.Admin
             }
 
             string allCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<ProductPropertyKey>(ProductPropertyKey.QueryByObject(Condition, "", 0, 0, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<ProductPropertyKey>(ProductPropertyKey.QueryByObject(Condition, "", 0, 0, out allCount));
             this.ResetLevel(iService);
             this.TableControlForParent(iService);
             return iService;
@@ -932,7 +940,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> carriagecostviewData()
         {
             string allCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<CarriageCost>(CarriageCostCollection.Create().ChildrensByObject(this.Condition, "Id DESC", this.BeginIndex, this.PageSize, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<CarriageCost>(CarriageCostCollection.Create().ChildrensByObject(this.Condition, "Id DESC", this.BeginIndex, this.PageSize, out allCount));
             this.TableControl(iService);
             return iService;
         }
@@ -940,7 +948,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> carriagewayData()
         {
             string AllCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<Carriage>(CarriageCollection.Create().ChildrensByObject(this.Condition, "", this.BeginIndex, this.PageSize, ref AllCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<Carriage>(CarriageCollection.Create().ChildrensByObject(this.Condition, "", this.BeginIndex, this.PageSize, out AllCount));
             this.TableControl(iService);
             return iService;
         }
@@ -957,7 +965,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> carriagecompanyData()
         {
             string AllCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<CarriageCompany>(CarriageCompanyCollection.Create().ChildrensByObject(this.Condition, "", this.BeginIndex, this.PageSize, ref AllCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<CarriageCompany>(CarriageCompanyCollection.Create().ChildrensByObject(this.Condition, "", this.BeginIndex, this.PageSize, out AllCount));
             this.TableControl(iService);
             return iService;
         }
@@ -976,26 +984,26 @@ namespace SolteVex.Ajax.Admin
             {
                 string order = "[DateTime] desc";
                 //用户充值记录
-                List<IService> lists = SitePublicFunction.ToBaseIService<UserPayDetail>(UserPayDetail.QueryUserPayRcords(condition, order, 0, 0, ref allCount));
+                List<IService> lists = SitePublicFunction.ToBaseIService<UserPayDetail>(UserPayDetail.QueryUserPayRcords(condition, order, 0, 0, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
             if (NavigateId == 24)
             {
 
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderyByCondition(condition, this.BeginIndex, this.PageSize, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetOrderyByCondition(condition, this.BeginIndex, this.PageSize, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
             else if (NavigateId == 26)
             {//订单统计
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetDayReportByCondition(condition, this.BeginIndex, this.PageSize, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetDayReportByCondition(condition, this.BeginIndex, this.PageSize, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
             else if (NavigateId == 27)
             {//订单统计
-                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetMonthReportByCondition(condition, this.BeginIndex, this.PageSize, ref allCount));
+                List<IService> lists = SitePublicFunction.TableToBaseIServiceList(OrderCollection.Create().GetMonthReportByCondition(condition, this.BeginIndex, this.PageSize, out allCount));
                 this.TableControl(lists);
                 return lists;
             }
@@ -1039,7 +1047,7 @@ namespace SolteVex.Ajax.Admin
         {
             string allCount = string.Empty;
 
-            List<IService> iService = SitePublicFunction.ToBaseIService<AppList>(AppList.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<AppList>(AppList.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, out allCount));
             this.TableControl(iService);
             return iService;
         }
@@ -1054,7 +1062,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> impower_user_listData()
         {
             string allCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<AdminUser>(AdminUser.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<AdminUser>(AdminUser.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, out allCount));
             this.TableControl(iService);
             return iService;
         }
@@ -1069,7 +1077,7 @@ namespace SolteVex.Ajax.Admin
         {
             AspxToHtml aspxToHtml = new AspxToHtml();
             string allCount = string.Empty;
-            System.Data.DataTable dt = aspxToHtml.GetAspxToHtmlPageByCondition(this.Condition, this.BeginIndex, this.PageSize, ref allCount);
+            System.Data.DataTable dt = aspxToHtml.GetAspxToHtmlPageByCondition(this.Condition, this.BeginIndex, this.PageSize, out allCount);
             List<IService> iService = SitePublicFunction.TableToBaseIServiceList(dt);
             this.TableControl(iService);
             return iService;
@@ -1106,7 +1114,7 @@ namespace SolteVex.Ajax.Admin
         {
             string allCount = string.Empty;
 
-            List<IService> iService = SitePublicFunction.ToBaseIService<AdminUserGroup>(AdminUserGroup.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<AdminUserGroup>(AdminUserGroup.QueryByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, out allCount));
             this.ResetLevel(iService);
             this.TableControl(iService);
             return iService;
@@ -1200,7 +1208,7 @@ namespace SolteVex.Ajax.Admin
 
                 string str = string.Empty;
                 string CommentStarName = "CommentStar";
-                string ProviderName = SitePublicFunction.GetDataProvider(ref str);
+                string ProviderName = SitePublicFunction.GetDataProvider(out str);
                 Navigate navigate = Navigate.Create(this.NavigateId);
                 if (ProviderName == "sqlite")
                 {
@@ -1289,7 +1297,7 @@ namespace SolteVex.Ajax.Admin
         {
             string AllCount = string.Empty;
             string condition = this.Condition;
-            List<IService> iService = SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, string.Empty, this.BeginIndex, this.PageSize, ref AllCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, string.Empty, this.BeginIndex, this.PageSize, out AllCount));
             return iService;
         }
 
@@ -1320,7 +1328,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> prolistData()
         {
             string allCount = string.Empty;
-            List<IService> iServices = SitePublicFunction.ToBaseIService<OrderDetail>(OrderDetail.ChildrensByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, ref allCount));
+            List<IService> iServices = SitePublicFunction.ToBaseIService<OrderDetail>(OrderDetail.ChildrensByObject(this.Condition, string.Empty, this.BeginIndex, this.PageSize, out allCount));
             this.TableControl(iServices);
             return iServices;
         }
@@ -1554,7 +1562,7 @@ namespace SolteVex.Ajax.Admin
         public List<IService> userintegralData()
         {
             string allCount = string.Empty;
-            List<IService> iService = SitePublicFunction.ToBaseIService<UserIntegralDetail>(UserIntegralDetailCollection.Create().ChildrensByObject(this.Condition, string.Empty, 0, 0, ref allCount));
+            List<IService> iService = SitePublicFunction.ToBaseIService<UserIntegralDetail>(UserIntegralDetailCollection.Create().ChildrensByObject(this.Condition, string.Empty, 0, 0, out allCount));
             this.TableControl(iService);
             return iService;
         }

@@ -1,20 +1,17 @@
 using System;
 using System.Data;
 using System.Text;
-using Shove._IO.File;
+using static Shove._IO.File;
 using Shove._Security;
-using Shove._Utility;
 using Shove._Web;
 using System.Web;
 using System.Net;
-using Shove._IO;
 using System.IO;
 using System.Web.UI.WebControls;
 using System.Threading;
 using SolteVex.Site.Business;
 using SolteVex.MessageClient;
 using Shove.DatabaseFactory;
-using Shove.DatabaseFactory.MSSQL;
 using SolteVex.Site.Business.Navigate.Base;
 
 
@@ -801,7 +798,7 @@ namespace CyviZa.Toolbox
                 IService logic = DataFactory.CreateByTable(tbName).CreateGeneral(whereFieldValue);
                 logic.SetProperty(SitePublicEnum.DeviceDataType.Web, fieldName, fieldValue);
                 string strMsger = string.Empty;
-                bool b_isDo = logic.Update(ref strMsger);
+                bool b_isDo = logic.Update(out strMsger);
                 return b_isDo;
             }
             catch (Exception er)
