@@ -149,6 +149,7 @@ namespace SolteVex.Site.Business
             public string BaiduVisitStatisticCode;
             public int WeixinAccountType;
             public bool IsOpenPageCache;
+            public bool IsOpenDataCache;
             public bool IsOpenPublicErrorLog;
             public string QRCodeAPPAndroidTip;
             public string QRCodeAPPIOSTip;
