@@ -26,10 +26,10 @@ namespace SolteVex.Ajax.ASHX
 			switch (type)
 			{
 				case 1:
-					list = SolteVex.Site.Service.CouponCollection.Create(SolteVex.Site.Business.SitePublicEnum.CouponType.MoneyCoupon).ChildrensByObject(string.Concat("CouponNo='", canUseConponnum.Replace("'", "''"), "'"), string.Empty, 0, 0, ref error);
+					list = SolteVex.Site.Service.CouponCollection.Create(SolteVex.Site.Business.SitePublicEnum.CouponType.优惠券).ChildrensByObject(string.Concat("CouponNo='", canUseConponnum.Replace("'", "''"), "'"), string.Empty, 0, 0, out error);
 					break;
 				case 2:
-					list = SolteVex.Site.Service.CouponCollection.Create(SolteVex.Site.Business.SitePublicEnum.CouponType.GiftCoupon).ChildrensByObject(string.Concat("CouponNo='", canUseConponnum.Replace("'", "''"), "'"), string.Empty, 0, 0, ref error);
+					list = SolteVex.Site.Service.CouponCollection.Create(SolteVex.Site.Business.SitePublicEnum.CouponType.礼品卡).ChildrensByObject(string.Concat("CouponNo='", canUseConponnum.Replace("'", "''"), "'"), string.Empty, 0, 0, out error);
 					break;
 			}
 			if (list == null || list.Count == 0)
