@@ -2105,10 +2105,9 @@ namespace SolteVex.Web.UI.WebControls
                     {
                         curNid = HttpContext.Current.Request[_CParas.NId] == null ? -1 : _Convert.StrToInt(HttpContext.Current.Request[_CParas.NId], -2);
                     }
-                    PageUtilitiy pu = new PageUtilitiy(HttpContext.Current);
                     // TrimStart removes every leading 'm', '/' or '\', not a fixed prefix.
                     // "main.aspx" therefore becomes "ain.aspx".
-                    string controlCacheName = pu.CurrentPageName.TrimStart(new char[3] { 'm', '/', '\\' });
+                    string controlCacheName = CachePage.CurrentPageName.TrimStart(new char[3] { 'm', '/', '\\' });
 
                     //开启NavId参数,让菜单能够显示当前栏目下类别
                     if (ReceiveNavId && HttpContext.Current.Request[_CParas.NavId] != null)
@@ -2127,7 +2126,7 @@ namespace SolteVex.Web.UI.WebControls
                     // page name is cut at its first '.', so a name without a dot makes Substring
                     // throw. Leading 'm', '/' and '\' characters are trimmed as a run, so
                     // "m/news.aspx" yields "news".
-                    controlCacheName = Shove._Security.Encrypt.MD5(controlCacheName.Substring(0, controlCacheName.IndexOf(".")) + "_" + pu.RequestDevice+"_" + this.ClientID+"_"+this.DS.NavigateId, System.Text.Encoding.UTF8);
+                    controlCacheName = Shove._Security.Encrypt.MD5(controlCacheName.Substring(0, controlCacheName.IndexOf(".")) + "_" + CachePage.RequestDevice+"_" + this.ClientID+"_"+this.DS.NavigateId, System.Text.Encoding.UTF8);
                     //这边可以过滤出来现在一共用到多少个页面缓存
                     Dictionary<string, string> keys = PageControl.Create().KeyList;
                     string oldKey = string.Empty;
@@ -2153,18 +2152,18 @@ namespace SolteVex.Web.UI.WebControls
                     // The disk copy is used only when no positive NId was passed and the
                     // focus-path mode is off. The file must also be newer than the page file, so
                     // editing the page invalidates it.
-                    if (curNid < 1 && !IsOnlyShowFIdPath && fileInfo.Exists && fileInfo.LastWriteTime > (new FileInfo(Page.Server.MapPath(pu.CurrentPageName))).LastWriteTime)
+                    if (curNid < 1 && !IsOnlyShowFIdPath && fileInfo.Exists && fileInfo.LastWriteTime > (new FileInfo(Page.Server.MapPath(CachePage.CurrentPageName))).LastWriteTime)
                     {
                         string controlHTML = System.IO.File.ReadAllText(fileInfo.FullName);
-                        // Output that includes content goes to the Public table, otherwise to the
-                        // Visitor table. This mirrors the storage after a fresh build.
+                        // Output that includes content is kept under the content table type, otherwise
+                        // under the navigate type. This mirrors the storage after a fresh build.
                         if (_CN.EnabledContent)
                         {
-                            CachePage.Set(controlCacheName, controlHTML, SitePublicEnum.TableType.Public);
+                            CachePage.Set(controlCacheName, controlHTML, SitePublicEnum.TableType.内容);
                         }
                         else
                         {
-                            CachePage.Set(controlCacheName, controlHTML, SitePublicEnum.TableType.Visitor);
+                            CachePage.Set(controlCacheName, controlHTML, SitePublicEnum.TableType.栏目);
                         }
                         writer.Write(controlHTML);
                         return;
@@ -2230,11 +2229,11 @@ namespace SolteVex.Web.UI.WebControls
                     controllHTMLValue.Append(";</script>");
                     if (_CN.EnabledContent)
                     {
-                        CachePage.Set(controlCacheName, controllHTMLValue.ToString(), SitePublicEnum.TableType.Public);
+                        CachePage.Set(controlCacheName, controllHTMLValue.ToString(), SitePublicEnum.TableType.内容);
                     }
                     else
                     {
-                        CachePage.Set(controlCacheName, controllHTMLValue.ToString(), SitePublicEnum.TableType.Visitor);
+                        CachePage.Set(controlCacheName, controllHTMLValue.ToString(), SitePublicEnum.TableType.栏目);
                     }
                     // A failed disk write is ignored. The in-memory copy and the output are
                     // already produced.
