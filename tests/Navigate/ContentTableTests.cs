@@ -31,18 +31,18 @@ namespace SolteVex.Tests.Navigate
         [Fact]
         public void AddColumnAltersTheTableAndRegistersTheColumn()
         {
-            TableFactory table = TableFactory.Create(7);
+            TableFactory table = TableFactory.Create(2);
 
             Assert.True(table.AddColumn("Remark", "备注", "varchar", "text", 50, 0, string.Empty, false, false, string.Empty, true, false, false));
 
             Assert.True(table.ExistColumn("Remark"));
-            Assert.Equal(7L, Convert.ToInt64(NavigateDatabase.Scalar("select TableId from T_TableColumns where ColumnName='Remark'")));
+            Assert.Equal(2L, Convert.ToInt64(NavigateDatabase.Scalar("select TableId from T_TableColumns where ColumnName='Remark'")));
         }
 
         [Fact]
         public void AddColumnOfAnExistingColumnRegistersNothing()
         {
-            Assert.True(TableFactory.Create(7).AddColumn("Url", "网址", "varchar", "text", 200, 0, string.Empty, false, false, string.Empty, true, false, false));
+            Assert.True(TableFactory.Create(2).AddColumn("Title", "标题", "varchar", "text", 100, 0, string.Empty, false, false, string.Empty, true, false, false));
 
             Assert.Equal(0L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_TableColumns")));
         }
