@@ -1,3 +1,4 @@
+using SolteVex.MessageClient;
 using System;
 using System.Text;
 using System.Net.Sockets;
@@ -16,7 +17,7 @@ using SolteVex.Properties;
 
 namespace SolteVex
 {
-    class PublicFunction
+    partial class PublicFunction
     {
         [System.Runtime.InteropServices.DllImport("wininet.dll")]
         private extern static bool InternetGetConnectedState(out int Description, int ReservedValue);  

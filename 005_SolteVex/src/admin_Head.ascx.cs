@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
-using Shove.DatabaseFactory.Factory;
+using static Shove.DatabaseFactory.Factory;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -10,7 +10,6 @@ using System.Web.UI;
 using System.Web;
 using System.Web.Profile;
 using System.Web.Security;
-using SolteVex.Site.Business.Models.Base;
 using Shove.DatabaseFactory;
 
 public partial class Head : System.Web.UI.UserControl

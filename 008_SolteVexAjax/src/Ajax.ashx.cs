@@ -2,10 +2,10 @@ using AjaxPro;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Shove.Database;
 using System.Data;
 using SolteVex.Site.Business;
 using Shove.DatabaseFactory;
+using Shove._IO;
 using SolteVex.Web.UI.WebControls;
 
 namespace SolteVex.Ajax
@@ -366,7 +366,7 @@ namespace SolteVex.Ajax
             }
             SiteFrontBaseLogic.User user = new SiteFrontBaseLogic.User();
             string strError = "";
-            DataTable dt = user.QueryByCondition("", ref strError);
+            DataTable dt = user.QueryByCondition("", out strError);
             if (dt != null && dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -414,7 +414,7 @@ namespace SolteVex.Ajax
                 return result;
             }
             SiteFrontBaseLogic.SMS sms = new SiteFrontBaseLogic.SMS();
-            DataTable dtSMS = sms.GetSMSDetailByMobile(Mobile, ref result);
+            DataTable dtSMS = sms.GetSMSDetailByMobile(Mobile, out result);
             if (result != "" || dtSMS == null)
             {
                 return result;
@@ -925,7 +925,7 @@ namespace SolteVex.Ajax
         [AjaxMethod]
         public DataTable SetDefaultDeliveryAddress(long Id)
         {
-            Log log = new Log("Ajax.ShopCart");
+            SolteVex.Site.Log.OnlinePayLog log = SolteVex.Site.Log.OnlinePayLog.Create("Ajax.ShopCart");
             SiteFrontBaseLogic.User user = new SiteFrontBaseLogic.User();
             string strError = string.Empty;
             long userId = user.IsLogined();
@@ -1771,7 +1771,7 @@ namespace SolteVex.Ajax
         [AjaxMethod]
         public string GetFreight(long CarriageCompanyId, int CountryId, int ProvinceId, int CityId, int AreaId, double SumWeight)
         {
-            Log log = new Log("Ajax.ShopCart");
+            SolteVex.Site.Log.OnlinePayLog log = SolteVex.Site.Log.OnlinePayLog.Create("Ajax.ShopCart");
             SiteFrontBaseLogic.Carriage carriage = new SolteVex.Site.Business.SiteFrontBaseLogic.Carriage();
             string strError = string.Empty;
             bool IsShowFreight = false;
@@ -2901,7 +2901,7 @@ namespace SolteVex.Ajax
             }
             int width = 0;
             int height = 0;
-            if (SolteVex.Site.Business.SitePublicFunction.WordToImage(str, font, color, savePath, ref width, ref height))
+            if (SolteVex.Site.Business.SitePublicFunction.WordToImage(str, font, color, savePath, out width, out height))
             {
                 System.IO.FileInfo fileInfo = new System.IO.FileInfo(System.Web.HttpContext.Current.Server.MapPath(savePath));
                 string returnPath = string.Empty;

@@ -49,13 +49,13 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
 
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             ShoppingCartDetail cartDetail = ShoppingCartDetail.Create(-1);
             cartDetail.ProductId = productId;
             cartDetail.Quantity = 1;
 
             string errMsg = string.Empty;
-            bool isSuccess = user.ShoppingCart.AddCompositionProduct(cartDetail, otherProIds, ref errMsg);
+            bool isSuccess = user.ShoppingCart.AddCompositionProduct(cartDetail, otherProIds, out errMsg);
             string json = AjaxMethod.BuildReturnMsg(isSuccess ? 1 : 0, errMsg);
             _context.Response.Write(json);
         }
@@ -73,7 +73,7 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
 
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             ShoppingCartDetail cartDetail = ShoppingCartDetail.Create(-1);
             cartDetail.ProductId = productId;
             cartDetail.Quantity = _Convert.StrToInt(_context.Request.Form["quantity"], 0);
@@ -83,7 +83,7 @@ namespace SolteVex.Ajax.ASHX
             cartDetail.DepartmentTypeId = _Convert.StrToInt(_context.Request.Form["departmentTypeId"], -1);
 
             string errMsg = string.Empty;
-            bool isSuccess = user.ShoppingCart.AddSingleProduct(cartDetail, ref errMsg);
+            bool isSuccess = user.ShoppingCart.AddSingleProduct(cartDetail, out errMsg);
             string json = AjaxMethod.BuildReturnMsg(isSuccess ? 1 : 0, errMsg);
             _context.Response.Write(json);
         }
@@ -96,8 +96,8 @@ namespace SolteVex.Ajax.ASHX
             string ids = Shove._Web.Utility.FilteSqlInfusion(_context.Request.Form["ids"]);
             string errMsg = string.Empty;
 
-            SolteVex.Site.Service.ShoppingCart cart = SolteVex.Site.Service.ShoppingCart.Create(User.Current());
-            bool isSuccess = cart.Remove(ids, ref errMsg);
+            SolteVex.Site.Service.ShoppingCart cart = SolteVex.Site.Service.ShoppingCart.Create(Site.Service.User.Current());
+            bool isSuccess = cart.Remove(ids, out errMsg);
             _context.Response.Write(AjaxMethod.BuildReturnMsg(isSuccess ? 1 : 0, errMsg));
         }
 
@@ -106,7 +106,7 @@ namespace SolteVex.Ajax.ASHX
         /// </summary>
         public void Get()
         {
-            SolteVex.Site.Service.ShoppingCart cart = SolteVex.Site.Service.ShoppingCart.Create(User.Current());
+            SolteVex.Site.Service.ShoppingCart cart = SolteVex.Site.Service.ShoppingCart.Create(Site.Service.User.Current());
             string cartJSON = cart.ToJSONString();
             bool isSuccess = Option.GetBoolean(11003L);
             _context.Response.Write(AjaxMethod.BuildReturnJSON(isSuccess ? 1 : 0, cartJSON));
@@ -117,7 +117,7 @@ namespace SolteVex.Ajax.ASHX
         /// </summary>
         public void GetCartAllInfo()
         {
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
 
             string errMsg = string.Empty;
             //获取购物车信息
@@ -131,7 +131,7 @@ namespace SolteVex.Ajax.ASHX
 
             //获取地址信息
             UserDeliveryAddressCollection deliveryAddresses = user.UserDeliveryAddress;
-            string deliveryAddressesJSON = deliveryAddresses.ToJSONString(ref errMsg);
+            string deliveryAddressesJSON = deliveryAddresses.ToJSONString(out errMsg);
             
             Carriage carriage = Carriage.Create(-1);
             CarriageCompanyCollection companies = CarriageCompanyCollection.Create();
@@ -205,7 +205,7 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
 
-            double freight = company.GetFreight(countryId, provinceId, cityId, areaId, 0, ref isCOD, ref errMsg);
+            double freight = company.GetFreight(countryId, provinceId, cityId, areaId, 0, out isCOD, out errMsg);
 
             if (freight < 0)
             {
@@ -247,10 +247,10 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
 
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             cartDetail.Quantity = _Convert.StrToInt(_context.Request.Form["quantity"], 0);
             string errMsg = string.Empty;
-            bool isSuccess = user.ShoppingCart.Update(cartDetail, ref errMsg);
+            bool isSuccess = user.ShoppingCart.Update(cartDetail, out errMsg);
             string json = string.Empty;
             if (isSuccess)
             {
@@ -283,7 +283,7 @@ namespace SolteVex.Ajax.ASHX
             string remark = Shove._Web.Utility.FilteSqlInfusion(_context.Request.Form["remark"]);
             
             string errMsg = string.Empty;
-            User user = User.Current();
+            Site.Service.User user = Site.Service.User.Current();
             if (null == user || !user.IsLogin)
             {
                 string noUser = SitePublicFunction.BuildReturnMsg(10011);
@@ -293,8 +293,8 @@ namespace SolteVex.Ajax.ASHX
 
             int fromDevice = CachePage.FromDevice;
 
-            Order order = user.ShoppingCart.BuildOrder(ids, deliveryId, completeAddress, deliveryTime, companyId, 4, payPwd, false, invoiceType
-                , invoiceTitle, taxInvoiceId, userIntegral, couponIds, giftCouponIds, remark, fromDevice, ref errMsg);
+            Site.Service.Order order = user.ShoppingCart.BuildOrder(ids, deliveryId, completeAddress, deliveryTime, companyId, 4, payPwd, false, invoiceType
+                , invoiceTitle, taxInvoiceId, userIntegral, couponIds, giftCouponIds, remark, fromDevice, out errMsg);
             if (null == order || order.ID < 1)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, errMsg));

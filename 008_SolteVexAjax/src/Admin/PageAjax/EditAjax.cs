@@ -8,14 +8,13 @@ using Shove;
 using Shove._Web;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.Navigate.Model;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.Navigate.Findings;
 using SolteVex.Site.Business.Navigate.Others;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using Shove.DatabaseFactory;
 
+using Questionnaire = SolteVex.Site.Business.SiteBackGroundLogic.Questionnaire;
 namespace SolteVex.Ajax.Admin.PageAjax
 {
     public class EditAjax
@@ -53,7 +52,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                 }
                 arl.TypeId = _Convert.StrToLong(typeId, -1);
                 arl.Email = email;
-                if (arl.Update(ref erMsg))
+                if (arl.Update(out erMsg))
                 {
                     _context.Response.Write("1");
                     return;
@@ -76,7 +75,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             arl1.IsUnifyEmail = false;
             arl1.IsSMS = false;
             arl1.IsSystem = false;
-            _context.Response.Write(arl1.Add(ref erMsg).ToString());
+            _context.Response.Write(arl1.Add(out erMsg).ToString());
             
         }
 
@@ -458,7 +457,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
             }
             BackLogic bll = new BackLogic();
             string erMsg = string.Empty;
-            DataTable dt = bll.GetTableByNameWithCondition("T_VirtualTypes", "Id=" + typeId.ToString(), ref erMsg);
+            DataTable dt = bll.GetTableByNameWithCondition("T_VirtualTypes", "Id=" + typeId.ToString(), out erMsg);
             if (dt == null || dt.Rows.Count == 0)
             {
                 _context.Response.Write("无效的类别");
