@@ -569,7 +569,7 @@ namespace CyviZa.Toolbox
                     {
                         string source = dir;
                         string dest = Path.Combine(absBackPath, Path.GetFileNameWithoutExtension(dir));
-                        CopyDirectory(source, dest);
+                        Shove._IO.File.CopyDirectory(source, dest);
                     }
                     catch (Exception ex)
                     {
@@ -587,7 +587,7 @@ namespace CyviZa.Toolbox
                 {
                     string source = file;
                     string dest = Path.Combine(absBackPath, Path.GetFileName(file));
-                    System.IO.File.Copy(source, dest, true);
+                    Shove._IO.File.CopyFile(source, dest, true);
                 }
                 catch (Exception ex)
                 {
@@ -621,7 +621,7 @@ namespace CyviZa.Toolbox
                         {
                             string source = dir;
                             string dest = Path.Combine(absBackPath, "Images\\" + Path.GetFileNameWithoutExtension(dir));
-                            CopyDirectory(source, dest);
+                            Shove._IO.File.CopyDirectory(source, dest);
                         }
                         catch (Exception ex)
                         {
@@ -638,7 +638,7 @@ namespace CyviZa.Toolbox
                     try
                     {
                         dest1 = Path.Combine(absBackPath, "Images\\" + Path.GetFileName(sitemagesFile));
-                        System.IO.File.Copy(sitemagesFile, dest1, true);//覆盖形式拷贝文件
+                        Shove._IO.File.CopyFile(sitemagesFile, dest1, true);//覆盖形式拷贝文件
                     }
                     catch (Exception ex)
                     {
@@ -709,7 +709,7 @@ namespace CyviZa.Toolbox
                         {
                             continue;
                         }
-                        CopyDirectory(dir, dest);
+                        Shove._IO.File.CopyDirectory(dir, dest);
                     }
                     catch (Exception ex)
                     {
@@ -726,7 +726,7 @@ namespace CyviZa.Toolbox
                     {
                         string dest = Path.Combine(absBackPath, Path.GetFileName(file));
 
-                        System.IO.File.Copy(file, dest, true);
+                        Shove._IO.File.CopyFile(file, dest, true);
                     }
                     catch (Exception ex)
                     {
@@ -744,7 +744,7 @@ namespace CyviZa.Toolbox
             {
                 try
                 {
-                    System.IO.File.Copy(logoPath, string.Format("{0}\\{1}", absBackPath, "m_logo.png"), true);
+                    Shove._IO.File.CopyFile(logoPath, string.Format("{0}\\{1}", absBackPath, "m_logo.png"), true);
                 }
                 catch (Exception ex)
                 {
@@ -793,7 +793,7 @@ namespace CyviZa.Toolbox
                         {
                             Directory.Delete(dest, true);
                         }
-                        CopyDirectory(dir, dest);
+                        Shove._IO.File.CopyDirectory(dir, dest);
                     }
                     catch (Exception ex)
                     {
@@ -819,11 +819,11 @@ namespace CyviZa.Toolbox
                     file = Path.Combine(string.Format("{0}{1}\\", AppConfig.SiteRoot, "Images"), "m_logo.png");
                     if (srcFile.ToLower().Contains("m_logo.png"))
                     {
-                        System.IO.File.Copy(srcFile, file, true);
+                        Shove._IO.File.CopyFile(srcFile, file, true);
                     }
                     else
                     {
-                        System.IO.File.Copy(srcFile, mFile, true);
+                        Shove._IO.File.CopyFile(srcFile, mFile, true);
                     }
                 }
                 catch (Exception ex)
@@ -890,7 +890,7 @@ namespace CyviZa.Toolbox
                                 }
                             }
                         }
-                        CopyDirectory(dir, dest);
+                        Shove._IO.File.CopyDirectory(dir, dest);
                     }
                     catch (Exception ex)
                     {
@@ -910,7 +910,7 @@ namespace CyviZa.Toolbox
             foreach (string srcFile in files)
             {
                 file = Path.Combine(AppConfig.SiteRoot, Path.GetFileName(srcFile));
-                System.IO.File.Copy(srcFile, file, true);
+                Shove._IO.File.CopyFile(srcFile, file, true);
             }
 
             return true;

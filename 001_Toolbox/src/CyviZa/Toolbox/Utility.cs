@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Text;
-using Shove._IO.File;
+using static Shove._IO.File;
 using Shove._Security;
 using Shove._Web;
 using System.Web;
