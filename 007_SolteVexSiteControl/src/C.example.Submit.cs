@@ -51,10 +51,10 @@ namespace SolteVex.Site.Control
             product.SetProperty("Price", 200);
             // Update reports its outcome through sMessage, which is also passed by ref to Add
             // below.
-            product.Update(ref sMessage);
+            product.Update(out sMessage);
             Navigate navigate = Navigate.Create(1L);
             IDataContent item = navigate.CreateContent();
-            item = DataCollectionFactory.Create(navigate.DataTypeId).CreateContentCollection().Add(item, ref sMessage);
+            item = DataCollectionFactory.Create(navigate.DataTypeId).CreateContentCollection().Add(item, out sMessage);
             News.Current();
             SitePublicFunction.BuildReturnMsg(1, new string[0]);
             List<IDataType> list2 = navigate.TypeCollection.ChildrensByObject("navigateid=3", string.Empty, 0, 0);

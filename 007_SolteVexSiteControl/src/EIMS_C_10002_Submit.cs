@@ -142,7 +142,7 @@ namespace SolteVex.Site.Control
             string message = string.Empty;
             try
             {
-                content = AdvisoryCollection.Create().Add(advisory, ref message);
+                content = AdvisoryCollection.Create().Add(advisory, out message);
             }
             catch (Exception e1)
             {

@@ -13,6 +13,7 @@ using SolteVex.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
+using IService = SolteVex.Site.Service.Base.IService;
 using SolteVex.Site.Service.Base;
 
 namespace SolteVex.Site.Control
@@ -399,7 +400,7 @@ namespace SolteVex.Site.Control
                             int maxPage = 0;
                             CyteNex_Data dataList;
                             dataList = this._Page.Form.FindControl(this._NameTag + "_Data") as CyteNex_Data;
-                            SitePublicFunction.SplitPage(dt.Rows.Count, dataList.StP.PageSize, ref PageIndex, ref maxPage);
+                            SitePublicFunction.SplitPage(dt.Rows.Count, dataList.StP.PageSize, ref PageIndex, out maxPage);
                             PageIndex = _Convert.StrToInt(System.Web.HttpContext.Current.Request["pageindex"], 1);
                             DataTable pageDt = this.CreateFenYeTable(dt);
                             List<IService> ilist = new List<IService>();
@@ -557,7 +558,7 @@ namespace SolteVex.Site.Control
                             int maxPage = 0;
                             CyteNex_Data dataList;
                             dataList = this._Page.Form.FindControl(this._NameTag + "_Data") as CyteNex_Data;
-                            SitePublicFunction.SplitPage(dt.Rows.Count, dataList.StP.PageSize, ref PageIndex, ref maxPage);
+                            SitePublicFunction.SplitPage(dt.Rows.Count, dataList.StP.PageSize, ref PageIndex, out maxPage);
                             PageIndex = _Convert.StrToInt(System.Web.HttpContext.Current.Request["pageindex"], 1);
 
 

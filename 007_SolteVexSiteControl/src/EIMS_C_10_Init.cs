@@ -7,6 +7,7 @@ using DataHelper;
 using Shove;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
+using ProductCollection = SolteVex.Site.Business.Navigate.Public.ProductCollection;
 using SolteVex.Site.Service;
 using SolteVex.Web.UI.WebControls;
 

@@ -6,6 +6,7 @@ using SolteVex.Web.UI.WebControls;
 using System.Web.UI;
 using System.Web;
 using SolteVex.Site.Business.Navigate.Base;
+using IService = SolteVex.Site.Service.Base.IService;
 namespace SolteVex.Site.Control
 {
     /// <summary>

@@ -358,14 +358,14 @@ namespace SolteVex.Site.Control
             string loginMsg = string.Empty;
             try
             {
-                coll = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(filter, "", 0, 1, ref loginMsg);
+                coll = SolteVex.Site.Service.UserCollection.Create().ChildrensByObject(filter, "", 0, 1, out loginMsg);
             }
             catch (Exception err)
             {
                 SitePublicFunction.RecordError(err);
                 return 11;
             }
-            if (coll == null || coll.Count == 0 || !coll[0].Login(password,ref loginMsg))
+            if (coll == null || coll.Count == 0 || !coll[0].Login(password,out loginMsg))
             {
                 return 3;
             }

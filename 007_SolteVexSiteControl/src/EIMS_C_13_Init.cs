@@ -107,7 +107,7 @@ this._NameTag = nameTag;
                 {
                     string innerError = "";
                     // Only top-level groups are listed: those whose ParentId is null or -1.
-                    List<UserGroup> list = UserGroupCollection.Create().ChildrensByObject("(ParentId is null or ParentId = -1)", "", 0, 0, ref innerError);
+                    List<UserGroup> list = UserGroupCollection.Create().ChildrensByObject("(ParentId is null or ParentId = -1)", "", 0, 0, out innerError);
                     if ((list != null) && (list.Count > 0))
                     {
                         ug.DataTextField = "Name";
@@ -132,7 +132,7 @@ this._NameTag = nameTag;
             // A signed-in user still gets the fully set-up page; the alert only warns.
             User CurUser = User.Current();
             if (CurUser.IsLogin) {
-                _Web.JavaScript.Alert(_Page, "用户已经登录");
+                Shove._Web.JavaScript.Alert(_Page, "用户已经登录");
             }
         }
     }

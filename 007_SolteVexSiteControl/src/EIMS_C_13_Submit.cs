@@ -67,7 +67,7 @@ namespace SolteVex.Site.Control
             if(!string.IsNullOrEmpty(gro.Value))
                 IsOpenUserGroup = gro.Value.ToLower();
             if(!string.IsNullOrEmpty(rty.Value))
-                RegisterType =  PublicFunction.ParseToInt(rty.Value.ToString());
+                RegisterType =  PublicFunction.ParseToInt(rty.Value.ToString(), 1);
                 
              LoginControls = new ArrayList();
              if (!DistinguishControl(_Page)) return;//读取登陆界面控件,未找到绑定字段则有错误
@@ -85,7 +85,7 @@ namespace SolteVex.Site.Control
             User user = User.Create();
             InsertField(_Page, ref user);//组装字段
 
-            user = user.Register(string.Empty, ref Message); //保存会员信息
+            user = user.Register(string.Empty, out Message); //保存会员信息
 
             if (user == null || user.ID <= 0)
             {
@@ -96,7 +96,7 @@ namespace SolteVex.Site.Control
 
 
             //注册成功后自动登录
-            if (!user.Login(pws, ref Message))
+            if (!user.Login(pws, out Message))
             {
                 JavaScript.Alert(_Page, Message);
                 SitePublicFunction.RecordMsg(Message);

@@ -399,7 +399,7 @@ namespace SolteVex.Site.Control
             IDataContent r = null;
             try
             {
-                r = AdvisoryCollection.Create().Add(d, ref errMsg);
+                r = AdvisoryCollection.Create().Add(d, out errMsg);
             }
             catch (Exception exp)
             {
@@ -470,7 +470,7 @@ namespace SolteVex.Site.Control
             StringBuilder param = new StringBuilder();
             param.Append(email).Append("###").Append(title).Append("###").Append(content);
 
-            if (!SitePublicThread.AddThread(SitePublicThread.CommandType.SendMail, 0, param.ToString(), "发送邮件"))
+            if (!SitePublicThread.AddThread(SitePublicThread.CommandType.发送邮件, 0, param.ToString(), "发送邮件"))
             {
                 erMsg = "发送邮件失败";
                 return false;

@@ -400,7 +400,7 @@ namespace SolteVex.Site.Control
                 IDataContent idc = null;
                 try
                 {
-                    idc = Business.Navigate.Public.AdvisoryCollection.Create().Add(item, ref sError);
+                    idc = Business.Navigate.Public.AdvisoryCollection.Create().Add(item, out sError);
                 }
                 catch (Exception addError)
                 {

@@ -12,6 +12,7 @@ using SolteVex.Site.Service.Base;
 using SolteVex.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
+using IService = SolteVex.Site.Service.Base.IService;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Cache;
 

@@ -346,7 +346,7 @@ namespace SolteVex.Site.Control
 
                 #endregion
                 string _Message = string.Empty;
-                IDataContent _content = ResumeCollection.Create().Add(_resume, ref _Message);
+                IDataContent _content = ResumeCollection.Create().Add(_resume, out _Message);
                 if (_content == null)
                 {
                     PublicFunction.Alert(_Page, _Message, _linkUrl);
@@ -446,7 +446,7 @@ namespace SolteVex.Site.Control
             }
             System.Text.StringBuilder strDetail = new System.Text.StringBuilder();
             strDetail.Append(mail).Append("###").Append(title).Append("###").Append(content);
-            if (!SitePublicThread.AddThread(SitePublicThread.CommandType.SendMail, 0, strDetail.ToString(), "发送邮件"))
+            if (!SitePublicThread.AddThread(SitePublicThread.CommandType.发送邮件, 0, strDetail.ToString(), "发送邮件"))
             {
                 erMsg="发送邮件失败";
                 return false;

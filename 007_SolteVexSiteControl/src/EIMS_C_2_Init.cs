@@ -8,6 +8,8 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
+using Product = SolteVex.Site.Service.Product;
+using ProductCollection = SolteVex.Site.Business.Navigate.Public.ProductCollection;
 using SolteVex.Web.UI.WebControls;
 
 namespace SolteVex.Site.Control

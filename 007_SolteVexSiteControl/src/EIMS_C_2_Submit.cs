@@ -16,6 +16,10 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Web.UI.WebControls;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
+using Product = SolteVex.Site.Service.Product;
+using Order = SolteVex.Site.Business.Navigate.Public.Order;
+using OrderCollection = SolteVex.Site.Business.Navigate.Public.OrderCollection;
+using OrderDetail = SolteVex.Site.Business.Navigate.Public.OrderDetail;
 
 namespace SolteVex.Site.Control
 {
@@ -282,7 +286,7 @@ namespace SolteVex.Site.Control
                 if (user.ID > 0)
                 {
 
-                    DataType _DataType = OrderTypeCollection.Create();
+                    TypeCollection _DataType = OrderTypeCollection.Create();
                     List<IDataType> list = _DataType.ChildrensByObject(string.Format("{0}='{1}'", _UseOrderAssignedRules, user.GroupId), string.Empty, 0, 1);
 
                     if (list.Count > 0)
@@ -319,7 +323,7 @@ namespace SolteVex.Site.Control
 				{
 					if(intSiteUserID > 0)
 					{
-						DataContent _DataContent = OrderCollection.Create();
+						ContentCollection _DataContent = OrderCollection.Create();
 						_ContentList = _DataContent.ChildrensByObject("UserId=" + intSiteUserID, "Id DESC" , 0 , 1);
 
 						if(_ContentList != null && _ContentList.Count > 0)
@@ -338,7 +342,7 @@ namespace SolteVex.Site.Control
 					}
 					else
 					{
-						DataContent _DataContent = OrderCollection.Create();
+						ContentCollection _DataContent = OrderCollection.Create();
 						_ContentList = _DataContent.ChildrensByObject("ClientIp='" + (strClientIp ?? string.Empty).Replace("'", "''") + "'" , "Id DESC" , 0 , 1);
 
 						if(_ContentList != null && _ContentList.Count > 0)
@@ -429,7 +433,7 @@ namespace SolteVex.Site.Control
                     "IsApp"
                 }[Cache.CachePage.CurrentVisitDevice] , true);
 				
-				IDataContent _DataContent_Order = OrderCollection.Create().Add(_Order, ref strErr);
+				IDataContent _DataContent_Order = OrderCollection.Create().Add(_Order, out strErr);
 
 				if (_DataContent_Order == null)
 				{
@@ -466,7 +470,7 @@ namespace SolteVex.Site.Control
                     _OrderDetail.SetProperty("Price", Shove._Convert.StrToDouble(_DataContent.GetPropertyToString("Price") , 0));
                     _OrderDetail.SetProperty("Numbers", Shove._Convert.StrToInt(_DataContent.GetPropertyToString("Numbers") , 0));
 
-                    if (!_OrderDetail.Add(ref strErr))
+                    if (!_OrderDetail.Add(out strErr))
                     {
 						_DBFactory.CloseFactory(true);
                         PublicFunction.Alert(_Page, "订单提交失败,保存数据时失败！");
@@ -491,7 +495,7 @@ namespace SolteVex.Site.Control
                             Product _Product = Product.Create(Shove._Convert.StrToLong(strProIdSplit[i], 0));
                             _Product.SetProperty(_ProductCount, iProductCounts);
 							
-                            if (!_Product.Update(ref strErr))
+                            if (!_Product.Update(out strErr))
 							{
 								_DBFactory.CloseFactory(true);
                                 PublicFunction.Alert(_Page, "订单提交失败,提交产品数量失败！");
@@ -559,7 +563,7 @@ namespace SolteVex.Site.Control
 				StringBuilder _StringBuilder = new StringBuilder();
 				_StringBuilder.Append(_Email).Append("###").Append(_Title).Append("###").Append(_Content);
 
-				if (!SitePublicThread.AddThread(SitePublicThread.CommandType.EMail, 0, _StringBuilder.ToString(), "发送邮件"))
+				if (!SitePublicThread.AddThread(SitePublicThread.CommandType.发送邮件, 0, _StringBuilder.ToString(), "发送邮件"))
 				{
 					SitePublicFunction.Alert(_Page, "发送邮件时失败," + strErr);
 					return;

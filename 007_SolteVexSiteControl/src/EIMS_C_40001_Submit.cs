@@ -229,7 +229,7 @@ namespace SolteVex.Site.Control
                 whereSql = "Name='" + Name.Replace("'", "''") + "'";
             }
 
-            List<User> uinfos = UserCollection.Create().ChildrensByObject(whereSql, string.Empty, 0, 0, ref documentHTML);
+            List<User> uinfos = UserCollection.Create().ChildrensByObject(whereSql, string.Empty, 0, 0, out documentHTML);
             if (uinfos.Count != 0)
             {
                 txtTip.InnerText = SitePublicFunction.BuildReturnMsg(10003);
@@ -241,13 +241,13 @@ namespace SolteVex.Site.Control
             if (userGroupControl!=null)
             info.GroupId = UserGroup;
 
-            info = info.Register(string.Empty, ref documentHTML);
+            info = info.Register(string.Empty, out documentHTML);
             if (info == null)
             {
                 txtTip.InnerText = documentHTML;
                 return;
             }
-            if (!info.Login(Pwd, ref documentHTML))
+            if (!info.Login(Pwd, out documentHTML))
                 return;
             _Page.Response.Redirect(redirectURL);
 

@@ -204,14 +204,14 @@ namespace SolteVex.Site.Control
             CyteNex_Paging pager = page.Form.FindControl(_NameTag + "_Paging") as CyteNex_Paging;
             int totalCount = currentUser.Order.Count(sbWhere.ToString());
             int pageCount = 0;
-            int tempStart = SitePublicFunction.SplitPage(totalCount, pageSize, ref pageIndex, ref pageCount);
+            int tempStart = SitePublicFunction.SplitPage(totalCount, pageSize, ref pageIndex, out pageCount);
 
             pager.RowCount = totalCount;
             pager.PageSize = pageSize;
             pager.PageIndex = pageIndex;
             pager.PiParaName = pageIndexVariableName;
 
-            List<Order> orderList = currentUser.Order.ChildrensByObject(sbWhere.ToString(), " [DateTime] desc", tempStart, pageSize, ref documentHTML);
+            List<Order> orderList = currentUser.Order.ChildrensByObject(sbWhere.ToString(), " [DateTime] desc", tempStart, pageSize, out documentHTML);
             System.Web.UI.WebControls.Repeater repeater_AllList = page.Form.FindControl(_NameTag + "_AllList") as System.Web.UI.WebControls.Repeater;
             repeater_AllList.DataSource = orderList;
             repeater_AllList.DataBind();

@@ -221,8 +221,8 @@ namespace SolteVex.Site.Control
                   readable,
                   page,
                   productCount,
-                  ref rowCount,
-                  ref searchInfo);
+                  out rowCount,
+                  out searchInfo);
               //属性筛选器
             Repeater repProperty = _Page.Form.FindControl(this._NameTag + "_productPropertys") as Repeater;
             if (repProperty != null)
@@ -244,7 +244,7 @@ namespace SolteVex.Site.Control
            CyteNex_Paging paging = (CyteNex_Paging)_Page.Form.FindControl(this._NameTag + "_Paging");
             //计算页数
             int pageCount = Shove._Convert.StrToInt(_Page.Request["pageCount"], 0);
-            SitePublicFunction.SplitPage(rowCount, productCount, ref page, ref pageCount);
+            SitePublicFunction.SplitPage(rowCount, productCount, ref page, out pageCount);
 
             paging.RowCount = rowCount;
             paging.PageSize = productCount;

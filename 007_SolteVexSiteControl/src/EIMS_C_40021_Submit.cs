@@ -102,22 +102,22 @@ this._NameTag = nameTag;
                 string innerError = string.Empty;
                 // innerError is not shown to the user; a false result and any exception both give
                 // the same alert.
-                if (file.Update(ref innerError))
+                if (file.Update(out innerError))
                 {
-                    _Web.JavaScript.Alert(_Page, "上传成功！");
+                    Shove._Web.JavaScript.Alert(_Page, "上传成功！");
                     // Navigating to the same address reloads with a GET, so a later refresh does
                     // not post the upload again.
                     SitePublicFunction.RunScript(_Page, "window.location.href = window.location.href");
                 }
                 else
                 {
-                    _Web.JavaScript.Alert(_Page, "上传过程中发生意外错误！");
+                    Shove._Web.JavaScript.Alert(_Page, "上传过程中发生意外错误！");
                 }
 
             }
             catch (Exception)
             {
-                _Web.JavaScript.Alert(_Page, "上传过程中发生意外错误！");
+                Shove._Web.JavaScript.Alert(_Page, "上传过程中发生意外错误！");
             }
         }
     }

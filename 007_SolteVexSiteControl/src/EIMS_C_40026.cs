@@ -89,7 +89,7 @@ namespace SolteVex.Site.Control
                 user.Email = newEmail;
             }
             user.IsEmailValided = true;
-            if (!user.Update(ref errMsg)) SitePublicFunction.Alert(_Page, "激活失败");
+            if (!user.Update(out errMsg)) SitePublicFunction.Alert(_Page, "激活失败");
         }
     }
 }

@@ -69,13 +69,13 @@ namespace SolteVex.Site.Control
             }
             mobileRegex = null;
             emailRegex = null;
-            var userCollection = Site.Service.UserCollection.Create().ChildrensByObject(where, string.Empty, 0, 0, ref msg);
+            var userCollection = Site.Service.UserCollection.Create().ChildrensByObject(where, string.Empty, 0, 0, out msg);
             if (userCollection == null || userCollection.Count < 1)
             {
                 hgcTips.InnerText = Business.SitePublicFunction.BuildReturnMsg(10001);
                 return;
             }
-            if (!userCollection[0].Login(userPwd, ref msg))
+            if (!userCollection[0].Login(userPwd, out msg))
             {
                 hgcTips.InnerText = msg;
                 if (hgcCheckCodeDiv != null)

@@ -133,7 +133,7 @@ namespace SolteVex.Site.Control
                 wh = "Mobile='" + name.Replace("'", "''") + "'";
                 user.Mobile = name;
             }
-            List<User> userList = UserCollection.Create().ChildrensByObject(wh, "", 0, 0, ref pMessage);//查询该用户是否已经存在
+            List<User> userList = UserCollection.Create().ChildrensByObject(wh, "", 0, 0, out pMessage);//查询该用户是否已经存在
             if (userList.Count != 0)
             {
                 tipDiv.InnerText = SolteVex.Site.Business.SitePublicFunction.BuildReturnMsg(10003);//该账号已存在，请使用正确的账号注册
@@ -143,7 +143,7 @@ namespace SolteVex.Site.Control
             // The mobile number or e-mail also becomes the user name.
             user.Name = name;
             user.Password = pwdstr;
-            user = user.Register("", ref pMessage);
+            user = user.Register("", out pMessage);
 
             if (user == null)
             {
@@ -156,7 +156,7 @@ namespace SolteVex.Site.Control
             #region  登录操作
 
             // The account already exists at this point, so a failed login returns with no message.
-            if (!user.Login(pwdstr, ref pMessage))
+            if (!user.Login(pwdstr, out pMessage))
             {
                 return;
             }

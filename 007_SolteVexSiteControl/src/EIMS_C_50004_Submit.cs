@@ -82,14 +82,14 @@ namespace SolteVex.Site.Control
             System.Threading.Thread.Sleep(200);
             if (s[1] == "email")
             {
-                var UserList = Service.UserCollection.Create().ChildrensByObject("Email='" + s[0].Replace("'", "''") + "'",string.Empty, 0, 0,ref msg); 
+                var UserList = Service.UserCollection.Create().ChildrensByObject("Email='" + s[0].Replace("'", "''") + "'",string.Empty, 0, 0,out msg); 
                 if (UserList.Count != 1){ 
                     msg="无效的邮箱用户";
                     return;
                 }
                 var user = UserList[0];
                 user.Password = newPwd;
-                if (user.Update(ref msg))
+                if (user.Update(out msg))
                 {
                     this._Page.Response.Redirect(strUrl);
                 }
@@ -100,14 +100,14 @@ namespace SolteVex.Site.Control
             }
             if (s[1] == "mobile")
             {
-                var UserList = Service.UserCollection.Create().ChildrensByObject("Mobile='"+s[0].Replace("'", "''") +"'",string.Empty, 0, 0,ref msg); 
+                var UserList = Service.UserCollection.Create().ChildrensByObject("Mobile='"+s[0].Replace("'", "''") +"'",string.Empty, 0, 0,out msg); 
                 if (UserList.Count != 1){ 
                     msg="无效的手机用户";
                     return;
                 }
                 var user = UserList[0];
                 user.Password = (newPwd);
-                if (user.Update(ref msg))
+                if (user.Update(out msg))
                 {
                     this._Page.Response.Redirect(strUrl);
                 }

@@ -240,20 +240,20 @@ namespace SolteVex.Site.Control
             bool verifyAndMember = true;
 
             //筛选产品类表数据
-            List<Product> productCollection = ProductCollection.Create().MuiltFilter((long)typeId, priceRegionSection1, priceRegionSection2, filter.ToString(), desc, verifyAndMember, pageNumber, showNumber, ref itemCount, ref message);
+            List<Product> productCollection = ProductCollection.Create().MuiltFilter((long)typeId, priceRegionSection1, priceRegionSection2, filter.ToString(), desc, verifyAndMember, pageNumber, showNumber, out itemCount, out message);
             //筛选类型属性表数据
             Repeater propertyList = this._Page.Form.FindControl("EIMS_C_50006_PropertyList") as Repeater;
             // The property menus are optional. Top-level keys have ParentId -1; their child keys
             // have any other ParentId.
             if ((propertyList != null))
             {
-                propertyList.DataSource = ProductPropertyKey.QueryByObject("[ParentId]=-1", "", 0, 0, ref message);
+                propertyList.DataSource = ProductPropertyKey.QueryByObject("[ParentId]=-1", "", 0, 0, out message);
                 propertyList.DataBind();
             }
             Repeater keys = this._Page.Form.FindControl("EIMS_C_50006_PropertyKeys") as Repeater;
             if ((keys != null))
             {
-                keys.DataSource = ProductPropertyKey.QueryByObject("[ParentId]!=-1", "", 0, 0, ref message);
+                keys.DataSource = ProductPropertyKey.QueryByObject("[ParentId]!=-1", "", 0, 0, out message);
                 keys.DataBind();
             }
 
@@ -267,7 +267,7 @@ namespace SolteVex.Site.Control
             {
                 // The handler is attached before DataBind so that it runs for every bound item.
                 repTypeList.ItemDataBound += new RepeaterItemEventHandler(RepeaterItemEventHandler);
-                repTypeList.DataSource = ProductTypeCollection.Create().ChildrensByObject("[ParentId] = -1", "", 0, 0, ref message);
+                repTypeList.DataSource = ProductTypeCollection.Create().ChildrensByObject("[ParentId] = -1", "", 0, 0, out message);
                 repTypeList.DataBind();
             }
         }

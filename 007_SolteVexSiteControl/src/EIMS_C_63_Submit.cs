@@ -192,7 +192,7 @@ namespace SolteVex.Site.Control
             string msg = string.Empty;
             try
             {
-                if (!userInfo.Update(ref msg))
+                if (!userInfo.Update(out msg))
                 {
                     SitePublicFunction.Alert(_Page, msg);
                     return;
@@ -210,11 +210,11 @@ namespace SolteVex.Site.Control
                             UserIntegralDetail uI = UserIntegralDetail.Create();
                             uI.DateTime = DateTime.Now;
                             uI.UserId = userInfo.ID;
-                            uI.OperType = SitePublicEnum.OperType.EnPerfectsData;
+                            uI.OperType = SitePublicEnum.OperType.会员资料;
                             uI.Integral = userIntegral;
                             uI.OperIp = _Page.Request.UserHostAddress;
                             uI.Description = "完善会员资料";
-                            UserIntegralDetail us = UserIntegralDetailCollection.Create().Add(uI, ref msg);
+                            UserIntegralDetail us = UserIntegralDetailCollection.Create().Add(uI, out msg);
                             // The profile has already been saved when this alert shows.
                             if (us.ID <= 0)
                             {

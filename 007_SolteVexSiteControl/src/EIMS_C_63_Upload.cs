@@ -106,7 +106,7 @@ namespace SolteVex.Site.Control
             }
 
             _user.Image = imgName;
-            if (!_user.Update(ref _Message))
+            if (!_user.Update(out _Message))
             {
                 SitePublicFunction.Alert(_Page, "更新会员头像失败！");
                 return;
