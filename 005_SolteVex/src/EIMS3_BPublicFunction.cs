@@ -475,7 +475,7 @@ public static class EIMS3_BPublicFunction
         }
     }
 
-    public static bool ResetLineAspxToHtml(long navId, long typeId, string lineIdList)
+    public static bool ResetLineAspxToHtml(long navId, string typeIdList, string lineIdList)
     {
         Navigate navigate = Navigate.Create(navId);
         DBFactory db = DBFactory.Create(false);
@@ -483,7 +483,7 @@ public static class EIMS3_BPublicFunction
         {
             using (EimsToHtmlHelper html = new EimsToHtmlHelper())
             {
-                bool result = html.RefAspxToHtmlContentByStr(navId, typeId, lineIdList, GetDomain(), db.Factory, navigate.ContentTable);
+                bool result = html.RefAspxToHtmlContentByStr(navId, _Convert.StrToLong(typeIdList, -1), lineIdList, GetDomain(), db.Factory, navigate.ContentTable);
                 db.CloseFactory(!result);
                 return result;
             }
@@ -501,7 +501,7 @@ public static class EIMS3_BPublicFunction
     /// </summary>
     public static void DoHtmlUpDate(long navId, long typeId, long lineId)
     {
-        ResetLineAspxToHtml(navId, typeId, lineId.ToString());
+        ResetLineAspxToHtml(navId, typeId.ToString(), lineId.ToString());
         ResetTypeAspxToHtml(navId, typeId.ToString(), false);
         ResetNaviAspxTohtml(navId.ToString());
     }
