@@ -46,7 +46,7 @@ public partial class Default : AdminBasePage
     private void BindData ()
     {
         //创建目录的时候使用
-        PELNELIA3_BPublicFunction.CheckPrivateDirectory();
+        EIMS3_BPublicFunction.CheckPrivateDirectory();
 
         //设置文件的大小最大大小
         DataListFunction.SetMaxUploadFileSize();
@@ -58,7 +58,7 @@ public partial class Default : AdminBasePage
         long nId = -1;
         string strCode = "";
 
-        string sitedomain = PELNELIA3_BPublicFunction.GetUrl();
+        string sitedomain = EIMS3_BPublicFunction.GetUrl();
         if (System.Web.HttpContext.Current.Request["page"] != null)
         {
             pageType = System.Web.HttpContext.Current.Request["page"].ToString();

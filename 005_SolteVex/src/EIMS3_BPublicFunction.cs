@@ -206,6 +206,22 @@ public static class EIMS3_BPublicFunction
     }
 
     /// <summary>
+    /// 确保站点的私有目录（上传文件、产品图片、微信素材等）存在
+    /// </summary>
+    public static void CheckPrivateDirectory()
+    {
+        string root = HttpContext.Current.Server.MapPath("~/Private");
+        foreach (string folder in new string[] { "", "Files", "ProductImg", "NewsImgs", "ResumesImgs", "Comment", "WeiXin" })
+        {
+            string path = Path.Combine(root, folder);
+            if (!Directory.Exists(path))
+            {
+                Directory.CreateDirectory(path);
+            }
+        }
+    }
+
+    /// <summary>
     /// 是否开启自动生成静态页
     /// </summary>
     public static bool IsAutoCreateHtml()

@@ -142,7 +142,7 @@ public partial class AdminLogin : System.Web.UI.Page
         string sysCode = "";
 
         //cookie
-        long cookieloginid = Shove._Convert.StrToLong(PELNELIA3_BPublicFunction.GetCookieParas("loginid"), -1);
+        long cookieloginid = Shove._Convert.StrToLong(EIMS3_BPublicFunction.GetCookieParas("loginid"), -1);
 
         //判断是否是loginid
         if (cookieloginid != -1 && cookieloginid != Shove._Convert.StrToLong(userId, -1))
@@ -267,7 +267,7 @@ public partial class AdminLogin : System.Web.UI.Page
             PublicFunction.Alert(this.Page, "用户名或密码错误！", "AdminLogin.aspx");
             return;
         }
-        result_t = c.login(PublicFunction.ParseToLong(userId, 0),psw, PublicFunction.ParseToLong(unifyId, 0), PELNELIA3_BPublicFunction.GetUrl(), IsClientWeb, ref Guid, ref strUserid,
+        result_t = c.login(PublicFunction.ParseToLong(userId, 0),psw, PublicFunction.ParseToLong(unifyId, 0), EIMS3_BPublicFunction.GetUrl(), IsClientWeb, ref Guid, ref strUserid,
                 ref IsAdmin, ref strUserpassword, ref strUsername, ref Data, ref GradeId, ref BelongType, ref SiteId, ref OwnerId, ref ParentId, ref NickName, ref Realname, ref IsLocked, ref RegisterIp, ref SourceUserId, ref IsOnline, ref Mobile, ref URL, ref Headimg1, ref Headimg2, ref UserGuid, ref sessionId, ref xmlUsersUsing);
         if (result_t <0)
         {
@@ -285,7 +285,7 @@ public partial class AdminLogin : System.Web.UI.Page
 
 
         //记录本次登陆的id
-        PELNELIA3_BPublicFunction.SaveCookieParas("loginid", userId);
+        EIMS3_BPublicFunction.SaveCookieParas("loginid", userId);
 
 
         if (SitePublicValue.SiteInfo.IsEBusiness ==1)

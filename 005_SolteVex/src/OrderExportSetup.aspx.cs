@@ -32,7 +32,7 @@ public partial class Admin_BusinessManger_OrderExportSetup : System.Web.UI.Page
 
         // Fixed at -1. It is passed to both calls and written into OptCondition.
         int typeId = -1;
-        IFieldFactory col = FieldFactory.Create((SitePublicEnum.Model)mt, id);
+        FieldFactory col = FieldFactory.Create((SitePublicEnum.Model)mt, id);
         // Defaults are set before ChangeColDisplay reads the column list; keep this order.
         col.SetDefaultColumn(dataType, typeId);
 
