@@ -5,14 +5,14 @@ using System.Drawing.Drawing2D;
 namespace TelviRen.SkinHelper
 {
     /// <summary>圆角路径: builds the outline of a rectangle whose chosen corners are rounded.</summary>
-    internal class GraphicsPathHelper
+    public class GraphicsPathHelper
     {
         /// <summary>
         /// Returns the closed outline of rect with the corners named by style rounded by arcs of
         /// the given diameter. With correction the right and bottom edges move in by one pixel,
         /// so that an outline drawn with a pen stays inside rect.
         /// </summary>
-        internal static GraphicsPath CreatePath(Rectangle rect, int radius, RoundStyle style, bool correction)
+        public static GraphicsPath CreatePath(Rectangle rect, int radius, RoundStyle style, bool correction)
         {
             GraphicsPath path = new GraphicsPath();
             int fix = correction ? 1 : 0;

@@ -104,6 +104,8 @@ namespace Shove._Security
             return Decrypt3DES(Convert.ToBase64String(FromHex(input)), key, "utf-8");
         }
 
+
+
         private static SymmetricAlgorithm SesAlgorithm(string key)
         {
             byte[] k = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(key ?? ""));
