@@ -12,6 +12,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business;
+using _Security = Shove._Security;
 public partial class Managers_DataManager : AdminBasePage
 {
 

@@ -12,6 +12,7 @@ using SolteVex.Site.Business;
 using System.IO;
 using SolteVex.Site.Business.Navigate.Base;
 using System.Threading;
+using _Security = Shove._Security;
 
 public partial class SynchronousData : AdminBasePage
 {

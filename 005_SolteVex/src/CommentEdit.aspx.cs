@@ -17,6 +17,7 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Others;
 using SolteVex.Web.UI;
 using SolteVex.Web.UI.WebControls;
+using _Web = Shove._Web;
 
 /// <summary>
 /// Reply page for a visitor comment or inquiry. The staff reply is stored as a child row (ParentID

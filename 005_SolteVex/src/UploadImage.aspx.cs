@@ -11,6 +11,7 @@ using SolteVex.Site.Business;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using _Web = Shove._Web;
 
 /// <summary>
 /// 替换多个地方的文件

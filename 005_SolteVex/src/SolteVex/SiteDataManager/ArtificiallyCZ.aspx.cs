@@ -9,6 +9,7 @@ using Shove._Web;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business.SiteBackGroundLogic;
+using _Web = Shove._Web;
 namespace SolteVex.SiteDataManager
 {
 public partial class Admin_BusinessManger_ArtificiallyCZ : AdminBasePage
