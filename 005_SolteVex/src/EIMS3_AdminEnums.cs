@@ -142,3 +142,12 @@ public class EIMS3Page
         Modify = 1
     }
 }
+
+/// <summary>
+/// 栏目的数据类型（与 SitePublicEnum.NavigateDataType 的编号一致）
+/// </summary>
+public enum DataTypeEnum
+{
+    Product = 1,
+    News = 2
+}
