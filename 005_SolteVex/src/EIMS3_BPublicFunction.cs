@@ -206,6 +206,22 @@ public static class EIMS3_BPublicFunction
     }
 
     /// <summary>
+    /// 确保站点的私有目录（上传文件、产品图片、微信素材等）存在
+    /// </summary>
+    public static void CheckPrivateDirectory()
+    {
+        string root = HttpContext.Current.Server.MapPath("~/Private");
+        foreach (string folder in new string[] { "", "Files", "ProductImg", "NewsImgs", "ResumesImgs", "Comment", "WeiXin" })
+        {
+            string path = Path.Combine(root, folder);
+            if (!Directory.Exists(path))
+            {
+                Directory.CreateDirectory(path);
+            }
+        }
+    }
+
+    /// <summary>
     /// 是否开启自动生成静态页
     /// </summary>
     public static bool IsAutoCreateHtml()
@@ -475,7 +491,7 @@ public static class EIMS3_BPublicFunction
         }
     }
 
-    public static bool ResetLineAspxToHtml(long navId, long typeId, string lineIdList)
+    public static bool ResetLineAspxToHtml(long navId, string typeIdList, string lineIdList)
     {
         Navigate navigate = Navigate.Create(navId);
         DBFactory db = DBFactory.Create(false);
@@ -483,7 +499,7 @@ public static class EIMS3_BPublicFunction
         {
             using (EimsToHtmlHelper html = new EimsToHtmlHelper())
             {
-                bool result = html.RefAspxToHtmlContentByStr(navId, typeId, lineIdList, GetDomain(), db.Factory, navigate.ContentTable);
+                bool result = html.RefAspxToHtmlContentByStr(navId, _Convert.StrToLong(typeIdList, -1), lineIdList, GetDomain(), db.Factory, navigate.ContentTable);
                 db.CloseFactory(!result);
                 return result;
             }
@@ -501,7 +517,7 @@ public static class EIMS3_BPublicFunction
     /// </summary>
     public static void DoHtmlUpDate(long navId, long typeId, long lineId)
     {
-        ResetLineAspxToHtml(navId, typeId, lineId.ToString());
+        ResetLineAspxToHtml(navId, typeId.ToString(), lineId.ToString());
         ResetTypeAspxToHtml(navId, typeId.ToString(), false);
         ResetNaviAspxTohtml(navId.ToString());
     }
