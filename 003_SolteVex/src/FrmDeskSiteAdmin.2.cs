@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Shove;
-using Shove._File;
 using Shove._IO;
 using Shove._Web;
 using SolteVex.PublicClass;

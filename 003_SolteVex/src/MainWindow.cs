@@ -10,7 +10,6 @@ using System.Data.SQLite;
 using System.Text;
 using SolteVex.PublicClass;
 using System.Runtime.InteropServices;
-using SolteVex.Ajax;
 using System.Data.OleDb;
 
 #endregion
