@@ -80,7 +80,7 @@ public partial class AddAlreadyEimsId : AdminBasePage
         }
         //绑定会员组
         AdminUserGroup.Refresh();
-        List<AdminUserGroup> adminGroupList = AdminUserGroup.QueryByObject(string.Empty, string.Empty, 0, 0, ref strErr);//管理员用户组
+        List<AdminUserGroup> adminGroupList = AdminUserGroup.QueryByObject(string.Empty, string.Empty, 0, 0, out strErr);//管理员用户组
         foreach (AdminUserGroup item in adminGroupList)
         {
             dropdowngrouplist.Items.Add(new ListItem(item.Name, item.ID.ToString()));
@@ -96,7 +96,7 @@ public partial class AddAlreadyEimsId : AdminBasePage
         string strErr = string.Empty;
         SynCloudData sd = SynCloudData.Create(SitePublicValue.SiteId);
         //同步站点入驻用户
-        if (!sd.Cloud_Get_User_ImpowerList(ref strErr))
+        if (!sd.Cloud_Get_User_ImpowerList(out strErr))
         {
             SolteVex.Site.Log.RuntimeLog.Write.Warning("初始化站点用户列表失败,原因:" + strErr);
         }
@@ -111,7 +111,7 @@ public partial class AddAlreadyEimsId : AdminBasePage
         long siteId = SitePublicValue.SiteId;
         using(CloudBusinessLogic business=new CloudBusinessLogic())
         {
-             DataRow dr = business.Cloud_Get_Site_SiteInfo(siteId, ref strErr);
+             DataRow dr = business.Cloud_Get_Site_SiteInfo(siteId, out strErr);
              return dr;
         }
     }

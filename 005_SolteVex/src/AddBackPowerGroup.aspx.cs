@@ -136,7 +136,7 @@ public partial class AddBackPowerGroup : AdminBasePage
         }
         using (SolteVex.Business.CloudBusinessLogic logic = new SolteVex.Business.CloudBusinessLogic())
         {
-            bool rec = logic.Cloud_Edit_UpdatePowerGroup(OperatorUserId, GroupId, name, description, ref errorMsg);
+            bool rec = logic.Cloud_Edit_UpdatePowerGroup(OperatorUserId, GroupId, name, description, out errorMsg);
             if (!rec)
             {
                 HideNavStyle();

@@ -10,13 +10,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Ajax.Sync;
 using SolteVex.Site.Business;
 using Shove;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business.Navigate.Others;
 using Shove.Database;
-using SolteVex.Site.Business.Item;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Service.Base;
 
@@ -245,7 +243,7 @@ public partial class AddNavigate : AdminBasePage
                 nav.ReleTypeId = Shove._Convert.StrToInt(relDataType.SelectedValue, 0);
 
             long addId = -1;
-            SolteVex.Site.Business.Navigate.Public.Navigate myNav = SolteVex.Site.Business.Navigate.Public.NavigateCollection.Create().Add(nav, ref msg);
+            SolteVex.Site.Business.Navigate.Public.Navigate myNav = SolteVex.Site.Business.Navigate.Public.NavigateCollection.Create().Add(nav, out msg);
             if (myNav != null)
             {
                 addId = myNav.ID;
@@ -298,7 +296,7 @@ public partial class AddNavigate : AdminBasePage
                 EIMS3_BPublicFunction.Alert(this.Page, "静态目录重复 请修改！");
                 return;
             }
-            bool flag = navo.Update(ref msg);
+            bool flag = navo.Update(out msg);
 
             if (!flag)
             {

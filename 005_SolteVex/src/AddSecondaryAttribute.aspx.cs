@@ -44,7 +44,7 @@ public partial class AddSecondaryAttribute : AdminBasePage
         {
             p = ProductPropertyKey.Create(propId);
             p.Name = strPropName;
-            bo = p.Update(ref err);
+            bo = p.Update(out err);
         }
         else if (op == 2)//一级
         {
@@ -52,7 +52,7 @@ public partial class AddSecondaryAttribute : AdminBasePage
             p.ParentId = -1;
             p.Name = strPropName;
             p.Type = proType;
-            bo = p.Add(ref err);
+            bo = p.Add(out err);
         }
         else if (op == 3)//子属性
         {
@@ -60,7 +60,7 @@ public partial class AddSecondaryAttribute : AdminBasePage
             p.ParentId = propId;
             p.Name = strPropName;
             p.Type = proType;
-            bo = p.Add(ref err);
+            bo = p.Add(out err);
         }
         else
             return;

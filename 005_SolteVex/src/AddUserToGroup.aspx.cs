@@ -105,7 +105,7 @@ public class AddUserToGroup : AdminBasePage
         string erro = string.Empty;
         using (CloudBusinessLogic bl = new CloudBusinessLogic())
         {
-            if (!bl.Cloud_Save_AddUserToGroup(siteId, userId, UserGroupId, YdyId, ref erro))
+            if (!bl.Cloud_Save_AddUserToGroup(siteId, userId, UserGroupId, YdyId, out erro))
             {
                 // The message is JavaScript-encoded so quotes in it cannot break the alert. A
                 // fresh key keeps blocks from replacing one another.

@@ -182,7 +182,7 @@ public class AddWeixinNavigates : AdminBasePage
             nav.SetProperty("LinkUrl", linkUrl.Text);
         }
 
-        if (!nav.Update(ref ErrorInfo))
+        if (!nav.Update(out ErrorInfo))
         {
             BindNav();
             EIMS3_BPublicFunction.Alert(this.Page, op + "失败！" + ErrorInfo); return;

@@ -28,7 +28,7 @@ public class AdminBasePage : Page
 
                 loginid = Shove._Convert.StrToLong(EIMS3_BPublicFunction.GetCookieParas("loginid"), -1);
 
-                strLoginID = SolteVex.MessageClient.Security.DecryptSES(Request["t7"].ToString().Trim(), PublicFunction.m_Key);
+                strLoginID = SolteVex.MessageClient.Security.DecryptSES(Request["t7"].ToString().Trim(), SitePublicFunction.m_Key);
 
                 if (loginid != -1 && loginid != Shove._Convert.StrToLong(strLoginID, 0))
                 {
@@ -45,7 +45,7 @@ public class AdminBasePage : Page
                 stoken = Request["t2"].ToString();
                 try
                 {
-                    stoken = SolteVex.MessageClient.Security.DecryptSES(stoken, PublicFunction.m_Key);
+                    stoken = SolteVex.MessageClient.Security.DecryptSES(stoken, SitePublicFunction.m_Key);
                 }
                 catch
                 {
@@ -69,7 +69,7 @@ public class AdminBasePage : Page
             {
                 try
                 {
-                    strLoginID = SolteVex.MessageClient.Security.DecryptSES(Request["t7"].ToString().Trim(), PublicFunction.m_Key);
+                    strLoginID = SolteVex.MessageClient.Security.DecryptSES(Request["t7"].ToString().Trim(), SitePublicFunction.m_Key);
                 }
                 catch
                 {
@@ -165,7 +165,7 @@ public class AdminBasePage : Page
             HttpRuntime.Cache.Insert(requestUrlKey, false, null);//产生一个过期页面效果
         }
         //>>>>>>>>>>>>>>通过在页面上写入语句输出HTML静态缓存页结束
-        if (CachePage.GetCompressType() == CachePage.CompressTypeEnum.NoCompress)
+        if (CachePage.GetCompressType() == CachePage.CompressTypeEnum.none)
             writer.Write(htmlCode.ToString());
         else
         {

@@ -45,7 +45,7 @@ public partial class Admin_Edit_BackUserDetail : AdminBasePage
         long Id = _Convert.StrToLong(Request["Id"].ToString(), 0);
         using (CloudBusinessLogic cbl = new CloudBusinessLogic())
         {
-            user = cbl.Cloud_Get_User_UserInformation(Id, ref failReason);
+            user = cbl.Cloud_Get_User_UserInformation(Id, out failReason);
         }
         if (user == null)
         {

@@ -115,7 +115,7 @@ public class Admin_Edit_DiscountAdd : AdminBasePage
             nd.Discount = discount;
             // DiscountWay is Product on both paths, including tiers added for a category.
             nd.DiscountWay = SolteVex.Site.Business.SitePublicEnum.ProductDiscountWay.Product;
-            if (nd.Update(ref strErr))
+            if (nd.Update(out strErr))
             {
                 EIMS3_BPublicFunction.CloseDialog("修改成功", true);
                 return;
@@ -144,7 +144,7 @@ public class Admin_Edit_DiscountAdd : AdminBasePage
             discount1.Discount = discount;
             discount1.DiscountWay = SolteVex.Site.Business.SitePublicEnum.ProductDiscountWay.Product;
             // A null result means the add failed. strErr holds the reason but is not shown.
-            if (SolteVex.Site.Service.ProductDiscountCollection.Create().Add(discount1, ref strErr) != null)
+            if (SolteVex.Site.Service.ProductDiscountCollection.Create().Add(discount1, out strErr) != null)
             {
                 EIMS3_BPublicFunction.CloseDialog("添加成功", true);
                 return;

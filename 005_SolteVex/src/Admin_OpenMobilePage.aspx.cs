@@ -8,12 +8,8 @@ using System.Web.UI.HtmlControls;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.Navigate.View;
-using SolteVex.Site.Business.Navigate.Entity;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Navigate.Public.Module;
 using SolteVex.Site.Business;
-using SolteVex.Site.Service.Module;
 
 public partial class _OpenMobilePage : AdminBasePage
 {

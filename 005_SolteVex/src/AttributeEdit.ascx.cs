@@ -357,7 +357,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
                             if (ppo.GetPropertyToBool("__update") && ppo.ProductId > 0)
                             {
                                 tempMaster.SPId = ppo.ProductId;
-                                if (!tempMaster.Update(ref erMsg))
+                                if (!tempMaster.Update(out erMsg))
                                 {
                                     factory.CloseFactory(true);
                                     return false;
@@ -373,7 +373,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
                 }
                 // A top-level row of a two-level combination has ProductId -1, so only the
                 // property row itself is removed.
-                if (!tempPro.Remove(ref erMsg))
+                if (!tempPro.Remove(out erMsg))
                 {
                     factory.CloseFactory(true);
                     return false;
@@ -453,7 +453,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
                 product.ProductCode = newData["ProductCode"].ToString();
                 product.MemberPrice = _Convert.StrToDouble(newData["MemberPrice"].ToString(), 0);
                 product.RelatedImages = newData["RelatedImages"].ToString();
-                if (!product.Update(ref erMsg))
+                if (!product.Update(out erMsg))
                 {
                     return false;
                 }
@@ -477,7 +477,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
             tempFoundPSP.PropertyLabel = key1.Parent.Name;
             tempFoundPSP.PropertyImage = string.Empty;
             tempFoundPSP.ProductId = newProductId;
-            if (!tempFoundPSP.Update(ref erMsg))
+            if (!tempFoundPSP.Update(out erMsg))
             {
                 erMsg = "添加商品属性时失败," + erMsg;
                 return false;
@@ -503,7 +503,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
                 // Top-level rows of two-level combinations carry the image and no product; the
                 // product hangs on the child row.
                 tempPSP.ProductId = -1;
-                if (!tempPSP.Update(ref erMsg))
+                if (!tempPSP.Update(out erMsg))
                 {
                     erMsg = "更新商品属性时失败," + erMsg;
                     return false;
@@ -531,7 +531,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
                     product.ProductCode = newData["ProductCode"].ToString();
                     product.MemberPrice = _Convert.StrToDouble(newData["MemberPrice"].ToString(), 0);
                     product.RelatedImages = newData["RelatedImages"].ToString();
-                    if (!product.Update(ref erMsg))
+                    if (!product.Update(out erMsg))
                     {
                         return false;
                     }
@@ -554,7 +554,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
                 tempSP.PropertyLabel = key2.Parent.Name;
                 tempSP.PropertyImage = string.Empty;
                 tempSP.ProductId = newProductId;
-                if (!tempSP.Update(ref erMsg))
+                if (!tempSP.Update(out erMsg))
                 {
                     erMsg = "添加商品属性时失败," + erMsg;
                     return false;
@@ -584,7 +584,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
                 tempPSP.PropertyLabel = key2.Parent.Name;
                 tempPSP.PropertyImage = string.Empty;
                 tempPSP.ProductId = newProductId;
-                if (!tempPSP.Add(ref erMsg))
+                if (!tempPSP.Add(out erMsg))
                 {
                     erMsg = "更新商品属性时失败," + erMsg;
                     return false;
@@ -626,7 +626,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
             product.ProductCode = newData["ProductCode"].ToString();
             product.MemberPrice = _Convert.StrToDouble(newData["MemberPrice"].ToString(), 0);
             product.RelatedImages = newData["RelatedImages"].ToString();
-            if (!product.Update(ref erMsg))
+            if (!product.Update(out erMsg))
             {
                 return -1;
             }
@@ -653,7 +653,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
             tempPSP.PropertyLabel = key1.Parent.Name;
             tempPSP.PropertyImage = newData["PropertyImage"].ToString();
             tempPSP.ProductId = newProductId;
-            if (!tempPSP.Add(ref erMsg))
+            if (!tempPSP.Add(out erMsg))
             {
                 erMsg = "添加商品属性时失败," + erMsg;
                 return -1;
@@ -674,7 +674,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
                 tempPSP.PropertyLabel = key1.Parent.Name;
                 tempPSP.PropertyImage = newData["PropertyImage"].ToString();
                 tempPSP.ProductId = -1;
-                if (!tempPSP.Add(ref erMsg))
+                if (!tempPSP.Add(out erMsg))
                 {
                     erMsg = "添加商品属性时失败," + erMsg;
                     return -1;
@@ -692,7 +692,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
             tempPSP.PropertyLabel = key2.Parent.Name;
             tempPSP.PropertyImage = string.Empty;
             tempPSP.ProductId = newProductId;
-            if (!tempPSP.Add(ref erMsg))
+            if (!tempPSP.Add(out erMsg))
             {
                 erMsg = "添加商品属性时失败," + erMsg;
                 return -1;

@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Data.SQLite;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.WebStoreHouse;
 using Shove;
 using Shove.Database;
 

@@ -23,7 +23,7 @@ public partial class Admin_BackGroupList : AdminBasePage
         long siteID = SitePublicValue.SiteId;
         SolteVex.Site.Business.Navigate.AdminRule.SynCloudData syn = SolteVex.Site.Business.Navigate.AdminRule.SynCloudData.Create(siteID);
         string msg = string.Empty;
-        syn.Cloud_Get_UserGroup_GroupList(ref msg);
+        syn.Cloud_Get_UserGroup_GroupList(out msg);
         if(!string.IsNullOrEmpty(msg))
         {
              EIMS3_BPublicFunction.Alert(this.Page, msg);

@@ -31,7 +31,7 @@ public partial class BackUserInGroupList : AdminBasePage
         long siteID = SitePublicValue.SiteId;
         string msg = string.Empty;
         SolteVex.Site.Business.Navigate.AdminRule.SynCloudData syn = SolteVex.Site.Business.Navigate.AdminRule.SynCloudData.Create(siteID);        
-         if (!syn.Cloud_Get_UserGroup_UserInList(groupId, ref msg))
+         if (!syn.Cloud_Get_UserGroup_UserInList(groupId, out msg))
          {
                 SitePublicFunction.SysError(new Exception(msg));
                 return; 

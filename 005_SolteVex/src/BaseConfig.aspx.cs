@@ -8,16 +8,12 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Shove;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.Item;
 using SolteVex.Site.Business.Others;
 using SolteVex.Site.Business.Navigate.Others;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Ajax.Admin;
-using SolteVex.Ajax.Sync;
-using SolteVex.Site.Business.DataList;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.Navigate.Matter;
 using DataHelper;
 
 public partial class Edit_BaseConfig : AdminBasePage
@@ -117,7 +113,7 @@ public partial class Edit_BaseConfig : AdminBasePage
             single.IsUnifyEmail = IsUnifyEmail;
             single.IsSMS = IsSMS;
             single.IsSystem = true;
-            if (single.Add(ref msg) <= 0)
+            if (single.Add(out msg) <= 0)
             {
                 SitePublicFunction.SysError(new Exception(msg));
                 return;
@@ -282,9 +278,9 @@ public partial class Edit_BaseConfig : AdminBasePage
             // What the dialog reports depends only on the type update further down. The result of
             // this call does not change it.
             if (single.ID < 1)
-                single.Add(ref msg);
+                single.Add(out msg);
             else
-                single.Update(ref msg);
+                single.Update(out msg);
 
             //是否开启审核浏览页
             var idata = nav.CreateType(typeId);
@@ -300,7 +296,7 @@ public partial class Edit_BaseConfig : AdminBasePage
                 idata.SetProperty("AuditBrowsePage", string.Empty);
             }
 
-            if (!idata.Update(ref msg))
+            if (!idata.Update(out msg))
             {
                 // The page runs inside a frame whose parent provides JqueryDialog.
                 Response.Write("<script type='text/javascript'>window.parent.JqueryDialog.SubmitCompleted ('保存失败', 'false', 'false');</script>");

@@ -48,7 +48,7 @@ public partial class Admin_BusinessManger_CarriageArea : AdminBasePage
 
         List<Province> lprovic = Province.QueryByObject("CountryId=1", string.Empty, 0, 0);
 
-        List<CarriageCost> costlist = CarriageCostCollection.Create().ChildrensByObject("CarriageCompanyId=" + id, string.Empty, 0, 0, ref erMsg);
+        List<CarriageCost> costlist = CarriageCostCollection.Create().ChildrensByObject("CarriageCompanyId=" + id, string.Empty, 0, 0, out erMsg);
         List<CarriageCost> tempList = costlist.FindAll(item => item.CountryId == 1 && item.ProvinceId == -1 && item.CityId == -1 && item.AreaId == -1);
         if (costlist.Count == 1 && tempList.Count > 0)
         {
@@ -143,7 +143,7 @@ public partial class Admin_BusinessManger_CarriageArea : AdminBasePage
         int costType = chinaEverwhere.Checked ? 1 : chinaArea.Checked ? 2 : -1;
         CarriageCompany carr = CarriageCompany.Create(id);
         carr.CostType = costType;
-        if (!carr.Update(ref erMsg))
+        if (!carr.Update(out erMsg))
         {
             SitePublicFunction.Alert(this.Page, "保存操作失败");
             return;

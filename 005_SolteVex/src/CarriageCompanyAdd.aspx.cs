@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 
 public partial class Admin_BusinessManger_CarriageCompanyAdd : AdminBasePage
 {
@@ -35,7 +35,7 @@ public partial class Admin_BusinessManger_CarriageCompanyAdd : AdminBasePage
         CarriageCollection ways = CarriageCollection.Create();
         // Bound before any selection is set, so SelectedValue below can find its item; setting a
         // value that is not in the list throws.
-        List<Carriage> carriageways = ways.ChildrensByObject(string.Empty, string.Empty, 0, 0, ref error);
+        List<Carriage> carriageways = ways.ChildrensByObject(string.Empty, string.Empty, 0, 0, out error);
         carriageWay.DataTextField = "Name";
         carriageWay.DataValueField = "Id";
         carriageWay.DataSource = carriageways;
@@ -130,7 +130,7 @@ public partial class Admin_BusinessManger_CarriageCompanyAdd : AdminBasePage
             bmodel.CarriageWayId = actioncarriageWay;
             bmodel.Description = actiondescription;
             // Add returns null on failure.
-            if (CarriageCompanyCollection.Create().Add(bmodel, ref error)!=null)
+            if (CarriageCompanyCollection.Create().Add(bmodel, out error)!=null)
             {
                 EIMS3_BPublicFunction.CloseDialog("添加成功", true);
             }
@@ -160,7 +160,7 @@ public partial class Admin_BusinessManger_CarriageCompanyAdd : AdminBasePage
             modify.CarriageWayId = actioncarriageWay;
             modify.Description = actiondescription;
             // A failed update shows no message and leaves the dialog open.
-            if (modify.Update(ref error))
+            if (modify.Update(out error))
             {
                 EIMS3_BPublicFunction.CloseDialog("修改成功", true);
             }

@@ -45,7 +45,7 @@ public partial class Admin_BusinessManger_CarriageCostDetail : AdminBasePage
         foundUrl.Text = carriageCompanyBll.FoundUrl.ToString();
 
         // Every cost row of this company. With none, the page shows only the company details.
-        List<CarriageCost> lists = CarriageCostCollection.Create().ChildrensByObject("CarriageCompanyId=" + id.ToString(), string.Empty, 0, 0, ref erMsg);
+        List<CarriageCost> lists = CarriageCostCollection.Create().ChildrensByObject("CarriageCompanyId=" + id.ToString(), string.Empty, 0, 0, out erMsg);
         if (lists.Count <= 0)
         {
             return;

@@ -34,7 +34,7 @@ public class AdminCarriageCostView : AdminBasePage
     private void BindData()
     {
         string errMsg = String.Empty;
-        List<Carriage> Carriages = CarriageCollection.Create().ChildrensByObject("", "", 0, 0, ref errMsg);
+        List<Carriage> Carriages = CarriageCollection.Create().ChildrensByObject("", "", 0, 0, out errMsg);
         if (!String.IsNullOrEmpty(errMsg))
         {
             SitePublicFunction.Alert(this.Page, errMsg);

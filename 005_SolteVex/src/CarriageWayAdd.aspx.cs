@@ -73,7 +73,7 @@ public partial class Admin_BusinessManger_CarriageWayAdd : AdminBasePage
             Carriage carriage = Carriage.Create(id);
             carriage.Name = textName;
             carriage.Description = textDescription;
-            if (carriage.Update(ref erMsg))
+            if (carriage.Update(out erMsg))
             {
                 EIMS3_BPublicFunction.CloseDialog("修改成功", true);
             }
@@ -87,7 +87,7 @@ public partial class Admin_BusinessManger_CarriageWayAdd : AdminBasePage
             Carriage carriage = Carriage.Create();
             carriage.Name = textName;
             carriage.Description = textDescription;
-            if (CarriageCollection.Create().Add(carriage, ref erMsg) != null)
+            if (CarriageCollection.Create().Add(carriage, out erMsg) != null)
             {
                 EIMS3_BPublicFunction.CloseDialog("添加成功", true);
             }

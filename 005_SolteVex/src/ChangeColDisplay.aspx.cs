@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.Navigate.Field;
 using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business;
@@ -45,7 +45,7 @@ public class Edit_ChangeColDisplay : AdminBasePage
             return;
         }
 
-        System.Data.DataTable dt = FieldFactory.Create((Model)Index, iColumnId).GetEditFieldList(ref errorMessage);
+        System.Data.DataTable dt = FieldFactory.Create((Model)Index, iColumnId).GetEditFieldList(out errorMessage);
 
         // An error message is shown, but a non-null table is still bound.
         if (!string.IsNullOrEmpty(errorMessage))

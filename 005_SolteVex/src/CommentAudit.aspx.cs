@@ -14,7 +14,7 @@ using SolteVex.Site.Service;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 
 public partial class CommentAudit : AdminBasePage
 {

@@ -11,7 +11,7 @@ using Shove;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business;
 using Shove;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Others;

@@ -15,8 +15,6 @@ using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Others;
-using SolteVex.Site.Business.Navigate.MemberHelp;
-using SolteVex.SiteDataManager.Controls;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Service;
 using SolteVex.Web.UI.WebControls;

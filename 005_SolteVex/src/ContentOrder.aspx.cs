@@ -12,7 +12,7 @@ using SolteVex.Site.Business;
 using Shove._Web;
 using System.Collections.Generic;
 using SolteVex.Web.UI.WebControls;
-using SolteVex.Site.Business.SiteFrontBaseLogic;
+using static SolteVex.Site.Business.SiteFrontBaseLogic;
 using Shove.Database;
 using SolteVex.Site.Business.Host;
 using SolteVex.Site.Business.Navigate.Base.WebControls.Content;

@@ -11,8 +11,7 @@ using static Shove._Convert;
 using Shove._Web;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Public;
-using Shove._Html;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 
 public class CouponList1 : AdminBasePage
 {
@@ -83,7 +82,7 @@ public class CouponList1 : AdminBasePage
         //判断是否过期，判断发卡
         Coupons couponsPublic = new Coupons();
         string sErrorMessage = string.Empty;
-        couponsPublic.RefreshCouponStatus(ref sErrorMessage);
+        couponsPublic.RefreshCouponStatus(out sErrorMessage);
 
         //创建导航
         Navigate picNavi = Navigate.Create((long)nId);

@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 
 public partial class CouponSet1 : AdminBasePage
 {
@@ -57,27 +57,27 @@ public partial class CouponSet1 : AdminBasePage
             couponType = "现金优惠券";
             // type, isEleCoupon and isBarCode are written without quotes, so the script sees them
             // as literals; the other values are quoted strings.
-            sConfig += "type:" + ebLogic.GetEBOptionValueByKey("CashCouponNORule_Type", ref error);
-            sConfig += ",length:'" + ebLogic.GetEBOptionValueByKey("CashCouponNORule_Length", ref error) + "'";
-            sConfig += ",includDate:'" + ebLogic.GetEBOptionValueByKey("CashCouponNORule_IncludDate", ref error) + "'";
-            sConfig += ",fixChar:'" + ebLogic.GetEBOptionValueByKey("CashCouponNORule_FixedCode", ref error) + "'";
+            sConfig += "type:" + ebLogic.GetEBOptionValueByKey("CashCouponNORule_Type", out error);
+            sConfig += ",length:'" + ebLogic.GetEBOptionValueByKey("CashCouponNORule_Length", out error) + "'";
+            sConfig += ",includDate:'" + ebLogic.GetEBOptionValueByKey("CashCouponNORule_IncludDate", out error) + "'";
+            sConfig += ",fixChar:'" + ebLogic.GetEBOptionValueByKey("CashCouponNORule_FixedCode", out error) + "'";
             // StrToBool falls back to false, and ToLower turns True/False into the script literals
             // true/false.
-            sConfig += ",isEleCoupon:" + Shove._Convert.StrToBool(ebLogic.GetEBOptionValueByKey("CashCoupon_BuildEleCoupon", ref error), false).ToString().ToLower();
-            sConfig += ",isBarCode:" + Shove._Convert.StrToBool(ebLogic.GetEBOptionValueByKey("CashCoupon_BuildBarCode", ref error), false).ToString().ToLower();
-            sConfig += ",eleContent:'" + ebLogic.GetEBOptionValueByKey("CashCoupon_EleTemplate", ref error) + "'";
+            sConfig += ",isEleCoupon:" + Shove._Convert.StrToBool(ebLogic.GetEBOptionValueByKey("CashCoupon_BuildEleCoupon", out error), false).ToString().ToLower();
+            sConfig += ",isBarCode:" + Shove._Convert.StrToBool(ebLogic.GetEBOptionValueByKey("CashCoupon_BuildBarCode", out error), false).ToString().ToLower();
+            sConfig += ",eleContent:'" + ebLogic.GetEBOptionValueByKey("CashCoupon_EleTemplate", out error) + "'";
 
         }
         else if (optionId == 40)
         {
             couponType = "礼品优惠券";
-            sConfig += "type:" + ebLogic.GetEBOptionValueByKey("GiftCouponNORule_Type", ref error);
-            sConfig += ",length:'" + ebLogic.GetEBOptionValueByKey("GiftCouponNORule_Length", ref error) + "'";
-            sConfig += ",includDate:'" + ebLogic.GetEBOptionValueByKey("GiftCouponNORule_IncludDate", ref error) + "'";
-            sConfig += ",fixChar:'" + ebLogic.GetEBOptionValueByKey("GiftCouponNORule_FixedCode", ref error) + "'";
-            sConfig += ",isEleCoupon:" + Shove._Convert.StrToBool(ebLogic.GetEBOptionValueByKey("GiftCoupon_BuildEleCoupon", ref error), false).ToString().ToLower();
-            sConfig += ",isBarCode:" + Shove._Convert.StrToBool(ebLogic.GetEBOptionValueByKey("GiftCoupon_BuildBarCode", ref error), false).ToString().ToLower();
-            sConfig += ",eleContent:'" + ebLogic.GetEBOptionValueByKey("GiftCoupon_EleTemplate", ref error) + "'";
+            sConfig += "type:" + ebLogic.GetEBOptionValueByKey("GiftCouponNORule_Type", out error);
+            sConfig += ",length:'" + ebLogic.GetEBOptionValueByKey("GiftCouponNORule_Length", out error) + "'";
+            sConfig += ",includDate:'" + ebLogic.GetEBOptionValueByKey("GiftCouponNORule_IncludDate", out error) + "'";
+            sConfig += ",fixChar:'" + ebLogic.GetEBOptionValueByKey("GiftCouponNORule_FixedCode", out error) + "'";
+            sConfig += ",isEleCoupon:" + Shove._Convert.StrToBool(ebLogic.GetEBOptionValueByKey("GiftCoupon_BuildEleCoupon", out error), false).ToString().ToLower();
+            sConfig += ",isBarCode:" + Shove._Convert.StrToBool(ebLogic.GetEBOptionValueByKey("GiftCoupon_BuildBarCode", out error), false).ToString().ToLower();
+            sConfig += ",eleContent:'" + ebLogic.GetEBOptionValueByKey("GiftCoupon_EleTemplate", out error) + "'";
         }
         // Appended after the kind-specific keys, whatever the id.
         sConfig += ",moneys:'" + moneys + "'";

@@ -133,7 +133,7 @@ public partial class Admin_Controls_EIMS_DateTime : System.Web.UI.UserControl, I
         erMsg = string.Empty;
 
         // 移除原来设置
-        if (!SolteVex.Site.Business.Navigate.Public.NavigatePlan.Remove("NavigateId=" + this._NavId + " and TableType=" + (int)type + " and ContentId=" + lineId, ref erMsg))
+        if (!SolteVex.Site.Business.Navigate.Public.NavigatePlan.Remove("NavigateId=" + this._NavId + " and TableType=" + (int)type + " and ContentId=" + lineId, out erMsg))
         {
             return false;
         }
@@ -229,7 +229,7 @@ public partial class Admin_Controls_EIMS_DateTime : System.Web.UI.UserControl, I
                 item.Price2 = price2;
                 item.Price3 = price3;
 
-                if (!item.Add(ref erMsg))
+                if (!item.Add(out erMsg))
                 {
                     // The factory is closed with true on every failure path and with false only
                     // after every entry was added.
@@ -292,7 +292,7 @@ public partial class Admin_Controls_EIMS_DateTime : System.Web.UI.UserControl, I
                 item.Price2 = price2;
                 item.Price3 = price3;
 
-                if (!item.Add(ref erMsg))
+                if (!item.Add(out erMsg))
                 {
                     factory.CloseFactory(true);
                     return false;
@@ -386,7 +386,7 @@ public partial class Admin_Controls_EIMS_DateTime : System.Web.UI.UserControl, I
                     item.Price2 = price2;
                     item.Price3 = price3;
 
-                    if (!item.Add(ref erMsg))
+                    if (!item.Add(out erMsg))
                     {
                         factory.CloseFactory(true);
                         return false;

@@ -10,7 +10,7 @@ using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Service;
 using static SolteVex.Site.Business.SitePublicEnum;
 
@@ -119,20 +119,20 @@ public class DiscountConfig : AdminBasePage, System.Web.SessionState.IRequiresSe
     /// A category with DiscountParentId below 1 uses its own tiers. Otherwise it uses the parent's
     /// tiers: category 5 with DiscountParentId 2 reads the rows with TypeId=2.
     /// </summary>
-    private System.Collections.Generic.List<ProductDiscount> GetTypeDisCount(long typeId, ProductDiscountWay disWay)
+    private System.Collections.Generic.List<SolteVex.Site.Service.ProductDiscount> GetTypeDisCount(long typeId, ProductDiscountWay disWay)
     {
         string errorMsg=string.Empty;
         SolteVex.Site.Service.ProductType discountParentType=SolteVex.Site.Service.ProductType.Create(typeId);
         if(discountParentType.DiscountParentId<1||discountParentType.DiscountParentId<1)
         {
-            return ProductDiscountCollection.Create().ChildrensByObject("TypeId=" + typeId + " and DiscountWay=" + (int)disWay, string.Empty, 0, 0, ref errorMsg);
+            return ProductDiscountCollection.Create().ChildrensByObject("TypeId=" + typeId + " and DiscountWay=" + (int)disWay, string.Empty, 0, 0, out errorMsg);
         }
         else
         {
-            return ProductDiscountCollection.Create().ChildrensByObject("TypeId=" + discountParentType.DiscountParentId + " and DiscountWay=" + (int)disWay, string.Empty, 0, 0, ref errorMsg);
+            return ProductDiscountCollection.Create().ChildrensByObject("TypeId=" + discountParentType.DiscountParentId + " and DiscountWay=" + (int)disWay, string.Empty, 0, 0, out errorMsg);
         }
     }
-    private System.Collections.Generic.List<ProductDiscount> GetProductDisCount(long productid, ProductDiscountWay disWay)
+    private System.Collections.Generic.List<SolteVex.Site.Service.ProductDiscount> GetProductDisCount(long productid, ProductDiscountWay disWay)
     {
         string errorMsg = string.Empty;
         SolteVex.Site.Service.Product product = SolteVex.Site.Service.Product.Create(productid);
@@ -144,7 +144,7 @@ public class DiscountConfig : AdminBasePage, System.Web.SessionState.IRequiresSe
         }
         else
         {
-            return ProductDiscountCollection.Create().ChildrensByObject("ProductId=" +product.ID + " and DiscountWay=" + (int)disWay, string.Empty, 0, 0, ref errorMsg);
+            return ProductDiscountCollection.Create().ChildrensByObject("ProductId=" +product.ID + " and DiscountWay=" + (int)disWay, string.Empty, 0, 0, out errorMsg);
         }
     }
     private void VirtualBindData()

@@ -44,7 +44,7 @@ public partial class Admin_Others_DownLoadFile : AdminBasePage
                 return;
             }
             string error = string.Empty;
-            List<WXTwoDimension> waxTD = WXTwoDimension.ChildrensByObject("Id in (" + string.Join(",", idList) + ")", String.Empty, 0, 0, ref error);
+            List<WXTwoDimension> waxTD = WXTwoDimension.ChildrensByObject("Id in (" + string.Join(",", idList) + ")", String.Empty, 0, 0, out error);
             string[] zipPath = new string[waxTD.Count];
             int index = 0;
             foreach (var item in waxTD)

@@ -123,7 +123,7 @@ public class EIMS3_AjaxMethod
         if (TypeId != oldTypeId)
         {
             //添加列自定义配置
-            if (!FieldFactory.Create(Option, NavigateId).CopyTypeColumnConfig(oldTypeId, TypeId, dataType, ref message))
+            if (!FieldFactory.Create(Option, NavigateId).CopyTypeColumnConfig(oldTypeId, TypeId, dataType, out message))
             {
                 _context.Response.Write("false," + message);
                 return;
@@ -159,7 +159,7 @@ public class EIMS3_AjaxMethod
                     item.TypeId = TypeId;
                     item.DeviceType = dataType;
                     item.ColumnId = columnId;
-                    if (!item.Add(ref message))
+                    if (!item.Add(out message))
                     {
                         db.CloseFactory(true);
                         _context.Response.Write("false");
@@ -168,7 +168,7 @@ public class EIMS3_AjaxMethod
                 }
                 else
                 {
-                    if (!item.Update(ref message))
+                    if (!item.Update(out message))
                     {
                         db.CloseFactory(true);
                         _context.Response.Write("false");
@@ -239,7 +239,7 @@ public class EIMS3_AjaxMethod
                     if (oldTypeId != TypeId)
                     {
                         //添加列自定义配置
-                        if (!FieldFactory.Create(Option, NavigateId).CopyTypeColumnConfig(oldTypeId, TypeId, dataType, ref message))
+                        if (!FieldFactory.Create(Option, NavigateId).CopyTypeColumnConfig(oldTypeId, TypeId, dataType, out message))
                         {
                             dbFactory.CloseFactory(true);
                             return "0";
@@ -258,7 +258,7 @@ public class EIMS3_AjaxMethod
                     config.DeviceType = dataType;
 
                     //修改或添加列自定义配置
-                    bool saved = (config.ID > 0) ? config.Update(ref message) : config.Add(ref message);
+                    bool saved = (config.ID > 0) ? config.Update(out message) : config.Add(out message);
                     if (!saved)
                     {
                         dbFactory.CloseFactory(true);
@@ -291,7 +291,7 @@ public class EIMS3_AjaxMethod
             config.ColumnAliasName = text;
             config.DeviceType = dataType;
 
-            if (config.Update(ref message))
+            if (config.Update(out message))
             {
                 dbFactory.CloseFactory(false);
                 return "1," + id;
@@ -334,7 +334,7 @@ public class EIMS3_AjaxMethod
             return;
         }
         column.Order = order;
-        if (column.Update(ref message))
+        if (column.Update(out message))
         {
             _context.Response.Write("true");
             return;
@@ -424,7 +424,7 @@ public class EIMS3_AjaxMethod
             return;
         }
         string condition = string.Empty;
-        List<CarriageCompany> list = CarriageCompanyCollection.Create().ChildrensByObject("CarriageWayId=" + carriageId, "Id desc", 0, 0, ref condition);
+        List<CarriageCompany> list = CarriageCompanyCollection.Create().ChildrensByObject("CarriageWayId=" + carriageId, "Id desc", 0, 0, out condition);
         if (list != null && list.Count > 0)
         {
             StringBuilder sb = new StringBuilder();
@@ -453,7 +453,7 @@ public class EIMS3_AjaxMethod
             return;
         }
         carriage.IsUsed = status;
-        if (carriage.Update(ref message))
+        if (carriage.Update(out message))
         {
             _context.Response.Write(1);
         }
@@ -473,7 +473,7 @@ public class EIMS3_AjaxMethod
         }
         cc.isUsed = status;
         string message = string.Empty;
-        if (cc.Update(ref message))
+        if (cc.Update(out message))
         {
             _context.Response.Write(1);
         }
@@ -507,7 +507,7 @@ public class EIMS3_AjaxMethod
             percent = 1 - percent;
         }
 
-        string dataProvider = SitePublicFunction.GetDataProvider(ref message);
+        string dataProvider = SitePublicFunction.GetDataProvider(out message);
         string valueExpress = "case when " + FieldName + " is null then 0 else cast(round(" + FieldName + "*" + percent + ",2) as numeric(10,2)) end";
         if (dataProvider != "mssql")
         {
@@ -538,11 +538,11 @@ public class EIMS3_AjaxMethod
         {
             if (checkType == 1)
             {
-                result = CloudLogic.Cloud_Msg_SendVerifyMobile(ownerId, MobileOrEmail, ref message);
+                result = CloudLogic.Cloud_Msg_SendVerifyMobile(ownerId, MobileOrEmail, out message);
             }
             else if (checkType == 2)
             {
-                result = CloudLogic.Cloud_Msg_SendVerifyEmail(ownerId, MobileOrEmail, ref message);
+                result = CloudLogic.Cloud_Msg_SendVerifyEmail(ownerId, MobileOrEmail, out message);
             }
             else
             {
@@ -579,7 +579,7 @@ public class EIMS3_AjaxMethod
         {
             if (checkType == 1)
             {
-                if (!CloudLogic.Cloud_Msg_VerifyMobile(ownerId, VerifyCode, ref message))
+                if (!CloudLogic.Cloud_Msg_VerifyMobile(ownerId, VerifyCode, out message))
                 {
                     _context.Response.Write(message);
                     return;
@@ -590,7 +590,7 @@ public class EIMS3_AjaxMethod
             }
             else if (checkType == 2)
             {
-                if (!CloudLogic.Cloud_Msg_VerifyEmail(ownerId, VerifyCode, ref message))
+                if (!CloudLogic.Cloud_Msg_VerifyEmail(ownerId, VerifyCode, out message))
                 {
                     _context.Response.Write(message);
                     return;
@@ -651,7 +651,7 @@ public class EIMS3_AjaxMethod
         }
         using (CloudBusinessLogic CloudLogic = new CloudBusinessLogic())
         {
-            DataRow userInfo = CloudLogic.Cloud_Get_User_UserInformation(account, ref message);
+            DataRow userInfo = CloudLogic.Cloud_Get_User_UserInformation(account, out message);
             if (userInfo == null)
             {
                 return;
@@ -684,7 +684,7 @@ public class EIMS3_AjaxMethod
         }
         using (CloudBusinessLogic CloudLogic = new CloudBusinessLogic())
         {
-            if (!CloudLogic.Cloud_Save_ImpowerUser(siteId, AdminUser.Current().ID, account, 0, ref message))
+            if (!CloudLogic.Cloud_Save_ImpowerUser(siteId, AdminUser.Current().ID, account, 0, out message))
             {
                 _context.Response.Write(message);
                 return;
@@ -713,7 +713,7 @@ public class EIMS3_AjaxMethod
         long loginId = AdminUser.Current().ID;
         using (CloudBusinessLogic CloudLogic = new CloudBusinessLogic())
         {
-            if (!CloudLogic.Cloud_Save_ImpowerGroup(siteId, loginId, groupId, 0, ref message))
+            if (!CloudLogic.Cloud_Save_ImpowerGroup(siteId, loginId, groupId, 0, out message))
             {
                 _context.Response.Write(message);
                 return;
@@ -735,7 +735,7 @@ public class EIMS3_AjaxMethod
         string message = string.Empty;
         long iSiteId = SitePublicValue.SiteId;
         SynCloudData synData = SynCloudData.Create(iSiteId);
-        if (!synData.Cloud_Get_User_ImpowerList(ref message))
+        if (!synData.Cloud_Get_User_ImpowerList(out message))
         {
             return message;
         }
@@ -765,7 +765,7 @@ public class EIMS3_AjaxMethod
         {
             foreach (string item in strIds)
             {
-                if (!CloudLogic.Cloud_Delete_UserGroup(iSiteId, loginUid, Convert.StrToLong(item, 0), ref message))
+                if (!CloudLogic.Cloud_Delete_UserGroup(iSiteId, loginUid, Convert.StrToLong(item, 0), out message))
                 {
                     errMsgIds = (string.IsNullOrEmpty(errMsgIds) ? item : "," + item);
                     break;
@@ -797,7 +797,7 @@ public class EIMS3_AjaxMethod
         long loginId = AdminUser.Current().ID;
         using (CloudBusinessLogic CloudLogic = new CloudBusinessLogic())
         {
-            if (!CloudLogic.Cloud_Delete_RemoveUserFromGroup(siteId, loginId, groupId, id, ref message))
+            if (!CloudLogic.Cloud_Delete_RemoveUserFromGroup(siteId, loginId, groupId, id, out message))
             {
                 _context.Response.Write(message);
                 return;
@@ -862,7 +862,7 @@ public class EIMS3_AjaxMethod
             }
             using (CloudBusinessLogic CloudLogic = new CloudBusinessLogic())
             {
-                if (!CloudLogic.Cloud_Delete_ImpowerUser(siteId, loginId, groupId, Convert.StrToLong(item, 0), ref message))
+                if (!CloudLogic.Cloud_Delete_ImpowerUser(siteId, loginId, groupId, Convert.StrToLong(item, 0), out message))
                 {
                     errMsgIds += (string.IsNullOrEmpty(errMsgIds) ? item : "," + item);
                 }
@@ -976,7 +976,7 @@ public class EIMS3_AjaxMethod
         {
             content.IsAudited = false;
         }
-        if (!content.Update(ref message))
+        if (!content.Update(out message))
         {
             _context.Response.Write("false," + message);
         }
@@ -1021,7 +1021,7 @@ public class EIMS3_AjaxMethod
                 foreach (IDataContent item in list)
                 {
                     item.SetProperty("IsShow", isShow);
-                    if (!item.Update(ref message))
+                    if (!item.Update(out message))
                     {
                         _context.Response.Write(message);
                     }
@@ -1032,7 +1032,7 @@ public class EIMS3_AjaxMethod
                 foreach (IDataContent item in masterDataList)
                 {
                     item.SetProperty("IsShow", isShow);
-                    if (!item.Update(ref message))
+                    if (!item.Update(out message))
                     {
                         _context.Response.Write(message);
                     }
@@ -1069,7 +1069,7 @@ public class EIMS3_AjaxMethod
         {
             User usr = User.Create(Convert.StrToLong(strId, -1));
             usr.GroupId = groupId;
-            if (!usr.Update(ref message))
+            if (!usr.Update(out message))
             {
                 _context.Response.Write("false," + message);
             }
@@ -1090,7 +1090,7 @@ public class EIMS3_AjaxMethod
         string message = string.Empty;
         User usr = User.Create(id);
         usr.IsLocked = isLocked;
-        if (usr.Update(ref message))
+        if (usr.Update(out message))
         {
             _context.Response.Write(message);
         }
@@ -1348,7 +1348,7 @@ public class EIMS3_AjaxMethod
         }
         string message = string.Empty;
         SitePublicFunction.SaveCookieParas("Language", type, false, false);
-        if (!SolteVex.Site.Service.Option.Update(new Dictionary<int, string>() { { 11197, type.ToString() } }, ref message))
+        if (!SolteVex.Site.Service.Option.Update(new Dictionary<int, string>() { { 11197, type.ToString() } }, out message))
         {
             _context.Response.Write(-1);
             return;
@@ -1373,11 +1373,11 @@ public class EIMS3_AjaxMethod
         {
             if (checkType == 1)
             {
-                result = CloudLogic.Cloud_Msg_SendMobileCode(loginId, MobileOrEmail, ref message);
+                result = CloudLogic.Cloud_Msg_SendMobileCode(loginId, MobileOrEmail, out message);
             }
             else if (checkType == 2)
             {
-                result = CloudLogic.Cloud_Msg_SendEmailCode(loginId, MobileOrEmail, ref message);
+                result = CloudLogic.Cloud_Msg_SendEmailCode(loginId, MobileOrEmail, out message);
             }
         }
         if (!result)
@@ -1402,7 +1402,7 @@ public class EIMS3_AjaxMethod
         {
             _context.Response.Write("false");
         }
-        else if (!del.Delete(ref message))
+        else if (!del.Delete(out message))
         {
             _context.Response.Write(message);
         }
@@ -1432,7 +1432,7 @@ public class EIMS3_AjaxMethod
             }
             advisoryReceiveList.Email = Email;
             advisoryReceiveList.TypeId = typeId;
-            if (advisoryReceiveList.Update(ref message))
+            if (advisoryReceiveList.Update(out message))
             {
                 _context.Response.Write(1);
                 return;
@@ -1452,7 +1452,7 @@ public class EIMS3_AjaxMethod
             arl.TypeId = typeId;
             arl.IsSystem = false;
 
-            _context.Response.Write(arl.Add(ref message));
+            _context.Response.Write(arl.Add(out message));
             return;
         }
     }
@@ -1742,7 +1742,7 @@ public class EIMS3_AjaxMethod
         //否则当前商品有拥有独立的优惠购设置，直接删除
         else
         {
-            if (!ProductDiscountCollection.Create().Remove("Id=" + lineId, ref message))
+            if (!ProductDiscountCollection.Create().Remove("Id=" + lineId, out message))
             {
                 _context.Response.Write("false," + message);
                 return;
@@ -2011,7 +2011,7 @@ public class EIMS3_AjaxMethod
 
             payWay.Status = (nowStatus ? 0 : 1);
 
-            if (!payWay.Update(ref message))
+            if (!payWay.Update(out message))
             {
                 db.CloseFactory(true);
 
@@ -2046,7 +2046,7 @@ public class EIMS3_AjaxMethod
             SolteVex.Site.Service.Option option = SolteVex.Site.Service.Option.Create(OpetionId);
             option.Value = (nowStatus ? "False" : "True");
 
-            if (!option.Update(ref message))
+            if (!option.Update(out message))
             {
                 db.CloseFactory(true);
 
@@ -2219,7 +2219,7 @@ public class EIMS3_AjaxMethod
             opt.Value = iValue.ToString();
 
             string message = string.Empty;
-            if (opt.Update(ref message))
+            if (opt.Update(out message))
             {
                 _context.Response.Write("true");
             }
@@ -2260,7 +2260,7 @@ public class EIMS3_AjaxMethod
         path1 = System.IO.Path.Combine(path1, connString);
         bool success = false;
         SiteRefreshView refreshView = new SiteRefreshView();
-        if (toDataProvider == "MSSQL" && !refreshView.DeleteAllViews(ref execMsg))
+        if (toDataProvider == "MSSQL" && !refreshView.DeleteAllViews(out execMsg))
         {
             convertStatus = -1;
             convertMsg = execMsg;
@@ -2295,7 +2295,7 @@ public class EIMS3_AjaxMethod
             }
         }
         convertMsg = execMsg;
-        if (toDataProvider == "MSSQL" && !SiteRefreshView.RefreshAllViews(EIMS3_Update.LastVersionNo, ref execMsg))
+        if (toDataProvider == "MSSQL" && !SiteRefreshView.RefreshAllViews(EIMS3_Update.LastVersionNo, out execMsg))
         {
             convertStatus = -1;
             convertMsg = "创建SQlite视图失败";
@@ -2311,7 +2311,7 @@ public class EIMS3_AjaxMethod
             return;
         }
         //创建视图
-        if (toDataProvider == "MSSQL" && !refreshView.CreateAllViews(toDataProvider, targetConnStr, ref execMsg))
+        if (toDataProvider == "MSSQL" && !refreshView.CreateAllViews(toDataProvider, targetConnStr, out execMsg))
         {
             convertStatus = -1;
             convertMsg = "创建视图失败";

@@ -167,7 +167,7 @@ public class EIMS3_AjaxRelData
         string recordCount = string.Empty;
         string strWhere = "Id in (select UserId from T_UserInUGroup where GroupId=" + groupId + ")";
         strWhere += string.IsNullOrEmpty(name) ? string.Empty : " and Name like '%" + name + "%'";
-        List<User> itemList = UserCollection.Create().ChildrensByObject(strWhere, string.Empty, beginIndex, pageSize, ref recordCount);
+        List<User> itemList = UserCollection.Create().ChildrensByObject(strWhere, string.Empty, beginIndex, pageSize, out recordCount);
         if (itemList == null || itemList.Count == 0)
         {
             _context.Response.Write(string.Empty); return;
@@ -466,7 +466,7 @@ public class EIMS3_AjaxRelData
     {
         int id = _Convert.StrToInt(_context.Request["Id"], -100);
         string recordCount = string.Empty;
-        List<UserGroup> ugList = UserGroupCollection.Create().ChildrensByObject("ParentId=" + id, string.Empty, 0, 0, ref recordCount);
+        List<UserGroup> ugList = UserGroupCollection.Create().ChildrensByObject("ParentId=" + id, string.Empty, 0, 0, out recordCount);
         if (ugList == null || ugList.Count == 0)
         {
             _context.Response.Write(string.Empty); return;

@@ -46,7 +46,7 @@ public partial class EIMS3_Update
         // Views are refreshed only after the batch has run and the factory is closed. A refresh
         // failure also leaves the site version unchanged. strError is not included in the log
         // line.
-        if (!SiteRefreshView.RefreshAllViews(75, ref strError))
+        if (!SiteRefreshView.RefreshAllViews(75, out strError))
         {
             RuntimeLog.Write.Warning("升级到 " + new_version + " 失败,失败在刷新视图" );
             update_error = true;
@@ -97,7 +97,7 @@ public partial class EIMS3_Update
     {
         string strError = string.Empty;
         string new_version = "3.4.00,77";
-        string provider = SitePublicFunction.GetDataProvider( ref strError );
+        string provider = SitePublicFunction.GetDataProvider( out strError );
 
         // Column names that are reserved words (DateTime, Order, Name, Key, Identify, Option) must
         // be quoted. MySQL takes backticks; every other provider gets square brackets.
@@ -149,7 +149,7 @@ public partial class EIMS3_Update
                 // Only SQL Server gets an explicit clustered primary key on T_Tables. Every other
                 // provider, including SQLite and MySQL, gets the key by redefining column Id of
                 // table 87 through ModifyColumn.
-                if (SitePublicFunction.GetDataProvider(ref strError) == "mssql")
+                if (SitePublicFunction.GetDataProvider(out strError) == "mssql")
                 {
                     dbf.Factory.ExecuteNonQuery("alter table T_Tables add constraint [PK_Id] PRIMARY KEY CLUSTERED ([id])");
                 }

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Data;
-using SolteVex.Site.Service.User;
+using static SolteVex.Site.Service.User;
 using SolteVex.Site.Service.Base;
 using System.Threading;
 using SolteVex.Site.Business.Navigate.Field;
@@ -205,7 +205,7 @@ public partial class EIMS3_Update
         dbfactory.CloseFactory(false);
 
         //刷新视图                    
-        if (!SiteRefreshView.RefreshAllViews(84, ref errorNameSpace))
+        if (!SiteRefreshView.RefreshAllViews(84, out errorNameSpace))
         {
             RuntimeLog.Write.Warning("升级到 " + sitesip_makenewversion + " 失败,失败在刷新视图");
             update_error = true;
@@ -277,7 +277,7 @@ public partial class EIMS3_Update
         dbfactory.CloseFactory(false);
 
         //刷新视图                    
-        if (!SiteRefreshView.RefreshAllViews(85, ref errorNameSpace))
+        if (!SiteRefreshView.RefreshAllViews(85, out errorNameSpace))
         {
             RuntimeLog.Write.Warning("升级到 " + sitesip_makenewversion + " 失败,失败在刷新视图");
             update_error = true;
@@ -314,7 +314,7 @@ public partial class EIMS3_Update
         dbfactory.CloseFactory(false);
 
         //刷新视图                    
-        if (!SiteRefreshView.RefreshAllViews(86, ref errorNameSpace))
+        if (!SiteRefreshView.RefreshAllViews(86, out errorNameSpace))
         {
             RuntimeLog.Write.Warning("升级到 " + sitesip_makenewversion + " 失败,失败在刷新视图");
             update_error = true;
@@ -376,7 +376,7 @@ public partial class EIMS3_Update
             return;
         }
         //刷新视图                    
-        if (!SiteRefreshView.RefreshAllViews(87, ref errorNameSpace))
+        if (!SiteRefreshView.RefreshAllViews(87, out errorNameSpace))
         {
             RuntimeLog.Write.Warning("升级到 " + sitesip_makenewversion + " 失败,失败在刷新视图");
             update_error = true;
@@ -428,7 +428,7 @@ public partial class EIMS3_Update
         dbfactory.CloseFactory(false);
 
         //刷新视图                    
-        if (!SiteRefreshView.RefreshAllViews(88, ref errorNameSpace))
+        if (!SiteRefreshView.RefreshAllViews(88, out errorNameSpace))
         {
             RuntimeLog.Write.Warning("升级到 " + sitesip_makenewversion + " 失败,失败在刷新视图");
             update_error = true;
@@ -454,7 +454,7 @@ public partial class EIMS3_Update
         }
 
         //刷新视图                    
-        if (!SiteRefreshView.RefreshAllViews(89, ref errorNameSpace))
+        if (!SiteRefreshView.RefreshAllViews(89, out errorNameSpace))
         {
             RuntimeLog.Write.Warning("升级到 " + sitesip_makenewversion + " 失败,失败在刷新视图");
             update_error = true;
@@ -538,7 +538,7 @@ public partial class EIMS3_Update
         dbfactory.CloseFactory(false);
 
         //刷新视图                    
-        if (!SiteRefreshView.RefreshAllViews(91, ref errorNameSpace))
+        if (!SiteRefreshView.RefreshAllViews(91, out errorNameSpace))
         {
             RuntimeLog.Write.Warning("升级到 " + sitesip_makenewversion + " 失败,失败在刷新视图");
             update_error = true;

@@ -104,7 +104,7 @@ public partial class EIMS3_Update
 
         // Views are refreshed only after the factory is closed with false. A failure here leaves
         // the data changes in place but does not record the version.
-        if (!SiteRefreshView.RefreshAllViews(92, ref err))
+        if (!SiteRefreshView.RefreshAllViews(92, out err))
         {
             SolteVex.Site.Log.RuntimeLog.Write.Warning("升级到 " + _to_version + " 失败" + "," + "失败在刷新视图");
             update_error = true;
@@ -234,7 +234,7 @@ public partial class EIMS3_Update
 
         // Unlike Update91_92, this failure is recorded through RecordError with the text returned
         // in err.
-        if (!SiteRefreshView.RefreshAllViews(93, ref err))
+        if (!SiteRefreshView.RefreshAllViews(93, out err))
         {
             SitePublicFunction.RecordError(new Exception(err));
             update_error = true;

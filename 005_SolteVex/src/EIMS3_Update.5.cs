@@ -157,7 +157,7 @@ public partial class EIMS3_Update
 
             // Views are refreshed only after the connection above is closed. The number passed is
             // the target version, 98.
-            if (!SiteRefreshView.RefreshAllViews(98, ref error))//重新刷新所有视图
+            if (!SiteRefreshView.RefreshAllViews(98, out error))//重新刷新所有视图
             {
                 SolteVex.Site.Log.RuntimeLog.Write.Warning("升级到 " + version_description + " 失败,失败在刷新视图");
                 update_error = true;
@@ -193,7 +193,7 @@ public partial class EIMS3_Update
         // This applies to MySQL only. t_products is switched to MyISAM when its engine is reported
         // as InnoDB, compared case-insensitively. Any other engine, or an empty status result,
         // leaves the table untouched.
-        if (SitePublicFunction.GetDataProvider(ref error) == "mysql")
+        if (SitePublicFunction.GetDataProvider(out error) == "mysql")
         {
             //检测是否InnoDB引擎
             try
@@ -347,7 +347,7 @@ public partial class EIMS3_Update
 
         // This is the same MySQL engine check as in Update98_99, repeated because each step may
         // run on its own.
-        if (SitePublicFunction.GetDataProvider(ref error) == "mysql")
+        if (SitePublicFunction.GetDataProvider(out error) == "mysql")
         {
             //检测是否InnoDB引擎
             try
@@ -461,7 +461,7 @@ public partial class EIMS3_Update
 
         // The refresh runs after the option change is closed. The number passed is the target
         // version, 101.
-        if (!SiteRefreshView.RefreshAllViews(101, ref error))//重新刷新所有视图
+        if (!SiteRefreshView.RefreshAllViews(101, out error))//重新刷新所有视图
         {
             SolteVex.Site.Log.RuntimeLog.Write.Warning("升级到 " + version_description + " 失败,失败在刷新视图");
             update_error = true;
@@ -562,7 +562,7 @@ public partial class EIMS3_Update
 
 
 
-        if (!SiteRefreshView.RefreshAllViews(102, ref error))//重新刷新所有视图
+        if (!SiteRefreshView.RefreshAllViews(102, out error))//重新刷新所有视图
         {
             SolteVex.Site.Log.RuntimeLog.Write.Warning("升级到 " + version_description + " 失败,失败在刷新视图");
             update_error = true;
@@ -619,7 +619,7 @@ public partial class EIMS3_Update
 
 
 
-        if (!SiteRefreshView.RefreshAllViews(103, ref error))//重新刷新所有视图
+        if (!SiteRefreshView.RefreshAllViews(103, out error))//重新刷新所有视图
         {
             SolteVex.Site.Log.RuntimeLog.Write.Warning("升级到 " + version_description + " 失败,失败在刷新视图");
             update_error = true;
@@ -661,7 +661,7 @@ public partial class EIMS3_Update
 
         // Views are refreshed before the image copy. A failure while copying leaves the views
         // refreshed but the version not recorded.
-        if (!SiteRefreshView.RefreshAllViews(104, ref error))//重新刷新所有视图
+        if (!SiteRefreshView.RefreshAllViews(104, out error))//重新刷新所有视图
         {
             SolteVex.Site.Log.RuntimeLog.Write.Warning("升级到 " + version_description + " 失败,失败在刷新视图");
             update_error = true;

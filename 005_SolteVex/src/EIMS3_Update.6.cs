@@ -12,12 +12,11 @@ using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Update;
 using SolteVex.Site.Log;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Field;
 using System.IO;
 using SolteVex.Site.Business.Navigate;
-using SolteVex.Site.Data.Provider;
 using SolteVex.Site.Service;
 
 

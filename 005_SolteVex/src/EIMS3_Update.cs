@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Update;
 using System.IO;
@@ -34,7 +34,7 @@ public partial class EIMS3_Update
             string err = string.Empty;
 
             //虚拟字段表不存在，再添加虚拟字段表
-            bool flag_virtualcolumns = bll_b.ExistsTable("T_VirtualColumns", ref err);
+            bool flag_virtualcolumns = bll_b.ExistsTable("T_VirtualColumns", out err);
             // A non-empty err means the existence check itself failed, so its false result cannot
             // be trusted. The step stops before creating anything.
             if (!string.IsNullOrEmpty(err))
@@ -114,7 +114,7 @@ public partial class EIMS3_Update
         {
             BackLogic bll_b = new BackLogic(obj_fac, true);
             
-            bool flag_virtualcolumns = bll_b.ExistsTable("T_QuestionnaireDetail", ref err);
+            bool flag_virtualcolumns = bll_b.ExistsTable("T_QuestionnaireDetail", out err);
             if (!string.IsNullOrEmpty(err))
             {
                 obj_fac.RollbackTranscation();
@@ -191,7 +191,7 @@ public partial class EIMS3_Update
         #region 刷新所有视图
         // Views are rebuilt only after the commit above and after the AddFields calls at the top
         // of the step.
-        if (!SiteRefreshView.RefreshAllViews(55, ref err))
+        if (!SiteRefreshView.RefreshAllViews(55, out err))
         {
             RuntimeLog.Write.Warning("升级到 3.3.0,55 失败,失败在刷新视图");
 
@@ -223,16 +223,16 @@ public partial class EIMS3_Update
         string err = string.Empty;
 
         //产品订单详细表--修改字段 ProductName、Price
-        if (!bll_b.ModifyColumn("T_OrderDetails", "ProductName", "ProductName", "NVARCHAR(500)", ref err)
-            || !bll_b.ModifyColumn("T_OrderDetails", "Price", "Price", "FLOAT", ref err))
+        if (!bll_b.ModifyColumn("T_OrderDetails", "ProductName", "ProductName", "NVARCHAR(500)", out err)
+            || !bll_b.ModifyColumn("T_OrderDetails", "Price", "Price", "FLOAT", out err))
         {
             update_error = true;
             return;
         }
 
         //产品表， 单位和名称规格变更，原来是255，调整为500
-        if (!bll_b.ModifyColumn("T_Products", "Unit", "Unit", "NVARCHAR(500)", ref err)
-            || !bll_b.ModifyColumn("T_Products", "Name", "Name", "NVARCHAR(500)", ref err)
+        if (!bll_b.ModifyColumn("T_Products", "Unit", "Unit", "NVARCHAR(500)", out err)
+            || !bll_b.ModifyColumn("T_Products", "Name", "Name", "NVARCHAR(500)", out err)
             )
         {
             update_error = true;
@@ -251,7 +251,7 @@ public partial class EIMS3_Update
             // A missing IsReCreateEimsHtml column means this block has not run yet. Once
             // RecordsOfT_TableColumns3310 is applied, a rerun skips the whole block. The err
             // filled by this check is not inspected here.
-            if (!bll_b.ExistsTableColumn("T_EimsToHtml", "IsReCreateEimsHtml", ref err))
+            if (!bll_b.ExistsTableColumn("T_EimsToHtml", "IsReCreateEimsHtml", out err))
             {
                 //专题导航
                 obj_fac.ExecuteNonQuery(EIMS3_BUpdateTableSql.RecordsOfT_TableColumns3310);
@@ -291,7 +291,7 @@ public partial class EIMS3_Update
 
 
         #region 刷新所有视图
-        if (!SiteRefreshView.RefreshAllViews(56, ref err))
+        if (!SiteRefreshView.RefreshAllViews(56, out err))
         {
             RuntimeLog.Write.Warning("升级到 3.3.1,56 失败,失败在刷新视图");
 
@@ -331,7 +331,7 @@ public partial class EIMS3_Update
         string err = string.Empty;
 
         //T_FlashElement--修改字段 Positive
-        if (!bll_b.ModifyColumn("T_FlashElement", "Positive", "Positive", "NVARCHAR(20)", ref err))
+        if (!bll_b.ModifyColumn("T_FlashElement", "Positive", "Positive", "NVARCHAR(20)", out err))
         {
             update_error = true;
             return;
@@ -345,7 +345,7 @@ public partial class EIMS3_Update
             bll_b = new BackLogic(obj_fac, true);
             // Positive has already been widened outside this transaction, since that BackLogic was
             // created before obj_fac.
-            bool flag_virtualcolumns = bll_b.ExistsTableColumn("T_FlashElement", "ProductId", ref err);
+            bool flag_virtualcolumns = bll_b.ExistsTableColumn("T_FlashElement", "ProductId", out err);
             if (!string.IsNullOrEmpty(err))
             {
                 obj_fac.RollbackTranscation();
@@ -442,7 +442,7 @@ public partial class EIMS3_Update
             string err = string.Empty;
 
 
-            bool flag_virtualcolumns = backlogic.ExistsTableColumn("T_Files", "FileSize", ref err);
+            bool flag_virtualcolumns = backlogic.ExistsTableColumn("T_Files", "FileSize", out err);
             if (!string.IsNullOrEmpty(err))
             {
                 obj_fac.RollbackTranscation();
@@ -521,7 +521,7 @@ public partial class EIMS3_Update
         }
 
         //刷新所有视图
-        if (!SiteRefreshView.RefreshAllViews(62, ref err))
+        if (!SiteRefreshView.RefreshAllViews(62, out err))
         {
             RuntimeLog.Write.Warning("升级到 " + version_value + " 失败,失败在刷新视图");
             update_error = true;
@@ -592,7 +592,7 @@ public partial class EIMS3_Update
         }
 
         //刷新所有视图
-        if (!SiteRefreshView.RefreshAllViews(66, ref err))
+        if (!SiteRefreshView.RefreshAllViews(66, out err))
         {
             RuntimeLog.Write.Warning("升级到 " + version_value + " 失败,失败在刷新视图");
             update_error = true;
@@ -630,7 +630,7 @@ public partial class EIMS3_Update
         string version_value = "3.3.11,67";
 
         //业务库的排序从空字符串换成NULL
-        string data_proc = SitePublicFunction.GetDataProvider(ref err);
+        string data_proc = SitePublicFunction.GetDataProvider(out err);
         // Only SQLite sites get the empty-string-to-NULL rewrite of order. On other providers the
         // step goes straight to the records below.
         if (data_proc == "sqlite")
@@ -668,7 +668,7 @@ public partial class EIMS3_Update
         }
 
         //刷新所有视图
-        if (!SiteRefreshView.RefreshAllViews(67, ref err))
+        if (!SiteRefreshView.RefreshAllViews(67, out err))
         {
             RuntimeLog.Write.Warning("升级到 " + version_value + " 失败,失败在刷新视图");
             update_error = true;
@@ -722,7 +722,7 @@ public partial class EIMS3_Update
             return;
         }
 
-        if (!TableFactory.Create(56).Drop(true, ref err))
+        if (!TableFactory.Create(56).Drop(true, out err))
         {
             RuntimeLog.Write.Warning("升级到 " + version_value + " 失败,失败在删除表");
             update_error = true;
@@ -759,7 +759,7 @@ public partial class EIMS3_Update
             // down. The || chain stops at the first DeleteView that returns false, so the
             // remaining views stay in place.
             SiteRefreshView SR = new SiteRefreshView(dfb.Factory, true);
-            if (!SR.DeleteView("VT_VisitArea", ref err) || !SR.DeleteView("VT_VisitArea_1", ref err) || !SR.DeleteView("VT_VisitArea_2", ref err) || !SR.DeleteView("VT_VisitArea_2_1", ref err) || !SR.DeleteView("VT_VisitArea_3", ref err) || !SR.DeleteView("VT_VisitArea_3_1", ref err) || !SR.DeleteView("VT_VisitArea_4", ref err) || !SR.DeleteView("VT_VisitArea_4_1", ref err) || !SR.DeleteView("VT_VisitDataTime", ref err) || !SR.DeleteView("VT_VisitDataTime_1", ref err) || !SR.DeleteView("VT_VisitDataTime_2", ref err) || !SR.DeleteView("VT_VisitDataTime_2_1", ref err) || !SR.DeleteView("VT_VisitDataTime_3", ref err) || !SR.DeleteView("VT_VisitDataTime_3_1", ref err) || !SR.DeleteView("VT_VisitDataTime_4", ref err) || !SR.DeleteView("VT_VisitDataTime_4_1", ref err) || !SR.DeleteView("VT_VisitIp", ref err) || !SR.DeleteView("VT_VisitIp_1", ref err) || !SR.DeleteView("VT_VisitIp_2", ref err) || !SR.DeleteView("VT_VisitIp_2_1", ref err) || !SR.DeleteView("VT_VisitIp_3", ref err) || !SR.DeleteView("VT_VisitIp_3_1", ref err) || !SR.DeleteView("VT_VisitIp_4", ref err) || !SR.DeleteView("VT_VisitIp_4_1", ref err))
+            if (!SR.DeleteView("VT_VisitArea", out err) || !SR.DeleteView("VT_VisitArea_1", out err) || !SR.DeleteView("VT_VisitArea_2", out err) || !SR.DeleteView("VT_VisitArea_2_1", out err) || !SR.DeleteView("VT_VisitArea_3", out err) || !SR.DeleteView("VT_VisitArea_3_1", out err) || !SR.DeleteView("VT_VisitArea_4", out err) || !SR.DeleteView("VT_VisitArea_4_1", out err) || !SR.DeleteView("VT_VisitDataTime", out err) || !SR.DeleteView("VT_VisitDataTime_1", out err) || !SR.DeleteView("VT_VisitDataTime_2", out err) || !SR.DeleteView("VT_VisitDataTime_2_1", out err) || !SR.DeleteView("VT_VisitDataTime_3", out err) || !SR.DeleteView("VT_VisitDataTime_3_1", out err) || !SR.DeleteView("VT_VisitDataTime_4", out err) || !SR.DeleteView("VT_VisitDataTime_4_1", out err) || !SR.DeleteView("VT_VisitIp", out err) || !SR.DeleteView("VT_VisitIp_1", out err) || !SR.DeleteView("VT_VisitIp_2", out err) || !SR.DeleteView("VT_VisitIp_2_1", out err) || !SR.DeleteView("VT_VisitIp_3", out err) || !SR.DeleteView("VT_VisitIp_3_1", out err) || !SR.DeleteView("VT_VisitIp_4", out err) || !SR.DeleteView("VT_VisitIp_4_1", out err))
             {
                 dfb.CloseFactory(true);
                 RuntimeLog.Write.Warning("升级到 " + version_value + " 失败,失败在删除视图");
@@ -777,7 +777,7 @@ public partial class EIMS3_Update
         dfb.CloseFactory(false);
 
         //刷新所有视图
-        if (!SiteRefreshView.RefreshAllViews(68, ref err))
+        if (!SiteRefreshView.RefreshAllViews(68, out err))
         {
             RuntimeLog.Write.Warning("升级到 " + version_value + " 失败,失败在刷新视图");
             update_error = true;
@@ -827,7 +827,7 @@ public partial class EIMS3_Update
 
 
         //刷新所有视图
-        if (!SiteRefreshView.RefreshAllViews(69, ref err))
+        if (!SiteRefreshView.RefreshAllViews(69, out err))
         {
             RuntimeLog.Write.Warning("升级到 " + version_value + " 失败,失败在刷新视图");
             update_error = true;
@@ -1045,7 +1045,7 @@ public partial class EIMS3_Update
         fb.CloseFactory(false);       
 
         //刷新所有视图--字段长度改了，需要刷新视图
-        if (!SiteRefreshView.RefreshAllViews(74, ref err))
+        if (!SiteRefreshView.RefreshAllViews(74, out err))
         {
             RuntimeLog.Write.Warning("升级到 " + version_value + " 失败,失败在刷新视图");
             update_error = true;

@@ -225,7 +225,7 @@ public class Controls_EIMS_AttributeGoodsEdit : System.Web.UI.UserControl, IUser
                  // Non-numeric parts become -1.
                  item.PropertyId = Shove._Convert.StrToLong(values[0].ToString(), -1);
                  item.PropertyValueId = Shove._Convert.StrToLong(values[1].ToString(), -1);
-                 if (!item.Update(ref erMsg))
+                 if (!item.Update(out erMsg))
                  {
                      dbFactory.CloseFactory(true);
                      return false;
@@ -241,7 +241,7 @@ public class Controls_EIMS_AttributeGoodsEdit : System.Web.UI.UserControl, IUser
              for (int i = index; i < ids.Length; i++)
              {
                  search = searchPropertys.Find(item => item.ID == ids[i]);
-                 if (search != null && !search.Remove(ref erMsg))
+                 if (search != null && !search.Remove(out erMsg))
                  {
                      dbFactory.CloseFactory(true);
                      return false;
@@ -259,7 +259,7 @@ public class Controls_EIMS_AttributeGoodsEdit : System.Web.UI.UserControl, IUser
                          search.ProductId = product.MasterId;
                          search.PropertyId = Shove._Convert.StrToLong(values[0].ToString(), -1);
                          search.PropertyValueId = Shove._Convert.StrToLong(values[1].ToString(), -1);
-                         if (!search.Add(ref erMsg))
+                         if (!search.Add(out erMsg))
                          {
                              dbFactory.CloseFactory(true);
                              return false;

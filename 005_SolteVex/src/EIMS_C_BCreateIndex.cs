@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using Shove;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 /// <summary>
 /// Summary description for EIMS_C_BCreateIndex
 /// </summary>
@@ -19,7 +19,7 @@ public class EIMS_C_BCreateIndex
     public void CreateIndex()
     {
         string result = string.Empty;
-        string strDataProvider = SitePublicFunction.GetDataProvider(ref result);
+        string strDataProvider = SitePublicFunction.GetDataProvider(out result);
         // Columns whose names are SQL keywords or type names (Order, Key, Option, DateTime) are
         // wrapped in these delimiters so the generated index statement parses. Only the exact
         // lowercase string "mysql" gets backticks. Any other provider value, including "MySQL",

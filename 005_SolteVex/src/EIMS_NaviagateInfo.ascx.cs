@@ -11,7 +11,7 @@ using Shove;
 
 using SolteVex.Site.Business;
 
-public partial class EIMS_NaviagateInfo : System.Web.UI.UserControl,SolteVex.Site.Business.INavigatInfor
+public partial class EIMS_NaviagateInfo : System.Web.UI.UserControl,SolteVex.Ajax.Admin.INavigatInfor
 {
 
     private int _naviId;
@@ -44,6 +44,8 @@ public partial class EIMS_NaviagateInfo : System.Web.UI.UserControl,SolteVex.Sit
             _naviId = value;
         }
     }
+
+    int SolteVex.Ajax.Admin.INavigatInfor.DataType { get { return (int)_dataType; } set { _dataType = (SolteVex.Site.Business.SitePublicEnum.DeviceDataType)value; } }
 
     public SolteVex.Site.Business.SitePublicEnum.DeviceDataType DataType
     {

@@ -13,7 +13,7 @@ using SolteVex.Site.Business;
 using System.Text;
 
 // 编辑器
-public partial class EIMS_TextEditor : System.Web.UI.UserControl, SolteVex.Site.Business.IUserControl
+public partial class EIMS_TextEditor : System.Web.UI.UserControl, SolteVex.Ajax.Admin.IUserControl
 {
     # region apply value
 

@@ -9,7 +9,7 @@ using System.Data;
 using Shove;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Service.Base;
 

@@ -8,7 +8,6 @@ using DataHelper;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.Navigate.Public.Comment;
 using SolteVex.Site.Service;
 
 public partial class Admin_Edit_CommentList : AdminBasePage

@@ -90,7 +90,7 @@ public partial class Admin_Edit_GroupBatchSet : AdminBasePage
         {
             group.BackUGroupId = backUGroupId;
             // The first failed update closes the factory and stops the loop.
-            if (!group.Update(ref strErr))
+            if (!group.Update(out strErr))
             {
                 df.CloseFactory(true);
                 SitePublicFunction.Alert(this.Page, "保存失败");

@@ -337,7 +337,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
             {
                 fromTable = "VT_Questionnaires";
                 maxTableId = 57;
-                dt = QuestionnaireCollection.Create().GetQuestionnaireByCondition(condition, 0, 0, ref tmpCount);
+                dt = QuestionnaireCollection.Create().GetQuestionnaireByCondition(condition, 0, 0, out tmpCount);
                 dt.Columns.Remove("RelatedId");
                 dt.Columns.Remove("TypeId");
                 dt.Columns.Remove("AnswerId");
@@ -346,7 +346,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
             }
             else if (nId == 25) //扩展调查表
             {
-                dt = QuestionnaireCollection.Create().GetQuestionnaireByCondition2(condition, ref tmpCount);
+                dt = QuestionnaireCollection.Create().GetQuestionnaireByCondition2(condition, out tmpCount);
                 dt.Columns.Remove("TypeId");
                 dt.Columns.Remove("Id");
                 dt.Columns.Remove("ParentId");
@@ -466,7 +466,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
                     int cycle_total = 0;
                     int spo_index = 0;
-                    SitePublicFunction.SplitPage(orderRecords, spo_count, ref spo_index, ref cycle_total);
+                    SitePublicFunction.SplitPage(orderRecords, spo_count, ref spo_index, out cycle_total);
 
                     //存储文件夹路径
                     string _savePath = System.Web.HttpContext.Current.Server.MapPath("/Private");
@@ -569,7 +569,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
             }
             else if (option == Model.Integraldynamic)
             {
-                dt = UserIntegralDetailCollection.Create().ChildrensByTable(condition, "[DateTime] desc", 0, 0, ref tmpCount);
+                dt = UserIntegralDetailCollection.Create().ChildrensByTable(condition, "[DateTime] desc", 0, 0, out tmpCount);
 
                 DataTable newDataTable = new DataTable();//新建的DataTable
                 foreach (Field dr in enabledCol)
@@ -697,7 +697,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                     // 计算循环次数，以获得分页数据，导出可能导出大量数据
                     int cycle_total = 0;
                     int spo_index = 0;
-                    SitePublicFunction.SplitPage(recordCount, spo_count, ref spo_index, ref cycle_total);
+                    SitePublicFunction.SplitPage(recordCount, spo_count, ref spo_index, out cycle_total);
 
                     string _savePath = System.Web.HttpContext.Current.Server.MapPath("/Private");
                     string folder = "\\";
@@ -747,7 +747,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                                     dt = ListDataToDataTable(ProductCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, spo_count, ref tmpCount), enabledCol);
                                     break;
                                 case 20:
-                                    dt = ListDataToDataTable(UserCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, spo_count, ref tmpCount), enabledCol);
+                                    dt = ListDataToDataTable(UserCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, spo_count, out tmpCount), enabledCol);
                                     break;
                                 case 25:
                                     dt = ListDataToDataTable(SitePublicFunction.ToBaseIService<IDataContent>(JobCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, spo_count)), enabledCol);
@@ -995,7 +995,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
             switch (nId)
             {
                 case 28: //营业报表
-                    List<IService> lis_services = OrderDetailCollection.Create().ReportSaleByCondition(condition, 0, 0, ref recordCount_1, ref tmpCount);
+                    List<IService> lis_services = OrderDetailCollection.Create().ReportSaleByCondition(condition, 0, 0, out recordCount_1, out tmpCount);
                     dt = this.ListDataToDataTable(lis_services);
                     break;
                 case 29: //商品分类销量
@@ -1008,18 +1008,18 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                         rq = new string[] { DateTime.Now.ToString(), System.DateTime.Now.ToString() };
                     }
                     dt = UserCollection.Create().ReportTransaction(Shove._Convert.StrToDateTime(rq[0], System.DateTime.Now.ToShortDateString()), Shove._Convert.StrToDateTime(rq[1], System.DateTime.Now.ToShortDateString())
-    , 0, 0, ref recordCount_1, ref tmpCount);
+    , 0, 0, out recordCount_1, out tmpCount);
                     break;
                 case 31: //消费报表
 
                     int type = Shove._Convert.StrToInt(Request["type"], 1);
                     if (type == 1)
                     {
-                        dt = UserCollection.Create().ReportConsumption(condition, 0, 0, ref recordCount_1, ref tmpCount);
+                        dt = UserCollection.Create().ReportConsumption(condition, 0, 0, out recordCount_1, out tmpCount);
                     }
                     else if (type == 2)
                     {
-                        dt = report_1.GetUserConsumptionOutOrder(0, 0, ref tmpCount);
+                        dt = report_1.GetUserConsumptionOutOrder(0, 0, out tmpCount);
 
                         enabledCol = new Field[14];
 
@@ -1061,7 +1061,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                     }
                     else if (type == 3)
                     {
-                        dt = report_1.GetUserConsumptionOutIntegral(0, 0, ref tmpCount);
+                        dt = report_1.GetUserConsumptionOutIntegral(0, 0, out tmpCount);
 
                         enabledCol = new Field[10];
 
@@ -1090,11 +1090,11 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
                 case 33: //返利报表
                     SolteVex.Site.Business.SiteBackGroundLogic.EBOption ebOption = new SolteVex.Site.Business.SiteBackGroundLogic.EBOption();
-                    string RebateSusType = ebOption.GetEBOptionValueById(11103, ref tmpCount).ToString();
+                    string RebateSusType = ebOption.GetEBOptionValueById(11103, out tmpCount).ToString();
                     if (!string.IsNullOrEmpty(RebateSusType) && RebateSusType == "2")
-                        dt = report_1.GetRebateReportByConditionMonth(condition, 0, 0, ref tmpCount);
+                        dt = report_1.GetRebateReportByConditionMonth(condition, 0, 0, out tmpCount);
                     else
-                        dt = report_1.GetRebateReportByCondition(condition, 0, 0, ref tmpCount);
+                        dt = report_1.GetRebateReportByCondition(condition, 0, 0, out tmpCount);
                     break;
             }
 
@@ -1161,7 +1161,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
         condition += String.IsNullOrEmpty(condition) ? "[Status]>0" : " and [Status]>0";
 
-        DataTable dt = ord.GetOrderyByCondition(condition, 0, 0, ref tmpCount);
+        DataTable dt = ord.GetOrderyByCondition(condition, 0, 0, out tmpCount);
         DataTable newDataTable = new DataTable();
         foreach (Field dr in enabledCol)
         {

@@ -66,7 +66,7 @@ public partial class Admin_Edit_UserList : AdminBasePage
         long siteID = SitePublicValue.SiteId;
         SynCloudData sync = SynCloudData.Create(siteID);
         // On failure alertMessage is filled through ref and shown; the page still renders.
-        if (!sync.Cloud_Get_User_ImpowerList(ref alertMessage))
+        if (!sync.Cloud_Get_User_ImpowerList(out alertMessage))
         {
             EIMS3_BPublicFunction.Alert(this, alertMessage);
         }

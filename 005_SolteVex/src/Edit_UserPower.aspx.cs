@@ -11,7 +11,6 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate.AdminRule;
 
-using SolteVex.Site.Business.Navigate.Arithmetic.Account;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Cache;
 using DataHelper;

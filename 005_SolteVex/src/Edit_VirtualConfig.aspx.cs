@@ -11,7 +11,7 @@ using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 
 public partial class Admin_Edit_VirtualConfig : AdminBasePage
 {

@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using SolteVex.Site.Business.SiteFrontBaseLogic;
+using static SolteVex.Site.Business.SiteFrontBaseLogic;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
@@ -43,7 +43,7 @@ public partial class Edit_VirtualLogin : AdminBasePage
 
             // On success nothing more happens here. Only a failure shows its reason and closes the
             // dialog.
-            if (!user.UserLogin(UserId, ref failReason ))
+            if (!user.UserLogin(UserId, out failReason ))
             {
                 EIMS3_BPublicFunction.CloseDialog("模拟登陆失败,原因:" + failReason, false);
             }

@@ -10,7 +10,7 @@ using System.Data.OleDb;
 using SolteVex.Site.Business;
 using Shove._Security;
 using Shove;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 
 public partial class Admin_VisitSatistics_FlowStatisticsCode : System.Web.UI.Page
 {

@@ -128,7 +128,7 @@ public partial class Admin_Edit_GroupLevelSet : AdminBasePage
                 userGroup.BackUGroupId = -1;
             }
         }
-        if (userGroup.Update(ref errorMsg))
+        if (userGroup.Update(out errorMsg))
         {
             EIMS3_BPublicFunction.CloseDialog("保存成功", true);
         }

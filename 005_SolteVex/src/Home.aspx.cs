@@ -208,7 +208,7 @@ public partial class Home : AdminBasePage
             UserControl a = (UserControl)LoadControl("~/Admin/Controls/EIMS_NaviagateInfo.ascx");
             INavigatInfor asite = (INavigatInfor)a;
             asite.NaviId = (int)site.ID;
-            asite.DataType = deviceType;
+            asite.DataType = (int)deviceType;
             asite.BindData(adminUser.HasNavigateRule(site.ID));
             a.ID = "naviInfo" + site.ID + "_" + (int)deviceType;
             a.Attributes.Add("BaseClass", "EIMS_NaviagateInfo");

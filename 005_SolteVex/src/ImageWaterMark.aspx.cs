@@ -224,7 +224,7 @@ public partial class Admin_ImageWaterMark : System.Web.UI.Page
                 }
                 item.SetProperty("WaterMarkConfig", config);
                 string error = string.Empty;
-                if (!item.Update(ref error))
+                if (!item.Update(out error))
                 {
                     //回滚
                     baseDBFactory.CloseFactory(true);

@@ -419,7 +419,7 @@ public partial class SubManagers_ImportProduct : AdminBasePage, System.Web.Sessi
                             entity.SetProperty(datatype, columnName, Field.Create(((DataNavigate)currentNavigate).ContentTableId, GetFileName(columnName)).ConvertData(entityItem[i].ToString()));
                         }
                         string errMsg = string.Empty;
-                        entity = currentNavigate.ContentCollection.Add(entity, ref errMsg);
+                        entity = currentNavigate.ContentCollection.Add(entity, out errMsg);
                         if (entity == null || entity.ID < 1)
                         {
                             ddlNavigate.SelectedValue = "-1";
@@ -441,7 +441,7 @@ public partial class SubManagers_ImportProduct : AdminBasePage, System.Web.Sessi
                             entity.SetProperty(datatype, columnName, Field.Create(((DataNavigate)currentNavigate).TypeTableId, GetFileName(columnName)).ConvertData(entityItem[i].ToString()));
                         }
                         string errMsg = string.Empty;
-                        entity = currentNavigate.TypeCollection.Add(entity, ref errMsg);
+                        entity = currentNavigate.TypeCollection.Add(entity, out errMsg);
                         if (entity == null || entity.ID < 1)
                         {
                             ddlNavigate.SelectedValue = "-1";
@@ -484,7 +484,7 @@ public partial class SubManagers_ImportProduct : AdminBasePage, System.Web.Sessi
 
 
             SolteVex.Site.Business.SiteBackGroundLogic.Product product = new SolteVex.Site.Business.SiteBackGroundLogic.Product();
-            product.UpdateProductAliaName(typeid, ref erMsg2);
+            product.UpdateProductAliaName(typeid, out erMsg2);
             int oldNavigateId = _Convert.StrToInt(Request["nId"], -1);
             CachePage.Refresh(SitePublicEnum.TableType.Product);//刷新产品数据
             // Redirects back with the same option, section and device so the form reopens on them.
@@ -634,7 +634,7 @@ public partial class SubManagers_ImportProduct : AdminBasePage, System.Web.Sessi
                 // example '12,15'.
                 propertyTypeIds = string.IsNullOrEmpty(propertyTypeIds) ? "NULL" : ("'" + propertyTypeIds + "'");
 
-                string provider = SitePublicFunction.GetDataProvider(ref erMsg);
+                string provider = SitePublicFunction.GetDataProvider(out erMsg);
                 realTypeId = ",realTypeId=" + (string.IsNullOrEmpty(realTypeId) ? "NULL" : realTypeId);
                 // Only these three providers are handled; any other leaves count at -1 and reports
                 // failure. Single quotes in name are doubled for the SQL literal.

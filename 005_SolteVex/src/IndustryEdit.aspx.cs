@@ -7,7 +7,7 @@ using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 
 /// <summary>
 /// Changes only the site's industry. The save call needs the full site record, so every other field
@@ -60,7 +60,7 @@ public class Admin_Edit_IndustryEdit : AdminBasePage, System.Web.SessionState.IR
             bool isSuccess = clsCloudBussiness.Colud_Save_SiteInformation(_Convert.StrToLong(SitePublicValue.SiteInfo.OwnerId.ToString(), -1), _Convert.StrToLong(SitePublicValue.SiteId.ToString(), -1),
             SitePublicValue.SiteInfo.SiteName, SitePublicValue.SiteInfo.Company, SitePublicValue.SiteInfo.CompanyShortName, SitePublicValue.SiteInfo.Domain, SitePublicValue.SiteInfo.MobileDomain,
             SitePublicValue.SiteInfo.Telephone, SitePublicValue.SiteInfo.Fax, SitePublicValue.SiteInfo.PostCode, SitePublicValue.SiteInfo.IPC, SitePublicValue.SiteInfo.Address, iIndustry,
-            SitePublicValue.SiteInfo.ProvinceId, SitePublicValue.SiteInfo.CityId, SitePublicValue.SiteInfo.AreaId, ref errorMsg);
+            SitePublicValue.SiteInfo.ProvinceId, SitePublicValue.SiteInfo.CityId, SitePublicValue.SiteInfo.AreaId, out errorMsg);
 
             if (isSuccess)
             {

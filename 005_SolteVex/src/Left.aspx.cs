@@ -128,7 +128,7 @@ public partial class Left : AdminBasePage
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11154);
                         itemnew.Value = "/Images/m_Logo.png";
-                        itemnew.Update(ref t_SqlWhere);
+                        itemnew.Update(out t_SqlWhere);
                         IsOperation = true;
                     }
                 }
@@ -139,7 +139,7 @@ public partial class Left : AdminBasePage
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11154);
                         itemnew.Value = url;
-                        itemnew.Update(ref t_SqlWhere);
+                        itemnew.Update(out t_SqlWhere);
                         IsOperation = true;
                     }
                 }
@@ -156,7 +156,7 @@ public partial class Left : AdminBasePage
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11155);
                         itemnew.Value = "/Images/w_logo.png";
-                        itemnew.Update(ref t_SqlWhere);
+                        itemnew.Update(out t_SqlWhere);
                         IsOperation = true;
                     }
                 }
@@ -167,7 +167,7 @@ public partial class Left : AdminBasePage
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11155);
                         itemnew.Value = url;
-                        itemnew.Update(ref t_SqlWhere);
+                        itemnew.Update(out t_SqlWhere);
                         IsOperation = true;
                     }
                 }
@@ -184,7 +184,7 @@ public partial class Left : AdminBasePage
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11158);
                         itemnew.Value = "/Images/a_logo.png";
-                        itemnew.Update(ref t_SqlWhere);
+                        itemnew.Update(out t_SqlWhere);
                         IsOperation = true;
                     }
                 }
@@ -198,7 +198,7 @@ public partial class Left : AdminBasePage
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11158);
                         itemnew.Value = url;
-                        itemnew.Update(ref t_SqlWhere);
+                        itemnew.Update(out t_SqlWhere);
                         IsOperation = true;
                     }
                 }
@@ -213,7 +213,7 @@ public partial class Left : AdminBasePage
             {
                 SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11077);
                 itemnew.Value = "/Images/Logo.png";
-                itemnew.Update(ref t_SqlWhere);
+                itemnew.Update(out t_SqlWhere);
                 IsOperation = true;
             }
         }
@@ -805,7 +805,7 @@ public partial class Left : AdminBasePage
         {
             string jsonItems = string.Empty;
             SynCloudData item = SynCloudData.Create(SitePublicValue.SiteId);
-            item.Cloud_Get_User_ImpowerList(ref jsonItems);
+            item.Cloud_Get_User_ImpowerList(out jsonItems);
 
             CacheData.Set("WeixinManager.RefreshBackUser", true);
         }

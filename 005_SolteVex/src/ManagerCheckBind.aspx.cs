@@ -13,7 +13,7 @@ using SolteVex.Web.UI.WebControls;
 
 using SolteVex.Site.Business;
 
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using static SolteVex.Site.Business.SitePublicEnum;
 
 public partial class Admin_ManagerCheckBind : System.Web.UI.Page

@@ -13,7 +13,7 @@ using Shove.DatabaseFactory;
 
 
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Web.UI.WebControls;
 
 using static SolteVex.Site.Business.SitePublicEnum;
@@ -39,7 +39,7 @@ public partial class SubManagers_ManagerInfo : AdminBasePage
         DataRow dr = null;// 详细信息对象
         using (CloudBusinessLogic logic = new CloudBusinessLogic())
         {
-            dr = logic.Cloud_Get_User_UserInformation(ownerId, ref msg);
+            dr = logic.Cloud_Get_User_UserInformation(ownerId, out msg);
         }
         // A missing row is logged with the returned message, or a generic one when none came back.
         if (dr == null)
@@ -212,7 +212,7 @@ public partial class SubManagers_ManagerInfo : AdminBasePage
         bool flag = false;
         using (CloudBusinessLogic logic = new CloudBusinessLogic())
         {
-            flag = logic.Cloud_Save_UserInformation(ownerId, managerName, boy, managerEmail, mobile, phone, homeAddress, fax, postcode,string.Empty, ref msg);
+            flag = logic.Cloud_Save_UserInformation(ownerId, managerName, boy, managerEmail, mobile, phone, homeAddress, fax, postcode,string.Empty, out msg);
         }
         // A non-empty message counts as failure even when the save returns true.
         if (!flag || !string.IsNullOrEmpty(msg))

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.LogicManager;
 using SolteVex.Site.Service;
 
 public partial class MarketEmbedPage : System.Web.UI.Page

@@ -12,7 +12,7 @@ using Shove._Security;
 using System.IO;
 using System.Text.RegularExpressions;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 
 public class NotilyOrder1 : AdminBasePage
 {

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Text.RegularExpressions;
 using System.IO;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using Shove._Web;
 using static Shove._Convert;
 using Shove._Security;

@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Shove;
-using SolteVex.Site.Business.Navigate.Node;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;

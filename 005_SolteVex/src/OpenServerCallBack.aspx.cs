@@ -63,14 +63,14 @@ public partial class OpenServerCallBack : System.Web.UI.Page
             SiteTorneniaConfigData configData = new SiteTorneniaConfigData();
             if (Option.GetBoolean(11115L) || Option.GetBoolean(11153L))
             {
-                configData.TorneniaConfigSiteType(false, false, ref errorInfo);
+                configData.TorneniaConfigSiteType(false, false, out errorInfo);
             }
             // The Weixin setup runs whenever code 2 is among the codes, even when other services
             // come with it.
             if (parameter.Contains(",2,"))
             {
                 //微信
-                if (!configData.TorneniaConfigWeixin(ref errorInfo))
+                if (!configData.TorneniaConfigWeixin(out errorInfo))
                 {
                     SitePublicFunction.Alert(Page, "配置微信数据时失败");
                 }

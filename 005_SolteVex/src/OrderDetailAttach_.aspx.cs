@@ -95,7 +95,7 @@ public class Admin_Individuation_OrderDetailAttach_ : System.Web.UI.Page
         {
             // 根据订单Id获取订单明细中的设计编号
             SiteFrontBaseLogic.Order orderObject = new SiteFrontBaseLogic.Order();
-            DataTable orderDetailData = orderObject.QueryDetailByCondition("[OrderId]=" + orderId + " and [Params] like '%DesignNo=D%'", ref errorMsg);
+            DataTable orderDetailData = orderObject.QueryDetailByCondition("[OrderId]=" + orderId + " and [Params] like '%DesignNo=D%'", out errorMsg);
 
             if (orderDetailData == null || orderDetailData.Rows.Count == 0 || !string.IsNullOrEmpty(errorMsg))
             {
@@ -124,7 +124,7 @@ public class Admin_Individuation_OrderDetailAttach_ : System.Web.UI.Page
         // 2：加载附件数据，将URL数据转换成目标数据
 
         SiteBackGroundLogic.Flash flash = new SiteBackGroundLogic.Flash();
-        DataTable data = flash.GetFlashElementByCondition("[OrderNo]='" + orderNo.Replace("'", "''") + "'", ref errorMsg);
+        DataTable data = flash.GetFlashElementByCondition("[OrderNo]='" + orderNo.Replace("'", "''") + "'", out errorMsg);
         if (data == null || data.Rows.Count == 0 || !string.IsNullOrEmpty(errorMsg))
         {
             this.details.Visible = false;

@@ -7,7 +7,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.Navigate.Field;
 
 public partial class Admin_BusinessManger_OrderExportSetup : System.Web.UI.Page
@@ -36,7 +36,7 @@ public partial class Admin_BusinessManger_OrderExportSetup : System.Web.UI.Page
         // Defaults are set before ChangeColDisplay reads the column list; keep this order.
         col.SetDefaultColumn(dataType, typeId);
 
-        DataTable dt = backBll.ChangeColDisplay((SitePublicEnum.Model)mt, id, typeId, (int)dataType, ref erMsg);
+        DataTable dt = backBll.ChangeColDisplay((SitePublicEnum.Model)mt, id, typeId, (int)dataType, out erMsg);
         // The error is shown, but a returned table is still bound.
         if (!string.IsNullOrEmpty(erMsg))
         {

@@ -6,7 +6,7 @@ using System.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using System.Data;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 
 public partial class Admin_BusinessManger_OrderInvalidWhy : AdminBasePage
 {

@@ -31,7 +31,7 @@ public partial class Admin_BusinessManger_OrderLabelRemark : System.Web.UI.Page
         long ID = Shove._Convert.StrToInt( Request["Id"].ToString(),-1);
         string erMsg = string.Empty;
         SiteBackGroundLogic.Order or = new SiteBackGroundLogic.Order();
-        System.Data.DataRow row = or.GetOrderByLineId(ID, ref erMsg);
+        System.Data.DataRow row = or.GetOrderByLineId(ID, out erMsg);
         if (row == null)
         {
             SitePublicFunction.Alert(this.Page, "未找到订单信息");
@@ -51,7 +51,7 @@ public partial class Admin_BusinessManger_OrderLabelRemark : System.Web.UI.Page
         f.BeginTransaction();
         SiteBackGroundLogic.Order or = new SiteBackGroundLogic.Order(f, true);
         Shove.DatabaseFactory.Factory.FieldCollect fields = new Shove.DatabaseFactory.Factory.FieldCollect("BackRemark");
-        if (or.UpdateByLineId(fields, new Shove.DatabaseFactory.Factory.FieldValueCollect(this.backRemark.Text), id, ref erMsg))
+        if (or.UpdateByLineId(fields, new Shove.DatabaseFactory.Factory.FieldValueCollect(this.backRemark.Text), id, out erMsg))
         {
             FactoryTranscation.CloseConnection(f, false, true);
             Response.Write("<script type=\"text/javascript\" language=\"javascript\">window.parent.JqueryDialog.SubmitCompleted ('保存成功', 'true', 'true');</script>");

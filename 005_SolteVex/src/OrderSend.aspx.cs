@@ -50,7 +50,7 @@ public partial class Admin_OrderSend : AdminBasePage
         title.InnerText = "订单号：" + orderBll.OrderNo + " 发货";
         title2.InnerText = "类型：" + orderBll.OrderType + " " + "状态：" + orderBll.OrderStatus.OrderState;
         // All carriage ways, unfiltered. When there are none, both drop-downs stay empty.
-        List<Carriage> carriageList = CarriageCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, ref erMsg);
+        List<Carriage> carriageList = CarriageCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, out erMsg);
         if (carriageList != null && carriageList.Count > 0)
         {
             carriageway.DataSource = carriageList;
@@ -62,7 +62,7 @@ public partial class Admin_OrderSend : AdminBasePage
             // selection must come first.
             carriageway.SelectedValue = orderBll.CarriageWayId.ToString();
             //物流方式
-            List<CarriageCompany> carriagecompanyList = CarriageCompanyCollection.Create().ChildrensByObject("CarriageWayId=" + (Shove._Convert.StrToInt(carriageway.SelectedValue, -1)).ToString(), string.Empty, 0, 0, ref erMsg);
+            List<CarriageCompany> carriagecompanyList = CarriageCompanyCollection.Create().ChildrensByObject("CarriageWayId=" + (Shove._Convert.StrToInt(carriageway.SelectedValue, -1)).ToString(), string.Empty, 0, 0, out erMsg);
             companyName.DataSource = carriagecompanyList;
             companyName.DataTextField = "Name";
             companyName.DataValueField = "Id";

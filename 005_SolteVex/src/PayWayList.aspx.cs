@@ -7,7 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using SolteVex.Site.Service;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using Shove;
 
 public partial class Admin_BusinessManger_PayWayList : AdminBasePage

@@ -280,7 +280,7 @@ public partial class Admin_BusinessManger_PayWaySet : AdminBasePage
             dic.Add((int)OptionEnum.IcbcKey, businessVoucherPath);
             dic.Add((int)OptionEnum.IcbcEncryptCharKey, icbcCharKeyValue);
 
-            bool icbcResult = Option.Update(dic, ref erMsg);
+            bool icbcResult = Option.Update(dic, out erMsg);
             if (!icbcResult)
             {
                 EIMS3_BPublicFunction.CloseDialog("操作失败", true);
@@ -303,7 +303,7 @@ public partial class Admin_BusinessManger_PayWaySet : AdminBasePage
         {
             // PayPal uses the longer overload with the literal "Account", since its account row is
             // hidden.
-            if (payBll.SetPayWayByLineId(id, "Account", pidVale, keyValue, string.Empty, currencyCodeValue, ref erMsg))
+            if (payBll.SetPayWayByLineId(id, "Account", pidVale, keyValue, string.Empty, currencyCodeValue, out erMsg))
             {
                 EIMS3_BPublicFunction.CloseDialog("操作成功", true);
                 return;
@@ -311,7 +311,7 @@ public partial class Admin_BusinessManger_PayWaySet : AdminBasePage
         }
         else
         {
-            if (payBll.SetPayWayByLineId(id, accountVale, pidVale, keyValue, ref erMsg))
+            if (payBll.SetPayWayByLineId(id, accountVale, pidVale, keyValue, out erMsg))
             {
                 EIMS3_BPublicFunction.CloseDialog("操作成功", true);
                 return;

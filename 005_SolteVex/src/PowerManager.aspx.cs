@@ -11,7 +11,7 @@ using Shove.DatabaseFactory;
 
 
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.Field;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Web.UI.WebControls;
-using Shove.Web.UI;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
@@ -181,19 +180,19 @@ public class Admin_Edit_Productconfig : AdminBasePage
         }
 
         string erroInfo = string.Empty;
-        List<UserGroup> ugList = SolteVex.Site.Service.UserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, ref erroInfo);
+        List<UserGroup> ugList = SolteVex.Site.Service.UserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, out erroInfo);
         if (ugList.Count > 0)
         {
             EIMS3_BPublicFunction.DropDownAddSubType(userRankList, ugList, -1, 0, "Id", "Name");
         }
 
-        List<ProductPropertyKey> keyList = ProductPropertyKey.QueryByObject("Type=1 and ParentId=-1", string.Empty, 0, 0, ref erroInfo);//销售属性
+        List<ProductPropertyKey> keyList = ProductPropertyKey.QueryByObject("Type=1 and ParentId=-1", string.Empty, 0, 0, out erroInfo);//销售属性
         if (keyList.Count > 0)
         {
             EIMS3_BPublicFunction.DropDownAddSubType(dropAttribute, keyList, -1, 0, "Id", "Name");
         }
 
-        keyList = ProductPropertyKey.QueryByObject("Type=2 and ParentId=-1", string.Empty, 0, 0, ref erroInfo);//筛选属性
+        keyList = ProductPropertyKey.QueryByObject("Type=2 and ParentId=-1", string.Empty, 0, 0, out erroInfo);//筛选属性
         if (keyList.Count > 0)
         {
             EIMS3_BPublicFunction.DropDownAddSubType(dropScreening, keyList, -1, 0, "Id", "Name");
@@ -357,7 +356,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
         string newUpList = string.Empty;
         {
             string erroinfo = string.Empty;
-            List<ProductDiscount> upList = ProductDiscountCollection.Create().ChildrensByObject("TypeId =" + type.GetPropertyToString("GroupDisParentId").ToString(), string.Empty, 0, 0, ref erroinfo);
+            List<ProductDiscount> upList = ProductDiscountCollection.Create().ChildrensByObject("TypeId =" + type.GetPropertyToString("GroupDisParentId").ToString(), string.Empty, 0, 0, out erroinfo);
             if (upList.Count > 0)
             {
 
@@ -450,7 +449,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
 
         if (naviType == (int)DataType.Product)
         {
-            if (!type.Update(ref erroInfo))
+            if (!type.Update(out erroInfo))
             {
                 return;
             }
@@ -518,7 +517,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
             type.SetProperty("SearchPropertyIDS", hiddScreening.Value);
 
 
-            if (!type.Update(ref erroInfo))
+            if (!type.Update(out erroInfo))
             {
                 SitePublicFunction.Alert(this.Page, erroInfo);
                 return;
@@ -545,12 +544,12 @@ public class Admin_Edit_Productconfig : AdminBasePage
             // every descendant in the list.
             if (hiddScreeningIsDelete.Value == "true")
             {
-                ProductSearchProperty.RemoveByProduct("TypeId in (" + (oresult.ToString()) + ")", ref erroInfo);
+                ProductSearchProperty.RemoveByProduct("TypeId in (" + (oresult.ToString()) + ")", out erroInfo);
             }
 
             if (hiddPropertyIsDelete.Value == "true")
             {
-                ProductSaleProperty.RemoveByProduct("TypeId in (" + (oresult.ToString()) + ")", ref erroInfo);
+                ProductSaleProperty.RemoveByProduct("TypeId in (" + (oresult.ToString()) + ")", out erroInfo);
             }
             // Only article categories carry group discounts. A failure here comes after the
             // category itself was already updated.
@@ -617,7 +616,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
                 up.DiscountWay = ProductDiscountWay.Percent;
                 up.UserGroupId = Shove._Convert.StrToLong(node[1], -1);
 
-                up = UGDC.Add(up, ref erroinfo);
+                up = UGDC.Add(up, out erroinfo);
                 if (up == null || up.ID < 1)
                 {
                     DBF.CloseFactory(true);
@@ -626,7 +625,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
             }
             else if (Shove._Convert.StrToInt(node[1], 0) < 0)
             {
-                if (!UGDC.Remove("Id=" + Shove._Convert.StrToLong(node[0], 0), ref erroinfo))
+                if (!UGDC.Remove("Id=" + Shove._Convert.StrToLong(node[0], 0), out erroinfo))
                 {
                     DBF.CloseFactory(true);
                     return false;
@@ -638,7 +637,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
                 up.Discount = Shove._Convert.StrToDouble(node[2], 1);
                 up.DiscountWay = ProductDiscountWay.Percent;
                 up.UserGroupId = Shove._Convert.StrToLong(node[1], -1);
-                if (!up.Update(ref erroinfo))
+                if (!up.Update(out erroinfo))
                 {
                     DBF.CloseFactory(true);
                     return false;

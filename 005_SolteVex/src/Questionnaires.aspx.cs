@@ -10,7 +10,7 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Field;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.Navigate.Base;
 public partial class Admin_Edit_Questionnaires : AdminBasePage
 {

@@ -407,11 +407,11 @@ public class Admin_Controls_EIMS_ReleColumn : System.Web.UI.UserControl, IUserCo
         {
             if (tableName == "T_UserGroup")
             {
-                list = SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, order, 0, limitCount, ref erMsg));
+                list = SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, order, 0, limitCount, out erMsg));
             }
             else if (tableName == "T_Users")
             {
-                list = SitePublicFunction.ToBaseIService<SolteVex.Site.Service.User>(UserCollection.Create().ChildrensByObject(condition, order, 0, limitCount, ref erMsg));
+                list = SitePublicFunction.ToBaseIService<SolteVex.Site.Service.User>(UserCollection.Create().ChildrensByObject(condition, order, 0, limitCount, out erMsg));
             }
         }
         else

@@ -10,7 +10,7 @@ using Shove;
 using System.Data.SqlClient;
 using SolteVex.Site.Business;
 using DataHelper;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 public partial class Admin_Others_ReturnEditLogo : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
@@ -65,7 +65,7 @@ public partial class Admin_Others_ReturnEditLogo : System.Web.UI.Page
              EBOption eb = new EBOption();
              string err = string.Empty;
 
-             if (!eb.UpdateValueByLineId(lineId,imageUrl, ref err))
+             if (!eb.UpdateValueByLineId(lineId,imageUrl, out err))
              {
                  SitePublicFunction.Alert(this.Page,"保存LOGO数据失败");
                  return;

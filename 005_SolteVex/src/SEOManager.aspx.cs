@@ -13,16 +13,13 @@ using Shove.DatabaseFactory;
 
 
 using SolteVex.Site.Business;
-using SolteVex.Message.Client;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using System.Text.RegularExpressions;
 using System.Xml.Schema;
 using System.IO;
 using SolteVex.Site.Cache;
 
-using SolteVex.Site.Business.Navigate.Menu;
 using static SolteVex.Site.Business.SitePublicEnum;
-using SolteVex.Site.Business.Navigate.Rule;
 using SolteVex.Site.Business.Navigate.Field;
 
 public partial class SEOManager : System.Web.UI.Page

@@ -10,7 +10,7 @@ using SolteVex.Site.Service.Base;
 using System.Text.RegularExpressions;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Web.UI.WebControls;
 
 public partial class Admin_ServerManagers_SMSServer : AdminBasePage

@@ -144,7 +144,7 @@ public partial class SaveImporImage : AdminBasePage
                     pd.SetProperty(_dataType, noType, false);
 
                     #region  参数变动
-                    SolteVex.Site.Business.Navigate.Base.IDataContent content = SolteVex.Site.Business.Navigate.Base.DataCollectionFactory.CreateByTable(17).CreateContentCollection().Add(pd, ref errorDescription);
+                    SolteVex.Site.Business.Navigate.Base.IDataContent content = SolteVex.Site.Business.Navigate.Base.DataCollectionFactory.CreateByTable(17).CreateContentCollection().Add(pd, out errorDescription);
                     if (content != null)
                         long_Id = content.ID;
 

@@ -35,7 +35,7 @@ public partial class SecondaryAttribute : AdminBasePage
             strWhere = "[Type]=1";
         }
         //顶级节点
-        li = ProductPropertyKey.QueryByObject(strWhere, string.Empty, 0, 0, ref err);
+        li = ProductPropertyKey.QueryByObject(strWhere, string.Empty, 0, 0, out err);
         EIMS3_BPublicFunction.DropDownAddSubType<ProductPropertyKey>(typeList, li, -1, 0, "Id", "Name");
         typeList.Items.Insert(0, new ListItem("请选择", ""));
 

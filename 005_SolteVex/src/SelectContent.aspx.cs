@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using Shove.DatabaseFactory;
 using SolteVex.Web.UI.WebControls;
 using SolteVex.Site.Business;

@@ -60,13 +60,13 @@ public partial class SelectRelData : AdminBasePage
                 string errorInfo = string.Empty;
                 if (this.typeTableName == "T_UserGroup")
                 {
-                    List<UserGroup> userGroups = UserGroupCollection.Create().ChildrensByObject(this.typeCondition, string.Empty, 0, 0, ref errorInfo);
+                    List<UserGroup> userGroups = UserGroupCollection.Create().ChildrensByObject(this.typeCondition, string.Empty, 0, 0, out errorInfo);
 
                     this.listFristType.DataSource = userGroups;
                 }
                 else if (this.typeTableName == "T_Users")
                 {
-                    UserCollection.Create().ChildrensByObject(this.typeCondition, string.Empty, 0, 0, ref errorInfo);
+                    UserCollection.Create().ChildrensByObject(this.typeCondition, string.Empty, 0, 0, out errorInfo);
                 }
                 else
                 {

@@ -10,7 +10,7 @@ using static Shove._Convert;
 using Shove._Security;
 using Shove._Web;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using System.Data.SqlClient;
 using SolteVex.Web.UI.WebControls;
 using SolteVex.Site.Service;

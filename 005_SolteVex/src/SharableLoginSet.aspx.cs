@@ -130,7 +130,7 @@ public class SharableLoginSet : System.Web.UI.Page
         oMedifyOptionID.Add(Shove._Convert.StrToInt(optKey.ToString(), 0), this.Key.Text);
 
         string sErrorMessage = string.Empty;
-        if (!Option.Update(oMedifyOptionID, ref sErrorMessage))
+        if (!Option.Update(oMedifyOptionID, out sErrorMessage))
         {
             Response.Write("<script type='text/javascript'>window.parent.JqueryDialog.SubmitCompleted ('保存失败', 'true', 'true');</script>");
             return;

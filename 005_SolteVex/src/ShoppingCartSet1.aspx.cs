@@ -12,7 +12,7 @@ using Shove;
 using static Shove._Convert;
 using Shove._Security;
 using SolteVex.Site.Business;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Service;
 
 public class Admin_ShoppingCartSet1 : AdminBasePage
@@ -141,7 +141,7 @@ public class Admin_ShoppingCartSet1 : AdminBasePage
         oMedifyOptionID.Add((int)OptionID.general_inventoryNumber, general_inventoryNumber.Text);
 
         string sErrorMessage = string.Empty;
-        if (!Option.Update(oMedifyOptionID, ref sErrorMessage))
+        if (!Option.Update(oMedifyOptionID, out sErrorMessage))
         {
             SitePublicFunction.Alert(this.Page, sErrorMessage);
             return;
@@ -160,7 +160,7 @@ public class Admin_ShoppingCartSet1 : AdminBasePage
         oMedifyOptionID.Add((int)OptionID.message_sendmsg, message_sendmsg.Checked.ToString());
         oMedifyOptionID.Add((int)OptionID.message_sendemail, message_sendemail.Checked.ToString());
         string sErrorMessage = string.Empty;
-        if (!Option.Update(oMedifyOptionID, ref sErrorMessage))
+        if (!Option.Update(oMedifyOptionID, out sErrorMessage))
         {
             SitePublicFunction.Alert(this.Page, sErrorMessage);
             return;
@@ -180,7 +180,7 @@ public class Admin_ShoppingCartSet1 : AdminBasePage
         }
 
         string sErrorMessage = string.Empty;
-        if (!Option.Update(oMedifyOptionID, ref sErrorMessage))
+        if (!Option.Update(oMedifyOptionID, out sErrorMessage))
         {
             SitePublicFunction.Alert(this.Page, sErrorMessage);
             return;

@@ -11,7 +11,7 @@ using Shove;
 using Shove.DatabaseFactory;
 
 
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business;
 public partial class Admin_SubManagers_SiteParasSet : AdminBasePage
 {

@@ -219,7 +219,7 @@ public partial class Managers_SysManager : AdminBasePage
                 Shove._Convert.StrToLong(SitePublicValue.SiteId.ToString(), -1), siteName, company, shortcompany, siteUrl,
                 mobileSiteUrl, telephone, fax, postCode, icpNumber, address, SitePublicValue.SiteInfo.Industry,
                 Shove._Convert.StrToInt(provinceId, -1), Shove._Convert.StrToInt(cityId, -1), Shove._Convert.StrToInt(areaId, -1)
-                , ref errMessage))
+                , out errMessage))
             {
                 // Returning here skips RefreshService, so the cached site info stays unchanged
                 // when the save fails.

@@ -388,11 +388,11 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
         AdminUser loginUser = AdminUser.Current();
         if (loginUser.IsOwer)
         {
-            lists = SolteVex.Site.Service.UserGroupCollection.Create().ChildrensByObject("ParentId=-1", string.Empty, 0, 0, ref strSqlKey);
+            lists = SolteVex.Site.Service.UserGroupCollection.Create().ChildrensByObject("ParentId=-1", string.Empty, 0, 0, out strSqlKey);
         }
         else
         {
-            lists = SolteVex.Site.Service.UserGroupCollection.Create().ChildrensByObject("ParentId=-1 and BackUGroupId=" + loginUser.ID + " or BackUGroupId is null", string.Empty, 0, 0, ref strSqlKey);
+            lists = SolteVex.Site.Service.UserGroupCollection.Create().ChildrensByObject("ParentId=-1 and BackUGroupId=" + loginUser.ID + " or BackUGroupId is null", string.Empty, 0, 0, out strSqlKey);
         }
         fristType.DataSource = lists;
 

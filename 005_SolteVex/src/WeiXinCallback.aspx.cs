@@ -133,7 +133,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                         wxMessage.MsgDirection = 1;
                         wxsList.Add(wxMessage);
 
-                        if (!(WXMessageCollection.GetSaveMessage(wxUser, wxsList, ref errorInfo)))
+                        if (!(WXMessageCollection.GetSaveMessage(wxUser, wxsList, out errorInfo)))
                         {
                             RuntimeLog.Write.Error("微信回调,,消息:text,记录消息日志失败,原因：" + errorInfo);
                             break;
@@ -142,7 +142,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
 
                     // A null result from AutoReplyMsg means no keyword matched, and the method
                     // returns null.
-                    var texList = WXMessageCollection.AutoReplyMsg(conentText, OpenId, ref errorInfo);
+                    var texList = WXMessageCollection.AutoReplyMsg(conentText, OpenId, out errorInfo);
                     if ( texList != null) return texList;
                     break;
 
@@ -176,7 +176,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                     wxMessage.FileName = "/Private/WeiXin/Image/" + MediaId + ".jpg";
                     wxMessage.MsgDirection = 1;
                     wxsList.Add(wxMessage);
-                    if ((WXMessageCollection.GetSaveMessage(wxUser, wxsList, ref errorInfo))) break;
+                    if ((WXMessageCollection.GetSaveMessage(wxUser, wxsList, out errorInfo))) break;
                     RuntimeLog.Write.Error("微信回调,消息:image,记录消息日志失败,原因：" + errorInfo);
 
                     break;
@@ -218,7 +218,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                     wxMessage.TextContent = voiceMessage.Recognition;
 
                     wxsList.Add(wxMessage);
-                    if ((WXMessageCollection.GetSaveMessage(wxUser, wxsList, ref errorInfo))) break;
+                    if ((WXMessageCollection.GetSaveMessage(wxUser, wxsList, out errorInfo))) break;
                     RuntimeLog.Write.Error("微信回调,消息:voice,记录消息日志失败,原因：" + errorInfo);
 
                     break;
@@ -262,7 +262,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
 
                     wxsList.Add(wxMessage);
 
-                    if ((WXMessageCollection.GetSaveMessage(wxUser, wxsList, ref errorInfo))) break;
+                    if ((WXMessageCollection.GetSaveMessage(wxUser, wxsList, out errorInfo))) break;
                     RuntimeLog.Write.Error("微信回调,消息:video,记录消息日志失败,原因：" + errorInfo);
 
                     break;
@@ -287,7 +287,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                             break;
                         // The location is saved on the fan record only when logging is on, and no
                         // reply is sent.
-                        if (!WXUsersCollection.Create().AddOrUpdateByOpenID(OpenId, conentText, ref errorInfo))
+                        if (!WXUsersCollection.Create().AddOrUpdateByOpenID(OpenId, conentText, out errorInfo))
                         {
                             RuntimeLog.Write.Error("微信回调,消息:event,添加或更新微信会员信息失败,原因：" + errorInfo);
                         }
@@ -313,7 +313,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                         var replyContent = Option.GetString(11104);
                         // The fan must be added or updated before the lookup below can find it.
                         // Any failure on this path breaks out, so no welcome text is sent.
-                        if (!(WXUsersCollection.Create().AddOrUpdateByOpenID(OpenId, String.Empty, ref errorInfo)))
+                        if (!(WXUsersCollection.Create().AddOrUpdateByOpenID(OpenId, String.Empty, out errorInfo)))
                         {
                             RuntimeLog.Write.Error("微信回调,消息:event --> 关注,添加或更新微信会员信息失败,原因：" + errorInfo);
                             break;
@@ -329,7 +329,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                                 break;
                             }
                             if (!string.IsNullOrEmpty(ticket))
-                                if (!wxUser.Subscribe(Shove._Convert.StrToLong(ticket, -1), ref errorInfo))
+                                if (!wxUser.Subscribe(Shove._Convert.StrToLong(ticket, -1), out errorInfo))
                                 {
                                     RuntimeLog.Write.Error(String.Format("微信回调,消息:event --> 关注,UserOpendId({0}),二维码ticket：{1}添加二维码关注日志失败，原因:{2}", OpenId, ticket, errorInfo));
                                     break;
@@ -354,7 +354,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                         // itself is recorded only when logging is on.
                         if (isAutoSaveMsg == 1)
                         {
-                            if (!(wxUser.CancelSubscribe(ref errorInfo)))
+                            if (!(wxUser.CancelSubscribe(out errorInfo)))
                             {
                                 RuntimeLog.Write.Error(String.Format("微信回调,消息:event --> 取消关注,UserOpendId({0})取消关注更新失败！,原因：{1}", OpenId, errorInfo));
                                 break;
@@ -375,7 +375,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                     {
                         wxUser = WXUsers.Create(OpenId);
                         wxUser.LastLocation = conentText;
-                        if (!(wxUser.Update(ref errorInfo)))
+                        if (!(wxUser.Update(out errorInfo)))
                         {
                             RuntimeLog.Write.Error("微信回调,消息:location,更新粉丝地理位置失败,原因：" + errorInfo);
                         }
@@ -416,7 +416,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                         wxMessage.MsgDirection = 1;
                         wxMessage.Title = title;
                         wxsList.Add(wxMessage);
-                        if (!(WXMessageCollection.GetSaveMessage(wxUser, wxsList, ref errorInfo)))
+                        if (!(WXMessageCollection.GetSaveMessage(wxUser, wxsList, out errorInfo)))
                             RuntimeLog.Write.Error("微信回调,消息:video,记录消息日志失败,原因：" + errorInfo);
                     }
                     break;

@@ -32,7 +32,7 @@ public partial class WeixinChatSImgtext : AdminBasePage
         if (op == "del")
         {
             long lId = Shove._Convert.StrToInt(Page.Request["id"], -1);
-            if (!WXMaterialCollection.Create().Remove("Id=" + lId + " or ParentId=" + lId, ref strErr))
+            if (!WXMaterialCollection.Create().Remove("Id=" + lId + " or ParentId=" + lId, out strErr))
             {
                 return;
             }
@@ -57,9 +57,9 @@ public partial class WeixinChatSImgtext : AdminBasePage
             return;
         }
         page_rowCount.InnerText = imgTextNumber.ToString();
-        int skip = SitePublicFunction.SplitPage(imgTextNumber, lengthEachPage, ref PageNo, ref PageIndex);
+        int skip = SitePublicFunction.SplitPage(imgTextNumber, lengthEachPage, ref PageNo, out PageIndex);
         page_totallPage.InnerText = PageIndex.ToString();
-        imgtext_left.DataSource = wxMaterials.ChildrensByObject(strWhere, "[DateTime] desc", skip, lengthEachPage, ref strErr);
+        imgtext_left.DataSource = wxMaterials.ChildrensByObject(strWhere, "[DateTime] desc", skip, lengthEachPage, out strErr);
         imgtext_left.DataBind();
     }
 

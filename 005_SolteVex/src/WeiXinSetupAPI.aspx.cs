@@ -176,7 +176,7 @@ public partial class Admin_WeiXin_WeiXinSetupAPI : AdminBasePage
         string err = string.Empty;
         long siteID = SitePublicValue.SiteId;
         SynCloudData sd = SynCloudData.Create(siteID);
-        if (!sd.Cloud_Get_User_ImpowerList(ref err))
+        if (!sd.Cloud_Get_User_ImpowerList(out err))
         {
         }
     }

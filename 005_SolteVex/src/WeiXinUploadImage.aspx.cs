@@ -78,7 +78,7 @@ public class WeiXinUploadImage : AdminBasePage
         wxMaterial.FileName = fileName;
         wxMaterial.Title = name;
 
-        wxMaterial = WXMaterialCollection.Create().Add(wxMaterial, ref info);
+        wxMaterial = WXMaterialCollection.Create().Add(wxMaterial, out info);
 
         // If the library record is not created, the saved file is removed so disk and library stay
         // in step; delete errors are ignored so the alert still shows.

@@ -126,7 +126,7 @@ public partial class WeiXinUploadImgText : AdminBasePage
         {
             try
             {
-                WXMaterialCollection.Create().Remove(parentmaterial, ref strerr);
+                WXMaterialCollection.Create().Remove(parentmaterial, out strerr);
             }
             catch(Exception ex)
             {
@@ -144,7 +144,7 @@ public partial class WeiXinUploadImgText : AdminBasePage
             {
                 WXThumbnail thumbnail = WXThumbnail.Create();
                 thumbnail.FileName = arrvalues[2].ToString();
-                if (!thumbnail.Add(2, ref strerr))
+                if (!thumbnail.Add(2, out strerr))
                 {
                     SitePublicFunction.Alert(Page, strerr);
                     return;
@@ -160,7 +160,7 @@ public partial class WeiXinUploadImgText : AdminBasePage
                 child.DetailUrl = string.Empty;
                 if (i == 0)
                 {
-                    child = WXMaterialCollection.Create().Add(child, ref strerr);
+                    child = WXMaterialCollection.Create().Add(child, out strerr);
                     if (child == null || child.ID < 1)
                     {
                         SitePublicFunction.Alert(this.Page, strerr);
@@ -171,7 +171,7 @@ public partial class WeiXinUploadImgText : AdminBasePage
                 else
                 {
                     child.ParentId = parentid;
-                    child = WXMaterialCollection.Create().Add(child, ref strerr);
+                    child = WXMaterialCollection.Create().Add(child, out strerr);
                     if (child == null || child.ID < 1)
                     {
                         SitePublicFunction.Alert(this.Page, strerr);

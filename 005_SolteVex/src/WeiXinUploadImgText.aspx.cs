@@ -51,7 +51,7 @@ public partial class Admin_WeiXin_WeiXinUploadImgText : AdminBasePage
             return;
         }
         page_rowCount.InnerText = tableRows.ToString();
-        int startIndex = SolteVex.Site.Business.SitePublicFunction.SplitPage(tableRows, ps, ref pi, ref totallPages);
+        int startIndex = SolteVex.Site.Business.SitePublicFunction.SplitPage(tableRows, ps, ref pi, out totallPages);
         page_totallPage.InnerText = totallPages.ToString();
         List<WXMaterial> list = wxmc.ChildrensByObject(condition, "[DateTime] desc", 0, 0, out strInfo);
         imgtext_left.DataSource = list;

@@ -52,7 +52,7 @@ public partial class WeiXinUploadVoice : AdminBasePage
         wx.Type = SitePublicEnum.WXMessageType.Voice;
         wx.FileName = fileName;    //媒体文件名
         wx.Title = title;                     //标题
-        wx = WXMaterialCollection.Create().Add(wx, ref err);   
+        wx = WXMaterialCollection.Create().Add(wx, out err);   
         if (wx == null || wx.ID < 1)
         {
             try

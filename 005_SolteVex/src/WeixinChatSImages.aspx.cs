@@ -77,14 +77,14 @@ public partial class WeixinChatSImages : AdminBasePage
         int pageIndex = _Convert.StrToInt(Page.Request["PageIndex"], 1);
         string strErr = string.Empty;
 
-        int count = SitePublicFunction.SplitPage(totalCount, pageSize, ref pageIndex, ref totalPage);
+        int count = SitePublicFunction.SplitPage(totalCount, pageSize, ref pageIndex, out totalPage);
 
 
 
         page_totallPage.InnerText = totalPage.ToString();
 
 
-        img_repeat.DataSource = wxmc.ChildrensByObject(where, "[DateTime] Desc", count, pageSize, ref strErr);
+        img_repeat.DataSource = wxmc.ChildrensByObject(where, "[DateTime] Desc", count, pageSize, out strErr);
         img_repeat.DataBind();
     }
 

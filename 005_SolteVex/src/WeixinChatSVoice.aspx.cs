@@ -34,7 +34,7 @@ public partial class WeixinChatSVoice : AdminBasePage
         int ps = 5;
         int totallPages = 0;
         int pi = Shove._Convert.StrToInt(this.Page.Request["PageIndex"], 1);
-        int startIndex = SolteVex.Site.Business.SitePublicFunction.SplitPage(tableRows, ps, ref pi, ref totallPages);
+        int startIndex = SolteVex.Site.Business.SitePublicFunction.SplitPage(tableRows, ps, ref pi, out totallPages);
         page_totallPage.InnerText = totallPages.ToString();
         List<WXMaterial> list = wxmc.ChildrensByObject(condition, "[DateTime] desc", startIndex, ps, out errMsgInfo);
         voice_repeat.DataSource = list;

@@ -48,9 +48,9 @@ public partial class Admin_WeiXin_WeixinChatVideos : AdminBasePage
         int lengthEachPage = 8;
         int PageIndex = 0;
         int PageNo = Shove._Convert.StrToInt(Page.Request["PageIndex"], 1);
-        int skip = SitePublicFunction.SplitPage(videoNumber, lengthEachPage, ref PageNo, ref PageIndex);
+        int skip = SitePublicFunction.SplitPage(videoNumber, lengthEachPage, ref PageNo, out PageIndex);
         page_totallPage.InnerText = PageIndex.ToString();
-        videos_repeat.DataSource = wxMaterials.ChildrensByObject(strWhere, "[DateTime] desc", skip, lengthEachPage, ref strErr);
+        videos_repeat.DataSource = wxMaterials.ChildrensByObject(strWhere, "[DateTime] desc", skip, lengthEachPage, out strErr);
         videos_repeat.DataBind();
     }
 }

@@ -182,7 +182,7 @@ public class _AddMobileNavigates : AdminBasePage
                 newNav.SetProperty("IsShow1", false);
             }
         }
-        if (!newNav.Update(ref ErrorInfo))
+        if (!newNav.Update(out ErrorInfo))
         {
             BindNav();
             EIMS3_BPublicFunction.Alert(this.Page, op + "失败");

@@ -214,7 +214,7 @@ public partial class CheckServer : System.Web.UI.Page
         DataRow dr = null;
         using (CloudBusinessLogic cloudBusinessLogic = new CloudBusinessLogic())
         {
-            dr = cloudBusinessLogic.Cloud_Get_Site_SiteInfo(siteId, ref pError);
+            dr = cloudBusinessLogic.Cloud_Get_Site_SiteInfo(siteId, out pError);
         }
 
         if (string.IsNullOrEmpty(pError))

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using Shove._Web;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using _Web = Shove._Web;
 namespace SolteVex.SiteDataManager
 {
@@ -46,7 +46,7 @@ public partial class Admin_BusinessManger_ArtificiallyCZ : AdminBasePage
 	string name = _Web.Utility.FilteSqlInfusion(tbName.Text);
 	string erMsg = string.Empty;
 	bool result = false;
-	List<User> list = UserCollection.Create().ChildrensByObject(" [Name]='" + name + "'", string.Empty, 0, 0, ref erMsg);
+	List<User> list = UserCollection.Create().ChildrensByObject(" [Name]='" + name + "'", string.Empty, 0, 0, out erMsg);
 	if (list.Count <= 0)
 	{
 	  erMsg = "会员不存在，请重新输入！";

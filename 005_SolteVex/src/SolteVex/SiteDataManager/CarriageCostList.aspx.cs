@@ -10,7 +10,7 @@ using Shove._Web;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.Navigate.Others;
 using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 namespace SolteVex.SiteDataManager
@@ -40,7 +40,7 @@ public partial class Admin_BusinessManger_CarriageCostList : AdminBasePage
 	}
 	title.InnerText = companyitem.Name.ToString();
 	onePriceRadio.Attributes.Add("IsEBusin", SitePublicValue.SiteInfo.IsEBusiness.ToString());
-	List<CarriageCost> costitem = CarriageCostCollection.Create().ChildrensByObject("CarriageCompanyId=" + carriageCompanyId, string.Empty, 0, 0, ref erMsg);
+	List<CarriageCost> costitem = CarriageCostCollection.Create().ChildrensByObject("CarriageCompanyId=" + carriageCompanyId, string.Empty, 0, 0, out erMsg);
 	if (costitem.Count <= 0)
 	{
 	  return;
@@ -132,7 +132,7 @@ public partial class Admin_BusinessManger_CarriageCostList : AdminBasePage
 	FieldValueCollect[] values = new FieldValueCollect[1];
 	CarriageCompany _cu = CarriageCompany.Create(carriageCompanyId);
 	_cu.CostType = costType;
-	if (!_cu.Update(ref erMsg))
+	if (!_cu.Update(out erMsg))
 	{
 	  SitePublicFunction.Alert(Page, "保存操作失败");
 	  return;
@@ -143,7 +143,7 @@ public partial class Admin_BusinessManger_CarriageCostList : AdminBasePage
 	string chinaArrivedMoney = chinaselect.Value;
 	string otherArrivedemoney = otherselect.Value;
 	long[] arrivedNoData = null;
-	List<CarriageCost> costitem = CarriageCostCollection.Create().ChildrensByObject("CarriageCompanyId=" + carriageCompanyId, string.Empty, 0, 0, ref erMsg);
+	List<CarriageCost> costitem = CarriageCostCollection.Create().ChildrensByObject("CarriageCompanyId=" + carriageCompanyId, string.Empty, 0, 0, out erMsg);
 	if (onePriceRadio.Checked)
 	{
 	  if (costitem.Count <= 0)
@@ -168,7 +168,7 @@ public partial class Admin_BusinessManger_CarriageCostList : AdminBasePage
 		  cusitem.Money = _Convert.StrToDouble(onpricemoney.Text.ToString(), 0);
 		  cusitem.ContinuedHeavyMoney = costitem[0].ContinuedHeavyMoney;
 		  cusitem.IsCashOnDelivery = chkSupport;
-		  if (CarriageCostCollection.Create().Add(cusitem, ref erMsg) == null)
+		  if (CarriageCostCollection.Create().Add(cusitem, out erMsg) == null)
 		  {
 			SitePublicFunction.Alert(Page, erMsg);
 			return;
@@ -181,7 +181,7 @@ public partial class Admin_BusinessManger_CarriageCostList : AdminBasePage
 		  _cupdate.Money = _Convert.StrToDouble(onpricemoney.Text.ToString(), 0);
 		  _cupdate.ContinuedHeavyMoney = 0;
 		  _cupdate.IsCashOnDelivery = chkSupport;
-		  if (!_cupdate.Update(ref erMsg))
+		  if (!_cupdate.Update(out erMsg))
 		  {
 			SitePublicFunction.Alert(Page, erMsg);
 			return;
@@ -252,7 +252,7 @@ public partial class Admin_BusinessManger_CarriageCostList : AdminBasePage
 		  _cupdate.ContinuedHeavyMoney = _Convert.StrToDouble(values[i][1].ToString(), 0);
 		  _cupdate.IsCashOnDelivery = _Convert.StrToBool(values[i][2].ToString(), false);
 		  string errMsg = string.Empty;
-		  if (!_cupdate.Update(ref errMsg))
+		  if (!_cupdate.Update(out errMsg))
 		  {
 			dbFactory.CloseFactory(true);
 			erMsg = "更改操作失败";

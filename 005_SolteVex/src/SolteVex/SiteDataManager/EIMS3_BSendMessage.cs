@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Data;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business;
 using SolteVex.Web.UI.WebControls;
 

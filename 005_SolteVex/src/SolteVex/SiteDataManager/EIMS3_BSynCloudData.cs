@@ -4,7 +4,7 @@ using Shove.DatabaseFactory;
 using System.Data;
 using SolteVex.Site.Business;
 using SolteVex.Business;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 
 
 namespace SolteVex.SiteDataManager
@@ -49,7 +49,7 @@ namespace SolteVex.SiteDataManager
             DataTable dt = null;
             using (CloudBusinessLogic bll = new CloudBusinessLogic())
             {
-                dt = bll.Cloud_Get_UserGroup_GroupList(_siteId, ref erMsg);
+                dt = bll.Cloud_Get_UserGroup_GroupList(_siteId, out erMsg);
             }
             // A null table with no error message is not a failure. SynCloudTableStructure then
             // builds an empty placeholder table.
@@ -83,7 +83,7 @@ namespace SolteVex.SiteDataManager
             DataTable dt = null;
             using (CloudBusinessLogic bll = new CloudBusinessLogic())
             {
-                dt = bll.Cloud_Get_UserGroup_UserInList(_siteId, userId, groupId, ref erMsg);
+                dt = bll.Cloud_Get_UserGroup_UserInList(_siteId, userId, groupId, out erMsg);
             }
             if (dt == null && !string.IsNullOrEmpty(erMsg))
             {
@@ -127,7 +127,7 @@ namespace SolteVex.SiteDataManager
             DataTable dt = null;
             using (CloudBusinessLogic bll = new CloudBusinessLogic())
             {
-                dt = bll.Cloud_Get_User_ImpowerList(_siteId, userId, ref erMsg);
+                dt = bll.Cloud_Get_User_ImpowerList(_siteId, userId, out erMsg);
             }
             if (dt == null && !string.IsNullOrEmpty(erMsg))
             {
@@ -161,7 +161,7 @@ namespace SolteVex.SiteDataManager
                 using (CloudBusinessLogic bll = new CloudBusinessLogic())
                 {
                     //从服务器获取
-                    DataRow drSiteInfo = bll.Cloud_Get_Site_SiteInfo(_siteId, ref erMsg);
+                    DataRow drSiteInfo = bll.Cloud_Get_Site_SiteInfo(_siteId, out erMsg);
                     if (drSiteInfo == null)
                     {
                         SitePublicFunction.RecordMsg("获取应用名称失败:" + erMsg);
@@ -234,7 +234,7 @@ namespace SolteVex.SiteDataManager
             // T_TempImpowerUser must exist before the Count query below, so it is fetched first
             // when missing. That fetch in turn reads T_TempAppList when present and falls back to
             // the server otherwise.
-            bool bExists = bll.ExistsTable(CloudTempTableName.T_TempImpowerUser.ToString(), ref erMsg);
+            bool bExists = bll.ExistsTable(CloudTempTableName.T_TempImpowerUser.ToString(), out erMsg);
             if (!string.IsNullOrEmpty(erMsg))
             {
                 SitePublicFunction.SysError(new Exception(erMsg));
@@ -258,7 +258,7 @@ namespace SolteVex.SiteDataManager
             using (CloudBusinessLogic bll_cloud = new CloudBusinessLogic())
             {
                 //从服务器获取
-                drSiteInfo = bll_cloud.Cloud_Get_Site_SiteInfo(this._siteId, ref erMsg);
+                drSiteInfo = bll_cloud.Cloud_Get_Site_SiteInfo(this._siteId, out erMsg);
 
                 if (drSiteInfo == null)
                 {
@@ -322,7 +322,7 @@ namespace SolteVex.SiteDataManager
             DataTable localData = null;
             using (CloudBusinessLogic bll = new CloudBusinessLogic())
             {
-                localData = bll.Cloud_Get_Industry(ref erMsg);
+                localData = bll.Cloud_Get_Industry(out erMsg);
             }
             // Unlike the other fetches, any error message fails here even if data came back. A
             // null table without a message gives the placeholder table.
@@ -357,7 +357,7 @@ namespace SolteVex.SiteDataManager
             string ColumnNameEmbraceLeft = string.Empty;
             string ColumnNameEmbraceRight = string.Empty;
             // Only "mysql" gets backtick quoting; every other provider gets square brackets.
-            string dp = SitePublicFunction.GetDataProvider(ref erMsg);
+            string dp = SitePublicFunction.GetDataProvider(out erMsg);
             if (dp == "mysql")
             {
                 ColumnNameEmbraceLeft = "`";
@@ -370,7 +370,7 @@ namespace SolteVex.SiteDataManager
             }
 
             BackLogic bll = new BackLogic();
-            bool bExists = bll.ExistsTable(localTableName, ref erMsg);
+            bool bExists = bll.ExistsTable(localTableName, out erMsg);
             if (!string.IsNullOrEmpty(erMsg))
             {                
                 return false;

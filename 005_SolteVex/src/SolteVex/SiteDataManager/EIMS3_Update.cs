@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using Shove;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business;
     public partial class EIMS3_Update
     {
@@ -617,7 +617,7 @@ using SolteVex.Site.Business;
                 string exec_sql = string.Empty;
                 // A non-empty exec_sql from the check is treated as failure. insertOrUpdate46 runs
                 // only when the check reports ReplyContent as absent.
-                bool exist = back.ExistsTableColumn("T_NewsComments", "ReplyContent", ref exec_sql);
+                bool exist = back.ExistsTableColumn("T_NewsComments", "ReplyContent", out exec_sql);
                 if (!string.IsNullOrEmpty(exec_sql))
                 {
                     // The finally block still closes dal on this early return.
@@ -721,7 +721,7 @@ using SolteVex.Site.Business;
                 string exec_sql = string.Empty;
                 // RecordsOfT_TableColumns3214 is loaded only when T_EimsToHtml does not exist yet.
                 // A non-empty exec_sql is treated as failure.
-                bool exist = back.ExistsTable("T_EimsToHtml", ref exec_sql);
+                bool exist = back.ExistsTable("T_EimsToHtml", out exec_sql);
                 if (!string.IsNullOrEmpty(exec_sql))
                 {
                     dal.RollbackTranscation();
@@ -768,7 +768,7 @@ using SolteVex.Site.Business;
                 string exec_sql = string.Empty;
                 // RecordsOfT_TableColumns3215 runs only when T_ProductTypes lacks AuditBrowsePage.
                 // It runs inside the transaction rather than through AddFields.
-                bool exist = back.ExistsTableColumn("T_ProductTypes", "AuditBrowsePage", ref exec_sql);
+                bool exist = back.ExistsTableColumn("T_ProductTypes", "AuditBrowsePage", out exec_sql);
                 if (!string.IsNullOrEmpty(exec_sql))
                 {
                     dal.RollbackTranscation();

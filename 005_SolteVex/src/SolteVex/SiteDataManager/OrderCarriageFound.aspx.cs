@@ -6,7 +6,7 @@ using System.Web.UI.WebControls;
 using Shove._Web;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 namespace SolteVex.SiteDataManager
 {
 public partial class Admin_BusinessManger_OrderCarriageFound : AdminBasePage

@@ -12,7 +12,7 @@ using SolteVex.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.Navigate.Base;
 namespace SolteVex.SiteDataManager
 {

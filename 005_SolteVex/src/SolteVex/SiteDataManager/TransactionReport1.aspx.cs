@@ -11,7 +11,7 @@ using SolteVex.Web.UI.WebControls;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.SiteBackGroundLogic;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 namespace SolteVex.SiteDataManager
 {
 public partial class TransactionReport1 : AdminBasePage

@@ -165,7 +165,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
             path = Path.Combine(path, sourcePath);
             //当转换到SQLServer时，需要首先删除所有视图。
             SiteRefreshView srv = new SiteRefreshView();
-            if (toDataProvider == "MSSQL" && !srv.DeleteAllViews(ref msg))
+            if (toDataProvider == "MSSQL" && !srv.DeleteAllViews(out msg))
             {
                 convertStatus = -1;
                 convertMsg = msg;
@@ -204,7 +204,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
             convertMsg = msg;
             if (toDataProvider == "MSSQL")
             {
-                if (SiteRefreshView.RefreshAllViews(EIMS3_Update.LastVersionNo, ref msg) == false)
+                if (SiteRefreshView.RefreshAllViews(EIMS3_Update.LastVersionNo, out msg) == false)
                 {
                     convertStatus = -1;
                     convertMsg = "创建SQlite视图失败";
@@ -221,7 +221,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
 
             if (toDataProvider == "MSSQL")
             {
-                if (!srv.CreateAllViews(toDataProvider, targetConnStr, ref msg))
+                if (!srv.CreateAllViews(toDataProvider, targetConnStr, out msg))
                 {
                     convertStatus = -1;
                     convertMsg = "创建视图失败";

@@ -75,7 +75,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
             {
                 string abc = string.Empty;
 
-                DataRow dr = cloudob.Cloud_Get_User_UserInformation(currentdevid, ref abc);
+                DataRow dr = cloudob.Cloud_Get_User_UserInformation(currentdevid, out abc);
                 if(dr==null)
                 {
                     return;
@@ -107,7 +107,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
                 if (checktype == "1")//手机号
                 {
                     checktip.InnerText = "点击获取手机安全校验码";
-                    if (!cloudob.Cloud_Msg_VerifyMobileCode(userid, this.reciveCode.Text.Trim(), ref returnmsg))
+                    if (!cloudob.Cloud_Msg_VerifyMobileCode(userid, this.reciveCode.Text.Trim(), out returnmsg))
                     {
                         ClientScript.RegisterClientScriptBlock(this.GetType(), new Guid().ToString(), "alert('你输入的验证码不正确');", true);
                         return;
@@ -116,7 +116,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
                 else if (checktype == "2")//邮箱
                 {
                     checktip.InnerText = "点击获取邮箱安全校验码";
-                    if (!cloudob.Cloud_Msg_VerifyEmailCode(userid, this.reciveCode.Text.Trim(), ref returnmsg))
+                    if (!cloudob.Cloud_Msg_VerifyEmailCode(userid, this.reciveCode.Text.Trim(), out returnmsg))
                     {
                         ClientScript.RegisterClientScriptBlock(this.GetType(), new Guid().ToString(), "alert('你输入的验证码不正确');", true);
                         return;
