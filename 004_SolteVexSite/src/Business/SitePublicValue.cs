@@ -19,6 +19,10 @@ namespace SolteVex.Site.Business
         /// </summary>
         static SiteValues _SiteValues = new SiteValues();
 
+        public static SiteValues MinInit { get { return _SiteValues; } }
+
+        public static bool LogUrlRecord { get { return Shove._Convert.StrToBool(SitePublicFunction.GetConfigKeyValue("Log_UrlRecord"), false); } }
+
         private static SiteValues Values
         {
             get

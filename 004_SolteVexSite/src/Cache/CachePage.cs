@@ -56,6 +56,8 @@ namespace SolteVex.Site.Cache
         /// 页面缓存句柄
         /// </summary>
         private static Base.CacheHashtable m_CacheHashtable = new Base.CacheHashtable();
+        public static DateTime LastRefreshTime { get { return lastRefreshTime; } }
+        public static Base.CacheHashtable CachePages { get { return m_CacheHashtable; } }
         /// <summary>
         /// 页面缓存时间
         /// </summary>

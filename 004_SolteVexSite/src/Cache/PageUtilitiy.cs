@@ -4,6 +4,7 @@ using System.Web;
 using System.Text;
 using System.Text.RegularExpressions;
 using Shove;
+using _Security = Shove._Security;
 using System.IO.Compression;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Others;
