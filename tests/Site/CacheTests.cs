@@ -1,7 +1,10 @@
 using System;
 using System.Diagnostics;
+using System.IO;
+using System.Reflection;
 using System.Net.Sockets;
 using System.Threading;
+using SolteVex.Site.Cache;
 using SolteVex.Site.Cache.Base;
 using Xunit;
 
@@ -76,6 +79,49 @@ namespace SolteVex.Tests.Site
             // Clear moves every provider of the process to new keys, so old entries are no longer seen.
             Assert.True(cache.Clear());
             Assert.Equal(0, cache.Get<int>(key));
+        }
+
+        /// <summary>
+        /// Stores a value through CacheData with the site's web.config setting DataCacheProvider
+        /// at the given value, with the provider chosen afresh (it is chosen once per process).
+        /// </summary>
+        private static string SetThroughCacheData(string provider)
+        {
+            // The site reads BaseDirectory + "web.config", so the folder needs its closing separator.
+            string webConfig = Path.Combine(SolteVex.Tests.MessageClient.AppFolder.Prepare(), "web.config");
+            string saved = File.Exists(webConfig) ? File.ReadAllText(webConfig) : null;
+            FieldInfo chosen = typeof(CacheData).GetField("_DataCacheProvider", BindingFlags.NonPublic | BindingFlags.Static);
+            string key = "SiteTests." + Guid.NewGuid().ToString("N");
+            try
+            {
+                File.WriteAllText(webConfig, "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"DataProvider\" value=\"sqlite\" />"
+                    + "<add key=\"ConnectionString\" value=\"SiteTests.db\" /><add key=\"DataCacheProvider\" value=\"" + provider + "\" /></appSettings></configuration>");
+                chosen.SetValue(null, null);
+                CacheData.Set(key, "颜色", 60);
+                Assert.Equal("颜色", CacheData.Get<string>(key));
+            }
+            finally
+            {
+                chosen.SetValue(null, null);
+                if (saved == null) File.Delete(webConfig); else File.WriteAllText(webConfig, saved);
+            }
+            return key;
+        }
+
+        [Fact]
+        public void TheSiteSettingSwitchesTheDataCacheBetweenMemcachedAndTheProcessCache()
+        {
+            string key = SetThroughCacheData("Memcached");
+            Assert.Equal("颜色", new CacheMemcached().Get<string>(key));
+            Assert.Null(new CacheHttpRuntime().Get<string>(key));
+
+            // "donet" and an unknown value both keep the data in the process cache.
+            foreach (string provider in new[] { "donet", "none" })
+            {
+                key = SetThroughCacheData(provider);
+                Assert.Equal("颜色", new CacheHttpRuntime().Get<string>(key));
+                Assert.Null(new CacheMemcached().Get<string>(key));
+            }
         }
 
         [Fact]
