@@ -6,13 +6,11 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Shove.Database;
 using SolteVex.Site.Business.Navigate;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.SiteBackGroundLogic;
-using SolteVex.Site.Business.Shove.Session;
 using SolteVex.Site.Business.Navigate.Field;
-using SolteVex.Site.Business.SitePublicEnum;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business;
 
 /// <summary>

@@ -11,25 +11,13 @@ using SolteVex.Web.UI.WebControls;
 using System.Drawing;
 using SolteVex.Site.Service.Base;
 using Shove;
-using SolteVex.Site.Service.Content.Public;
-using SolteVex.Site.Service.Find.Public;
-using SolteVex.Site.Service.ProductCategory.Public;
 using SolteVex.Site.Business;
 using Shove.DatabaseFactory;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.SiteBackGroundLogic;
-using SolteVex.Site.Location.Common;
-using SolteVex.Site.Location.Product;
-using SolteVex.Site.Location.Content;
-using SolteVex.Site.Location.Find;
-using SolteVex.Site.Location.Base;
-using SolteVex.Site.Location.ConstValue;
-using SolteVex.Site.Location.Product.Public;
-using SolteVex.Site.Location.Order.Public;
-using SolteVex.Site.Location.Content.Public;
+using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.MessageClient;
-using SolteVex.Site.Business.Mobile;
+using IService = SolteVex.Site.Service.Base.IService;
 
 namespace SolteVex.Ajax.Admin
 {
@@ -424,7 +412,7 @@ namespace SolteVex.Ajax.Admin
                 }
                 BackLogic backLogic = new BackLogic();
                 string languageCondition = string.Empty;
-                DataTable dtProduct = backLogic.GetTableByNameWithCondition("T_Options", string.Empty, ref languageCondition);
+                DataTable dtProduct = backLogic.GetTableByNameWithCondition("T_Options", string.Empty, out languageCondition);
                 if (dtProduct == null || dtProduct.Rows.Count == 0)
                 {
                     return BusinessHelper.MAXUPLOADFILESIZE;

@@ -79,43 +79,32 @@ namespace Shove._Security
             return DecryptSES(input, key, "utf-8");
         }
 
-        /// <summary>
-        /// Text encrypted with the key (3DES, UTF-8 text, Base64 result).
-        /// </summary>
+        // EncryptString/UnEncryptString: 3DES text under the given key, or under the library's own
+        // key when none is given (called on an instance). The text is hex, so that it can stand in a
+        // URL as it is.
+        private const string StringKey = "Shove._Security.Encrypt";
+
+        public string EncryptString(string input)
+        {
+            return EncryptString(StringKey, input);
+        }
+
         public static string EncryptString(string key, string input)
         {
-            return Encrypt3DES(input, key, "utf-8");
+            return ToHex(Convert.FromBase64String(Encrypt3DES(input, key, "utf-8")));
         }
 
-        /// <summary>
-        /// The text that EncryptString gave for the same key; empty when it does not decrypt.
-        /// </summary>
+        public string UnEncryptString(string input)
+        {
+            return UnEncryptString(StringKey, input);
+        }
+
         public static string UnEncryptString(string key, string input)
         {
-            try
-            {
-                return Decrypt3DES(input, key, "utf-8");
-            }
-            catch
-            {
-                return "";
-            }
+            return Decrypt3DES(Convert.ToBase64String(FromHex(input)), key, "utf-8");
         }
 
-        /// <summary>
-        /// EncryptString with the library's own key.
-        /// </summary>
-        public static string EncryptString(string input)
-        {
-            return EncryptString(DefaultKey, input);
-        }
 
-        public static string UnEncryptString(string input)
-        {
-            return UnEncryptString(DefaultKey, input);
-        }
-
-        private const string DefaultKey = "Shove._Security.Encrypt";
 
         private static SymmetricAlgorithm SesAlgorithm(string key)
         {
