@@ -119,9 +119,8 @@ namespace SolteVex.Tests.Pay
 
         /// <summary>
         /// Makes the test domain look like the site's application root (virtual path "/", the test
-        /// folder), with a web.config beside it that holds the site's database settings and the
-        /// request validation mode of ASP.NET 2.0, under which a page validates its input only
-        /// when it asks to.
+        /// folder, a web.config with the test settings), under the request validation mode of
+        /// ASP.NET 2.0, in which a page validates its input only when it asks to.
         /// </summary>
         public static void Host()
         {
@@ -138,12 +137,13 @@ namespace SolteVex.Tests.Pay
             {
                 newMode.SetValue(null, false);
             }
+            // The site's settings are the test configuration's, so the web configuration that
+            // ASP.NET reads once the domain looks hosted is a copy of it.
             string webConfig = Path.Combine(root, "web.config");
-            if (!File.Exists(webConfig))
+            string testConfig = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            if (!File.Exists(webConfig) && File.Exists(testConfig))
             {
-                File.WriteAllText(webConfig, "<?xml version=\"1.0\"?><configuration><appSettings>"
-                    + "<add key=\"DataProvider\" value=\"sqlite\" /><add key=\"ConnectionString\" value=\"SiteTests.db\" />"
-                    + "</appSettings><system.web><httpRuntime requestValidationMode=\"2.0\" /></system.web></configuration>");
+                File.Copy(testConfig, webConfig);
             }
         }
 
