@@ -317,7 +317,7 @@ public partial class Admin_StandardSite_SiteView : System.Web.UI.Page, System.We
                 AppConfig.CanEditPageElement = false;
                 SiteTorneniaConfigData xm = new SiteTorneniaConfigData();
                 string Errorinfo = string.Empty;
-                if (!xm.TorneniaConfigSiteType(false, false, ref Errorinfo))
+                if (!xm.TorneniaConfigSiteType(false, false, out Errorinfo))
                 {
                     Log.WriteLog(AppConfig.LogToolBox, "调用DB系统函数\"TorneniaConfigSiteType\"失败", Errorinfo);
                     errorDescription = "init config row number error";

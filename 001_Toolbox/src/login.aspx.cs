@@ -49,7 +49,7 @@ public partial class m_standardSite_Login : System.Web.UI.Page
         siteID = SitePublicValue.SiteId;
 
         string error = String.Empty;
-        DataRow dr = business.Cloud_Get_Site_SiteInfo(siteID, ref error);
+        DataRow dr = business.Cloud_Get_Site_SiteInfo(siteID, out error);
         if (!string.IsNullOrEmpty(error) || dr == null)
         {
             this.Page.ClientScript.RegisterStartupScript(this.GetType(), "", "change('获取站点信息出错！')", true);

@@ -15,7 +15,7 @@ public partial class m_StandardSite_LoginOut : System.Web.UI.Page
     {
         if (this.IsPostBack == false)
         {
-            int siteId = SitePublicValue.SiteId;
+            long siteId = SitePublicValue.SiteId;
             EIMS3_BPublicFunction.DelCookieParas(CyviZa.Toolbox.SiteEnum.GetCookieName(CyviZa.Toolbox.SiteEnum.CookieParaments.手机登录的EIMSID));
             Response.Redirect("/m/");
         }

@@ -215,9 +215,8 @@ namespace CyviZa.Toolbox
                 string optionSEOStatsu = string.Empty;
                 SolteVex.Site.Business.SiteBackGroundLogic.EBOption eboption = new SolteVex.Site.Business.SiteBackGroundLogic.EBOption();
                 // Nothing is cached: each read builds a new EBOption and looks the option up
-                // again. The status code is ignored, so the result is whatever the out parameter
-                // holds.
-                int returnValue = eboption.GetEBOptionValueById(11166/*DBSysOptions.SEOStatus*/, out optionSEOStatsu);
+                // again.
+                optionSEOStatsu = eboption.GetEBOptionValueById(11166/*DBSysOptions.SEOStatus*/, out string erMsg);
                 return optionSEOStatsu;
             }
         }
@@ -230,7 +229,7 @@ namespace CyviZa.Toolbox
             {
                 string optionSEOTitle = string.Empty;//站点标题
                 SolteVex.Site.Business.SiteBackGroundLogic.EBOption eboption = new SolteVex.Site.Business.SiteBackGroundLogic.EBOption();
-                int returnValue = eboption.GetEBOptionValueById(11080/*DBSysOptions.SEOTitle*/, out optionSEOTitle);
+                optionSEOTitle = eboption.GetEBOptionValueById(11080/*DBSysOptions.SEOTitle*/, out string erMsg);
                 return optionSEOTitle;
             }
         }
@@ -244,7 +243,7 @@ namespace CyviZa.Toolbox
                 string optionSEOKeywords = string.Empty;//站点关键字
                 SolteVex.Site.Business.SiteBackGroundLogic.EBOption eboption =
                     new SolteVex.Site.Business.SiteBackGroundLogic.EBOption();
-                int returnValue = eboption.GetEBOptionValueById(11081/*DBSysOptions.SEOKeywords*/, out optionSEOKeywords);
+                optionSEOKeywords = eboption.GetEBOptionValueById(11081/*DBSysOptions.SEOKeywords*/, out string erMsg);
                 return optionSEOKeywords;
             }
         }
@@ -258,7 +257,7 @@ namespace CyviZa.Toolbox
                 string optionSEODescription = string.Empty;//描述
                 SolteVex.Site.Business.SiteBackGroundLogic.EBOption eboption =
                     new SolteVex.Site.Business.SiteBackGroundLogic.EBOption();
-                int returnValue = eboption.GetEBOptionValueById(11082/*DBSysOptions.SEODescription*/, out optionSEODescription);
+                optionSEODescription = eboption.GetEBOptionValueById(11082/*DBSysOptions.SEODescription*/, out string erMsg);
                 return optionSEODescription;
             }
         }

@@ -1274,7 +1274,7 @@ namespace CyviZa.Toolbox
             // Rows are merged per nid and type_ids before they go to TorneniaConfigNavigateData. The
             // show path below passes its table unmerged.
             dtSiteDBConfig = MergeColumn(dtSiteDBConfig);
-            if (!torneniaConfig.TorneniaConfigNavigateData(deviceType, dtSiteDBConfig, ref error))
+            if (!torneniaConfig.TorneniaConfigNavigateData(deviceType, dtSiteDBConfig, out error))
             {
                 Log.WriteLog(AppConfig.LogMessageclient, "Utility.ExecuteConfigToDataBases", "调用DB系统方法XiniuConfigNavigateColumn失败，描述：" + error, -1, siteId);
                 return false;
@@ -1297,7 +1297,7 @@ namespace CyviZa.Toolbox
             SiteTorneniaConfigData torneniaConfig = new SiteTorneniaConfigData();
             dtSiteDBConfig = MergeColumn(dtSiteDBConfig);
             Log.WriteLog("LastHandler", "torneniaConfig.TorneniaConfigNavigateData 开始", "", -1, siteId);
-            if (!torneniaConfig.TorneniaConfigNavigateData(deviceType, dtSiteDBConfig, ref error))
+            if (!torneniaConfig.TorneniaConfigNavigateData(deviceType, dtSiteDBConfig, out error))
             {
                 Log.WriteLog(AppConfig.LogMessageclient, "Utility.ExecuteConfigToDataBases", "调用DB系统方法XiniuConfigNavigateColumn失败，描述：" + error, -1, siteId);
                 return false;
@@ -1357,7 +1357,7 @@ namespace CyviZa.Toolbox
                 return false;
             }
             SiteTorneniaConfigData torneniaConfig = new SiteTorneniaConfigData();
-            if (!torneniaConfig.TorneniaConfigNavigateShow(deviceType, dtSiteDBConfig, ref error))
+            if (!torneniaConfig.TorneniaConfigNavigateShow(deviceType, dtSiteDBConfig, out error))
             {
                 Log.WriteLog(AppConfig.LogMessageclient, "Utility.ExecuteConfigToDataBases", "调用DB系统方法XiniuConfigNavigateColumn失败，描述：" + error, -1, siteId);
                 return false;
@@ -1388,7 +1388,7 @@ namespace CyviZa.Toolbox
                 return false;
             }
             SiteTorneniaConfigData torneniaConfig = new SiteTorneniaConfigData();
-            if (!torneniaConfig.TorneniaConfigNavigateShow(deviceType, dtSiteDBConfig, ref error))
+            if (!torneniaConfig.TorneniaConfigNavigateShow(deviceType, dtSiteDBConfig, out error))
             {
                 Log.WriteLog(AppConfig.LogMessageclient, "Utility.ExecuteConfigToDataBases", "调用DB系统方法XiniuConfigNavigateColumn失败，描述：" + error, -1, siteId);
                 return false;

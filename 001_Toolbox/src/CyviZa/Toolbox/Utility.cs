@@ -796,7 +796,7 @@ namespace CyviZa.Toolbox
             try
             {
                 IService logic = DataFactory.CreateByTable(tbName).CreateGeneral(whereFieldValue);
-                logic.SetProperty(SitePublicEnum.DeviceDataType.Web, fieldName, fieldValue);
+                logic.SetProperty(SitePublicEnum.DeviceDataType.PC数据, fieldName, fieldValue);
                 string strMsger = string.Empty;
                 bool b_isDo = logic.Update(out strMsger);
                 return b_isDo;
