@@ -22,7 +22,7 @@ using SolteVex.Site.Service.Base;
 
 /// <summary>
 /// 后台公共函数：Cookie、提示与脚本、签名与加解密、静态页刷新、下拉框填充等。
-/// 与站点共用的部分交给 SitePublicFunction / FileFactory / DataListFunction / EimsToHtmlHelper 完成。
+/// 与站点共用的部分交给 SitePublicFunction / FileFactory / AfxAppConfig / EimsToHtmlHelper 完成。
 /// </summary>
 public static class EIMS3_BPublicFunction
 {
@@ -123,7 +123,8 @@ public static class EIMS3_BPublicFunction
     /// </summary>
     public static void GoError(int errorNumber, string tip, string className)
     {
-        DataListFunction.GoError(errorNumber, tip, className);
+        HttpContext.Current.Response.Redirect("/Admin/Error.aspx?ErrorNumber=" + errorNumber.ToString() + "&Tip=" + HttpUtility.UrlEncode(tip) + "&ClassName=" + HttpUtility.UrlEncode(className), false);
+        HttpContext.Current.ApplicationInstance.CompleteRequest();
     }
 
     /// <summary>
@@ -148,7 +149,9 @@ public static class EIMS3_BPublicFunction
     /// </summary>
     public static string BuildEmptyDataList(string msg, bool isWaring)
     {
-        return DataListFunction.BuildEmptyDataList(string.Empty, msg, isWaring);
+        string fontStyle = isWaring ? "color:red" : string.Empty;
+        return "<table id=\"gridList\" BindSource=" + Shove._Security.Encrypt.EncryptSES(string.Empty, SitePublicFunction.m_Key) + " class=\"dataList\"> </table>"
+            + " <p style=\"text-align:center;" + fontStyle + "\">" + msg + "</p>";
     }
 
     #endregion
@@ -226,7 +229,7 @@ public static class EIMS3_BPublicFunction
     /// </summary>
     public static bool IsAutoCreateHtml()
     {
-        return DataListFunction.IsAutoCreateHtml();
+        return SolteVex.Ajax.AfxAppConfig.IsAutoCreateHtml();
     }
 
     /// <summary>
@@ -442,7 +445,27 @@ public static class EIMS3_BPublicFunction
 
     public static void GetFolderImg(ref List<FileInfo> fileList, string root, int dataType, int fileType)
     {
-        DataListFunction.GetFolderImg(ref fileList, root, dataType, fileType);
+        string suffixTypes = fileType == 1 ? ",.jpg,.bmp,.gif,.jpeg,.tif,.png,.ico," : ",.jpg,.bmp,.gif,.jpeg,.tif,.png,.flv,.wmv,.avi,.mp4,.mpeg,.ico,";
+        if (!Directory.Exists(root))
+        {
+            return;
+        }
+        DirectoryInfo dirInfo = new DirectoryInfo(root);
+        foreach (FileInfo file in dirInfo.GetFiles())
+        {
+            if (dataType == 1 && file.FullName.Contains("APP"))
+            {
+                continue;
+            }
+            if (suffixTypes.Contains("," + file.Extension.ToLower() + ","))
+            {
+                fileList.Add(file);
+            }
+        }
+        foreach (DirectoryInfo dir in dirInfo.GetDirectories())
+        {
+            GetFolderImg(ref fileList, dir.FullName, dataType, fileType);
+        }
     }
 
     #endregion
