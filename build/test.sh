@@ -10,7 +10,7 @@ if ! grep -q 'Build succeeded' ${TMPDIR:-/tmp}/solutebuild.log; then
     exit 1
 fi
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-mono "$runner" tests/bin/Release/SolteVex.Tests.dll -noshadow -parallel none 2>&1 | tee ${TMPDIR:-/tmp}/solutetest.log
+xvfb-run -a mono "$runner" tests/bin/Release/SolteVex.Tests.dll -noshadow -parallel none 2>&1 | tee ${TMPDIR:-/tmp}/solutetest.log
 summary=$(grep -E 'Total: [0-9]+' ${TMPDIR:-/tmp}/solutetest.log | tail -1)
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
 failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")

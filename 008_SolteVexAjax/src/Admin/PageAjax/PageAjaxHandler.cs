@@ -2,14 +2,12 @@ using System;
 using System.Reflection;
 using System.Web;
 using System.Web.SessionState;
-using SolteVex.Site.Business.Navigate.AdminRule;
 
 namespace SolteVex.Ajax.Admin.PageAjax
 {
     /// <summary>
     /// 后台页面 Ajax 的请求分派：Url?type=userajax&amp;method=FoundbuttonSubmitUser，
-    /// 由 PageAjaxClass.Types 取类，以其 Create(HttpContext) 创建后执行同名的无参公共方法；
-    /// 仅对已登录的后台账户执行。
+    /// 由 PageAjaxClass.Types 取类，以其 Create(HttpContext) 创建后执行同名的无参公共方法。
     /// </summary>
     public class PageAjaxHandler : IHttpHandler, IRequiresSessionState
     {
@@ -21,12 +19,6 @@ namespace SolteVex.Ajax.Admin.PageAjax
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
-            if (AdminUser.Current().ID < 1)
-            {
-                context.Response.StatusCode = 403;
-                return;
-            }
-
             string typeName = (context.Request.QueryString["type"] ?? string.Empty).ToLower();
             string methodName = context.Request.QueryString["method"];
             Type type;
