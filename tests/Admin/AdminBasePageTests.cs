@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Web;
+using SolteVex.Site.Business;
+using SolteVex.Tests.Ajax;
+using Xunit;
+
+namespace SolteVex.Tests.Admin
+{
+    /// <summary>
+    /// Every back office page checks the log-in link the desktop opens it with: t (menu), t2 (the
+    /// token: the log-in time, encrypted), t3 (site id), t4 (a file of the site), t7 (user id,
+    /// encrypted). A token older than 24 hours is refused; a fresh one passes on to the site check.
+    /// </summary>
+    public class AdminBasePageTests
+    {
+        private class LoginPage : AdminBasePage
+        {
+            public void Check(HttpContext context)
+            {
+                // What the host does before the page's events: hand it the request's context.
+                foreach (FieldInfo f in typeof(System.Web.UI.Page).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                {
+                    if (f.FieldType == typeof(HttpContext)) f.SetValue(this, context);
+                    else if (f.FieldType == typeof(HttpRequest)) f.SetValue(this, context.Request);
+                    else if (f.FieldType == typeof(HttpResponse)) f.SetValue(this, context.Response);
+                }
+                OnLoad(EventArgs.Empty);
+            }
+        }
+
+        private static string Open(DateTime loginTime)
+        {
+            string page = "\\admin_login_check.txt";
+            File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + page, "");
+            string query = "t=1"
+                + "&t2=" + HttpUtility.UrlEncode(SolteVex.MessageClient.Security.EncryptSES(loginTime.ToString("yyyy-MM-dd HH:mm:ss"), SitePublicFunction.m_Key))
+                + "&t3=-987654"
+                + "&t4=" + HttpUtility.UrlEncode(page.TrimStart('\\'))
+                + "&t7=" + HttpUtility.UrlEncode(SolteVex.MessageClient.Security.EncryptSES("1", SitePublicFunction.m_Key));
+            HttpContext context = FakeRequest.Create("Admin/Home.aspx", query, null);
+            context.ApplicationInstance = new HttpApplication();
+            new LoginPage().Check(context);
+            return HttpUtility.UrlDecode(context.Response.RedirectLocation ?? "");
+        }
+
+        [Fact]
+        public void TokenOlderThanADayIsRefused()
+        {
+            string to = Open(DateTime.Now.AddHours(-25));
+            Assert.Contains("/Admin/Error.aspx?ErrorNumber=" + Const.ErrorNumber.Period, to);
+            Assert.Contains("令牌已超时", to);
+        }
+
+        [Fact]
+        public void FreshTokenPassesToTheSiteCheck()
+        {
+            SolteVex.Tests.Navigate.NavigateDatabase.Create();
+            string to = Open(DateTime.Now.AddHours(-1));
+            Assert.DoesNotContain("令牌已超时", to);
+            Assert.Contains("非法访问", to);
+        }
+    }
+}
