@@ -35,7 +35,7 @@ public partial class Admin_BusinessManger_CarriageCompanyAdd : AdminBasePage
         CarriageCollection ways = CarriageCollection.Create();
         // Bound before any selection is set, so SelectedValue below can find its item; setting a
         // value that is not in the list throws.
-        List<Carriage> carriageways = ways.ChildrensByObject(string.Empty, string.Empty, 0, 0, out error);
+        List<SolteVex.Site.Service.Carriage> carriageways = ways.ChildrensByObject(string.Empty, string.Empty, 0, 0, out error);
         carriageWay.DataTextField = "Name";
         carriageWay.DataValueField = "Id";
         carriageWay.DataSource = carriageways;

@@ -100,7 +100,7 @@ public partial class Admin_Edit_AspxToHtml : AdminBasePage,System.Web.SessionSta
     protected void bt_Submit_Click(object sender, EventArgs e)
     {
         string error = string.Empty;
-        string providerName = SitePublicFunction.GetDataProvider(ref error);
+        string providerName = SitePublicFunction.GetDataProvider(out error);
 
         if (!String.IsNullOrEmpty(error))
         {

@@ -98,7 +98,7 @@ public partial class Admin_ImageWaterMark : System.Web.UI.Page
             }
             else
             {
-                if (!File.Exists(imgMark))
+                if (!System.IO.File.Exists(imgMark))
                 {
                     return "false";
                 }
@@ -249,7 +249,7 @@ public partial class Admin_ImageWaterMark : System.Web.UI.Page
     /// <returns></returns>
     private bool WaterMark(string config, string fromPath, string toPath, System.Drawing.Image waterImg)
     {
-        if (!File.Exists(fromPath))
+        if (!System.IO.File.Exists(fromPath))
         {
             return true;
         }

@@ -46,7 +46,7 @@ public partial class Admin_BusinessManger_ArtificiallyCZ : AdminBasePage
 	string name = _Web.Utility.FilteSqlInfusion(tbName.Text);
 	string erMsg = string.Empty;
 	bool result = false;
-	List<User> list = UserCollection.Create().ChildrensByObject(" [Name]='" + name + "'", string.Empty, 0, 0, out erMsg);
+	List<SolteVex.Site.Service.User> list = UserCollection.Create().ChildrensByObject(" [Name]='" + name + "'", string.Empty, 0, 0, out erMsg);
 	if (list.Count <= 0)
 	{
 	  erMsg = "会员不存在，请重新输入！";
@@ -68,7 +68,7 @@ public partial class Admin_BusinessManger_ArtificiallyCZ : AdminBasePage
 		SitePublicFunction.Alert(Page, "请输入正确的金额");
 		return;
 	  }
-	  result = SolteVex.Site.Service.User.Create(list[0].ID).ArtificiallyCZ(list[0].ID, money, ref erMsg);
+	  result = SolteVex.Site.Service.User.Create(list[0].ID).ArtificiallyCZ(list[0].ID, money, out erMsg);
 	}
 	else if (raIntegral.Checked)
 	{

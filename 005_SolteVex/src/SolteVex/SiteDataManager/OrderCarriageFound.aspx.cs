@@ -28,7 +28,7 @@ public partial class Admin_BusinessManger_OrderCarriageFound : AdminBasePage
 	  return;
 	}
 	int orderId = _Convert.StrToInt(Request["Id"].ToString(), -1);
-	Order order = Order.Create(orderId);
+	SolteVex.Site.Service.Order order = SolteVex.Site.Service.Order.Create(orderId);
 	if (order.ID < 1)
 	{
 	  SitePublicFunction.Alert(Page, "未找当前订单信息");
