@@ -14,6 +14,7 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Service.Base;
+using Rule = SolteVex.Site.Business.Navigate.AdminRule.Rule;
 
 public partial class BackGLinePower : AdminBasePage
 {

@@ -10,6 +10,7 @@ using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using Shove;
+using InnerLetter = SolteVex.Site.Business.SiteBackGroundLogic.InnerLetter;
 
 public partial class InnerLetterSend1 : AdminBasePage
 {
@@ -19,7 +20,7 @@ public partial class InnerLetterSend1 : AdminBasePage
         {
             string error = string.Empty;
             InnerLetter logic = new InnerLetter();
-            DataTable dt = logic.GetAllInnerLetterTemplate(ref error);
+            DataTable dt = logic.GetAllInnerLetterTemplate(out error);
             // "-1" is the no-template entry; the change handler passes it on as letId, and only
             // ids above 0 load a template.
             selecttemplate.Items.Add(new ListItem("不使用模板", "-1"));
@@ -32,7 +33,7 @@ public partial class InnerLetterSend1 : AdminBasePage
             int lid = _Convert.StrToInt(Request["letId"], -1);
             if (lid > 0)
             {
-                DataRow dtRow = logic.GetInnerLetterTemplateByLineId(lid, ref error);
+                DataRow dtRow = logic.GetInnerLetterTemplateByLineId(lid, out error);
                 if (dtRow != null)
                 {
                     title.Text = dtRow["Title"].ToString();
@@ -90,7 +91,7 @@ public partial class InnerLetterSend1 : AdminBasePage
              value = new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[] { "system", receiveUsers, saveids, msgTitle, msgcontents, SitePublicFunction.FormatDateTimeToString(DateTime.Now),1});   
          }
          InnerLetter logic = new InnerLetter();
-         if (logic.Add(field, value, ref error))
+         if (logic.Add(field, value, out error))
          {
              SitePublicFunction.Alert(this.Page, "发送成功");
          }

@@ -7,6 +7,7 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Service;
 using System.Data;
 using static SolteVex.Site.Business.SiteBackGroundLogic;
+using Order = SolteVex.Site.Business.SiteBackGroundLogic.Order;
 
 public partial class Admin_BusinessManger_OrderInvalidWhy : AdminBasePage
 {
@@ -37,7 +38,7 @@ public partial class Admin_BusinessManger_OrderInvalidWhy : AdminBasePage
 
         string error = string.Empty;
         Order logic = new Order();
-        DataRow dr = logic.GetOrderByLineId(Id, ref error);
+        DataRow dr = logic.GetOrderByLineId(Id, out error);
         if (dr == null)
         {
             SitePublicFunction.Alert(this.Page, "未找到订单信息");
@@ -74,7 +75,7 @@ public partial class Admin_BusinessManger_OrderInvalidWhy : AdminBasePage
             EndState.Text = "交易失败";
         }
          //订单状态日志
-        DataTable orderlogic = logic.GetOrderLog(Id, ref error);
+        DataTable orderlogic = logic.GetOrderLog(Id, out error);
         if (orderlogic == null)
         {
             SitePublicFunction.Alert(this.Page, "没有找到相关的订单详情");
@@ -147,10 +148,10 @@ public partial class Admin_BusinessManger_OrderInvalidWhy : AdminBasePage
         factory.BeginTransaction();
         // Built on this factory so its calls run inside the transaction.
         Order logic = new Order(factory,true);
-        if (logic.UpdateByLineId(new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "InvalidWhy", "InvalidType" }), new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[] { invalidWhy.Text, invalidatType }), Id, ref error))
+        if (logic.UpdateByLineId(new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "InvalidWhy", "InvalidType" }), new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[] { invalidWhy.Text, invalidatType }), Id, out error))
         {
             // Status -1 is the one BindData shows as 交易失败.
-            if(!logic.ChangeOrderStatus(Id,-1,ref error))
+            if(!logic.ChangeOrderStatus(Id,-1,out error))
             {
                 FactoryTranscation.CloseConnection(factory, true, true);
                 SitePublicFunction.Alert(this.Page, error);

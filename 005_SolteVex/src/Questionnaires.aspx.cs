@@ -12,6 +12,7 @@ using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Field;
 using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Business.Navigate.Base;
+using Questionnaire = SolteVex.Site.Business.SiteBackGroundLogic.Questionnaire;
 public partial class Admin_Edit_Questionnaires : AdminBasePage
 {
     public String option = "";
