@@ -74,7 +74,7 @@ public partial class AddAppNavigates : AdminBasePage
         {
             musql = "TypeID IN (1,2,4) and (not DeviceApp or DeviceApp is null)";
         }
-        List<Navigate> xmlNavList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC, musql, string.Empty, 0, 0);
+        List<Navigate> xmlNavList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC数据, musql, string.Empty, 0, 0);
 
         if (xmlNavList != null || xmlNavList.Count > 0)
         {
@@ -82,7 +82,7 @@ public partial class AddAppNavigates : AdminBasePage
 
             foreach (Navigate item in xmlNavList)
             {
-                ddlPCNavigates.Items.Add(new ListItem(item.GetPropertyToString(SitePublicEnum.DeviceDataType.PC, "Name"),
+                ddlPCNavigates.Items.Add(new ListItem(item.GetPropertyToString(SitePublicEnum.DeviceDataType.PC数据, "Name"),
                     item.ID.ToString()));
             }
 

@@ -82,7 +82,7 @@ public class AddWeixinNavigates : AdminBasePage
         {
             where = "TypeID IN (1,2,4) and (not DeviceW or DeviceW is null)";
         }
-        var list = SolteVex.Site.Business.Navigate.Public.NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC, where, string.Empty, 0, 0);
+        var list = SolteVex.Site.Business.Navigate.Public.NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC数据, where, string.Empty, 0, 0);
         if (list != null && list.Count > 0)
         {
             // Cleared only when columns were found, so an empty result keeps the items the control
@@ -90,7 +90,7 @@ public class AddWeixinNavigates : AdminBasePage
             ddlPCNavigates.Items.Clear();
             foreach (var item in list)
             {
-                ddlPCNavigates.Items.Add(new ListItem(item.GetPropertyToString(SitePublicEnum.DeviceDataType.PC, "Name"), item.ID.ToString()));
+                ddlPCNavigates.Items.Add(new ListItem(item.GetPropertyToString(SitePublicEnum.DeviceDataType.PC数据, "Name"), item.ID.ToString()));
             }
             //如果是用户栏目
             var userNavigate = list.FindAll(item => { return item.Name == "用户"; });
@@ -103,7 +103,7 @@ public class AddWeixinNavigates : AdminBasePage
             {
                 // When adding, IsShow starts ticked only if WeChat still allows another shown
                 // column.
-                isShow.Checked = SolteVex.Ajax.Admin.WeiXinData.IsCanAddShowLine(SitePublicEnum.TableType.DataNavigate, SitePublicEnum.DeviceDataType.WeiXin, -1, id);
+                isShow.Checked = SolteVex.Ajax.Admin.WeiXinData.IsCanAddShowLine(SitePublicEnum.TableType.DataNavigate, SitePublicEnum.DeviceDataType.微信数据, -1, id);
             }
             else 
             { 
@@ -149,7 +149,7 @@ public class AddWeixinNavigates : AdminBasePage
         }
         
         //检测显示的栏目是否超过三个
-        if (isShow.Checked && !SolteVex.Ajax.Admin.WeiXinData.IsCanAddShowLine(SitePublicEnum.TableType.DataNavigate, SitePublicEnum.DeviceDataType.WeiXin, -1, id) && Shove._Convert.StrToInt(HttpContext.Current.Request["op"], -1) != 1)
+        if (isShow.Checked && !SolteVex.Ajax.Admin.WeiXinData.IsCanAddShowLine(SitePublicEnum.TableType.DataNavigate, SitePublicEnum.DeviceDataType.微信数据, -1, id) && Shove._Convert.StrToInt(HttpContext.Current.Request["op"], -1) != 1)
         {
             // The three-shown-columns limit is not checked when op=1, so editing a column never
             // trips it.

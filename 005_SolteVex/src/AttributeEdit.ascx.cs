@@ -865,7 +865,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
 
                 // Defaults to PC, so if the table has no DeviceType column every row goes to the
                 // PC slot.
-                SitePublicEnum.DeviceDataType dataType = SitePublicEnum.DeviceDataType.PC;
+                SitePublicEnum.DeviceDataType dataType = SitePublicEnum.DeviceDataType.PC数据;
                 foreach (DataColumn column in extends.Columns)
                 {
                     string name = column.ColumnName.ToLower();
@@ -888,7 +888,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
 
                 // A product has one extends row per device type. An existing row is updated in
                 // place; otherwise one is inserted.
-                if (dataType == SitePublicEnum.DeviceDataType.PC)
+                if (dataType == SitePublicEnum.DeviceDataType.PC数据)
                 {
                     if (toProduct.PCData.ID < 1)
                     {
@@ -899,7 +899,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
                         factory.Factory.Update("T_ProductExtends", fieldCollect, fieldValueCollect, "Id=" + toProduct.PCData.ID);
                     }
                 }
-                else if (dataType == SitePublicEnum.DeviceDataType.Mobile)
+                else if (dataType == SitePublicEnum.DeviceDataType.手机数据)
                 {
                     if (toProduct.MobileData.ID < 1)
                     {
@@ -910,7 +910,7 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
                         factory.Factory.Update("T_ProductExtends", fieldCollect, fieldValueCollect, "Id=" + toProduct.MobileData.ID);
                     }
                 }
-                else if (dataType == SitePublicEnum.DeviceDataType.Weixin)
+                else if (dataType == SitePublicEnum.DeviceDataType.微信数据)
                 {
                     if (toProduct.WeixinData.ID < 1)
                     {

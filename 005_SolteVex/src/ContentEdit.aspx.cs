@@ -68,7 +68,7 @@ public partial class ContentEdit : AdminBasePage
         string iidCokie = string.Empty;
 
         // When dataType is absent or not a number, editing defaults to PC.
-        DeviceDataType dataType = (DeviceDataType)Shove._Convert.StrToInt(this.Page.Request["dataType"], (int)DeviceDataType.PC);
+        DeviceDataType dataType = (DeviceDataType)Shove._Convert.StrToInt(this.Page.Request["dataType"], (int)DeviceDataType.PC数据);
         int i = 0;
 
         SolteVex.Site.Service.Base.IService iData = null;
@@ -141,7 +141,7 @@ public partial class ContentEdit : AdminBasePage
 
             // Sale properties apply only to products edited on PC or mobile.
             if (na.DataTypeId == (int)NavigateType.Product && !string.IsNullOrEmpty(((SolteVex.Site.Service.ProductType)typeNIdInfo).SalePropertyIDS)
-                && (dataType == DeviceDataType.PC || dataType == DeviceDataType.Mobile))
+                && (dataType == DeviceDataType.PC数据 || dataType == DeviceDataType.手机数据))
             {
                 foreach (SolteVex.Site.Business.Navigate.Field.Field item in tablefields)
                 {
@@ -221,9 +221,9 @@ public partial class ContentEdit : AdminBasePage
             {
                 IDataContent idat = (IDataContent)iData;
                 EquelData.BindValue = new string[] { idat.IsPc.ToString(), idat.IsMobile.ToString(), idat.IsWeixin.ToString(), idat.IsApp.ToString() };
-                EquelData.PCTypeId = idat.GetPropertyToInteger(DeviceDataType.PC, "TypeId");
-                EquelData.MobileTypeId = idat.GetPropertyToInteger(DeviceDataType.Mobile, "TypeId");
-                EquelData.WeixinTypeId = idat.GetPropertyToInteger(DeviceDataType.Weixin, "TypeId");
+                EquelData.PCTypeId = idat.GetPropertyToInteger(DeviceDataType.PC数据, "TypeId");
+                EquelData.MobileTypeId = idat.GetPropertyToInteger(DeviceDataType.手机数据, "TypeId");
+                EquelData.WeixinTypeId = idat.GetPropertyToInteger(DeviceDataType.微信数据, "TypeId");
                 EquelData.AppTypeId = idat.GetPropertyToInteger(DeviceDataType.App, "TypeId");
             }
             else if(option == Model.Type)
@@ -281,7 +281,7 @@ public partial class ContentEdit : AdminBasePage
                 // When adding under a given parent (Id > 0), no ParentId row is shown; the value
                 // comes from Id instead.
                 if (isAdd && id > 0) continue;
-                if (dataType == DeviceDataType.Weixin) continue;
+                if (dataType == DeviceDataType.微信数据) continue;
             }
             else if (!field.IsShow)
             {
@@ -390,7 +390,7 @@ public partial class ContentEdit : AdminBasePage
         int naId = Shove._Convert.StrToInt(Request["nId"].ToString(), -1);                              //栏目ID
         int typeId = Shove._Convert.StrToInt(Request["typeId"], -1);                                    //TypeID
         long lineId = Request["Id"] == null ? -1 : Shove._Convert.StrToInt(Request["Id"].ToString(), -1);              //ContentID or TypeID
-        DeviceDataType dataType = (DeviceDataType)Shove._Convert.StrToInt(this.Page.Request["dataType"], (int)DeviceDataType.PC);
+        DeviceDataType dataType = (DeviceDataType)Shove._Convert.StrToInt(this.Page.Request["dataType"], (int)DeviceDataType.PC数据);
         SolteVex.Site.Business.Navigate.Public.Navigate naObj = SolteVex.Site.Business.Navigate.Public.Navigate.Create();
         long userGroupId = -1;
         int naTypeId = -1;
@@ -553,17 +553,17 @@ public partial class ContentEdit : AdminBasePage
             {
                 // For devices other than the one being edited, the category chosen in EquelData
                 // replaces that device's TypeId when IsOverDevice covers it.
-                if (dataType != DeviceDataType.PC && EquelData.IsOverDevice(1))
+                if (dataType != DeviceDataType.PC数据 && EquelData.IsOverDevice(1))
                 {
-                    ((IDataContent)iData).SetProperty(DeviceDataType.PC, "TypeId", EquelData.PCTypeId);
+                    ((IDataContent)iData).SetProperty(DeviceDataType.PC数据, "TypeId", EquelData.PCTypeId);
                 }
-                if (dataType != DeviceDataType.Mobile && EquelData.IsOverDevice(2))
+                if (dataType != DeviceDataType.手机数据 && EquelData.IsOverDevice(2))
                 {
-                    ((IDataContent)iData).SetProperty(DeviceDataType.Mobile, "TypeId", EquelData.MobileTypeId);
+                    ((IDataContent)iData).SetProperty(DeviceDataType.手机数据, "TypeId", EquelData.MobileTypeId);
                 }
-                if (dataType != DeviceDataType.Weixin && EquelData.IsOverDevice(3))
+                if (dataType != DeviceDataType.微信数据 && EquelData.IsOverDevice(3))
                 {
-                    ((IDataContent)iData).SetProperty(DeviceDataType.Weixin, "TypeId", EquelData.WeixinTypeId);
+                    ((IDataContent)iData).SetProperty(DeviceDataType.微信数据, "TypeId", EquelData.WeixinTypeId);
                 }
                 if (dataType != DeviceDataType.App && EquelData.IsOverDevice(4))
                 {
@@ -597,19 +597,19 @@ public partial class ContentEdit : AdminBasePage
                 if (p != null && p.ID > 0)
                 {
                     bool finded = false;
-                    if (dataType != SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC && EquelData.IsOverDevice(1))
+                    if (dataType != SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC数据 && EquelData.IsOverDevice(1))
                     {
-                        p.SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC, "TypeId", (object)EquelData.PCTypeId);
+                        p.SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC数据, "TypeId", (object)EquelData.PCTypeId);
                         finded = true;
                     }
-                    if (dataType != SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Mobile && EquelData.IsOverDevice(2))
+                    if (dataType != SolteVex.Site.Business.SitePublicEnum.DeviceDataType.手机数据 && EquelData.IsOverDevice(2))
                     {
-                        p.SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Mobile, "TypeId", (object)EquelData.MobileTypeId);
+                        p.SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.手机数据, "TypeId", (object)EquelData.MobileTypeId);
                         finded = true;
                     }
-                    if (dataType != SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Weixin && EquelData.IsOverDevice(3))
+                    if (dataType != SolteVex.Site.Business.SitePublicEnum.DeviceDataType.微信数据 && EquelData.IsOverDevice(3))
                     {
-                        p.SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Weixin, "TypeId", (object)EquelData.WeixinTypeId);
+                        p.SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.微信数据, "TypeId", (object)EquelData.WeixinTypeId);
                         finded = true;
                     }
                     if (dataType != SolteVex.Site.Business.SitePublicEnum.DeviceDataType.App && EquelData.IsOverDevice(4))
@@ -717,19 +717,19 @@ public partial class ContentEdit : AdminBasePage
                             }
                         }
 
-                        if (dataType != DeviceDataType.PC && EquelData.IsOverDevice(1))
+                        if (dataType != DeviceDataType.PC数据 && EquelData.IsOverDevice(1))
                         {
-                            idata2.SetProperty(DeviceDataType.PC, "TypeId", (object)EquelData.PCTypeId);
+                            idata2.SetProperty(DeviceDataType.PC数据, "TypeId", (object)EquelData.PCTypeId);
                             update = true;
                         }
-                        if (dataType != DeviceDataType.Mobile && EquelData.IsOverDevice(2))
+                        if (dataType != DeviceDataType.手机数据 && EquelData.IsOverDevice(2))
                         {
-                            idata2.SetProperty(DeviceDataType.Mobile, "TypeId", (object)EquelData.MobileTypeId);
+                            idata2.SetProperty(DeviceDataType.手机数据, "TypeId", (object)EquelData.MobileTypeId);
                             update = true;
                         }
-                        if (dataType != DeviceDataType.Weixin && EquelData.IsOverDevice(3))
+                        if (dataType != DeviceDataType.微信数据 && EquelData.IsOverDevice(3))
                         {
-                            idata2.SetProperty(DeviceDataType.Weixin, "TypeId", (object)EquelData.WeixinTypeId);
+                            idata2.SetProperty(DeviceDataType.微信数据, "TypeId", (object)EquelData.WeixinTypeId);
                             update = true;
                         }
                         if (dataType != DeviceDataType.App && EquelData.IsOverDevice(4))
@@ -967,11 +967,11 @@ public partial class ContentEdit : AdminBasePage
         {
             if (option == Model.Type)
             {
-                ((SolteVex.Site.Business.Navigate.Base.DataType)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC, findField.PCFieldsName, findField.ConvertData(pcValue));
+                ((SolteVex.Site.Business.Navigate.Base.DataType)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC数据, findField.PCFieldsName, findField.ConvertData(pcValue));
             }
             else if (option == Model.Others)
             {
-                ((SolteVex.Site.Business.Navigate.Base.DataContent)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC, findField.PCFieldsName, findField.ConvertData(pcValue));
+                ((SolteVex.Site.Business.Navigate.Base.DataContent)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC数据, findField.PCFieldsName, findField.ConvertData(pcValue));
             }
         }
 
@@ -979,11 +979,11 @@ public partial class ContentEdit : AdminBasePage
         {
             if (option == Model.Type)
             {
-                ((SolteVex.Site.Business.Navigate.Base.DataType)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Mobile, findField.PCFieldsName, findField.ConvertData(mValue));
+                ((SolteVex.Site.Business.Navigate.Base.DataType)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.手机数据, findField.PCFieldsName, findField.ConvertData(mValue));
             }
             else if (option == Model.Others)
             {
-                ((SolteVex.Site.Business.Navigate.Base.DataContent)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Mobile, findField.PCFieldsName, findField.ConvertData(mValue));
+                ((SolteVex.Site.Business.Navigate.Base.DataContent)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.手机数据, findField.PCFieldsName, findField.ConvertData(mValue));
             }
         }
 
@@ -991,11 +991,11 @@ public partial class ContentEdit : AdminBasePage
         {
             if (option == Model.Type)
             {
-                ((SolteVex.Site.Business.Navigate.Base.DataType)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Weixin, findField.PCFieldsName, findField.ConvertData(wValue));
+                ((SolteVex.Site.Business.Navigate.Base.DataType)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.微信数据, findField.PCFieldsName, findField.ConvertData(wValue));
             }
             else if (option == Model.Others)
             {
-                ((SolteVex.Site.Business.Navigate.Base.DataContent)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Weixin, findField.PCFieldsName, findField.ConvertData(wValue));
+                ((SolteVex.Site.Business.Navigate.Base.DataContent)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.微信数据, findField.PCFieldsName, findField.ConvertData(wValue));
             }
         }
 
@@ -1088,14 +1088,14 @@ public partial class ContentEdit : AdminBasePage
 
             if (SolteVex.Site.Business.SitePublicValue.Service.IsOpenPCSite > 0)
             {
-                if (dataType == DeviceDataType.PC || (isEdit ? iType.IsPc && iContent.IsPc : false))
+                if (dataType == DeviceDataType.PC数据 || (isEdit ? iType.IsPc && iContent.IsPc : false))
                 {
                     if (propertyName != field.PCFieldsName)
                     {
                         _fields[ki] = field.PCFieldsName;
                         if (isEdit)
                         {
-                            _values[ki] = iContent.GetPropertyToString(DeviceDataType.PC, field.PCFieldsName);
+                            _values[ki] = iContent.GetPropertyToString(DeviceDataType.PC数据, field.PCFieldsName);
                         }
                         ki++;
                     }
@@ -1104,14 +1104,14 @@ public partial class ContentEdit : AdminBasePage
 
             if (SolteVex.Site.Business.SitePublicValue.Service.IsOpenMobile > 0)
             {
-                if (dataType == DeviceDataType.Mobile || (isEdit ? iType.IsMobile && iContent.IsMobile : false))
+                if (dataType == DeviceDataType.手机数据 || (isEdit ? iType.IsMobile && iContent.IsMobile : false))
                 {
                     if (propertyName != field.MFieldsName)
                     {
                         _fields[ki] = field.MFieldsName;
                         if (isEdit)
                         {
-                            _values[ki] = iContent.GetPropertyToString(DeviceDataType.Mobile, field.PCFieldsName);
+                            _values[ki] = iContent.GetPropertyToString(DeviceDataType.手机数据, field.PCFieldsName);
                         }
                         ki++;
                     }
@@ -1122,14 +1122,14 @@ public partial class ContentEdit : AdminBasePage
             {
                 if (naviTypeId == (int)NavigateType.Article || naviTypeId == (int)NavigateType.Product)
                 {
-                    if (dataType == DeviceDataType.Weixin || (isEdit ? iType.IsWeixin && iContent.IsWeixin : false))
+                    if (dataType == DeviceDataType.微信数据 || (isEdit ? iType.IsWeixin && iContent.IsWeixin : false))
                     {
                         if (propertyName != field.WFieldsName)
                         {
                             _fields[ki] = field.WFieldsName;
                             if (isEdit)
                             {
-                                _values[ki] = iContent.GetPropertyToString(DeviceDataType.Weixin, field.PCFieldsName);
+                                _values[ki] = iContent.GetPropertyToString(DeviceDataType.微信数据, field.PCFieldsName);
                             }
                             ki++;
                         }
@@ -1191,14 +1191,14 @@ public partial class ContentEdit : AdminBasePage
 
             if (SolteVex.Site.Business.SitePublicValue.Service.IsOpenPCSite > 0)
             {
-                if (dataType == DeviceDataType.PC || (isEdit ? naviInfo.IsPc && iType.IsPc : false))
+                if (dataType == DeviceDataType.PC数据 || (isEdit ? naviInfo.IsPc && iType.IsPc : false))
                 {
                     if (propertyName != field.PCFieldsName)
                     {
                         _fields[ki] = field.PCFieldsName;
                         if (isEdit)
                         {
-                            _values[ki] = iType.GetPropertyToString(DeviceDataType.PC, field.PCFieldsName);
+                            _values[ki] = iType.GetPropertyToString(DeviceDataType.PC数据, field.PCFieldsName);
                         }
                         ki++;
                     }
@@ -1207,14 +1207,14 @@ public partial class ContentEdit : AdminBasePage
 
             if (SolteVex.Site.Business.SitePublicValue.Service.IsOpenMobile > 0)
             {
-                if (dataType == DeviceDataType.Mobile || (isEdit ? naviInfo.IsMobile && iType.IsMobile : false))
+                if (dataType == DeviceDataType.手机数据 || (isEdit ? naviInfo.IsMobile && iType.IsMobile : false))
                 {
                     if (propertyName != field.MFieldsName)
                     {
                         _fields[ki] = field.MFieldsName;
                         if (isEdit)
                         {
-                            _values[ki] = iType.GetPropertyToString(DeviceDataType.Mobile, field.PCFieldsName);
+                            _values[ki] = iType.GetPropertyToString(DeviceDataType.手机数据, field.PCFieldsName);
                         }
                         ki++;
                     }
@@ -1225,14 +1225,14 @@ public partial class ContentEdit : AdminBasePage
             {
                 if (naviTypeId == (int)NavigateType.Article || naviTypeId == (int)NavigateType.Product)
                 {
-                    if (dataType == DeviceDataType.Weixin || (isEdit ? naviInfo.IsWeixin && iType.IsWeixin : false))
+                    if (dataType == DeviceDataType.微信数据 || (isEdit ? naviInfo.IsWeixin && iType.IsWeixin : false))
                     {
                         if (propertyName != field.WFieldsName)
                         {
                             _fields[ki] = field.WFieldsName;
                             if (isEdit)
                             {
-                                _values[ki] = iType.GetPropertyToString(DeviceDataType.Weixin, field.PCFieldsName);
+                                _values[ki] = iType.GetPropertyToString(DeviceDataType.微信数据, field.PCFieldsName);
                             }
                             ki++;
                         }
@@ -1308,17 +1308,17 @@ public partial class ContentEdit : AdminBasePage
     {
         // For WeChat types, WeiXinData decides whether the row may be shown. On edit the current
         // row id is passed, on add -1.
-        if (dataType == DeviceDataType.Weixin && option == Model.Type)
+        if (dataType == DeviceDataType.微信数据 && option == Model.Type)
         {
             if (isAdd)
             {
                 return SolteVex.Ajax.Admin.WeiXinData.IsCanAddShowLine(SolteVex.Site.Business.SitePublicEnum.TableType.Type
-                    , SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Weixin, nId, -1);
+                    , SolteVex.Site.Business.SitePublicEnum.DeviceDataType.微信数据, nId, -1);
             }
             else
             {
                 return SolteVex.Ajax.Admin.WeiXinData.IsCanAddShowLine(SolteVex.Site.Business.SitePublicEnum.TableType.Type
-                    , SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Weixin, nId, iContent.ID);
+                    , SolteVex.Site.Business.SitePublicEnum.DeviceDataType.微信数据, nId, iContent.ID);
             }
         }
         if (option != Model.Others)
@@ -1410,7 +1410,7 @@ public partial class ContentEdit : AdminBasePage
             // value. Indices 1 to 4 mean PC, mobile, WeChat and app, the same order as BindValue.
             if (isPc && EquelData.IsOverDevice(1))
             {
-                idata.SetProperty(DeviceDataType.PC, "IsShow", enabledCheckIsShow ? isShowFieldBool : false);
+                idata.SetProperty(DeviceDataType.PC数据, "IsShow", enabledCheckIsShow ? isShowFieldBool : false);
             }
         }
 
@@ -1418,7 +1418,7 @@ public partial class ContentEdit : AdminBasePage
         {
             if (isMobile && EquelData.IsOverDevice(2))
             {
-                idata.SetProperty(DeviceDataType.Mobile, "IsShow", enabledCheckIsShow ? isShowFieldBool : false);
+                idata.SetProperty(DeviceDataType.手机数据, "IsShow", enabledCheckIsShow ? isShowFieldBool : false);
             }
         }
 
@@ -1428,11 +1428,11 @@ public partial class ContentEdit : AdminBasePage
             {
                 // A type saved from another device still needs the WeChat rule for its WeChat
                 // copy, so the check is redone for Weixin.
-                if (option == Model.Type && dataType != DeviceDataType.Weixin)
+                if (option == Model.Type && dataType != DeviceDataType.微信数据)
                 {
-                    enabledCheckIsShow = EnabledCheckIsShow(option, nId, DeviceDataType.Weixin, isAdd, iContent);
+                    enabledCheckIsShow = EnabledCheckIsShow(option, nId, DeviceDataType.微信数据, isAdd, iContent);
                 }
-                idata.SetProperty(DeviceDataType.Weixin, "IsShow", enabledCheckIsShow ? isShowFieldBool : false);
+                idata.SetProperty(DeviceDataType.微信数据, "IsShow", enabledCheckIsShow ? isShowFieldBool : false);
             }
         }
 
@@ -1617,7 +1617,7 @@ public partial class ContentEdit : AdminBasePage
     //同步微信菜单
     private void SyncWeixinMenu(Model option, int dataType, int naviTypeId)
     {
-        if (option != Model.Type || dataType != (int)DeviceDataType.Weixin)
+        if (option != Model.Type || dataType != (int)DeviceDataType.微信数据)
             return;
         if (naviTypeId == (int)NavigateType.Article || naviTypeId == (int)NavigateType.Product)
         {
@@ -1630,7 +1630,7 @@ public partial class ContentEdit : AdminBasePage
     //批量上传媒体文件
     private void SyncWeixinMediaThread(Model option, int dataType, int naviTypeId, long lineId)
     {
-        if (option != Model.Others || dataType != (int)DeviceDataType.Weixin)
+        if (option != Model.Others || dataType != (int)DeviceDataType.微信数据)
         {
             return;
         }
@@ -1644,12 +1644,12 @@ public partial class ContentEdit : AdminBasePage
 
     private bool CanSave(Model option, DeviceDataType dataType, SolteVex.Site.Service.Base.IService iData)
     {
-        if (dataType == DeviceDataType.Weixin && option == Model.Type)
+        if (dataType == DeviceDataType.微信数据 && option == Model.Type)
         {
             SolteVex.Site.Business.Navigate.Base.IDataType wdata = (SolteVex.Site.Business.Navigate.Base.IDataType)iData;
             // Length is counted in gb2312 bytes, where a Chinese character takes 2. For example,
             // 13 Chinese characters are 26 bytes and pass, while 14 are 28 and are rejected.
-            byte[] byteLen = System.Text.Encoding.GetEncoding("gb2312").GetBytes(((IDataType)iData).GetPropertyToString(DeviceDataType.Weixin, "Name"));
+            byte[] byteLen = System.Text.Encoding.GetEncoding("gb2312").GetBytes(((IDataType)iData).GetPropertyToString(DeviceDataType.微信数据, "Name"));
             if (byteLen != null && byteLen.Length > 27)
             {
                 EIMS3_BPublicFunction.Alert(this.Page, "类别字数不得超过27个字符，1个汉字等于2个字符");

@@ -134,13 +134,13 @@ public partial class ContentManager : AdminBasePage
         int nId = Shove._Convert.StrToInt(Request["nId"], -1);
         // A missing dataType counts as the desktop channel. Missing option or nId become -1 and
         // stop binding below.
-        int dataType = Shove._Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC);
+        int dataType = Shove._Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC数据);
         if (option < 0 || nId < 0)
             return;
         string url = "../Edit/ChangeColDisplay.aspx?option=" + (int)option + "&nId=" + nId + "&dataType=" + dataType;
         // Each channel that is not enabled goes to its own enable page before any search controls
         // are built.
-        if (dataType == (int)SitePublicEnum.DeviceDataType.PC && !SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.PC))
+        if (dataType == (int)SitePublicEnum.DeviceDataType.PC数据 && !SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.PC数据))
         {
             Page.Response.Redirect("/Admin/Managers/OpenPCPage.aspx");
             return;
@@ -155,7 +155,7 @@ public partial class ContentManager : AdminBasePage
             Page.Response.Redirect("/Admin/Managers/OpenWeixinPage.aspx");
             return;
         }
-        if (dataType == (int)SitePublicEnum.DeviceDataType.APP && !SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.APP))
+        if (dataType == (int)SitePublicEnum.DeviceDataType.APP数据 && !SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.APP数据))
         {
             Page.Response.Redirect("/Admin/Managers/OpenAppPage.aspx");
             return;

@@ -191,11 +191,11 @@ public class EIMS_NaviPowerList : System.Web.UI.UserControl, INaviPowerList
             string powerName = power.GetPropertyToString(SitePublicEnum.DeviceDataType.Simple, "Name");
             if (string.IsNullOrEmpty(powerName) && power.IsMobile)
             {
-                powerName = power.GetPropertyToString(SitePublicEnum.DeviceDataType.Mobile, "Name");
+                powerName = power.GetPropertyToString(SitePublicEnum.DeviceDataType.手机数据, "Name");
             }
             if (string.IsNullOrEmpty(powerName) && power.IsWeixin)
             {
-                powerName = power.GetPropertyToString(SitePublicEnum.DeviceDataType.Weixin, "Name");
+                powerName = power.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name");
             }
             if (string.IsNullOrEmpty(powerName) && power.IsApp)
             {

@@ -90,11 +90,11 @@ public partial class EIMS_NaviagateInfo : System.Web.UI.UserControl,SolteVex.Aja
         // PC and any unlisted device keep Product. The model's number is passed into the view
         // link.
         SolteVex.Site.Business.SitePublicEnum.Model iModel = SolteVex.Site.Business.SitePublicEnum.Model.Product;
-        if (DataType == SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Mobile)
+        if (DataType == SolteVex.Site.Business.SitePublicEnum.DeviceDataType.手机数据)
         {
             iModel = SolteVex.Site.Business.SitePublicEnum.Model.Product_Mobile;
         }
-        else if (DataType == SolteVex.Site.Business.SitePublicEnum.DeviceDataType.WeChat)
+        else if (DataType == SolteVex.Site.Business.SitePublicEnum.DeviceDataType.微信数据)
         {
             iModel = SolteVex.Site.Business.SitePublicEnum.Model.Product_WeChat;
         }

@@ -293,7 +293,7 @@ public partial class Admin_Controls_EIMS_EquelData : System.Web.UI.UserControl, 
         {
             if (!String.IsNullOrEmpty(navigate.TypeTable))
             {
-                if (dataType == SitePublicEnum.DeviceDataType.Weixin)
+                if (dataType == SitePublicEnum.DeviceDataType.微信数据)
                 {
                     // When editing WeChat data, a FieldDiffTag other than 5 (missing means 5)
                     // leaves WeChat as the only channel.
@@ -332,7 +332,7 @@ public partial class Admin_Controls_EIMS_EquelData : System.Web.UI.UserControl, 
         {
             IDataType type1 = navigate.CreateType(id);
 
-            if (dataType == SitePublicEnum.DeviceDataType.Weixin)
+            if (dataType == SitePublicEnum.DeviceDataType.微信数据)
             {
                 // WeChat data under a parent type shares with no other channel.
                 if (type1.ParentId > 0)
@@ -423,30 +423,30 @@ public partial class Admin_Controls_EIMS_EquelData : System.Web.UI.UserControl, 
             // The number passed to Types.GetSubType is the channel's dataType.
             if (isPc)
             {
-                if (dataType != SitePublicEnum.DeviceDataType.PC)
+                if (dataType != SitePublicEnum.DeviceDataType.PC数据)
                 {
                     typesPCId = isNeedNew ? typeId : this.PCTypeId;
-                    EIMS3_BPublicFunction.FillDropdownTypes(navigate.TypeTable, typesPCSpan, SitePublicEnum.DeviceDataType.PC, typesPCId, strWhere, "Name", "Id", "Types.GetSubType(this,'" + typesPCSpan.ClientID + "', SyncTypes, 1, 2)");
+                    EIMS3_BPublicFunction.FillDropdownTypes(navigate.TypeTable, typesPCSpan, SitePublicEnum.DeviceDataType.PC数据, typesPCId, strWhere, "Name", "Id", "Types.GetSubType(this,'" + typesPCSpan.ClientID + "', SyncTypes, 1, 2)");
                 }
             }
             if (isMobile)
             {
-                if (dataType != SitePublicEnum.DeviceDataType.Mobile)
+                if (dataType != SitePublicEnum.DeviceDataType.手机数据)
                 {
                     typesPCId = isNeedNew ? typeId : this.MobileTypeId;
-                    EIMS3_BPublicFunction.FillDropdownTypes(navigate.TypeTable, typesMobileSpan, SitePublicEnum.DeviceDataType.Mobile, typesPCId, strWhere, "Name", "Id", "Types.GetSubType(this,'" + typesMobileSpan.ClientID + "', SyncTypes, 2, 2)");
+                    EIMS3_BPublicFunction.FillDropdownTypes(navigate.TypeTable, typesMobileSpan, SitePublicEnum.DeviceDataType.手机数据, typesPCId, strWhere, "Name", "Id", "Types.GetSubType(this,'" + typesMobileSpan.ClientID + "', SyncTypes, 2, 2)");
                 }
             }
             if (isWeixin)
             {
-                if (dataType != SitePublicEnum.DeviceDataType.Weixin)
+                if (dataType != SitePublicEnum.DeviceDataType.微信数据)
                 {
                     // The WeChat dropdown is only filled when the navigation's DataTypeId is 1 or
                     // 2.
                     if (navigate.DataTypeId == 1 || navigate.DataTypeId == 2)
                     {
                         typesPCId = isNeedNew ? typeId : this.WeixinTypeId;
-                        EIMS3_BPublicFunction.FillDropdownTypes(navigate.TypeTable, typesWeixinSpan, SitePublicEnum.DeviceDataType.Weixin, typesPCId, strWhere, "Name", "Id", "Types.GetSubType(this,'" + typesWeixinSpan.ClientID + "', SyncTypes, 3, 2)");
+                        EIMS3_BPublicFunction.FillDropdownTypes(navigate.TypeTable, typesWeixinSpan, SitePublicEnum.DeviceDataType.微信数据, typesPCId, strWhere, "Name", "Id", "Types.GetSubType(this,'" + typesWeixinSpan.ClientID + "', SyncTypes, 3, 2)");
                     }
                 }
             }
@@ -463,7 +463,7 @@ public partial class Admin_Controls_EIMS_EquelData : System.Web.UI.UserControl, 
 
         // The current channel never shows its own box or dropdown. When editing PC data with no
         // other channel offered, the whole control is hidden.
-        if (dataType == SitePublicEnum.DeviceDataType.PC)
+        if (dataType == SitePublicEnum.DeviceDataType.PC数据)
         {
             equelPc.Visible = false;
             typesPCSpan.Visible = false;
@@ -474,12 +474,12 @@ public partial class Admin_Controls_EIMS_EquelData : System.Web.UI.UserControl, 
                 this.Visible = false;
             }
         }
-        else if (dataType == SitePublicEnum.DeviceDataType.Mobile)
+        else if (dataType == SitePublicEnum.DeviceDataType.手机数据)
         {
             equelMobile.Visible = false;
             typesMobileSpan.Visible = false;
         }
-        else if (dataType == SitePublicEnum.DeviceDataType.Weixin)
+        else if (dataType == SitePublicEnum.DeviceDataType.微信数据)
         {
             equelWeixin.Visible = false;
             typesWeixinSpan.Visible = false;

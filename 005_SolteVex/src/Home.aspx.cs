@@ -73,7 +73,7 @@ public partial class Home : AdminBasePage
 
 
 
-        List<Navigate> sites = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC, "IsManage", "[Order]", 0, 0);
+        List<Navigate> sites = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC数据, "IsManage", "[Order]", 0, 0);
 
         AdminUser.Current();
         if (sites.Count == 0)
@@ -95,7 +95,7 @@ public partial class Home : AdminBasePage
             }
             else
             {
-                SetDataView(SitePublicEnum.DeviceDataType.PC, sites, navisPCList);
+                SetDataView(SitePublicEnum.DeviceDataType.PC数据, sites, navisPCList);
 
             }
         }
@@ -107,7 +107,7 @@ public partial class Home : AdminBasePage
 
         if (SitePublicFunction.IsEnabled(SitePublicEnum.BaseData.MobileTypeId))
         {
-            sites = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.Mobile, "IsManage", "[Order]", 0, 0);
+            sites = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.手机数据, "IsManage", "[Order]", 0, 0);
             if (sites.Count == 0)
             {
                 this.divM.Visible = false;
@@ -115,7 +115,7 @@ public partial class Home : AdminBasePage
             else
             {
 
-                SetDataView(SitePublicEnum.DeviceDataType.Mobile, sites, navisMobileList);
+                SetDataView(SitePublicEnum.DeviceDataType.手机数据, sites, navisMobileList);
 
             }
         }
@@ -126,7 +126,7 @@ public partial class Home : AdminBasePage
 
         if (SitePublicFunction.IsEnabled(SitePublicEnum.BaseData.WeixinTypeId))
         {
-            sites = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.Weixin, "IsManage", "[Order]", 0, 0);
+            sites = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.微信数据, "IsManage", "[Order]", 0, 0);
             if (sites.Count == 0)
             {
                 this.divWX.Visible = false;
@@ -134,7 +134,7 @@ public partial class Home : AdminBasePage
             else
             {
 
-                SetDataView(SitePublicEnum.DeviceDataType.Weixin, sites, navisWeiXinList);
+                SetDataView(SitePublicEnum.DeviceDataType.微信数据, sites, navisWeiXinList);
             }
         }
         else

@@ -27,7 +27,7 @@ public partial class ImportImage : AdminBasePage
     {
         SitePublicEnum.Model option = (SitePublicEnum.Model)Shove._Convert.StrToInt(Request["option"], -1);
         int NavigateId = Shove._Convert.StrToInt(Request["nId"], -1);
-        int dataType = Shove._Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.Pc);
+        int dataType = Shove._Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC数据);
 
         string fieldName = string.Empty;
         string sqlWhere = EIMS3_BPublicFunction.GetDataTypeColumn(option, NavigateId, dataType, out fieldName);

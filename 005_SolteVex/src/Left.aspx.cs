@@ -86,7 +86,7 @@ public partial class Left : AdminBasePage
             return;
         }
         //被操作的数据来源：1PC 2微网站
-        dataType = (SitePublicEnum.DeviceDataType)_Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC);
+        dataType = (SitePublicEnum.DeviceDataType)_Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC数据);
 
         // An option that will not parse becomes -1 and reaches the default case of the switch,
         // which raises an alert.
@@ -117,7 +117,7 @@ public partial class Left : AdminBasePage
         // For the chosen device, read its logo option. When that is empty, store a default: EPlus
         // sites use a bundled image if the file exists, and other sites copy option 11077 if that
         // file exists.
-        if (dataType == SitePublicEnum.DeviceDataType.Mobile)
+        if (dataType == SitePublicEnum.DeviceDataType.手机数据)
         {
             url = SolteVex.Site.Service.Option.GetString(11154);
             if (string.IsNullOrEmpty(url))
@@ -145,7 +145,7 @@ public partial class Left : AdminBasePage
                 }
             }
         }
-        else if (dataType == SitePublicEnum.DeviceDataType.Weixin)
+        else if (dataType == SitePublicEnum.DeviceDataType.微信数据)
         {
             url = SolteVex.Site.Service.Option.GetString(11155);
             if (string.IsNullOrEmpty(url))
@@ -173,7 +173,7 @@ public partial class Left : AdminBasePage
                 }
             }
         }
-        else if (dataType == SitePublicEnum.DeviceDataType.APP)
+        else if (dataType == SitePublicEnum.DeviceDataType.APP数据)
         {
             url = SolteVex.Site.Service.Option.GetString(11158);
             if (string.IsNullOrEmpty(url))
@@ -736,7 +736,7 @@ public partial class Left : AdminBasePage
             return;
         }
         string parentIdList = "";
-        dtLimitList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.Mobile, string.Empty, "[Order]", 0, 0);
+        dtLimitList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.手机数据, string.Empty, "[Order]", 0, 0);
         bool IsEle = false;
         //判断栏目选项权限
         bool haveDefaultNavi = false;
@@ -814,7 +814,7 @@ public partial class Left : AdminBasePage
         string parentIdList = "";
         bool isIterm = false;
 
-        dtLimitList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.Weixin, string.Empty, "[Order]", 0, 0);
+        dtLimitList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.微信数据, string.Empty, "[Order]", 0, 0);
         isIterm = true;
         //判断栏目选项权限
         bool haveDefaultNavi = false;
@@ -917,7 +917,7 @@ public partial class Left : AdminBasePage
             return;
         }
         string parentIdList = "";
-        dtLimitList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.APP, string.Empty, "[Order]", 0, 0);
+        dtLimitList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.APP数据, string.Empty, "[Order]", 0, 0);
         bool IsEle = true;
         //判断栏目选项权限
         bool haveDefaultNavi = false;
@@ -971,7 +971,7 @@ public partial class Left : AdminBasePage
     private void MarketManager(ref StringBuilder sbMarketMenuHtml)
     {
         string parentIdList = "";
-        dtLimitList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC, string.Empty, "[Order]", 0, 0);
+        dtLimitList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC数据, string.Empty, "[Order]", 0, 0);
         getParentList(ref parentIdList, nId);
         EIMS3_BPublicFunction.EncryptString(SitePublicValue.SiteInfo.OwnerId + "," + SitePublicValue.SiteId + ",4");
         sbMarketMenuHtml.Append(@"
@@ -1016,7 +1016,7 @@ public partial class Left : AdminBasePage
 
         bool IsEle = false;
         // dtLimitList must be loaded before getParentList and getNavItem, because both read it.
-        dtLimitList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC, string.Empty, "[Order]", 0, 0);
+        dtLimitList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC数据, string.Empty, "[Order]", 0, 0);
         IsEle = true;
         //判断栏目选项权限
         bool haveDefaultNavi = false;
@@ -1089,7 +1089,7 @@ public partial class Left : AdminBasePage
         // The Weixin branch walks dtLimitList as one flat list, ignoring parentId, and does not
         // recurse. descendantstring therefore stays empty, and an item is only rendered when it is
         // IsManage.
-        if (dataType == SitePublicEnum.DeviceDataType.Weixin)
+        if (dataType == SitePublicEnum.DeviceDataType.微信数据)
         {
             int z = 0;
             foreach (Navigate item in dtLimitList)

@@ -76,7 +76,7 @@ public partial class PageElementManager : AdminBasePage
         // A missing or unknown dataType (-1) falls back to the desktop /Images/ folder.
         if (dataType == SitePublicEnum.DeviceDataType.手机)
             rPath = "/m/Images/";
-        else if (dataType == SitePublicEnum.DeviceDataType.APP)
+        else if (dataType == SitePublicEnum.DeviceDataType.APP数据)
         {
             rPath = "/Images/APP";
         }

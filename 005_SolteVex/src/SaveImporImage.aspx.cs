@@ -40,7 +40,7 @@ public partial class SaveImporImage : AdminBasePage
         }
 
 
-        SitePublicEnum.DeviceDataType _dataType = SitePublicEnum.DeviceDataType.Pc;
+        SitePublicEnum.DeviceDataType _dataType = SitePublicEnum.DeviceDataType.PC数据;
 
         //为了视频别名一样 提取refName
         string str_Op = Request["Op"];
@@ -110,7 +110,7 @@ public partial class SaveImporImage : AdminBasePage
 
                 #region 插入数据库
             case "insertable":
-                _dataType = (SitePublicEnum.DeviceDataType)Shove._Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.Pc);
+                _dataType = (SitePublicEnum.DeviceDataType)Shove._Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC数据);
                 string isType = "IsPc";
                 string isShow = "isShow";
                 string smallImageUrl = "SmallImageUrl";

@@ -25,7 +25,7 @@ public partial class SecondaryAttribute : AdminBasePage
         string err = string.Empty;
         List<ProductPropertyKey> li = null;
         string strWhere = string.Empty;
-        int proType = Shove._Convert.StrToInt(Request["type"], (int)SitePublicEnum.DeviceDataType.Pc);
+        int proType = Shove._Convert.StrToInt(Request["type"], (int)SitePublicEnum.DeviceDataType.PC数据);
         if (proType == (int)SitePublicEnum.DeviceDataType.Wap)
         {
             strWhere = "[Type]=2";

@@ -106,7 +106,7 @@ public class MenuNav : System.Web.UI.UserControl
             dataLink.NavigateUrl = "javascript:alert('对不起，您没有权限访问此功能！')";
             sysLink.NavigateUrl = "javascript:alert('对不起，您没有权限访问此功能！')";
 
-            if (SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.Mobile))
+            if (SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.手机数据))
             {
                 sysMobile.NavigateUrl = "javascript:LeftHyLink('" + siteUrl + "/Admin/Managers/ContentManager.aspx'," + (int)SitePublicEnum.Model.MobileApp + ",-1,'" + siteUrl + leftDefaultUrl + "','','2')";
             }
@@ -114,7 +114,7 @@ public class MenuNav : System.Web.UI.UserControl
             {
                 sysMobile.NavigateUrl = "javascript:alert('本网站暂未开通手机云网站！')";
             }
-            if (SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.Weixin))
+            if (SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.微信数据))
             {
                 sysWeixin.NavigateUrl = "javascript:LeftHyLink('" + siteUrl + "/Admin/Managers/ContentManager.aspx'," + (int)SitePublicEnum.Model.WeiXinCms + ",-1,'" + siteUrl + leftDefaultUrl + "','','3')";
             }
@@ -122,7 +122,7 @@ public class MenuNav : System.Web.UI.UserControl
             {
                 sysWeixin.NavigateUrl = "javascript:alert('本网站暂未开通微信云网站！')";
             }
-            if (SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.APP))
+            if (SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.APP数据))
             {
                 sysApp.NavigateUrl = "javascript:LeftHyLink('" + siteUrl + "/Admin/Managers/ContentManager.aspx'," + (int)SitePublicEnum.Model.AppCms + ",-1,'" + siteUrl + leftDefaultUrl + "','','4')";
             }
@@ -142,7 +142,7 @@ public class MenuNav : System.Web.UI.UserControl
     private void ChangeMenuColor()
     {
         // PC is passed as the fallback when dataType is absent or not a number.
-        SitePublicEnum.DeviceDataType dataType = (SitePublicEnum.DeviceDataType)Shove._Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC);
+        SitePublicEnum.DeviceDataType dataType = (SitePublicEnum.DeviceDataType)Shove._Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC数据);
 
         // Lowercased so the default.aspx test ignores the casing of the request path.
         string url = Request.Url.AbsolutePath.ToLower();
@@ -184,7 +184,7 @@ public class MenuNav : System.Web.UI.UserControl
             // dataType picks the section. PC highlights content here, and any other type falls
             // through to the later checks. The first match wins, so the order of these blocks
             // matters.
-            if (dataType == SitePublicEnum.DeviceDataType.PC)
+            if (dataType == SitePublicEnum.DeviceDataType.PC数据)
             {
                 this.menu2.Style.Add("background", "#CC0000");
                 return;
@@ -211,7 +211,7 @@ public class MenuNav : System.Web.UI.UserControl
         //本地应用
         if (currentType == SitePublicEnum.Model.MobileApp || currentType == SitePublicEnum.Model.LocalApp || currentType == SitePublicEnum.Model.Cms || currentType == SitePublicEnum.Model.NewCms)
         {
-            if (dataType == SitePublicEnum.DeviceDataType.Mobile)
+            if (dataType == SitePublicEnum.DeviceDataType.手机数据)
             {
                 this.menu6.Style.Add("background", "#CC0000");
                 return;
@@ -220,7 +220,7 @@ public class MenuNav : System.Web.UI.UserControl
         //微信应用
         if (currentType == SitePublicEnum.Model.WeiXinCms || currentType == SitePublicEnum.Model.NewWeixin || currentType == SitePublicEnum.Model.Cms || currentType == SitePublicEnum.Model.NewCms)
         {
-            if (dataType == SitePublicEnum.DeviceDataType.Weixin)
+            if (dataType == SitePublicEnum.DeviceDataType.微信数据)
             {
                 this.menu7.Style.Add("background", "#CC0000");
                 return;
@@ -230,7 +230,7 @@ public class MenuNav : System.Web.UI.UserControl
         //APP引擎
         if (currentType == SitePublicEnum.Model.AppCms || currentType == SitePublicEnum.Model.Cms || currentType == SitePublicEnum.Model.NewCms)
         {
-            if (dataType == SitePublicEnum.DeviceDataType.APP)
+            if (dataType == SitePublicEnum.DeviceDataType.APP数据)
             {
                 this.menu8.Style.Add("background", "#CC0000");
                 return;

@@ -118,7 +118,7 @@ public partial class TypeManager : AdminBasePage
         }
         // Each channel that is not enabled goes to its own enable page before any controls are
         // filled.
-        if (dataType == SitePublicEnum.DeviceDataType.PC && !SitePublicFunction.IsEnabled((int)dataType))
+        if (dataType == SitePublicEnum.DeviceDataType.PC数据 && !SitePublicFunction.IsEnabled((int)dataType))
         {
             Page.Response.Redirect("/Admin/Managers/OpenPCPage.aspx");
             return;
@@ -162,7 +162,7 @@ public partial class TypeManager : AdminBasePage
         // mobile.
         GetPageElementList(dataType);
 
-        if (dataType != SitePublicEnum.DeviceDataType.PC && dataType != SitePublicEnum.DeviceDataType.手机)
+        if (dataType != SitePublicEnum.DeviceDataType.PC数据 && dataType != SitePublicEnum.DeviceDataType.手机)
         {
             titleTypeList.Visible = false;
         }
@@ -173,7 +173,7 @@ public partial class TypeManager : AdminBasePage
         string rPath = "/Images/";
         if (dataType == SitePublicEnum.DeviceDataType.手机)
             rPath = "/m/Images/";
-        else if (dataType == SitePublicEnum.DeviceDataType.APP)
+        else if (dataType == SitePublicEnum.DeviceDataType.APP数据)
         {
             rPath = "/Images/APP";
         }

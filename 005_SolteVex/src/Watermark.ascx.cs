@@ -350,11 +350,11 @@ public class Admin_Controls_EIMS_Mark : System.Web.UI.UserControl, IUserControl,
 
                 Navigate navigate = Navigate.Create(nId);
 
-                if (navigate.DataTypeId == (int)SitePublicEnum.DeviceDataType.PC)
+                if (navigate.DataTypeId == (int)SitePublicEnum.DeviceDataType.PC数据)
                 {
                     this.OptionImgList = "大图和小图,小图,大图";
                 }
-                else if (navigate.DataTypeId == (int)SitePublicEnum.DeviceDataType.Mobile)
+                else if (navigate.DataTypeId == (int)SitePublicEnum.DeviceDataType.手机数据)
                 {
                     this.OptionImgList = "图片";
                 }
@@ -777,7 +777,7 @@ public class Admin_Controls_EIMS_Mark : System.Web.UI.UserControl, IUserControl,
 
         // For Mobile navigation all four device variants are marked, but only when the record
         // exists and its ImageUrl is set.
-        if (navigate.DataTypeId == (int)SolteVex.Site.Business.SitePublicEnum.DeviceDataType.Mobile)
+        if (navigate.DataTypeId == (int)SolteVex.Site.Business.SitePublicEnum.DeviceDataType.手机数据)
         {
             if (iNavigate.ID > 0 && !string.IsNullOrEmpty(iNavigate.GetPropertyToString("ImageUrl")))
             {
@@ -785,7 +785,7 @@ public class Admin_Controls_EIMS_Mark : System.Web.UI.UserControl, IUserControl,
                 MarkDeviceImage(iNavigate, navigate.DataTypeId, option, imageFields);
             }
         }
-        else if (navigate.DataTypeId == (int)SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC)
+        else if (navigate.DataTypeId == (int)SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC数据)
         {
             if (iNavigate.ID > 0)
             {
@@ -822,20 +822,20 @@ public class Admin_Controls_EIMS_Mark : System.Web.UI.UserControl, IUserControl,
 
         for (int i = 0; i < imageField.Length; i++)
         {
-            SitePublicEnum.DeviceDataType deviceDataType = SitePublicEnum.DeviceDataType.PC;
+            SitePublicEnum.DeviceDataType deviceDataType = SitePublicEnum.DeviceDataType.PC数据;
 
             // The field prefix picks the device: M_ is Mobile, W_ is Weixin, App_ is APP, and
             // anything else is PC.
             if (imageField[i].StartsWith("M_"))
             {
-                deviceDataType = SitePublicEnum.DeviceDataType.Mobile;
+                deviceDataType = SitePublicEnum.DeviceDataType.手机数据;
             }
             else if (imageField[i].StartsWith("W_"))
             {
-                deviceDataType = SitePublicEnum.DeviceDataType.Weixin;
+                deviceDataType = SitePublicEnum.DeviceDataType.微信数据;
             }else if (imageField[i].StartsWith("App_"))
             {
-                deviceDataType = SitePublicEnum.DeviceDataType.APP;
+                deviceDataType = SitePublicEnum.DeviceDataType.APP数据;
             }
 
             sourceImag = iTable.GetPropertyToString(deviceDataType, imageField[i].ToString());

@@ -490,7 +490,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
 
             // At most the 10 newest visible rows are read, ordered by [DateTime] descending, using
             // mobile data.
-            List<IDataContent> iDatas = DataCollectionFactory.CreateByTable(tableID).CreateContentCollection().ChildrensByObject(SitePublicEnum.DeviceDataType.Mobile, strWhere, "[DateTime] desc", 0, 10);
+            List<IDataContent> iDatas = DataCollectionFactory.CreateByTable(tableID).CreateContentCollection().ChildrensByObject(SitePublicEnum.DeviceDataType.手机数据, strWhere, "[DateTime] desc", 0, 10);
 
             if (iDatas == null || iDatas.Count == 0)
             {
@@ -501,17 +501,17 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
             IDataContent iData = iDatas[0];
             // The newest row's ContentType decides the reply kind. Only case 5 uses more than that
             // first row.
-            int dataType = iData.GetPropertyToInteger(SitePublicEnum.DeviceDataType.Mobile, "ContentType");
+            int dataType = iData.GetPropertyToInteger(SitePublicEnum.DeviceDataType.手机数据, "ContentType");
             switch (dataType)
             {
                 case 1:     //文本
 
-                    string title = iData.GetPropertyToString(SitePublicEnum.DeviceDataType.Mobile, columnField).Replace(@"<br />", "\n");
+                    string title = iData.GetPropertyToString(SitePublicEnum.DeviceDataType.手机数据, columnField).Replace(@"<br />", "\n");
 
                     responseMessage.Add(new TextMessage(title));
                     break;
                 case 2:     //图片
-                    urlOrPath = "/Private/WeiXin/Image/" + iData.GetPropertyToString(SitePublicEnum.DeviceDataType.Mobile, imgField);
+                    urlOrPath = "/Private/WeiXin/Image/" + iData.GetPropertyToString(SitePublicEnum.DeviceDataType.手机数据, imgField);
                     // If the image file is missing on disk, an empty list is returned and no reply
                     // is sent.
                     if (!System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + urlOrPath))
@@ -522,15 +522,15 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                     // The domain prefix turns the site-relative path into an absolute URL for the
                     // chat client.
                     urlOrPath = SitePublicFunction.GetDomain() + urlOrPath;
-                    responseMessage.Add(new ImageTextMessage("1", iData.GetPropertyToString(SitePublicEnum.DeviceDataType.Mobile, titleField),
-                        iData.GetPropertyToString(SitePublicEnum.DeviceDataType.Mobile, titleField), urlOrPath, String.Empty));
+                    responseMessage.Add(new ImageTextMessage("1", iData.GetPropertyToString(SitePublicEnum.DeviceDataType.手机数据, titleField),
+                        iData.GetPropertyToString(SitePublicEnum.DeviceDataType.手机数据, titleField), urlOrPath, String.Empty));
                     break;
                 case 3:     //音频
-                    responseMessage.Add(new VoiceMessage(iData.GetPropertyToString(SitePublicEnum.DeviceDataType.Mobile, "Identify")));
+                    responseMessage.Add(new VoiceMessage(iData.GetPropertyToString(SitePublicEnum.DeviceDataType.手机数据, "Identify")));
 
                     break;
                 case 4:     //视频
-                    responseMessage.Add(new VideoMessage(iData.GetPropertyToString(SitePublicEnum.DeviceDataType.Mobile, "Identify"), iData.GetPropertyToString(SitePublicEnum.DeviceDataType.Mobile, titleField), string.Empty));
+                    responseMessage.Add(new VideoMessage(iData.GetPropertyToString(SitePublicEnum.DeviceDataType.手机数据, "Identify"), iData.GetPropertyToString(SitePublicEnum.DeviceDataType.手机数据, titleField), string.Empty));
                     break;
                 case 5:     //图文
 
@@ -545,11 +545,11 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                         if (isFirst)
                         {
                             isFirst = false;
-                            urlOrPath = "/" + NavigateType.Create(navigateType).FileSaveFloter(SitePublicEnum.Model.None, "BigImageUrl", "图片").Replace("\\", "/") + "/" + item.GetPropertyToString(SitePublicEnum.DeviceDataType.Mobile, "BigImageUrl");
+                            urlOrPath = "/" + NavigateType.Create(navigateType).FileSaveFloter(SitePublicEnum.Model.None, "BigImageUrl", "图片").Replace("\\", "/") + "/" + item.GetPropertyToString(SitePublicEnum.DeviceDataType.手机数据, "BigImageUrl");
                         }
                         else
                         {
-                            urlOrPath = "/" + NavigateType.Create(navigateType).FileSaveFloter(SitePublicEnum.Model.None, imgField, "图片").Replace("\\", "/") + "/" + item.GetPropertyToString(SitePublicEnum.DeviceDataType.Mobile, imgField);
+                            urlOrPath = "/" + NavigateType.Create(navigateType).FileSaveFloter(SitePublicEnum.Model.None, imgField, "图片").Replace("\\", "/") + "/" + item.GetPropertyToString(SitePublicEnum.DeviceDataType.手机数据, imgField);
                         }
                         if (!System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + urlOrPath))
                         {
@@ -569,7 +569,7 @@ public partial class Admin_WeiXin_WeiXinCallback : System.Web.UI.Page
                         // This is the number of fetched rows, including any skipped for missing
                         // images.
                         int size = iDatas.Count;
-                        ImageTextMessage message = new ImageTextMessage(size.ToString(), item.GetPropertyToString(SitePublicEnum.DeviceDataType.Mobile, titleField),
+                        ImageTextMessage message = new ImageTextMessage(size.ToString(), item.GetPropertyToString(SitePublicEnum.DeviceDataType.手机数据, titleField),
                             "", SitePublicFunction.GetDomain() + urlOrPath, SitePublicFunction.GetDomain() + "/Admin/WeiXin/WeiXinImageTextDetail.aspx?nType=" + type + "&Id=" + item.ID);
                         responseMessage.Add(message);
                     }

@@ -102,14 +102,14 @@ public class _AddMobileNavigates : AdminBasePage
         {
             where = "not DeviceM or DeviceM is null";
         }
-        List<SolteVex.Site.Business.Navigate.Public.Navigate> list = SolteVex.Site.Business.Navigate.Public.NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC, where, string.Empty, 0, 0);
+        List<SolteVex.Site.Business.Navigate.Public.Navigate> list = SolteVex.Site.Business.Navigate.Public.NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC数据, where, string.Empty, 0, 0);
         // Cleared before the null check, so an empty result leaves the dropdown with no items.
         ddlPCNavigates.Items.Clear();
         if (list != null && list.Count > 0)
         {
             foreach (SolteVex.Site.Business.Navigate.Public.Navigate item in list)
             {
-                ddlPCNavigates.Items.Add(new ListItem(item.GetPropertyToString(SitePublicEnum.DeviceDataType.PC, "Name"), item.ID.ToString()));
+                ddlPCNavigates.Items.Add(new ListItem(item.GetPropertyToString(SitePublicEnum.DeviceDataType.PC数据, "Name"), item.ID.ToString()));
             }
             //如果是用户栏目
             List<SolteVex.Site.Business.Navigate.Public.Navigate> userNavigate = list.FindAll(item => { return item.Name == "用户"; });
