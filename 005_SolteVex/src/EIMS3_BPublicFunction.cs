@@ -22,7 +22,7 @@ using SolteVex.Site.Service.Base;
 
 /// <summary>
 /// 后台公共函数：Cookie、提示与脚本、签名与加解密、静态页刷新、下拉框填充等。
-/// 与站点共用的部分交给 SitePublicFunction / FileFactory / DataListFunction / EimsToHtmlHelper 完成。
+/// 与站点共用的部分交给 SitePublicFunction / FileFactory / AfxAppConfig / EimsToHtmlHelper 完成。
 /// </summary>
 public static class EIMS3_BPublicFunction
 {
@@ -123,7 +123,8 @@ public static class EIMS3_BPublicFunction
     /// </summary>
     public static void GoError(int errorNumber, string tip, string className)
     {
-        DataListFunction.GoError(errorNumber, tip, className);
+        HttpContext.Current.Response.Redirect("/Admin/Error.aspx?ErrorNumber=" + errorNumber.ToString() + "&Tip=" + HttpUtility.UrlEncode(tip) + "&ClassName=" + HttpUtility.UrlEncode(className), false);
+        HttpContext.Current.ApplicationInstance.CompleteRequest();
     }
 
     /// <summary>
@@ -148,7 +149,9 @@ public static class EIMS3_BPublicFunction
     /// </summary>
     public static string BuildEmptyDataList(string msg, bool isWaring)
     {
-        return DataListFunction.BuildEmptyDataList(string.Empty, msg, isWaring);
+        string fontStyle = isWaring ? "color:red" : string.Empty;
+        return "<table id=\"gridList\" BindSource=" + Shove._Security.Encrypt.EncryptSES(string.Empty, SitePublicFunction.m_Key) + " class=\"dataList\"> </table>"
+            + " <p style=\"text-align:center;" + fontStyle + "\">" + msg + "</p>";
     }
 
     #endregion
@@ -206,11 +209,27 @@ public static class EIMS3_BPublicFunction
     }
 
     /// <summary>
+    /// 确保站点的私有目录（上传文件、产品图片、微信素材等）存在
+    /// </summary>
+    public static void CheckPrivateDirectory()
+    {
+        string root = HttpContext.Current.Server.MapPath("~/Private");
+        foreach (string folder in new string[] { "", "Files", "ProductImg", "NewsImgs", "ResumesImgs", "Comment", "WeiXin" })
+        {
+            string path = Path.Combine(root, folder);
+            if (!Directory.Exists(path))
+            {
+                Directory.CreateDirectory(path);
+            }
+        }
+    }
+
+    /// <summary>
     /// 是否开启自动生成静态页
     /// </summary>
     public static bool IsAutoCreateHtml()
     {
-        return DataListFunction.IsAutoCreateHtml();
+        return SolteVex.Ajax.AfxAppConfig.IsAutoCreateHtml();
     }
 
     /// <summary>
@@ -426,7 +445,27 @@ public static class EIMS3_BPublicFunction
 
     public static void GetFolderImg(ref List<FileInfo> fileList, string root, int dataType, int fileType)
     {
-        DataListFunction.GetFolderImg(ref fileList, root, dataType, fileType);
+        string suffixTypes = fileType == 1 ? ",.jpg,.bmp,.gif,.jpeg,.tif,.png,.ico," : ",.jpg,.bmp,.gif,.jpeg,.tif,.png,.flv,.wmv,.avi,.mp4,.mpeg,.ico,";
+        if (!Directory.Exists(root))
+        {
+            return;
+        }
+        DirectoryInfo dirInfo = new DirectoryInfo(root);
+        foreach (FileInfo file in dirInfo.GetFiles())
+        {
+            if (dataType == 1 && file.FullName.Contains("APP"))
+            {
+                continue;
+            }
+            if (suffixTypes.Contains("," + file.Extension.ToLower() + ","))
+            {
+                fileList.Add(file);
+            }
+        }
+        foreach (DirectoryInfo dir in dirInfo.GetDirectories())
+        {
+            GetFolderImg(ref fileList, dir.FullName, dataType, fileType);
+        }
     }
 
     #endregion
@@ -475,7 +514,7 @@ public static class EIMS3_BPublicFunction
         }
     }
 
-    public static bool ResetLineAspxToHtml(long navId, long typeId, string lineIdList)
+    public static bool ResetLineAspxToHtml(long navId, string typeIdList, string lineIdList)
     {
         Navigate navigate = Navigate.Create(navId);
         DBFactory db = DBFactory.Create(false);
@@ -483,7 +522,7 @@ public static class EIMS3_BPublicFunction
         {
             using (EimsToHtmlHelper html = new EimsToHtmlHelper())
             {
-                bool result = html.RefAspxToHtmlContentByStr(navId, typeId, lineIdList, GetDomain(), db.Factory, navigate.ContentTable);
+                bool result = html.RefAspxToHtmlContentByStr(navId, _Convert.StrToLong(typeIdList, -1), lineIdList, GetDomain(), db.Factory, navigate.ContentTable);
                 db.CloseFactory(!result);
                 return result;
             }
@@ -501,7 +540,7 @@ public static class EIMS3_BPublicFunction
     /// </summary>
     public static void DoHtmlUpDate(long navId, long typeId, long lineId)
     {
-        ResetLineAspxToHtml(navId, typeId, lineId.ToString());
+        ResetLineAspxToHtml(navId, typeId.ToString(), lineId.ToString());
         ResetTypeAspxToHtml(navId, typeId.ToString(), false);
         ResetNaviAspxTohtml(navId.ToString());
     }
