@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using Xunit;
 
@@ -11,8 +12,8 @@ namespace SolteVex.Tests.Desktop
     /// <summary>
     /// _FtpC against a real FTP server: Debian's vsftpd, started here on 127.0.0.1 (anonymous, its
     /// root a folder the test makes). The update and publishing code use it to compare local and
-    /// remote file sizes. (GetFileFromFtp pumps WinForms events, so it needs a display and is not
-    /// run here.)
+    /// remote file sizes and to fetch files with resume (GetFileFromFtp pumps WinForms events, so the
+    /// tests run under a display, as build/test.sh does).
     /// </summary>
     public class FtpCTests : IDisposable
     {
@@ -81,6 +82,18 @@ namespace SolteVex.Tests.Desktop
             Assert.Equal(0, _FtpC.GetFileSize(server + "\\html\\gone.html", "anonymous", "", ref isError, ref isExists));
             Assert.True(isError);
             Assert.False(isExists);
+        }
+
+        [Fact]
+        public void GetFileFromFtp_resumes_a_partly_downloaded_file()
+        {
+            string page = Path.Combine(local, "index.html");
+            File.WriteAllText(page, Content.Substring(0, 12));
+            bool isError = false, isExists = false;
+
+            _FtpC.GetFileFromFtp(server, "html\\index.html", page, "anonymous", "", Content.Length, 12, ref isError, ref isExists);
+
+            Assert.Equal(Content, File.ReadAllText(page, Encoding.UTF8));
         }
     }
 }
