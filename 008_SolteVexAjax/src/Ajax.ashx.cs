@@ -379,7 +379,7 @@ namespace SolteVex.Ajax
             }
             string cookieKey = "SMS_" + SitePublicFunction.GetSiteId().ToString();
             string codeStr = SitePublicFunction.GetCookieParas(cookieKey);
-            if (System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(SolteVex.Web.UI.WebControls.PublicFunction.m_Key + Code, "SHA256") != codeStr)
+            if (System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(SitePublicFunction.m_Key + Code, "SHA256") != codeStr)
             {
                 return "验证码不正确，请重新输入";
             }
@@ -435,9 +435,9 @@ namespace SolteVex.Ajax
             }
             string cookieKey = "SMS_" + SitePublicFunction.GetSiteId().ToString();
             string code = GetMobileCodeStr();
-            SitePublicFunction.SaveCookieParas(cookieKey, System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(PublicFunction.m_Key + code, "SHA256"));
+            SitePublicFunction.SaveCookieParas(cookieKey, System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(SitePublicFunction.m_Key + code, "SHA256"));
             long addResult = sms.Add(new Factory.FieldCollect("To", "DateTime", "Content", "IsSent"),
-                new Factory.FieldValueCollect(Mobile, PublicFunction.FormatDateTimeToString(DateTime.Now), Message + ":" + code, true), ref result);
+                new Factory.FieldValueCollect(Mobile, SitePublicFunction.FormatDateTimeToString(DateTime.Now), Message + ":" + code, true), out result);
             if (addResult < 1 || result != "")
             {
                 return result;
@@ -510,13 +510,13 @@ namespace SolteVex.Ajax
             }
 
             string mailUrl = Shove._Web.Utility.GetUrl() + "/" + PageName + "?Name=" + dr["Name"].ToString() + "&T=" + Hour
-                + "&key=" + System.Web.HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(dr["Name"] + Hour.ToString() + DateTime.Now.ToString("yyyymmddHHMM"), PublicFunction.m_Key, "utf-8"));
+                + "&key=" + System.Web.HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(dr["Name"] + Hour.ToString() + DateTime.Now.ToString("yyyymmddHHMM"), SitePublicFunction.m_Key, "utf-8"));
             CyteNex_SendEmail.EmailMessage message = new CyteNex_SendEmail.EmailMessage();
             message.From = dt.Rows[0]["Email"].ToString();
             message.To = Email;
             message.Subject = Subject;
             message.Content = Content + mailUrl;
-            message.Format = CyteNex_SendEmail.MessageFormat.HTML;
+            message.Format = CyteNex_SendEmail.MessageFormat.邮件;
             CyteNex_SendEmail mail = new CyteNex_SendEmail();
             try
             {

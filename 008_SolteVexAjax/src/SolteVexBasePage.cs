@@ -260,7 +260,7 @@ namespace SolteVex.Ajax
             base.Render(hw);
             string reqestUrl = SolteVex.Site.Cache.CachePage.RequestUrlKey;
 
-            if (SolteVex.Site.Cache.CachePage.GetCompressType() != SolteVex.Site.Cache.CachePage.CompressTypeEnum.Gzip)
+            if (SolteVex.Site.Cache.CachePage.GetCompressType() != SolteVex.Site.Cache.CachePage.CompressTypeEnum.gzip)
             {
                 writer.Write(htmlBuilder.ToString());
             }
@@ -271,7 +271,7 @@ namespace SolteVex.Ajax
                 htmlBuilder.Append("\n\r");
                 // The HTML is encoded as UTF-8 before compression, which matches the charset sent
                 // in the Content-Type header below.
-                byte[] bContent = SolteVex.Site.Cache.CachePage.CompressData(Encoding.UTF8.GetBytes(htmlBuilder.ToString()), SolteVex.Site.Cache.CachePage.CompressTypeEnum.Gzip);
+                byte[] bContent = SolteVex.Site.Cache.CachePage.CompressData(Encoding.UTF8.GetBytes(htmlBuilder.ToString()), SolteVex.Site.Cache.CachePage.CompressTypeEnum.gzip);
                 //加入缓存
                 if (SolteVex.Site.Cache.CachePage.CurrentPageSetting.CacheTime > 0)
                 {
@@ -281,7 +281,7 @@ namespace SolteVex.Ajax
                     SolteVex.Site.Cache.CachePage.Set(reqestUrl + "_SaveTime", System.DateTime.Now);
                 }
                 System.Web.HttpContext.Current.Response.AppendHeader("Content-Type", "text/html;charset=utf-8");
-                System.Web.HttpContext.Current.Response.AppendHeader("Content-Encoding", SolteVex.Site.Cache.CachePage.CompressTypeEnum.Gzip.ToString());
+                System.Web.HttpContext.Current.Response.AppendHeader("Content-Encoding", SolteVex.Site.Cache.CachePage.CompressTypeEnum.gzip.ToString());
                 // Content-Length is the compressed byte count, so it must be taken from bContent
                 // and not from the HTML string.
                 System.Web.HttpContext.Current.Response.AppendHeader("Content-Length", bContent.Length.ToString());

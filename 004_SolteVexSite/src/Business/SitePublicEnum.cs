@@ -123,7 +123,11 @@ namespace SolteVex.Site.Business
             不需付款 = 8,
             分期支付 = 9,
             公费充值 = 10,
-            银联在线 = 11
+            银联在线 = 11,
+            /// <summary>
+            /// 余额+线上支付
+            /// </summary>
+            Combine = 12
         }
 
         /// <summary>
@@ -596,7 +600,13 @@ namespace SolteVex.Site.Business
             栏目 = 0,
             类别 = 1,
             内容 = 2,
-            未指定 = 3
+            未指定 = 3,
+            /// <summary>
+            /// 页面缓存类别: 动态页, 静态页, 控件
+            /// </summary>
+            Web = 4,
+            File = 5,
+            NC = 6
         }
 
         public enum TravelOrderType

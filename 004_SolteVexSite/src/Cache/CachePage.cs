@@ -92,6 +92,41 @@ namespace SolteVex.Site.Cache
             }
         }
         /// <summary>
+        /// 当前请求的页面工具 (one per request, kept in CacheRequest)
+        /// </summary>
+        public static PageUtilitiy PageUtilitiy
+        {
+            get
+            {
+                if (HttpContext.Current == null)
+                {
+                    return new PageUtilitiy(null);
+                }
+                PageUtilitiy pageUtilitiy = CacheRequest.Get<PageUtilitiy>("CurrentPageUtilitiy");
+                if (pageUtilitiy != null)
+                {
+                    return pageUtilitiy;
+                }
+                pageUtilitiy = new PageUtilitiy(HttpContext.Current);
+                CacheRequest.Set("CurrentPageUtilitiy", pageUtilitiy);
+                return pageUtilitiy;
+            }
+        }
+        /// <summary>
+        /// 获取当前页面缓存配置
+        /// </summary>
+        public static Base.PageSettingItem CurrentPageSetting
+        {
+            get { return PageUtilitiy.CurrentPageSetting; }
+        }
+        /// <summary>
+        /// 当前页面是否是首页
+        /// </summary>
+        public static bool CurrentIsIndexPage
+        {
+            get { return PageUtilitiy.CurrentIsIndexPage; }
+        }
+        /// <summary>
         /// 当前请求页面已经失效
         /// </summary>
         public static bool CurrentPageIsOutOfDate

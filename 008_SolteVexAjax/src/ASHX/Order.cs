@@ -309,7 +309,7 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
             Service.Order order = lists[0];
-            if (order.Status != (int)SitePublicEnum.OrderStatus.UnPay)     //订单不是待支付状态
+            if (order.Status != (int)SitePublicEnum.OrderStatus.待付款状态)     //订单不是待支付状态
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(20056)));
                 return;
@@ -344,7 +344,7 @@ namespace SolteVex.Ajax.ASHX
         public void UserGoPay()
         {
             long orderId = Shove._Convert.StrToLong(_context.Request["id"], -1); //订单主键
-            SitePublicEnum.OrderPayType payType = (SitePublicEnum.OrderPayType)Shove._Convert.StrToInt(_context.Request["payWay"], (int)SitePublicEnum.OrderPayType.Ballance);//支付类型
+            SitePublicEnum.OrderPayType payType = (SitePublicEnum.OrderPayType)Shove._Convert.StrToInt(_context.Request["payWay"], (int)SitePublicEnum.OrderPayType.账户支付);//支付类型
             double online_money = Shove._Convert.StrToDouble(_context.Request["onlineMoney"], 0);//线上支付金额
             string pPwd = Utility.FilteSqlInfusion(_context.Request.Form["payPwd"]);//支付密码
 
@@ -355,9 +355,9 @@ namespace SolteVex.Ajax.ASHX
             }
             switch (payType)
             {
-                case SitePublicEnum.OrderPayType.Ballance:          //余额
+                case SitePublicEnum.OrderPayType.账户支付:          //余额
                 case SitePublicEnum.OrderPayType.Combine:           //余额+线上支付
-                case SitePublicEnum.OrderPayType.COD:               //货到支付
+                case SitePublicEnum.OrderPayType.货到付款:               //货到支付
                     break;
                 default:        //其他：未知支付方式
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(20057)));
@@ -385,7 +385,7 @@ namespace SolteVex.Ajax.ASHX
                 #region 检查使用这个功能所需的条件
 
                 #region 检查订单
-                if (order.Status != (int)SitePublicEnum.OrderStatus.UnPay)     //订单不是待支付状态
+                if (order.Status != (int)SitePublicEnum.OrderStatus.待付款状态)     //订单不是待支付状态
                 {
                     factory.CloseFactory(true);
                     _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(20056)));
@@ -396,7 +396,7 @@ namespace SolteVex.Ajax.ASHX
                 #region 检查密码
                 order.PayType = payType;
                 string err = string.Empty;
-                if (payType == SitePublicEnum.OrderPayType.Ballance || (payType == SitePublicEnum.OrderPayType.Combine && online_money < order.ActualTotalMoney))
+                if (payType == SitePublicEnum.OrderPayType.账户支付 || (payType == SitePublicEnum.OrderPayType.Combine && online_money < order.ActualTotalMoney))
                 {
                     if (pPwd.Length == 0)
                     {
@@ -422,7 +422,7 @@ namespace SolteVex.Ajax.ASHX
                 #endregion
 
                 #region 支付
-                if (payType == SitePublicEnum.OrderPayType.Ballance)   //余额支付
+                if (payType == SitePublicEnum.OrderPayType.账户支付)   //余额支付
                 {
                     order.UseBanlance = order.ActualTotalMoney;
                     order.UseOnlineMoney = 0;
@@ -458,7 +458,7 @@ namespace SolteVex.Ajax.ASHX
                         return;
                     }
                 }
-                else if (payType == SitePublicEnum.OrderPayType.COD)    //货到付款
+                else if (payType == SitePublicEnum.OrderPayType.货到付款)    //货到付款
                 {
                     order.UseOnlineMoney = 0;
                     order.UseBanlance = 0;
