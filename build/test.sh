@@ -4,14 +4,14 @@ set -uo pipefail
 cd "$(dirname "$0")/.."
 export DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1 MONO_IOMAP=all
 if ! dotnet build SolteVex.sln -c Release -nologo -v q 2>&1 | tee ${TMPDIR:-/tmp}/solutebuild.log | grep -E ' error |Build succeeded|Time Elapsed'; then :; fi
-if ! grep -q 'Build succeeded' ${TMPDIR:-/tmp}/solutebuild.log; then
+if ! grep -aq 'Build succeeded' ${TMPDIR:-/tmp}/solutebuild.log; then
     echo "build failed"
     echo "0 passed, 1 failed"
     exit 1
 fi
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 xvfb-run -a mono "$runner" tests/bin/Release/SolteVex.Tests.dll -noshadow -parallel none 2>&1 | tee ${TMPDIR:-/tmp}/solutetest.log
-summary=$(grep -E 'Total: [0-9]+' ${TMPDIR:-/tmp}/solutetest.log | tail -1)
+summary=$(grep -aE 'Total: [0-9]+' ${TMPDIR:-/tmp}/solutetest.log | tail -1)
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
 failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
 errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
