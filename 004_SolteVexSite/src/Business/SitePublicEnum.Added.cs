@@ -64,8 +64,11 @@
             WaitAllocated = 9,
             WaitAccept = 10,
             Ordered = 11,
-            待付款状态 = 12,
-            等待发货状态 = 13,
+            /// <summary>
+            /// 待付款状态 and 等待发货状态 are the Identify values of F8_OrderStatus (1 未付款, 3 待发货).
+            /// </summary>
+            待付款状态 = 1,
+            等待发货状态 = 3,
             WaitingPay = 14
         }
 
