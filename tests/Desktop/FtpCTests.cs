@@ -12,7 +12,8 @@ namespace SolteVex.Tests.Desktop
     /// <summary>
     /// _FtpC against a real FTP server: Debian's vsftpd, started here on 127.0.0.1 (anonymous, its
     /// root a folder the test makes). The update and publishing code use it to compare local and
-    /// remote file sizes and to fetch files with resume.
+    /// remote file sizes and to fetch files with resume (GetFileFromFtp pumps WinForms events, so the
+    /// tests run under a display, as build/test.sh does).
     /// </summary>
     public class FtpCTests : IDisposable
     {
