@@ -1,7 +1,12 @@
+using System;
 using System.Reflection;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
+using SolteVex.Site.Business;
+using SolteVex.Site.Cache;
 using SolteVex.Site.Control;
+using SolteVex.Tests.Navigate;
 using SolteVex.Tests.Ajax;
 using SolteVex.Web.UI.WebControls;
 using Xunit;
@@ -19,9 +24,13 @@ namespace SolteVex.Tests.SiteControl
         private readonly Page _Page = new Page();
         private readonly HtmlForm _Form = new HtmlForm();
 
-        public SignUpTests()
+        public SignUpTests() : this(null)
         {
-            FakeRequest.Create("EIMS_C_40001.aspx", "", "a=1");
+        }
+
+        private SignUpTests(string cookies)
+        {
+            FakeRequest.Create("EIMS_C_40001.aspx", "", "a=1", cookies);
             _Page.Controls.Add(_Form);
             // What the form does for its page when the page starts: it becomes the page's Form.
             MethodInfo register = typeof(Page).GetMethod("RegisterForm", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -48,6 +57,46 @@ namespace SolteVex.Tests.SiteControl
             {
                 _Form.Controls.Add(new HtmlGenericControl("span") { ID = Tag + tip });
             }
+        }
+
+        /// <summary>
+        /// The site's database with the member tables the sign-up reads and writes: users, their
+        /// groups with a default one, the register rows of both, and the refusal text 10003.
+        /// </summary>
+        private static void CreateDatabase()
+        {
+            NavigateDatabase.Create();
+            NavigateDatabase.Execute("drop table if exists T_Users; drop table if exists T_UserInUGroup; drop table if exists T_UserGroup;"
+                + "create table T_UserGroup (Id integer primary key, Name varchar(50), ParentId integer, Integral integer, [Order] integer, Discount float,"
+                + " BackUGroupId integer, [Default] boolean, DetailPage varchar(100), ShoppingMoney money, PriceField varchar(50), ImageUrl varchar(200), Description text);"
+                + "insert into T_UserGroup (Id, Name, ParentId, [Default]) values (1, '普通会员', 0, 1);"
+                + "insert into T_Tables (Id, Name, AliasName) values (20, 'T_Users', '会员');"
+                + "insert into T_Tables (Id, Name, AliasName) values (67, 'T_UserGroup', '会员组');"
+                + "create table if not exists F8_Language (Id integer primary key autoincrement, Number integer, [Group] nvarchar(50), IsCustom integer, CH nvarchar(200), EN nvarchar(200));"
+                + "delete from F8_Language where Number = 10003;"
+                + "insert into F8_Language (Number, [Group], IsCustom, CH, EN) values (10003, '会员', 0, '该账户名已被注册', 'The name is taken');"
+                + "create table T_Users (Id integer primary key autoincrement, [DateTime] timestamp, Name varchar(50), RealityName varchar(50), BirthDay timestamp,"
+                + " QQ varchar(20), PostCode varchar(10), Password varchar(50), Address varchar(200), AutoLevelGroup boolean, Balance money, Email varchar(50),"
+                + " IsEmailValided boolean, FreezeMoney money, Image varchar(200), Integral integer, isCanLogin boolean, LastLoginIp varchar(50), LastLoginTime timestamp,"
+                + " LoginCount integer, Telephone varchar(20), Mobile varchar(20), IsMobileValided boolean, Sex varchar(4), TypeId integer, QQKey varchar(50),"
+                + " SinaKey varchar(50), AlipayKey varchar(50), ProvinceId integer, CityId integer, AreaId integer, PayPassword varchar(50), ShoppingSumMoney money,"
+                + " RegistFrom varchar(20));"
+                + "create table T_UserInUGroup (Id integer primary key autoincrement, UserId integer, GroupId integer);");
+        }
+
+        /// <summary>
+        /// The page as the browser posts it back after the check-code image was shown: with the
+        /// check-code cookie (code 1234) the image set, and the code typed in.
+        /// </summary>
+        private static SignUpTests WithCheckCode()
+        {
+            FakeRequest.Create("EIMS_C_40001.aspx", "", "a=1");
+            string name = "Code" + CachePage.RequestUrlKey + SitePublicFunction.GetSiteId();
+            string code = new Shove._Security.Encrypt().EncryptString("1234," + DateTime.Now.ToString());
+            SignUpTests test = new SignUpTests(name + "=" + HttpUtility.UrlEncode(code));
+            test.Input("_inCheckCode").Value = "1234";
+            test._Form.Controls.Add(new CyteNex_CheckCode() { ID = Tag + "_CheckCode" });
+            return test;
         }
 
         private string Run(string name, string password, string repeat)
@@ -91,6 +140,19 @@ namespace SolteVex.Tests.SiteControl
         public void TheRepeatedPasswordMustMatch()
         {
             Assert.Equal("||两次输入的密码不一致，请重新输入！", Run("member01", "secret1", "secret2"));
+        }
+
+        [Fact]
+        public void ASignUpWritesTheUserAndASecondOfTheSameNameIsRefused()
+        {
+            CreateDatabase();
+            SignUpTests first = WithCheckCode();
+            Assert.Equal("||", first.Run("member01", "secret1", "secret1") + first.Tip("_checkCodeTip"));
+            Assert.Equal(1L, NavigateDatabase.Scalar("select count(*) from T_Users where Name='member01'"));
+
+            SignUpTests second = WithCheckCode();
+            Assert.Equal("该账户名已被注册||", second.Run("member01", "secret2", "secret2"));
+            Assert.Equal(1L, NavigateDatabase.Scalar("select count(*) from T_Users where Name='member01'"));
         }
     }
 }
