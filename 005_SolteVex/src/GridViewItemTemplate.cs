@@ -10,6 +10,7 @@ using SolteVex.Site.Service.Base;
 using System.Text.RegularExpressions;
 using DataHelper;
 using SolteVex.Web.UI.WebControls;
+using IService = SolteVex.Site.Service.Base.IService;
 
 /// <summary>
 /// GridView内置模板说明；

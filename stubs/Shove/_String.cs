@@ -3,6 +3,26 @@ namespace Shove
 {
     public class _String
     {
+        /// <summary>Checks of the form of a text: an e-mail address, a mobile number, a web address.</summary>
+        public class Valid
+        {
+            public static bool isEmail(string str)
+            {
+                return !string.IsNullOrEmpty(str) && System.Text.RegularExpressions.Regex.IsMatch(str, @"^[\w\-\.+]+@[\w\-]+(\.[\w\-]+)+$");
+            }
+
+            /// <summary>A mobile number: 11 digits starting with 1.</summary>
+            public static bool isMobile(string str)
+            {
+                return !string.IsNullOrEmpty(str) && System.Text.RegularExpressions.Regex.IsMatch(str, @"^1\d{10}$");
+            }
+
+            public static bool isUrl(string str)
+            {
+                return !string.IsNullOrEmpty(str) && System.Text.RegularExpressions.Regex.IsMatch(str, @"^(https?|ftp)://[^\s/$.?#][^\s]*$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            }
+        }
+
         /// <summary>Replaces the character at index; an index outside the string leaves it as it is.</summary>
         public static string ReplaceAt(string str, char c, int index)
         {
