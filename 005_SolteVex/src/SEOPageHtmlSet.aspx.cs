@@ -87,7 +87,7 @@ public partial class Admin_SubManagers_SEOPageHtmlSet : System.Web.UI.Page
         catch (Exception error)
         {
             rFactory.CloseFactory(true);
-            error.RecordError();
+            SitePublicFunction.RecordError(error);
             return 0;
         }
         if (returnValue != null)
@@ -120,7 +120,7 @@ public partial class Admin_SubManagers_SEOPageHtmlSet : System.Web.UI.Page
         catch (Exception error)
         {
             rFactory.CloseFactory(true);
-            error.RecordError();
+            SitePublicFunction.RecordError(error);
             return 0;
         }
         if (returnValue != null)
@@ -147,7 +147,7 @@ public partial class Admin_SubManagers_SEOPageHtmlSet : System.Web.UI.Page
         catch (Exception error)
         {
             rFactory.CloseFactory(true);
-            error.RecordError();
+            SitePublicFunction.RecordError(error);
             return 0;
         }
         if (returnValue != null)
@@ -189,7 +189,7 @@ public partial class Admin_SubManagers_SEOPageHtmlSet : System.Web.UI.Page
         catch (Exception error)
         {
             rFactory.CloseFactory(true);
-            error.RecordError();
+            SitePublicFunction.RecordError(error);
             return 0;
         }
 

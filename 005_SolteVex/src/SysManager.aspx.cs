@@ -74,14 +74,14 @@ public partial class Managers_SysManager : AdminBasePage
         {
             // Only rows with IsUse=1 are loaded, and the row named '全部' is left out. Rows are
             // sorted by Order, then Id.
-            table = rFactory.Factory.Open(CloudTempTableName.Industry.ToString(), null, @"[Name] != '全部' and IsUse=1", "[Order],[Id]", 0, 0);
+            table = rFactory.Factory.Open(CloudTempTableName.T_TempIndustry.ToString(), null, @"[Name] != '全部' and IsUse=1", "[Order],[Id]", 0, 0);
         }
         catch (Exception error)
         {
             // On failure the list stays empty, because it was cleared above, and the error is only
             // recorded. The page still loads.
             rFactory.CloseFactory(true);
-            error.RecordError();
+            SitePublicFunction.RecordError(error);
             return;
         }
         // The factory is closed with false on success and with true on failure. The table is bound
