@@ -95,7 +95,7 @@ public class Admin_Edit_AddEmail : AdminBasePage
 
     private void BindType(int nid, string tablename)
     {
-        SolteVex.Site.Business.Navigate.Base.DataCollection data = SolteVex.Site.Business.Navigate.Base.DataCollectionFactory.CreateByTable(tablename).CreateGeneral();
+        SolteVex.Site.Business.Navigate.Base.IDataCollection data = SolteVex.Site.Business.Navigate.Base.DataCollectionFactory.CreateByTable(tablename).CreateGeneral();
         // Lists categories under this nId. An empty result leaves the dropdown without items.
         List<SolteVex.Site.Business.Navigate.Base.IService> list = data.ChildrensByObject("NavigateId=" + nid, string.Empty, 0, 0);//子栏目
         if (list == null || list.Count <= 0)
