@@ -3,7 +3,7 @@
 set -uo pipefail
 cd "$(dirname "$0")/.."
 export DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1 MONO_IOMAP=all
-if ! dotnet build SolteVex.sln -c Release -nologo -v q 2>&1 | tee ${TMPDIR:-/tmp}/solutebuild.log | grep -E ' error |Build succeeded|Time Elapsed'; then :; fi
+dotnet build SolteVex.sln -c Release -nologo -v q 2>&1 | tee ${TMPDIR:-/tmp}/solutebuild.log | grep -aE ' error |Build succeeded|Time Elapsed' || true
 if ! grep -aq 'Build succeeded' ${TMPDIR:-/tmp}/solutebuild.log; then
     echo "build failed"
     echo "0 passed, 1 failed"
