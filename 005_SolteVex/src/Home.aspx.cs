@@ -51,7 +51,7 @@ public partial class Home : AdminBasePage
         #endregion
         #region 系统基本信息
         spHomeCompanyName.InnerText = SitePublicValue.SiteInfo.Company;
-        String siteIndustry = SitePublicValue.SiteInfo.Industry;
+        String siteIndustry = SitePublicValue.SiteInfo.Industry.ToString();
 
         this.navisPCList.Controls.Clear();
         #endregion
@@ -206,7 +206,7 @@ public partial class Home : AdminBasePage
                 continue;
             }
             UserControl a = (UserControl)LoadControl("~/Admin/Controls/EIMS_NaviagateInfo.ascx");
-            INavigatInfor asite = (INavigatInfor)a;
+            SolteVex.Ajax.Admin.INavigatInfor asite = (SolteVex.Ajax.Admin.INavigatInfor)a;
             asite.NaviId = (int)site.ID;
             asite.DataType = (int)deviceType;
             asite.BindData(adminUser.HasNavigateRule(site.ID));

@@ -124,7 +124,7 @@ public partial class Left : AdminBasePage
             {
                 if (SitePublicValue.IsEPlus)
                 {
-                    if (File.Exists(this.Page.MapPath("/Images/m_Logo.png")))
+                    if (System.IO.File.Exists(this.Page.MapPath("/Images/m_Logo.png")))
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11154);
                         itemnew.Value = "/Images/m_Logo.png";
@@ -135,7 +135,7 @@ public partial class Left : AdminBasePage
                 else
                 {
                     url = SolteVex.Site.Service.Option.GetString(11077);
-                    if (!string.IsNullOrEmpty(url) && File.Exists(this.Page.MapPath(url)))
+                    if (!string.IsNullOrEmpty(url) && System.IO.File.Exists(this.Page.MapPath(url)))
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11154);
                         itemnew.Value = url;
@@ -152,7 +152,7 @@ public partial class Left : AdminBasePage
             {
                 if (SitePublicValue.IsEPlus)
                 {
-                    if (File.Exists(this.Page.MapPath("/Images/w_logo.png")))
+                    if (System.IO.File.Exists(this.Page.MapPath("/Images/w_logo.png")))
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11155);
                         itemnew.Value = "/Images/w_logo.png";
@@ -163,7 +163,7 @@ public partial class Left : AdminBasePage
                 else
                 {
                     url = SolteVex.Site.Service.Option.GetString(11077);
-                    if (!string.IsNullOrEmpty(url) && File.Exists(this.Page.MapPath(url)))
+                    if (!string.IsNullOrEmpty(url) && System.IO.File.Exists(this.Page.MapPath(url)))
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11155);
                         itemnew.Value = url;
@@ -180,7 +180,7 @@ public partial class Left : AdminBasePage
             {
                 if (SitePublicValue.IsEPlus)
                 {
-                    if (File.Exists(this.Page.MapPath("/Images/a_logo.png")))
+                    if (System.IO.File.Exists(this.Page.MapPath("/Images/a_logo.png")))
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11158);
                         itemnew.Value = "/Images/a_logo.png";
@@ -194,7 +194,7 @@ public partial class Left : AdminBasePage
                     // non-EPlus site.
                     SitePublicFunction.RecordMsg("EIMS的APP默认Logo地址");
                     url = SolteVex.Site.Service.Option.GetString(11077);
-                    if (!string.IsNullOrEmpty(url) && File.Exists(this.Page.MapPath(url)))
+                    if (!string.IsNullOrEmpty(url) && System.IO.File.Exists(this.Page.MapPath(url)))
                     {
                         SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11158);
                         itemnew.Value = url;
@@ -209,7 +209,7 @@ public partial class Left : AdminBasePage
             url = SolteVex.Site.Service.Option.GetString(11077);
             // The PC branch fills in a default only for EPlus sites. A non-EPlus site with no PC
             // logo keeps the placeholder.
-            if (string.IsNullOrEmpty(url) && SitePublicValue.IsEPlus && File.Exists(this.Page.MapPath("/Images/Logo.png")))
+            if (string.IsNullOrEmpty(url) && SitePublicValue.IsEPlus && System.IO.File.Exists(this.Page.MapPath("/Images/Logo.png")))
             {
                 SolteVex.Site.Service.Option itemnew = SolteVex.Site.Service.Option.Create(11077);
                 itemnew.Value = "/Images/Logo.png";

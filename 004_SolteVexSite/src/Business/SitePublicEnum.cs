@@ -491,7 +491,78 @@ namespace SolteVex.Site.Business
             selectusergroup = 96,
             Commumication = 97,
             内容 = 98,
-            类别 = 99
+            类别 = 99,
+            // The back office's menu sections (Left.aspx's option); Top.ascx names the same sections
+            // under its own names.
+            IndexPCContainer = 100,
+            SiteTypeManager = 101,
+            SiteContentManger = 102,
+            SiteUserMgr = 103,
+            DataControl = 104,
+            SiteSetupPC = 105,
+            SiteMobile = 106,
+            Weixin = 107,
+            APP = 108,
+            Handy = 109,
+            SiteCompanyPower = 110,
+            SitePC = 111,
+            SiteLogisticsManager = 112,
+            SiteLogisticsWayManager = 113,
+            SiteLogisticsCompanyManager = 114,
+            SiteUserGroup = 115,
+            SitePayManager = 116,
+            SiteOrderManage = 117,
+            SiteShoppingManage = 118,
+            Authorization = 119,
+            SEOset = 120,
+            Cms = 121,
+            CommonTemplate = 122,
+            DesignTemplate = 123,
+            TemplateCenter = 124,
+            Order = 125,
+            SysMangerWise = 126,
+            Shop = 127,
+            LocalApp = 128,
+            NewWeixin = 129,
+            NewCms = SiteContentManger,
+            DataML = DataControl,
+            Sys = SiteSetupPC,
+            MobileApp = SiteMobile,
+            WeiXinCms = Weixin,
+            AppCms = APP,
+            Market = Handy,
+            NewOrder = SiteOrderManage
+        }
+
+        /// <summary>
+        /// The devices of a site, numbered as DeviceDataType.
+        /// </summary>
+        public enum Device
+        {
+            PC = 1,
+            Mobile = 2,
+            Weixin = 3,
+            APP = 4
+        }
+
+        /// <summary>
+        /// The state of a bought service (Service.IsOpenPCSite ...): 1 opened, 2 on test.
+        /// </summary>
+        public enum OpenService
+        {
+            Open = 1,
+            Test = 2
+        }
+
+        /// <summary>
+        /// The device numbers that SitePublicFunction.IsEnabled takes.
+        /// </summary>
+        public static class BaseData
+        {
+            public const int PCTypeId = 1;
+            public const int MobileTypeId = 2;
+            public const int WeixinTypeId = 3;
+            public const int AppTypeId = 4;
         }
 
         public enum NavigateDataType

@@ -31,7 +31,10 @@ namespace SolteVex.Site.Cache
             aspx,
             asmx,
             ashx,
-            html
+            html,
+            Import = javascript,
+            WebPage = aspx,
+            Image = 7
         };
         /// <summary>
         /// 压缩类型
