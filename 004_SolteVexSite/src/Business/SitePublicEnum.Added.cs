@@ -69,7 +69,16 @@
             /// </summary>
             待付款状态 = 1,
             等待发货状态 = 3,
-            WaitingPay = 14
+            WaitingPay = 14,
+            /// <summary>
+            /// The names of the order pages of part 008: F8_OrderStatus Identify 3 待发货, 4 已发货
+            /// (待确认), 5 已完成; BeInstalled (待安装) and NoPickUp (待自提) have no row: new values (a guess).
+            /// </summary>
+            BeDelivered = 等待发货状态,
+            BeReceived = 4,
+            ServicesClosed = 5,
+            BeInstalled = 15,
+            NoPickUp = 16
         }
 
         public enum EBOrderPayMode
@@ -423,6 +432,161 @@
             public const long 货到付款最高限额 = 11;
             public const long 免保价配送快递费门槛金额 = 12;
             public const long 是否需要选择配送时间 = 13;
+        }
+
+        // Types that the back office (parts 005, 008) names under SitePublicEnum. Values come from
+        // the callers, the F8_* rows of the upgrade SQL and the device numbering of
+        // SitePublicFunction.IsEnabled; those marked "guess" have no such source.
+
+        /// <summary>
+        /// 设备 (the numbers SitePublicFunction.IsEnabled takes)
+        /// </summary>
+        public enum Device
+        {
+            PC = 1,
+            Mobile = 2,
+            Weixin = 3,
+            APP = 4
+        }
+
+        /// <summary>
+        /// 设备类型编号 (the numbers SitePublicFunction.IsEnabled takes)
+        /// </summary>
+        public static class BaseData
+        {
+            public const int PCTypeId = 1;
+            public const int MobileTypeId = 2;
+            public const int WeixinTypeId = 3;
+            public const int AppTypeId = 4;
+        }
+
+        /// <summary>
+        /// 控件模板选择的设备 (request parameter DataType)
+        /// </summary>
+        public enum ControlTemplateSelectType
+        {
+            PCDevice = 1,
+            MobileDevice = 2,
+            WechatDevice = 3,
+            AppDevice = 4
+        }
+
+        /// <summary>
+        /// 设备类型 (Android: a guess)
+        /// </summary>
+        public enum DeviceType
+        {
+            Pc = 1,
+            Mobile = 2,
+            Weixin = 3,
+            Android = 4
+        }
+
+        /// <summary>
+        /// 支付方式编号 (a guess: no payment-way rows are shipped)
+        /// </summary>
+        public enum PayWay
+        {
+            Alipay = 1,
+            TenPay = 2,
+            PayPal = 3,
+            Icbc = 4,
+            Unioni = 5
+        }
+
+        /// <summary>
+        /// 服务开通状态 (SitePublicValue.Service.IsOpenPCSite: 2 is the test release)
+        /// </summary>
+        public enum OpenService
+        {
+            Test = 2
+        }
+
+        /// <summary>
+        /// 微信消息方向 (replies are stored with 2)
+        /// </summary>
+        public enum WXMsgDirection
+        {
+            DirectionIn = 1,
+            DirectionOut = 2
+        }
+
+        /// <summary>
+        /// 微信消息是否删除 (column IsDeleted)
+        /// </summary>
+        public enum WXMsgIsDeleted
+        {
+            Negative = 0
+        }
+
+        /// <summary>
+        /// 微信会员状态 (as WXUserStatus: 1 已关注, 2 取消关注)
+        /// </summary>
+        public enum WXUsersStatus
+        {
+            Positive = 1,
+            Negative = 2
+        }
+
+        /// <summary>
+        /// 微信客服统计排序 (a guess)
+        /// </summary>
+        public enum WXMsgGMSortType
+        {
+            SortByAccountsServed = 1,
+            SortByCustomerServiceReplay = 2
+        }
+
+        /// <summary>
+        /// 微信缩略图类别 (WXThumbnail.Add: 1 reads Private/WeiXin/Thumb/)
+        /// </summary>
+        public static class WXThumbnailType
+        {
+            public const int Group = 1;
+        }
+
+        /// <summary>
+        /// 提示信息编号 (F8_Language.Number)
+        /// </summary>
+        public enum LanguageIndex
+        {
+            PageFormFiltHt = 10035,
+            PageFormFiltLe = 10036,
+            PageAjaxCommonSa = 10037,
+            PageAjaxCommonAr = 10038,
+            PageFormSend = 10039
+        }
+
+        /// <summary>
+        /// 电商选项编号 (F8_Options.Id)
+        /// </summary>
+        public enum EcommerceOption
+        {
+            IsPickUp = 11025
+        }
+
+        /// <summary>
+        /// 微信选项编号 (F8_Options.Id; AppAccessToken as WeiXin_Account_Token: a guess)
+        /// </summary>
+        public enum GeneralWeChatOption
+        {
+            AppAccessToken = 11106
+        }
+
+        /// <summary>
+        /// 设备设置页 (option of WeiXinSetupAPI.aspx, as the -16 of its menu entry: a guess)
+        /// </summary>
+        public enum DeviceSetPublic
+        {
+            SetupWXAppConn = -16
+        }
+
+        /// <summary>
+        /// 栏目刷新类别 (a guess)
+        /// </summary>
+        public enum ColumnType
+        {
+            NavPath = 1
         }
     }
 }

@@ -43,7 +43,29 @@ namespace SolteVex.Site.Business
             APP数据 = 4,
             App = 5,
             Default = 6,
-            Local = 7
+            Local = 7,
+            // The English and other names that the back office (parts 005, 008) uses for the same
+            // channels; 普通数据/Simple/ValueBefore read the base (PC) record: a guess from their callers.
+            Pc = PC数据,
+            PC = PC数据,
+            普通数据 = PC数据,
+            Simple = PC数据,
+            ValueBefore = PC数据,
+            Mobile = 手机数据,
+            Wap = 手机数据,
+            手机 = 手机数据,
+            Weixin = 微信数据,
+            WeChat = 微信数据,
+            微信 = 微信数据,
+            微信端 = 微信数据,
+            // No counterpart here; values are new (a guess).
+            None = 0,
+            Andriod = 8,
+            IPhone = 9,
+            Interface = 10,
+            List_Display = 11,
+            OrderDetail = 12,
+            data_Nemu = 13
         }
 
         /// <summary>
@@ -127,7 +149,9 @@ namespace SolteVex.Site.Business
             /// <summary>
             /// 余额+线上支付
             /// </summary>
-            Combine = 12
+            Combine = 12,
+            // 来款结价 (payment forwarded by the buyer): a guess from AdminOrderDetail
+            Forward = 来款结价
         }
 
         /// <summary>
@@ -154,7 +178,8 @@ namespace SolteVex.Site.Business
         public enum WXUserStatus
         {
             已关注 = 1,
-            取消关注 = 2
+            取消关注 = 2,
+            Unscribe = 取消关注
         }
 
         /// <summary>
@@ -175,7 +200,17 @@ namespace SolteVex.Site.Business
             视频 = 4,
             图文 = 5,
             缩略图 = 6,
-            News = 7
+            News = 7,
+            // The English names of parts 005 and 008 for the same types; Material (a piece of a
+            // multi-article message) has no counterpart: a new value (a guess).
+            Text = 文字,
+            Image = 图片,
+            image = 图片,
+            Voice = 语音,
+            Video = 视频,
+            ImgText = 图文,
+            Thumb = 缩略图,
+            Material = 8
         }
 
         /// <summary>
@@ -184,7 +219,9 @@ namespace SolteVex.Site.Business
         public enum DiscountType
         {
             折扣定价 = 1,
-            定额定价 = 2
+            定额定价 = 2,
+            Ratio = 折扣定价,
+            Amount = 定额定价
         }
 
         /// <summary>
@@ -491,7 +528,127 @@ namespace SolteVex.Site.Business
             selectusergroup = 96,
             Commumication = 97,
             内容 = 98,
-            类别 = 99
+            类别 = 99,
+            // The modules that the back office (parts 005, 008) names and this list lacks: new numbers
+            // from 100 on (a guess; they only need to be distinct, being passed as option=<number>
+            // and read back). Modules that it names in other letters (BackgroupList, users ...)
+            // get no second name here: FieldCustomer finds its methods by the member's text
+            // (Option.ToString() + "Fields"), which a second name for one value would change.
+            Account = 100,
+            MyEnterpriseInfo = 101,
+            Add = 102,
+            Modify = 103,
+            AppCms = 104,
+            AssociationNavContent = 105,
+            AssociationNavType = 106,
+            Bonus = 107,
+            Bonus_Cash = 108,
+            Browse = 109,
+            CTempl = 110,
+            Canceledquery = 111,
+            Cms = 112,
+            Column = 113,
+            Commoditytypesales = 114,
+            CommonTemplate = 115,
+            Completedquery = 116,
+            Completelist = 117,
+            CourseCategory = 118,
+            CourseEdit = 119,
+            Current = 120,
+            DataControl = 121,
+            DataML = 122,
+            DesignTemplate = 123,
+            EIMSToHtml = 124,
+            ExchangeReport = 125,
+            File = 126,
+            Handy = 127,
+            IDArea = 128,
+            IndexPCContainer = 129,
+            Information = 130,
+            IntegralCash = 131,
+            Integraldynamic = 132,
+            Invalidquery = 133,
+            JoinSite = 134,
+            LocalApp = 135,
+            Market = 136,
+            MobileApp = 137,
+            NavigateApp = 138,
+            NavigateContentManage = 139,
+            NavigateTableManage = 140,
+            NavigateTypeManage = 141,
+            NewCms = 142,
+            NewOrder = 143,
+            NewWeixin = 144,
+            News = 145,
+            None = 146,
+            Order = 147,
+            OrderActivity = 148,
+            OrderCard = 149,
+            OrderCreateTemp = 150,
+            OrderDetails = 151,
+            OrderQuery = 152,
+            OrderReport = 153,
+            OrderShop = 154,
+            Orderplay = 155,
+            PayLog = 156,
+            Payment = 157,
+            PowerMange = 158,
+            PowerMangeToCurrentUesr = 159,
+            PowerMangeToGroup = 160,
+            Pro = 161,
+            Processedquery = 162,
+            Product = 163,
+            ProductComment = 164,
+            ProductOrders = 165,
+            ProductProperty = 166,
+            ProductPropertyCategory = 167,
+            ProductPropertyKey = 168,
+            ProductSort = 169,
+            Product_App = 170,
+            Product_Mobile = 171,
+            Product_WeChat = 172,
+            ReturnAndBack = 173,
+            SITE_19 = 174,
+            SITE_82 = 175,
+            SalesAnalysisPror = 176,
+            Send = 177,
+            SendKindAppManage = 178,
+            SetPublicauthority = 179,
+            SetPublicauthorityGroup = 180,
+            Shop = 181,
+            SiteCompanyPower = 182,
+            SiteContentManger = 183,
+            SiteLogisticsCompanyManager = 184,
+            SiteLogisticsManager = 185,
+            SiteLogisticsWayManager = 186,
+            SiteMobile = 187,
+            SiteOrderManage = 188,
+            SitePC = 189,
+            SitePayManager = 190,
+            SiteSetupPC = 191,
+            SiteShoppingManage = 192,
+            SiteTypeManager = 193,
+            SiteUserGroup = 194,
+            SiteUserMgr = 195,
+            SysMangerWise = 196,
+            TableNavigate_Article = 197,
+            TableNavigate_PD = 198,
+            TemplateCenter = 199,
+            Temps = 200,
+            Translation = 201,
+            TypeContent = 202,
+            UserExtend = 203,
+            UserOrderDetail = 204,
+            ViewNaviUser = 205,
+            WareHouseArea = 206,
+            WebSite = 207,
+            WeiXinCms = 208,
+            WeiXinStatistic = 209,
+            商品 = 210,
+            搜索标签 = 211,
+            搜索热度 = 212,
+            用户模块 = 213,
+            菜单模块 = 214
         }
 
         public enum NavigateDataType
@@ -507,7 +664,23 @@ namespace SolteVex.Site.Business
             简历 = 9,
             订购明细 = 10,
             问卷调查 = 11,
-            虚拟数据 = 12
+            虚拟数据 = 12,
+            // The English names of parts 005 and 008 for the same data types
+            Product = 产品,
+            Products = 产品,
+            News = 新闻,
+            Order = 订购,
+            Questionnaires = 问卷调查,
+            // no counterpart here: new values (a guess)
+            CommonContent = 13,
+            ThirdOrder = 14,
+            ArticleScore = 15,
+            ECommerce = 16,
+            Integral = 17,
+            IMagePlayer = 18,
+            ListofInformation = 19,
+            FlashPlayer = 20,
+            VideoPlayer = 21
         }
 
         public enum OnlinePayType
@@ -542,7 +715,10 @@ namespace SolteVex.Site.Business
         public enum PageName
         {
             index = 1,
-            pro = 2
+            pro = 2,
+            SiteIndex = index,
+            // no counterpart: a new value (a guess)
+            WapIndex = 3
         }
 
         public enum PayStatus
@@ -560,7 +736,11 @@ namespace SolteVex.Site.Business
         {
             产品自身折扣 = 1,
             会员组折扣 = 2,
-            Multiselect = 3
+            Multiselect = 3,
+            Product = 产品自身折扣,
+            // no counterpart: new values (a guess)
+            Percent = 4,
+            Wholesale = 5
         }
 
         public enum ProductStatus
@@ -606,7 +786,26 @@ namespace SolteVex.Site.Business
             /// </summary>
             Web = 4,
             File = 5,
-            NC = 6
+            NC = 6,
+            // The names of parts 005 and 008 for the same table levels
+            Navigate = 栏目,
+            NavigateTable = 栏目,
+            DataNavigate = 栏目,
+            Type = 类别,
+            TypeTable = 类别,
+            Content = 内容,
+            内容表 = 内容,
+            // page-cache groups that CachePage.Refresh is called with; no counterpart: new values (a guess)
+            PC = 7,
+            Mobile = 8,
+            Weixin = 9,
+            Product = 10,
+            ProductNavigate = 11,
+            InfoNavigate = 12,
+            NavigateSystem = 13,
+            Service = 14,
+            PublicParameter = 15,
+            DiagramCollection = 16
         }
 
         public enum TravelOrderType

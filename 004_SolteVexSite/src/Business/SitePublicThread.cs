@@ -78,6 +78,9 @@ namespace SolteVex.Site.Business
             /// dispatched.
             /// </summary>
             升级获取图片 = 12,
+            // "更新微信菜单" jobs of the back office (parts 005, 008): the WeChat sync (a guess)
+            UpdateNav = 微信数据同步,
+            Add = 微信数据同步,
         }
         /// <summary>
         /// 操作线程列表

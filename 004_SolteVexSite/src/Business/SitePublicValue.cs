@@ -14,6 +14,18 @@ namespace SolteVex.Site.Business
     public class SitePublicValue
     {
         /// <summary>
+        /// 选项编号 (F8_Options.Id)
+        /// </summary>
+        public enum OptionType
+        {
+            Weibo_Account = 11073,
+            Weibo_Password = 11074,
+            Weibo_AppKey = 11075,
+            Weibo_AppSecret = 11076,
+            BaidiVisitScript = 11133
+        }
+
+        /// <summary>
         /// One SiteValues instance for the whole AppDomain. Every static property reads it, so the
         /// setters and RefreshService change values for all requests.
         /// </summary>

@@ -15,6 +15,14 @@ namespace SolteVex.Site.Business
     public class SiteRefreshView
     {
         /// <summary>
+        /// 菜单类别 (a guess: CheckServer.aspx passes it where RefreshAllViews takes the site version)
+        /// </summary>
+        public enum ConstMenuType
+        {
+            Article = 1
+        }
+
+        /// <summary>
         /// RefreshAllViews compares the caller's version against this value. Callers below it get
         /// no rebuild at all.
         /// </summary>

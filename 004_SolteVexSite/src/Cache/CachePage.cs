@@ -31,7 +31,12 @@ namespace SolteVex.Site.Cache
             aspx,
             asmx,
             ashx,
-            html
+            html,
+            // The request kinds that Global.asax (part 005) tests: scripts as Import, pages as
+            // WebPage (a guess); Image has no counterpart here.
+            Import = javascript,
+            WebPage = aspx,
+            Image
         };
         /// <summary>
         /// 压缩类型
