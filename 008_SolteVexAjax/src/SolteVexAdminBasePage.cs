@@ -38,11 +38,11 @@ namespace SolteVex.Ajax
             SitePublicFunction.SaveCookieParas("loginid", "32106");
             if (Request["t"] != null && Request["t2"] != null && Request["t3"] != null && Request["t4"] != null && Request["t6"] != null && Request["t7"] != null)
             {
-                if (!string.IsNullOrEmpty(SitePublicFunction.projectFileName))
+                if (!string.IsNullOrEmpty(SitePublicFunction.ProjectFileName))
                 {   //如果项目存在
                     OldOEM = Request["t3"].ToString();
                     cookieLoginid = _Convert.StrToLong(SitePublicFunction.GetCookieParas("loginid"), -1);
-                    ProjectOEM = Security.DecryptSES(Request["t7"].ToString().Trim(), SolteVex.Web.UI.WebControls.PublicFunction.m_Key);
+                    ProjectOEM = Security.DecryptSES(Request["t7"].ToString().Trim(), SitePublicFunction.m_Key);
 
                     if (cookieLoginid != -1 && cookieLoginid != _Convert.StrToLong(ProjectOEM, 0))
                     {
@@ -67,7 +67,7 @@ namespace SolteVex.Ajax
                     strtdate = Request["t2"].ToString();
                     try
                     {
-                        strtdate = Security.DecryptSES(strtdate, SolteVex.Web.UI.WebControls.PublicFunction.m_Key);
+                        strtdate = Security.DecryptSES(strtdate, SitePublicFunction.m_Key);
                     }
                     catch
                     {
@@ -107,7 +107,7 @@ namespace SolteVex.Ajax
                 {
                     try
                     {
-                        NewOEM = Security.DecryptSES(Request["t7"].ToString().Trim(), SolteVex.Web.UI.WebControls.PublicFunction.m_Key);
+                        NewOEM = Security.DecryptSES(Request["t7"].ToString().Trim(), SitePublicFunction.m_Key);
                     }
                     catch
                     {
@@ -139,7 +139,7 @@ namespace SolteVex.Ajax
                     DataListFunction.GoError(AdminErrorNumber.Period, "令牌已超时！", GetType().FullName);
                     return;
                 }
-                SitePublicFunction.projectFileName = ClientSite;
+                SitePublicFunction.ProjectFileName = ClientSite;
 
                 string msg = string.Empty;
                 XmlElement oReply = SitePublicFunction.GetProjectInformation(out msg);

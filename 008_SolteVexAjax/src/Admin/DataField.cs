@@ -991,14 +991,14 @@ namespace SolteVex.Ajax.Admin
 			// Waiting-to-ship orders get the ship button. Shipped orders get tracking and
 			// invalidate. Finished orders get invalidate only, in slot 4. Invalid orders get the
 			// reason view in slot 3.
-			if (Option == Model.OrderWaitSend)
+			if (Option == Model.waitorder)
 			{
 				objBindCmds[3].CommandText = "发货";
 				objBindCmds[3].CommandName = "发货";
 				objBindCmds[3].CommandHref = @"JqueryDialog.Open('订单发货','../BusinessManger/OrderSend.aspx?$option&$Id', 600, 300);";
 				objBindCmds[3].HrefOpenType = @"ShowDialog";
 			}
-			else if (Option == Model.OrderSended)
+			else if (Option == Model.sendorder)
 			{
 				objBindCmds[3].CommandText = "物流查询";
 				objBindCmds[3].CommandName = "查询";
@@ -1010,14 +1010,14 @@ namespace SolteVex.Ajax.Admin
 				objBindCmds[4].CommandHref = @"JqueryDialog.Open('无效订单','../BusinessManger/OrderInvalidWhy.aspx?$option&$Id&op=Edit', 650, 300);";
 				objBindCmds[4].HrefOpenType = @"ShowDialog";
 			}
-			else if (Option == Model.OrderFinish)
+			else if (Option == Model.finishorder)
 			{
 				objBindCmds[4].CommandText = "无效订单";
 				objBindCmds[4].CommandName = "无效订单";
 				objBindCmds[4].CommandHref = @"JqueryDialog.Open('无效订单','../BusinessManger/OrderInvalidWhy.aspx?$option&$Id&op=Edit', 650, 300);";
 				objBindCmds[4].HrefOpenType = @"ShowDialog";
 			}
-			else if (Option == Model.OrderInvalid)
+			else if (Option == Model.invalidorder)
 			{
 				objBindCmds[3].CommandText = "无效原因";
 				objBindCmds[3].CommandName = "无效原因";

@@ -38,7 +38,7 @@ namespace SolteVex.Ajax.Admin
             bool showTotallLine = false;
             bool showLineCheckbox = true;
             bool enabledEditField = true;
-            Field[] bindFields = FieldFactory.Create(Model.AccountsReceivable, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
+            Field[] bindFields = FieldFactory.Create(Model.accountsreceivable, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
             DataField config = DataField.Create(this.Context);
             DataListField.BindCommand[] bindCommands = config.accountsreceivableCommands();
             DataListField.BindCommand[] bindToolCmd = config.accountsreceivableToolCmd();
@@ -119,7 +119,7 @@ namespace SolteVex.Ajax.Admin
             bool showTotallLine = false;
             bool showLineCheckbox = true;
             bool enabledEditField = true;
-            Field[] bindFields = FieldCustomer.Create(Model.ImpowerUserManage, this.DataType, (long)this.NavigateId, this.Condition).Execute();
+            Field[] bindFields = FieldCustomer.Create(Model.impower_user_list, this.DataType, (long)this.NavigateId, this.Condition).Execute();
             DataField config = DataField.Create(this.Context);
             DataListField.BindCommand[] bindCommands = config.impower_user_listCommands();
             DataListField.BindCommand[] bindToolCmd = config.impower_user_listToolCmd();
@@ -261,7 +261,7 @@ namespace SolteVex.Ajax.Admin
             bool showTotallLine = false;
             bool showLineCheckbox = true;
             bool enabledEditField = true;
-            Field[] bindFields = FieldCustomer.Create(Model.BackgroupList, this.DataType, (long)this.NavigateId, this.Condition).Execute();
+            Field[] bindFields = FieldCustomer.Create(Model.backgrouplist, this.DataType, (long)this.NavigateId, this.Condition).Execute();
             DataField config = DataField.Create(this.Context);
             DataListField.BindCommand[] bindCommands = config.backgrouplistCommands();
             DataListField.BindCommand[] bindToolCmd = config.backgrouplistToolCmd();
@@ -273,7 +273,7 @@ namespace SolteVex.Ajax.Admin
             bool showTotallLine = false;
             bool showLineCheckbox = true;
             bool enabledEditField = true;
-            Field[] bindFields = FieldCustomer.Create(Model.Backuseringrouplist, this.DataType, (long)this.NavigateId, this.Condition).Execute();
+            Field[] bindFields = FieldCustomer.Create(Model.backuseringrouplist, this.DataType, (long)this.NavigateId, this.Condition).Execute();
             DataField config = DataField.Create(this.Context);
             DataListField.BindCommand[] bindCommands = config.backuseringrouplistCommands();
             DataListField.BindCommand[] bindToolCmd = config.backuseringrouplistToolCmd();
@@ -288,7 +288,7 @@ namespace SolteVex.Ajax.Admin
             bool showTotallLine = false;
             bool showLineCheckbox = false;
             bool enabledEditField = false;
-            Field[] bindFields = FieldCustomer.Create(Model.BatchStock, this.DataType, (long)this.NavigateId, this.Condition).Execute();
+            Field[] bindFields = FieldCustomer.Create(Model.batchstock, this.DataType, (long)this.NavigateId, this.Condition).Execute();
             DataField config = DataField.Create(this.Context);
             DataListField.BindCommand[] bindCommands = config.batchstockCommands();
             DataListField.BindCommand[] bindToolCmd = config.batchstockToolCmd();
@@ -509,7 +509,7 @@ namespace SolteVex.Ajax.Admin
             this.EnabledPageing = true;
             string bindTable = string.Empty;
             string thisName = Navigate.Create(this.NavigateId).NaviType.Name;
-            Field[] bindFields = FieldCustomer.Create(Model.Comment, this.DataType, (long)this.NavigateId, this.Condition).Execute();
+            Field[] bindFields = FieldCustomer.Create(Model.comment, this.DataType, (long)this.NavigateId, this.Condition).Execute();
             int i;
             if (thisName == "新闻")
             {
@@ -554,7 +554,7 @@ namespace SolteVex.Ajax.Admin
             DataListField.BindCommand[] bindToolCmd = config.commentToolCmd();
             if (thisName == "产品")
             {
-                if (this.Option == Model.Comment)
+                if (this.Option == Model.comment)
                 {
                     this.Condition = this.Condition + (string.IsNullOrEmpty(this.Condition) ? "DataType=1" : " and DataType=1");
                 }
@@ -659,7 +659,7 @@ namespace SolteVex.Ajax.Admin
             bool showTotallLine = false;
             bool showLineCheckbox = true;
             bool enabledEditField = true;
-            Field[] bindFields = FieldFactory.Create(Model.CouponContentManage, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
+            Field[] bindFields = FieldFactory.Create(Model.couponcontent, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
             DataField config = DataField.Create(this.Context);
             config.NavigateId = this.NavigateId;
             DataListField.BindCommand[] bindCommands = config.couponcontentCommands();
@@ -924,7 +924,7 @@ namespace SolteVex.Ajax.Admin
             config.Option = this.Option;
             DataListField.BindCommand[] bindToolCmd;
             DataListField.BindCommand[] bindCommands = config.orderCommands();
-            if ((((this.Option == Model.SendOrder) || (this.Option == Model.FinishOrder)) || (this.Option == Model.InvalidOrder)))
+            if ((((this.Option == Model.sendorder) || (this.Option == Model.finishorder)) || (this.Option == Model.invalidorder)))
             {
                 List<OrderStatus> orderStatus = OrderStatus.GetStatus();
                 if ((orderStatus == null) || (orderStatus.Count == 0))
@@ -1084,7 +1084,7 @@ namespace SolteVex.Ajax.Admin
                 string attentionCondition = "Status=1 AND Id IN (SELECT WXUserId FROM T_WXTDimAttention WHERE TDimId=" + tdimId + ")";
                 condition = condition + (string.IsNullOrEmpty(condition) ? attentionCondition : (" AND " + attentionCondition));
             }
-            bindFields = FieldCustomer.Create(Model.WXUserManage, this.DataType, (long)this.NavigateId, this.Condition).Execute();
+            bindFields = FieldCustomer.Create(Model.weixin, this.DataType, (long)this.NavigateId, this.Condition).Execute();
             config = DataField.Create(this.Context);
             config.Option = this.Option;
             config.NavigateId = this.NavigateId;
@@ -1099,7 +1099,7 @@ namespace SolteVex.Ajax.Admin
         public void weixinuser()
         {
             string bindTable = "VT_WXUsers";
-            this.Option = Model.WXUserManage;
+            this.Option = Model.weixin;
             int typeId = -1;
             int navigateId = -15;
             string protoCondition = this.Condition;
@@ -1153,7 +1153,7 @@ namespace SolteVex.Ajax.Admin
             bool showTotallLine = false;
             bool showLineCheckbox = false;
             bool enabledEditField = false;
-            Field[] bindFields = FieldCustomer.Create(Model.UserIntegral, this.DataType, (long)this.NavigateId, this.Condition).Execute();
+            Field[] bindFields = FieldCustomer.Create(Model.userintegral, this.DataType, (long)this.NavigateId, this.Condition).Execute();
             DataField config = DataField.Create(this.Context);
             DataListField.BindCommand[] bindCommands = config.userintegralCommands();
             DataListField.BindCommand[] bindToolCmd = config.userintegralToolCmd();

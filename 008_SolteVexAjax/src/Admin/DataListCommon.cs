@@ -68,7 +68,7 @@ namespace SolteVex.Ajax.Admin
                 }
                 arr = parentType.ParentIDList.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
             }
-            else if (option == SitePublicEnum.Model.Group)
+            else if (option == SitePublicEnum.Model.usergroups)
             {
                 UserGroup group = UserGroup.Create(ParentTypeId);
                 int index1 = 0;
@@ -161,7 +161,7 @@ namespace SolteVex.Ajax.Admin
                 fieldInfos[1].IsShow = true;
                 datalist = navigate.CreateType(ParentTypeId).Childrens;
             }
-            else if (option == SitePublicEnum.Model.Group)
+            else if (option == SitePublicEnum.Model.usergroups)
             {
                 fieldInfos = FieldFactory.Create(option, NavigateId).GetColumns(1);
                 foreach (var item in UserGroup.Create(ParentTypeId).Childrens)
@@ -174,7 +174,7 @@ namespace SolteVex.Ajax.Admin
             }
             else if (option == SitePublicEnum.Model.WebSite)
             { 
-                fieldInfos = FieldCustomer.Create(SitePublicEnum.Model.WebSite, isDataType, NavigateId).Execute();
+                fieldInfos = FieldCustomer.Create(SitePublicEnum.Model.WebSite, isDataType, NavigateId, "").Execute();
                 foreach (var item in Navigate.Create(ParentTypeId).Childrens)
                 {
                     if (item.GetPropertyToBool(showFiledName) && loginUser.HasNavigateRule(item.ID))
@@ -188,7 +188,7 @@ namespace SolteVex.Ajax.Admin
             }
             else if (option == SitePublicEnum.Model.ProductProperty)
             {
-                fieldInfos = FieldCustomer.Create(SitePublicEnum.Model.ProductProperty, isDataType, NavigateId).Execute();
+                fieldInfos = FieldCustomer.Create(SitePublicEnum.Model.ProductProperty, isDataType, NavigateId, "").Execute();
                 foreach (var item in ProductPropertyKey.Create(ParentTypeId).Childrens)
                 {
  

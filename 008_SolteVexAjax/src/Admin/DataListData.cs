@@ -1134,7 +1134,7 @@ namespace SolteVex.Ajax.Admin
             {
 
 
-                dt = work.Factory.Open((CloudTempTableName.AdminUser).ToString(), new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "*" }), Condition, "", 0, 0);
+                dt = work.Factory.Open((CloudTempTableName.T_TempImpowerUser).ToString(), new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "*" }), Condition, "", 0, 0);
 
 
 
@@ -1179,7 +1179,7 @@ namespace SolteVex.Ajax.Admin
 
             try
             {
-                object value = work.Factory.ExecuteScalar("select count(1) from " + (CloudTempTableName.AdminUser).ToString());
+                object value = work.Factory.ExecuteScalar("select count(1) from " + (CloudTempTableName.T_TempImpowerUser).ToString());
                 if (value != null)
                 {
                     return Shove._Convert.StrToLong(value.ToString(), 0);
@@ -1648,11 +1648,11 @@ namespace SolteVex.Ajax.Admin
                 {
                     item.SetProperty("__SubCount", ((IDataType)item).Childrens.Count);
                 }
-                else if (this.Option == Model.UserGroup)
+                else if (this.Option == Model.usergroups)
                 {
                     item.SetProperty("__SubCount", ((UserGroup)item).Childrens.Count);
                 }
-                else if (this.Option == Model.Navigate)
+                else if (this.Option == Model.navigate)
                 {
                     item.SetProperty("__SubCount", ((Navigate)item).Childrens.Count);
                 }

@@ -57,7 +57,7 @@ namespace SolteVex.Ajax.Admin
             {
                 tableName = "";
             }
-            string html = "<table id=\"gridList\" BindSource=" + Security.EncryptSES(tableName, PublicFunction.m_Key) + " class=\"dataList\"> </table>"
+            string html = "<table id=\"gridList\" BindSource=" + Security.EncryptSES(tableName, SitePublicFunction.m_Key) + " class=\"dataList\"> </table>"
                   + " <p style=\"text-align:center;" + fontStyle + "\">" + msg + "</p>";
             return html;
         }

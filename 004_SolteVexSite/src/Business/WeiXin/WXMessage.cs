@@ -194,6 +194,29 @@ namespace SolteVex.Site.Business.WeiXin
             return true;
         }
 
+        /// <summary>
+        /// 消息的JSON (the columns of QueryFields; dates as written to the table)
+        /// </summary>
+        public string ToJSONString()
+        {
+            object[] values = new object[]
+            {
+                ID, SitePublicFunction.FormatDateTimeToString(DateTime), WXUserId, (int)MsgType, MsgDirection, Title, IsReply, ReplyUserId,
+                SitePublicFunction.FormatDateTimeToString(ReplyDateTime), ReadUserId, ParentId, TextContent, FileName, FileSize,
+                WXIdentify, DetailUrl, ThumbnailUrl, IsDeleted
+            };
+            System.Text.StringBuilder str = new System.Text.StringBuilder("{");
+            for (int i = 0; i < QueryFields.Length; i++)
+            {
+                object value = values[i];
+                str.Append(i == 0 ? "\"" : ",\"").Append(QueryFields[i]).Append("\":");
+                if (value is string || value == null) str.Append(System.Web.HttpUtility.JavaScriptStringEncode((string)value, true));
+                else if (value is bool) str.Append((bool)value ? "true" : "false");
+                else str.Append(value);
+            }
+            return str.Append("}").ToString();
+        }
+
         public override bool VerifyUpdate(out string erMsg)
         {
             erMsg = string.Empty;

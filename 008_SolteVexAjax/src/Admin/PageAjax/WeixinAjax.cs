@@ -703,7 +703,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     foreach (WXMaterial vm in wxMaterial.Childrens)//循环所有图文集文章，上传封面
                     {
                         filePath = Path.Combine(HttpContext.Current.Request.MapPath(fileSaveDir), vm.FileName);
-                        if (!WeiXinFactory.Create().GetUploadFile(filePath, WXMessageType.Thumb, ref thumbnailMediaId, ref strReturn))
+                        if (!WeiXinFactory.Create().UploadPermanenceFileMaterial(filePath, WXMessageType.Thumb, out thumbnailMediaId, out strReturn))
                         {
                             _context.Response.Write(AjaxMethod.BuildReturnMsg(-2, "上传图文缩略图失败！")); return;
                         }
@@ -718,7 +718,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                             _context.Response.Write(AjaxMethod.BuildReturnMsg(-3, "添加图文缩略图失败！")); return;
                         }
                     }
-                    if (!WeiXinFactory.Create().UploaMassImageTextMessage(sWeixinMediaId, out strReturn))
+                    if (!WeiXinFactory.Create().UploadPermanenceImageTextMaterial(sWeixinMediaId, out strReturn))
                     {
                         _context.Response.Write(AjaxMethod.BuildReturnMsg(-3, strReturn)); return;
                     }
