@@ -32,6 +32,9 @@ namespace SolteVex.Site.Cache
             asmx,
             ashx,
             html,
+            // The request kinds that Global.asax (part 005) tests: scripts as Import, pages as
+            // WebPage (a guess); Image has no counterpart here (7: after WebPage = aspx it would
+            // otherwise take asmx's value).
             Import = javascript,
             WebPage = aspx,
             Image = 7
