@@ -125,7 +125,7 @@ public partial class AdminOrderDetail1 : AdminBasePage
         #region 订单订单详情状态处理
 
         string sqlTmp = string.Empty;
-        DataTable sdtOrderDesc = OrderLogCollection.Create().ChildrensByTable("ReleationId=" + id.ToString(), string.Empty, 0, 0, ref sqlTmp);
+        DataTable sdtOrderDesc = OrderLogCollection.Create().ChildrensByTable("ReleationId=" + id.ToString(), string.Empty, 0, 0, out sqlTmp);
 
         if (sdtOrderDesc == null)
         {
@@ -157,10 +157,10 @@ public partial class AdminOrderDetail1 : AdminBasePage
         #region 添加订单详情
 
         SiteFrontBaseLogic.Order s = new SiteFrontBaseLogic.Order();
-        s.GetOrderyByCondition("id=" + id.ToString(), 0, 0, ref sqlTmp);
+        s.GetOrderyByCondition("id=" + id.ToString(), 0, 0, out sqlTmp);
         Order order = Order.Create(id);
 
-        DataTable datatable = order.OrderDetail.ChildrensByTable(string.Empty, string.Empty, 0, 0, ref sqlTmp);
+        DataTable datatable = order.OrderDetail.ChildrensByTable(string.Empty, string.Empty, 0, 0, out sqlTmp);
 
         datatable.Columns.Add(new System.Data.DataColumn("PreferentialPrice", typeof(string)));
         datatable.Columns.Add(new System.Data.DataColumn("SmallImageUrl", typeof(string)));
@@ -399,7 +399,7 @@ public partial class AdminOrderDetail1 : AdminBasePage
         }
         string sqlTmp = string.Empty;
 
-        DataTable datatab = CouponCollection.Create((SitePublicEnum.CouponType)couponType).ChildrensByTable("CouponNo in ('" + string.Join("','", couponIds.Replace("'", "''").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) + "')", string.Empty, 0, 0, ref sqlTmp);
+        DataTable datatab = CouponCollection.Create((SitePublicEnum.CouponType)couponType).ChildrensByTable("CouponNo in ('" + string.Join("','", couponIds.Replace("'", "''").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) + "')", string.Empty, 0, 0, out sqlTmp);
 
 
         string repareCouponNo = string.Empty;

@@ -18,6 +18,7 @@ using SolteVex.Ajax;
 using System.Data;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Service.Base;
+using Rule = SolteVex.Site.Business.Navigate.AdminRule.Rule;
 
 
 public class BackGPower : AdminBasePage, System.Web.SessionState.IRequiresSessionState
@@ -582,7 +583,7 @@ public class BackGPower : AdminBasePage, System.Web.SessionState.IRequiresSessio
             DBFactory factory = DBFactory.Create(false);
             try
             {
-                dt = factory.Factory.Open(CloudTempTableName.CloudTempUser.ToString(), null, "id=" + uid, "", 0, 1);
+                dt = factory.Factory.Open(CloudTempTableName.T_TempImpowerUser.ToString(), null, "id=" + uid, "", 0, 1);
             }
             catch (Exception ex)
             {
@@ -612,7 +613,7 @@ public class BackGPower : AdminBasePage, System.Web.SessionState.IRequiresSessio
             DBFactory factory = DBFactory.Create(false);
             try
             {
-                dt = factory.Factory.Open(CloudTempTableName.CloudTempUserGroup.ToString(), null, "id=" + uid, "", 0, 1);
+                dt = factory.Factory.Open(CloudTempTableName.T_TempSiteUserGroup.ToString(), null, "id=" + uid, "", 0, 1);
             }
             catch (Exception ex)
             {

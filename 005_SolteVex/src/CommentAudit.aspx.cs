@@ -44,11 +44,11 @@ public partial class CommentAudit : AdminBasePage
             EIMS3_BPublicFunction.CloseDialog("未开启评论服务", false);
             return;
         }
-        if (navigate.DataTypeId == (int)DataType.News)
+        if (navigate.DataTypeId == (int)SitePublicEnum.NavigateDataType.News)
         {
             table = "T_NewsComments";
         }
-        else if (navigate.DataTypeId == (int)DataType.Product)
+        else if (navigate.DataTypeId == (int)SitePublicEnum.NavigateDataType.Product)
         {
             table = "T_ProductComments";
         }
@@ -68,11 +68,11 @@ public partial class CommentAudit : AdminBasePage
         }
         this.txtAuditComment.Text = commentDt.Rows[0]["AuditResult"].ToString();
         int status = _Convert.StrToInt(commentDt.Rows[0]["Status"].ToString(),0);
-        if (status == (int)BusinessEnum.CommentStatus.Pass)
+        if (status == (int)SitePublicEnum.CommentStatus.通过)
         {
             this.radPass.Checked = true;
         }
-        else if (status == (int)BusinessEnum.CommentStatus.NoPass)
+        else if (status == (int)SitePublicEnum.CommentStatus.未通过)
         {
             this.radNOPass.Checked = true;
         }
@@ -93,12 +93,12 @@ public partial class CommentAudit : AdminBasePage
         if (radPass.Checked)
         {
             ifShow = true;
-            status = (int)BusinessEnum.CommentStatus.Pass;
+            status = (int)SitePublicEnum.CommentStatus.通过;
         }
         else if (radNOPass.Checked)
         {
             ifShow = false;
-            status = (int)BusinessEnum.CommentStatus.NoPass;
+            status = (int)SitePublicEnum.CommentStatus.未通过;
         }
         else
         {
@@ -114,11 +114,11 @@ public partial class CommentAudit : AdminBasePage
         string condition = string.Empty;
         Navigate navigate = Navigate.Create(nId);
 
-        if (navigate.DataTypeId == (int)DataType.News)
+        if (navigate.DataTypeId == (int)SitePublicEnum.NavigateDataType.News)
         {
             table = "T_NewsComments";
         }
-        else if (navigate.DataTypeId == (int)DataType.Product)
+        else if (navigate.DataTypeId == (int)SitePublicEnum.NavigateDataType.Product)
         {
             table = "T_ProductComments";
         }

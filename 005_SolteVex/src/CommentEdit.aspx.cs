@@ -58,7 +58,7 @@ public class CommentEdit : AdminBasePage
 
         switch (option)
         {
-            case SitePublicEnum.Model.Comment:
+            case SitePublicEnum.Model.comment:
                 {
                     if (!SitePublicValue.Service.IsOpenComments)
                     {
@@ -71,7 +71,7 @@ public class CommentEdit : AdminBasePage
                     DataType = 1;
                     break;
                 }
-            case SitePublicEnum.Model.Advisory:
+            case SitePublicEnum.Model.advisory:
                 {
                     if (!SitePublicValue.Service.IsOpenAdvisory)
                     {
@@ -122,12 +122,12 @@ public class CommentEdit : AdminBasePage
         }
 
         // A flag that is missing or cannot be parsed counts as false, so replying is refused.
-        if ((option == SitePublicEnum.Model.Comment) && !_Convert.StrToBool(tempTable.Rows[0]["isAllowReplyComments"].ToString(), false))
+        if ((option == SitePublicEnum.Model.comment) && !_Convert.StrToBool(tempTable.Rows[0]["isAllowReplyComments"].ToString(), false))
         {
             EIMS3_BPublicFunction.CloseDialog("未开启回复功能");
             return;
         }
-        if ((option == SitePublicEnum.Model.Advisory) && !_Convert.StrToBool(tempTable.Rows[0]["IsAllowReplyAdvisory"].ToString(), false))
+        if ((option == SitePublicEnum.Model.advisory) && !_Convert.StrToBool(tempTable.Rows[0]["IsAllowReplyAdvisory"].ToString(), false))
         {
             EIMS3_BPublicFunction.CloseDialog("未开启回复功能");
             return;
@@ -178,11 +178,11 @@ public class CommentEdit : AdminBasePage
             return;
         }
 
-        if (option == SitePublicEnum.Model.Comment)
+        if (option == SitePublicEnum.Model.comment)
         {
             dataType = 1;
         }
-        else if (option == SitePublicEnum.Model.Advisory)
+        else if (option == SitePublicEnum.Model.advisory)
         {
             dataType = 2;
         }

@@ -14,6 +14,7 @@ using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Web.UI.WebControls;
+using Order = SolteVex.Site.Service.Order;
 
 public class ContentOrderPrint : AdminBasePage, System.Web.SessionState.IRequiresSessionState
 {

@@ -13,6 +13,7 @@ using SolteVex.Site.Business.Navigate.Public;
 using static SolteVex.Site.Business.SiteBackGroundLogic;
 using SolteVex.Site.Service;
 using static SolteVex.Site.Business.SitePublicEnum;
+using ProductDiscount = SolteVex.Site.Service.ProductDiscount;
 
 /// <summary>
 /// Shows the wholesale discount tiers of a category or a product, and the virtual category linked

@@ -30,6 +30,11 @@ using SolteVex.Business;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Log;
 using SolteVex.Site.Cache;
+using Product = SolteVex.Site.Service.Product;
+using ProductCollection = SolteVex.Site.Service.ProductCollection;
+using Order = SolteVex.Site.Service.Order;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
+using Converter = ElbeMex.DatabaseFactory.Convert.Converter;
 
 /// <summary>
 /// 扩展方法类
@@ -62,7 +67,7 @@ public class EIMS3_AjaxMethod
         }
         string result = string.Empty;
         result = SitePublicValue.SiteInfo.DesignFrom.ToString();
-        tableName = Encrypt.DecryptSES(tableName, PublicFunction.m_Key, "utf-8");
+        tableName = Encrypt.DecryptSES(tableName, SitePublicFunction.m_Key, "utf-8");
         if (condition.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length > 1)
         {
             _context.Response.Write(result);
@@ -514,7 +519,7 @@ public class EIMS3_AjaxMethod
             valueExpress = "case when " + FieldName + " is null then 0 else round(" + FieldName + "*" + percent + ",2) end";
         }
         ProductCollection products = ProductCollection.Create();
-        if (products.Update(new FieldCollect(FieldName), new FieldValueCollect(new FieldValueCalculate(FieldName, valueExpress)), "", ref message))
+        if (products.Update(new FieldCollect(FieldName), new FieldValueCollect(new FieldValueCalculate(FieldName, valueExpress)), "", out message))
         {
             _context.Response.Write("true");
         }
@@ -806,7 +811,7 @@ public class EIMS3_AjaxMethod
             try
             {
                 //删除本地用户信息
-                db.Factory.Delete(CloudTempTableName.ImpowerGroupUser.ToString(), "id=" + id);
+                db.Factory.Delete(CloudTempTableName.T_TempGroupUserList.ToString(), "id=" + id);
             }
             catch (Exception dbEx)
             {
@@ -841,7 +846,7 @@ public class EIMS3_AjaxMethod
             DataTable tempUser = null;
             try
             {
-                tempUser = dbFac.Factory.Open(CloudTempTableName.ImpowerUser.ToString(), null, ("id=" + item), "", 0, 1);
+                tempUser = dbFac.Factory.Open(CloudTempTableName.T_TempImpowerUser.ToString(), null, ("id=" + item), "", 0, 1);
             }
             catch (Exception dbEx)
             {
@@ -1120,7 +1125,7 @@ public class EIMS3_AjaxMethod
 
         string message = string.Empty;
         Order order = Order.Create(orderid);
-        if (order.ChangeState(status, ref message) && order.SendOrderStatusMsg(status, ref message))
+        if (order.ChangeState(status, out message) && order.SendOrderStatusMsg(status, out message))
         {
             _context.Response.Write("true");
         }
@@ -1303,7 +1308,7 @@ public class EIMS3_AjaxMethod
         string selectIds = _context.Request["Ids"];
         string dataCondition = DataListCondition.Create(SitePublicEnum.Model.商品, selectIds, -1).Execute();
         string condition = string.Empty;
-        List<Product> productList = ProductCollection.Create().ChildrensByObject(dataCondition, string.Empty, 0, 0, ref condition);
+        List<Product> productList = ProductCollection.Create().ChildrensByObject(dataCondition, string.Empty, 0, 0, out condition);
         if (productList != null && productList.Count > 0)
         {
             foreach (Product item in productList)
@@ -1324,7 +1329,7 @@ public class EIMS3_AjaxMethod
                 {
                     item.Quantity = num;
                 }
-                if (!item.Update(ref condition))
+                if (!item.Update(out condition))
                 {
                     _context.Response.Write(-1);
                     return;
@@ -1705,11 +1710,11 @@ public class EIMS3_AjaxMethod
         string message = string.Empty;
         Product currProduct = Product.Create(ProductId);
         ProductCollection prodCC = ProductCollection.Create();
-        List<Product> provProdList = prodCC.ChildrensByObject("MasterID=" + currProduct.MasterId, string.Empty, 0, 0, ref message);
+        List<Product> provProdList = prodCC.ChildrensByObject("MasterID=" + currProduct.MasterId, string.Empty, 0, 0, out message);
         foreach (Product item in provProdList)
         {
             item.ReleVirtualType = TypeId;
-            if (!item.Update(ref message))
+            if (!item.Update(out message))
             {
                 _context.Response.Write("false," + message);
                 return;
@@ -1733,7 +1738,7 @@ public class EIMS3_AjaxMethod
         if (currProduct.DiscountTypeId < 1)
         {
             //设置批量复制模式优惠购到当前商品
-            if (!(ProductDiscountCollection.Create()).CopyTypeSetToProduct(currProduct.TypeId, productId, lineId, ref message))
+            if (!(ProductDiscountCollection.Create()).CopyTypeSetToProduct(currProduct.TypeId, productId, lineId, out message))
             {
                 _context.Response.Write("false," + message);
                 return;
@@ -1938,7 +1943,7 @@ public class EIMS3_AjaxMethod
         string message = string.Empty;
         Order order = Order.Create(orderId);
         order.PrintNum += 1;
-        if (!order.Update(ref message))
+        if (!order.Update(out message))
         {
             _context.Response.Write("false," + message);
             return;
@@ -2285,7 +2290,7 @@ public class EIMS3_AjaxMethod
             targetConnStr += ";charset=utf8";
             try
             {
-                success = converter.SQLiteToMySQL(path1 + ";socketTimeout=0;connectTimeout=0;failOverReadOnly=true;autoReconnect=true", targetConnStr, overData, true, ref execMsg);
+                success = converter.SQLiteToMySQL(path1 + ";socketTimeout=0;connectTimeout=0;failOverReadOnly=true;autoReconnect=true", targetConnStr, overData, ref execMsg);
             }
             catch (Exception ex)
             {

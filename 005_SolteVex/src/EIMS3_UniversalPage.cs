@@ -196,7 +196,7 @@ public class EIMS3_UniversalPage
                 break;
             case "日期输入":
                 CyteNex_TextBox textBoxDate = new CyteNex_TextBox();
-                textBoxDate.InputMode = TextboxInputMode.DateTime;
+                textBoxDate.InputMode = TextboxInputMode.日期输入;
                 if (isAdd)
                     textBoxDate.Text = initValue;
                 else
@@ -213,8 +213,8 @@ public class EIMS3_UniversalPage
                 break;
             case "数值输入":
                 CyteNex_TextBox textBoxNum = new CyteNex_TextBox();
-                textBoxNum.InputMode = TextboxInputMode.Text;
-                textBoxNum.InputLimit = TextBoxInputLimit.Money;
+                textBoxNum.InputMode = TextboxInputMode.单行输入;
+                textBoxNum.InputLimit = TextBoxInputLimit.只能输入数字和小数点且最多两位小数;
                 if (isAdd)
                     textBoxNum.Text = initValue;
                 else
@@ -241,7 +241,7 @@ public class EIMS3_UniversalPage
                 if (isOneField(bindField))
                 {
                     CyteNex_TextBox textBox = new CyteNex_TextBox();
-                    textBox.InputMode = TextboxInputMode.Text;
+                    textBox.InputMode = TextboxInputMode.单行输入;
                     if (isAdd)
                         textBox.Text = initValue;
                     else
@@ -270,7 +270,7 @@ public class EIMS3_UniversalPage
                 break;
             case "多行输入":
                 CyteNex_TextBox textBoxMultiple = new CyteNex_TextBox();
-                textBoxMultiple.InputMode = TextboxInputMode.Memo;
+                textBoxMultiple.InputMode = TextboxInputMode.多行输入;
                 if (isAdd)
                     textBoxMultiple.Text = initValue;
                 else
@@ -501,7 +501,7 @@ public class EIMS3_UniversalPage
                 catch
                 {
                 }
-                _value = PublicFunction.FormatDateTimeToString(dt);
+                _value = SitePublicFunction.FormatDateTimeToString(dt);
                 break;
             case "CyteNex_CheckBox":
                 _field = ((CyteNex_CheckBox)pageControl).BindField;

@@ -126,14 +126,14 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
         {
             // The fixed cell index assumes the column layout built in BindData: optional checkbox,
             // serial number, bound fields, then operations.
-            e.Row.Cells[7].Text = "<a style='margin-left:10px;cursor: pointer;' onclick=\"JqueryDialog.Open('更换','../Edit/UploadImage.aspx?option=" + (int)(SitePublicEnum.Model.systemSet) + "&nId=-100&Id=2&op=Edit&BindId=" + item.GetPropertyToString("ID") + "&DataType=" + DataType + "&VirPath=" + HttpContext.Current.Server.UrlEncode(item.GetPropertyToString("filePath")) + "', 300, 100);\">更换<a/>"
-                                + "<a style='margin-left:10px; cursor: pointer;' onclick=\"DownFiles.Download('/Admin/Others/DownLoadFile.aspx?id=2&nid=-100&option=" + (int)(SitePublicEnum.Model.systemSet) + "&file=" + HttpContext.Current.Server.UrlEncode(item.GetPropertyToString("filePath")) + "');\">下载<a/>";
+            e.Row.Cells[7].Text = "<a style='margin-left:10px;cursor: pointer;' onclick=\"JqueryDialog.Open('更换','../Edit/UploadImage.aspx?option=" + (int)(SitePublicEnum.Model.system) + "&nId=-100&Id=2&op=Edit&BindId=" + item.GetPropertyToString("ID") + "&DataType=" + DataType + "&VirPath=" + HttpContext.Current.Server.UrlEncode(item.GetPropertyToString("filePath")) + "', 300, 100);\">更换<a/>"
+                                + "<a style='margin-left:10px; cursor: pointer;' onclick=\"DownFiles.Download('/Admin/Others/DownLoadFile.aspx?id=2&nid=-100&option=" + (int)(SitePublicEnum.Model.system) + "&file=" + HttpContext.Current.Server.UrlEncode(item.GetPropertyToString("filePath")) + "');\">下载<a/>";
         }
         else
         {
             // This must mirror the condition that adds the "showlevel" column in BindData.
             // Otherwise rows carry tree attributes with no level column, or the reverse.
-            if ((string.IsNullOrEmpty(Condition) || Option == SitePublicEnum.Model.BDType) && HaveLevelOptions.Contains(Option.ToString()) && !string.IsNullOrEmpty(LevelInField))
+            if ((string.IsNullOrEmpty(Condition) || Option == SitePublicEnum.Model.bdtype) && HaveLevelOptions.Contains(Option.ToString()) && !string.IsNullOrEmpty(LevelInField))
             {
                 e.Row.Attributes.Add("ParentId", item.GetPropertyToString("ParentId"));
                 e.Row.Attributes.Add("isend", item.GetPropertyToString("__IsEnd"));
@@ -146,7 +146,7 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
                     e.Row.Style.Add("display", "none");
                 }
             }
-            else if (Option == SitePublicEnum.Model.OrderReport || Option == SitePublicEnum.Model.OrderWait || Option == SitePublicEnum.Model.OrderSend || Option == SitePublicEnum.Model.OrderFinish)
+            else if (Option == SitePublicEnum.Model.OrderReport || Option == SitePublicEnum.Model.waitorder || Option == SitePublicEnum.Model.sendorder || Option == SitePublicEnum.Model.finishorder)
             {
                 // Orders linked to an exchange are shown in red.
                 if (item.GetPropertyToInteger("ExchageOrderId") > 0)
@@ -154,7 +154,7 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
                     e.Row.Style.Add(HtmlTextWriterStyle.Color, "red");
                 }
             }
-            else if (Option == SitePublicEnum.Model.CarriageWay)
+            else if (Option == SitePublicEnum.Model.carriageway)
             {
                 if (GPSLineId > 0)
                 {
@@ -320,7 +320,7 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
                         Operate.Visible = false;
                     }
                 }
-                else if (Option == SitePublicEnum.Model.systemSet)
+                else if (Option == SitePublicEnum.Model.system)
                 {
                     // IsMust rows cannot be deleted here, except on the industry master site.
                     if (Operate.CommandName == "删除" && !SitePublicValue.SiteConfig.IsIndustryDataMasterSite && item.GetPropertyToBool("IsMust"))
@@ -489,7 +489,7 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
                     }
 
                 }
-                else if (Option == SitePublicEnum.Model.CarriageWay)
+                else if (Option == SitePublicEnum.Model.carriageway)
                 {
                     
                     if (NavigateId == -13)
@@ -510,7 +510,7 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
                     }
                     
                 }
-                else if (Option == SitePublicEnum.Model.Order || Option == SitePublicEnum.Model.OrderReport || Option == SitePublicEnum.Model.OrderWait || Option == SitePublicEnum.Model.OrderSend || Option == SitePublicEnum.Model.OrderFinish)
+                else if (Option == SitePublicEnum.Model.Order || Option == SitePublicEnum.Model.OrderReport || Option == SitePublicEnum.Model.waitorder || Option == SitePublicEnum.Model.sendorder || Option == SitePublicEnum.Model.finishorder)
                 {
                     if (Operate.CommandName == "标注" && !string.IsNullOrEmpty(item.GetPropertyToString("BackRemark")))
                     {
@@ -802,7 +802,7 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
             // AddField from adding it a second time.
             if (BindFields[i].PCFieldsName == LevelInField)
             { 
-                if (string.IsNullOrEmpty(Condition) || Option == SitePublicEnum.Model.BDType)
+                if (string.IsNullOrEmpty(Condition) || Option == SitePublicEnum.Model.bdtype)
                 {
                     TemplateField newField = new TemplateField(); //  知识库类型如果是层级显示，不能通Ajax读取数据，会失去层级结构
                     newField.ItemTemplate = new GridViewItemTemplate("showlevel", BindFields[i].PCFieldsName, true);

@@ -9,6 +9,8 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Service;
+using Service = SolteVex.Site.Service;
+using ProductTypeCollection = SolteVex.Site.Business.Navigate.Public.ProductTypeCollection;
 
 public partial class Admin_Edit_CommentList : AdminBasePage
 {
@@ -16,7 +18,7 @@ public partial class Admin_Edit_CommentList : AdminBasePage
     protected void Page_Load(object sender, EventArgs e)
     {
         SitePublicEnum.Model mod = (SitePublicEnum.Model)Shove._Convert.StrToInt(Request["comment"], -1);
-        if (mod != SitePublicEnum.Model.Comment)
+        if (mod != SitePublicEnum.Model.comment)
         {
             // Any other value, including a missing or unparsable one (-1), switches the labels to
             // enquiries.
@@ -37,7 +39,7 @@ public partial class Admin_Edit_CommentList : AdminBasePage
         // 1 for comments and 2 otherwise; for products it decides whether isAllowComments or
         // IsAllowAdvisory must be set on the type.
         int UserAgent = 2;
-        if (mod == SitePublicEnum.Model.Comment)
+        if (mod == SitePublicEnum.Model.comment)
         {
             UserAgent = 1;
         }

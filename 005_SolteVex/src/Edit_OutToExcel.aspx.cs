@@ -11,6 +11,8 @@ using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Ajax.Admin;
 using IService = SolteVex.Site.Service.Base.IService;
+using ProductCollection = SolteVex.Site.Service.ProductCollection;
+using OrderCollection = SolteVex.Site.Service.OrderCollection;
 
 /// <summary>
 /// 列表导出Excel页面
@@ -113,12 +115,12 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
         #endregion
 
         #region 获取列表输出数据
-        if (option == Model.Type)
+        if (option == Model.type)
         {
             fromTable = nav.TypeTable;
             condition = "NavigateId=" + nId;
         }
-        else if (option == Model.Content)
+        else if (option == Model.content)
         {
             enabledCol = FieldFactory.Create(option, nId).GetColumns(2);
             fromTable = nav.ContentTable;
@@ -138,7 +140,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                 }
             }
         }
-        else if (option == Model.User)
+        else if (option == Model.users)
         {
             if (nId == 1)
             {
@@ -240,7 +242,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                 condition = "Status =-1 order by [DateTime] desc ";
             }
         }
-        else if (option == Model.Coupon)
+        else if (option == Model.couponcontent)
         {
             string batch = Request["Batch"] == null ? "-1" : Shove._Web.Utility.FilteSqlInfusion(Request["Batch"].ToString());
             int outType = Request["outType"] == null ? 1 : Shove._Convert.StrToInt(Request["outType"].ToString(), 1);
@@ -266,7 +268,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
             fromTable = "F8_Coupons";
             maxTableId = 70;
             enabledCol = FieldFactory.Create(option, nId).GetColumns(1, -1, dataType);
-            option = Model.Coupon;
+            option = Model.couponcontent;
 
             if (outType == 2)
             {
@@ -302,7 +304,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                 }
             }
         }
-        else if (option == Model.Orderdetail)
+        else if (option == Model.orderdetail)
         {
             //订单详情
             if (nId == 25 && !System.String.IsNullOrEmpty(Request["cnd"]))
@@ -387,7 +389,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
             {
                 string sourceCondition = DataListCondition.Create(option, condition, nId).Execute();
                 // 调用统计方法
-                dt = WeiXinData.GetStatisticsUsersYears(sourceCondition, 0, 0, ref tmpCount);
+                dt = WeiXinData.GetStatisticsUsersYears(sourceCondition, 0, 0, out tmpCount);
                 if (dt == null)
                 {
                     hasData = false;
@@ -403,7 +405,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
             {
                 condition = SitePublicFunction.GetUrlConditonPara(System.Web.HttpUtility.UrlDecode(condition));
                 // 调用统计方法
-                dt = WeiXinData.GetStatisticsUsers(condition, 0, 0, ref tmpCount);
+                dt = WeiXinData.GetStatisticsUsers(condition, 0, 0, out tmpCount);
                 if (dt == null)
                 {
                     hasData = false;
@@ -431,7 +433,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
         if (!onlyOutput)
         {
-            if (option != Model.Financereport && enabledCol == null)
+            if (option != Model.financereport && enabledCol == null)
             {
                 Response.End(); return;
             }
@@ -515,11 +517,11 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                     string sql = string.Empty;
                     if (nId == 26)
                     {
-                        dt = OrderCollection.Create().GetDayReportByCondition(condition, 0, 0, ref sql);
+                        dt = OrderCollection.Create().GetDayReportByCondition(condition, 0, 0, out sql);
                     }
                     else if (nId == 27)
                     {
-                        dt = OrderCollection.Create().GetMonthReportByCondition(condition, 0, 0, ref sql);
+                        dt = OrderCollection.Create().GetMonthReportByCondition(condition, 0, 0, out sql);
                     }
 
                     int recordCount = dt.Rows.Count;
@@ -606,11 +608,11 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                 Shove._Excel.NPOIExcelHelper.RenderToExcel(newDataTable, fileName22);
                 generatedExcelPath = fileName22;
             }
-            else if (option == Model.Orderdetail)
+            else if (option == Model.orderdetail)
             {
                 generatedExcelPath = Financeredetail(option, nId, typeId, dataType, condition, enabledCol);
             }
-            else if (option == Model.Financereport)
+            else if (option == Model.financereport)
             {
                 generatedExcelPath = Financereport(option, nId, typeId, dataType, condition, enabledCol);
             }
@@ -713,7 +715,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
                         if (isOrderQuery)
                         {
-                            dt = ListDataToDataTable(OrderCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, 20000, ref tmpCount), enabledCol);
+                            dt = ListDataToDataTable(OrderCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, 20000, out tmpCount), enabledCol);
                             Shove._Excel.NPOIExcelHelper.RenderToExcel(dt, file);
 
                             if (shopCol != null)
@@ -744,7 +746,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                                     dt = ListDataToDataTable(SitePublicFunction.ToBaseIService<IDataContent>(NewsCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, spo_count)), enabledCol);
                                     break;
                                 case 17:
-                                    dt = ListDataToDataTable(ProductCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, spo_count, ref tmpCount), enabledCol);
+                                    dt = ListDataToDataTable(ProductCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, spo_count, out tmpCount), enabledCol);
                                     break;
                                 case 20:
                                     dt = ListDataToDataTable(UserCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, spo_count, out tmpCount), enabledCol);
@@ -756,7 +758,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                                     dt = ListDataToDataTable(SitePublicFunction.ToBaseIService<IDataContent>(ResumeCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, spo_count)), enabledCol);
                                     break;
                                 case 33:
-                                    dt = ListDataToDataTable(OrderCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, spo_count, ref tmpCount), enabledCol);
+                                    dt = ListDataToDataTable(OrderCollection.Create().ChildrensByObject(condition, string.Empty, spo_index, spo_count, out tmpCount), enabledCol);
                                     break;
                                 default:
                                     Shove.DatabaseFactory.Factory factory = fact.Factory;
@@ -766,7 +768,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
                             int outType = Request["outType"] == null ? 1 : Shove._Convert.StrToInt(Request["outType"].ToString(), 1);
 
-                            if (option == Model.Coupon && outType == 2)
+                            if (option == Model.couponcontent && outType == 2)
                             {
                                 //二维码图片地址转换为超链接
                                 dt.Columns.Add(new DataColumn("二维码", System.Type.GetType("System.String")));
@@ -852,8 +854,8 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
             NPOI.SS.UserModel.ICellStyle urlCellStyle = wook.CreateCellStyle();
             NPOI.SS.UserModel.IFont urlFont = wook.CreateFont();
-            urlFont.Underline = NPOI.SS.UserModel.FontUnderline.SINGLE.ByteValue;
-            urlFont.Color = NPOI.HSSF.Util.HSSFColor.BLUE.index;
+            urlFont.Underline = NPOI.SS.UserModel.FontUnderlineType.Single;
+            urlFont.Color = NPOI.HSSF.Util.HSSFColor.Blue.Index;
             urlCellStyle.SetFont(urlFont);
 
             for (int i = 1; i <= sheet.LastRowNum; i++)
@@ -911,8 +913,8 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                         for (Int32 j = fromColumnIndex; j <= toColumnIndex; j++)
                         {
                             NPOI.SS.UserModel.ICell cell = row.GetCell(j);
-                            cell.CellStyle.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.CENTER;
-                            cell.CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.CENTER;
+                            cell.CellStyle.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.Center;
+                            cell.CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
                             sheet.AddMergedRegion(new NPOI.SS.Util.CellRangeAddress(fromRowIndex, toRowIndex, j, j));
                         }
                     }
@@ -927,8 +929,8 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                         for (Int32 j = fromColumnIndex; j <= toColumnIndex; j++)
                         {
                             NPOI.SS.UserModel.ICell cell = row.GetCell(j);
-                            cell.CellStyle.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.CENTER;
-                            cell.CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.CENTER;
+                            cell.CellStyle.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.Center;
+                            cell.CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
                             sheet.AddMergedRegion(new NPOI.SS.Util.CellRangeAddress(fromRowIndex, toRowIndex, j, j));
                         }
                         fromRowIndex = fromRowIndex + count;
@@ -999,7 +1001,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                     dt = this.ListDataToDataTable(lis_services);
                     break;
                 case 29: //商品分类销量
-                    dt = ProductCollection.Create().ReportTypeSale(condition, 0, 0, ref recordCount_1, ref tmpCount);
+                    dt = ProductCollection.Create().ReportTypeSale(condition, 0, 0, out recordCount_1, out tmpCount);
                     break;
                 case 30:
                     string[] rq = condition.Split('|');

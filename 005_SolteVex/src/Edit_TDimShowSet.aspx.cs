@@ -16,6 +16,7 @@ using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Cache;
 using SolteVex.Web.UI.WebControls;
 using DataHelper;
+using Service = SolteVex.Site.Service;
 public partial class Admin_Edit_TDimShowSet : AdminBasePage
 {
     protected void Page_Load(object sender, EventArgs e)
@@ -271,7 +272,7 @@ public partial class Admin_Edit_TDimShowSet : AdminBasePage
             SitePublicFunction.RecordError(ex);
         }
 
-        PublicFunction.FormatDateTimeToString(DateTime.Now);
+        SitePublicFunction.FormatDateTimeToString(DateTime.Now);
         string path = "/Images/";
         new FileInfo(eHead_Upload.FileName);
         string fileName = "qrCode_WeiXinSubscibe.jpg";

@@ -14,6 +14,7 @@ using SolteVex.Site.Service.Base;
 using Navigation = SolteVex.Site.Business.Navigate.Public;
 using NService = SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
+using IService = SolteVex.Site.Business.Navigate.Base.IService;
 
 public partial class Admin_Controls_EIMS_EquelData : System.Web.UI.UserControl, IUserControl, IEquelData
 {
@@ -289,7 +290,7 @@ public partial class Admin_Controls_EIMS_EquelData : System.Web.UI.UserControl, 
             }
         }
 
-        if (model == SitePublicEnum.Model.Navigate)
+        if (model == SitePublicEnum.Model.navigate)
         {
             if (!String.IsNullOrEmpty(navigate.TypeTable))
             {
@@ -416,7 +417,7 @@ public partial class Admin_Controls_EIMS_EquelData : System.Web.UI.UserControl, 
         {
             chkAdvanceEqual.Visible = false;
         }
-        if (model == SitePublicEnum.Model.Navigate)
+        if (model == SitePublicEnum.Model.navigate)
         {
             // Dropdowns are filled only for offered channels other than the one being edited. The
             // preselected id is typeId for new items, otherwise the id stored for that channel.

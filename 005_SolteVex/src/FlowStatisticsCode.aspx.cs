@@ -22,7 +22,7 @@ public partial class Admin_VisitSatistics_FlowStatisticsCode : System.Web.UI.Pag
     {
         EBOption ebOption = new EBOption();
         string info = String.Empty;
-        txtCode.Text = ebOption.GetEBOptionValueById((long)SitePublicValue.OptionType.BaidiVisitScript,ref info);
+        txtCode.Text = ebOption.GetEBOptionValueById((long)SitePublicValue.OptionType.BaidiVisitScript,out info);
     }
 
     protected void btnSave_Click(object sender, EventArgs e)

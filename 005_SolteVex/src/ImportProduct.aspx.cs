@@ -245,7 +245,7 @@ public partial class SubManagers_ImportProduct : AdminBasePage, System.Web.Sessi
             // AliaName. For categories it is ParentId (when absent), then NavigateId, then
             // ParentIDList. A mismatch writes values into the wrong fields.
             colunmslist.Add("TypeId");
-            columns = FieldFactory.Create(SitePublicEnum.Model.Content, navigateId).GetColumns(2, typeid, datatype);
+            columns = FieldFactory.Create(SitePublicEnum.Model.content, navigateId).GetColumns(2, typeid, datatype);
         }
         else if (ddlTableType.SelectedItem.Value == "bd_import_type")
         {
@@ -254,7 +254,7 @@ public partial class SubManagers_ImportProduct : AdminBasePage, System.Web.Sessi
                 EIMS3_BPublicFunction.Alert(this.Page, "当前栏目没有类别数据");
                 return;
             }
-            columns = FieldFactory.Create(SitePublicEnum.Model.Type, navigateId).GetColumns(2, -1, datatype);
+            columns = FieldFactory.Create(SitePublicEnum.Model.type, navigateId).GetColumns(2, -1, datatype);
             if (!colunmslist.Contains("ParentId") && !colunmslist.Contains("[ParentId]"))
             {
                 colunmslist.Add("ParentId");

@@ -642,7 +642,7 @@ public class Admin_Controls_EIMS_Mark : System.Web.UI.UserControl, IUserControl,
             fileName = sourceImg.Contains(":") ? sourceImg : Server.MapPath(sourceImg);
 
             // Missing files are skipped without error.
-            if (!File.Exists(fileName))
+            if (!System.IO.File.Exists(fileName))
             {
                 continue;
             }

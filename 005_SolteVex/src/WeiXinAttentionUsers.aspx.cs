@@ -37,7 +37,7 @@ public class WeiXinAttentionUsers : AdminBasePage
     {
         string info = string.Empty;
 
-        List<WXUserGroup> userGroups = WXUserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, ref info);
+        List<WXUserGroup> userGroups = WXUserGroupCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0, out info);
 
         this.groupsList.DataSource = userGroups;
         this.groupsList.DataValueField = "Id";

@@ -43,7 +43,7 @@ public class WeiXinUploadImage : AdminBasePage
 
         WXMaterialCollection materialCollection = WXMaterialCollection.Create();
 
-        string savetodayName = PublicFunction.FormatDateTimeToString(DateTime.Now);
+        string savetodayName = SitePublicFunction.FormatDateTimeToString(DateTime.Now);
 
         string relativePath = materialCollection.GetWXMaterialSavePath(SitePublicEnum.WXMessageType.image);
 

@@ -33,7 +33,7 @@ public partial class WeiXinUploadVoice : AdminBasePage
             return;
         }
         WXMaterialCollection wxMaterials = WXMaterialCollection.Create();
-        PublicFunction.FormatDateTimeToString(DateTime.Now);
+        SitePublicFunction.FormatDateTimeToString(DateTime.Now);
         string filePath = wxMaterials.GetWXMaterialSavePath(SitePublicEnum.WXMessageType.Voice);
         string fileName = fileUploadVoice.FileName;
         FileInfo fi = new FileInfo(fileName);

@@ -24,10 +24,10 @@ public partial class Admin_ServerManagers_WeiboServer : System.Web.UI.Page
     {
         EBOption ebOption = new EBOption();
         string info = string.Empty;
-        string account = ebOption.GetEBOptionValueById((long)SitePublicValue.OptionType.Weibo_Account, ref info);
-        string password = ebOption.GetEBOptionValueById((long)SitePublicValue.OptionType.Weibo_Password, ref info);
-        string appKey = ebOption.GetEBOptionValueById((long)SitePublicValue.OptionType.Weibo_AppKey, ref info);
-        string appSecret = ebOption.GetEBOptionValueById((long)SitePublicValue.OptionType.Weibo_AppSecret, ref info);
+        string account = ebOption.GetEBOptionValueById((long)SitePublicValue.OptionType.Weibo_Account, out info);
+        string password = ebOption.GetEBOptionValueById((long)SitePublicValue.OptionType.Weibo_Password, out info);
+        string appKey = ebOption.GetEBOptionValueById((long)SitePublicValue.OptionType.Weibo_AppKey, out info);
+        string appSecret = ebOption.GetEBOptionValueById((long)SitePublicValue.OptionType.Weibo_AppSecret, out info);
         this.weiboAccount.Text = account;
         this.weiboPws.Text = password;
         this.weiboAppkey.Text = appKey;

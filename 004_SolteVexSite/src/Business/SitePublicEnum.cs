@@ -653,6 +653,7 @@ namespace SolteVex.Site.Business
             Weixin = 216,
             Authorization = 217,
             SEOset = 218,
+            内容模块 = 219,
             // Top.ascx's sections are Left.aspx's sections (its option) under other names
             Sys = SiteSetupPC
         }

@@ -593,7 +593,7 @@ public partial class CheckServer : System.Web.UI.Page
     {
         string message = string.Empty;
 
-        if (false == SolteVex.Site.Business.SiteRefreshView.RefreshAllViews((int)SolteVex.Site.Business.SiteRefreshView.ConstMenuType.Article, ref message))
+        if (false == SolteVex.Site.Business.SiteRefreshView.RefreshAllViews((int)SolteVex.Site.Business.SiteRefreshView.ConstMenuType.Article, out message))
         {
             SolteVex.Site.Business.SitePublicFunction.RecordError(new Exception(message));
             this.Page.Response.Write("重建视图失败");

@@ -7,6 +7,8 @@ namespace SiteDataManager.Content
     using SolteVex.Site.Business.Navigate.Public;
     using SolteVex.Site.Service;
     using SolteVex.Web.UI.WebControls;
+    using OrderDetail = SolteVex.Site.Business.Navigate.Public.OrderDetail;
+    using Product = SolteVex.Site.Business.Navigate.Public.Product;
     using System;
     using System.Collections.Generic;
     using System.Web.SessionState;

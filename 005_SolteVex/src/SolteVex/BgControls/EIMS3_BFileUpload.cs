@@ -189,10 +189,10 @@ namespace SolteVex.BgControls
             string fileName = SitePublicFunction.GetMd516(strTmp) + ext;
 
             //删除原文件
-            if (!string.IsNullOrEmpty(fileName) && File.Exists(savePath + fileName))
+            if (!string.IsNullOrEmpty(fileName) && System.IO.File.Exists(savePath + fileName))
             {
                 // A file with the same name is removed before SaveAs writes the new one.
-                File.Delete(savePath + fileName);
+                System.IO.File.Delete(savePath + fileName);
             }
 
             try
