@@ -221,7 +221,9 @@ namespace SolteVex.Site.Business
             折扣定价 = 1,
             定额定价 = 2,
             Ratio = 折扣定价,
-            Amount = 定额定价
+            Amount = 定额定价,
+            // no counterpart: a new value (a guess)
+            ProductType = 3
         }
 
         /// <summary>
