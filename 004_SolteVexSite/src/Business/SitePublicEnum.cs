@@ -718,7 +718,6 @@ namespace SolteVex.Site.Business
         {
             index = 1,
             pro = 2,
-            SiteIndex = index,
             // no counterpart: a new value (a guess)
             WapIndex = 3
         }

@@ -197,7 +197,7 @@ namespace SolteVex.Ajax.ASHX
             string pageName = Shove._Web.Utility.FilteSqlInfusion(_context.Request["page"].ToString());
             string actionMsg = string.Empty;
 
-            SitePublicEnum.PageName page = SitePublicEnum.PageName.SiteIndex;
+            SitePublicEnum.PageName page = SitePublicEnum.PageName.index;
 
             if (pageName == SitePublicEnum.PageName.WapIndex.ToString()) { page = SitePublicEnum.PageName.WapIndex; }
 
