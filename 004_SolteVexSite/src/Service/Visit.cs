@@ -160,7 +160,7 @@ namespace SolteVex.Site.Service
             // Quotes in IP are doubled so they cannot end the SQL literal.
             sbCondition.Append("[DateTime] between '").Append(SitePublicFunction.FormatDateTimeToString(date)).Append("' and '")
                 .Append(SitePublicFunction.FormatDateTimeToString(date.AddDays(1).AddSeconds(-1))).Append("'")
-                .Append(" and Page='" + Page + "'")
+                .Append(" and Page='" + (int)Page + "'")
                 .Append(" and IP='").Append((IP ?? string.Empty).Replace("'", "''")).Append("'");
             // If this query fails, the list comes back empty and erMsg is set, so the method still
             // goes on to insert.
