@@ -68,7 +68,7 @@ public partial class AddBackPowerGroup : AdminBasePage
             DBFactory dbFactory = DBFactory.Create(false);
             try
             {
-                dt = dbFactory.Factory.Open(CloudTempTableName.Power.ToString(), null, "Id=" + GroupId, "", 0, 1);
+                dt = dbFactory.Factory.Open(CloudTempTableName.T_TempSiteUserGroup.ToString(), null, "Id=" + GroupId, "", 0, 1);
             }
             catch (Exception ex)
             {
@@ -94,7 +94,7 @@ public partial class AddBackPowerGroup : AdminBasePage
         using (SolteVex.Business.CloudBusinessLogic logic = new SolteVex.Business.CloudBusinessLogic())
         {
             long PowerId = logic.Cloud_Save_CreatePowerGroup(SiteId, OperatorUserId, name, description,
-            SolteVex.Business.BusinessEnum.SitePower.Back, ref errorMsg);
+            SolteVex.Business.BusinessEnum.SitePower.使用权, out errorMsg);
             if (PowerId <= 0)
             {
                 HideNavStyle();
@@ -119,7 +119,7 @@ public partial class AddBackPowerGroup : AdminBasePage
         DBFactory dbFactory = DBFactory.Create(false);
         try
         {
-            dt = dbFactory.Factory.Open(CloudTempTableName.Power.ToString(), new Factory.FieldCollect(new string[] { "Id" }), "Id!=" + GroupId + " and name='" + name.Replace("'", "''") + "'", string.Empty, 0, 0);
+            dt = dbFactory.Factory.Open(CloudTempTableName.T_TempSiteUserGroup.ToString(), new Factory.FieldCollect(new string[] { "Id" }), "Id!=" + GroupId + " and name='" + name.Replace("'", "''") + "'", string.Empty, 0, 0);
         }
         catch (Exception ex)
         {

@@ -130,7 +130,7 @@ public partial class Edit_AddCloumn : AdminBasePage
         int navId = _Convert.StrToInt(Request["Id"], -1);
         Navigate navigate = Navigate.Create(navId);
         // Data-collect sections take no extra fields.
-        if (navigate.DataTypeId == (int)Navigate_DataType.DataCollect)
+        if (navigate.DataTypeId == (int)SitePublicEnum.NavigateDataType.DataCollect)
         {
             EIMS3_BPublicFunction.Alert(Page, "当前栏目不能添加字段", HttpContext.Current.Request.Url.ToString());
             return;

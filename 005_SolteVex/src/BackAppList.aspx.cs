@@ -33,7 +33,7 @@ public partial class Admin_Edit_BackAppList : AdminBasePage
 
         string condition = string.Empty;
 
-        SolteVex.Site.Business.Navigate.Field.Field[] fields = FieldCustomer.Create(SolteVex.Site.Business.SitePublicEnum.Model.IDataApp,
+        SolteVex.Site.Business.Navigate.Field.Field[] fields = FieldCustomer.Create(SolteVex.Site.Business.SitePublicEnum.Model.applist,
             (SolteVex.Site.Business.SitePublicEnum.DeviceDataType)dataType, 0, condition).Execute();
 
         if (fields == null)

@@ -40,7 +40,7 @@ public partial class BackUserInGroupList : AdminBasePage
          DataTable dt = null;
          try
          {
-             dt = dbf.Factory.Open(SolteVex.Site.Business.Navigate.AdminRule.CloudTempTableName.Temp_UserGroup.ToString(), null, "[id]=" + groupId, "", 0, 0);
+             dt = dbf.Factory.Open(SolteVex.Site.Business.Navigate.AdminRule.CloudTempTableName.T_TempSiteUserGroup.ToString(), null, "[id]=" + groupId, "", 0, 0);
          }
          catch (Exception exc)
          {   

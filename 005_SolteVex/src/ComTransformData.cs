@@ -689,7 +689,7 @@ public class ComTransformData : System.Web.Services.WebService
             if (Shove._Security.Encrypt.MD5(password + SitePublicFunction.PublicKey, "utf-8").ToLower() != dtOp.Rows[0]["DataManagerPws"].ToString().ToLower())
                 return -1002;
 
-            string tableName = CloudTempTableName.T_CloudUsers.ToString();
+            string tableName = CloudTempTableName.T_TempImpowerUser.ToString();
 
             DataTable dtUser = factory.Open(tableName, null, "Id=" + eimsId.ToString(), "", 0, 0);
 

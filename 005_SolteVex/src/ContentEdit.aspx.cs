@@ -11,6 +11,7 @@ using System.Text.RegularExpressions;
 using SolteVex.Site.Cache;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business;
+using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Public;

@@ -14,7 +14,7 @@ using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using SolteVex.Web.UI.WebControls;
-using Order = SolteVex.Site.Service.Order;
+using Order = SolteVex.Site.Business.Navigate.Public.Order;
 
 public class ContentOrderPrint : AdminBasePage, System.Web.SessionState.IRequiresSessionState
 {

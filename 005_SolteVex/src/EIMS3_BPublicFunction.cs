@@ -74,6 +74,11 @@ public static class EIMS3_BPublicFunction
         SitePublicFunction.Alert(page, msg);
     }
 
+    public static void Alert(Page page, string msg, string url)
+    {
+        SitePublicFunction.Alert(page, msg, url);
+    }
+
     public static void runScript(string script, Page page)
     {
         SitePublicFunction.RunScript(page, script);

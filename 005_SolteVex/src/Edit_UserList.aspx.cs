@@ -34,7 +34,7 @@ public partial class Admin_Edit_UserList : AdminBasePage
         //数据类型 可用状态 未支付... 等
         SitePublicEnum.DeviceDataType dataType = (SitePublicEnum.DeviceDataType)Shove._Convert.StrToInt(this.Page.Request["dataType"], 1);
         string keyWord = string.Empty;
-        Field[] fields = FieldCustomer.Create(SitePublicEnum.Model.User, dataType, 0, keyWord).Execute();
+        Field[] fields = FieldCustomer.Create(SitePublicEnum.Model.users, dataType, 0, keyWord).Execute();
         if (fields == null)
         {
             return;

@@ -10,7 +10,7 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.WeiXin;
 using SolteVex.Site.Service;
-using Product = SolteVex.Site.Business.Navigate.Public.Product;
+using Product = SolteVex.Site.Service.Product;
 
 public partial class Admin_WeiXin_WeiXinMessageDisplay : System.Web.UI.Page
 {

@@ -43,7 +43,7 @@ public class Admin_Edit_setEncryption : AdminBasePage, System.Web.SessionState.I
         SolteVex.Site.Business.Navigate.Public.Navigate navigate = SolteVex.Site.Business.Navigate.Public.Navigate.Create();
         // nId must be numeric, because int.Parse throws otherwise.
         navigate = SolteVex.Site.Business.Navigate.Public.Navigate.Create((long)int.Parse(nId));
-        System.Data.DataTable NavigateTable = navigate.TypeTable;
+        string NavigateTable = navigate.TypeTable;
 
 
         if (!this.IsPostBack)

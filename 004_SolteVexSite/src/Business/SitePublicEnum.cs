@@ -656,6 +656,8 @@ namespace SolteVex.Site.Business
             Authorization = 217,
             SEOset = 218,
             内容模块 = 219,
+            Group = 220,
+            User = 221,
             // Top.ascx's sections are Left.aspx's sections (its option) under other names
             Sys = SiteSetupPC
         }
@@ -690,7 +692,8 @@ namespace SolteVex.Site.Business
             IMagePlayer = 18,
             ListofInformation = 19,
             FlashPlayer = 20,
-            VideoPlayer = 21
+            VideoPlayer = 21,
+            DataCollect = 22
         }
 
         public enum OnlinePayType

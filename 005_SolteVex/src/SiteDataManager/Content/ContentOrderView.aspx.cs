@@ -8,7 +8,7 @@ namespace SiteDataManager.Content
     using SolteVex.Site.Service;
     using SolteVex.Web.UI.WebControls;
     using OrderDetail = SolteVex.Site.Business.Navigate.Public.OrderDetail;
-    using Product = SolteVex.Site.Business.Navigate.Public.Product;
+    using Product = SolteVex.Site.Service.Product;
     using System;
     using System.Collections.Generic;
     using System.Web.SessionState;
