@@ -192,7 +192,7 @@ public partial class WeiXinUploadImgText : AdminBasePage
 
         factory.CloseFactory(false);
 
-        if (WeiXinFactory.Create().UploaMassImageTextMessage(parentid, ref strerr))
+        if (WeiXinFactory.Create().UploaMassImageTextMessage(parentid, out strerr))
         {
             SitePublicFunction.Alert(this.Page, "保存成功", "/Admin/Weixin/WeiXinManagerImgText.aspx?option=weixin&nId=-12&dataType=3");
             return;

@@ -460,6 +460,73 @@ public class WeiXinFactory
         }
         return true;
     }
+    /// <summary>
+    /// 上传图文素材
+    /// </summary>
+    /// <param name="messageId"></param>
+    /// <param name="erMsg"></param>
+    /// <returns></returns>
+    public bool UploaMassImageTextMessage(long messageId, out string erMsg)
+    {
+        erMsg = string.Empty;
+        // The parent material goes first, so it becomes the lead article, and its children
+        // follow in their own order.
+        WXMaterial wxMaterial = WXMaterial.Create(messageId);
+        List<WXMaterial> childrens = wxMaterial.Childrens;
+        childrens.Insert(0, wxMaterial);
+        if (childrens.Count == 0)
+        {
+            erMsg = "无效的图文素材Id";
+            return false;
+        }
+        List<MassImageTextMessage> messages = new List<MassImageTextMessage>();
+        MassImageTextMessage massImageTextMessage = null;
+        foreach (var item in childrens)
+        {
+            // Each article uses the thumbnail's identifier, so every thumbnail has to be
+            // uploaded before this call.
+            WXThumbnail wxThumbnail = WXThumbnail.Create(item.ThumbnailId);
+            massImageTextMessage = new MassImageTextMessage(wxThumbnail.ThumbnailIdentify, string.Empty, item.Title, item.DetailUrl, item.Description, string.Empty);
+            messages.Add(massImageTextMessage);
+        }
+        string wxIdentify = string.Empty;
+        try
+        {
+            if (!Utility.UploaMassImageTextMessage(messages, ref wxIdentify, ref erMsg))
+            {
+                RuntimeLog.Write.Warning("上传图文素材失败，原因：" + erMsg);
+                return false;
+            }
+        }
+        catch (Exception ex)
+        {
+            RuntimeLog.Write.Error("上传图文素材失败", ex);
+            return false;
+        }
+        DBFactory dbFactory = DBFactory.Create(true);
+        try
+        {
+            // All materials in the group get the one identifier returned for the uploaded
+            // message.
+            foreach (var item in childrens)
+            {
+                item.WXIdentify = wxIdentify;
+                if (!item.Update(out erMsg))
+                {
+                    return false;
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            dbFactory.CloseFactory(true);
+            erMsg = "更新微信标识失败";
+            RuntimeLog.Write.Error("上传图文素材失败," + erMsg, ex);
+            return false;
+        }
+        dbFactory.CloseFactory(false);
+        return true;
+    }
     #endregion
 }
 }
