@@ -8,6 +8,7 @@ using System.Text;
 using SolteVex.Site.Service;
 using System.Web.UI;
 using static SolteVex.Site.Business.SitePublicEnum;
+using DataType = SolteVex.Site.Business.SitePublicEnum.NavigateDataType;
 using SolteVex.Ajax.Admin;
 using Shove;
 using SolteVex.Site.Business;

@@ -693,7 +693,16 @@ namespace SolteVex.Site.Business
             ListofInformation = 19,
             FlashPlayer = 20,
             VideoPlayer = 21,
-            DataCollect = 22
+            DataCollect = 22,
+            Article = 新闻
+        }
+
+        /// <summary>
+        /// SiteInfo.IsEBusiness: 1 for a shop site.
+        /// </summary>
+        public enum IsEBusiness
+        {
+            EShop = 1
         }
 
         public enum OnlinePayType

@@ -23,7 +23,7 @@ namespace SolteVex.SiteDataManager
         /// <returns></returns>
         public bool SendSMSCode(string to, string content, out string erMsg)
         {
-            PublicFunction.GetRandNum(Web.UI.WebControls.Enums.CharSet.Number, 0);
+            PublicFunction.GetRandNum(Web.UI.WebControls.Enums.CharSet.OnlyNumeric, 0);
             BackLogic bllSite = new BackLogic();
             DataTable dtOption = bllSite.GetTableByNameWithCondition("T_Options", string.Empty, out erMsg);
             if (dtOption == null || dtOption.Rows.Count == 0)

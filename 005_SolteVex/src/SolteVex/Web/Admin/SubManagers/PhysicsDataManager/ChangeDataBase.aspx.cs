@@ -64,7 +64,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
         {
             get
             {
-                return ((System.Web.Profile.DefaultProfile)(base.Profile));
+                return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
             }
         }
         
@@ -171,7 +171,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
                 convertMsg = msg;
                 return;
             }
-            Converter converter = new Shove.DatabaseFactory.Convert.Converter();
+            ElbeMex.DatabaseFactory.Convert.Converter converter = new ElbeMex.DatabaseFactory.Convert.Converter();
             #region 判断转换类型
             if (toDataProvider == "MSSQL")
             {
@@ -191,7 +191,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
                 targetConnStr += ";charset=utf8";
                 try
                 {
-                    blTran = converter.SQLiteToMySQL(path + ";socketTimeout=0;connectTimeout=0;failOverReadOnly=true;autoReconnect=true", targetConnStr, overData, true, ref msg);
+                    blTran = converter.SQLiteToMySQL(path + ";socketTimeout=0;connectTimeout=0;failOverReadOnly=true;autoReconnect=true", targetConnStr, overData, ref msg);
                 }
                 catch (Exception ex)
                 {

@@ -36,7 +36,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
         {
             get
             {
-                return ((global::System.Web.Profile.DefaultProfile)(base.Profile));
+                return ((global::System.Web.Profile.DefaultProfile)(this.Context.Profile));
             }
         }
         
