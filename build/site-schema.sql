@@ -641,6 +641,16 @@ CREATE TABLE IF NOT EXISTS [F8_UserPayNumberList] (
     PRIMARY KEY (PayNumber ASC),
     CONSTRAINT [Constraint] UNIQUE (PayNumber ASC, Money ASC)
 );
+CREATE TABLE IF NOT EXISTS [T_AdvisoryExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [TypeId] INTEGER
+);
 CREATE TABLE IF NOT EXISTS [T_Advisorys] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Address] NVARCHAR,
@@ -677,6 +687,24 @@ CREATE TABLE IF NOT EXISTS [T_Advisorys] (
     [Title] NVARCHAR,
     [UpdateHTML] NVARCHAR,
     [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_AdvisoryTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_AdvisoryTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -848,7 +876,17 @@ CREATE TABLE IF NOT EXISTS [T_EimsToHtml] (
     [value] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_FileExtends] (
-    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [TypeId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_Files] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -897,7 +935,22 @@ CREATE TABLE IF NOT EXISTS [T_Files] (
     [UserId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_FileTypeExtends] (
-    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_FileTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1022,6 +1075,16 @@ CREATE TABLE IF NOT EXISTS [T_IOSPushDevices] (
     [DateTime] DateTime,
     [Token] NVARCHAR(50)
 );
+CREATE TABLE IF NOT EXISTS [T_JobExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [TypeId] INTEGER
+);
 CREATE TABLE IF NOT EXISTS [T_Jobs] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
     [NavigateId] INTEGER,
@@ -1047,6 +1110,24 @@ CREATE TABLE IF NOT EXISTS [T_Jobs] (
     [ReleVirtualType] NVARCHAR,
     [TypeId] INTEGER,
     [UpdateHTML] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_JobTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_JobTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1082,6 +1163,17 @@ CREATE TABLE IF NOT EXISTS [T_JobTypes] (
     [W_DetailImage] NVARCHAR,
     [W_IndexImage] NVARCHAR
 );
+CREATE TABLE IF NOT EXISTS [T_LinkExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [TypeId] INTEGER
+);
 CREATE TABLE IF NOT EXISTS [T_Links] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
     [ClientIp] NVARCHAR,
@@ -1101,6 +1193,24 @@ CREATE TABLE IF NOT EXISTS [T_Links] (
     [UpdateHTML] NVARCHAR,
     [Url] NVARCHAR,
     [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_LinkTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_LinkTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1131,12 +1241,20 @@ CREATE TABLE IF NOT EXISTS [T_LinkTypes] (
 );
 CREATE TABLE IF NOT EXISTS [T_NavigateExtends] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Description] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsInvokeLink] INTEGER,
     [IsManage] INTEGER,
+    [IsShow] INTEGER,
     [isShow1] INTEGER,
     [LinkUrl] NVARCHAR,
     [LinkUrl_Back] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
     [ParentId] INTEGER,
-    [ParentId_Back] NVARCHAR
+    [ParentId_Back] NVARCHAR,
+    [Target] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_NavigatePlans] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1212,7 +1330,22 @@ CREATE TABLE IF NOT EXISTS [T_NavigateTypes] (
     [TypeTable] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_NewExtends] (
-    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [BigImageUrl] NVARCHAR,
+    [ContentType] NVARCHAR,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [Identify] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [SmallImageUrl] NVARCHAR,
+    [TypeId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_News] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1285,7 +1418,23 @@ CREATE TABLE IF NOT EXISTS [T_NewsComments] (
     [UserId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_NewsTypeExtends] (
-    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsEnbaledUrl] INTEGER,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_NewsTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1380,6 +1529,12 @@ CREATE TABLE IF NOT EXISTS [T_OrderDetails] (
     [TypeId] INTEGER,
     [TypeTable] NVARCHAR
 );
+CREATE TABLE IF NOT EXISTS [T_OrderExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DeviceType] NVARCHAR,
+    [MasterId] INTEGER,
+    [Remark] NVARCHAR
+);
 CREATE TABLE IF NOT EXISTS [T_Orders] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
     [ActualTotalMoney] REAL,
@@ -1462,6 +1617,24 @@ CREATE TABLE IF NOT EXISTS [T_Orders] (
     [UseOnlineMoney] REAL,
     [UserId] INTEGER
 );
+CREATE TABLE IF NOT EXISTS [T_OrderTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
+);
 CREATE TABLE IF NOT EXISTS [T_OrderTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
     [NavigateId] INTEGER,
@@ -1532,11 +1705,33 @@ CREATE TABLE IF NOT EXISTS [T_ProductComments] (
 );
 CREATE TABLE IF NOT EXISTS [T_ProductExtends] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [BigImageUrl] NVARCHAR,
     [content] NVARCHAR,
+    [ContentType] NVARCHAR,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [FileUrl] NVARCHAR,
+    [Identify] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [isHot] INTEGER,
+    [isNew] INTEGER,
+    [IsPush] INTEGER,
+    [IsRecommend] INTEGER,
+    [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
+    [MasterId] INTEGER,
     [Name] NVARCHAR,
+    [Order] INTEGER,
     [ParentIDList] NVARCHAR,
+    [RelatedProductIds] NVARCHAR,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [SmallImageUrl] NVARCHAR,
     [Type] NVARCHAR,
-    [Value] NVARCHAR
+    [TypeId] INTEGER,
+    [Value] NVARCHAR,
+    [Video] NVARCHAR,
+    [Voice] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_ProductMaster] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1631,9 +1826,23 @@ CREATE TABLE IF NOT EXISTS [T_Products] (
 );
 CREATE TABLE IF NOT EXISTS [T_ProductTypeExtends] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsEnbaledUrl] INTEGER,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
     [MasterId] INTEGER,
     [Name] NVARCHAR,
-    [TableId] INTEGER
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [TableId] INTEGER,
+    [Target] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_ProductTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1719,6 +1928,16 @@ CREATE TABLE IF NOT EXISTS [T_QuestionnaireDetail] (
     [ClientIp] NVARCHAR(50),
     [ParentId] INTEGER
 );
+CREATE TABLE IF NOT EXISTS [T_QuestionnaireExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [TypeId] INTEGER
+);
 CREATE TABLE IF NOT EXISTS [T_Questionnaires] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
     [DateTime] TIMESTAMP,
@@ -1739,6 +1958,24 @@ CREATE TABLE IF NOT EXISTS [T_Questionnaires] (
     [ParentId] INTEGER,
     [ReleVirtualType] NVARCHAR,
     [UpdateHTML] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_QuestionnaireTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_QuestionnaireTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1791,6 +2028,19 @@ CREATE TABLE IF NOT EXISTS [T_ReceiveList] (
     [isSMS] Boolean,
     [isSystem] Boolean
 );
+CREATE TABLE IF NOT EXISTS [T_ResumeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [TypeId] INTEGER
+);
 CREATE TABLE IF NOT EXISTS [T_Resumes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Address] NVARCHAR,
@@ -1828,6 +2078,24 @@ CREATE TABLE IF NOT EXISTS [T_Resumes] (
     [Telephone] NVARCHAR,
     [TypeId] INTEGER,
     [UpdateHTML] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_ResumeTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_ResumeTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -2231,6 +2499,19 @@ CREATE TABLE IF NOT EXISTS [T_VirtualColumns] (
     [PromptText] NVARCHAR,
     [WeixinColumnName] NVARCHAR
 );
+CREATE TABLE IF NOT EXISTS [T_VirtualExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [TypeId] INTEGER
+);
 CREATE TABLE IF NOT EXISTS [T_Virtuals] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
     [TypeId] INTEGER,
@@ -2250,6 +2531,22 @@ CREATE TABLE IF NOT EXISTS [T_Virtuals] (
     [HtmlSaveDirectory] NVARCHAR,
     [LastDevStatus] INTEGER,
     [UpdateHTML] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_VirtualTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_VirtualTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,

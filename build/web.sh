@@ -22,6 +22,10 @@ mkdir -p "$root/bin" "$root/App_Data" "$root/Logs"
 for d in 005_SolteVex 001_Toolbox 007_SolteVexSiteControl; do
     cp -u $d/bin/Release/*.dll $d/bin/Release/*.dll.config "$root/bin/" 2>/dev/null || true
 done
+# The message client looks for its native library (stubs/EccEncry) in the site's root folder and
+# loads it by name: both the root and bin/ are on the library path.
+cp -u "$root/bin/SolteVex.EccEncry.dll" "$root/"
+export LD_LIBRARY_PATH="$root:$root/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 
 if [ ! -f "$root/App_Data/site.db" ]; then
     python3 - "$root/App_Data/site.db" build/site-schema.sql build/site-seed.sql <<'PY'

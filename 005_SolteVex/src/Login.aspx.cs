@@ -75,7 +75,7 @@ public partial class AdminLogin : System.Web.UI.Page
         string error = "";
         try
         {
-            string[] arr = Directory.GetFiles(Server.MapPath("~/"), "*.ienproj");
+            string[] arr = Directory.GetFiles(Server.MapPath("~/"), "*.eims").Concat(Directory.GetFiles(Server.MapPath("~/"), "*.ienproj")).ToArray();
             string[] arr2 = Directory.GetFiles(Server.MapPath("~/"), "*.pelnelia");
             if (arr != null && arr.Length > 0)
             {
@@ -158,7 +158,7 @@ public partial class AdminLogin : System.Web.UI.Page
         }
         catch
         {
-            PublicFunction.Alert(this.Page, "验证码输入错误！", "AdminLogin.aspx");
+            PublicFunction.Alert(this.Page, "验证码输入错误！", "Login.aspx");
             return;
         }
 
@@ -166,7 +166,7 @@ public partial class AdminLogin : System.Web.UI.Page
 
         if (this.tbCheckCode.Text.ToUpper() != sysCode.Replace(" ", "").ToUpper())
         {
-            PublicFunction.Alert(this.Page, "验证码输入错误！", "AdminLogin.aspx");
+            PublicFunction.Alert(this.Page, "验证码输入错误！", "Login.aspx");
             return;
         }
 
@@ -229,7 +229,7 @@ public partial class AdminLogin : System.Web.UI.Page
 
         if (!isC)
         {
-            PublicFunction.Alert(this.Page, "对不起,您无权访问本网站！", "AdminLogin.aspx");
+            PublicFunction.Alert(this.Page, "对不起,您无权访问本网站！", "Login.aspx");
             return;
         }
 
@@ -264,7 +264,7 @@ public partial class AdminLogin : System.Web.UI.Page
 
         if (!isC)
         {
-            PublicFunction.Alert(this.Page, "用户名或密码错误！", "AdminLogin.aspx");
+            PublicFunction.Alert(this.Page, "用户名或密码错误！", "Login.aspx");
             return;
         }
         result_t = c.login(PublicFunction.ParseToLong(userId, 0),psw, PublicFunction.ParseToLong(unifyId, 0), EIMS3_BPublicFunction.GetUrl(), IsClientWeb, ref Guid, ref strUserid,
@@ -272,7 +272,7 @@ public partial class AdminLogin : System.Web.UI.Page
         if (result_t <0)
         {
             System.Threading.Thread.Sleep(200);
-            PublicFunction.Alert(this.Page, "用户名或密码错误！", "AdminLogin.aspx");
+            PublicFunction.Alert(this.Page, "用户名或密码错误！", "Login.aspx");
             return;
         }
 

@@ -108,6 +108,17 @@ namespace Shove.DatabaseFactory
             {
                 dt.Load(reader);
             }
+            // Load takes keys and constraints from the reader; the library's tables are filled as a
+            // data adapter does, with plain columns (callers clear them, edit them, add rows).
+            dt.PrimaryKey = null;
+            dt.Constraints.Clear();
+            foreach (DataColumn column in dt.Columns)
+            {
+                column.ReadOnly = false;
+                column.AllowDBNull = true;
+                column.AutoIncrement = false;
+                column.MaxLength = -1;
+            }
             return dt;
         }
 
