@@ -3,12 +3,15 @@
 # web/App_Data/site.db (build/site-schema.sql) when it is missing, starts the cloud stand-in
 # (stubs/CloudServer) unless it runs already, then serves web/ on 127.0.0.1 with the xsp4 stand-in
 # stubs/WebHost (Debian's xsp4 4.2 does not start on Mono 6.8), which takes xsp4's options.
-#   bash build/web.sh [port]          (default 8080; --no-build as first argument skips the build)
+#   bash build/web.sh [--no-build] [--no-cloud] [port]    (default port 8080)
+# --no-build serves what was built last; --no-cloud leaves the cloud stand-in alone.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 export DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1 MONO_IOMAP=all
 build=1
+cloud=1
 if [ "${1:-}" = "--no-build" ]; then build=0; shift; fi
+if [ "${1:-}" = "--no-cloud" ]; then cloud=0; shift; fi
 port="${1:-8080}"
 root="$PWD/web"
 
@@ -40,7 +43,7 @@ PY
 fi
 
 # The cloud login/message server stand-in (controller on TCP 3002): the site's login asks it.
-if ! (exec 3<>/dev/tcp/127.0.0.1/3002) 2>/dev/null; then
+if [ "$cloud" = 1 ] && ! (exec 3<>/dev/tcp/127.0.0.1/3002) 2>/dev/null; then
     grep -q login.portal.example /etc/hosts || echo '127.0.0.1 login.portal.example isv.portal.example' >> /etc/hosts
     mono stubs/CloudServer/bin/Release/CloudServer.exe > "$root/Logs/cloudserver.log" 2>&1 &
     sleep 2
