@@ -1,0 +1,7 @@
+<%@ Page Language="C#" Inherits="AdminCarriageCompanyList, SolteVex.Web" %>
+<%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<form id="form2" runat="server">
+<uc:MenuNav ID="NaviMenu1" runat="server"/>
+<a id="editChangeColDisplay" runat="server"/>
+<div id="content" runat="server"/>
+</form>

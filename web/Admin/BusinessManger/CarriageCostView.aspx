@@ -1,0 +1,9 @@
+<%@ Page Language="C#" Inherits="AdminCarriageCostView, SolteVex.Web" %>
+<%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<form id="form2" runat="server">
+<uc:MenuNav ID="NaviMenu1" runat="server"/>
+<asp:DropDownList ID="carriageWayList" runat="server"/>
+<asp:DropDownList ID="companyList" runat="server"/>
+<a id="editChangeColDisplay" runat="server"/>
+<div id="content" runat="server"/>
+</form>

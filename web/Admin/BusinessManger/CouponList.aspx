@@ -1,0 +1,10 @@
+<%@ Page Language="C#" Inherits="CouponList1, SolteVex.Web" %>
+<%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<form id="form2" runat="server">
+<uc:MenuNav ID="NaviMenu1" runat="server"/>
+<a id="editChangeColDisplay" runat="server"/>
+<asp:DropDownList ID="selectProject" runat="server"/>
+<asp:DropDownList ID="selectBatch" runat="server"/>
+<asp:DropDownList ID="selectStatus" runat="server"/>
+<div id="content" runat="server"/>
+</form>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Admin_BusinessManger_DayJyRecord, SolteVex.Web" %>

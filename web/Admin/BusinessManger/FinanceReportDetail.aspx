@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Admin_BusinessManger_FinanceReportDetail, SolteVex.Web" %>

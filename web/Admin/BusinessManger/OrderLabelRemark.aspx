@@ -1,0 +1,5 @@
+<%@ Page Language="C#" Inherits="Admin_BusinessManger_OrderLabelRemark, SolteVex.Web" %>
+<form id="form1" runat="server">
+<asp:TextBox ID="backRemark" runat="server"/>
+<asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click"/>
+</form>

@@ -1,0 +1,24 @@
+<%@ Page Language="C#" Inherits="Admin_BusinessManger_PayWaySet, SolteVex.Web" %>
+<form id="form1" runat="server">
+<asp:HiddenField ID="hdLoadError" runat="server"/>
+<div id="lbAccount" runat="server"/>
+<asp:TextBox ID="account" runat="server"/>
+<tr id="tbAccount" runat="server"/>
+<div id="lbPID" runat="server"/>
+<asp:TextBox ID="pidNo" runat="server"/>
+<div id="lbKey" runat="server"/>
+<asp:TextBox ID="keyNo" runat="server"/>
+<asp:DropDownList ID="currencyCode" runat="server"/>
+<tr id="tdCurrencyCode" runat="server"/>
+<div id="warningtip" runat="server"/>
+<div id="template1" runat="server"/>
+<asp:TextBox ID="icbcAccount" runat="server"/>
+<asp:TextBox ID="icbcCode" runat="server"/>
+<asp:FileUpload ID="icbcPublicCert" runat="server"/>
+<asp:FileUpload ID="icbcPrivateCert" runat="server"/>
+<asp:FileUpload ID="icbcFileKey" runat="server"/>
+<asp:TextBox ID="icbcCharKey" runat="server"/>
+<div id="template2" runat="server"/>
+<asp:Button ID="btnOk" runat="server"/>
+<asp:Button runat="server" OnClick="submit"/>
+</form>

@@ -1,0 +1,9 @@
+<%@ Page Language="C#" Inherits="SharableLoginSet, SolteVex.Web" %>
+<form id="form1" runat="server">
+<asp:TextBox ID="user" runat="server"/>
+<asp:TextBox ID="PID" runat="server"/>
+<asp:TextBox ID="Key" runat="server"/>
+<div id="spUser" runat="server"/>
+<div id="spCompany" runat="server"/>
+<asp:LinkButton ID="lbSubmit" runat="server" OnClick="lbSubmit_Click"/>
+</form>

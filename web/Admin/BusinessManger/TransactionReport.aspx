@@ -1,0 +1,11 @@
+<%@ Page Language="C#" Inherits="SolteVex.SiteDataManager.TransactionReport1, SolteVex.Web" %>
+<%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<%@ Register Assembly="SolteVex.Web.UI.WebControls" Namespace="SolteVex.Web.UI.WebControls" TagPrefix="cc" %>
+<head id="Head1" runat="server"></head>
+<form id="form2" runat="server">
+<uc:MenuNav ID="NaviMenu1" runat="server"/>
+<cc:CyteNex_TextBox ID="beginAll" runat="server"/>
+<cc:CyteNex_TextBox ID="endAll" runat="server"/>
+<a id="editChangeColDisplay" runat="server"/>
+<div id="content" runat="server"/>
+</form>

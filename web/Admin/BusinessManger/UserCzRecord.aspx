@@ -1,0 +1,7 @@
+<%@ Page Language="C#" Inherits="Admin_BusinessManger_UserCzRecord, SolteVex.Web" %>
+<form runat="server">
+<a id="editChangeColDisplay" runat="server"/>
+<asp:Label ID="lbMoney" runat="server"/>
+<asp:Label ID="lbPay" runat="server"/>
+<asp:Label ID="lbbalance" runat="server"/>
+</form>

@@ -1,0 +1,7 @@
+<%@ Control Language="C#" Inherits="EIMS_NaviagateInfo, SolteVex.Web" %>
+<asp:TextBox ID="contentCount" runat="server"/>
+<a id="lookUp" runat="server"/>
+<asp:TextBox ID="naviName" runat="server"/>
+<asp:TextBox ID="naviType" runat="server"/>
+<asp:Image ID="naviTypeImge" runat="server"/>
+<div id="publish" runat="server"/>

@@ -1,0 +1,7 @@
+<%@ Control Language="C#" Inherits="Admin_Controls_EIMS_ReleColumn, SolteVex.Web" %>
+<div id="btnSelect" runat="server"/>
+<td id="tdOrder" runat="server"/>
+<td id="tableOption" runat="server"/>
+<table id="sList" runat="server"/>
+<asp:HiddenField ID="selectValue" runat="server"/>
+<div id="multiSelect" runat="server"/>

@@ -1,0 +1,7 @@
+<%@ Control Language="C#" Inherits="Admin_Controls_EIMS_Type, SolteVex.Web" %>
+<asp:DropDownList ID="fristType" runat="server"/>
+<div id="typeList" runat="server"/>
+<div id="typeButton" runat="server"/>
+<asp:HiddenField ID="hdTypeValue" runat="server"/>
+<asp:HiddenField ID="hdSelectIds" runat="server"/>
+<div id="typeDiv" runat="server"/>

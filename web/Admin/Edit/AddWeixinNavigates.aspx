@@ -1,0 +1,13 @@
+<%@ Page Language="C#" Inherits="AddWeixinNavigates, SolteVex.Web" %>
+<form id="form1" runat="server">
+<asp:TextBox ID="naviName" runat="server"/>
+<asp:TextBox ID="nDescription" runat="server"/>
+<asp:DropDownList ID="ddlPCNavigates" runat="server"/>
+<asp:TextBox ID="displayOrder" runat="server"/>
+<asp:CheckBox ID="isShow" runat="server"/>
+<asp:CheckBox ID="isManage" runat="server"/>
+<asp:CheckBox ID="isInvokeLink" runat="server"/>
+<asp:TextBox ID="linkUrl" runat="server"/>
+<asp:Button ID="confirm" runat="server"/>
+<asp:Button runat="server" OnClick="Confrim"/>
+</form>

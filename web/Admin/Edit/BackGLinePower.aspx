@@ -1,0 +1,10 @@
+<%@ Page Language="C#" Inherits="BackGLinePower, SolteVex.Web" %>
+<head runat="server"></head>
+<form runat="server">
+<table id="allGroupList" runat="server"/>
+<table id="allUserList" runat="server"/>
+<div id="navigteName" runat="server"/>
+<input type="hidden" id="selectedIds" runat="server"/>
+<div id="visitUserList" runat="server"/>
+<asp:Button runat="server" OnClick="confrim_Click"/>
+</form>

@@ -1,0 +1,3 @@
+<%@ Page Language="C#" Inherits="Admin_BackGroupList, SolteVex.Web" %>
+<form runat="server">
+</form>

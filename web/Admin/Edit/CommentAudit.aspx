@@ -1,0 +1,7 @@
+<%@ Page Language="C#" Inherits="CommentAudit, SolteVex.Web" %>
+<form runat="server">
+<asp:RadioButton ID="radNOPass" runat="server"/>
+<asp:RadioButton ID="radPass" runat="server"/>
+<asp:TextBox ID="txtAuditComment" runat="server"/>
+<asp:Button runat="server" OnClick="lnkbtnSubmit_Click"/>
+</form>

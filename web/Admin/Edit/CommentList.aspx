@@ -1,0 +1,7 @@
+<%@ Page Language="C#" Inherits="Admin_Edit_CommentList, SolteVex.Web" %>
+<form runat="server">
+<div id="OneLineTip" runat="server"/>
+<input type="text" id="contentName" runat="server"/>
+<asp:DropDownList ID="fieldList" runat="server"/>
+<asp:Label ID="lbTitle" runat="server"/>
+</form>

@@ -1,0 +1,12 @@
+<%@ Page Language="C#" Inherits="ContentEdit, SolteVex.Web" %>
+<%@ Register Src="~/Admin/Controls/EIMS_EquelData.ascx" TagPrefix="uc" TagName="Admin_Controls_EIMS_EquelData" %>
+<head runat="server"></head>
+<form id="form1" runat="server">
+<asp:CheckBox ID="advanceEqual" runat="server"/>
+<asp:PlaceHolder ID="E_PlaceHolder" runat="server"/>
+<uc:Admin_Controls_EIMS_EquelData ID="EquelData" runat="server"/>
+<asp:Button ID="okButton" runat="server" OnClick="okButton_Click"/>
+<asp:Button ID="contiuneBtn" runat="server"/>
+<div id="comment" runat="server"/>
+<asp:Button runat="server" OnClick="contiuneButton_Click"/>
+</form>

@@ -1,0 +1,40 @@
+<%@ Page Language="C#" Inherits="SiteDataManager.Content.ContentOrderView, SolteVex.Web" %>
+<head runat="server"></head>
+<form id="form1" runat="server">
+<div id="vOrderNumber" runat="server"/>
+<asp:Label ID="tbOrderNumber" runat="server"/>
+<div id="vProductId" runat="server"/>
+<asp:Label ID="tbProductId" runat="server"/>
+<div id="vAmount" runat="server"/>
+<asp:Label ID="tbAmount" runat="server"/>
+<div id="vNavigateId" runat="server"/>
+<asp:Label ID="tbNavigateId" runat="server"/>
+<div id="vProductName" runat="server"/>
+<asp:Label ID="tbProductName" runat="server"/>
+<div id="vNumbers" runat="server"/>
+<asp:Label ID="tbNumbers" runat="server"/>
+<div id="vPrice" runat="server"/>
+<asp:Label ID="tbPrice" runat="server"/>
+<div id="vF1" runat="server"/>
+<asp:Label ID="tbF1" runat="server"/>
+<div id="vF2" runat="server"/>
+<asp:Label ID="tbF2" runat="server"/>
+<div id="vF3" runat="server"/>
+<asp:Label ID="tbF3" runat="server"/>
+<div id="vF4" runat="server"/>
+<asp:Label ID="tbF4" runat="server"/>
+<div id="vF5" runat="server"/>
+<asp:Label ID="tbF5" runat="server"/>
+<div id="vF6" runat="server"/>
+<asp:Label ID="tbF6" runat="server"/>
+<div id="vF7" runat="server"/>
+<asp:Label ID="tbF7" runat="server"/>
+<div id="vF8" runat="server"/>
+<asp:Label ID="tbF8" runat="server"/>
+<div id="vF9" runat="server"/>
+<asp:Label ID="tbF9" runat="server"/>
+<div id="vF10" runat="server"/>
+<asp:Label ID="tbF10" runat="server"/>
+<table id="dataTable" runat="server"/>
+<asp:PlaceHolder ID="E_PlaceHolder" runat="server"/>
+</form>

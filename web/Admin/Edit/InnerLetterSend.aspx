@@ -1,0 +1,11 @@
+<%@ Page Language="C#" Inherits="InnerLetterSend1, SolteVex.Web" %>
+<form runat="server">
+<textarea id="msgContent" runat="server"/>
+<input type="hidden" id="receiveType" runat="server"/>
+<asp:TextBox ID="receiver" runat="server"/>
+<input type="hidden" id="saveIds" runat="server"/>
+<asp:DropDownList ID="selectUsers" runat="server"/>
+<asp:DropDownList ID="selecttemplate" runat="server" OnSelectedIndexChanged="selecttemplate_SelectedIndexChanged" AutoPostBack="true"/>
+<asp:CheckBox ID="title" runat="server"/>
+<asp:Button runat="server" OnClick="submit"/>
+</form>

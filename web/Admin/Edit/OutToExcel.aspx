@@ -1,0 +1,5 @@
+<%@ Page Language="C#" Inherits="Edit_OutToExcel, SolteVex.Web" %>
+<head id="Head1" runat="server"></head>
+<form id="form1" runat="server">
+<asp:Button ID="OutputData" runat="server" OnClick="OutputData_Click"/>
+</form>

@@ -1,0 +1,4 @@
+<%@ Page Language="C#" Inherits="PageMove, SolteVex.Web" %>
+<form runat="server">
+<div id="ulNvgList" runat="server"/>
+</form>

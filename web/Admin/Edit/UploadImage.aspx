@@ -1,0 +1,5 @@
+<%@ Page Language="C#" Inherits="Admin_Edit_UploadImage, SolteVex.Web" %>
+<form runat="server">
+<asp:FileUpload ID="fUpload" runat="server"/>
+<asp:Button runat="server" OnClick="btUpLoad_Click"/>
+</form>

@@ -1,0 +1,4 @@
+<%@ Page Language="C#" Inherits="Admin_Edit_VirtualAccount, SolteVex.Web" %>
+<form id="form1" runat="server">
+<asp:Repeater ID="dataRepter" runat="server"/>
+</form>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Edit_VirtualLogin, SolteVex.Web" %>

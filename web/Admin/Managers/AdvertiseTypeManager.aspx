@@ -1,0 +1,5 @@
+<%@ Page Language="C#" Inherits="AdvertiseTypeManager, SolteVex.Web" %>
+<%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<form id="form1" runat="server">
+<uc:MenuNav ID="NaviMenu1" runat="server"/>
+</form>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" Inherits="ContentManager, SolteVex.Web" %>
+<%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<head id="Head1" runat="server"></head>
+<form id="form1" runat="server">
+<uc:MenuNav ID="NaviMenu1" runat="server"/>
+<asp:DropDownList ID="typeList" runat="server"/>
+<asp:DropDownList ID="fieldList" runat="server"/>
+<input type="text" id="contentName" runat="server"/>
+<asp:DropDownList ID="commAuditState" runat="server"/>
+<asp:CheckBox ID="isDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server"/>
+<div id="editFields" runat="server"/>
+</form>

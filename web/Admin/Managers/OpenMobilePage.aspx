@@ -1,0 +1,4 @@
+<%@ Page Language="C#" Inherits="_OpenMobilePage, SolteVex.Web" %>
+<form runat="server">
+<div id="OpenMobile" runat="server"/>
+</form>

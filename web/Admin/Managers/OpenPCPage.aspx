@@ -1,0 +1,4 @@
+<%@ Page Language="C#" Inherits="OpenPCPage, SolteVex.Web" %>
+<form runat="server">
+<div id="OpenPC" runat="server"/>
+</form>

@@ -1,0 +1,6 @@
+<%@ Page Language="C#" Inherits="OpenWeixinPage, SolteVex.Web" %>
+<%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<form id="form1" runat="server">
+<uc:MenuNav ID="NaviMenu1" runat="server"/>
+<div id="OpenWeixin" runat="server"/>
+</form>

@@ -1,0 +1,10 @@
+<%@ Page Language="C#" Inherits="TypeManager, SolteVex.Web" %>
+<%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<form id="form1" runat="server">
+<uc:MenuNav ID="NaviMenu1" runat="server"/>
+<asp:DropDownList ID="titleTypeList" runat="server"/>
+<input type="text" id="typeName" runat="server"/>
+<a id="editChangeColDisplay" runat="server"/>
+<div id="editFields" runat="server"/>
+<div id="content" runat="server"/>
+</form>

@@ -1,0 +1,6 @@
+<%@ Page Language="C#" Inherits="UserManager, SolteVex.Web" %>
+<form runat="server">
+<a id="editChangeColDisplay" runat="server"/>
+<div id="editFields" runat="server"/>
+<asp:DropDownList ID="fieldsList" runat="server"/>
+</form>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Managers_UserPower, SolteVex.Web" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Admin_Others_BankOfHelp, SolteVex.Web" %>

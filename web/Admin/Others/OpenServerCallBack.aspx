@@ -1,0 +1,3 @@
+<%@ Page Language="C#" Inherits="OpenServerCallBack, SolteVex.Web" %>
+<form runat="server">
+</form>

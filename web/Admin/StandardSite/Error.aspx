@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Admin_StandardSite_Error, CyviZa.Toolbox" %>

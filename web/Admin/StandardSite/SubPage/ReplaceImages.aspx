@@ -1,0 +1,8 @@
+<%@ Page Language="C#" Inherits="Admin_StandardSite_SubPage_ReplaceImages, CyviZa.Toolbox" %>
+<form runat="server">
+<asp:Image ID="ImgBackground" runat="server"/>
+<asp:FileUpload ID="fileUpload" runat="server"/>
+<asp:HiddenField ID="hidImageurl" runat="server"/>
+<asp:Button runat="server" OnClick="lbtnUpload_Click"/>
+<asp:Button runat="server" OnClick="lbDownload_Click"/>
+</form>

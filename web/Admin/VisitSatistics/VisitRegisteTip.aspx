@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Admin_VisitSatistics_VisitRegisteTip, SolteVex.Web" %>

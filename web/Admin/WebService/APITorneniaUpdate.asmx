@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="SolteVex.Site.Business.API.APITorneniaUpdate, SolteVex.Site" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Admin_WeiXin_WeiXinHerdMessage, SolteVex.Web" %>

@@ -1,0 +1,5 @@
+<%@ Page Language="C#" Inherits="WeiXinMaterialOperation, SolteVex.Web" %>
+<%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<form id="form2" runat="server">
+<uc:MenuNav ID="NaviMenu1" runat="server"/>
+</form>

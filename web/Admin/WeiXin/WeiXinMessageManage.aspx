@@ -1,0 +1,8 @@
+<%@ Page Language="C#" Inherits="WeiXinMessageManage, SolteVex.Web" %>
+<%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<%@ Register Assembly="SolteVex.Web.UI.WebControls" Namespace="SolteVex.Web.UI.WebControls" TagPrefix="cc" %>
+<form id="form2" runat="server">
+<uc:MenuNav ID="NaviMenu1" runat="server"/>
+<cc:CyteNex_TextBox ID="beginAll" runat="server"/>
+<cc:CyteNex_TextBox ID="endAll" runat="server"/>
+</form>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="WeiXinSatisticsService, SolteVex.Web" %>

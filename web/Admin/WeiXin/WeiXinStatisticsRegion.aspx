@@ -1,0 +1,4 @@
+<%@ Page Language="C#" Inherits="WeiXinStatisticsRegion, SolteVex.Web" %>
+<form runat="server">
+<asp:DropDownList ID="fieldsProvinces" runat="server"/>
+</form>

@@ -1,0 +1,5 @@
+<%@ Page Language="C#" Inherits="WeiXinUploadImage, SolteVex.Web" %>
+<form id="form1" runat="server">
+<asp:FileUpload ID="fileUploadImage" runat="server"/>
+<asp:Button ID="submit" runat="server" OnClick="submit_Click"/>
+</form>

@@ -1,0 +1,6 @@
+<%@ Page Language="C#" Inherits="WeiXinUploadVideo, SolteVex.Web" %>
+<form runat="server">
+<asp:FileUpload ID="fileUploadThumb" runat="server"/>
+<asp:FileUpload ID="fileUploadVideo" runat="server"/>
+<asp:Button runat="server" OnClick="submit_Click"/>
+</form>

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="SolteVex.Ajax.ASHX.ActionHandler, SolteVex.Ajax" %>

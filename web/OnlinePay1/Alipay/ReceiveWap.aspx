@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="SolteVex.Site.Business.Service.OnlinePay.OnlineWapPay_Alipay_CallBack, SolteVex.Site" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="SolteVex.Site.Business.Service.OnlinePay.OnlinePay_TenWapPay_Send, SolteVex.Site" %>

@@ -1,0 +1,3 @@
+<%@ Page Language="C#" Inherits="SolteVex.Site.Business.Service.OnlinePay.OnlineWapPay_UPOP_Notify, SolteVex.Site" %>
+<form runat="server">
+</form>

@@ -1,0 +1,3 @@
+<%@ Page Language="C#" Inherits="SolteVex.Site.Business.Service.OnlinePay.OnlinePay_UPOP_Receive, SolteVex.Site" %>
+<form runat="server">
+</form>

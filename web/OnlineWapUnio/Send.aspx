@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="OnlineWapUnio.OnlineWapUnioPay+OnlineWapPay_UPOP_Send, SolteVex.Site" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="m_StandardSite_Error, CyviZa.Toolbox" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="m_standardSite_SiteView, CyviZa.Toolbox" %>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" Inherits="m_StandardSite_SubPage_UploadLogo, CyviZa.Toolbox" %>
+<form runat="server">
+<asp:FileUpload ID="fuImg" runat="server"/>
+<asp:HiddenField ID="hfImg" runat="server"/>
+<asp:HiddenField ID="hfIsUpload" runat="server"/>
+<asp:HiddenField ID="hfMSg" runat="server"/>
+<asp:HiddenField ID="hidImg_X" runat="server"/>
+<asp:HiddenField ID="hidImg_Y" runat="server"/>
+<asp:HiddenField ID="hidImg_W" runat="server"/>
+<asp:HiddenField ID="hidImg_H" runat="server"/>
+<asp:HiddenField ID="hidImg_Up_H" runat="server"/>
+<asp:HiddenField ID="hidImg_Up_W" runat="server"/>
+<asp:Button runat="server" OnClick="btnUP_Click"/>
+<asp:Button runat="server" OnClick="btnSave_Click"/>
+<asp:Button runat="server" OnClick="btnCance_Click"/>
+</form>
