@@ -1,3 +1,1 @@
-<%@ Page Language="C#" Inherits="CheckCode, SolteVex.Web" %>
-<form id="form1" runat="server">
-</form>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CheckCode" %>
