@@ -1,10 +1,11 @@
 -- The site database (SQLite) of the generated web site: the T_* and F8_* tables with the columns
--- that the code of parts 004, 005, 007, 008, 012 and 001 reads and writes, and a small seed.
+-- that the code of parts 004, 005, 007, 008, 012 and 001 reads and writes, and the views that
+-- Business/SiteRefreshView.cs defines (VT_*, VF8_*: its own SQL for each device).
 -- Tables that part 005's upgrade scripts create (EIMS3_BUpdateTableSql*) keep those scripts'
--- columns and types; the rest of the columns are the ones the code names (Factory.Open/Insert/
--- Update field lists, the services' QueryFields and row reads, the SQL strings).
--- build/web.sh creates web/App_Data/site.db from this file when it is missing; the views VT_*
--- (Business/SiteRefreshView.cs) follow the tables.
+-- columns and types; the other columns are those the code names (Factory.Open/Insert/Update field
+-- lists, the services' QueryFields and row reads, the SQL strings, the views).
+-- build/web.sh creates web/App_Data/site.db from this file and build/site-seed.sql when it is
+-- missing.
 CREATE TABLE IF NOT EXISTS [F8_Banks] (
     [Id] INTEGER PRIMARY KEY NOT NULL,
     [Name] NVARCHAR(100),
@@ -1295,7 +1296,11 @@ CREATE TABLE IF NOT EXISTS [T_Navigates] (
     [BackgroundShow] NVARCHAR,
     [ColumnAliasName] NVARCHAR,
     [ColumnName] NVARCHAR,
+    [DetailPageUrl] NVARCHAR,
     [Device] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
     [DeviceW] NVARCHAR,
     [HtmlFileName] NVARCHAR,
     [HtmlSaveDirectory] NVARCHAR,
@@ -1304,6 +1309,7 @@ CREATE TABLE IF NOT EXISTS [T_Navigates] (
     [IsError] INTEGER,
     [isShow] INTEGER,
     [IsUserCreateHtml] INTEGER,
+    [LastDevStatus] INTEGER,
     [M_LinkUrl] NVARCHAR,
     [M_Order] INTEGER,
     [M_Target] NVARCHAR,
@@ -1313,8 +1319,12 @@ CREATE TABLE IF NOT EXISTS [T_Navigates] (
     [ParentId] INTEGER,
     [ParentIdList] NVARCHAR,
     [RelatedContent] NVARCHAR,
+    [RelatedType] NVARCHAR,
+    [ReleTypeId] INTEGER,
+    [RelUserGroup] NVARCHAR,
     [TableId] INTEGER,
-    [TypeId] INTEGER
+    [TypeId] INTEGER,
+    [TypeUrls] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_NavigateTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1531,9 +1541,17 @@ CREATE TABLE IF NOT EXISTS [T_OrderDetails] (
 );
 CREATE TABLE IF NOT EXISTS [T_OrderExtends] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
     [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
     [MasterId] INTEGER,
-    [Remark] NVARCHAR
+    [Order] INTEGER,
+    [Remark] NVARCHAR,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [TypeId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_Orders] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -2712,3 +2730,341 @@ CREATE TABLE IF NOT EXISTS [T_WXUsers] (
     [CityName] NVARCHAR,
     [TDimId] INTEGER
 );
+
+-- ---------- views (SiteRefreshView) ----------
+CREATE VIEW IF NOT EXISTS [VT_Products_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig] from T_ProductExtends as a,T_Products as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Products_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig] from T_ProductExtends as a,T_Products as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Products_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig] from T_ProductExtends as a,T_Products as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Products_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig] from T_ProductExtends as a,T_Products as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_News_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[Keywords],a.[ContentType],a.[Identify],a.[SmallImageUrl],a.[BigImageUrl],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Title],b.[Author],b.[CopyFrom],b.[ClickCount],b.[isHot],b.[isAllowComments],b.[UserId],b.[ToUserId],b.[WaterMarkConfig] from T_NewExtends as a,T_News as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_News_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[Keywords],a.[ContentType],a.[Identify],a.[SmallImageUrl],a.[BigImageUrl],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Title],b.[Author],b.[CopyFrom],b.[ClickCount],b.[isHot],b.[isAllowComments],b.[UserId],b.[ToUserId],b.[WaterMarkConfig] from T_NewExtends as a,T_News as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_News_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[Keywords],a.[ContentType],a.[Identify],a.[SmallImageUrl],a.[BigImageUrl],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Title],b.[Author],b.[CopyFrom],b.[ClickCount],b.[isHot],b.[isAllowComments],b.[UserId],b.[ToUserId],b.[WaterMarkConfig] from T_NewExtends as a,T_News as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_News_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[Keywords],a.[ContentType],a.[Identify],a.[SmallImageUrl],a.[BigImageUrl],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Title],b.[Author],b.[CopyFrom],b.[ClickCount],b.[isHot],b.[isAllowComments],b.[UserId],b.[ToUserId],b.[WaterMarkConfig] from T_NewExtends as a,T_News as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Links_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Url],b.[UserId] from T_LinkExtends as a,T_Links as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Links_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Url],b.[UserId] from T_LinkExtends as a,T_Links as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Links_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Url],b.[UserId] from T_LinkExtends as a,T_Links as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Links_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Url],b.[UserId] from T_LinkExtends as a,T_Links as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Jobs_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Number],b.[Address],b.[Age] from T_JobExtends as a,T_Jobs as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Jobs_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Number],b.[Address],b.[Age] from T_JobExtends as a,T_Jobs as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Jobs_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Number],b.[Address],b.[Age] from T_JobExtends as a,T_Jobs as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Jobs_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Number],b.[Address],b.[Age] from T_JobExtends as a,T_Jobs as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Orders_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[Remark],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[UserId],b.[OrderNumber],b.[Telephone],b.[Mobile],b.[Fax],b.[Company],b.[IsRead],b.[CompanyUrl],b.[Name],b.[Address],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[DeliveryTime],b.[ClientIp] from T_OrderExtends as a,T_Orders as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Orders_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[Remark],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[UserId],b.[OrderNumber],b.[Telephone],b.[Mobile],b.[Fax],b.[Company],b.[IsRead],b.[CompanyUrl],b.[Name],b.[Address],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[DeliveryTime],b.[ClientIp] from T_OrderExtends as a,T_Orders as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Orders_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[Remark],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[UserId],b.[OrderNumber],b.[Telephone],b.[Mobile],b.[Fax],b.[Company],b.[IsRead],b.[CompanyUrl],b.[Name],b.[Address],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[DeliveryTime],b.[ClientIp] from T_OrderExtends as a,T_Orders as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Orders_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[Remark],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[UserId],b.[OrderNumber],b.[Telephone],b.[Mobile],b.[Fax],b.[Company],b.[IsRead],b.[CompanyUrl],b.[Name],b.[Address],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[DeliveryTime],b.[ClientIp] from T_OrderExtends as a,T_Orders as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Advisorys_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[UserId],b.[ProductId],b.[ProductName],b.[AuthorName],b.[Sex],b.[Telephone],b.[Mobile],b.[Fax],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[Company],b.[CompanyUrl],b.[Address],b.[Title],b.[IsReply],b.[ReplyTime],b.[IsShowIp],b.[ClientIp],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp] from T_AdvisoryExtends as a,T_Advisorys as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Advisorys_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[UserId],b.[ProductId],b.[ProductName],b.[AuthorName],b.[Sex],b.[Telephone],b.[Mobile],b.[Fax],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[Company],b.[CompanyUrl],b.[Address],b.[Title],b.[IsReply],b.[ReplyTime],b.[IsShowIp],b.[ClientIp],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp] from T_AdvisoryExtends as a,T_Advisorys as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Advisorys_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[UserId],b.[ProductId],b.[ProductName],b.[AuthorName],b.[Sex],b.[Telephone],b.[Mobile],b.[Fax],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[Company],b.[CompanyUrl],b.[Address],b.[Title],b.[IsReply],b.[ReplyTime],b.[IsShowIp],b.[ClientIp],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp] from T_AdvisoryExtends as a,T_Advisorys as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Advisorys_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[UserId],b.[ProductId],b.[ProductName],b.[AuthorName],b.[Sex],b.[Telephone],b.[Mobile],b.[Fax],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[Company],b.[CompanyUrl],b.[Address],b.[Title],b.[IsReply],b.[ReplyTime],b.[IsShowIp],b.[ClientIp],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp] from T_AdvisoryExtends as a,T_Advisorys as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Files_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[IndexImage],a.[DetailImage],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[FileType],b.[FileUrl],b.[DownloadCount],b.[FileSize],b.[SourceFileUrl] from T_FileExtends as a,T_Files as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Files_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[IndexImage],a.[DetailImage],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[FileType],b.[FileUrl],b.[DownloadCount],b.[FileSize],b.[SourceFileUrl] from T_FileExtends as a,T_Files as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Files_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[IndexImage],a.[DetailImage],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[FileType],b.[FileUrl],b.[DownloadCount],b.[FileSize],b.[SourceFileUrl] from T_FileExtends as a,T_Files as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Files_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[IndexImage],a.[DetailImage],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[FileType],b.[FileUrl],b.[DownloadCount],b.[FileSize],b.[SourceFileUrl] from T_FileExtends as a,T_Files as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Resumes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[JobId],b.[Name],b.[Sex],b.[isMarry],b.[Age],b.[Height],b.[School],b.[Education],b.[Professional],b.[Gradution],b.[Household],b.[Telephone],b.[Mobile],b.[Email],b.[Address],b.[PostCode],b.[PictureUrl],b.[PresentSalary],b.[ExpectedSalary],b.[FileUrl],b.[NativePlace],b.[Area],b.[ClientIp] from T_ResumeExtends as a,T_Resumes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Resumes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[JobId],b.[Name],b.[Sex],b.[isMarry],b.[Age],b.[Height],b.[School],b.[Education],b.[Professional],b.[Gradution],b.[Household],b.[Telephone],b.[Mobile],b.[Email],b.[Address],b.[PostCode],b.[PictureUrl],b.[PresentSalary],b.[ExpectedSalary],b.[FileUrl],b.[NativePlace],b.[Area],b.[ClientIp] from T_ResumeExtends as a,T_Resumes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Resumes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[JobId],b.[Name],b.[Sex],b.[isMarry],b.[Age],b.[Height],b.[School],b.[Education],b.[Professional],b.[Gradution],b.[Household],b.[Telephone],b.[Mobile],b.[Email],b.[Address],b.[PostCode],b.[PictureUrl],b.[PresentSalary],b.[ExpectedSalary],b.[FileUrl],b.[NativePlace],b.[Area],b.[ClientIp] from T_ResumeExtends as a,T_Resumes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Resumes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[JobId],b.[Name],b.[Sex],b.[isMarry],b.[Age],b.[Height],b.[School],b.[Education],b.[Professional],b.[Gradution],b.[Household],b.[Telephone],b.[Mobile],b.[Email],b.[Address],b.[PostCode],b.[PictureUrl],b.[PresentSalary],b.[ExpectedSalary],b.[FileUrl],b.[NativePlace],b.[Area],b.[ClientIp] from T_ResumeExtends as a,T_Resumes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Questionnaires_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Score] from T_QuestionnaireExtends as a,T_Questionnaires as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Questionnaires_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Score] from T_QuestionnaireExtends as a,T_Questionnaires as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Questionnaires_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Score] from T_QuestionnaireExtends as a,T_Questionnaires as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Questionnaires_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Score] from T_QuestionnaireExtends as a,T_Questionnaires as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Virtuals_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ReleId],b.[Price],b.[ReferencePrice],b.[Discount],b.[DiscountType] from T_VirtualExtends as a,T_Virtuals as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Virtuals_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ReleId],b.[Price],b.[ReferencePrice],b.[Discount],b.[DiscountType] from T_VirtualExtends as a,T_Virtuals as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Virtuals_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ReleId],b.[Price],b.[ReferencePrice],b.[Discount],b.[DiscountType] from T_VirtualExtends as a,T_Virtuals as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Virtuals_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ReleId],b.[Price],b.[ReferencePrice],b.[Discount],b.[DiscountType] from T_VirtualExtends as a,T_Virtuals as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_MProducts_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig],c.ID as TPID
+				from T_ProductMaster as c
+				join T_Products as b on b.Id=c.SPID and b.DeviceP
+				join T_ProductExtends as a on a.MasterId=b.Id and a.DeviceType=1;
+CREATE VIEW IF NOT EXISTS [VT_MProducts_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig],c.ID as TPID
+				from T_ProductMaster as c
+				join T_Products as b on b.Id=c.SPID and b.DeviceM
+				join T_ProductExtends as a on a.MasterId=b.Id and a.DeviceType=2;
+CREATE VIEW IF NOT EXISTS [VT_MProducts_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig],c.ID as TPID
+				from T_ProductMaster as c
+				join T_Products as b on b.Id=c.SPID and b.DeviceW
+				join T_ProductExtends as a on a.MasterId=b.Id and a.DeviceType=3;
+CREATE VIEW IF NOT EXISTS [VT_MProducts_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig],c.ID as TPID
+				from T_ProductMaster as c
+				join T_Products as b on b.Id=c.SPID and b.DeviceApp
+				join T_ProductExtends as a on a.MasterId=b.Id and a.DeviceType=4;
+CREATE VIEW IF NOT EXISTS [VT_ProductTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[IsEnbaledUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[isOpenDiscount],b.[ParentId],b.[ParentIDList],b.[DiscountParentId],b.[GroupDisParentId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[HasChild],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsAllowComments],b.[IsAllowReplyComments],b.[isEncryption],b.[SetEncryption],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsOpenRemark],b.[PropertyKeys],b.[ScreeningKeys],b.[MaxIntegralToMoney],b.[IsContentShowDesc],b.[CoverContentDis],b.[Hierarchy],b.[IsMust],b.[IsHide],b.[HtmlFileName],b.[HtmlSaveDirectory] from T_ProductTypeExtends as a,T_ProductTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_ProductTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[IsEnbaledUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[isOpenDiscount],b.[ParentId],b.[ParentIDList],b.[DiscountParentId],b.[GroupDisParentId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[HasChild],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsAllowComments],b.[IsAllowReplyComments],b.[isEncryption],b.[SetEncryption],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsOpenRemark],b.[PropertyKeys],b.[ScreeningKeys],b.[MaxIntegralToMoney],b.[IsContentShowDesc],b.[CoverContentDis],b.[Hierarchy],b.[IsMust],b.[IsHide],b.[HtmlFileName],b.[HtmlSaveDirectory] from T_ProductTypeExtends as a,T_ProductTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_ProductTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[IsEnbaledUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[isOpenDiscount],b.[ParentId],b.[ParentIDList],b.[DiscountParentId],b.[GroupDisParentId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[HasChild],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsAllowComments],b.[IsAllowReplyComments],b.[isEncryption],b.[SetEncryption],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsOpenRemark],b.[PropertyKeys],b.[ScreeningKeys],b.[MaxIntegralToMoney],b.[IsContentShowDesc],b.[CoverContentDis],b.[Hierarchy],b.[IsMust],b.[IsHide],b.[HtmlFileName],b.[HtmlSaveDirectory] from T_ProductTypeExtends as a,T_ProductTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_ProductTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[IsEnbaledUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[isOpenDiscount],b.[ParentId],b.[ParentIDList],b.[DiscountParentId],b.[GroupDisParentId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[HasChild],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsAllowComments],b.[IsAllowReplyComments],b.[isEncryption],b.[SetEncryption],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsOpenRemark],b.[PropertyKeys],b.[ScreeningKeys],b.[MaxIntegralToMoney],b.[IsContentShowDesc],b.[CoverContentDis],b.[Hierarchy],b.[IsMust],b.[IsHide],b.[HtmlFileName],b.[HtmlSaveDirectory] from T_ProductTypeExtends as a,T_ProductTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_AdvisoryTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_AdvisoryTypeExtends as a,T_AdvisoryTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_AdvisoryTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_AdvisoryTypeExtends as a,T_AdvisoryTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_AdvisoryTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_AdvisoryTypeExtends as a,T_AdvisoryTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_AdvisoryTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_AdvisoryTypeExtends as a,T_AdvisoryTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_FileTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_FileTypeExtends as a,T_FileTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_FileTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_FileTypeExtends as a,T_FileTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_FileTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_FileTypeExtends as a,T_FileTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_FileTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_FileTypeExtends as a,T_FileTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_JobTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_JobTypeExtends as a,T_JobTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_JobTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_JobTypeExtends as a,T_JobTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_JobTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_JobTypeExtends as a,T_JobTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_JobTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_JobTypeExtends as a,T_JobTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_LinkTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_LinkTypeExtends as a,T_LinkTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_LinkTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_LinkTypeExtends as a,T_LinkTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_LinkTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_LinkTypeExtends as a,T_LinkTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_LinkTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_LinkTypeExtends as a,T_LinkTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_OrderTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_OrderTypeExtends as a,T_OrderTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_OrderTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_OrderTypeExtends as a,T_OrderTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_OrderTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_OrderTypeExtends as a,T_OrderTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_OrderTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_OrderTypeExtends as a,T_OrderTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_QuestionnaireTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[LastDevStatus],b.[MinNumbers],b.[MaxNumbers],b.[AnswerIds],b.[Score] from T_QuestionnaireTypeExtends as a,T_QuestionnaireTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_QuestionnaireTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[LastDevStatus],b.[MinNumbers],b.[MaxNumbers],b.[AnswerIds],b.[Score] from T_QuestionnaireTypeExtends as a,T_QuestionnaireTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_QuestionnaireTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[LastDevStatus],b.[MinNumbers],b.[MaxNumbers],b.[AnswerIds],b.[Score] from T_QuestionnaireTypeExtends as a,T_QuestionnaireTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_QuestionnaireTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[LastDevStatus],b.[MinNumbers],b.[MaxNumbers],b.[AnswerIds],b.[Score] from T_QuestionnaireTypeExtends as a,T_QuestionnaireTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_ResumeTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_ResumeTypeExtends as a,T_ResumeTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_ResumeTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_ResumeTypeExtends as a,T_ResumeTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_ResumeTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_ResumeTypeExtends as a,T_ResumeTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_ResumeTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_ResumeTypeExtends as a,T_ResumeTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_VirtualTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[DateTime],b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_VirtualTypeExtends as a,T_VirtualTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_VirtualTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[DateTime],b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_VirtualTypeExtends as a,T_VirtualTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_VirtualTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[DateTime],b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_VirtualTypeExtends as a,T_VirtualTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_VirtualTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[DateTime],b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_VirtualTypeExtends as a,T_VirtualTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Navigates_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[IsManage],a.[Order],a.[LinkUrl],a.[IsInvokeLink],a.[Target],a.[IsShow],a.[isShow1],a.[Description],
+b.[TypeID],b.[ParentId],b.[RelatedType],b.[RelatedContent],b.[ReleTypeId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[DetailPageUrl],b.[RelUserGroup],b.[TypeUrls],b.[LastDevStatus],b.[BackgroundShow],b.[IsAspxToHtml],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_NavigateExtends as a,T_Navigates as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Navigates_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[IsManage],a.[Order],a.[LinkUrl],a.[IsInvokeLink],a.[Target],a.[IsShow],a.[isShow1],a.[Description],
+b.[TypeID],b.[ParentId],b.[RelatedType],b.[RelatedContent],b.[ReleTypeId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[DetailPageUrl],b.[RelUserGroup],b.[TypeUrls],b.[LastDevStatus],b.[BackgroundShow],b.[IsAspxToHtml],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_NavigateExtends as a,T_Navigates as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Navigates_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[IsManage],a.[Order],a.[LinkUrl],a.[IsInvokeLink],a.[Target],a.[IsShow],a.[isShow1],a.[Description],
+b.[TypeID],b.[ParentId],b.[RelatedType],b.[RelatedContent],b.[ReleTypeId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[DetailPageUrl],b.[RelUserGroup],b.[TypeUrls],b.[LastDevStatus],b.[BackgroundShow],b.[IsAspxToHtml],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_NavigateExtends as a,T_Navigates as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Navigates_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[IsManage],a.[Order],a.[LinkUrl],a.[IsInvokeLink],a.[Target],a.[IsShow],a.[isShow1],a.[Description],
+b.[TypeID],b.[ParentId],b.[RelatedType],b.[RelatedContent],b.[ReleTypeId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[DetailPageUrl],b.[RelUserGroup],b.[TypeUrls],b.[LastDevStatus],b.[BackgroundShow],b.[IsAspxToHtml],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_NavigateExtends as a,T_Navigates as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VF8_CarriageCost_1] AS select * 
+                        from F8_CarriageCost a 
+                        where a.ProvinceId>0 or (
+                            select count(*) 
+                            from F8_CarriageCost b 
+                            where b.CarriageCompanyId=a.CarriageCompanyId)=1;
+CREATE VIEW IF NOT EXISTS [VF8_CarriageCost] AS select 
+                        a.*,
+                        F8_CarriageCompany.Name as CarriageCompanyName,
+                        F8_CarriageCompany.CostType as CostType,
+                        F8_CarriageWay.Name as CarriageWayName,
+                        case when F8_CarriageCompany.CostType=1 then '一口价' 
+                            when F8_CarriageCompany.CostType=2 then '区域定价' end as CostTypeName,
+                        case when F8_CarriageCompany.CostType=1 then 
+                                (select Money 
+                                from F8_CarriageCost 
+                                where CarriageCompanyId=F8_CarriageCompany.Id and CountryId=T_System_Country.Id and ProvinceId=-1 and CityId=-1 and AreaId=-1)
+                            when F8_CarriageCompany.CostType=2 then a.Money end as CostMoney,
+                        T_System_Country.Name as CountryName,
+                        T_System_Citys.Name as CityName,
+                        T_System_Areas.Name as AreaName,
+                        T_System_Provinces.Name as ProvinceName
+                    from VF8_CarriageCost_1 as a
+                    left outer join F8_CarriageCompany on a.CarriageCompanyId=F8_CarriageCompany.Id
+                    left outer join F8_CarriageWay on F8_CarriageWay.Id=F8_CarriageCompany.CarriageWayId
+                    left OUTER join T_System_Country on a.CountryId=T_System_Country.Id
+                    left outer join T_System_Citys on a.CityId=T_System_Citys.Id
+                    left outer join T_System_Areas on a.AreaId=T_System_Areas.Id
+                    left outer join T_System_Provinces on a.ProvinceId=T_System_Provinces.Id;
+CREATE VIEW IF NOT EXISTS [VF8_Banks] AS select 
+                        *,
+                        case when Status=0 then '暂停' when Status=1 then '启用' end as StatusName 
+                    from F8_Banks;
+CREATE VIEW IF NOT EXISTS [VT_WXUsers] AS select 
+                        a.*, 
+                        case when a.Sex=0 then '未知' when a.Sex=1 then '男' when a.Sex=2 then '女' end as SexName,
+                        T_System_Country.Name as CountryName,
+                        T_System_Provinces.Name as ProvincesName,
+                        T_System_Citys.Name as CityName 
+                    FROM T_WXUsers as a 
+                    left outer join T_System_Country on a.CountryId=T_System_Country.Id 
+                    left outer join T_System_Provinces on a.ProvinceId=T_System_Provinces.Id 
+                    left outer join T_System_Citys on a.CityId=T_System_Citys.Id;
+CREATE VIEW IF NOT EXISTS [VT_WXMaterial] AS select 
+	                a.*,
+	                b.FileName as ThumbnailName
+                from T_WXMaterial as a
+                left join T_WXThumbnail as b on a.ThumbnailId = b.Id;

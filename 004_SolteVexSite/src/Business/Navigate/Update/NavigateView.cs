@@ -207,10 +207,13 @@ namespace SolteVex.Site.Business.Navigate.Update
 			// of tableID. Building a view therefore changes what that class reads afterwards.
 			fi_temp = extend.GetField("CustomerFields", BindingFlags.Static | BindingFlags.Public);
 			if (fi_temp == null) fi_temp = extend.BaseType.GetField("CustomerFields", BindingFlags.Static | BindingFlags.Public);
-			if (fi_temp == null) { throw new NotImplementedException(); }
+			// Several extension classes hold CustomerFields as a static property instead.
+			PropertyInfo pi_temp = fi_temp == null ? extend.GetProperty("CustomerFields", BindingFlags.Static | BindingFlags.Public) : null;
+			if (fi_temp == null && pi_temp == null) { throw new NotImplementedException(); }
 			TableRelation.GetExtendTable( tableID );
-			fi_temp.SetValue( null, TableFactory.Create( (int)tableID ).ExtendCustomerColumns());
-			customerFields = fi_temp.GetValue(null) as string[];
+			if (fi_temp != null) fi_temp.SetValue( null, TableFactory.Create( (int)tableID ).ExtendCustomerColumns());
+			else pi_temp.SetValue( null, TableFactory.Create( (int)tableID ).ExtendCustomerColumns(), null);
+			customerFields = (fi_temp != null ? fi_temp.GetValue(null) : pi_temp.GetValue(null, null)) as string[];
 
 			StringBuilder sql = new StringBuilder("select \r\n");
 			foreach (string fieldName in extendQueryFields)
