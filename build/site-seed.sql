@@ -330,7 +330,9 @@ INSERT OR IGNORE INTO [F8_Options] ([Id], [Group], [Name], [Key], [Value], [IsCa
 INSERT OR IGNORE INTO [F8_Options] ([Id], [Group], [Name], [Key], [Value], [IsCanEdit], [IsPassword], [Remark]) VALUES (10019, '', '', '', NULL, 1, 0, '');
 INSERT OR IGNORE INTO [F8_Options] ([Id], [Group], [Name], [Key], [Value], [IsCanEdit], [IsPassword], [Remark]) VALUES (11035, '', '', '', NULL, 1, 0, '');
 INSERT OR IGNORE INTO [F8_Options] ([Id], [Group], [Name], [Key], [Value], [IsCanEdit], [IsPassword], [Remark]) VALUES (11205, '', '', '', NULL, 1, 0, '');
--- One member group (the default one) and one site user: member / member123.
-INSERT INTO [T_UserGroup] ([Id], [Name], [Default], [Description], [Discount], [Integral], [Order], [ParentId]) VALUES (1, '管理员', 1, '管理员组', 1, 0, 1, 0);
+-- One member group (the default one), one site user (member / member123) and one back-office
+-- admin group of the site's owner (the code refreshes that table from the cloud).
+INSERT INTO [T_UserGroup] ([Id], [Name], [Default], [Description], [Discount], [Integral], [Order], [ParentId]) VALUES (1, '普通会员', 1, '默认会员组', 1, 0, 1, 0);
 INSERT INTO [T_Users] ([Id], [Name], [Password], [RealityName], [Email], [Mobile], [TypeId], [isCanLogin], [Balance], [Integral], [FreezeMoney], [LoginCount], [DateTime]) VALUES (1, 'member', 'AFD1D4F8FE4B904D558EABF88E2D9658', '示例会员', 'member@example.com', '13800000009', 1, 0, 0, 0, 0, 0, '2024-01-01 00:00:00');
 INSERT INTO [T_UserInUGroup] ([UserId], [GroupId]) VALUES (1, 1);
+INSERT INTO [T_TempSiteUserGroup] ([Id], [name], [menber_counts], [site_id], [description], [user_id], [create_date], [site_name]) VALUES (1, '管理员', '1', 20001, '网站管理员', 10001, '2024-01-01 00:00:00', 'demo-site');
