@@ -41,6 +41,11 @@ namespace Shove._Security
 
         public static string DecryptSES(string input, string key, string charset)
         {
+            // An unset value (an empty option) decrypts to an empty text; callers test for that.
+            if (string.IsNullOrEmpty(input))
+            {
+                return "";
+            }
             using (SymmetricAlgorithm aes = SesAlgorithm(key))
             using (ICryptoTransform t = aes.CreateDecryptor())
             {
