@@ -1,0 +1,3070 @@
+-- The site database (SQLite) of the generated web site: the T_* and F8_* tables with the columns
+-- that the code of parts 004, 005, 007, 008, 012 and 001 reads and writes, and the views that
+-- Business/SiteRefreshView.cs defines (VT_*, VF8_*: its own SQL for each device).
+-- Tables that part 005's upgrade scripts create (EIMS3_BUpdateTableSql*) keep those scripts'
+-- columns and types; the other columns are those the code names (Factory.Open/Insert/Update field
+-- lists, the services' QueryFields and row reads, the SQL strings, the views).
+-- build/web.sh creates web/App_Data/site.db from this file and build/site-seed.sql when it is
+-- missing.
+CREATE TABLE IF NOT EXISTS [F8_Banks] (
+    [Id] INTEGER PRIMARY KEY NOT NULL,
+    [Name] NVARCHAR(100),
+    [LogoAddr] NVARCHAR(200),
+    [Status] BOOLEAN DEFAULT 1,
+    [Type] INTEGER DEFAULT 0,
+    [Sort] INTEGER DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS [F8_CarriageCompany] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [CarriageWayId] INTEGER,
+    [Name] NVARCHAR(100),
+    [Telephone] NVARCHAR(30),
+    [Contacter] NVARCHAR(30),
+    [Address] NVARCHAR(200),
+    [Mobile] NVARCHAR(20),
+    [Email] NVARCHAR(30),
+    [CompanyUrl] NVARCHAR(500),
+    [FoundUrl] NVARCHAR(500),
+    [FirstWeight] FLOAT DEFAULT 1,
+    [ContinuedHeavyWeight] FLOAT DEFAULT 1,
+    [IsLogisticsInsured] BOOLEAN DEFAULT 0,
+    [InsuredRate] FLOAT DEFAULT 0,
+    [MinInsuranceFee] REAL DEFAULT 0,
+    [isUsed] BOOLEAN DEFAULT 1,
+    [IsDefault] BOOLEAN DEFAULT 0,
+    [Sort] INTEGER DEFAULT -1,
+    [CostType] INTEGER DEFAULT 1,
+    [CarriageCompanyId] INTEGER,
+    [DataType] NVARCHAR,
+    [Description] NVARCHAR,
+    [IsCashOnDelivery] INTEGER,
+    [Money] REAL,
+    [NewsId] INTEGER,
+    [ProductID] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_CarriageCost] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [CarriageCompanyId] INTEGER DEFAULT -1,
+    [CountryId] INTEGER,
+    [ProvinceId] INTEGER DEFAULT -1,
+    [CityId] INTEGER DEFAULT -1,
+    [AreaId] INTEGER DEFAULT -1,
+    [Money] FLOAT DEFAULT 0,
+    [ContinuedHeavyMoney] FLOAT DEFAULT 0,
+    [IsCashOnDelivery] BOOLEAN DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS [F8_CarriageWay] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ParentId] INTEGER,
+    [Name] NVARCHAR(20),
+    [CooperationNo] INTEGER,
+    [Description] NVARCHAR(200),
+    [IsUsed] BOOLEAN DEFAULT 0,
+    [IsDefault] BOOLEAN DEFAULT 0,
+    [Sort] INTEGER DEFAULT -1
+);
+CREATE TABLE IF NOT EXISTS [F8_CouponDiscount] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [TypeId] INTEGER,
+    [CouponId] INTEGER,
+    [MinFrom] INTEGER,
+    [MaxFrom] INTEGER,
+    [DiscountType] INTEGER,
+    [DiscountValue] Float
+);
+CREATE TABLE IF NOT EXISTS [F8_CouponMoney] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [Money] INTEGER,
+    [CouponType] INTEGER,
+    [IsDelete] Boolean default 0
+);
+CREATE TABLE IF NOT EXISTS [F8_Coupons] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [CouponNo] NVARCHAR(30),
+    [DateTime] DateTime,
+    [Money] INTEGER,
+    [ShoppingMoney] Float,
+    [Type] INTEGER,
+    [UseTime] DateTime,
+    [Status] INTEGER,
+    [ActiveTime] DATETIME,
+    [BarCodeImage] NVARCHAR,
+    [Batch] NVARCHAR,
+    [CouponType] NVARCHAR,
+    [DeleReason] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [EleCoupon] NVARCHAR,
+    [EndTime] DATETIME,
+    [MinShoppingMoney] REAL,
+    [MoneyId] INTEGER,
+    [OrderId] INTEGER,
+    [Password] NVARCHAR,
+    [ReleaseMobile] NVARCHAR,
+    [ReleaseTime] DATETIME,
+    [ReleaseUserId] INTEGER,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_CouponTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [CouponType] INTEGER,
+    [Name] NVARCHAR(100),
+    [DateTime] DateTime,
+    [ReleType] INTEGER,
+    [ReleIds] NVARCHAR(500),
+    [UserId] INTEGER,
+    [OrderId] INTEGER,
+    [ProductType] NVARCHAR,
+    [ReleaseUserId] INTEGER,
+    [Status] INTEGER,
+    [TDimId] INTEGER,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_CPSRegister] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [UserId] INTEGER,
+    [GiveUserMoney] REAL,
+    [RegisterFrom] NVARCHAR(200),
+    [RegisterIp] NVARCHAR(30),
+    [CpsUserId] INTEGER,
+    [CpsUrlId] INTEGER,
+    [CpsGetMoney] REAL
+);
+CREATE TABLE IF NOT EXISTS [F8_CPSUrl] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] TIMESTAMP NOT NULL,
+    [Money] FLOAT DEFAULT 0,
+    [Url] NVARCHAR(1000),
+    [UserId] INTEGER,
+    [Status] INTEGER,
+    [UrlType] INTEGER,
+    [OrderId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_DeliveryAddress] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [UserId] INTEGER DEFAULT -1,
+    [Contacter] NVARCHAR(50),
+    [Telephone] NVARCHAR(20),
+    [Mobile] NVARCHAR(15),
+    [PostCode] NVARCHAR(10),
+    [Address] NVARCHAR(500),
+    [ProvinceId] INTEGER DEFAULT -1,
+    [CityId] INTEGER DEFAULT -1,
+    [AreaId] INTEGER DEFAULT -1,
+    [IsDefault] BOOLEAN DEFAULT 0,
+    [CountryId] INTEGER DEFAULT -1,
+    [CompanyName] NVARCHAR,
+    [Email] NVARCHAR,
+    [ForeignAreaName] NVARCHAR,
+    [ForeignChargeId] INTEGER,
+    [ForeignCityName] NVARCHAR,
+    [ForeignCountryName] NVARCHAR,
+    [ForeignProvinceName] NVARCHAR,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_Departments] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [TypeId] INTEGER DEFAULT -1,
+    [DataTime] TIMESTAMP,
+    [Name] NVARCHAR(50),
+    [Address] NVARCHAR(100),
+    [Telephone] NVARCHAR(30),
+    [Contacter] NVARCHAR(30),
+    [Description] NVARCHAR(1000),
+    [RelePerson] NVARCHAR(100),
+    [DeliveryExpense] NVARCHAR,
+    [DepartDetailsPage] NVARCHAR,
+    [DepartNO] NVARCHAR,
+    [Email] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [Mobile] NVARCHAR,
+    [SaleTime] DATETIME,
+    [StarLevel] INTEGER,
+    [TrafficRoute] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [F8_DepartmentsTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [NavigateId] INTEGER,
+    [ParentId] INTEGER,
+    [Name] NVARCHAR(50),
+    [Order] INTEGER,
+    [ParentIDList] NVARCHAR(2000)
+);
+CREATE TABLE IF NOT EXISTS [F8_DrawMoney] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Status] INTEGER,
+    [DateTime] DateTime,
+    [UserId] INTEGER,
+    [DrawMoney] Float,
+    [BankId] INTEGER,
+    [BankName] NVARCHAR(100),
+    [BankAccount] NVARCHAR(40),
+    [Payee] NVARCHAR(40),
+    [VerifyOperId] INTEGER,
+    [VerifyTime] DateTime,
+    [PayOperId] INTEGER,
+    [PayTime] DateTime,
+    [CostType] INTEGER default 1,
+    [CostPercent] Float,
+    [CostMoney] Float,
+    [ReturnReason] NVARCHAR(300)
+);
+CREATE TABLE IF NOT EXISTS [F8_ExChangeDetail] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ExchangeId] INTEGER,
+    [ProductId] INTEGER,
+    [ProductCode] NVARCHAR(300),
+    [ProductName] NVARCHAR(500),
+    [Quantity] INTEGER,
+    [PriceVip] float
+);
+CREATE TABLE IF NOT EXISTS [F8_ExChangeOrder] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ExchangeNo] NVARCHAR(50),
+    [OrderId] INTEGER,
+    [DateTime] DateTime,
+    [UserId] INTEGER,
+    [Status] INTEGER default 1,
+    [Reason] NVARCHAR(500),
+    [VerifyTime] DateTime,
+    [VerifyOperId] INTEGER,
+    [BackReason] NVARCHAR(500),
+    [ReSendTime] DateTime,
+    [ReReceiveTime] DateTime,
+    [ExSendTime] DateTime,
+    [ExFinishTime] DateTime,
+    [ExFinishOperId] INTEGER,
+    [OrderDetailId] INTEGER,
+    [DiffMoney1] FLOAT,
+    [PayType1] INTEGER,
+    [IsPayMoney1] boolean,
+    [DiffMoney2] FLOAT,
+    [PayType2] INTEGER,
+    [IsPayMoney2] boolean,
+    [ReReceiver] NVARCHAR(30),
+    [ReReceiveAddress] NVARCHAR(300),
+    [ReReceivePostCode] NVARCHAR(10),
+    [ReReceiverTele] NVARCHAR(20),
+    [ReReceiverMobile] NVARCHAR(20),
+    [ReCarriageCompany] NVARCHAR(50),
+    [ReCarriageNo] NVARCHAR(30),
+    [ReCarriageTele] NVARCHAR(20),
+    [ReCarriageUrl] NVARCHAR(100),
+    [ReForecastArriveTime] DateTime,
+    [ExReceiver] NVARCHAR(30),
+    [ExCarriageWayId] INTEGER,
+    [ExCarriageCompanyId] INTEGER,
+    [ExReceiveAddressId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_Favorites] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ProductId] INTEGER,
+    [DateTime] TIMESTAMP,
+    [UserId] INTEGER,
+    [Content] TEXT,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_InnerLetter] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Sender] NVARCHAR(30),
+    [ReceiveUser] TEXT,
+    [ReceiveGroup] TEXT,
+    [Title] NVARCHAR(200),
+    [Content] TEXT,
+    [SendTime] TIMESTAMP,
+    [IsSystem] BOOLEAN DEFAULT 0,
+    [IsReComment] BOOLEAN DEFAULT 0,
+    [ReceiveGroupIds] NVARCHAR,
+    [ReceiveUserIds] NVARCHAR,
+    [SenderId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_InnerLetterTemplate] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] TIMESTAMP,
+    [Name] NVARCHAR(30),
+    [Title] NVARCHAR(1000),
+    [Content] TEXT
+);
+CREATE TABLE IF NOT EXISTS [F8_InnerReplyLetter] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [UserName] NVARCHAR(30),
+    [TitleId] INTEGER,
+    [DateTime] TIMESTAMP,
+    [Content] TEXT,
+    [IsDelete] BOOLEAN DEFAULT 0,
+    [IsRead] BOOLEAN DEFAULT 0,
+    [IsReplay] BOOLEAN DEFAULT 0,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_Instalment] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [OrderId] INTEGER,
+    [FirstPayTime] DateTime,
+    [SecondPayTime] DateTime,
+    [ThreePayTime] DateTime,
+    [FirstMoney] Float,
+    [SecondMoney] Float,
+    [ThreeMoney] Float
+);
+CREATE TABLE IF NOT EXISTS [F8_Language] (
+    [Number] INTEGER PRIMARY KEY NOT NULL,
+    [Group] NVARCHAR(50),
+    [IsCustom] Boolean default 0,
+    [CH] NVARCHAR(500),
+    [EN] NVARCHAR(500)
+);
+CREATE TABLE IF NOT EXISTS [F8_Options] (
+    [Id] INTEGER NOT NULL,
+    [Group] NVARCHAR(100),
+    [Name] NVARCHAR(200),
+    [Key] NVARCHAR(100),
+    [Value] NVARCHAR(2000),
+    [IsCanEdit] BOOLEAN NOT NULL DEFAULT 1,
+    [IsPassword] BOOLEAN NOT NULL DEFAULT 0,
+    [Remark] NVARCHAR(255),
+    [AppColumnName] NVARCHAR,
+    [ColumnName] NVARCHAR,
+    [MColumnName] NVARCHAR,
+    [TableId] INTEGER,
+    PRIMARY KEY (Id ASC)
+);
+CREATE TABLE IF NOT EXISTS [F8_OrderDetails] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [OrderId] INTEGER DEFAULT -1,
+    [ProductId] INTEGER,
+    [ProductCode] NVARCHAR(300),
+    [ProductName] NVARCHAR(1000),
+    [ProductPic] NVARCHAR(300),
+    [Weight] FLOAT DEFAULT 0,
+    [PriceOrig] FLOAT,
+    [PriceVip] FLOAT,
+    [ActualPrice] FLOAT,
+    [Quantity] INTEGER,
+    [Integral] INTEGER,
+    [BindProducts] NVARCHAR(300),
+    [Params] NVARCHAR(300),
+    [ParamsIds] NVARCHAR(300),
+    [CouponNo] NVARCHAR,
+    [CustomizedDesc] NVARCHAR,
+    [CustomizedMoney] REAL,
+    [DepartmentTypeId] INTEGER,
+    [Description] NVARCHAR,
+    [DetailStatus] INTEGER,
+    [Discount] INTEGER,
+    [EventPerson] NVARCHAR,
+    [GiftCouponId] INTEGER,
+    [IsCommented] INTEGER,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [NewsId] INTEGER,
+    [PayType] NVARCHAR,
+    [PrepaidAmount] REAL,
+    [RebateMoney] REAL,
+    [Status] INTEGER,
+    [SwapIntegral] INTEGER,
+    [type] NVARCHAR,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_Orders] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ParentId] INTEGER,
+    [UserId] INTEGER,
+    [DateTime] TIMESTAMP,
+    [OrderNo] NVARCHAR(50),
+    [PayType] INTEGER,
+    [CarriageWayId] INTEGER,
+    [CarriageCompanyId] INTEGER,
+    [CarriageNo] NVARCHAR(30),
+    [CarriageCost] FLOAT,
+    [TotalMoney] FLOAT,
+    [ActualTotalMoney] FLOAT,
+    [ProductNames] TEXT,
+    [Status] INTEGER DEFAULT 0,
+    [OrderType] INTEGER,
+    [IsDivided] BOOLEAN,
+    [CouponIDs] NVARCHAR(100),
+    [UsedIntegral] INTEGER,
+    [PrintNum] INTEGER,
+    [Receiver] NVARCHAR(30),
+    [CountryId] INTEGER,
+    [ProvinceId] INTEGER,
+    [CityId] INTEGER,
+    [AreaId] INTEGER,
+    [Address] NVARCHAR(300),
+    [Telephone] NVARCHAR(30),
+    [Mobile] NVARCHAR(20),
+    [PostCode] NVARCHAR(6),
+    [Email] NVARCHAR(50),
+    [AddIP] NVARCHAR(20),
+    [Description] TEXT,
+    [InvalidWhy] TEXT,
+    [LastStatus] INTEGER,
+    [IsInvoice] BOOLEAN,
+    [InvoiceTitle] NVARCHAR(300),
+    [ProduceIntegral] INTEGER DEFAULT 0,
+    [TotalWeight] FLOAT DEFAULT 0,
+    [DeliveryAddressId] INTEGER,
+    [CouponToMoney] REAL,
+    [DeliveryTime] DATETIME,
+    [DepartmentId] INTEGER,
+    [DeviceType] NVARCHAR,
+    [ExchageOrderId] INTEGER,
+    [GiftCouponId] INTEGER,
+    [GiftCouponIDs] NVARCHAR,
+    [Integral] INTEGER,
+    [IntegralToMoney] REAL,
+    [InvalidType] NVARCHAR,
+    [OrderId] INTEGER,
+    [ProductId] INTEGER,
+    [ReceiveTime] DATETIME,
+    [ReleationId] INTEGER,
+    [ShoppingMoney] REAL,
+    [TaxInvoiceId] INTEGER,
+    [TotalPrepaidAmount] REAL,
+    [TypeId] INTEGER,
+    [UseBanlance] NVARCHAR,
+    [UseOnlineMoney] REAL
+);
+CREATE TABLE IF NOT EXISTS [F8_OrdersLog] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [OptionId] INTEGER,
+    [ReleationId] INTEGER,
+    [Status] INTEGER,
+    [DateTime] TIMESTAMP,
+    [OptionContent] TEXT,
+    [BusinessId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_OrderStatus] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [OrderStatus] NVARCHAR(20),
+    [FontStatus] NVARCHAR(20),
+    [Identify] INTEGER,
+    [Description] NVARCHAR(200),
+    [IsShow] BOOLEAN,
+    [FontStatusEN] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [F8_ProductBrowseRecord] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [UserId] INTEGER,
+    [DateTime] DateTime,
+    [ProductId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_ProductConsult] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [ProductId] INTEGER,
+    [Title] NVARCHAR(200),
+    [Content] NVARCHAR(1000),
+    [Ip] NVARCHAR(50),
+    [UserId] INTEGER,
+    [IsReply] Boolean default 0,
+    [ReplyUserId] INTEGER,
+    [ReplyContent] NVARCHAR(1000),
+    [ReplyDateTime] DateTime
+);
+CREATE TABLE IF NOT EXISTS [F8_ProductDiscount] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Discount] INTEGER,
+    [DiscountType] NVARCHAR,
+    [DiscountWay] NVARCHAR,
+    [FromQuantity] NVARCHAR,
+    [ProductId] INTEGER,
+    [ToQuantity] NVARCHAR,
+    [TypeId] INTEGER,
+    [UserGroupId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_ProtectPWSQuestion] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Question] NVARCHAR(200),
+    [Order] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_RebateTotall] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [UsersName] NVARCHAR(50),
+    [Year] NVARCHAR(10),
+    [Month] NVARCHAR(10),
+    [SumSalesQuantity] INTEGER,
+    [SumRebateMoney] FLOAT,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_ReturnOrder] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [OrderId] INTEGER,
+    [DateTime] DateTime,
+    [UserId] INTEGER,
+    [Status] INTEGER default 1,
+    [Reason] NVARCHAR(500),
+    [VerifyTime] DateTime,
+    [VerifyOperId] INTEGER,
+    [BackReason] NVARCHAR(500),
+    [SendTime] DateTime,
+    [FinishTime] DateTime,
+    [FinishOperId] INTEGER,
+    [OrderDetailId] INTEGER,
+    [ReturnToType] INTEGER,
+    [ReturnMoney] Float,
+    [Receiver] NVARCHAR(30),
+    [ReceiveAddress] NVARCHAR(300),
+    [ReceivePostCode] NVARCHAR(20),
+    [ReceiverTele] NVARCHAR(20),
+    [ReceiverMobile] NVARCHAR(20),
+    [CarriageCompany] NVARCHAR(50),
+    [CarriageNo] NVARCHAR(30),
+    [CarriageTele] NVARCHAR(20),
+    [CarriageUrl] NVARCHAR(100),
+    [ForecastArriveTime] DateTime
+);
+CREATE TABLE IF NOT EXISTS [F8_ShoppingCart] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [UserId] INTEGER,
+    [IsUsed] Boolean,
+    [DateTime] DateTime,
+    [ProductId] INTEGER,
+    [Quantity] NVARCHAR,
+    [ShoppingCartId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_ShoppingCartDetail] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ShoppingCartId] INTEGER DEFAULT -1,
+    [ProductId] INTEGER,
+    [ParentId] INTEGER,
+    [Quantity] INTEGER,
+    [Params] NVARCHAR(300),
+    [Description] NVARCHAR(500),
+    [PackageId] INTEGER,
+    [PackageProIds] NVARCHAR(200),
+    [OrigPriceFrom] NVARCHAR(200),
+    [RebateMoney] FLOAT,
+    [CustomizedDesc] NVARCHAR(100),
+    [DepartmentTypeId] INTEGER,
+    [PrepaidAmount] Float,
+    [IsUsed] INTEGER,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [F8_SMS] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [From] NVARCHAR(20),
+    [To] NVARCHAR(20),
+    [DateTime] TIMESTAMP,
+    [Content] TEXT,
+    [IsSent] BOOLEAN
+);
+CREATE TABLE IF NOT EXISTS [F8_TaxInvoice] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [UnitName] NVARCHAR(50),
+    [TaxpayerNumber] NVARCHAR(25),
+    [RegisterAddress] NVARCHAR(50),
+    [RegisterPhone] NVARCHAR(50),
+    [BankName] NVARCHAR(50),
+    [BankAccount] NVARCHAR(30),
+    [TakerName] NVARCHAR(10),
+    [TakerPhone] NVARCHAR(50),
+    [ProvinceId] INTEGER,
+    [CityId] INTEGER,
+    [AreaId] INTEGER,
+    [TakerAddress] NVARCHAR(100),
+    [InvoiceContent] TEXT,
+    [BusinessLicense] NVARCHAR(50),
+    [TaxRegistration] NVARCHAR(50),
+    [BankLicence] NVARCHAR(50),
+    [TaxpayerCertif] NVARCHAR(50),
+    [InvoiceType] INTEGER,
+    [UserId] INTEGER,
+    [IsDefault] Boolean default 0,
+    [Name] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [F8_Thread] (
+    [Identify] NVARCHAR(40) PRIMARY KEY,
+    [AddTime] DateTime,
+    [CommandType] INTEGER,
+    [CommandName] INTEGER,
+    [Parameters] NVARCHAR(500),
+    [RunCount] INTEGER,
+    [LastRunTime] DateTime,
+    [Description] NVARCHAR(200)
+);
+CREATE TABLE IF NOT EXISTS [F8_UserBank] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [UserId] INTEGER,
+    [BankType] INTEGER,
+    [CostPercent] Float,
+    [BankName] NVARCHAR(200),
+    [BankAccount] NVARCHAR(50),
+    [Name] NVARCHAR(50),
+    [Remark] NVARCHAR(500)
+);
+CREATE TABLE IF NOT EXISTS [F8_UserDetails] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [UserId] INTEGER NOT NULL DEFAULT -1,
+    [RelatedUserId] INTEGER DEFAULT -1,
+    [OrderId] INTEGER DEFAULT -1,
+    [DateTime] TIMESTAMP,
+    [OperType] INTEGER DEFAULT -1,
+    [Money] FLOAT DEFAULT 0,
+    [FormalitiesFees] FLOAT DEFAULT 0,
+    [UserPayDetailId] INTEGER DEFAULT -1,
+    [PayBank] NVARCHAR(100),
+    [OrderType] INTEGER,
+    [Description] NVARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS [F8_UserIntegral] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DateTime] TIMESTAMP,
+    [UserId] INTEGER,
+    [OperType] INTEGER,
+    [Integral] INTEGER,
+    [OperIp] NVARCHAR(30),
+    [OrderType] INTEGER,
+    [OrderId] INTEGER,
+    [Description] TEXT(255)
+);
+CREATE TABLE IF NOT EXISTS [F8_UserPayDetails] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [UserId] INTEGER NOT NULL DEFAULT -1,
+    [PayType] NVARCHAR(100),
+    [Money] FLOAT NOT NULL DEFAULT 0,
+    [FormalitiesFees] FLOAT NOT NULL DEFAULT 0,
+    [RealMoney] FLOAT NOT NULL DEFAULT 0,
+    [OrderType] INTEGER NOT NULL DEFAULT -1,
+    [OrderId] INTEGER NOT NULL DEFAULT -1,
+    [DateTime] TIMESTAMP,
+    [Status] INTEGER,
+    [DealDateTime] TIMESTAMP,
+    [Description] NVARCHAR(255),
+    [CallBackUrl] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [F8_UserPayNumberList] (
+    [PayNumber] INTEGER NOT NULL,
+    [Money] REAL NOT NULL,
+    PRIMARY KEY (PayNumber ASC),
+    CONSTRAINT [Constraint] UNIQUE (PayNumber ASC, Money ASC)
+);
+CREATE TABLE IF NOT EXISTS [T_AdvisoryExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_Advisorys] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Address] NVARCHAR,
+    [App_IsShow] NVARCHAR,
+    [App_Name] NVARCHAR,
+    [AuthorName] NVARCHAR,
+    [ClientIp] NVARCHAR,
+    [Company] NVARCHAR,
+    [CompanyUrl] NVARCHAR,
+    [DateTime] DATETIME,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [Email] NVARCHAR,
+    [Fax] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IsAudited] INTEGER,
+    [IsReply] INTEGER,
+    [IsShowIp] INTEGER,
+    [LastDevStatus] INTEGER,
+    [Mobile] NVARCHAR,
+    [MSN] NVARCHAR,
+    [order] INTEGER,
+    [PostCode] NVARCHAR,
+    [ProductId] INTEGER,
+    [ProductName] NVARCHAR,
+    [QQ] NVARCHAR,
+    [ReleVirtualType] NVARCHAR,
+    [ReplyTime] DATETIME,
+    [Sex] NVARCHAR,
+    [Telephone] NVARCHAR,
+    [Title] NVARCHAR,
+    [UpdateHTML] NVARCHAR,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_AdvisoryTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_AdvisoryTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [AuditBrowsePage] NVARCHAR (200),
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HasChild] NVARCHAR,
+    [Hierarchy] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IsHide] INTEGER,
+    [IsMust] INTEGER,
+    [isOpenChecked] INTEGER,
+    [LastDevStatus] INTEGER,
+    [NavigateId] INTEGER,
+    [ParentId] INTEGER,
+    [ParentIDList] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_AppClient] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DeviceId] NVARCHAR(50),
+    [YearMonth] DateTime
+);
+CREATE TABLE IF NOT EXISTS [T_AppSendMsg] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [Name] NVARCHAR(20),
+    [NavigateId] INTEGER,
+    [ContentId] INTEGER,
+    [Status] INTEGER,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_AppSendRecord] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [DeviceId] INTEGER,
+    [MsgId] INTEGER,
+    [Status] Boolean,
+    [ContentId] INTEGER,
+    [Name] NVARCHAR,
+    [NavigateId] INTEGER,
+    [Token] NVARCHAR,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_AppVisitDetail] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DeviceId] NVARCHAR(50),
+    [DeviceType] INTEGER,
+    [VisitCount] INTEGER default 0,
+    [Year] INTEGER,
+    [Month] INTEGER,
+    [Day] NVARCHAR,
+    [DayCount] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_AppVisitTotall] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [YearMonth] DateTime,
+    [AndroidTotall] INTEGER,
+    [AndroidUsers] INTEGER,
+    [IOSTotall] INTEGER,
+    [IOSUsers] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_BPList] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Description] NVARCHAR,
+    [Order] INTEGER,
+    [ParentId] INTEGER,
+    [PowerName] NVARCHAR,
+    [Type] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_BPower] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [BelongGroup] NVARCHAR,
+    [BindId] INTEGER,
+    [CarriageWayId] INTEGER,
+    [GroupId] INTEGER,
+    [IdType] NVARCHAR,
+    [ParentId] INTEGER,
+    [PowerId] INTEGER,
+    [Type] NVARCHAR,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_CacheKeyValue] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Key] NVARCHAR,
+    [Value] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_CHECKOFHELP] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [FIELD_NAME] NVARCHAR,
+    [name] NVARCHAR,
+    [SiteVersion] NVARCHAR,
+    [SPId] INTEGER,
+    [TABLE_ITEM_NAME] NVARCHAR,
+    [TABLE_ITEM_VALUE] NVARCHAR,
+    [TABLE_OWNER_NAME] NVARCHAR,
+    [VALUE_TYPE] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_ColumnsConfig] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [AppColumnName] NVARCHAR,
+    [ColumnAliasName] NVARCHAR,
+    [ColumnEditType] NVARCHAR,
+    [ColumnId] INTEGER,
+    [ColumnInitValue] NVARCHAR,
+    [ColumnLength] NVARCHAR,
+    [ColumnName] NVARCHAR,
+    [ColumnRadixPoint] NVARCHAR,
+    [ColumnType] NVARCHAR,
+    [DataType] NVARCHAR,
+    [Description] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DifferentiateTag] NVARCHAR,
+    [DisplayOrder] INTEGER,
+    [Enabled] NVARCHAR,
+    [EnabledOriginal] NVARCHAR,
+    [IsMust] INTEGER,
+    [IsReadOnly] INTEGER,
+    [isShow] INTEGER,
+    [isSystem] INTEGER,
+    [MColumnName] NVARCHAR,
+    [name] NVARCHAR,
+    [NavigateId] INTEGER,
+    [Option] NVARCHAR,
+    [PromptText] NVARCHAR,
+    [RelatedContent] NVARCHAR,
+    [RelatedType] NVARCHAR,
+    [Sex] NVARCHAR,
+    [ShowInList] NVARCHAR,
+    [ShowInListOriginal] NVARCHAR,
+    [TableId] INTEGER,
+    [type] NVARCHAR,
+    [TypeId] INTEGER,
+    [WeixinColumnName] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_EimsToHtml] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [NavigateId] INTEGER,
+    [TypeId] INTEGER,
+    [ContentId] INTEGER,
+    [NavigatePath] NVARCHAR(500),
+    [TypePath] NVARCHAR(500),
+    [ContentPath] NVARCHAR(500),
+    [NavigateFileName] NVARCHAR(200),
+    [TypeFileName] NVARCHAR(200),
+    [ParameterSearch] NVARCHAR(1000),
+    [RelativelyAspx] NVARCHAR(1000),
+    [AbsoluteAspx] NVARCHAR(1000),
+    [RelativelyHtml] NVARCHAR(1000),
+    [AbsoluteHtml] NVARCHAR(1000),
+    [RelativelyEimsHtml] NVARCHAR(1000),
+    [AbsoluteEimsHtml] NVARCHAR(1000),
+    [RelativelyAutoHtml] NVARCHAR(1000),
+    [IsAspxToHtml] Boolean,
+    [IsUserCreateHtml] Boolean,
+    [LoadedCount] INTEGER,
+    [ContentFileName] NVARCHAR,
+    [IsAutoCreateHtml] INTEGER,
+    [IsCreateEimsHtml] INTEGER,
+    [IsError] INTEGER,
+    [IsReCreateEimsHtml] INTEGER,
+    [IsReWriteUrl] INTEGER,
+    [nTableName] NVARCHAR,
+    [option] NVARCHAR,
+    [ParentId] INTEGER,
+    [SleepMillisecond] NVARCHAR,
+    [value] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_FileExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_Files] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Address] NVARCHAR,
+    [AuthorName] NVARCHAR,
+    [ClientIp] NVARCHAR,
+    [Company] NVARCHAR,
+    [CompanyUrl] NVARCHAR,
+    [DateTime] DATETIME,
+    [DetailImage] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [DownloadCount] INTEGER,
+    [Email] NVARCHAR,
+    [Fax] NVARCHAR,
+    [FileSize] NVARCHAR,
+    [FileType] NVARCHAR,
+    [FileUrl] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [Introduce] NVARCHAR,
+    [IsAudited] INTEGER,
+    [IsReply] INTEGER,
+    [IsShowIp] INTEGER,
+    [LastDevStatus] INTEGER,
+    [M_Introduce] NVARCHAR,
+    [Mobile] NVARCHAR,
+    [MSN] NVARCHAR,
+    [Name] NVARCHAR,
+    [order] INTEGER,
+    [PostCode] NVARCHAR,
+    [ProductId] INTEGER,
+    [ProductName] NVARCHAR,
+    [QQ] NVARCHAR,
+    [ReleVirtualType] NVARCHAR,
+    [ReplyTime] DATETIME,
+    [Sex] NVARCHAR,
+    [SourceFileUrl] NVARCHAR,
+    [Telephone] NVARCHAR,
+    [Title] NVARCHAR,
+    [UpdateHTML] NVARCHAR,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_FileTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_FileTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [isVisitStatistics] BOOLEAN,
+    [App_DetailImage] NVARCHAR,
+    [App_IndexImage] NVARCHAR,
+    [AuditBrowsePage] NVARCHAR,
+    [BarColor] NVARCHAR,
+    [BarPosition] NVARCHAR,
+    [BarTransparent] NVARCHAR,
+    [BufferTime] DATETIME,
+    [classid] INTEGER,
+    [DefaultVolume] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [FileUrl] NVARCHAR,
+    [GlowColor] NVARCHAR,
+    [HasChild] NVARCHAR,
+    [Hierarchy] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IconColor] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [Introduce] NVARCHAR,
+    [IsAutoPlay] INTEGER,
+    [IsContinue] INTEGER,
+    [IsHide] INTEGER,
+    [IsMust] INTEGER,
+    [isOpenChecked] INTEGER,
+    [IsShowBar] INTEGER,
+    [IsShowTime] DATETIME,
+    [LastDevStatus] INTEGER,
+    [LogoText] NVARCHAR,
+    [M_DetailImage] NVARCHAR,
+    [M_IndexImage] NVARCHAR,
+    [M_Introduce] NVARCHAR,
+    [NavigateId] INTEGER,
+    [ParentId] INTEGER,
+    [ParentIDList] NVARCHAR,
+    [TextColor] NVARCHAR,
+    [vcastr_file] NVARCHAR,
+    [W_DetailImage] NVARCHAR,
+    [W_IndexImage] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_FlashElement] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+);
+CREATE TABLE IF NOT EXISTS [T_FlashNavigations] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [_rowId] INTEGER,
+    [Access] NVARCHAR,
+    [alpha] NVARCHAR,
+    [AspxPath] NVARCHAR,
+    [AspxSize] NVARCHAR,
+    [AspxSpeed] NVARCHAR,
+    [AspxUrl] NVARCHAR,
+    [AudienceQuantity] NVARCHAR,
+    [BackgroundImageUrl] NVARCHAR,
+    [Color] NVARCHAR,
+    [ColumnAliasName] NVARCHAR,
+    [condition] NVARCHAR,
+    [count] INTEGER,
+    [DataManagerPws] NVARCHAR,
+    [DataType] NVARCHAR,
+    [DateTime] DATETIME,
+    [elementID] INTEGER,
+    [fieldList] NVARCHAR,
+    [FieldSName] NVARCHAR,
+    [fileName] NVARCHAR,
+    [filePath] NVARCHAR,
+    [FontBold] NVARCHAR,
+    [FontItalic] NVARCHAR,
+    [FontName] NVARCHAR,
+    [FontSize] NVARCHAR,
+    [FontUnderscore] NVARCHAR,
+    [Height] NVARCHAR,
+    [HtmlPath] NVARCHAR,
+    [HtmlSize] NVARCHAR,
+    [HtmlSpeed] NVARCHAR,
+    [HtmlUrl] NVARCHAR,
+    [IsUrlRename] INTEGER,
+    [Left] NVARCHAR,
+    [Level] INTEGER,
+    [limitCount] INTEGER,
+    [limitStart] NVARCHAR,
+    [LineSpace] NVARCHAR,
+    [LineSpacing] NVARCHAR,
+    [ListenQuantity] NVARCHAR,
+    [Name] NVARCHAR,
+    [navId] INTEGER,
+    [NavigateId] INTEGER,
+    [NewsQuantity] NVARCHAR,
+    [Option] NVARCHAR,
+    [order] INTEGER,
+    [ParentIDList] NVARCHAR,
+    [ProductsQuantity] NVARCHAR,
+    [RequestQuantity] NVARCHAR,
+    [ShowDateTime] DATETIME,
+    [ShowMaxLength] NVARCHAR,
+    [SiteId] INTEGER,
+    [TableId] INTEGER,
+    [tableType] NVARCHAR,
+    [Target] NVARCHAR,
+    [Text] NVARCHAR,
+    [Top] NVARCHAR,
+    [Type] NVARCHAR,
+    [TypeId] INTEGER,
+    [Url] NVARCHAR,
+    [Value] NVARCHAR,
+    [Width] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_GroupPowers] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [GroupId] INTEGER,
+    [powerId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_IOSPushDevices] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [Token] NVARCHAR(50)
+);
+CREATE TABLE IF NOT EXISTS [T_JobExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_Jobs] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [NavigateId] INTEGER,
+    [DateTime] DateTime,
+    [Name] NVARCHAR(200),
+    [Number] NVARCHAR(50),
+    [Address] NVARCHAR(500),
+    [Age] NVARCHAR(50),
+    [Content] NVARCHAR(4000),
+    [IsAudited] Boolean,
+    [isShow] Boolean,
+    [Order] INTEGER,
+    [ClientIp] NVARCHAR,
+    [ColumnEditType] NVARCHAR,
+    [Description] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [LastDevStatus] INTEGER,
+    [ReleVirtualType] NVARCHAR,
+    [TypeId] INTEGER,
+    [UpdateHTML] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_JobTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_JobTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [NavigateId] INTEGER,
+    [ParentId] INTEGER,
+    [ParentIDList] NVARCHAR(2000),
+    [DateTime] DateTime,
+    [Name] NVARCHAR(500),
+    [ImageUrl] NVARCHAR(500),
+    [Introduce] NVARCHAR(4000),
+    [IsNavigation] Boolean,
+    [isShow] Boolean,
+    [Order] INTEGER,
+    [App_DetailImage] NVARCHAR,
+    [App_IndexImage] NVARCHAR,
+    [AuditBrowsePage] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HasChild] NVARCHAR,
+    [Hierarchy] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsHide] INTEGER,
+    [IsMust] INTEGER,
+    [isOpenChecked] INTEGER,
+    [LastDevStatus] INTEGER,
+    [M_DetailImage] NVARCHAR,
+    [M_IndexImage] NVARCHAR,
+    [W_DetailImage] NVARCHAR,
+    [W_IndexImage] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_LinkExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_Links] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ClientIp] NVARCHAR,
+    [DateTime] DATETIME,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IsAudited] INTEGER,
+    [LastDevStatus] INTEGER,
+    [Name] NVARCHAR,
+    [NavigateId] INTEGER,
+    [ReleVirtualType] NVARCHAR,
+    [TypeId] INTEGER,
+    [UpdateHTML] NVARCHAR,
+    [Url] NVARCHAR,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_LinkTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_LinkTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [NavigateId] INTEGER,
+    [ParentId] INTEGER,
+    [ParentIDList] NVARCHAR(2000),
+    [DateTime] DateTime,
+    [Name] NVARCHAR(500),
+    [ImageUrl] NVARCHAR(500),
+    [Introduce] NVARCHAR(4000),
+    [IsNavigation] Boolean,
+    [isShow] Boolean,
+    [Order] INTEGER,
+    [AuditBrowsePage] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HasChild] NVARCHAR,
+    [Hierarchy] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IsHide] INTEGER,
+    [IsMust] INTEGER,
+    [isOpenChecked] INTEGER,
+    [LastDevStatus] INTEGER,
+    [M_Introduce] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_NavigateExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Description] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsInvokeLink] INTEGER,
+    [IsManage] INTEGER,
+    [IsShow] INTEGER,
+    [isShow1] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [LinkUrl_Back] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [ParentId] INTEGER,
+    [ParentId_Back] NVARCHAR,
+    [Target] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_NavigatePlans] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [NavigateId] INTEGER,
+    [TableType] INTEGER,
+    [ContentId] INTEGER,
+    [WeekPlan] INTEGER,
+    [MonthPlan] INTEGER,
+    [DayPlan] DateTime,
+    [Price1] Float,
+    [Price2] Float,
+    [Price3] Float
+);
+CREATE TABLE IF NOT EXISTS [T_NavigateRelation] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [NavigateId] INTEGER,
+    [TypeId] INTEGER,
+    [ContentId] INTEGER,
+    [RelaNavigateId] INTEGER,
+    [RelaTypeId] INTEGER,
+    [RelaContentId] INTEGER,
+    [Order] INTEGER,
+    [DayPlan] NVARCHAR,
+    [MonthPlan] NVARCHAR,
+    [Price1] NVARCHAR,
+    [Price2] NVARCHAR,
+    [Price3] NVARCHAR,
+    [TableType] NVARCHAR,
+    [WeekPlan] NVARCHAR,
+    [YearPlan] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_Navigates] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [_IsShow] NVARCHAR,
+    [App_Description] NVARCHAR,
+    [App_IsShow] NVARCHAR,
+    [App_Name] NVARCHAR,
+    [BackgroundShow] NVARCHAR,
+    [ColumnAliasName] NVARCHAR,
+    [ColumnName] NVARCHAR,
+    [DetailPageUrl] NVARCHAR,
+    [Device] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IsAspxToHtml] INTEGER,
+    [IsCreateEimsHtml] INTEGER,
+    [IsError] INTEGER,
+    [isShow] INTEGER,
+    [IsUserCreateHtml] INTEGER,
+    [LastDevStatus] INTEGER,
+    [M_LinkUrl] NVARCHAR,
+    [M_Order] INTEGER,
+    [M_Target] NVARCHAR,
+    [Name] NVARCHAR,
+    [NavigateId] INTEGER,
+    [Order] INTEGER,
+    [ParentId] INTEGER,
+    [ParentIdList] NVARCHAR,
+    [RelatedContent] NVARCHAR,
+    [RelatedType] NVARCHAR,
+    [ReleTypeId] INTEGER,
+    [RelUserGroup] NVARCHAR,
+    [TableId] INTEGER,
+    [TypeId] INTEGER,
+    [TypeUrls] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_NavigateTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ContentTable] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [isSystem] INTEGER,
+    [KeyTable] NVARCHAR,
+    [LastDevStatus] INTEGER,
+    [Name] NVARCHAR,
+    [TypeTable] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_NewExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [BigImageUrl] NVARCHAR,
+    [ContentType] NVARCHAR,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [Identify] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [SmallImageUrl] NVARCHAR,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_News] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [App_BigImageUrl] NVARCHAR,
+    [App_Content] NVARCHAR,
+    [App_DetailImage] NVARCHAR,
+    [App_ImageUrl] NVARCHAR,
+    [App_IndexImage] NVARCHAR,
+    [App_IsShow] NVARCHAR,
+    [Author] NVARCHAR,
+    [BigImageUrl] NVARCHAR,
+    [ChargePrice] REAL,
+    [ClickCount] INTEGER,
+    [Content] NVARCHAR,
+    [CopyFrom] NVARCHAR,
+    [DateTime] DATETIME,
+    [DetailImage] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [isAllowComments] INTEGER,
+    [IsAudited] INTEGER,
+    [isHot] INTEGER,
+    [LastDevStatus] INTEGER,
+    [M_BigImageUrl] NVARCHAR,
+    [M_Content] NVARCHAR,
+    [M_DetailImage] NVARCHAR,
+    [M_IndexImage] NVARCHAR,
+    [NavigateId] INTEGER,
+    [NewsId] INTEGER,
+    [order] INTEGER,
+    [ParentId] INTEGER,
+    [ProductID] INTEGER,
+    [ReleVirtualType] NVARCHAR,
+    [Title] NVARCHAR,
+    [ToUserId] INTEGER,
+    [TypeId] INTEGER,
+    [UpdateHTML] NVARCHAR,
+    [UserId] INTEGER,
+    [W_DetailImage] NVARCHAR,
+    [W_IndexImage] NVARCHAR,
+    [WaterMarkConfig] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_NewsComments] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [AuditId] INTEGER,
+    [AuditResult] NVARCHAR,
+    [CommentStar] NVARCHAR,
+    [Content] NVARCHAR,
+    [DataType] NVARCHAR,
+    [DateTime] DATETIME,
+    [isAllowComments] INTEGER,
+    [isAllowReplyComments] INTEGER,
+    [IsShow] INTEGER,
+    [NavigateId] INTEGER,
+    [NewsId] INTEGER,
+    [NickName] NVARCHAR,
+    [ParentId] INTEGER,
+    [Quantity] NVARCHAR,
+    [ReplyContent] NVARCHAR,
+    [ReplyDateTime] DATETIME,
+    [Status] INTEGER,
+    [SupportCount] INTEGER,
+    [Title] NVARCHAR,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_NewsTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsEnbaledUrl] INTEGER,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_NewsTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [isVisitStatistics] BOOLEAN,
+    [App_Content] NVARCHAR,
+    [App_ImageUrl] NVARCHAR,
+    [App_Introduce] NVARCHAR,
+    [App_IsShow] NVARCHAR,
+    [App_Name] NVARCHAR,
+    [AuditBrowsePage] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HasChild] NVARCHAR,
+    [Hierarchy] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [Introduce] NVARCHAR,
+    [IsAllowAdvisory] INTEGER,
+    [IsAllowComments] INTEGER,
+    [IsAllowReplyAdvisory] INTEGER,
+    [IsAllowReplyComments] INTEGER,
+    [IsHide] INTEGER,
+    [IsMust] INTEGER,
+    [isOpenChecked] INTEGER,
+    [LastDevStatus] INTEGER,
+    [M_Introduce] NVARCHAR,
+    [NavigateId] INTEGER,
+    [ParentId] INTEGER,
+    [ParentIDList] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_Options] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [MaxUploadFileSize] NVARCHAR(400),
+    [Address] NVARCHAR,
+    [CompanyIntro] NVARCHAR,
+    [CompanyName] NVARCHAR,
+    [Description] NVARCHAR,
+    [Email] NVARCHAR,
+    [EmailCCTip] NVARCHAR,
+    [EmailHost] NVARCHAR,
+    [EmailPass] NVARCHAR,
+    [EmailSTMPHost] NVARCHAR,
+    [EmailUser] NVARCHAR,
+    [Fax] NVARCHAR,
+    [HiddenShortcutService] NVARCHAR,
+    [ICPNum] INTEGER,
+    [IsAutoCreateHtml] INTEGER,
+    [IsReadOnly] INTEGER,
+    [IsReWriteUrl] INTEGER,
+    [Keywords] NVARCHAR,
+    [LastBackDataTime] DATETIME,
+    [Name] NVARCHAR,
+    [PostCode] NVARCHAR,
+    [ServiceEmail] NVARCHAR,
+    [ServiceEmailPws] NVARCHAR,
+    [ServiceEmailServer] NVARCHAR,
+    [SiteName] NVARCHAR,
+    [SiteUrl] NVARCHAR,
+    [SleepMillisecond] NVARCHAR,
+    [SMSAccount] INTEGER,
+    [SMSCCTip] NVARCHAR,
+    [SMSPass] NVARCHAR,
+    [TableId] INTEGER,
+    [Telephone] NVARCHAR,
+    [Title] NVARCHAR,
+    [Type] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_OrderDetails] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Amount] REAL,
+    [ColumnName] NVARCHAR,
+    [DataVersion] NVARCHAR,
+    [F1] NVARCHAR,
+    [F10] NVARCHAR,
+    [F2] NVARCHAR,
+    [F3] NVARCHAR,
+    [F4] NVARCHAR,
+    [F5] NVARCHAR,
+    [F6] NVARCHAR,
+    [F7] NVARCHAR,
+    [F8] NVARCHAR,
+    [F9] NVARCHAR,
+    [Name] NVARCHAR,
+    [NavigateId] INTEGER,
+    [Numbers] NVARCHAR,
+    [OrderNumber] NVARCHAR,
+    [Price] REAL,
+    [ProductId] INTEGER,
+    [ProductName] NVARCHAR,
+    [TypeId] INTEGER,
+    [TypeTable] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_OrderExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [Remark] NVARCHAR,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_Orders] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ActualTotalMoney] REAL,
+    [Address] NVARCHAR,
+    [AreaId] INTEGER,
+    [AuditBrowsePage] NVARCHAR,
+    [CarriageCompanyId] INTEGER,
+    [CarriageCost] REAL,
+    [CarriageNo] NVARCHAR,
+    [CarriageWayId] INTEGER,
+    [CityId] INTEGER,
+    [ClientIp] NVARCHAR,
+    [Company] NVARCHAR,
+    [CompanyUrl] NVARCHAR,
+    [CountryId] INTEGER,
+    [CouponIDs] NVARCHAR,
+    [CouponToMoney] REAL,
+    [DateTime] DATETIME,
+    [DeliveryAddressId] INTEGER,
+    [DeliveryTime] DATETIME,
+    [DepartmentId] INTEGER,
+    [Description] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [Email] NVARCHAR,
+    [ExchageOrderId] INTEGER,
+    [Fax] NVARCHAR,
+    [GiftCouponIDs] NVARCHAR,
+    [HasChild] NVARCHAR,
+    [Hierarchy] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IntegralToMoney] REAL,
+    [InvalidType] NVARCHAR,
+    [InvoiceTitle] NVARCHAR,
+    [IsAllowAdvisory] INTEGER,
+    [IsAllowComments] INTEGER,
+    [IsAllowReplyAdvisory] INTEGER,
+    [IsAllowReplyComments] INTEGER,
+    [IsAudited] INTEGER,
+    [IsHide] INTEGER,
+    [IsInvoice] INTEGER,
+    [IsMust] INTEGER,
+    [isOpenChecked] INTEGER,
+    [IsRead] INTEGER,
+    [LastDevStatus] INTEGER,
+    [Mobile] NVARCHAR,
+    [MSN] NVARCHAR,
+    [Name] NVARCHAR,
+    [NavigateId] INTEGER,
+    [order] INTEGER,
+    [OrderNo] NVARCHAR,
+    [OrderNumber] NVARCHAR,
+    [OrderType] NVARCHAR,
+    [ParentId] INTEGER,
+    [ParentIDList] NVARCHAR,
+    [PayType] NVARCHAR,
+    [PostCode] NVARCHAR,
+    [PrintNum] INTEGER,
+    [ProduceIntegral] INTEGER,
+    [ProductNames] NVARCHAR,
+    [ProvinceId] INTEGER,
+    [QQ] NVARCHAR,
+    [Receiver] NVARCHAR,
+    [ReceiveTime] DATETIME,
+    [ReleVirtualType] NVARCHAR,
+    [Status] INTEGER,
+    [TaxInvoiceId] INTEGER,
+    [Telephone] NVARCHAR,
+    [TotalMoney] REAL,
+    [TotalPrepaidAmount] REAL,
+    [TotalWeight] REAL,
+    [TypeId] INTEGER,
+    [UpdateHTML] NVARCHAR,
+    [UseBanlance] NVARCHAR,
+    [UsedIntegral] INTEGER,
+    [UseOnlineMoney] REAL,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_OrderTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_OrderTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [NavigateId] INTEGER,
+    [ParentId] INTEGER,
+    [ParentIDList] NVARCHAR(2000),
+    [DateTime] DateTime,
+    [Name] NVARCHAR(500),
+    [ImageUrl] NVARCHAR(500),
+    [Introduce] NVARCHAR(4000),
+    [IsNavigation] Boolean,
+    [isShow] Boolean,
+    [Order] INTEGER,
+    [App_DetailImage] NVARCHAR,
+    [App_IndexImage] NVARCHAR,
+    [AuditBrowsePage] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HasChild] NVARCHAR,
+    [Hierarchy] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsHide] INTEGER,
+    [IsMust] INTEGER,
+    [isOpenChecked] INTEGER,
+    [LastDevStatus] INTEGER,
+    [M_DetailImage] NVARCHAR,
+    [M_IndexImage] NVARCHAR,
+    [W_DetailImage] NVARCHAR,
+    [W_IndexImage] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_PowerList] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Description] NVARCHAR,
+    [GroupId] INTEGER,
+    [ParentId] INTEGER,
+    [PowerId] INTEGER,
+    [powername] NVARCHAR,
+    [PreviewImage] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_ProductComments] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [AuditId] INTEGER,
+    [AuditResult] NVARCHAR,
+    [CommentStar] NVARCHAR,
+    [Content] NVARCHAR,
+    [DataType] NVARCHAR,
+    [DateTime] DATETIME,
+    [Images] NVARCHAR,
+    [isAllowComments] INTEGER,
+    [isAllowReplyComments] INTEGER,
+    [IsShow] INTEGER,
+    [Name] NVARCHAR,
+    [NewsId] INTEGER,
+    [NickName] NVARCHAR,
+    [OrderDetailId] INTEGER,
+    [OrderId] INTEGER,
+    [ParentId] INTEGER,
+    [ProductID] INTEGER,
+    [ReplyContent] NVARCHAR,
+    [ReplyDateTime] DATETIME,
+    [Status] INTEGER,
+    [SupportCount] INTEGER,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_ProductExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [BigImageUrl] NVARCHAR,
+    [content] NVARCHAR,
+    [ContentType] NVARCHAR,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [FileUrl] NVARCHAR,
+    [Identify] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [isHot] INTEGER,
+    [isNew] INTEGER,
+    [IsPush] INTEGER,
+    [IsRecommend] INTEGER,
+    [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [ParentIDList] NVARCHAR,
+    [RelatedProductIds] NVARCHAR,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [SmallImageUrl] NVARCHAR,
+    [Type] NVARCHAR,
+    [TypeId] INTEGER,
+    [Value] NVARCHAR,
+    [Video] NVARCHAR,
+    [Voice] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_ProductMaster] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [SPId] INTEGER,
+    [MasterName] NVARCHAR(500),
+    [cou] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [LastDevStatus] INTEGER,
+    [Name] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_Products] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ProductCode] NVARCHAR(200),
+    [AliaName] NVARCHAR,
+    [App_Accessories] NVARCHAR,
+    [App_BigImageUrl] NVARCHAR,
+    [App_DetailImage] NVARCHAR,
+    [App_IndexImage] NVARCHAR,
+    [App_Introduce] NVARCHAR,
+    [App_IsShow] NVARCHAR,
+    [App_Model] NVARCHAR,
+    [App_SmallImageUrl] NVARCHAR,
+    [App_Spec] NVARCHAR,
+    [App_Uses] NVARCHAR,
+    [BigImageUrl] NVARCHAR,
+    [CommentCount] INTEGER,
+    [CouponMoney] REAL,
+    [DateTime] DATETIME,
+    [DetailImage] NVARCHAR,
+    [DetailPageUrl] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [DiscountTypeId] INTEGER,
+    [DiscountWay] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [Integral] INTEGER,
+    [Introduce] NVARCHAR,
+    [IsAudited] INTEGER,
+    [isLowerPrices] INTEGER,
+    [isShow] INTEGER,
+    [LastDevStatus] INTEGER,
+    [LowerPricesEndTime] DATETIME,
+    [LowerPricesStartTime] DATETIME,
+    [M_BigImageUrl] NVARCHAR,
+    [M_DetailImage] NVARCHAR,
+    [M_IndexImage] NVARCHAR,
+    [M_Introduce] NVARCHAR,
+    [M_SmallImageUrl] NVARCHAR,
+    [MarketPrice] REAL,
+    [MasterId] INTEGER,
+    [MaxIntegralToMoney] REAL,
+    [MemberPrice] REAL,
+    [Model] NVARCHAR,
+    [MonthRecommend] NVARCHAR,
+    [Name] NVARCHAR,
+    [NameTypeId] INTEGER,
+    [NavigateId] INTEGER,
+    [order] INTEGER,
+    [OrderId] INTEGER,
+    [ParentId] INTEGER,
+    [ParentIDList] NVARCHAR,
+    [PayInstalment] NVARCHAR,
+    [Price] REAL,
+    [ProductId] INTEGER,
+    [PropertyIds] NVARCHAR,
+    [Quantity] NVARCHAR,
+    [RelatedImages] NVARCHAR,
+    [ReleVirtualType] NVARCHAR,
+    [SaleCount] INTEGER,
+    [setEncryption] NVARCHAR,
+    [SmallImageUrl] NVARCHAR,
+    [Spec] NVARCHAR,
+    [SPId] INTEGER,
+    [SwapIntegral] INTEGER,
+    [TypeId] INTEGER,
+    [Unit] NVARCHAR,
+    [UpdateHTML] NVARCHAR,
+    [UserGroupId] INTEGER,
+    [UserId] INTEGER,
+    [Valume] NVARCHAR,
+    [W_DetailImage] NVARCHAR,
+    [W_IndexImage] NVARCHAR,
+    [WaterMarkConfig] NVARCHAR,
+    [Weight] REAL
+);
+CREATE TABLE IF NOT EXISTS [T_ProductTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsEnbaledUrl] INTEGER,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [TableId] INTEGER,
+    [Target] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_ProductTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [isVisitStatistics] BOOLEAN,
+    [App_DetailImage] NVARCHAR,
+    [App_IndexImage] NVARCHAR,
+    [AuditBrowsePage] NVARCHAR,
+    [CoverContentDis] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [DiscountParentId] INTEGER,
+    [DiscountTypeId] INTEGER,
+    [GroupDisParentId] INTEGER,
+    [HasChild] NVARCHAR,
+    [Hierarchy] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [Introduce] NVARCHAR,
+    [IsAllowAdvisory] INTEGER,
+    [IsAllowComments] INTEGER,
+    [IsAllowReplyAdvisory] INTEGER,
+    [IsAllowReplyComments] INTEGER,
+    [IsContentShowDesc] INTEGER,
+    [IsEncryption] INTEGER,
+    [IsHide] INTEGER,
+    [isMitOrder] INTEGER,
+    [IsMust] INTEGER,
+    [isOpenChecked] INTEGER,
+    [isOpenDiscount] INTEGER,
+    [IsOpenRemark] INTEGER,
+    [LastDevStatus] INTEGER,
+    [M_DetailImage] NVARCHAR,
+    [M_IndexImage] NVARCHAR,
+    [M_Introduce] NVARCHAR,
+    [MasterId] INTEGER,
+    [MaxIntegralToMoney] REAL,
+    [MemberPrice] REAL,
+    [Name] NVARCHAR,
+    [NavigateId] INTEGER,
+    [ParentId] INTEGER,
+    [ParentIDList] NVARCHAR,
+    [ProductId] INTEGER,
+    [PropertyKeys] NVARCHAR,
+    [Quantity] NVARCHAR,
+    [ScreeningKeys] NVARCHAR,
+    [SetEncryption] NVARCHAR,
+    [SubInheritDis] NVARCHAR,
+    [TypeId] INTEGER,
+    [UserId] INTEGER,
+    [W_DetailImage] NVARCHAR,
+    [W_IndexImage] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_PropertyKeys] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ParentId] INTEGER,
+    [Name] NVARCHAR(50),
+    [Status] INTEGER,
+    [Type] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_Propertys] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [MasterId] INTEGER,
+    [PropertyId] INTEGER,
+    [ParentPropertyId] INTEGER,
+    [ParentId] INTEGER,
+    [PropertyLabel] NVARCHAR(50),
+    [Name] NVARCHAR(50),
+    [PropertyImage] NVARCHAR(20),
+    [ProductId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_QuestionnaireDetail] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DateTime] TIMESTAMP,
+    [NavigateId] INTEGER,
+    [TypeId] INTEGER,
+    [Name] NVARCHAR(50),
+    [Score] INTEGER,
+    [RelatedId] INTEGER,
+    [ClientIp] NVARCHAR(50),
+    [ParentId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_QuestionnaireExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_Questionnaires] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DateTime] TIMESTAMP,
+    [TypeId] INTEGER,
+    [Name] NVARCHAR(50),
+    [Introduce] TEXT,
+    [isShow] BOOLEAN,
+    [Order] INTEGER,
+    [Score] INTEGER,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IsAudited] INTEGER,
+    [LastDevStatus] INTEGER,
+    [ParentId] INTEGER,
+    [ReleVirtualType] NVARCHAR,
+    [UpdateHTML] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_QuestionnaireTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_QuestionnaireTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [NavigateId] INTEGER,
+    [Name] NVARCHAR(50),
+    [Introduce] TEXT,
+    [isShow] BOOLEAN,
+    [Order] INTEGER,
+    [LinkUrl] NVARCHAR(100),
+    [ParentIdList] NVARCHAR(100),
+    [ParentId] INTEGER,
+    [Target] NVARCHAR(100),
+    [MinNumbers] INTEGER,
+    [MaxNumbers] INTEGER,
+    [AnswerIds] NVARCHAR,
+    [App_DetailImage] NVARCHAR,
+    [App_IndexImage] NVARCHAR,
+    [AuditBrowsePage] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HasChild] NVARCHAR,
+    [Hierarchy] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsHide] INTEGER,
+    [IsMust] INTEGER,
+    [isOpenChecked] INTEGER,
+    [LastDevStatus] INTEGER,
+    [M_DetailImage] NVARCHAR,
+    [M_IndexImage] NVARCHAR,
+    [Score] NVARCHAR,
+    [TypeId] INTEGER,
+    [W_DetailImage] NVARCHAR,
+    [W_IndexImage] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_ReceiveList] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [NavigateId] INTEGER,
+    [TypeId] INTEGER,
+    [Email] NVARCHAR(200),
+    [Mobile] NVARCHAR(50),
+    [isChk] Boolean,
+    [IPTime] DateTime,
+    [UserTime] DateTime,
+    [isUnifyEmail] Boolean,
+    [isSMS] Boolean,
+    [isSystem] Boolean
+);
+CREATE TABLE IF NOT EXISTS [T_ResumeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_Resumes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Address] NVARCHAR,
+    [Age] NVARCHAR,
+    [Area] NVARCHAR,
+    [ClientIp] NVARCHAR,
+    [DateTime] DATETIME,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [Education] NVARCHAR,
+    [Email] NVARCHAR,
+    [ExpectedSalary] NVARCHAR,
+    [FileUrl] NVARCHAR,
+    [Gradution] NVARCHAR,
+    [Height] NVARCHAR,
+    [Household] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IsAudited] INTEGER,
+    [isMarry] INTEGER,
+    [JobId] INTEGER,
+    [LastDevStatus] INTEGER,
+    [Mobile] NVARCHAR,
+    [Name] NVARCHAR,
+    [NativePlace] NVARCHAR,
+    [PictureUrl] NVARCHAR,
+    [PostCode] NVARCHAR,
+    [PresentSalary] NVARCHAR,
+    [Professional] NVARCHAR,
+    [ReleVirtualType] NVARCHAR,
+    [School] NVARCHAR,
+    [Sex] NVARCHAR,
+    [Telephone] NVARCHAR,
+    [TypeId] INTEGER,
+    [UpdateHTML] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_ResumeTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR,
+    [Target] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_ResumeTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [NavigateId] INTEGER,
+    [ParentId] INTEGER,
+    [ParentIDList] NVARCHAR(2000),
+    [DateTime] DateTime,
+    [Name] NVARCHAR(500),
+    [ImageUrl] NVARCHAR(500),
+    [Introduce] NVARCHAR(4000),
+    [IsNavigation] Boolean,
+    [isShow] Boolean,
+    [Order] INTEGER,
+    [AuditBrowsePage] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HasChild] NVARCHAR,
+    [Hierarchy] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IsHide] INTEGER,
+    [IsMust] INTEGER,
+    [isOpenChecked] INTEGER,
+    [LastDevStatus] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_SeachCache] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [AddDateTime] DATETIME,
+    [BeginIndex] NVARCHAR,
+    [Condition] NVARCHAR,
+    [Count] INTEGER,
+    [DeviceType] NVARCHAR,
+    [ExecutCount] INTEGER,
+    [ExecutUseTime] DATETIME,
+    [GroupBy] NVARCHAR,
+    [Identify] NVARCHAR,
+    [Order] INTEGER,
+    [OrgCondition] NVARCHAR,
+    [PageSize] NVARCHAR,
+    [Result] NVARCHAR,
+    [State] NVARCHAR,
+    [TargetTableID] INTEGER,
+    [Type] NVARCHAR,
+    [UpdateDateTime] DATETIME
+);
+CREATE TABLE IF NOT EXISTS [T_SeachCacheRelation] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [CacheID] INTEGER,
+    [DeviceType] NVARCHAR,
+    [FieldID] INTEGER,
+    [TableID] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_SearchPropertys] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ProductId] INTEGER,
+    [PropertyValueId] INTEGER,
+    [PropertyId] INTEGER,
+    [MasterId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_SyncIndustryData] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [Option] NVARCHAR(10),
+    [Type] INTEGER,
+    [NavigateId] INTEGER,
+    [DataLine] NVARCHAR(500),
+    [DataType] INTEGER,
+    [Status] INTEGER default 0
+);
+CREATE TABLE IF NOT EXISTS [T_SyncIndustryFiles] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [TableId] INTEGER,
+    [FromDomain] NVARCHAR(100),
+    [Image] NVARCHAR(100)
+);
+CREATE TABLE IF NOT EXISTS [T_SyncIndustryTask] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [SyncDataId] NVARCHAR(50),
+    [DateTime] DateTime,
+    [Option] NVARCHAR(10),
+    [Type] INTEGER,
+    [NavigateId] INTEGER,
+    [DataLine] NVARCHAR(500),
+    [DataType] INTEGER,
+    [IndustryId] INTEGER,
+    [Status] INTEGER default 0,
+    [Message] NVARCHAR(500),
+    [Name] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_System_Areas] (
+    [Id] INTEGER PRIMARY KEY NOT NULL,
+    [Name] NVARCHAR(50),
+    [Name_en] NVARCHAR(50),
+    [City_Id] INTEGER,
+    [Status] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_System_Citys] (
+    [Id] INTEGER PRIMARY KEY NOT NULL,
+    [Name] NVARCHAR(50),
+    [Name_en] NVARCHAR(50),
+    [Province_Id] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_System_Country] (
+    [Id] INTEGER PRIMARY KEY,
+    [Name] NVARCHAR(50),
+    [Name_en] NVARCHAR(50)
+);
+CREATE TABLE IF NOT EXISTS [T_System_Provinces] (
+    [Id] INTEGER PRIMARY KEY NOT NULL,
+    [Name] NVARCHAR(50),
+    [Name_en] NVARCHAR(50),
+    [CountryId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_TableColumns] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [AliaName] NVARCHAR,
+    [App_Accessories] NVARCHAR,
+    [App_Model] NVARCHAR,
+    [App_Spec] NVARCHAR,
+    [App_Uses] NVARCHAR,
+    [AppColumnName] NVARCHAR,
+    [ColumnAliasName] NVARCHAR,
+    [ColumnEditType] NVARCHAR,
+    [ColumnInitValue] NVARCHAR,
+    [ColumnLength] NVARCHAR,
+    [ColumnName] NVARCHAR,
+    [ColumnRadixPoint] NVARCHAR,
+    [ColumnType] NVARCHAR,
+    [Config] NVARCHAR,
+    [ContentList] NVARCHAR,
+    [ContentWay] NVARCHAR,
+    [DataTextField] NVARCHAR,
+    [DataType] NVARCHAR,
+    [DataValueField] NVARCHAR,
+    [Description] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DifferentiateTag] NVARCHAR,
+    [DisplayOrder] INTEGER,
+    [EmailCCTip] NVARCHAR,
+    [False] NVARCHAR,
+    [IsMust] INTEGER,
+    [IsReadOnly] INTEGER,
+    [IsShow] INTEGER,
+    [IsShowButton] INTEGER,
+    [isSystem] INTEGER,
+    [ItemText] NVARCHAR,
+    [ItemValue] NVARCHAR,
+    [ListWay] NVARCHAR,
+    [LogoAddr] NVARCHAR,
+    [M_Order] INTEGER,
+    [MColumnName] NVARCHAR,
+    [MultSelect] NVARCHAR,
+    [Name] NVARCHAR,
+    [NameTypeId] INTEGER,
+    [NavID] INTEGER,
+    [NavigateId] INTEGER,
+    [Option] NVARCHAR,
+    [Order] INTEGER,
+    [Other] NVARCHAR,
+    [PromptText] NVARCHAR,
+    [RefreshPage] NVARCHAR,
+    [Relation] NVARCHAR,
+    [SaveFolder] NVARCHAR,
+    [SaveType] NVARCHAR,
+    [ShowInListOriginal] NVARCHAR,
+    [SleepMillisecond] NVARCHAR,
+    [SmallImageUrl] NVARCHAR,
+    [T_System_Citys] NVARCHAR,
+    [table_name] NVARCHAR,
+    [TableId] INTEGER,
+    [TableName] NVARCHAR,
+    [tbl_name] NVARCHAR,
+    [true] NVARCHAR,
+    [Type] NVARCHAR,
+    [TypeIDList] NVARCHAR,
+    [UGroupIdList] NVARCHAR,
+    [WeixinColumnName] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_Tables] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [AliasName] NVARCHAR,
+    [ColumnId] INTEGER,
+    [ColumnName] NVARCHAR,
+    [Description] NVARCHAR,
+    [isDataBind] INTEGER,
+    [isHot] INTEGER,
+    [isSystem] INTEGER,
+    [Name] NVARCHAR,
+    [ParentId] INTEGER,
+    [TableId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_TempAppList] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [appname] NVARCHAR,
+    [createtime] DATETIME,
+    [ownerid] INTEGER,
+    [usercount] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_TempGroupUserList] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+);
+CREATE TABLE IF NOT EXISTS [T_TempImpowerUser] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [address] NVARCHAR,
+    [company_name] NVARCHAR,
+    [default_identity] NVARCHAR,
+    [email] NVARCHAR,
+    [group_id] INTEGER,
+    [group_name] NVARCHAR,
+    [id_card_number] NVARCHAR,
+    [impowerproduct] NVARCHAR,
+    [is_actived] INTEGER,
+    [is_allow_design] INTEGER,
+    [is_allow_edit_data] INTEGER,
+    [is_allow_login] INTEGER,
+    [is_online] INTEGER,
+    [IsDeleted] INTEGER,
+    [last_login_ip] NVARCHAR,
+    [last_login_time] DATETIME,
+    [login_count] INTEGER,
+    [mobile] NVARCHAR,
+    [MsgDirection] NVARCHAR,
+    [name] NVARCHAR,
+    [postcode] NVARCHAR,
+    [ReadUserId] INTEGER,
+    [reality_name] NVARCHAR,
+    [register_time] DATETIME,
+    [site_owner_id] INTEGER,
+    [sitepower] NVARCHAR,
+    [soft_owner_id] INTEGER,
+    [soft_type] NVARCHAR,
+    [soft_user_id] INTEGER,
+    [softpower] NVARCHAR,
+    [telephone] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_TempIndustry] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [IsUse] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [Status] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_TempIPs] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Area] NVARCHAR,
+    [City] NVARCHAR,
+    [Province] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_TempProductType] (
+    [Id] INTEGER PRIMARY KEY NOT NULL,
+    [IndustryId] INTEGER,
+    [Type] NVARCHAR(100)
+);
+CREATE TABLE IF NOT EXISTS [T_TempSiteUserGroup] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [create_date] DATETIME,
+    [description] NVARCHAR,
+    [menber_counts] NVARCHAR,
+    [name] NVARCHAR,
+    [site_id] INTEGER,
+    [site_name] NVARCHAR,
+    [user_id] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_UpgradeLog] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [SiteVersion] NVARCHAR(32) NOT NULL COLLATE NOCASE,
+    [ServerOS] NVARCHAR(64) COLLATE NOCASE,
+    [ADate] TIMESTAMP,
+    [Ex1] NVARCHAR(32) COLLATE NOCASE,
+    [Ex2] NVARCHAR(128) COLLATE NOCASE,
+    [Ex3] NVARCHAR(1024) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [T_UserComments] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [UserId] INTEGER,
+    [DateTime] DateTime,
+    [Content] text,
+    [CommentUserId] INTEGER,
+    [SupportCount] INTEGER,
+    [CommentStar] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_UserGroup] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [BackUGroupId] INTEGER,
+    [Default] NVARCHAR,
+    [Description] NVARCHAR,
+    [DetailPage] NVARCHAR,
+    [Discount] INTEGER,
+    [GroupId] INTEGER,
+    [ImageUrl] NVARCHAR,
+    [Integral] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [ParentId] INTEGER,
+    [PriceField] NVARCHAR,
+    [ShoppingMoney] REAL,
+    [UserGroupId] INTEGER,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_UserInUGroup] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Default] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [GroupId] INTEGER,
+    [LoginCount] INTEGER,
+    [Name] NVARCHAR,
+    [NavigateId] INTEGER,
+    [ParentId] INTEGER,
+    [TypeId] INTEGER,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_Users] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Address] NVARCHAR,
+    [AlipayKey] NVARCHAR,
+    [AreaId] INTEGER,
+    [AutoLevelGroup] NVARCHAR,
+    [Balance] REAL,
+    [BirthDay] NVARCHAR,
+    [CityId] INTEGER,
+    [CompanyName] NVARCHAR,
+    [DateTime] DATETIME,
+    [Email] NVARCHAR,
+    [FreezeMoney] REAL,
+    [From] NVARCHAR,
+    [GroupId] INTEGER,
+    [Image] NVARCHAR,
+    [Integral] INTEGER,
+    [Interest] NVARCHAR,
+    [isCanLogin] INTEGER,
+    [IsEmailValided] INTEGER,
+    [IsMobileValided] INTEGER,
+    [IsOnline] INTEGER,
+    [LastActivityIp] NVARCHAR,
+    [LastActivityTime] DATETIME,
+    [LastLoginIp] NVARCHAR,
+    [LastLoginTime] DATETIME,
+    [LoginCount] INTEGER,
+    [Mobile] NVARCHAR,
+    [Name] NVARCHAR,
+    [Password] NVARCHAR,
+    [PayPassword] NVARCHAR,
+    [PostCode] NVARCHAR,
+    [ProvinceId] INTEGER,
+    [QQ] NVARCHAR,
+    [QQKey] NVARCHAR,
+    [RealityName] NVARCHAR,
+    [RegistFrom] NVARCHAR,
+    [Sex] NVARCHAR,
+    [ShoppingSumMoney] REAL,
+    [SinaKey] NVARCHAR,
+    [Status] INTEGER,
+    [Telephone] NVARCHAR,
+    [Type] NVARCHAR,
+    [TypeId] INTEGER,
+    [UserId] INTEGER,
+    [Year] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_UsersLog] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [UserId] INTEGER,
+    [DateTime] DateTime,
+    [From] INTEGER,
+    [Type] INTEGER,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_UserStatus] (
+    [UserId] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [IsOnline] BOOLEAN,
+    [LastActivityTime] TIMESTAMP,
+    [LastActivityIp] NVARCHAR(50)
+);
+CREATE TABLE IF NOT EXISTS [T_VirtualColumns] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [TableId] INTEGER,
+    [ColumnName] NVARCHAR(100),
+    [ColumnAliasName] NVARCHAR(100),
+    [ColumnType] NVARCHAR(50),
+    [ColumnLength] INTEGER,
+    [ColumnRadixPoint] INTEGER,
+    [ColumnInitValue] NVARCHAR(4000),
+    [ColumnEditType] NVARCHAR(50),
+    [isSystem] Boolean,
+    [isShow] Boolean,
+    [IsMust] Boolean,
+    [IsReadOnly] Boolean,
+    [DisplayOrder] INTEGER,
+    [Description] NVARCHAR(500),
+    [Order] INTEGER,
+    [DifferentiateTag] INTEGER,
+    [AppColumnName] NVARCHAR,
+    [DataType] NVARCHAR,
+    [MColumnName] NVARCHAR,
+    [Name] NVARCHAR,
+    [Option] NVARCHAR,
+    [PromptText] NVARCHAR,
+    [WeixinColumnName] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_VirtualExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [IsPush] INTEGER,
+    [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
+    [MasterId] INTEGER,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [TypeId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_Virtuals] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [TypeId] INTEGER,
+    [DateTime] DateTime,
+    [ReleId] INTEGER,
+    [Price] Float,
+    [ReferencePrice] NVARCHAR(20),
+    [Discount] Float,
+    [DiscountType] INTEGER,
+    [Order] INTEGER,
+    [IsShow] Boolean,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [LastDevStatus] INTEGER,
+    [UpdateHTML] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_VirtualTypeExtends] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataVersion] NVARCHAR,
+    [DetailImage] NVARCHAR,
+    [DeviceType] NVARCHAR,
+    [ImageUrl] NVARCHAR,
+    [IndexImage] NVARCHAR,
+    [IsNavigation] INTEGER,
+    [IsShow] INTEGER,
+    [MasterId] INTEGER,
+    [Name] NVARCHAR,
+    [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SeoKeywords] NVARCHAR,
+    [SeoTitle] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_VirtualTypes] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [NavigateId] INTEGER,
+    [ParentId] INTEGER,
+    [ParentIDList] NVARCHAR(2000),
+    [DateTime] DateTime,
+    [Name] NVARCHAR(500),
+    [IsShow] Boolean,
+    [ContentCount] INTEGER,
+    [Order] INTEGER,
+    [AuditBrowsePage] NVARCHAR,
+    [DeviceApp] NVARCHAR,
+    [DeviceM] NVARCHAR,
+    [DeviceP] NVARCHAR,
+    [DeviceW] NVARCHAR,
+    [HasChild] NVARCHAR,
+    [Hierarchy] NVARCHAR,
+    [HtmlFileName] NVARCHAR,
+    [HtmlSaveDirectory] NVARCHAR,
+    [IsHide] INTEGER,
+    [IsMust] INTEGER,
+    [isOpenChecked] INTEGER,
+    [LastDevStatus] INTEGER,
+    [ResetConfig] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_VisitCounts] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Year] INTEGER,
+    [Month] INTEGER,
+    [Day] INTEGER,
+    [Page] INTEGER,
+    [Count] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_VisitDetail] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ClientIP] NVARCHAR(50),
+    [ReferPage] NVARCHAR(200),
+    [UrlParams] NVARCHAR(200),
+    [Device] NVARCHAR(50),
+    [ReferTime] DateTime
+);
+CREATE TABLE IF NOT EXISTS [T_Visits] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DateTime] DateTime,
+    [IP] NVARCHAR(50),
+    [Page] INTEGER,
+    [Params] NVARCHAR(200),
+    [c] NVARCHAR,
+    [Day] NVARCHAR,
+    [Month] NVARCHAR,
+    [Year] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_VisitStatistics] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [UserName] VARCHAR(50),
+    [DateTime] TIMESTAMP,
+    [IP] VARCHAR(20),
+    [Areas] VARCHAR(50),
+    [Provinces] VARCHAR(50),
+    [ResidenceTime] INTEGER,
+    [NavigateId] INTEGER,
+    [TypeId] INTEGER,
+    [DataId] INTEGER,
+    [Cookice] VARCHAR(50),
+    [City] NVARCHAR,
+    [UserId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_VisitTotall] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Date] DateTime,
+    [PcCount] INTEGER,
+    [MobileCount] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_WXMaterial] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [Title] NVARCHAR(200),
+    [WXIdentify] NVARCHAR(50),
+    [Type] INTEGER,
+    [ThumbnailId] INTEGER,
+    [FileName] NVARCHAR(50),
+    [FileSize] NVARCHAR(50),
+    [DetailUrl] NVARCHAR(200),
+    [Description] Text,
+    [ParentId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_WXMessage] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [WXUserId] INTEGER,
+    [MsgType] INTEGER,
+    [MsgDirection] INTEGER,
+    [Title] NVARCHAR(100),
+    [IsReply] Boolean,
+    [ReplyUserId] INTEGER,
+    [ReplyDateTime] DateTime,
+    [ReadUserId] INTEGER,
+    [ParentId] INTEGER,
+    [TextContent] Text,
+    [FileName] NVARCHAR(25),
+    [FileSize] NVARCHAR(50),
+    [WXIdentify] NVARCHAR(50),
+    [DetailUrl] NVARCHAR(100),
+    [ThumbnailUrl] NVARCHAR(100),
+    [IsDeleted] Boolean default 0,
+    [dataType] NVARCHAR,
+    [name] NVARCHAR,
+    [NavigateId] INTEGER,
+    [option] NVARCHAR
+);
+CREATE TABLE IF NOT EXISTS [T_WXTDimAttention] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [WXUserId] NVARCHAR(50),
+    [TDimId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_WXThumbnail] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [ThumbnailIdentify] NVARCHAR(50),
+    [FileName] NVARCHAR(50)
+);
+CREATE TABLE IF NOT EXISTS [T_WXTwoDimension] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [WXIdentify] NVARCHAR(50),
+    [DateTime] DateTime,
+    [Name] NVARCHAR(50),
+    [CountryId] INTEGER,
+    [ProvinceId] INTEGER,
+    [CityId] INTEGER,
+    [AreaId] INTEGER,
+    [Type] INTEGER,
+    [FileName] NVARCHAR,
+    [IsSystemData] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_WXUser] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+);
+CREATE TABLE IF NOT EXISTS [T_WXUserGroup] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateTime] DateTime,
+    [Name] NVARCHAR(50),
+    [WeiXinGroupId] INTEGER
+);
+CREATE TABLE IF NOT EXISTS [T_WXUsers] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Name] NVARCHAR(50),
+    [OpenId] NVARCHAR(50),
+    [GroupId] INTEGER,
+    [DateTime] DateTime,
+    [Sex] INTEGER,
+    [CountryId] INTEGER,
+    [ProvinceId] INTEGER,
+    [CityId] INTEGER,
+    [Image] NVARCHAR(100),
+    [Status] INTEGER,
+    [NoReadMessage] INTEGER,
+    [ReadMessage] INTEGER,
+    [Language] NVARCHAR(20),
+    [UserFrom] INTEGER,
+    [LastLocation] NVARCHAR(200),
+    [CityName] NVARCHAR,
+    [TDimId] INTEGER
+);
+
+-- ---------- views (SiteRefreshView) ----------
+CREATE VIEW IF NOT EXISTS [VT_Products_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig] from T_ProductExtends as a,T_Products as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Products_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig] from T_ProductExtends as a,T_Products as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Products_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig] from T_ProductExtends as a,T_Products as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Products_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig] from T_ProductExtends as a,T_Products as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_News_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[Keywords],a.[ContentType],a.[Identify],a.[SmallImageUrl],a.[BigImageUrl],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Title],b.[Author],b.[CopyFrom],b.[ClickCount],b.[isHot],b.[isAllowComments],b.[UserId],b.[ToUserId],b.[WaterMarkConfig] from T_NewExtends as a,T_News as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_News_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[Keywords],a.[ContentType],a.[Identify],a.[SmallImageUrl],a.[BigImageUrl],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Title],b.[Author],b.[CopyFrom],b.[ClickCount],b.[isHot],b.[isAllowComments],b.[UserId],b.[ToUserId],b.[WaterMarkConfig] from T_NewExtends as a,T_News as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_News_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[Keywords],a.[ContentType],a.[Identify],a.[SmallImageUrl],a.[BigImageUrl],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Title],b.[Author],b.[CopyFrom],b.[ClickCount],b.[isHot],b.[isAllowComments],b.[UserId],b.[ToUserId],b.[WaterMarkConfig] from T_NewExtends as a,T_News as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_News_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[Keywords],a.[ContentType],a.[Identify],a.[SmallImageUrl],a.[BigImageUrl],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Title],b.[Author],b.[CopyFrom],b.[ClickCount],b.[isHot],b.[isAllowComments],b.[UserId],b.[ToUserId],b.[WaterMarkConfig] from T_NewExtends as a,T_News as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Links_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Url],b.[UserId] from T_LinkExtends as a,T_Links as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Links_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Url],b.[UserId] from T_LinkExtends as a,T_Links as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Links_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Url],b.[UserId] from T_LinkExtends as a,T_Links as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Links_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Url],b.[UserId] from T_LinkExtends as a,T_Links as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Jobs_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Number],b.[Address],b.[Age] from T_JobExtends as a,T_Jobs as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Jobs_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Number],b.[Address],b.[Age] from T_JobExtends as a,T_Jobs as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Jobs_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Number],b.[Address],b.[Age] from T_JobExtends as a,T_Jobs as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Jobs_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Number],b.[Address],b.[Age] from T_JobExtends as a,T_Jobs as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Orders_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[Remark],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[UserId],b.[OrderNumber],b.[Telephone],b.[Mobile],b.[Fax],b.[Company],b.[IsRead],b.[CompanyUrl],b.[Name],b.[Address],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[DeliveryTime],b.[ClientIp] from T_OrderExtends as a,T_Orders as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Orders_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[Remark],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[UserId],b.[OrderNumber],b.[Telephone],b.[Mobile],b.[Fax],b.[Company],b.[IsRead],b.[CompanyUrl],b.[Name],b.[Address],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[DeliveryTime],b.[ClientIp] from T_OrderExtends as a,T_Orders as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Orders_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[Remark],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[UserId],b.[OrderNumber],b.[Telephone],b.[Mobile],b.[Fax],b.[Company],b.[IsRead],b.[CompanyUrl],b.[Name],b.[Address],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[DeliveryTime],b.[ClientIp] from T_OrderExtends as a,T_Orders as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Orders_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[Remark],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[UserId],b.[OrderNumber],b.[Telephone],b.[Mobile],b.[Fax],b.[Company],b.[IsRead],b.[CompanyUrl],b.[Name],b.[Address],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[DeliveryTime],b.[ClientIp] from T_OrderExtends as a,T_Orders as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Advisorys_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[UserId],b.[ProductId],b.[ProductName],b.[AuthorName],b.[Sex],b.[Telephone],b.[Mobile],b.[Fax],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[Company],b.[CompanyUrl],b.[Address],b.[Title],b.[IsReply],b.[ReplyTime],b.[IsShowIp],b.[ClientIp],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp] from T_AdvisoryExtends as a,T_Advisorys as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Advisorys_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[UserId],b.[ProductId],b.[ProductName],b.[AuthorName],b.[Sex],b.[Telephone],b.[Mobile],b.[Fax],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[Company],b.[CompanyUrl],b.[Address],b.[Title],b.[IsReply],b.[ReplyTime],b.[IsShowIp],b.[ClientIp],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp] from T_AdvisoryExtends as a,T_Advisorys as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Advisorys_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[UserId],b.[ProductId],b.[ProductName],b.[AuthorName],b.[Sex],b.[Telephone],b.[Mobile],b.[Fax],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[Company],b.[CompanyUrl],b.[Address],b.[Title],b.[IsReply],b.[ReplyTime],b.[IsShowIp],b.[ClientIp],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp] from T_AdvisoryExtends as a,T_Advisorys as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Advisorys_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[UserId],b.[ProductId],b.[ProductName],b.[AuthorName],b.[Sex],b.[Telephone],b.[Mobile],b.[Fax],b.[Email],b.[PostCode],b.[MSN],b.[QQ],b.[Company],b.[CompanyUrl],b.[Address],b.[Title],b.[IsReply],b.[ReplyTime],b.[IsShowIp],b.[ClientIp],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp] from T_AdvisoryExtends as a,T_Advisorys as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Files_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[IndexImage],a.[DetailImage],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[FileType],b.[FileUrl],b.[DownloadCount],b.[FileSize],b.[SourceFileUrl] from T_FileExtends as a,T_Files as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Files_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[IndexImage],a.[DetailImage],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[FileType],b.[FileUrl],b.[DownloadCount],b.[FileSize],b.[SourceFileUrl] from T_FileExtends as a,T_Files as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Files_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[IndexImage],a.[DetailImage],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[FileType],b.[FileUrl],b.[DownloadCount],b.[FileSize],b.[SourceFileUrl] from T_FileExtends as a,T_Files as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Files_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[ImageUrl],a.[IndexImage],a.[DetailImage],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[FileType],b.[FileUrl],b.[DownloadCount],b.[FileSize],b.[SourceFileUrl] from T_FileExtends as a,T_Files as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Resumes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[JobId],b.[Name],b.[Sex],b.[isMarry],b.[Age],b.[Height],b.[School],b.[Education],b.[Professional],b.[Gradution],b.[Household],b.[Telephone],b.[Mobile],b.[Email],b.[Address],b.[PostCode],b.[PictureUrl],b.[PresentSalary],b.[ExpectedSalary],b.[FileUrl],b.[NativePlace],b.[Area],b.[ClientIp] from T_ResumeExtends as a,T_Resumes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Resumes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[JobId],b.[Name],b.[Sex],b.[isMarry],b.[Age],b.[Height],b.[School],b.[Education],b.[Professional],b.[Gradution],b.[Household],b.[Telephone],b.[Mobile],b.[Email],b.[Address],b.[PostCode],b.[PictureUrl],b.[PresentSalary],b.[ExpectedSalary],b.[FileUrl],b.[NativePlace],b.[Area],b.[ClientIp] from T_ResumeExtends as a,T_Resumes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Resumes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[JobId],b.[Name],b.[Sex],b.[isMarry],b.[Age],b.[Height],b.[School],b.[Education],b.[Professional],b.[Gradution],b.[Household],b.[Telephone],b.[Mobile],b.[Email],b.[Address],b.[PostCode],b.[PictureUrl],b.[PresentSalary],b.[ExpectedSalary],b.[FileUrl],b.[NativePlace],b.[Area],b.[ClientIp] from T_ResumeExtends as a,T_Resumes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Resumes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[JobId],b.[Name],b.[Sex],b.[isMarry],b.[Age],b.[Height],b.[School],b.[Education],b.[Professional],b.[Gradution],b.[Household],b.[Telephone],b.[Mobile],b.[Email],b.[Address],b.[PostCode],b.[PictureUrl],b.[PresentSalary],b.[ExpectedSalary],b.[FileUrl],b.[NativePlace],b.[Area],b.[ClientIp] from T_ResumeExtends as a,T_Resumes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Questionnaires_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Score] from T_QuestionnaireExtends as a,T_Questionnaires as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Questionnaires_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Score] from T_QuestionnaireExtends as a,T_Questionnaires as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Questionnaires_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Score] from T_QuestionnaireExtends as a,T_Questionnaires as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Questionnaires_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[Name],b.[Score] from T_QuestionnaireExtends as a,T_Questionnaires as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Virtuals_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ReleId],b.[Price],b.[ReferencePrice],b.[Discount],b.[DiscountType] from T_VirtualExtends as a,T_Virtuals as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Virtuals_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ReleId],b.[Price],b.[ReferencePrice],b.[Discount],b.[DiscountType] from T_VirtualExtends as a,T_Virtuals as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Virtuals_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ReleId],b.[Price],b.[ReferencePrice],b.[Discount],b.[DiscountType] from T_VirtualExtends as a,T_Virtuals as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Virtuals_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[SEOTitle],a.[Keywords],a.[SeoDescription],
+b.[DateTime],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ReleId],b.[Price],b.[ReferencePrice],b.[Discount],b.[DiscountType] from T_VirtualExtends as a,T_Virtuals as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_MProducts_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig],c.ID as TPID
+				from T_ProductMaster as c
+				join T_Products as b on b.Id=c.SPID and b.DeviceP
+				join T_ProductExtends as a on a.MasterId=b.Id and a.DeviceType=1;
+CREATE VIEW IF NOT EXISTS [VT_MProducts_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig],c.ID as TPID
+				from T_ProductMaster as c
+				join T_Products as b on b.Id=c.SPID and b.DeviceM
+				join T_ProductExtends as a on a.MasterId=b.Id and a.DeviceType=2;
+CREATE VIEW IF NOT EXISTS [VT_MProducts_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig],c.ID as TPID
+				from T_ProductMaster as c
+				join T_Products as b on b.Id=c.SPID and b.DeviceW
+				join T_ProductExtends as a on a.MasterId=b.Id and a.DeviceType=3;
+CREATE VIEW IF NOT EXISTS [VT_MProducts_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[TypeId],a.[Order],a.[IsShow],a.[DataVersion],a.[IsPush],a.[IndexImage],a.[SmallImageUrl],a.[BigImageUrl],a.[RelatedProductIds],a.[FileUrl],a.[isHot],a.[isNew],a.[IsRecommend],a.[Video],a.[Voice],a.[Keywords],a.[ContentType],a.[Identify],a.[SEOTitle],a.[SeoDescription],
+b.[DateTime],b.[IsAudited],b.[ReleVirtualType],b.[HtmlFileName],b.[UpdateHTML],b.[HtmlSaveDirectory],b.[LastDevStatus],b.[MasterId],b.[AliaName],b.[Name],b.[Price],b.[Valume],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[MarketPrice],b.[MemberPrice],b.[Unit],b.[Quantity],b.[Weight],b.[ProductCode],b.[RelatedImages],b.[Integral],b.[SwapIntegral],b.[CouponMoney],b.[DiscountTypeId],b.[isLowerPrices],b.[LowerPricesStartTime],b.[LowerPricesEndTime],b.[MaxIntegralToMoney],b.[SaleCount],b.[CommentCount],b.[MonthRecommend],b.[WaterMarkConfig],c.ID as TPID
+				from T_ProductMaster as c
+				join T_Products as b on b.Id=c.SPID and b.DeviceApp
+				join T_ProductExtends as a on a.MasterId=b.Id and a.DeviceType=4;
+CREATE VIEW IF NOT EXISTS [VT_ProductTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[IsEnbaledUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[isOpenDiscount],b.[ParentId],b.[ParentIDList],b.[DiscountParentId],b.[GroupDisParentId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[HasChild],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsAllowComments],b.[IsAllowReplyComments],b.[isEncryption],b.[SetEncryption],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsOpenRemark],b.[PropertyKeys],b.[ScreeningKeys],b.[MaxIntegralToMoney],b.[IsContentShowDesc],b.[CoverContentDis],b.[Hierarchy],b.[IsMust],b.[IsHide],b.[HtmlFileName],b.[HtmlSaveDirectory] from T_ProductTypeExtends as a,T_ProductTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_ProductTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[IsEnbaledUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[isOpenDiscount],b.[ParentId],b.[ParentIDList],b.[DiscountParentId],b.[GroupDisParentId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[HasChild],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsAllowComments],b.[IsAllowReplyComments],b.[isEncryption],b.[SetEncryption],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsOpenRemark],b.[PropertyKeys],b.[ScreeningKeys],b.[MaxIntegralToMoney],b.[IsContentShowDesc],b.[CoverContentDis],b.[Hierarchy],b.[IsMust],b.[IsHide],b.[HtmlFileName],b.[HtmlSaveDirectory] from T_ProductTypeExtends as a,T_ProductTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_ProductTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[IsEnbaledUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[isOpenDiscount],b.[ParentId],b.[ParentIDList],b.[DiscountParentId],b.[GroupDisParentId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[HasChild],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsAllowComments],b.[IsAllowReplyComments],b.[isEncryption],b.[SetEncryption],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsOpenRemark],b.[PropertyKeys],b.[ScreeningKeys],b.[MaxIntegralToMoney],b.[IsContentShowDesc],b.[CoverContentDis],b.[Hierarchy],b.[IsMust],b.[IsHide],b.[HtmlFileName],b.[HtmlSaveDirectory] from T_ProductTypeExtends as a,T_ProductTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_ProductTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[IsEnbaledUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[isOpenDiscount],b.[ParentId],b.[ParentIDList],b.[DiscountParentId],b.[GroupDisParentId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[HasChild],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsAllowComments],b.[IsAllowReplyComments],b.[isEncryption],b.[SetEncryption],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsOpenRemark],b.[PropertyKeys],b.[ScreeningKeys],b.[MaxIntegralToMoney],b.[IsContentShowDesc],b.[CoverContentDis],b.[Hierarchy],b.[IsMust],b.[IsHide],b.[HtmlFileName],b.[HtmlSaveDirectory] from T_ProductTypeExtends as a,T_ProductTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_AdvisoryTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_AdvisoryTypeExtends as a,T_AdvisoryTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_AdvisoryTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_AdvisoryTypeExtends as a,T_AdvisoryTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_AdvisoryTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_AdvisoryTypeExtends as a,T_AdvisoryTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_AdvisoryTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_AdvisoryTypeExtends as a,T_AdvisoryTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_FileTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_FileTypeExtends as a,T_FileTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_FileTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_FileTypeExtends as a,T_FileTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_FileTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_FileTypeExtends as a,T_FileTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_FileTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_FileTypeExtends as a,T_FileTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_JobTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_JobTypeExtends as a,T_JobTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_JobTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_JobTypeExtends as a,T_JobTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_JobTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_JobTypeExtends as a,T_JobTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_JobTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_JobTypeExtends as a,T_JobTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_LinkTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_LinkTypeExtends as a,T_LinkTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_LinkTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_LinkTypeExtends as a,T_LinkTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_LinkTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_LinkTypeExtends as a,T_LinkTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_LinkTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_LinkTypeExtends as a,T_LinkTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_OrderTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_OrderTypeExtends as a,T_OrderTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_OrderTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_OrderTypeExtends as a,T_OrderTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_OrderTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_OrderTypeExtends as a,T_OrderTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_OrderTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_OrderTypeExtends as a,T_OrderTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_NewsTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],a.[IsEnbaledUrl],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[IsAllowAdvisory],b.[IsAllowReplyAdvisory],b.[IsAllowComments],b.[IsAllowReplyComments] from T_NewsTypeExtends as a,T_NewsTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_QuestionnaireTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[LastDevStatus],b.[MinNumbers],b.[MaxNumbers],b.[AnswerIds],b.[Score] from T_QuestionnaireTypeExtends as a,T_QuestionnaireTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_QuestionnaireTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[LastDevStatus],b.[MinNumbers],b.[MaxNumbers],b.[AnswerIds],b.[Score] from T_QuestionnaireTypeExtends as a,T_QuestionnaireTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_QuestionnaireTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[LastDevStatus],b.[MinNumbers],b.[MaxNumbers],b.[AnswerIds],b.[Score] from T_QuestionnaireTypeExtends as a,T_QuestionnaireTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_QuestionnaireTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName],b.[LastDevStatus],b.[MinNumbers],b.[MaxNumbers],b.[AnswerIds],b.[Score] from T_QuestionnaireTypeExtends as a,T_QuestionnaireTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_ResumeTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_ResumeTypeExtends as a,T_ResumeTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_ResumeTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_ResumeTypeExtends as a,T_ResumeTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_ResumeTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_ResumeTypeExtends as a,T_ResumeTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_ResumeTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[Target],a.[LinkUrl],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_ResumeTypeExtends as a,T_ResumeTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_VirtualTypes_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[DateTime],b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_VirtualTypeExtends as a,T_VirtualTypes as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_VirtualTypes_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[DateTime],b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_VirtualTypeExtends as a,T_VirtualTypes as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_VirtualTypes_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[DateTime],b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_VirtualTypeExtends as a,T_VirtualTypes as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_VirtualTypes_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[ImageUrl],a.[IndexImage],a.[DetailImage],a.[Order],a.[IsShow],a.[IsNavigation],a.[SeoDescription],a.[SeoTitle],a.[SeoKeywords],a.[DataVersion],
+b.[DateTime],b.[NavigateId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[LastDevStatus],b.[ParentId],b.[HasChild],b.[Hierarchy],b.[ParentIDList],b.[isOpenChecked],b.[AuditBrowsePage],b.[IsMust],b.[IsHide],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_VirtualTypeExtends as a,T_VirtualTypes as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VT_Navigates_1] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[IsManage],a.[Order],a.[LinkUrl],a.[IsInvokeLink],a.[Target],a.[IsShow],a.[isShow1],a.[Description],
+b.[TypeID],b.[ParentId],b.[RelatedType],b.[RelatedContent],b.[ReleTypeId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[DetailPageUrl],b.[RelUserGroup],b.[TypeUrls],b.[LastDevStatus],b.[BackgroundShow],b.[IsAspxToHtml],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_NavigateExtends as a,T_Navigates as b where b.Id=a.MasterId and a.DeviceType=1 and b.DeviceP;
+CREATE VIEW IF NOT EXISTS [VT_Navigates_2] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[IsManage],a.[Order],a.[LinkUrl],a.[IsInvokeLink],a.[Target],a.[IsShow],a.[isShow1],a.[Description],
+b.[TypeID],b.[ParentId],b.[RelatedType],b.[RelatedContent],b.[ReleTypeId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[DetailPageUrl],b.[RelUserGroup],b.[TypeUrls],b.[LastDevStatus],b.[BackgroundShow],b.[IsAspxToHtml],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_NavigateExtends as a,T_Navigates as b where b.Id=a.MasterId and a.DeviceType=2 and b.DeviceM;
+CREATE VIEW IF NOT EXISTS [VT_Navigates_3] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[IsManage],a.[Order],a.[LinkUrl],a.[IsInvokeLink],a.[Target],a.[IsShow],a.[isShow1],a.[Description],
+b.[TypeID],b.[ParentId],b.[RelatedType],b.[RelatedContent],b.[ReleTypeId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[DetailPageUrl],b.[RelUserGroup],b.[TypeUrls],b.[LastDevStatus],b.[BackgroundShow],b.[IsAspxToHtml],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_NavigateExtends as a,T_Navigates as b where b.Id=a.MasterId and a.DeviceType=3 and b.DeviceW;
+CREATE VIEW IF NOT EXISTS [VT_Navigates_4] AS select 
+a.[Id] as ExtendId,a.[DeviceType],a.[MasterId] as Id,a.[Name],a.[IsManage],a.[Order],a.[LinkUrl],a.[IsInvokeLink],a.[Target],a.[IsShow],a.[isShow1],a.[Description],
+b.[TypeID],b.[ParentId],b.[RelatedType],b.[RelatedContent],b.[ReleTypeId],b.[DeviceP],b.[DeviceM],b.[DeviceW],b.[DeviceApp],b.[DetailPageUrl],b.[RelUserGroup],b.[TypeUrls],b.[LastDevStatus],b.[BackgroundShow],b.[IsAspxToHtml],b.[HtmlSaveDirectory],b.[HtmlFileName] from T_NavigateExtends as a,T_Navigates as b where b.Id=a.MasterId and a.DeviceType=4 and b.DeviceApp;
+CREATE VIEW IF NOT EXISTS [VF8_CarriageCost_1] AS select * 
+                        from F8_CarriageCost a 
+                        where a.ProvinceId>0 or (
+                            select count(*) 
+                            from F8_CarriageCost b 
+                            where b.CarriageCompanyId=a.CarriageCompanyId)=1;
+CREATE VIEW IF NOT EXISTS [VF8_CarriageCost] AS select 
+                        a.*,
+                        F8_CarriageCompany.Name as CarriageCompanyName,
+                        F8_CarriageCompany.CostType as CostType,
+                        F8_CarriageWay.Name as CarriageWayName,
+                        case when F8_CarriageCompany.CostType=1 then '一口价' 
+                            when F8_CarriageCompany.CostType=2 then '区域定价' end as CostTypeName,
+                        case when F8_CarriageCompany.CostType=1 then 
+                                (select Money 
+                                from F8_CarriageCost 
+                                where CarriageCompanyId=F8_CarriageCompany.Id and CountryId=T_System_Country.Id and ProvinceId=-1 and CityId=-1 and AreaId=-1)
+                            when F8_CarriageCompany.CostType=2 then a.Money end as CostMoney,
+                        T_System_Country.Name as CountryName,
+                        T_System_Citys.Name as CityName,
+                        T_System_Areas.Name as AreaName,
+                        T_System_Provinces.Name as ProvinceName
+                    from VF8_CarriageCost_1 as a
+                    left outer join F8_CarriageCompany on a.CarriageCompanyId=F8_CarriageCompany.Id
+                    left outer join F8_CarriageWay on F8_CarriageWay.Id=F8_CarriageCompany.CarriageWayId
+                    left OUTER join T_System_Country on a.CountryId=T_System_Country.Id
+                    left outer join T_System_Citys on a.CityId=T_System_Citys.Id
+                    left outer join T_System_Areas on a.AreaId=T_System_Areas.Id
+                    left outer join T_System_Provinces on a.ProvinceId=T_System_Provinces.Id;
+CREATE VIEW IF NOT EXISTS [VF8_Banks] AS select 
+                        *,
+                        case when Status=0 then '暂停' when Status=1 then '启用' end as StatusName 
+                    from F8_Banks;
+CREATE VIEW IF NOT EXISTS [VT_WXUsers] AS select 
+                        a.*, 
+                        case when a.Sex=0 then '未知' when a.Sex=1 then '男' when a.Sex=2 then '女' end as SexName,
+                        T_System_Country.Name as CountryName,
+                        T_System_Provinces.Name as ProvincesName,
+                        T_System_Citys.Name as CityName 
+                    FROM T_WXUsers as a 
+                    left outer join T_System_Country on a.CountryId=T_System_Country.Id 
+                    left outer join T_System_Provinces on a.ProvinceId=T_System_Provinces.Id 
+                    left outer join T_System_Citys on a.CityId=T_System_Citys.Id;
+CREATE VIEW IF NOT EXISTS [VT_WXMaterial] AS select 
+	                a.*,
+	                b.FileName as ThumbnailName
+                from T_WXMaterial as a
+                left join T_WXThumbnail as b on a.ThumbnailId = b.Id;
