@@ -14,25 +14,18 @@ using System.Collections.Generic;
 using SolteVex.Web.UI.WebControls;
 using static SolteVex.Site.Business.SiteFrontBaseLogic;
 using Shove.Database;
-using SolteVex.Site.Business.Host;
-using SolteVex.Site.Business.Navigate.Base.WebControls.Content;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Navigate.Base.Decorator;
-using SolteVex.Site.Business.Navigate.Base.DataContainer;
-using SolteVex.Site.Business.Navigate.Base.Decorator.ContentDataContainer;
-using SolteVex.Site.Business.Navigate.Base.WebControls;
-using SolteVex.Site.Business.Navigate.Context;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Business.Navigate.Public.DataContainer;
-using SolteVex.Site.Business.Navigate.Public.Decorator;
-using SolteVex.Site.Business.Navigate.Public.WebControls;
-using SolteVex.Site.Business.Navigate.Public.WebControls.Content;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;
+using Order = SolteVex.Site.Business.Navigate.Public.Order;
+using OrderDetail = SolteVex.Site.Business.Navigate.Public.OrderDetail;
+using IService = SolteVex.Site.Service.Base.IService;
+using File = System.IO.File;
 
 public partial class ContentOrder : AdminBasePage
 {
@@ -569,8 +562,8 @@ public partial class ContentOrder : AdminBasePage
             // 添加样式
             ICellStyle style = workbook.CreateCellStyle();
             IFont font = workbook.CreateFont();
-            font.Underline = FontUnderline.SINGLE.ByteValue;
-            font.Color = HSSFColor.BLUE.index;
+            font.Underline = FontUnderlineType.Single;
+            font.Color = HSSFColor.Blue.Index;
             style.SetFont(font);
 
             IRow topRow = sheet.GetRow(0);
