@@ -189,7 +189,7 @@ public partial class ContentManager : AdminBasePage
         Navigate navigate = Navigate.Create(nId);
         // The audit-state filter only applies to Article and Image data, so it is hidden for every
         // other data type.
-        if (navigate.DataTypeId != (int)SitePublicEnum.DataType.Article && navigate.DataTypeId != (int)SitePublicEnum.DataType.Image)
+        if (navigate.DataTypeId != (int)SitePublicEnum.NavigateDataType.Article && navigate.DataTypeId != (int)SitePublicEnum.NavigateDataType.Image)
         {
             commAuditState.Visible = false;
         }
@@ -237,7 +237,7 @@ public partial class ContentManager : AdminBasePage
             wh += string.IsNullOrEmpty(wh) ? "not IsEnbaledUrl" : " and not IsEnbaledUrl";
         }
 
-        Table<IDataType> table = navigate.TypeCollection.ChildrensByObject(wh, string.Empty, 0, 0);
+        System.Collections.Generic.List<IDataType> table = navigate.TypeCollection.ChildrensByObject(wh, string.Empty, 0, 0);
 
         //判断当前用户的类别栏目权限
 

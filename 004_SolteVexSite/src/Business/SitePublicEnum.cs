@@ -694,7 +694,9 @@ namespace SolteVex.Site.Business
             FlashPlayer = 20,
             VideoPlayer = 21,
             DataCollect = 22,
-            Article = 新闻
+            Article = 新闻,
+            // ContentManager's image data: no navigate type here has it (a new number)
+            Image = 23
         }
 
         /// <summary>
