@@ -9,7 +9,7 @@ namespace SolteVex
     /// 客户端全局配置：本机路径、服务器地址、登录与桌面状态，以及托盘通知图标。
     /// 服务地址都指向本机 (127.0.0.1) 的服务。
     /// </summary>
-    public static class AppConfig
+    public static partial class AppConfig
     {
         /// <summary>
         /// 通知区域图标的状态
@@ -163,6 +163,14 @@ namespace SolteVex
             App_System_Ftp_Cancel = false;
             App_System_Ftp_Current_State = "";
             App_System_Ftp_IsExitFtpEvent = false;
+        }
+
+        /// <summary>
+        /// 控件有变化（下载、使用）后重新开始一轮控件下载：清除上次的下载出错标记
+        /// </summary>
+        public static void Initialize_Control_Version()
+        {
+            App_System_Control_IsDown_Error = false;
         }
 
         #endregion

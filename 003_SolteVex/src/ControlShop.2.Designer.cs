@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using SolteVex.UControl.Detail;
+using TelviRen;
 
 namespace SolteVex
 {

@@ -12,6 +12,7 @@ using System.Text;
 using System.Resources;
 using SolteVex.UControl;
 using SolteVex.UControl.Detail;
+using TelviRen;
 namespace SolteVex
 {
     /// <summary>

@@ -24,6 +24,45 @@ namespace SolteVex
             : base()
         {
             InitializeComponent();
+            this.pbCtrlView.Click += delegate { OnClick(System.EventArgs.Empty); };
+            this.lblDescription.Click += delegate { OnClick(System.EventArgs.Empty); };
+        }
+
+        /// <summary>
+        /// Raised with this tile when the tile is clicked.
+        /// </summary>
+        public event System.EventHandler<ControlViewEventAreg> HandleClick;
+
+        /// <summary>
+        /// The id of the control the tile shows.
+        /// </summary>
+        public short ControlID { get; set; }
+
+        public Image ImageControl
+        {
+            get { return pbCtrlView.BackgroundImage; }
+            set { pbCtrlView.BackgroundImage = value; }
+        }
+
+        public ImageLayout ImageStyle
+        {
+            get { return pbCtrlView.BackgroundImageLayout; }
+            set { pbCtrlView.BackgroundImageLayout = value; }
+        }
+
+        public override string Text
+        {
+            get { return lblDescription.Text; }
+            set { lblDescription.Text = value; }
+        }
+
+        protected override void OnClick(System.EventArgs e)
+        {
+            base.OnClick(e);
+            if (HandleClick != null)
+            {
+                HandleClick(this, new ControlViewEventAreg(this));
+            }
         }
 
         #region 组件设计器生成的代码

@@ -24,6 +24,14 @@ namespace SolteVex
         private System.ComponentModel.IContainer components = null;
         #endregion
 
+        /// <summary>
+        /// 打开的站点数据库文件（CreateIndex 在它上面建索引）。
+        /// </summary>
+        internal string DatabasePath
+        {
+            get { return _sitePath; }
+        }
+
         #region 构造函数
         public DatabaseManage(string sitePath)
         {
@@ -118,7 +126,7 @@ namespace SolteVex
         {
             if (e.KeyCode == Keys.Delete)
             {
-                switch ((string)tv.SelectedNode.Tag)
+                switch ((DataBaseMagageTvType)tv.SelectedNode.Tag)
                 {
                     case DataBaseMagageTvType.Table:
                         DelteTable();
@@ -344,9 +352,9 @@ namespace SolteVex
         private void CreateColumn_Click(object sender, EventArgs e)
         {
             string tableName = "";
-            switch ((string)tv.SelectedNode.Tag)
+            switch ((DataBaseMagageTvType)tv.SelectedNode.Tag)
             {
-                case "ColumnName":
+                case DataBaseMagageTvType.ColumnName:
                     tableName = tv.SelectedNode.Parent.Parent.Text;
                     break;
                 case DataBaseMagageTvType.ColumnNameBase:
@@ -609,7 +617,7 @@ namespace SolteVex
         private void CreateIndex_Click(object sender, EventArgs e)
         {
             string tableName = "";
-            switch ((string)tv.SelectedNode.Tag)
+            switch ((DataBaseMagageTvType)tv.SelectedNode.Tag)
             {
                 case DataBaseMagageTvType.Table:
                     tableName = tv.SelectedNode.Text.Trim();
@@ -692,7 +700,7 @@ namespace SolteVex
                 TreeNode currentNode = tv.GetNodeAt(vPoint);
                 if (currentNode != null && currentNode.Tag != null)
                 {
-                    switch ((string)currentNode.Tag)
+                    switch ((DataBaseMagageTvType)currentNode.Tag)
                     {
                         case DataBaseMagageTvType.TableBase:
                             currentNode.ContextMenuStrip = menu;

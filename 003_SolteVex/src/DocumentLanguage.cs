@@ -2,8 +2,6 @@ using System;
 using System.CodeDom.Compiler;
 
 using Shove;
-using Shove.IO;
-using Shove.Security.Authority;
 
 using System.Windows.Forms;
 using System.ComponentModel.Design;

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SQLite;
 using System.IO;
 using SolteVex.MessageClient;
 
@@ -32,15 +33,35 @@ namespace SolteVex
             if (done == client_version) return;
 
             DataTable dt = SQLiteHelper.GetDataTable("select [Value] from t_options where [Name] = 'client_database_version'", user_id);
+            string value;
+            string sql;
             if (dt != null && dt.Rows.Count > 0)
             {
                 string[] fields = dt.Rows[0]["Value"].ToString().Split(',');
                 if (fields.Length > 1) fields[1] = done.ToString();
-                SQLiteHelper.ExecuteNonQuery("update t_options set [Value] = '" + string.Join(",", fields).Replace("'", "''") + "' where [Name] = 'client_database_version'", user_id);
+                value = string.Join(",", fields);
+                sql = "update t_options set [Value] = @value where [Name] = 'client_database_version'";
             }
             else
             {
-                SQLiteHelper.ExecuteNonQuery("insert into t_options ([Name], [Value]) values ('client_database_version', '0," + done + "')", user_id);
+                value = "0," + done;
+                sql = "insert into t_options ([Name], [Value]) values ('client_database_version', @value)";
+            }
+            // The user's own database, as SQLiteHelper opens it for user_id.
+            string db = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/ElbeMex Data/" + user_id.ToString() + "/eims3.s3db";
+            try
+            {
+                using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + db))
+                using (SQLiteCommand cmd = new SQLiteCommand(sql, conn))
+                {
+                    conn.Open();
+                    cmd.Parameters.AddWithValue("@value", value);
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            catch (Exception ex)
+            {
+                PublicFunction.Record("登录", "记录数据库版本 " + done + " 失败：" + ex.Message);
             }
         }
     }

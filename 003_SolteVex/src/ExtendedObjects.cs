@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-using Interop = Sytaza_MSHTML;
+using Interop = mshtml;
 using System.ComponentModel;
 
 namespace SolteVex

@@ -1,7 +1,7 @@
 using System.Web.UI.WebControls;
 using System.ComponentModel;
 
-using i = Interop;
+using i = mshtml;
 
 namespace SolteVex
 {

@@ -194,6 +194,20 @@ namespace SolteVex
             FrmSiteCbList list = new FrmSiteCbList(this);
             list.StartPosition = FormStartPosition.Manual;
             list.Location = lbSiteName.PointToScreen(new Point(0, lbSiteName.Height));
+            string lastSiteId = PublicValue.nowSite.SiteId;
+            list.FormClosed += delegate
+            {
+                // “显示全部”打开网站管理；选了一个网站时标题显示这个网站
+                if (PublicValue.isShowAllSite)
+                {
+                    PublicValue.isShowAllSite = false;
+                    OpenSiteManager();
+                }
+                else if (PublicValue.nowSite.SiteId != lastSiteId)
+                {
+                    RefreshSiteData();
+                }
+            };
             list.Show(this);
         }
 
@@ -238,13 +252,13 @@ namespace SolteVex
 
         partial void OpenUserSetting()
         {
-            new FrmDeskUserSetting(this).ShowDialog(this);
-            BindUserInfo();
+            // 用户设置、系统设置没有自己的关闭按钮：嵌入桌面，由后退、首页离开
+            Embed(new FrmDeskUserSetting(this));
         }
 
         partial void OpenSystemSetting()
         {
-            new FrmDeskSystemSetting(this).ShowDialog(this);
+            Embed(new FrmDeskSystemSetting(this));
         }
 
         partial void OpenUpdateList()

@@ -53,6 +53,8 @@ namespace SolteVex
         public FrmApplicationDesk()
         {
             InitializeComponent();
+            BackEnable = false;
+            GoEnable = false;
             AppConfig.InitializeUI(this);
             m_FrmApp = this;
             PublicValue.frmapplicationdesk = this;
@@ -65,6 +67,8 @@ namespace SolteVex
                 return;
             }
 
+            // 后台服务的网站同步（这里没有后台服务）
+            PublicFunction.SyncUserSites(PublicValue.currentLoginedUser.ID);
             InitializeFtpInformation();
             BindUserInfo();
             ReSetSiteListText(this, PublicValue.nowSite.Display);
@@ -373,6 +377,8 @@ namespace SolteVex
         {
             AppConfig.App_System_Ftp_Is_Append = PublicValue.systemConfig.IsFtpAppend;
             AppConfig.App_System_Ftp_Is_Allow = PublicValue.systemConfig.IsFtpAllow;
+            // 所有网站共用的 FTP 传输队列（FtpClass 的任务都放在这里）
+            if (PublicValue.FtpTask == null) PublicValue.FtpTask = new Shove._Net.Ftp.Task();
         }
 
         /// <summary>

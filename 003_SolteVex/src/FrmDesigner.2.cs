@@ -13,13 +13,10 @@ using System.Resources;
 using System.Threading;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using mshtml;
+
 using WeifenLuo.WinFormsUI.Docking;
-using LumiSoft.Net.Mime;
 using LumiSoft.Net.FTP;
-using LumiSoft.Net.FTP.Server;
 using LumiSoft.Net.FTP.Client;
-using MControl;
 using SolteVex.BuildHtml;
 using SolteVex.ExplodeData;
 

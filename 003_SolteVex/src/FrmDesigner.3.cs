@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using SolteVex.Site.Business.Service;
-using SolteVex.VersionCompatible;
-using SolteVex.ControlDesign;
 using SolteVex.MessageTrans;
 using System.Threading;
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using Microsoft.Win32;
-using ICSharpCode.TextEditor.Document;
 using System.Runtime.InteropServices;
 using System.Drawing.Drawing2D;
 using System.Drawing;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using SolteVex.PublicClass;
 using SolteVex.SystemForms;
-using SolteVex.UControl.ControlClass;
 using System.Threading;
 using System.Web.UI.WebControls;
 using Shove;

@@ -3,7 +3,6 @@ using System.Web;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using SolteVex.Site.BusinessService;
 using SolteVex.MessageClient;
 
 namespace SolteVex

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Threading;
-using SolteVex.Classes;
 using SolteVex.UControl;
 using SolteVex.SystemForms;
 

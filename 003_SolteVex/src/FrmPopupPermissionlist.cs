@@ -204,7 +204,7 @@ namespace SolteVex
             // Single quotes in UnifyId are doubled so the value stays inside the quoted SQL
             // literal.
             string sql = "SELECT OwnerId FROM t_sites WHERE UnifyId='"+ site.UnifyId.ToString().Replace("'", "''") +"'";
-            DataTable dt = SolteVex.SQLiteHelper.GetDataTable(sql, PublicValue.currentLoginedUser.ID);
+            DataTable dt = SQLiteHelper.GetDataTable(sql, PublicValue.currentLoginedUser.ID);
             // With no matching row, lbOwnerId keeps the text it already has.
             if (dt.Rows.Count>0)
             {

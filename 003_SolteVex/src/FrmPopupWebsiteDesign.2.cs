@@ -2,7 +2,7 @@
 using System.Windows.Forms;
 using System;
 using TelviRen;
-using ManagerProperties;
+
 using SolteVex.MessageClient;
 
 

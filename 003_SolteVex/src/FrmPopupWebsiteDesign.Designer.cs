@@ -3,7 +3,6 @@
 using System.Windows.Forms;
 using System;
 using TelviRen;
-using ManagerProperties;
 using Shove;
 namespace SolteVex
 {

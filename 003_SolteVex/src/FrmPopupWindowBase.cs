@@ -107,16 +107,16 @@ namespace SolteVex
             // 
             this.pContent.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.pContent.BackColor = Color.White;
-            this.pContent.Controls.Add(this.pContentTop);
             this.pContent.Location = new Point(1, 32);
             this.pContent.Name = "pContent";
             this.pContent.Size = new Size(398, 157);
             // 
             // pContentTop
             // 
-            this.pContentTop.Dock = DockStyle.Top;
+            this.pContentTop.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.pContentTop.Location = new Point(1, 32);
             this.pContentTop.Name = "pContentTop";
-            this.pContentTop.Size = new Size(400, 31);
+            this.pContentTop.Size = new Size(398, 0);
             // 
             // pContentButtom
             // 
@@ -157,16 +157,17 @@ namespace SolteVex
             this.pRightContent.Name = "pRightContent";
             this.pRightContent.Size = new Size(1, 100);
             this.pBottom.BackColor = Color.FromArgb(249, 249, 248);
-            this.pBottom.Controls.Add(this.pRightBottom);
-            this.pBottom.Controls.Add(this.pLeftBottom);
             this.pBottom.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.pBottom.Location = new Point(0, 239);
+            this.pBottom.Location = new Point(1, 239);
             this.pBottom.Name = "pBottom";
-            this.pBottom.Size = new Size(400, 1);
-            this.pLeftBottom.Dock = DockStyle.Left;
+            this.pBottom.Size = new Size(398, 1);
+            // the bottom corners sit beside pBottom (the derived designers place them on the form)
+            this.pLeftBottom.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            this.pLeftBottom.Location = new Point(0, 239);
             this.pLeftBottom.Name = "pLeftBottom";
             this.pLeftBottom.Size = new Size(1, 1);
-            this.pRightBottom.Dock = DockStyle.Right;
+            this.pRightBottom.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            this.pRightBottom.Location = new Point(399, 239);
             this.pRightBottom.Name = "pRightBottom";
             this.pRightBottom.Size = new Size(1, 1);
             // 
@@ -180,6 +181,9 @@ namespace SolteVex
             this.Controls.Add(this.pClient_left_center);
             this.Controls.Add(this.pRightContent);
             this.Controls.Add(this.pBottom);
+            this.Controls.Add(this.pLeftBottom);
+            this.Controls.Add(this.pRightBottom);
+            this.Controls.Add(this.pContentTop);
             this.Controls.Add(this.pTitle);
             this.Font = new Font("微软雅黑", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
             this.FormBorderStyle = FormBorderStyle.None;

@@ -8,7 +8,6 @@ using System.Data;
 using WeifenLuo.WinFormsUI.Docking;
 using Shove;
 using Shove.Database;
-using Shove.IO.Compression;
 using System.Web;
 using System.Xml;
 using SolteVex.Properties;

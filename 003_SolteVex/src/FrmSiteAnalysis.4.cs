@@ -3,9 +3,7 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using System.Data;
-using Shove.Web.UI;
 using System.IO;
-using Shove.Communication;
 using SolteVex;
 
 namespace SolteVex

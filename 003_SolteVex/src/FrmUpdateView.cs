@@ -202,7 +202,7 @@ namespace SolteVex
             this.Controls.SetChildIndex(this.pRightBottom, 0);
             this.Controls.SetChildIndex(this.pTitle, 0);
             this.Controls.SetChildIndex(this.pClient_left_center, 0);
-            this.Controls.SetChildIndex(this.pbClose, 0);
+            this.pTitle.Controls.SetChildIndex(this.pbClose, 0);
             this.pContent.ResumeLayout(false);
             this.pContentButtom.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.pbLog)).EndInit();

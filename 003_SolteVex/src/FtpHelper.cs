@@ -165,7 +165,7 @@ namespace SolteVex
         {
             // A zero-size local file is restored the same as a missing one. An existing, non-empty
             // file is left alone.
-            if (!File.Exists(client_path) || Shove.File._FtpC.UpFileSizeZero(client_path) == 0)
+            if (!File.Exists(client_path) || _FtpC.UpFileSizeZero(client_path) == 0)
             {
                 if (site != null)
                 {
@@ -225,7 +225,7 @@ namespace SolteVex
             // Nothing is downloaded here. The result is false for a null site, an empty
             // SiteBuilderVersion, or a project file that is missing or empty after UpDateProj maps
             // its path.
-            if (site == null || string.IsNullOrEmpty(site.SiteBuilderVersion) || !File.Exists(PublicFunction.UpDateProj(site.DirectoryPath + "\\" + site.Name + ".eims")) || Shove.File._FtpC.UpFileSizeZero(PublicFunction.UpDateProj(site.DirectoryPath + "\\" + site.Name + ".eims")) == 0)
+            if (site == null || string.IsNullOrEmpty(site.SiteBuilderVersion) || !File.Exists(PublicFunction.UpDateProj(site.DirectoryPath + "\\" + site.Name + ".eims")) || _FtpC.UpFileSizeZero(PublicFunction.UpDateProj(site.DirectoryPath + "\\" + site.Name + ".eims")) == 0)
             {
                 return false;
             }
@@ -313,8 +313,8 @@ namespace SolteVex
                                     // Without a siteBuilderVersion attribute, whatever strVirtual
                                     // held on entry is stored, and callers pass "". Quotes are
                                     // doubled to stay inside the SQL literal.
-                                    Data.SQLiteHelper.ExecuteNonQuery("update t_sites set SiteBuilderVersion = '" + strVirtual.Replace("'", "''") + "' where [UnifyId] =" + site.UnifyId.ToString(), PublicValue.currentLoginedUser.ID);
-                                    Data.SQLiteHelper.ExecuteNonQuery("update t_usesites set SiteBuilderVersion = '" + strVirtual.Replace("'", "''") + "' where [UnifyId] =" + site.UnifyId.ToString(), PublicValue.currentLoginedUser.ID);
+                                    SQLiteHelper.ExecuteNonQuery("update t_sites set SiteBuilderVersion = '" + strVirtual.Replace("'", "''") + "' where [UnifyId] =" + site.UnifyId.ToString(), PublicValue.currentLoginedUser.ID);
+                                    SQLiteHelper.ExecuteNonQuery("update t_usesites set SiteBuilderVersion = '" + strVirtual.Replace("'", "''") + "' where [UnifyId] =" + site.UnifyId.ToString(), PublicValue.currentLoginedUser.ID);
                                 }
                             }
                         }
@@ -361,9 +361,9 @@ namespace SolteVex
                                     // This overload picks the row by the unifyId read from the
                                     // file, not by a site. It also stores the project file's
                                     // folder as DirectoryPath.
-                                    Data.SQLiteHelper.ExecuteNonQuery("update t_sites set SiteBuilderVersion = '" + version.Replace("'", "''") + "', DirectoryPath = '" + Path.GetDirectoryName(site_full_path).Replace("'", "''") + "' where [UnifyId] =" + cUnifyId, PublicValue.currentLoginedUser.ID);
+                                    SQLiteHelper.ExecuteNonQuery("update t_sites set SiteBuilderVersion = '" + version.Replace("'", "''") + "', DirectoryPath = '" + Path.GetDirectoryName(site_full_path).Replace("'", "''") + "' where [UnifyId] =" + cUnifyId, PublicValue.currentLoginedUser.ID);
 
-                                    Data.SQLiteHelper.ExecuteNonQuery("update t_usesites set SiteBuilderVersion = '" + version.Replace("'", "''") + "', DirectoryPath = '" + Path.GetDirectoryName(site_full_path).Replace("'", "''") + "' where [UnifyId] =" + cUnifyId, PublicValue.currentLoginedUser.ID);
+                                    SQLiteHelper.ExecuteNonQuery("update t_usesites set SiteBuilderVersion = '" + version.Replace("'", "''") + "', DirectoryPath = '" + Path.GetDirectoryName(site_full_path).Replace("'", "''") + "' where [UnifyId] =" + cUnifyId, PublicValue.currentLoginedUser.ID);
                                 }
                             }
                         }
@@ -408,8 +408,8 @@ namespace SolteVex
                                 {
                                     int cUnifyId = -1;
                                     cUnifyId = Shove._Convert.StrToInt(element.GetAttribute("unifyId"), -1);
-                                    Data.SQLiteHelper.ExecuteNonQuery("update t_sites set SiteBuilderVersion = '" + version.Replace("'", "''") + "' where [UnifyId] =" + site.UnifyId.ToString(), PublicValue.currentLoginedUser.ID);
-                                    Data.SQLiteHelper.ExecuteNonQuery("update t_usesites set SiteBuilderVersion = '" + version.Replace("'", "''") + "' where [UnifyId] =" + site.UnifyId.ToString(), PublicValue.currentLoginedUser.ID);
+                                    SQLiteHelper.ExecuteNonQuery("update t_sites set SiteBuilderVersion = '" + version.Replace("'", "''") + "' where [UnifyId] =" + site.UnifyId.ToString(), PublicValue.currentLoginedUser.ID);
+                                    SQLiteHelper.ExecuteNonQuery("update t_usesites set SiteBuilderVersion = '" + version.Replace("'", "''") + "' where [UnifyId] =" + site.UnifyId.ToString(), PublicValue.currentLoginedUser.ID);
                                 }
                             }
                             // Reloads the site so the caller's reference sees the stored version.
@@ -471,7 +471,7 @@ namespace SolteVex
                 string _remoter_path = site.FtpIp + "\\" + site.FtpRootDir + "\\" + site.Name + ".eims";
                 // Upload is allowed outright when the size query reports an error and no positive
                 // size.
-                if (Shove.File._FtpC.GetFileSize(_remoter_path.Replace("\\\\", "\\"), site.FtpUser, site.FtpPass, ref onError, ref onlyOneFile) <= 0 && onError)
+                if (_FtpC.GetFileSize(_remoter_path.Replace("\\\\", "\\"), site.FtpUser, site.FtpPass, ref onError, ref onlyOneFile) <= 0 && onError)
                 {
                     return true;
                 }

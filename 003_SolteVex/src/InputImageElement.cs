@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Security.Permissions;
 using System.ComponentModel;
+using Interop = mshtml;
 
 namespace SolteVex
 {

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using System.Windows.Forms.Design;
 using System.ComponentModel;
-using System.Web.UI.Design.WebControls;
 
-using Interop = System.Windows.Forms.ComponentModel.Com2Interop;
+using Interop = mshtml;
 
 namespace SolteVex
 {

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
+using Interop = mshtml;
 
 namespace SolteVex
 {
@@ -249,67 +250,5 @@ namespace SolteVex
     public sealed class PanelElement : DivElement
     {
         internal PanelElement(Interop.IHTMLElement peer) : base(peer) { }
-    }
-
-    /// <summary>
-    /// LabelElement File version 1.0
-    /// </summary>
-    [ToolBoxHtmlAttribute("<span ><label>Label</label></span>", "Label")]
-    public sealed class LabelElement : StyledElement 
-    {
-        internal LabelElement(Interop.IHTMLElement peer) : base(peer) { }
-
-        /// <summary>
-        /// Gets or sets the shortcut key for the label's associated element (accessKey).
-        /// </summary>
-        [
-        Description("The shortcut key for the label's associated element"),
-        DefaultValue(null),
-        Category("Behavior")
-        ]
-        public string accessKey
-        {
-            get { return GetStringAttribute("accessKey"); }
-            set
-            {
-                // Null clears the key. Any other value must be exactly one character, so an empty
-                // string throws too.
-                if(value != null && value.Length != 1)
-                {
-                    throw new ArgumentException("AccessKey cannot be longer than one character");
-                }
-                SetStringAttribute("accessKey", value);
-            }
-        }
- 
-        ///<internalonly/>
-        [
-        DefaultValue(null),
-        Description("The object to which the label corresponds"),
-        Category("Behavior")
-        ]
-        public string @for
-        {
-            // The property is named after the HTML attribute but reads and writes the DOM name
-            // htmlFor.
-            get { return GetStringAttribute("htmlFor"); }
-            set { SetStringAttribute("htmlFor", value); }
-        }
-    }
-
-    /// <summary>
-    /// 单选框
-    /// </summary>
-    [ToolBoxHtmlAttribute("<input type=\"radio\" >", "Radio Button")]
-    public sealed class InputRadioElement : InputCheckboxElement
-    {
-        internal InputRadioElement(Interop.IHTMLElement peer) : base(peer) { }
-        /// <inheritdoc />
-        protected override string type
-        {
-            // This overrides the type reported by the checkbox base, so the element is a radio
-            // button.
-            get { return "radio" ; }
-        }
     }
 }

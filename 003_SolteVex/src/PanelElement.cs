@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-using Interop = System.Windows.Forms.ComponentModel.Com2Interop;
+using Interop = mshtml;
 
 namespace SolteVex
 {

@@ -11,7 +11,7 @@ namespace SolteVex
     /// <summary>
     /// Public_Value 的摘要说明
     /// </summary>
-    public static class PublicValue
+    public static partial class PublicValue
     {
         /// <summary>
         /// 后台服务器下载新版本线程操作

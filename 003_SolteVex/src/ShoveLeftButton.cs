@@ -5,6 +5,7 @@ namespace SolteVex
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
+    using TelviRen;
 
     /// <summary>
     /// Sidebar menu item: a panel that hosts a label and reports clicks through HandleLeftButton

@@ -28,7 +28,7 @@ namespace SolteVex
             // The hosting form must be a CreateSiteForm, or this cast throws.
             CreateSiteForm pForm=(CreateSiteForm)this.FindForm();
             Users u = PublicValue.currentLoginedUser;
-            SiteInformation frmNew = new SiteInformation(u.ID, true);
+            FrmPopupWebsiteInformation frmNew = new FrmPopupWebsiteInformation(u.ID, true);
             // Nothing is created unless the dialog returns OK.
             if (frmNew.ShowDialog() == DialogResult.OK)
             {

@@ -21,7 +21,7 @@ namespace SolteVex
     /// <summary>
     /// 站点管理帮助类
     /// </summary>
-    public class SiteOptionHelp
+    public partial class SiteOptionHelp
     {
         #region GetOptionItem 相关
         private FrmDesigner _frmDesigner;
@@ -3331,8 +3331,8 @@ namespace SolteVex
                 // The edit is sent to the server first; its error text is not checked here.
                 PublicValue.messageLogics.edit_site_infomation
                     (PublicValue.currentLoginedUser.ID,
-                    site.UnifyId, site.Name, site.Alias, site.Description, site.Company, site.SiteType, site.ProvinceId,
-                    site.CityId, site.AreaId, site.Url, site.m_Domain, site.FtpIp, site.FtpPort, site.FtpUser, site.FtpPass, site.FtpRootDir, ref error);
+                    site.UnifyId, site.Name, site.Alias, site.Description, site.Company, (int)site.SiteType, (int)site.ProvinceId,
+                    (int)site.CityId, (int)site.AreaId, site.Url, site.m_Domain, site.FtpIp, site.FtpPort, site.FtpUser, site.FtpPass, site.FtpRootDir, ref error);
 
                 string edit_error = "";
                 string _project_path = form.SitePath.EndsWith("\\") ? form.SitePath + site.Name + ".eims" : form.SitePath + "\\" + site.Name + ".eims";

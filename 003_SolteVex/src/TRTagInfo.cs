@@ -4,7 +4,6 @@ using System.ComponentModel.Design;
 using System.Resources;
 using Microsoft.Win32;
 using System.Drawing.Design;
-using ICSharpCode.TextEditor.Document;
 using ICSharpCode.TextEditor;
 using System.Windows.Forms;
 using System.Xml.Schema;

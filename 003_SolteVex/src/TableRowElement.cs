@@ -7,7 +7,7 @@ using System.Web.UI.HtmlControls;
 using System.Drawing;
 using System.ComponentModel;
 
-using i = Interop;
+using i = mshtml;
 
 namespace SolteVex
 {

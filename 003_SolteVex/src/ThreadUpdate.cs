@@ -8,7 +8,7 @@ using Shove;
 
 namespace SolteVex
 {
-    class ThreadUpdate
+    partial class ThreadUpdate
     {
         //线程对象
         private Thread thread = null;

@@ -1,7 +1,6 @@
 using System;
 using System.Resources;
 using WeifenLuo.WinFormsUI.Docking;
-using Shove.Page;
 
 namespace SolteVex
 {

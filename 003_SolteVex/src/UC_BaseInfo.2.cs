@@ -3,13 +3,10 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using SolteVex.Detail;
 using TelviRen;
 using SolteVex.Properties;
 using SolteVex.UControl.Detail;
-using Sytaza._String;
 using System.Text.RegularExpressions;
-using Sytaza;
 
 #endregion
 
@@ -105,8 +102,8 @@ namespace SolteVex
             // defaults stay and the desk is not refreshed.
             if (r == null)
             {
-                SytazaMessageBox sytazaMessage = new SytazaMessageBox("获取用户信息出错:" + sErrorInfo, "系统提示!", MessageBoxButtons.OK,
-                                                                   SytazaMessageBoxIcon.Error);
+                ShoveMessageBox sytazaMessage = new ShoveMessageBox("获取用户信息出错:" + sErrorInfo, "系统提示!", MessageBoxButtons.OK,
+                                                                   ShoveMessageBoxIcon.Error);
                 sytazaMessage.ShowDialog();
                 return;
             }
@@ -123,14 +120,14 @@ namespace SolteVex
             tb_baseInfo_CooPhone.Text = r["office_telephone"].ToString();//办公电话
             // StrToShort falls back to -1 when default_identity is not numeric, and that -1 is
             // what GetUserIdentity receives.
-            lb_baseInfo_UserLimit.Text = PublicFunction.GetUserIdentity((short)(Sytaza._Convert.StrToShort(r["default_identity"].ToString(), -1)));
+            lb_baseInfo_UserLimit.Text = PublicFunction.GetUserIdentity((short)(Shove._Convert.StrToShort(r["default_identity"].ToString(), -1)));
             rbt_BaseInfo_boy.Checked = r["sex"].ToString() == "1" ? true : false;
 
             PublicValue.currentLoginedUser.email = r["email"].ToString();
             tb_baseInfo_CompanyName.Text = r["company_name"].ToString();//公司名
-            Sites.GetSiteInformationByUnifyId(Sytaza._Convert.StrToLong(PublicValue.nowSite.SiteId, -1), PublicValue.currentLoginedUser.ID);
+            Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1), PublicValue.currentLoginedUser.ID);
             label_eimssoftId.Text = r["creater_id"].ToString();//父账号
-            lb_baseInfo_UserLimit.Text = PublicFunction.GetUserIdentity((short)(Sytaza._Convert.StrToShort(r["default_identity"].ToString(), -1)));
+            lb_baseInfo_UserLimit.Text = PublicFunction.GetUserIdentity((short)(Shove._Convert.StrToShort(r["default_identity"].ToString(), -1)));
             rbt_BaseInfo_boy.Checked = r["sex"].ToString() == "1" ? true : false;
             // Girl is always set as the opposite of boy, so after a bind exactly one option is
             // checked.
@@ -216,12 +213,12 @@ namespace SolteVex
         {
             // Checks run in field order and stop at the first failure, so each click shows at most
             // one message and focuses that field.
-            SytazaMessageBox sytazaMessage;
+            ShoveMessageBox sytazaMessage;
             // 判断各文本框的值是否满足要求
             #region 验证错误判断
             if (string.IsNullOrEmpty(tb_baseInfo_UserName.Text))
             {
-                sytazaMessage = new SytazaMessageBox("请填写用户名", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("请填写用户名", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 tb_baseInfo_UserName.Focus();
                 return;
@@ -229,7 +226,7 @@ namespace SolteVex
 
             if (!rbt_BaseInfo_boy.Checked && !rbt_BaseInfo_girl.Checked)
             {
-                sytazaMessage = new SytazaMessageBox("请选择性别", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("请选择性别", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 return;
             }
@@ -237,14 +234,14 @@ namespace SolteVex
 
             if (string.IsNullOrEmpty(tb_baseInfo_Mobile.Text.Trim()))
             {
-                sytazaMessage = new SytazaMessageBox("请填写手机号码", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("请填写手机号码", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 tb_baseInfo_Mobile.Focus();
                 return;
             }
             if (!PublicFunction.IsValidMobileNo(tb_baseInfo_Mobile.Text.Trim()))
             {
-                sytazaMessage = new SytazaMessageBox("手机格式错误", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("手机格式错误", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 tb_baseInfo_Mobile.Focus();
                 return;
@@ -252,14 +249,14 @@ namespace SolteVex
 
             if (string.IsNullOrEmpty(tb_baseInfo_Email.Text))
             {
-                sytazaMessage = new SytazaMessageBox("请填写邮箱", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("请填写邮箱", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 tb_baseInfo_Email.Focus();
                 return;
             }
-            if (!Sytaza._String.Valid.isEmail(tb_baseInfo_Email.Text))
+            if (!Shove._String.Valid.isEmail(tb_baseInfo_Email.Text))
             {
-                sytazaMessage = new SytazaMessageBox("email格式错误", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("email格式错误", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 tb_baseInfo_Email.Focus();
                 return;
@@ -267,14 +264,14 @@ namespace SolteVex
 
             if (string.IsNullOrEmpty(tb_baseInfo_CompanyName.Text))
             {
-                sytazaMessage = new SytazaMessageBox("请填写公司名称", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("请填写公司名称", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 tb_baseInfo_CompanyName.Focus();
                 return;
             }
             if (IsValidComPanyl(tb_baseInfo_CompanyName.Text.Trim()))
             {
-                sytazaMessage = new SytazaMessageBox("公司名称包含特殊字符", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("公司名称包含特殊字符", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 tb_baseInfo_CompanyName.Focus();
                 return;
@@ -282,7 +279,7 @@ namespace SolteVex
             // The 50-character limit applies to the trimmed text. Leading and trailing spaces do
             // not count.
             if (tb_baseInfo_CompanyName.Text.Trim().Length>50) {
-                sytazaMessage = new SytazaMessageBox("公司名称长度不能超过50", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("公司名称长度不能超过50", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 tb_baseInfo_CompanyName.Focus();
                 return;
@@ -291,7 +288,7 @@ namespace SolteVex
             // value is cleared before focus returns, so the user retypes it.
             if (!string.IsNullOrEmpty(tb_baseInfo_faxNum.Text.Trim()) && !PublicFunction.IsfaxNum(tb_baseInfo_faxNum.Text.Trim()))
             {
-                sytazaMessage = new SytazaMessageBox("传真格式错误", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("传真格式错误", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 tb_baseInfo_faxNum.Text = string.Empty;
                 tb_baseInfo_faxNum.Focus();
@@ -299,7 +296,7 @@ namespace SolteVex
             }
             if (!string.IsNullOrEmpty(tb_baseInfo_postCode.Text.Trim()) && !PublicFunction.IspostCode(tb_baseInfo_postCode.Text.Trim()))
             {
-                sytazaMessage = new SytazaMessageBox("邮政编码格式错误", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("邮政编码格式错误", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 tb_baseInfo_postCode.Text = string.Empty;
                 tb_baseInfo_postCode.Focus();
@@ -309,7 +306,7 @@ namespace SolteVex
             #endregion
 
             ///获取文本框的值，并更新数据库
-            long userId = Sytaza._Convert.StrToLong(lb_baseInfo_EIMSID.Text, -1);
+            long userId = Shove._Convert.StrToLong(lb_baseInfo_EIMSID.Text, -1);
             string Name = tb_baseInfo_UserName.Text.Trim();
             string email = tb_baseInfo_Email.Text.Trim();
             string mobile = tb_baseInfo_Mobile.Text.Trim();
@@ -325,13 +322,13 @@ namespace SolteVex
             if(!PublicFunction.Cloud_Save_UserInformation(userId, Name, Sex, email, mobile, officeTEl,
                 address, faxNum, postCode,company,out strErrorMessage))
             {
-                sytazaMessage = new SytazaMessageBox("更新用户信息失败:" + strErrorMessage, "系统提示!", MessageBoxButtons.OK,
-                                                   SytazaMessageBoxIcon.Information);
+                sytazaMessage = new ShoveMessageBox("更新用户信息失败:" + strErrorMessage, "系统提示!", MessageBoxButtons.OK,
+                                                   ShoveMessageBoxIcon.Information);
                 sytazaMessage.ShowDialog();
                 return;
             }
 
-            sytazaMessage = new SytazaMessageBox("保存成功", "系统提示!", MessageBoxButtons.OK,SytazaMessageBoxIcon.success);
+            sytazaMessage = new ShoveMessageBox("保存成功", "系统提示!", MessageBoxButtons.OK,ShoveMessageBoxIcon.success);
             sytazaMessage.ShowDialog();
 
             // For the user's own account the cached user is updated and the page rebinds.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using TelviRen.Common.UI;
 
 namespace SolteVex
 {
@@ -27,6 +26,7 @@ namespace SolteVex
             
             // The search field defaults to the first entry. The SelectedIndexChanged handler is
             // attached later, so setting it here does not clear the text box.
+            comboBox_search.Items.AddRange(new object[] { "全部", "犀牛云账号", "用户名", "公司名称" });
             comboBox_search.SelectedIndex = 0;
             this.dgv_MyCreate_UserList.CellMouseMove += new DataGridViewCellMouseEventHandler(dgv_MyCreate_UserList_CellMouseMove);
             this.dgv_MyCreate_UserList.CellMouseClick += new DataGridViewCellMouseEventHandler(dgv_MyCreate_UserList_CellMouseClick);
@@ -330,7 +330,6 @@ namespace SolteVex
             // This column is hidden but is read by the Name "property" to find the current lock
             // state.
             txtBoxColumn11.Name = "property";
-            txtBoxColumn11.Width = 0;
             txtBoxColumn11.ReadOnly = true;
             txtBoxColumn11.Visible = false;
             dgv_MyCreate_UserList.Columns.Add(txtBoxColumn11);

@@ -59,17 +59,17 @@ namespace SolteVex
             string newpass = this.tbNewPass.Text.Replace(" ", "");
             string confirmpass = this.tbConfirmPass.Text.Replace(" ", "");
 
-            SytazaMessageBox xSytazaMessageBox;
+            ShoveMessageBox xSytazaMessageBox;
             if (string.IsNullOrEmpty(oldpass))
             {
-                xSytazaMessageBox = new SytazaMessageBox("原密码不能为空!", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                xSytazaMessageBox = new ShoveMessageBox("原密码不能为空!", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 xSytazaMessageBox.ShowDialog();
                 return;
             }
 
             if (string.IsNullOrEmpty(newpass))
             {
-                xSytazaMessageBox = new SytazaMessageBox("新密码不能为空!", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                xSytazaMessageBox = new ShoveMessageBox("新密码不能为空!", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 xSytazaMessageBox.ShowDialog();
                 return;
             }
@@ -78,21 +78,21 @@ namespace SolteVex
             // if the confirmation is blank.
             if (!PublicFunction.IsValidPassWord(newpass))
             {
-                xSytazaMessageBox = new SytazaMessageBox("密码由6-16位字母+数字组成,区分大小写!", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                xSytazaMessageBox = new ShoveMessageBox("密码由6-16位字母+数字组成,区分大小写!", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 xSytazaMessageBox.ShowDialog();
                 return;
             }
 
             if (string.IsNullOrEmpty(confirmpass))
             {
-                xSytazaMessageBox = new SytazaMessageBox("确认密码不能为空!", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                xSytazaMessageBox = new ShoveMessageBox("确认密码不能为空!", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 xSytazaMessageBox.ShowDialog();
                 return;
             }
 
             if (confirmpass != newpass)
             {
-                xSytazaMessageBox = new SytazaMessageBox("确认密码和新密码不一致!", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Information);
+                xSytazaMessageBox = new ShoveMessageBox("确认密码和新密码不一致!", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
                 xSytazaMessageBox.ShowDialog();
                 return;
             }
@@ -102,12 +102,12 @@ namespace SolteVex
             // A negative result means failure, and outErr holds the text shown to the user.
             if (result < 0)
             {
-                xSytazaMessageBox = new SytazaMessageBox(outErr, "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.Error);
+                xSytazaMessageBox = new ShoveMessageBox(outErr, "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Error);
                 xSytazaMessageBox.ShowDialog();
                 return;
             }
 
-            xSytazaMessageBox = new SytazaMessageBox("修改成功!", "系统提示", MessageBoxButtons.OK, SytazaMessageBoxIcon.success);
+            xSytazaMessageBox = new ShoveMessageBox("修改成功!", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.success);
             xSytazaMessageBox.ShowDialog();
 
             // Fields are cleared only on success; after any failure the entries stay for

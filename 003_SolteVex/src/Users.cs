@@ -32,13 +32,13 @@ namespace SolteVex
         public bool is_logined = false;
 
         /// <summary>
-        /// 用户本机数据库（每个用户一个 eims3.s3db，在 AppConfig.Site_User_Sites_Default_Path 下以用户编号命名的目录里）的连接串
+        /// 本机系统级数据库（程序目录 Data/Templates/Models.s3db：应用目录 T_Applications 等，与 SQLiteHelper 不带用户编号的调用同一个库）的连接串
         /// </summary>
         public string SystemLevelConnectionString
         {
             get
             {
-                return "Data Source=" + System.IO.Path.Combine(AppConfig.Site_User_Sites_Default_Path + ID.ToString(), "eims3.s3db");
+                return "Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "Data/Templates/Models.s3db";
             }
         }
 

@@ -15,15 +15,9 @@ using System.Collections;
 using System.Data.SQLite;
 using Shove;
 using Shove.Database;
-using Shove.Web.UI;
-using SolteVex.GetSoftPage;
 using SolteVex.BuildData.AppCode;
-using SolteVex.DBHelper;
 using SolteVex.BuildData;
-using SolteVex.BuildData.SDCodeManage;
 using ICSharpCode.TextEditor;
-using SolteVex.ActiveXDesignCode;
-using SolteVex.CodeMirror;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace SolteVex

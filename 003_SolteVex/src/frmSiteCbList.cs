@@ -3,7 +3,6 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using SolteVex.dsSiteTableAdapters;
 using SolteVex.ManageWebsite;
 
 namespace SolteVex

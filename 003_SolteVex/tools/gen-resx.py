@@ -6,7 +6,7 @@
 
 Images are the one blank PNG / ICO in src/Resources/; names that the code reads as XML/HTML text are strings.
 """
-import os, re, struct, sys, zlib, glob
+import os, re, struct, sys, zlib, glob, base64
 
 HERE = os.path.dirname(os.path.abspath(__file__))
 ROOT = os.path.normpath(os.path.join(HERE, '..'))
@@ -42,6 +42,38 @@ def ico(n):
     return struct.pack('<HHH', 0, 1, 1) + struct.pack('<BBBBHHII', n, n, 0, 0, 1, 32, len(img), 22) + img
 
 
+def imagelist(n, cx=16, cy=16):
+    """A serialized ImageListStreamer (BinaryFormatter) holding n blank cx x cy images: its Data is
+    "MSFt" + run-length pairs of an image list header and one 24-bit bitmap of the n images in a row."""
+    w = cx * n
+    stride = (w * 3 + 3) & ~3
+    bits = b'\xff' * (stride * cy)
+    bmp = b'BM' + struct.pack('<IHHI', 54 + len(bits), 0, 0, 54) + struct.pack('<IiiHHIIiiII', 40, w, cy, 1, 24, 0, 0, 0, 0, 0, 0) + bits
+    head = struct.pack('<HHHHHHHIH4h', 0x4C49, 0x101, n, n, 4, cx, cy, 0xFFFFFFFF, 0x18, -1, -1, -1, -1)
+    raw = head + bmp
+    rle = bytearray(b'MSFt')
+    i = 0
+    while i < len(raw):
+        j = i
+        while j < len(raw) and j - i < 255 and raw[j] == raw[i]:
+            j += 1
+        rle += bytes([j - i, raw[i]])
+        i = j
+
+    def lps(t):
+        b = t.encode('utf-8')
+        return bytes([len(b)]) + b
+    lib = 'System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089'
+    data = (b'\x00' + struct.pack('<iiii', 1, -1, 1, 0)
+            + b'\x0c' + struct.pack('<i', 2) + lps(lib)
+            + b'\x05' + struct.pack('<i', 1) + lps('System.Windows.Forms.ImageListStreamer') + struct.pack('<i', 1) + lps('Data')
+            + bytes([7, 2]) + struct.pack('<i', 2)
+            + b'\x09' + struct.pack('<i', 3)
+            + b'\x0f' + struct.pack('<ii', 3, len(rle)) + bytes([2]) + bytes(rle)
+            + b'\x0b')
+    return base64.b64encode(data).decode('ascii')
+
+
 def ensure_files():
     d = os.path.join(SRC, 'Resources')
     os.makedirs(d, exist_ok=True)
@@ -61,6 +93,8 @@ def write(path, entries):
     for name, kind in entries:
         if kind == 'text':
             out.append('  <data name="%s" xml:space="preserve"><value>%s</value></data>\n' % (esc(name), esc(TEXT.get(name, ''))))
+        elif kind.startswith('imagelist:'):
+            out.append('  <data name="%s" mimetype="application/x-microsoft.net.object.binary.base64"><value>%s</value></data>\n' % (esc(name), imagelist(int(kind[10:]))))
         else:
             f, t = ('blank.ico', ICO) if kind == 'icon' else ('blank.png', BMP)
             out.append('  <data name="%s" type="System.Resources.ResXFileRef, System.Windows.Forms"><value>%s\\%s;%s</value></data>\n' % (esc(name), rel, f, t))
@@ -72,7 +106,7 @@ def write(path, entries):
 def props():
     names = set()
     for p in glob.glob(os.path.join(SRC, '**', '*.cs'), recursive=True):
-        names.update(re.findall(r'(?<![A-Za-z_])Resources\.([A-Za-z_][A-Za-z_0-9]*)', open(p, encoding='utf-8', errors='replace').read()))
+        names.update(re.findall(r'(?<!\w)Resources\.([^\W\d]\w*)', open(p, encoding='utf-8', errors='replace').read()))
     names.discard('ResourceManager'); names.discard('Culture')
     entries = [(n, 'text' if n in TEXT else 'image') for n in sorted(names)]
     write(os.path.join(SRC, 'Properties', 'Resources.resx'), entries)
@@ -173,6 +207,7 @@ def forms():
             text = open(path, encoding='utf-8', errors='replace').read()
             for cast, key in re.findall(r'\(\(([A-Za-z.]+)\)\(resources\.GetObject\("([^"]+)"\)\)\)', text):
                 if cast.endswith('ImageListStreamer'):
+                    entries[key] = imagelist_kind(text, key)
                     continue
                 entries[key] = 'icon' if cast.endswith('Icon') else 'image'
             for key in re.findall(r'resources\.GetString\("([^"]+)"\)', text):
@@ -184,11 +219,18 @@ def forms():
     return lines
 
 
+def imagelist_kind(text, key):
+    # "imageList1.ImageStream": as many images as the designer gives key names (SetKeyName), at least one
+    field = key.rsplit('.', 1)[0]
+    n = len(re.findall(r'\b' + re.escape(field) + r'\.Images\.SetKeyName\(', text))
+    return 'imagelist:%d' % max(n, 1)
+
+
 def form(designer):
     text = open(designer, encoding='utf-8', errors='replace').read()
     entries = {}
     for cast, key in re.findall(r'\(\(([A-Za-z.]+)\)\(resources\.GetObject\("([^"]+)"\)\)\)', text):
-        entries[key] = 'icon' if cast.endswith('Icon') else 'image'
+        entries[key] = imagelist_kind(text, key) if cast.endswith('ImageListStreamer') else ('icon' if cast.endswith('Icon') else 'image')
     for key in re.findall(r'resources\.GetString\("([^"]+)"\)', text):
         entries[key] = 'text'
     base = re.sub(r'(\.Designer)?(\.\d+)*\.cs$', '', designer)

@@ -22,8 +22,8 @@ namespace SolteVex.Tests.Desktop
             {
                 conn.Open();
                 Execute(conn, "insert into t_sites ([UnifyId],[Name],[site_alias],[company_name],[domain_name],[source],[ftp_ip],[ftp_port],[ftp_username],[DirectoryPath]) values (20001,'demo-site','演示站点','示例企业','site.example',1,'127.0.0.1',2121,'demo','/sites/demo')");
-                Execute(conn, "insert into t_usesites ([UnifyId],[Name],[owner_id]) values (20002,'shared-site',10002)");
-                Execute(conn, "insert into t_usesites ([UnifyId],[Name],[owner_id]) values (20001,'same id, used copy',10002)");
+                Execute(conn, "insert into t_usesites ([UnifyId],[Name],[OwnerId]) values (20002,'shared-site',10002)");
+                Execute(conn, "insert into t_usesites ([UnifyId],[Name],[OwnerId]) values (20001,'same id, used copy',10002)");
             }
         }
 

@@ -34,7 +34,7 @@ namespace SolteVex.Tests.Toolbox
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void SetSiteRoot(string root)
         {
-            AppConfig.SiteRoot = root;
+            CyviZa.Toolbox.AppConfig.SiteRoot = root;
         }
 
         public void Dispose()

@@ -1,5 +1,4 @@
 using SolteVex;
-using SolteVex.Technology;
 using SolteVex.BuildData.AppCode;
 
 namespace SolteVex.ExplodeData

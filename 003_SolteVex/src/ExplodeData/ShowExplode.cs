@@ -34,7 +34,7 @@ namespace SolteVex.ExplodeData
         /// The counter is static and shared by every list view. At 10000 the list being written is
         /// cleared and counting restarts at 1.
         /// </summary>
-        static int i = 0; static Sytaza._IO.Log log = new Sytaza._IO.Log("ShowExplodeInfo");
+        static int i = 0; static Shove._IO.Log log = new Shove._IO.Log("ShowExplodeInfo");
         private delegate void DelegatePrintInfoWithColor(string PageName, string Info, Color ForeColor, ListView listView);
         /// <summary>
         /// 打印主界面的日志文本信息
@@ -626,7 +626,7 @@ namespace SolteVex.ExplodeData
                 {
                     try
                     {
-                        Sytaza._IO.File.CompressDirectory.Compress(AreaZipDir, AreaZipDir + ".zip", 6, false);
+                        Shove._IO.File.CompressDirectory.Compress(AreaZipDir, AreaZipDir + ".zip", 6, false);
                         FrmDesigner.CreateSEI(this.PageName, string.Format("{0}区打包完成", Area), false);
                     }
                     catch (Exception e) { FrmDesigner.CreateSEI(this.PageName, string.Format("{0}区压缩发生异常，Exception 信息：{1}", Area, e.ToString()), false); }

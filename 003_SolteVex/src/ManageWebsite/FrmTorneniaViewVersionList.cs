@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Threading;
-using SolteVex.MessageTrans.Tran;
 using System.Windows.Forms;
 using SolteVex.MessageClient;
 using SolteVex.PublicClass;
@@ -98,7 +97,7 @@ namespace SolteVex.ManageWebsite
             // 获取犀牛云模块的版本号
             SolteVex.Business.CloudBusinessLogic bll = new CloudBusinessLogic();
             string message = string.Empty;
-            DataTable dtCloud = bll.Cloud_Get_TorneniaVersion(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1), ref message);
+            DataTable dtCloud = bll.Cloud_Get_TorneniaVersion(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1), out message);
             // With no rows, label_remoteversion keeps the placeholder and the desk is not
             // refreshed.
             if (dtCloud == null || dtCloud.Rows.Count == 0)

@@ -1128,6 +1128,13 @@ namespace SolteVex.Properties {
             }
         }
 
+        internal static System.Drawing.Bitmap resx {
+            get {
+                object obj = ResourceManager.GetObject("resx", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
         internal static System.Drawing.Bitmap sc_1 {
             get {
                 object obj = ResourceManager.GetObject("sc_1", resourceCulture);
@@ -1390,6 +1397,97 @@ namespace SolteVex.Properties {
         internal static System.Drawing.Bitmap xubox_loading0 {
             get {
                 object obj = ResourceManager.GetObject("xubox_loading0", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 剪切 {
+            get {
+                object obj = ResourceManager.GetObject("剪切", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 取消 {
+            get {
+                object obj = ResourceManager.GetObject("取消", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 同步数据_分隔线行背景 {
+            get {
+                object obj = ResourceManager.GetObject("同步数据_分隔线行背景", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 同步数据_服务到本地小图标 {
+            get {
+                object obj = ResourceManager.GetObject("同步数据_服务到本地小图标", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 复制 {
+            get {
+                object obj = ResourceManager.GetObject("复制", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 大类_选中背景_02_01_14_24_35_ {
+            get {
+                object obj = ResourceManager.GetObject("大类_选中背景_02_01_14_24_35_", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 新建文件 {
+            get {
+                object obj = ResourceManager.GetObject("新建文件", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 查看版本背景 {
+            get {
+                object obj = ResourceManager.GetObject("查看版本背景", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 浏览文件夹 {
+            get {
+                object obj = ResourceManager.GetObject("浏览文件夹", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 直接打开网页设计器 {
+            get {
+                object obj = ResourceManager.GetObject("直接打开网页设计器", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 粘贴 {
+            get {
+                object obj = ResourceManager.GetObject("粘贴", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 警告 {
+            get {
+                object obj = ResourceManager.GetObject("警告", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap 页面属性 {
+            get {
+                object obj = ResourceManager.GetObject("页面属性", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

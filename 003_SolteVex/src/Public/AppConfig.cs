@@ -5,6 +5,8 @@ namespace SolteVex.Public
     using System.Collections.Generic;
     using System.Drawing;
     using System.Windows.Forms;
+    using SolteVex.UControl.Detail;
+    using TelviRen;
 
     /// <summary>
     /// Plain data holder for a control package: id, name and source and target paths.
@@ -178,7 +180,7 @@ namespace SolteVex.Public
         /// </summary>
         public static bool ComparisonVersion(ControlShop cshop)
         {
-            var dt = SolteVex.SQLiteHelper.GetDataTable("SELECT * FROM T_CONTROLS WHERE SERVERVERSION > CLIENTVERSION");
+            var dt = SQLiteHelper.GetDataTable("SELECT * FROM T_CONTROLS WHERE SERVERVERSION > CLIENTVERSION");
             if (dt != null && dt.Rows.Count > 0)
             {
                 var theControlShop = cshop;
@@ -312,7 +314,7 @@ namespace SolteVex.Public
                 // An unparsable tag gives -1, which selects no row, so that item only advances the
                 // bar.
                 uniifyid = Shove._Convert.StrToInt(c.Tag.ToString(), -1);
-                dt = SolteVex.SQLiteHelper.GetDataTable("SELECT * FROM T_CONTROLS WHERE UNIFYID = " + uniifyid);
+                dt = SQLiteHelper.GetDataTable("SELECT * FROM T_CONTROLS WHERE UNIFYID = " + uniifyid);
                 if (dt != null && dt.Rows.Count > 0)
                 {
                     dr = dt.Rows[0];

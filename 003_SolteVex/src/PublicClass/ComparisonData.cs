@@ -882,6 +882,9 @@ namespace SolteVex.PublicClass
             string tColumnStr = fSql.TrimEnd(new char[] { ')' });//活的创建表字段字符串
             string columnStr = sSql.Substring(sSql.IndexOf("(") + 1);
             string sColumnStr = columnStr.TrimEnd(new char[] { ')' });//源文本字符串
+            // As in SynSysFeilds: a last column with a size, e.g. NVARCHAR(50)), gets its ")" back.
+            if (tSql.EndsWith("))")) tColumnStr += ")";
+            if (sSql.EndsWith("))")) sColumnStr += ")";
             string[] tsqlStrArr = sColumnStr.Split(new char[] { ',' });;
             string sTr="";//表头
             string fSTr="";//更新部分
@@ -914,6 +917,9 @@ namespace SolteVex.PublicClass
                 {
                     return false;
                 }
+                // The rebuilt table has the target's own columns, and the source columns it lacks
+                // are added below.
+                fSTr = tColumnStr;
                 // Source columns that also exist in the target are the ones copied into the
                 // rebuilt table.
                 for (int i = 0; i < sTable.Columns.Count; i++)
@@ -948,7 +954,6 @@ namespace SolteVex.PublicClass
                         }
                     }
                 }
-                fSTr = tSql;
                 // Ticks plus a random number make the temporary table name unlikely to clash with
                 // an existing table.
                 string tName = "_" + tableName + "_" + DateTime.Now.Ticks + new Random().Next().ToString();

@@ -16,6 +16,7 @@ using Shove._IO;
 using Shove._Net.Ftp;
 using SolteVex.Web.UI.WebControls;
 using SolteVex.MessageClient;
+using File = System.IO.File; // Shove._IO.File is visible to SolteVex too: a bare File here is System.IO.File
 
 namespace SolteVex.PublicClass
 {

@@ -92,7 +92,7 @@ namespace SolteVex.SystemForms
 
         private void btnOK_HandleClick(object sender, EventArgs e)
         {
-            SolteVex.SystemForms.SoftActive act = new SoftActive();
+            SoftActive act = new SoftActive();
             // Passing the display window as owner keeps the activation dialog modal over it, and
             // it must still be open here since it is closed only after the dialog returns.
             act.ShowDialog(m_FrmDisplay);

@@ -218,6 +218,14 @@ namespace SolteVex
             return dt;
         }
 
+        /// <summary>
+        /// 重新读取并显示消息列表（有新消息时）
+        /// </summary>
+        public void BindNotify()
+        {
+            ShowList();
+        }
+
         private void ShowList()
         {
             currentNotifys = GetNotifysPages();

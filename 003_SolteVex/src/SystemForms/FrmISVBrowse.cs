@@ -4,7 +4,6 @@ using System.Web;
 using System.Windows.Forms;
 using Shove;
 using System.Runtime.InteropServices;
-using Shove.Server;
 using SolteVex.PublicClass;
 using SolteVex.Web.UI.WebControls;
 using SolteVex.ManageWebsite;
@@ -113,7 +112,7 @@ namespace SolteVex.SystemForms
 
         public long OperationItem(long site_id, int cmd)
         {
-            site = PublicClass.Sites.GetSiteInformationByUnifyId(site_id, PublicValue.currentLoginedUser.ID);
+            site = Sites.GetSiteInformationByUnifyId(site_id, PublicValue.currentLoginedUser.ID);
 
             if (site == null)
             {

@@ -220,7 +220,7 @@ namespace SolteVex.SystemForms
             CloudBusinessLogic cbl = new CloudBusinessLogic();
             string desc = string.Empty;
             // An unparsable site id is sent as -1.
-            DataTable dt_param = cbl.Cloud_Get_TorneniaVersion(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1), ref desc);
+            DataTable dt_param = cbl.Cloud_Get_TorneniaVersion(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1), out desc);
             if (dt_param == null || dt_param.Rows.Count == 0)
             {
                 // This return comes before the try, so the no-permission marker below appears only

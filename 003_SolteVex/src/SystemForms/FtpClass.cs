@@ -124,6 +124,7 @@ namespace SolteVex.SystemForms
             _Identity_all = identifying.Substring(0, identifying.IndexOf("_"));
             _Identifying = identifying;
             _ftpServerIP = ftpServerIP;
+            _ftpServerPort = ftpServerPort;
             _ftpUserID = ftpUserID;
             _ftpPassword = ftpPassword;
             _ftpRootPath = ftpRootPath;

@@ -617,8 +617,8 @@ namespace SolteVex.SystemForms
             {
                 var column = new DataGridViewTextBoxColumn();
                 column.HeaderText = "序号";
-                column.DataPropertyName = "index";
-                column.Name = "index";
+                column.DataPropertyName = "Index";
+                column.Name = "Index";
                 column.ReadOnly = true;
                 column.Width = 40;
                 dgv_App_Installed.Columns.Add(column);
@@ -699,7 +699,7 @@ namespace SolteVex.SystemForms
                 var column = new DataGridViewTextBoxColumn();
                 column.HeaderText = "操作";
                 column.DataPropertyName = "options";
-                column.Name = "options";
+                column.Name = "Options";
                 column.ReadOnly = true;
                 column.Width = 40;
                 column.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;

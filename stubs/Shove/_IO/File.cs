@@ -1,6 +1,6 @@
 // Stand-in for Shove._IO.File (outside library, not served): copies files and folder trees, and
 // (CompressDirectory) packs a folder into a zip file and unpacks a zip file into a folder with
-// System.IO.Compression. It is internal and shown only to the parts that call it (CyviZa.Toolbox),
+// System.IO.Compression. It is internal and shown only to the parts that call it (CyviZa.Toolbox, SolteVex),
 // so that files importing both System.IO and Shove._IO keep reading a bare File as System.IO.File.
 using System;
 using System.IO;
@@ -8,6 +8,7 @@ using System.IO.Compression;
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("CyviZa.Toolbox")]
+[assembly: InternalsVisibleTo("SolteVex")]
 
 namespace Shove._IO
 {

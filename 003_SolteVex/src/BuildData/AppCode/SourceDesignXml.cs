@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Xml;
 
 using Shove;
-using Shove._IO.File;
+using static Shove._IO.File;
 
 using SolteVex.BuildData.Windows;
 

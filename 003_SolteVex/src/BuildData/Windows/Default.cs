@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using SolteVex.BuildData.AppCode.Common;
 using SolteVex.BuildData.AppCode;
 
 namespace SolteVex.BuildData.Windows

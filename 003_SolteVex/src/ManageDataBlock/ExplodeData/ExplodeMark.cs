@@ -4,7 +4,6 @@ using SolteVex.BuildData.AppCode;
 using SolteVex.BuildHtml;
 using System.Text.RegularExpressions;
 using SolteVex;
-using SolteVex.Technology;
 
 namespace SolteVex.ManageDataBlock.ExplodeData
 {

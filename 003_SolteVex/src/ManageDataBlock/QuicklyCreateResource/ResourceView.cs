@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using Microsoft.Win32;
 using Shove;
-using Shove.Web.UI;
-using Shove.DataBase;
 using TelviRen;
 using SolteVex.BuildData.AppCode;
 using SolteVex.Properties;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using Shove._Convert;
 using Shove._Security;
 using System.Web;
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using SolteVex.Ftp;
 
 namespace SolteVex.SystemForms.FtpForms
 {

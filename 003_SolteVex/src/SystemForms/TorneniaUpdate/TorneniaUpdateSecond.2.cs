@@ -6,7 +6,6 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using SolteVex.PublicClass;
-using SolteVex.Util;
 namespace SolteVex.SystemForms.TorneniaUpdate
 {
     public partial class TorneniaUpdateSecond : FrmUpgradeBase

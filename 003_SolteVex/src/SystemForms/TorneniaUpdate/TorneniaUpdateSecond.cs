@@ -10,6 +10,7 @@ using Shove._Security;
 using TelviRen;
 using SolteVex.PublicClass;
 using SolteVex.Site.Business;
+using CommonWebService = SolteVex.Site.Business.CommonWebService;
 using SolteVex.UControl.Detail;
 
 namespace SolteVex.SystemForms.TorneniaUpdate
@@ -253,7 +254,7 @@ namespace SolteVex.SystemForms.TorneniaUpdate
 				{
 					1.0 / (double)currentStep
 				});
-                Sites site = SolteVex.Site.Business.Sites.GetSiteInformationByUnifyId(long.Parse(PublicValue.nowSite.SiteId), PublicValue.currentLoginedUser.ID);
+                Sites site = SolteVex.Sites.GetSiteInformationByUnifyId(long.Parse(PublicValue.nowSite.SiteId), PublicValue.currentLoginedUser.ID);
                 if (site == null)
                 {
                     msg = "获取网站信息失败";

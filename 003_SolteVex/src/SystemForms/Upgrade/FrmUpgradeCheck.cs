@@ -2,13 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using SolteVex.Properties;
-using SolteVex.Web.Update;
-using ShoveModel;
 using TelviRen;
 using SolteVex.PublicClass;
 using System.Threading;
 using System.IO;
-using SolteVex.SystemForms.MessageTrans;
 
 namespace SolteVex.SystemForms.Upgrade
 {

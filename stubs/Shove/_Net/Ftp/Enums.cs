@@ -17,8 +17,9 @@ namespace Shove._Net.Ftp
         Existed,
         Uploaded,
         Successful,
-        Finish,
         Finished,
+        /// <summary>the same state as Finished (read under both names)</summary>
+        Finish = Finished,
         Failed,
         Cancel
     }

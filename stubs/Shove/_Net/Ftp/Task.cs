@@ -36,6 +36,7 @@ namespace Shove._Net.Ftp
             {
                 items.Add(item);
             }
+            item.Owner = this;
             Schedule();
         }
 
@@ -51,7 +52,7 @@ namespace Shove._Net.Ftp
         /// <summary>
         /// Starts waiting items while fewer than MaxRuningTaskNumber run.
         /// </summary>
-        private void Schedule()
+        internal void Schedule()
         {
             lock (items)
             {
@@ -59,7 +60,7 @@ namespace Shove._Net.Ftp
                 {
                     if (running >= System.Math.Max(1, MaxRuningTaskNumber)) break;
                     if (!item.IsWaiting || item.TransferInstruct == Instruct.Exit) continue;
-                    item.TransferStatus = Status.Connecting;
+                    item.TransferStatus = Status.Using;
                     running++;
                     TaskItem current = item;
                     new Thread(delegate ()

@@ -35,7 +35,7 @@ namespace Shove._Net.Ftp
             RemoteFileName = remoteFileName;
             TransferDirection = direction;
             transferInstruct = instruct;
-            TransferStatus = Status.Wait;
+            TransferStatus = Status.Waiting;
             if (direction == Direction.Up && File.Exists(localFileName))
             {
                 FileSize = new FileInfo(localFileName).Length;
@@ -65,12 +65,17 @@ namespace Shove._Net.Ftp
                 {
                     if (TransferStatus == Status.Wait || TransferStatus == Status.Waiting) TransferStatus = Status.Cancel;
                 }
-                else if (TransferStatus == Status.Failed || TransferStatus == Status.Cancel || TransferStatus == Status.Successful)
+                else if (TransferStatus == Status.Failed || TransferStatus == Status.Cancel || TransferStatus == Status.Finished
+                    || TransferStatus == Status.Exist || TransferStatus == Status.Occupy)
                 {
-                    TransferStatus = Status.Wait;
+                    TransferStatus = Status.Waiting;
+                    if (Owner != null) Owner.Schedule();
                 }
             }
         }
+
+        /// <summary>The queue that runs this item (set by Task.Add).</summary>
+        internal Task Owner { get; set; }
 
         internal bool IsWaiting
         {
@@ -79,7 +84,12 @@ namespace Shove._Net.Ftp
 
         private FtpWebRequest Request(string method)
         {
-            string path = RemoteFileName.Replace('\\', '/').Replace("#", "%23");
+            return Request(method, RemoteFileName);
+        }
+
+        private FtpWebRequest Request(string method, string remotePath)
+        {
+            string path = remotePath.Replace('\\', '/').Replace("#", "%23");
             if (!path.StartsWith("/")) path = "/" + path;
             FtpWebRequest req = (FtpWebRequest)WebRequest.Create(new Uri(string.Format("ftp://{0}:{1}{2}", serverIP, serverPort, path)));
             req.Method = method;
@@ -113,11 +123,11 @@ namespace Shove._Net.Ftp
         {
             Exception = null;
             TransferredSize = 0;
-            TransferStatus = Status.Connecting;
+            TransferStatus = Status.Using;
             try
             {
                 if (TransferDirection == Direction.Up) Upload(); else Download();
-                TransferStatus = transferInstruct == Instruct.Exit ? Status.Cancel : Status.Successful;
+                if (TransferStatus != Status.Existed) TransferStatus = transferInstruct == Instruct.Exit ? Status.Cancel : Status.Finished;
             }
             catch (Exception ex)
             {
@@ -141,6 +151,7 @@ namespace Shove._Net.Ftp
                 TransferStatus = Status.Existed;
                 return;
             }
+            if (offset == 0) MakeParentDirectories();
             FtpWebRequest req = Request(offset > 0 ? WebRequestMethods.Ftp.AppendFile : WebRequestMethods.Ftp.UploadFile);
             using (FileStream fs = File.OpenRead(LocalFileName))
             {
@@ -153,6 +164,29 @@ namespace Shove._Net.Ftp
                 }
             }
             req.GetResponse().Close();
+        }
+
+        /// <summary>
+        /// Makes the remote folders of the target path that are missing (MKD of a folder that
+        /// exists just fails and is skipped).
+        /// </summary>
+        private void MakeParentDirectories()
+        {
+            string[] parts = RemoteFileName.Replace('\\', '/').Trim('/').Split('/');
+            string dir = RemoteFileName.Replace('\\', '/').StartsWith("/") ? "" : null;
+            for (int i = 0; i < parts.Length - 1; i++)
+            {
+                if (parts[i].Length == 0) continue;
+                dir = dir == null ? parts[i] : dir + "/" + parts[i];
+                try
+                {
+                    FtpWebRequest req = Request(WebRequestMethods.Ftp.MakeDirectory, dir);
+                    req.GetResponse().Close();
+                }
+                catch (WebException)
+                {
+                }
+            }
         }
 
         private void Download()

@@ -5,8 +5,7 @@ using System.Web.UI.HtmlControls;
 using Shove;
 using SolteVex.BuildData.AppCode;
 using System.Data.SQLite;
-using Shove._IO.File;
-using Shove._IO;
+using static Shove._IO.File;
 using System.IO;
 
 namespace SolteVex.ManageDataBlock.BuildData.AppCode

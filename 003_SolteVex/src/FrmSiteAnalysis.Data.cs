@@ -1,0 +1,239 @@
+using SolteVex.MessageClient;
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace SolteVex
+{
+    /// <summary>
+    /// 网站管理窗体：网站列表的分页读取、查询，百度统计的绑定信息，以及网页区域的事件。
+    /// </summary>
+    public partial class FrmSiteAnalysis
+    {
+        /// <summary>
+        /// 网站列表每页的行数
+        /// </summary>
+        private const int PageSize = 19;
+
+        private delegate void baidu_clickmenu(Label sender);
+
+        private delegate void baidu_clickshowsites(int a);
+
+        private delegate void DControlVisible(Control ctrl, bool visible);
+
+        private void ControlVisible(Control ctrl, bool visible)
+        {
+            ctrl.Visible = visible;
+        }
+
+        #region 网站列表
+
+        /// <summary>
+        /// 读取网站列表的一页（currType：1 我的网站，3 我使用的网站，4 我家族的网站）
+        /// </summary>
+        private void GetCurrPageSite(int page)
+        {
+            if (currType != 1 && currType != 3 && currType != 4)
+            {
+                return;
+            }
+            string strSearchType;
+            string strKey;
+            short typenumb;
+            GetSearchCondition(out strSearchType, out strKey, out typenumb);
+
+            Business.ClientBusinessLogic clientBll = new Business.ClientBusinessLogic();
+            DataTable table = clientBll.Client_Get_SiteAnalyses_SiteList(PublicValue.currentLoginedUser.ID, typenumb,
+                                                                   strSearchType, strKey, cb_ReleaseState.SelectedIndex, type, PageSize, page);
+            dgv.Rows.Clear();
+            if (table == null)
+            {
+                return;
+            }
+            for (int i = 0; i < table.Rows.Count; i++)
+            {
+                DataRow dr = table.Rows[i];
+                string mobile = "未开通";
+                if (dr["m_on"].ToString() == "1")
+                {
+                    mobile = "已开通";
+                }
+                else if (dr["m_state"].ToString() == "2")
+                {
+                    mobile = "申请中";
+                }
+                dgv.Rows.Add(dr["UnifyId"].ToString(),
+                    ((page - 1) * PageSize + i + 1).ToString(),
+                    dr["Name"].ToString(),
+                    dr["site_alias"].ToString(),
+                    dr["domain_name"].ToString(),
+                    dr["create_time"].ToString(),
+                    mobile,
+                    dr["DirectoryPath"].ToString(),
+                    dr["OwnerId"].ToString(),
+                    "设计  同步  浏览  更多");
+            }
+        }
+
+        /// <summary>
+        /// 查询条件：查询字段、查询内容（输入提示不算内容）、列表类型
+        /// </summary>
+        private void GetSearchCondition(out string strSearchType, out string strKey, out short typenumb)
+        {
+            strSearchType = string.Empty;
+            strKey = tbKey.Text.Trim();
+            if (cb_SearchType.SelectedIndex >= 0)
+            {
+                strSearchType = cb_SearchType.Text.Trim();
+                if (strKey == "请输入" + strSearchType)
+                {
+                    strKey = string.Empty;
+                }
+            }
+            else
+            {
+                strKey = string.Empty;
+            }
+            typenumb = 1;
+            if (currType == 3)
+            {
+                typenumb = 2;
+            }
+            else if (currType == 4)
+            {
+                typenumb = 3;
+            }
+        }
+
+        /// <summary>
+        /// 按查询栏的条件从第一页重新列出网站
+        /// </summary>
+        private void Search()
+        {
+            currPage = 1;
+            GetCurrPageSite(1);
+            InitPageTools();
+        }
+
+        #endregion
+
+        #region 百度统计
+
+        /// <summary>
+        /// 当前网站的百度统计绑定信息（站点后台 F8_Options 的 11128 至 11133 项）：
+        /// 在后台线程中向网站的接口 API/Option.asmx 读取，读到会员名时为已绑定（baidu_isLogin = 1）。
+        /// </summary>
+        private void InitBaiduMenu()
+        {
+            baidu_isLogin = 0;
+            baidu_Info = null;
+            siteUrl = string.Empty;
+            Sites current = Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1), PublicValue.currentLoginedUser.ID);
+            if (current == null || string.IsNullOrEmpty(current.Url))
+            {
+                leftlayout_baiduvisited.Visible = false;
+                return;
+            }
+            siteUrl = current.Url.StartsWith("http") ? current.Url.TrimEnd('/') : "http://" + current.Url.TrimEnd('/');
+            leftlayout_baiduvisited.Visible = true;
+
+            string url = siteUrl;
+            long userId = PublicValue.currentLoginedUser.ID;
+            long siteId = current.UnifyId;
+            initMenu = new Thread(delegate ()
+            {
+                DataTable dt = ReadBaiduConfig(url, userId, siteId);
+                if (dt != null && dt.Columns.Contains("Id") && dt.Columns.Contains("Value"))
+                {
+                    baidu_Info = dt;
+                    baidu_isLogin = string.IsNullOrEmpty(GetBaiduInfo(11128)) ? 0 : 1;
+                }
+            });
+            initMenu.IsBackground = true;
+            initMenu.Start();
+        }
+
+        /// <summary>
+        /// 调用网站接口 GetBaiduVisitSatisticsConfig（签名 MD5(eimsId+siteId+timestamp+publickey)）
+        /// </summary>
+        private static DataTable ReadBaiduConfig(string url, long userId, long siteId)
+        {
+            try
+            {
+                string timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                string sign = Shove._Security.Encrypt.MD5(userId.ToString() + siteId.ToString() + timestamp + PublicFunction.m_Key);
+                string data = "eimsId=" + userId + "&siteId=" + siteId + "&timestamp=" + Uri.EscapeDataString(timestamp) + "&sign=" + sign;
+                using (WebClient client = new WebClient())
+                {
+                    client.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
+                    string xml = client.UploadString(url + "/API/Option.asmx/GetBaiduVisitSatisticsConfig", data);
+                    DataSet ds = new DataSet();
+                    ds.ReadXml(new StringReader(xml), XmlReadMode.Auto);
+                    return ds.Tables.Count > 0 ? ds.Tables[0] : null;
+                }
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 百度统计绑定信息中的一项（没有时为空）
+        /// </summary>
+        private string GetBaiduInfo(int id)
+        {
+            DataTable dt = baidu_Info;
+            if (dt == null || !dt.Columns.Contains("Id") || !dt.Columns.Contains("Value"))
+            {
+                return string.Empty;
+            }
+            DataRow[] rows = dt.Select("Id=" + id.ToString());
+            return rows.Length == 0 ? string.Empty : rows[0]["Value"].ToString();
+        }
+
+        #endregion
+
+        #region 网页区域
+
+        private void wbNotifyManager_Navigating(object sender, WebBrowserNavigatingEventArgs e)
+        {
+            webLoading.Visible = true;
+            webLoading.BringToFront();
+        }
+
+        private void wbNotifyManager_Navigated(object sender, WebBrowserNavigatedEventArgs e)
+        {
+            errorUrl = e.Url == null ? "" : e.Url.ToString();
+        }
+
+        private void wbNotifyManager_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+        {
+            webLoading.Visible = false;
+        }
+
+        /// <summary>
+        /// 网页中要打开的新窗口在本窗口中打开
+        /// </summary>
+        private void wbNotifyManager_NewWindow(object sender, CancelEventArgs e)
+        {
+            e.Cancel = true;
+            string url = wbNotifyManager.StatusText;
+            if (!string.IsNullOrEmpty(url) && url.StartsWith("http"))
+            {
+                wbNotifyManager.Navigate(url);
+            }
+        }
+
+        private void wbNotifyManager_ProgressChanged(object sender, WebBrowserProgressChangedEventArgs e)
+        {
+            webLoading.Visible = e.MaximumProgress > 0 && e.CurrentProgress >= 0 && e.CurrentProgress < e.MaximumProgress;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,163 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Windows.Forms;
+using SolteVex.SystemForms;
+using Xunit;
+
+namespace SolteVex.Tests.Desktop
+{
+    /// <summary>
+    /// Publishing a site folder through FtpClass (the queue of Shove._Net.Ftp tasks the publishing
+    /// window shows) to a real FTP server: Debian's vsftpd, started here on 127.0.0.1 with
+    /// anonymous upload into a folder the test makes. The status rows are refreshed by a WinForms
+    /// timer, so the tests pump events (build/test.sh runs them under a display).
+    /// </summary>
+    public class FtpClassTests : IDisposable
+    {
+        private readonly string root = Path.Combine(Path.GetTempPath(), "ftpclass-" + Guid.NewGuid().ToString("N"));
+        private readonly string site;
+        private readonly string serverRoot;
+        private readonly int port;
+        private readonly Process vsftpd;
+
+        public FtpClassTests()
+        {
+            site = Path.Combine(root, "site");
+            serverRoot = Path.Combine(root, "server");
+            Directory.CreateDirectory(Path.Combine(site, "images"));
+            Directory.CreateDirectory(Path.Combine(site, "css"));
+            Directory.CreateDirectory(Path.Combine(serverRoot, "www"));
+            File.WriteAllText(Path.Combine(site, "index.html"), "<html><body>demo site</body></html>");
+            File.WriteAllText(Path.Combine(site, "css", "style.css"), "body { color: #333; }");
+            File.WriteAllBytes(Path.Combine(site, "images", "logo.png"), new byte[20000]);
+
+            port = FreePort();
+            string conf = Path.Combine(root, "vsftpd.conf");
+            File.WriteAllText(conf, string.Join("\n", new[]
+            {
+                "listen=YES", "listen_address=127.0.0.1", "listen_port=" + port, "background=NO",
+                "run_as_launching_user=YES", "anonymous_enable=YES", "local_enable=NO",
+                "anon_root=" + serverRoot, "write_enable=YES", "anon_upload_enable=YES",
+                "anon_mkdir_write_enable=YES", "anon_other_write_enable=YES", "anon_world_readable_only=NO",
+                "seccomp_sandbox=NO", ""
+            }));
+            vsftpd = Process.Start(new ProcessStartInfo("/usr/sbin/vsftpd", conf) { UseShellExecute = false });
+            for (int i = 0; i < 50; i++)
+            {
+                try
+                {
+                    using (TcpClient c = new TcpClient("127.0.0.1", port)) break;
+                }
+                catch (SocketException) { Thread.Sleep(100); }
+            }
+
+            // The program's folder (System.config, Data/Templates) as the desk has it, then the shared
+            // transfer queue that the desk starts once, at login.
+            SolteVex.Tests.MessageClient.AppFolder.Prepare();
+            StartTransferQueue();
+        }
+
+        // Apart from the constructor: Mono runs PublicValue's static setup when a method that uses it
+        // is compiled, and that setup reads System.config from the folder prepared above.
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void StartTransferQueue()
+        {
+            PublicValue.FtpTask = new Shove._Net.Ftp.Task();
+        }
+
+        public void Dispose()
+        {
+            try { vsftpd.Kill(); vsftpd.WaitForExit(5000); } catch { }
+            try { Directory.Delete(root, true); } catch { }
+        }
+
+        private static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int free = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return free;
+        }
+
+        // Pumps the timer that refreshes the status rows until every task of this FtpClass is done.
+        private static void WaitForTransfers(FtpClass ftp)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (DateTime.Now < end && !(ftp.AllComplete && ftp.AllFinishedPercent >= 1f) && !ftp.IsHaveError)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            // one more refresh of the rows (the timer ticks every 1.5 s)
+            DateTime tick = DateTime.Now.AddSeconds(2);
+            while (DateTime.Now < tick)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        [Fact]
+        public void UploadDir_publishes_the_site_folder_and_reports_every_file_finished()
+        {
+            FtpClass ftp = new FtpClass("S1_publish", "127.0.0.1", port, "/www", "anonymous", "guest", true);
+            try
+            {
+                Assert.True(ftp.ConnectSucess);
+
+                ftp.UploadDir("", site);
+                WaitForTransfers(ftp);
+
+                Assert.False(ftp.IsHaveError);
+                Assert.True(ftp.AllComplete);
+                Assert.Equal(1f, ftp.AllFinishedPercent);
+                Assert.True(ftp.SingleComplete(Path.Combine(site, "images", "logo.png")));
+                Assert.Equal(3, ftp.TansList.Rows.Count);
+                foreach (DataRow row in ftp.TansList.Rows)
+                {
+                    Assert.Equal("上传", row["Direction"]);
+                    Assert.Equal("完成", row["Status"]);
+                    Assert.Equal(1f, (float)row["FinishedPercent"]);
+                }
+
+                Assert.Equal(File.ReadAllText(Path.Combine(site, "index.html")), File.ReadAllText(Path.Combine(serverRoot, "www", "index.html")));
+                Assert.Equal(File.ReadAllText(Path.Combine(site, "css", "style.css")), File.ReadAllText(Path.Combine(serverRoot, "www", "css", "style.css")));
+                Assert.Equal(20000, new FileInfo(Path.Combine(serverRoot, "www", "images", "logo.png")).Length);
+                Assert.Equal(20000, ftp.GetFileSize("images/logo.png"));
+            }
+            finally
+            {
+                ftp.Dispose();
+            }
+        }
+
+        [Fact]
+        public void An_upload_to_a_server_that_does_not_answer_is_reported_failed()
+        {
+            FtpClass ftp = new FtpClass("S1_down", "127.0.0.1", FreePort(), "/www", "anonymous", "guest", true);
+            try
+            {
+                Assert.False(ftp.ConnectSucess);
+
+                ftp.UploadFile("index.html", Path.Combine(site, "index.html"));
+                WaitForTransfers(ftp);
+
+                Assert.True(ftp.IsHaveError);
+                Assert.NotNull(ftp.GetOneErrorMessage);
+                Assert.False(ftp.SingleComplete(Path.Combine(site, "index.html")));
+                Assert.Equal("传输失败", ftp.TansList.Rows[0]["Status"]);
+            }
+            finally
+            {
+                ftp.Dispose();
+            }
+        }
+    }
+}
