@@ -447,6 +447,13 @@ namespace SolteVex
             var hitTest = dgv.HitTest(e.X, e.Y);
             var colIndex = hitTest.ColumnX;
             var rowIndex = hitTest.RowY;
+            if (hitTest.ColumnIndex >= 0 && hitTest.RowIndex >= 0)
+            {
+                // Mono's HitTest gives the pointer itself as ColumnX/RowY; the cell's own corner is what SetLocation needs.
+                Rectangle cell = dgv.GetCellDisplayRectangle(hitTest.ColumnIndex, hitTest.RowIndex, false);
+                colIndex = cell.X;
+                rowIndex = cell.Y;
+            }
 
             // Reports the cell and pixel under the cursor so SiteOptionHelp can find which
             // operation icon is hovered. ImageType picks the icon layout for the current list.

@@ -2,6 +2,7 @@ using SolteVex.MessageClient;
 using System;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Threading;
@@ -75,8 +76,58 @@ namespace SolteVex
                     mobile,
                     dr["DirectoryPath"].ToString(),
                     dr["OwnerId"].ToString(),
-                    "设计  同步  浏览  更多");
+                    "");
             }
+        }
+
+        /// <summary>
+        /// “操作”列的各个操作：{ 操作号, 左, 上, 右, 下 }（相对单元格），与 SiteOptionHelp.GetOptionItem 按 ImageType 判断的位置一致
+        /// </summary>
+        private static readonly int[][][] OptionBoxes = new int[][][] {
+            new int[][] { new int[] { 1, 3, 12, 65, 25 }, new int[] { 2, 77, 12, 125, 25 }, new int[] { 3, 135, 12, 183, 25 },
+                new int[] { 8, 3, 27, 29, 40 }, new int[] { 6, 40, 27, 64, 40 }, new int[] { 7, 74, 27, 98, 40 }, new int[] { 4, 110, 27, 158, 40 } },
+            new int[][] { new int[] { 1, 3, 12, 65, 25 }, new int[] { 2, 77, 12, 125, 25 }, new int[] { 3, 135, 12, 183, 25 },
+                new int[] { 8, 3, 27, 29, 40 }, new int[] { 6, 40, 27, 64, 40 } },
+            new int[][] { new int[] { 1, 3, 7, 65, 18 }, new int[] { 2, 77, 7, 125, 18 }, new int[] { 3, 135, 7, 183, 18 },
+                new int[] { 8, 3, 20, 29, 31 }, new int[] { 6, 40, 20, 64, 31 }, new int[] { 7, 74, 20, 98, 31 }, new int[] { 4, 110, 20, 158, 31 },
+                new int[] { 10, 168, 20, 182, 31 }, new int[] { 10, 3, 33, 40, 44 } } };
+
+        private static string OptionText(int op)
+        {
+            switch (op)
+            {
+                case 1: return "服务器数据";
+                case 2: return "本地数据";
+                case 3: return "发布网站";
+                case 4: return "网站信息";
+                case 5: return "手机网站";
+                case 6: return "设计";
+                case 7: return "同步";
+                case 8: return "浏览";
+                case 10: return "服务";
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// “操作”列画出各个操作（原来是一张按钮图，这里的图片是空白占位图，所以写出文字）
+        /// </summary>
+        private void dgv_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || dgv.Columns[e.ColumnIndex].Name != "option" || ImageType < 0 || ImageType >= OptionBoxes.Length)
+            {
+                return;
+            }
+            e.Paint(e.CellBounds, DataGridViewPaintParts.Background | DataGridViewPaintParts.Border);
+            using (Font font = new Font(dgv.Font.FontFamily, 8F))
+            {
+                foreach (int[] box in OptionBoxes[ImageType])
+                {
+                    Rectangle r = new Rectangle(e.CellBounds.X + box[1], e.CellBounds.Y + box[2], box[3] - box[1], box[4] - box[2] + 1);
+                    TextRenderer.DrawText(e.Graphics, OptionText(box[0]), font, r, Color.FromArgb(45, 120, 200), TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
+                }
+            }
+            e.Handled = true;
         }
 
         /// <summary>
