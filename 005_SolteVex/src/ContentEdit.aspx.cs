@@ -15,6 +15,7 @@ using static SolteVex.Site.Business.SitePublicEnum;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.AdminRule;
 using SolteVex.Site.Business.Navigate.Public;
+using NavigateType = SolteVex.Site.Business.SitePublicEnum.NavigateDataType;
 using SolteVex.Site.Business.Navigate.Others;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Service;
@@ -111,12 +112,12 @@ public partial class ContentEdit : AdminBasePage
         SolteVex.Site.Business.Navigate.Public.Navigate na = SolteVex.Site.Business.Navigate.Public.Navigate.Create();
         SetPowers(option);
 
-        if (option != Model.Others)
+        if (option != Model.content)
         {
             comment.InnerHtml = string.Empty;
         }
 
-        if (option == Model.Type)
+        if (option == Model.type)
         {
             na = SolteVex.Site.Business.Navigate.Public.Navigate.Create(nId);
             naviDataTypeId = na.DataTypeId;
@@ -125,7 +126,7 @@ public partial class ContentEdit : AdminBasePage
                 .GetColumns(2, typeId, dataType);
             typeNIdInfo = na;
         }
-        else if (option == Model.Others)
+        else if (option == Model.content)
         {
             na = SolteVex.Site.Business.Navigate.Public.Navigate.Create(nId);
             naviDataTypeId = na.DataTypeId;
@@ -154,11 +155,11 @@ public partial class ContentEdit : AdminBasePage
                 }
             }
         }
-        else if (option == Model.Customer)
+        else if (option == Model.data)
         {
             tablefields = SolteVex.Site.Business.Navigate.Field.FieldCustomer.Create(option, dataType, nId, iidCokie).Execute();
         }
-        else if (option == Model.Member)
+        else if (option == Model.users)
         {
             if (nId == (int)MemberType.Personal)
             {
@@ -171,7 +172,7 @@ public partial class ContentEdit : AdminBasePage
             }
         }
 
-        if (option == Model.Others && na.DataTypeId == (int)NavigateType.Explan)
+        if (option == Model.content && na.DataTypeId == (int)NavigateType.咨询)
         {
             HtmlLink habh = new HtmlLink();
             habh.Attributes.Add("type", "text/css");
@@ -194,15 +195,15 @@ public partial class ContentEdit : AdminBasePage
         else
         {
             contiuneBtn.Visible = false;
-            if(option == Model.Others)
+            if(option == Model.content)
             {
                 iData = na.CreateContent(id);
             }
-            else if(option == Model.Type)
+            else if(option == Model.type)
             {
                 iData = na.CreateType(id);
             }
-            else if (option == Model.Member)
+            else if (option == Model.users)
             {
                 iData = SolteVex.Site.Service.User.Create(id);
             }
@@ -218,7 +219,7 @@ public partial class ContentEdit : AdminBasePage
 
         if (!isAdd)
         {
-            if (option == Model.Others)
+            if (option == Model.content)
             {
                 IDataContent idat = (IDataContent)iData;
                 EquelData.BindValue = new string[] { idat.IsPc.ToString(), idat.IsMobile.ToString(), idat.IsWeixin.ToString(), idat.IsApp.ToString() };
@@ -227,7 +228,7 @@ public partial class ContentEdit : AdminBasePage
                 EquelData.WeixinTypeId = idat.GetPropertyToInteger(DeviceDataType.微信数据, "TypeId");
                 EquelData.AppTypeId = idat.GetPropertyToInteger(DeviceDataType.App, "TypeId");
             }
-            else if(option == Model.Type)
+            else if(option == Model.type)
             {
                 IDataType idat = (IDataType)iData;
                 EquelData.BindValue = new string[] { idat.IsPc.ToString(), idat.IsMobile.ToString(), idat.IsWeixin.ToString(), idat.IsApp.ToString() };
@@ -401,7 +402,7 @@ public partial class ContentEdit : AdminBasePage
         SolteVex.Site.Service.User memberInfo;
 
         //构造存储类
-        if (option == Model.Type)
+        if (option == Model.type)
         {
             naObj = SolteVex.Site.Business.Navigate.Public.Navigate.Create(naId);
             naTypeId = naObj.DataTypeId;
@@ -416,7 +417,7 @@ public partial class ContentEdit : AdminBasePage
                 iData = naObj.CreateType(lineId);
             }
         }
-        else if (option == Model.Others)
+        else if (option == Model.content)
         {
             naObj = SolteVex.Site.Business.Navigate.Public.Navigate.Create(naId);
             naTypeId = naObj.DataTypeId;
@@ -430,13 +431,13 @@ public partial class ContentEdit : AdminBasePage
                 iData = naObj.CreateContent(lineId);
             }
         }
-        else if (option == Model.Customer)
+        else if (option == Model.data)
         {
             tableId = (long)DbTables.Customer;
-            tableType = SolteVex.Site.Business.SitePublicEnum.TableType.None;
+            tableType = SolteVex.Site.Business.SitePublicEnum.TableType.未指定;
             iData = SolteVex.Site.Business.Navigate.Public.Navigate.Create(lineId);
         }
-        else if (option == Model.Member)
+        else if (option == Model.users)
         {
             if (naId == (int)MemberType.Personal)
             {
@@ -491,7 +492,7 @@ public partial class ContentEdit : AdminBasePage
             if (FilterSaveField(fields)) continue;
 
             // A member password shorter than six characters stops the save.
-            if (option == Model.Member && fields[0].ToLower() == "password")
+            if (option == Model.users && fields[0].ToLower() == "password")
             {
                 if (values[0].ToString().Length < 6)
                 {
@@ -515,7 +516,7 @@ public partial class ContentEdit : AdminBasePage
         }
 
         //判断显示规则、更新静态页、添加属性字段(类别和主表)
-        if (option == Model.Others || option == Model.Type)
+        if (option == Model.content || option == Model.type)
         {
             string htmlFileName = string.Empty;
 
@@ -550,7 +551,7 @@ public partial class ContentEdit : AdminBasePage
                 return;
             }
 
-            if (option == Model.Others)
+            if (option == Model.content)
             {
                 // For devices other than the one being edited, the category chosen in EquelData
                 // replaces that device's TypeId when IsOverDevice covers it.
@@ -575,7 +576,7 @@ public partial class ContentEdit : AdminBasePage
 
         if (isAdd)  //插入
         {
-            if (option == Model.Type)
+            if (option == Model.type)
             {
                 // NavigateId never has a form row, so a new type gets it here.
                 SetValue(option, dataType, naTypeId, isPc, isMobile, isWeixin, isApp, iData, new string[] {"NavigateId"}, new object[] { naId });
@@ -586,13 +587,13 @@ public partial class ContentEdit : AdminBasePage
                     SetValue(option, dataType, naTypeId, isPc, isMobile, isWeixin, isApp, iData, new string[] { "ParentId" }, new object[] { lineId });
                 }
 
-                iData = naObj.TypeCollection.Add((IDataType)iData, ref eroMsg);
+                iData = naObj.TypeCollection.Add((IDataType)iData, out eroMsg);
             }
-            else if (option == Model.Others)
+            else if (option == Model.content)
             {
                 IDataContent p = (IDataContent)iData;
 
-                iData = naObj.ContentCollection.Add(p, ref eroMsg);
+                iData = naObj.ContentCollection.Add(p, out eroMsg);
                 // After the insert, the same TypeId overrides are applied to the item passed to
                 // Add. A second Update is made only if at least one device was overridden.
                 if (p != null && p.ID > 0)
@@ -618,16 +619,16 @@ public partial class ContentEdit : AdminBasePage
                         p.SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.App, "TypeId", (object)EquelData.AppTypeId);
                         finded = true;
                     }
-                    if (finded && !p.Update(ref eroMsg))
+                    if (finded && !p.Update(out eroMsg))
                     {
                         SolteVex.Site.Business.SitePublicFunction.Alert(this.Page, "保存失败,原因：更新设备数据类别失败");
                         return;
                     }
                 }
             }
-            else if (option == Model.Member)
+            else if (option == Model.users)
             {
-                iData = SolteVex.Site.Service.UserCollection.Create().Add((SolteVex.Site.Service.User)iData, ref eroMsg);
+                iData = SolteVex.Site.Service.UserCollection.Create().Add((SolteVex.Site.Service.User)iData, out eroMsg);
             }
 
             // A null result or a non-positive id counts as a failed insert, with the reason in
@@ -654,7 +655,7 @@ public partial class ContentEdit : AdminBasePage
         {
             switch (option)
             {
-                case Model.Member:
+                case Model.users:
                     SolteVex.Site.Service.User idata = (SolteVex.Site.Service.User)iData;
                     // userGroupId holds the group loaded before posted values were applied. When
                     // the posted group differs, AutoLevelGroup is switched off for this member.
@@ -662,13 +663,13 @@ public partial class ContentEdit : AdminBasePage
                     {
                         idata.AutoLevelGroup = false;
                     }
-                    if (!idata.Update(ref eroMsg))
+                    if (!idata.Update(out eroMsg))
                     {
                         SolteVex.Site.Business.SitePublicFunction.Alert(this.Page, "保存失败,原因:" + eroMsg);
                         return;
                     }
                     break;
-                case Model.Type:
+                case Model.type:
                     {
                         // LastDevStatus below holds four flags in the order PC, mobile, WeChat,
                         // app. For example, PC and app on gives "1001".
@@ -678,7 +679,7 @@ public partial class ContentEdit : AdminBasePage
                             (iData.GetPropertyToBool("IsPc") ? "1" : "0") + (iData.GetPropertyToBool("IsMobile") ? "1" : "0") +
                             (iData.GetPropertyToBool("IsWeixin") ? "1" : "0") + (iData.GetPropertyToBool("IsApp") ? "1" : "0");
 
-                        if (!iData.Update(ref errMsg))
+                        if (!((SolteVex.Site.Business.Navigate.Base.DataType)iData).Update(out errMsg))
                         {
 
                             SolteVex.Site.Business.SitePublicFunction.Alert(this.Page, "保存失败,原因:" + errMsg);
@@ -686,7 +687,7 @@ public partial class ContentEdit : AdminBasePage
                         }
                     }
                     break;
-                case Model.Others:
+                case Model.content:
                     {
                         bool update = false;
                         string updateErrMsg = string.Empty;
@@ -698,7 +699,7 @@ public partial class ContentEdit : AdminBasePage
                             (idata2.IsPc ? "1" : "0") + (idata2.IsMobile ? "1" : "0") +
                             (idata2.IsWeixin ? "1" : "0") + (idata2.IsApp ? "1" : "0");
 
-                        if (!idata2.Update(ref updateErrMsg))
+                        if (!idata2.Update(out updateErrMsg))
                         {
 
                             SolteVex.Site.Business.SitePublicFunction.Alert(this.Page, "保存失败,原因:" + updateErrMsg);
@@ -711,7 +712,7 @@ public partial class ContentEdit : AdminBasePage
                             SolteVex.Site.Service.Product product = (SolteVex.Site.Service.Product)idata2;
                             SolteVex.Site.Service.ProductMaster productMaster = product.Master;
                             productMaster.MasterName = product.Name;
-                            if (!productMaster.Update(ref updateErrMsg))
+                            if (!productMaster.Update(out updateErrMsg))
                             {
                                 SolteVex.Site.Business.SitePublicFunction.Alert(this.Page, "保存失败,原因:" + updateErrMsg);
                                 return;
@@ -738,7 +739,7 @@ public partial class ContentEdit : AdminBasePage
                             idata2.SetProperty(DeviceDataType.App, "TypeId", (object)EquelData.AppTypeId);
                             update = true;
                         }
-                        if (update && !idata2.Update(ref updateErrMsg))
+                        if (update && !idata2.Update(out updateErrMsg))
                         {
                             SolteVex.Site.Business.SitePublicFunction.Alert(this.Page, "保存失败,原因：更新设备数据类别失败");
                             return;
@@ -748,7 +749,7 @@ public partial class ContentEdit : AdminBasePage
             }
 
             // Members skip AfterSaveData and the static page refresh on edit.
-            if (option != Model.Member)
+            if (option != Model.users)
             {
                 if (!uptage.AfterSaveData(E_PlaceHolder, naId, (int)dataType, tableType, lineId, out eroMsg) || (EquelData.Visible && !EquelData.AfterSave(naId, (int)dataType, tableType, lineId, out eroMsg)))
                 {
@@ -757,7 +758,7 @@ public partial class ContentEdit : AdminBasePage
                 }
 
                 // Static pages for the item are rebuilt only when UpdateHTML is set.
-                if (option == Model.Others && !string.IsNullOrEmpty(iData.GetPropertyToString("UpdateHTML")))
+                if (option == Model.content && !string.IsNullOrEmpty(iData.GetPropertyToString("UpdateHTML")))
                     EIMS3_BPublicFunction.DoHtmlUpDate(naId, typeId, lineId);
             }
         }
@@ -768,13 +769,13 @@ public partial class ContentEdit : AdminBasePage
             SyncWeixinMediaThread(option, (int)dataType, naObj.DataTypeId, lineId);
         }
 
-        if (option == Model.Type)
+        if (option == Model.type)
         {
             // A type change refreshes the content cache as well as the type cache.
             CachePage.Refresh(SolteVex.Site.Business.SitePublicEnum.TableType.Type);
             CachePage.Refresh(SolteVex.Site.Business.SitePublicEnum.TableType.Content);
         }
-        else if (option == Model.Others)
+        else if (option == Model.content)
         {
             CachePage.Refresh(SolteVex.Site.Business.SitePublicEnum.TableType.Content);
             if (dataType == DeviceDataType.App)
@@ -800,7 +801,7 @@ public partial class ContentEdit : AdminBasePage
         }
 
         //判断是否引用为动态页(只有内容和类别才可能为动态页)
-        if (option == Model.Type || option == Model.Others)
+        if (option == Model.type || option == Model.content)
         {
             //更新静态文件
             if (naObj.IsAspxToHtml)
@@ -821,11 +822,11 @@ public partial class ContentEdit : AdminBasePage
         }
         // The form is hidden before the closing script is written to the parent window.
         this.Form.Style.Add("display", "none");
-        if (option == Model.Others)
+        if (option == Model.content)
         {
             this.Response.Write("<script type='text/javascript'>window.parent.GoToHistory('操作成功！'," + "true," + iData.GetPropertyToInteger("TypeId") + "," + lineId.ToString() + ")</script>");
         }
-        else if (option == Model.Type)
+        else if (option == Model.type)
         {
             SitePublicFunction.RunScript(this.Page, "try{window.parent.RefreshList('"
                 + iData.GetPropertyToString("ParentIDList") + "')}catch(err){};"
@@ -907,7 +908,7 @@ public partial class ContentEdit : AdminBasePage
 
         // Member fields have a single value with no device copies, so the first posted value is
         // stored directly.
-        if (option == Model.Member)
+        if (option == Model.users)
         {
             ((DataHelper.IData)idata).SetProperty(oldPCFieldName, findField.ConvertData(bindValue[0].ToString()));
             return;
@@ -966,11 +967,11 @@ public partial class ContentEdit : AdminBasePage
         }
         if (finded1)
         {
-            if (option == Model.Type)
+            if (option == Model.type)
             {
                 ((SolteVex.Site.Business.Navigate.Base.DataType)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC数据, findField.PCFieldsName, findField.ConvertData(pcValue));
             }
-            else if (option == Model.Others)
+            else if (option == Model.content)
             {
                 ((SolteVex.Site.Business.Navigate.Base.DataContent)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.PC数据, findField.PCFieldsName, findField.ConvertData(pcValue));
             }
@@ -978,11 +979,11 @@ public partial class ContentEdit : AdminBasePage
 
         if (finded2)
         {
-            if (option == Model.Type)
+            if (option == Model.type)
             {
                 ((SolteVex.Site.Business.Navigate.Base.DataType)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.手机数据, findField.PCFieldsName, findField.ConvertData(mValue));
             }
-            else if (option == Model.Others)
+            else if (option == Model.content)
             {
                 ((SolteVex.Site.Business.Navigate.Base.DataContent)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.手机数据, findField.PCFieldsName, findField.ConvertData(mValue));
             }
@@ -990,11 +991,11 @@ public partial class ContentEdit : AdminBasePage
 
         if (finded3)
         {
-            if (option == Model.Type)
+            if (option == Model.type)
             {
                 ((SolteVex.Site.Business.Navigate.Base.DataType)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.微信数据, findField.PCFieldsName, findField.ConvertData(wValue));
             }
-            else if (option == Model.Others)
+            else if (option == Model.content)
             {
                 ((SolteVex.Site.Business.Navigate.Base.DataContent)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.微信数据, findField.PCFieldsName, findField.ConvertData(wValue));
             }
@@ -1002,18 +1003,18 @@ public partial class ContentEdit : AdminBasePage
 
         if (finded4)
         {
-            if (option == Model.Type)
+            if (option == Model.type)
             {
                 ((SolteVex.Site.Business.Navigate.Base.DataType)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.App, findField.PCFieldsName, findField.ConvertData(appValue));
             }
-            else if (option == Model.Others)
+            else if (option == Model.content)
             {
                 ((SolteVex.Site.Business.Navigate.Base.DataContent)idata).SetProperty(SolteVex.Site.Business.SitePublicEnum.DeviceDataType.App, findField.PCFieldsName, findField.ConvertData(appValue));
             }
         }
 
         //商品名称同时保存到别名
-        if (naviDataTypeId == (int)NavigateType.Product && option == Model.Others && oldPCFieldName == "Name")
+        if (naviDataTypeId == (int)NavigateType.Product && option == Model.content && oldPCFieldName == "Name")
         {
             // The recursion ends at once because the field name is now AliaName, not Name.
             // FilterSaveField drops any posted AliaName, so this copy is where the alias gets its
@@ -1024,7 +1025,7 @@ public partial class ContentEdit : AdminBasePage
 
     private void AdvanceEdit(Model option, SolteVex.Site.Service.Base.IService data)
     {
-        if (option != Model.Type && option != Model.Others)
+        if (option != Model.type && option != Model.content)
         {
             return;
         }
@@ -1069,7 +1070,7 @@ public partial class ContentEdit : AdminBasePage
 
         string propertyName = field.FieldsName;
 
-        if (option == Model.Others)
+        if (option == Model.content)
         {
             IDataContent iContent = iData == null ? null : (IDataContent)iData;
             IDataType iType = (IDataType)typeInfo;
@@ -1177,7 +1178,7 @@ public partial class ContentEdit : AdminBasePage
                 }
             }
         }
-        else if (option == Model.Type)
+        else if (option == Model.type)
         {
             IDataType iType = iData == null ? null : (IDataType)iData;
             Navigate naviInfo = (Navigate)typeInfo;
@@ -1309,7 +1310,7 @@ public partial class ContentEdit : AdminBasePage
     {
         // For WeChat types, WeiXinData decides whether the row may be shown. On edit the current
         // row id is passed, on add -1.
-        if (dataType == DeviceDataType.微信数据 && option == Model.Type)
+        if (dataType == DeviceDataType.微信数据 && option == Model.type)
         {
             if (isAdd)
             {
@@ -1322,7 +1323,7 @@ public partial class ContentEdit : AdminBasePage
                     , SolteVex.Site.Business.SitePublicEnum.DeviceDataType.微信数据, nId, iContent.ID);
             }
         }
-        if (option != Model.Others)
+        if (option != Model.content)
         {
             return true;
         }
@@ -1397,7 +1398,7 @@ public partial class ContentEdit : AdminBasePage
     /// <returns>是否成功</returns>
     private bool SaveIsShowField(Model option, int nId, DeviceDataType dataType, bool isPc, bool isMobile, bool isWeixin, bool isApp, bool isAdd, SolteVex.Site.Service.Base.IService iContent)
     {
-        if (option != Model.Others && option != Model.Type)
+        if (option != Model.content && option != Model.type)
             return true;
         bool enabledCheckIsShow = EnabledCheckIsShow(option, nId, dataType, isAdd, iContent);
         SolteVex.Site.Business.Navigate.Base.IService idata = (SolteVex.Site.Business.Navigate.Base.IService)iContent;
@@ -1429,7 +1430,7 @@ public partial class ContentEdit : AdminBasePage
             {
                 // A type saved from another device still needs the WeChat rule for its WeChat
                 // copy, so the check is redone for Weixin.
-                if (option == Model.Type && dataType != DeviceDataType.微信数据)
+                if (option == Model.type && dataType != DeviceDataType.微信数据)
                 {
                     enabledCheckIsShow = EnabledCheckIsShow(option, nId, DeviceDataType.微信数据, isAdd, iContent);
                 }
@@ -1465,7 +1466,7 @@ public partial class ContentEdit : AdminBasePage
         erMsg = string.Empty;
         htmlFileName = string.Empty;
         
-        if (option != Model.Others && option != Model.Type)
+        if (option != Model.content && option != Model.type)
             return true;
 
         htmlFileName = iData.GetPropertyToString("HtmlFileName");
@@ -1546,7 +1547,7 @@ public partial class ContentEdit : AdminBasePage
         }
 
         fact.CloseFactory(false);
-        if (option == Model.Type)
+        if (option == Model.type)
         {
             erMsg = havaHtmlName ? "已存在相同的静态目录,请更改静态目录名" : "已存在相同的静态目录,请更改类别名称";
         }
@@ -1573,7 +1574,7 @@ public partial class ContentEdit : AdminBasePage
         HtmlTable htmltable = (HtmlTable)E_PlaceHolder.Controls[0];
         fieldName = fieldName.ToLower();
 
-        if (option == Model.Type || option == Model.Others)
+        if (option == Model.type || option == Model.content)
         {
             if (tablefields == null)
             {
@@ -1608,7 +1609,7 @@ public partial class ContentEdit : AdminBasePage
     {
         // Member records need the MemberInfoManger system rule. Without it, both save buttons are
         // hidden.
-        if (option == Model.Member && !AdminUser.Current().HasSystemRule((int)SystemRuleType.MemberInfoManger))
+        if (option == Model.users && !AdminUser.Current().HasSystemRule((int)SystemRuleType.MemberInfoManger))
         {
             okButton.Visible = false;
             contiuneBtn.Visible = false;
@@ -1618,20 +1619,20 @@ public partial class ContentEdit : AdminBasePage
     //同步微信菜单
     private void SyncWeixinMenu(Model option, int dataType, int naviTypeId)
     {
-        if (option != Model.Type || dataType != (int)DeviceDataType.微信数据)
+        if (option != Model.type || dataType != (int)DeviceDataType.微信数据)
             return;
         if (naviTypeId == (int)NavigateType.Article || naviTypeId == (int)NavigateType.Product)
         {
             // The WeChat menu is resynced only after a type is saved from the WeChat view of an
             // article or product column.
-            SitePublicThread.AddThread(SitePublicThread.CommandType.WeiXinCommand, (int)WeiXinCommandType.SyncMenu, "", "更新微信菜单");
+            SitePublicThread.AddThread(SitePublicThread.CommandType.微信数据同步, (int)WeiXinCommandType.SyncMenu, "", "更新微信菜单");
         }
     }
 
     //批量上传媒体文件
     private void SyncWeixinMediaThread(Model option, int dataType, int naviTypeId, long lineId)
     {
-        if (option != Model.Others || dataType != (int)DeviceDataType.微信数据)
+        if (option != Model.content || dataType != (int)DeviceDataType.微信数据)
         {
             return;
         }
@@ -1639,13 +1640,13 @@ public partial class ContentEdit : AdminBasePage
         {
             // The payload is the navigate type id and row id joined by a dot. For example, type 3
             // and row 42 give "3.42".
-            SitePublicThread.AddThread(SitePublicThread.CommandType.WeiXinCommand, (int)WeiXinCommandType.SyncMediaV3, naviTypeId + "." + lineId, "上传媒体文件");
+            SitePublicThread.AddThread(SitePublicThread.CommandType.微信数据同步, (int)WeiXinCommandType.SyncMediaV3, naviTypeId + "." + lineId, "上传媒体文件");
         }
     }
 
     private bool CanSave(Model option, DeviceDataType dataType, SolteVex.Site.Service.Base.IService iData)
     {
-        if (dataType == DeviceDataType.微信数据 && option == Model.Type)
+        if (dataType == DeviceDataType.微信数据 && option == Model.type)
         {
             SolteVex.Site.Business.Navigate.Base.IDataType wdata = (SolteVex.Site.Business.Navigate.Base.IDataType)iData;
             // Length is counted in gb2312 bytes, where a Chinese character takes 2. For example,
@@ -1676,6 +1677,6 @@ public partial class ContentEdit : AdminBasePage
         // Only a task record is written here, with status WaitSending.
         data.Status = (int)AppSendStatus.WaitSending;
         data.TypeId = iContent.TypeId;
-        return data.Add(ref errMsg);
+        return data.Add(out errMsg);
     }
 }

@@ -76,7 +76,7 @@ public class CouponList1 : AdminBasePage
         string option = Request["option"].ToString().ToLower();
         int nId = Shove._Convert.StrToInt(Request["nId"].ToString(), -1);
         string sUrl = "../Edit/ChangeColDisplay.aspx?option=" + option + "&nId=" + nId + "&dataType=" + dataType;
-        string couponType = nId == (int)CouponID.CouponID ? ((int)CouponType.Coupon).ToString() : nId == (int)CouponID.CommissionCardID ? ((int)CouponType.CommissionCard).ToString() : "-1";
+        string couponType = nId == (int)SitePublicEnum.CouponID.CouponID ? ((int)SitePublicEnum.CouponType.优惠券).ToString() : nId == (int)SitePublicEnum.CouponID.CommissionCardID ? ((int)SitePublicEnum.CouponType.礼品卡).ToString() : "-1";
         this.editChangeColDisplay.Attributes.Add("onclick", "JqueryDialog.Open('编辑表显示字段', '" + sUrl + "', 800, 450)");
 
         //判断是否过期，判断发卡

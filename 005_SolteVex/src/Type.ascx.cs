@@ -186,7 +186,7 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
         {
             // A missing dataType counts as Edit. In View mode the button is never shown, whatever
             // was set.
-            if (_Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DataType.Edit) == (int)SitePublicEnum.DataType.View)
+            if (_Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC数据) == (int)SitePublicEnum.DeviceDataType.手机数据)
                 return false;
             return _IsShowButton;
         }
@@ -216,7 +216,7 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
         get
         {
             // Same View-mode rule as IsShowButton.
-            if (_Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DataType.Edit) == (int)SitePublicEnum.DataType.View)
+            if (_Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC数据) == (int)SitePublicEnum.DeviceDataType.手机数据)
                 return false;
             return _RefreshPage;
         }
@@ -242,7 +242,7 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
 
         // option falls back to 17 when absent, but to -1 when present and not a number.
         int nId = _Convert.StrToInt(Request["nId"], -1), option = Request["option"] == null ? 17 : _Convert.StrToInt(Request["option"], -1),
-           dataType = _Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DataType.Edit);
+           dataType = _Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC数据);
 
         if (option == (int)SitePublicEnum.Model.UserExtend)
         {
@@ -262,7 +262,7 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
         SolteVex.Site.Business.Navigate.Public.Navigate nav = SolteVex.Site.Business.Navigate.Public.Navigate.Create(nId);
         strSqlKey = "NavigateId=" + nId + " and ParentId=-1";
         // In View mode root types with IsEnbaledUrl set are left out.
-        if (dataType == (int)SitePublicEnum.DataType.View)
+        if (dataType == (int)SitePublicEnum.DeviceDataType.手机数据)
             strSqlKey += " and not IsEnbaledUrl";
 
         List<SolteVex.Site.Business.Navigate.Base.IDataType> lists = nav.TypeCollection.ChildrensByObject(strSqlKey, string.Empty, 0, 0);

@@ -589,5 +589,52 @@
         {
             NavPath = 1
         }
+
+        // The navigate ids of the two coupon lists (CouponList1): 32 现金优惠券 and 37 礼品优惠券,
+        // as the coupon list's tool buttons (part 008 DataField.couponcontentToolCmd) test them.
+        public enum CouponID
+        {
+            CouponID = 32,
+            CommissionCardID = 37
+        }
+
+        // The member kinds of ContentEdit, by the users list's navigate id: 1 会员资料 (part 008
+        // DataField.usersCommands). Org and Supplier have no list in this site: guesses.
+        public enum MemberType
+        {
+            Personal = 1,
+            Org = 2,
+            Supplier = 4
+        }
+
+        // Table ids (T_Tables.Id) that ContentEdit saves to: T_Navigates 8 (it edits a Navigate
+        // there), T_Users 20. This site's schema has no org table: -1.
+        public enum DbTables
+        {
+            Customer = 8,
+            User = 20,
+            UserOrg = -1
+        }
+
+        // System rule ids: 21, the right that the member list's add button (part 008
+        // DataField.usersToolCmd, which opens ContentEdit) needs; a guess for member editing.
+        public enum SystemRuleType
+        {
+            MemberInfoManger = 21
+        }
+
+        // The CommandName of a 微信数据同步 job, as SitePublicThread.WeixinOption reads it:
+        // 1 rebuild the WeChat menu, 2 upload the media of "type.id".
+        public enum WeiXinCommandType
+        {
+            SyncMenu = 1,
+            SyncMediaV3 = 2
+        }
+
+        // T_AppSendMsg.Status: 0 not yet pushed (the push run takes every row whose Status is not 1).
+        public enum AppSendStatus
+        {
+            WaitSending = 0
+        }
     }
 }
