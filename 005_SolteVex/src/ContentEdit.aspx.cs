@@ -1490,13 +1490,13 @@ public partial class ContentEdit : AdminBasePage
             {
                 if (isAdd)
                 {
-                    isExist = fact.Factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs("select count(*) from " + tableName + " where HtmlFileName='" + safeHtmlFileName + "'"));
+                    isExist = fact.Factory.ExecuteScalar(SitePublicFunction.ConvertSqlForDbs("select count(*) from " + tableName + " where HtmlFileName='" + safeHtmlFileName + "'"));
                 }
                 else
                 {
                     // On edit the row's own Id is excluded, so keeping the same name is not a
                     // clash.
-                    isExist = fact.Factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs("select count(*) from " + tableName + " where HtmlFileName='" + safeHtmlFileName + "' and Id !=" + lineId));
+                    isExist = fact.Factory.ExecuteScalar(SitePublicFunction.ConvertSqlForDbs("select count(*) from " + tableName + " where HtmlFileName='" + safeHtmlFileName + "' and Id !=" + lineId));
                 }
             }
             catch (Exception ex)
