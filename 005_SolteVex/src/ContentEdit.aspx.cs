@@ -1283,7 +1283,7 @@ public partial class ContentEdit : AdminBasePage
         else
         {
             fields = new string[] { field.PCFieldsName };
-            // Models other than Type and Others have one column and no per-device copies.
+            // Models other than type and content have one column and no per-device copies.
             values = new string[1];
             if (isEdit)
             {

@@ -184,8 +184,8 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
     {
         get
         {
-            // A missing dataType counts as Edit. In View mode the button is never shown, whatever
-            // was set.
+            // A missing dataType counts as PC data (the edit mode). For mobile data (the view
+            // mode) the button is never shown, whatever was set.
             if (_Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC数据) == (int)SitePublicEnum.DeviceDataType.手机数据)
                 return false;
             return _IsShowButton;
@@ -215,7 +215,7 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
     {
         get
         {
-            // Same View-mode rule as IsShowButton.
+            // Same mobile-data rule as IsShowButton.
             if (_Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC数据) == (int)SitePublicEnum.DeviceDataType.手机数据)
                 return false;
             return _RefreshPage;
@@ -261,7 +261,7 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
         string strSqlKey = string.Empty;
         SolteVex.Site.Business.Navigate.Public.Navigate nav = SolteVex.Site.Business.Navigate.Public.Navigate.Create(nId);
         strSqlKey = "NavigateId=" + nId + " and ParentId=-1";
-        // In View mode root types with IsEnbaledUrl set are left out.
+        // For mobile data, root types with IsEnbaledUrl set are left out.
         if (dataType == (int)SitePublicEnum.DeviceDataType.手机数据)
             strSqlKey += " and not IsEnbaledUrl";
 
