@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="Admin_StandardSite_SiteView, CyviZa.Toolbox" %>
 <form runat="server">
-<div id="iframeWeb" runat="server"/>
+<iframe id="iframeWeb" runat="server"/>
 <div id="e_released" runat="server"/>
 <img id="imgQrCodeMobil" runat="server"/>
 <img id="imgQrCodeWechart" runat="server"/>
