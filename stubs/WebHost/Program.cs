@@ -40,18 +40,36 @@ namespace WebHost
             Console.WriteLine("Listening on " + prefix + " (root " + root + ")");
             while (true)
             {
-                Server server = (Server)ApplicationHost.CreateApplicationHost(typeof(Server), "/", root);
-                try
-                {
-                    server.Run(prefix);
-                }
-                catch (AppDomainUnloadedException)
-                {
-                }
-                catch (System.Runtime.Remoting.RemotingException)
-                {
-                }
+                // The application runs on its own thread: when its domain is unloaded, the runtime
+                // aborts the threads inside it, and this one starts the application again.
+                Thread worker = new Thread(Serve);
+                worker.Start(new[] { root, prefix });
+                worker.Join();
                 Thread.Sleep(200);
+            }
+        }
+
+        private static void Serve(object state)
+        {
+            string[] args = (string[])state;
+            try
+            {
+                Server server = (Server)ApplicationHost.CreateApplicationHost(typeof(Server), "/", args[0]);
+                server.Run(args[1]);
+            }
+            catch (Exception ex)
+            {
+                if (ex is System.Net.HttpListenerException || ex is System.Net.Sockets.SocketException)
+                {
+                    // The address cannot be served (the port is taken, for example).
+                    Console.Error.WriteLine(ex.Message);
+                    Environment.Exit(1);
+                }
+                if (!(ex is ThreadAbortException || ex is AppDomainUnloadedException || ex is System.Runtime.Remoting.RemotingException))
+                {
+                    Console.Error.WriteLine(ex);
+                    Thread.Sleep(1000);
+                }
             }
         }
     }
