@@ -693,7 +693,18 @@ namespace SolteVex.Site.Business
             ListofInformation = 19,
             FlashPlayer = 20,
             VideoPlayer = 21,
-            DataCollect = 22
+            DataCollect = 22,
+            Article = 新闻,
+            // ContentManager's image data: no navigate type here has it (a new number)
+            Image = 23
+        }
+
+        /// <summary>
+        /// SiteInfo.IsEBusiness: 1 for a shop site.
+        /// </summary>
+        public enum IsEBusiness
+        {
+            EShop = 1
         }
 
         public enum OnlinePayType
