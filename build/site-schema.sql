@@ -1017,7 +1017,6 @@ CREATE TABLE IF NOT EXISTS [T_FlashNavigations] (
     [ColumnAliasName] NVARCHAR,
     [condition] NVARCHAR,
     [count] INTEGER,
-    [DataManagerPws] NVARCHAR,
     [DataType] NVARCHAR,
     [DateTime] DATETIME,
     [elementID] INTEGER,
@@ -1479,6 +1478,7 @@ CREATE TABLE IF NOT EXISTS [T_NewsTypes] (
 );
 CREATE TABLE IF NOT EXISTS [T_Options] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [DataManagerPws] NVARCHAR,
     [MaxUploadFileSize] NVARCHAR(400),
     [Address] NVARCHAR,
     [CompanyIntro] NVARCHAR,
