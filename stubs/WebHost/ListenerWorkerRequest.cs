@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Text;
 using System.Web;
 using System.Web.Hosting;
 
@@ -176,7 +177,7 @@ namespace WebHost
                             resp.ContentType = h.Value;
                             break;
                         case "location":
-                            resp.RedirectLocation = h.Value;
+                            resp.RedirectLocation = EncodeUrl(h.Value);
                             break;
                         default:
                             resp.Headers.Add(h.Key, h.Value);
@@ -191,6 +192,21 @@ namespace WebHost
             {
                 try { resp.Abort(); } catch { }
             }
+        }
+
+        // ASP.NET on IIS sends a redirect's non-ASCII characters percent-encoded (UTF-8); the
+        // listener refuses them in a header as they are.
+        private static string EncodeUrl(string url)
+        {
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < url.Length; i++)
+            {
+                int n = char.IsSurrogatePair(url, i) ? 2 : 1;
+                string c = url.Substring(i, n);
+                sb.Append(url[i] > 0x7E || url[i] == ' ' ? Uri.EscapeDataString(c) : c);
+                i += n - 1;
+            }
+            return sb.ToString();
         }
     }
 }

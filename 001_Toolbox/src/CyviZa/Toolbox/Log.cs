@@ -51,7 +51,7 @@ namespace CyviZa.Toolbox
             {
                 return;
             }
-            string Dir = AppDomain.CurrentDomain.BaseDirectory + "App_Log\\" + dirName;
+            string Dir = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Log\\" + dirName);
             if (!Directory.Exists(Dir))
             {
                 Directory.CreateDirectory(Dir);
