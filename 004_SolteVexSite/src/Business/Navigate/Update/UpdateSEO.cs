@@ -41,9 +41,7 @@ namespace SolteVex.Site.Business.Navigate.Update
         public bool ChangePage(DirectoryInfo folder, bool searchSubDir)
         { 
 
-             // The backup folder name is appended straight to FullName with no separator, so the
-             // result depends on whether FullName ends with a slash.
-             string backDir = folder.FullName + "UpdateSEOBackFile";
+             string backDir = Path.Combine(folder.FullName, "UpdateSEOBackFile");
            if (!Directory.Exists(backDir))
             {
                 try
