@@ -3,7 +3,7 @@
 <form runat="server">
 <asp:DropDownList ID="editType" runat="server"/>
 <asp:TextBox ID="field" runat="server"/>
-<asp:Label ID="label" runat="server"/>
+<asp:TextBox ID="label" runat="server"/>
 <input type="hidden" id="releValue" runat="server"/>
 <asp:DropDownList ID="tableType" runat="server"/>
 <asp:Button runat="server" OnClick="confirm_Click"/>
