@@ -69,7 +69,7 @@ public partial class Admin_StandardSite_SiteView : System.Web.UI.Page, System.We
         string temppath = Server.MapPath("../../");
         if (!string.IsNullOrEmpty(temppath))
         {
-            string[] tempFiles = temppath.Split('\\');
+            string[] tempFiles = temppath.Split('\\', '/');
             string tempFileNew = tempFiles[tempFiles.Length - 2];
             tempFileNew = CyviZa.Toolbox.Utility.EncryptString(tempFileNew);
             HidFile.Value = tempFileNew;
