@@ -274,32 +274,7 @@ namespace SolteVex
         /// </summary>
         public void UpDate_System()
         {
-            Sites registerSite = Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1L), PublicValue.currentLoginedUser.ID);
-            if (registerSite == null)
-            {
-                ShoveMessageBox messagebox = new ShoveMessageBox("请在左上角选择需要升级的网站!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                messagebox.ShowDialog(this);
-                return;
-            }
-            try
-            {
-                if (registerSite.Source == 0 || registerSite.Source == 2)
-                {
-                    FtpHelper.UpProjectVersionToString(ref registerSite);
-                    SolteVex.SystemForms.FrmUpgradeFirst fr = new SolteVex.SystemForms.FrmUpgradeFirst();
-                    fr.ShowDialog(this);
-                }
-                else if (registerSite.Source == 1)
-                {
-                    SolteVex.SystemForms.TorneniaUpdate.TorneniaUpgradeFirst frTornenia = new SolteVex.SystemForms.TorneniaUpdate.TorneniaUpgradeFirst();
-                    frTornenia.ShowDialog(this);
-                }
-            }
-            catch
-            {
-                ShoveMessageBox msg = new ShoveMessageBox("升级失败!,请联系管理员", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
-                msg.ShowDialog(this);
-            }
+            FrmDeskSiteAdmin.UpDate_System(this);
         }
 
         /// <summary>

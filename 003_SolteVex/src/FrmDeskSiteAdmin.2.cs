@@ -181,11 +181,19 @@ namespace SolteVex
         }
         public void UpDate_System()
         {
+            UpDate_System(this);
+        }
+
+        /// <summary>
+        /// 升级当前网站（桌面的升级菜单也用它）
+        /// </summary>
+        internal static void UpDate_System(IWin32Window owner)
+        {
             Sites registerSite = Sites.GetSiteInformationByUnifyId(_Convert.StrToLong(PublicValue.nowSite.SiteId, -1L), PublicValue.currentLoginedUser.ID);
             if (registerSite == null)
             {
                 ShoveMessageBox messagebox = new ShoveMessageBox("请在左上角选择需要升级的网站!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                messagebox.ShowDialog(this);
+                messagebox.ShowDialog(owner);
                 return;
             }
             try
@@ -194,18 +202,18 @@ namespace SolteVex
                 {
                     FtpHelper.UpProjectVersionToString(ref registerSite);
                     SolteVex.SystemForms.FrmUpgradeFirst fr = new SolteVex.SystemForms.FrmUpgradeFirst();
-                    fr.ShowDialog(this);
+                    fr.ShowDialog(owner);
                 }
                 else if (registerSite.Source == 1)
                 {
                     SolteVex.SystemForms.TorneniaUpdate.TorneniaUpgradeFirst frTornenia = new SolteVex.SystemForms.TorneniaUpdate.TorneniaUpgradeFirst();
-                    frTornenia.ShowDialog(this);
+                    frTornenia.ShowDialog(owner);
                 }
             }
             catch
             {
                 ShoveMessageBox msg = new ShoveMessageBox("升级失败!,请联系管理员", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information);
-                msg.ShowDialog(this);
+                msg.ShowDialog(owner);
             }
         }
 

@@ -31,12 +31,20 @@ namespace SolteVex.SystemForms
         private Button btnOk;
 
         public FrmUpgrdeSucess(UpdateResult terminal, UpdateResult serverWeb, UpdateResult clientWeb)
+            : this(ResultText("客户端", terminal) + Environment.NewLine
+                + ResultText("服务器站点", serverWeb) + Environment.NewLine
+                + ResultText("客户端站点", clientWeb))
+        {
+        }
+
+        /// <summary>
+        /// 显示给定的升级结果文字（在线升级的结果窗体也用它）
+        /// </summary>
+        protected FrmUpgrdeSucess(string message)
         {
             InitializeComponent();
             this.labTitle.Text = "在线升级";
-            this.labMessage.Text = ResultText("客户端", terminal) + Environment.NewLine
-                + ResultText("服务器站点", serverWeb) + Environment.NewLine
-                + ResultText("客户端站点", clientWeb);
+            this.labMessage.Text = message;
         }
 
         private static string ResultText(string name, UpdateResult result)
