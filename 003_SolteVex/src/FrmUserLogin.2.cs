@@ -945,6 +945,8 @@ namespace SolteVex
                 tbPwd.Text = "密码";
             }
             LoadUserHistory();
+            SetStyles();
+            WyzcSearch();
             // The designer leaves this label at height 0. This makes it tall enough to cover the
             // inputs while loading.
             lblLoading.Height = 110;
@@ -954,6 +956,101 @@ namespace SolteVex
             System.Threading.Thread th = new System.Threading.Thread(new System.Threading.ThreadStart(CheckCloudTask));
             th.IsBackground = true;
             th.Start();
+        }
+
+        /// <summary>
+        /// Any failure is swallowed so loading continues.
+        /// </summary>
+        public void WyzcSearch()
+        {
+            try
+            {
+                BrareLin.ConsoleTotal total = new BrareLin.ConsoleTotal();
+                total.getConsle();
+            }
+            catch
+            {
+            }
+        }
+
+        private void SetStyles()
+        {
+            this.SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer | ControlStyles.OptimizedDoubleBuffer, true);
+            this.UpdateStyles();
+            this.AutoScaleMode = AutoScaleMode.None;
+        }
+
+        /// <summary>
+        /// Same post-login steps as the tail of DoLogin, using result as the login count and
+        /// Transfer_Pwd as the saved password. Here the recent-files and recent-sites templates are
+        /// copied after the database upgrade.
+        /// </summary>
+        public void SaveAfter(object result)
+        {
+
+            long _eimsid = _Convert.StrToLong(tbEIMSID.Text.Trim(), -1);
+            _eimsid = soft_user_id;
+            tbEIMSID.Text = _eimsid.ToString();
+
+            AppConfig.App_Login_Count_Server = Convert.ToInt32(result) + 1;
+            AppConfig.App_Login_Count_Client = Convert.ToInt32(result) + 1;
+
+            try
+            {
+                if (!Directory.Exists(AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim()))
+                    Directory.CreateDirectory(AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim());
+                if (!Directory.Exists(AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim() + @"\sites"))
+                    Directory.CreateDirectory(AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim() + @"\sites");
+                if (!Directory.Exists(AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim() + @"\controls"))
+                    Directory.CreateDirectory(AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim() + @"\controls");
+
+                string eimsschema = AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim() + @"\eims3.s3db";
+                if (!File.Exists(eimsschema) || _FtpC.UpFileSizeZero(eimsschema) <= 0)
+                    File.Copy(AppDomain.CurrentDomain.BaseDirectory + "Data\\Templates\\eims3.s3db", AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim() + @"\eims3.s3db", true);
+
+                DataTable dt = SQLiteHelper.GetDataTable("select [Value] from t_options where [Name] = 'client_database_version'", _eimsid);
+                int version = 4;
+                if (dt != null && dt.Rows.Count > 0)
+                {
+                    DataRow row = dt.Rows[0];
+                    version = _Convert.StrToInt(row["Value"].ToString().Split(',')[1], 4);
+                }
+                try
+                {
+                    EimsUpdate.VersionSynchronous(version, int.Parse(PublicValue.systemConfig.server_version_num.Split(',')[1]), _eimsid);
+                }
+                catch
+                {
+                }
+
+                if (!File.Exists(AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim() + @"\RecentFiles.xml"))
+                    File.Copy(AppDomain.CurrentDomain.BaseDirectory + "Data\\Templates\\RecentFiles.xml", AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim() + @"\RecentFiles.xml", true);
+
+                if (!File.Exists(AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim() + @"\RecentSites.xml"))
+                    File.Copy(AppDomain.CurrentDomain.BaseDirectory + "Data\\Templates\\RecentSites.xml", AppConfig.Site_User_Sites_Default_Path + tbEIMSID.Text.Trim() + @"\RecentSites.xml", true);
+            }
+            catch
+            { }
+
+            PublicValue.systemConfig.last_login_user = tbEIMSID.Text;
+            PublicValue.systemConfig.is_record_password = cbRember.Checked ? Int16.Parse("1") : Int16.Parse("0");
+            PublicValue.systemConfig.last_login_password = MessageClient.Security.EncryptSES(Transfer_Pwd, PublicFunction.m_Key);
+            PublicValue.systemConfig.Save();
+
+            _eimsid = _Convert.StrToLong(tbEIMSID.Text.Trim(), -1);
+            PublicValue.currentLoginedUser.SetLoginedState(_eimsid, soft_owner_id, soft_user_id,
+           site_owner_id, name, reality_name, default_identity, soft_type, _Convert.StrToDateTime(register_time, DateTime.Now.ToString()),
+           _Convert.StrToDateTime(last_login_time, DateTime.Now.ToString()), last_login_ip, email, email_verified, telephone,
+           mobile, mobile_verified, id_card_number, address, postcode, company_name, ukey);
+            flag = true;
+
+            string error = "";
+            PublicValue.messageLogics.set_user_state(PublicValue.currentLoginedUser.ID, 1, ref error);
+            this.DialogResult = DialogResult.OK;
+            Get_User_Login_State();
+            ClearSiteTable(xmlresult);
+            SolteVex.SystemForms.IsvHelper.MoveAppICO();
+            SetHistory(tbEIMSID.Text.Trim());
         }
 
         private List<string> InitCloudList()

@@ -292,7 +292,7 @@ namespace SolteVex.MessageClient
         private string _client_server_version_num = string.Empty;
         public string client_server_version_num
         {
-            get { return _client_server_version_num; }
+            get { return string.IsNullOrEmpty(_client_server_version_num) ? _server_version_num : _client_server_version_num; }
             set { _client_server_version_num = value; }
         }
 
