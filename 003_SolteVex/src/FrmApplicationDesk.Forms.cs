@@ -13,10 +13,16 @@ namespace SolteVex
     public partial class FrmApplicationDesk
     {
         private FrmDeskMessage frmDeskMessage;
+        private FrmUpdateList frmUpdateList;
 
         partial void AfterLogin()
         {
             ReplayThisDesk();
+            // 系统设置“默认登录设置”选了网站管理平台时，登录后直接打开它
+            if (PublicValue.systemConfig.default_form == (short)PublicValue.Enum_DefaultForm.SiteManage)
+            {
+                OpenSiteManager();
+            }
 
             // 账号未激活时，桌面显示后提示激活（FrmActiveWarn → SoftActive）
             if (!PublicValue.currentLoginedUser.mobile_verified)
@@ -100,6 +106,7 @@ namespace SolteVex
         /// </summary>
         public void LoadAppForm(Form frm)
         {
+            CloseUpdateList();
             DeskFormCollection.Hide();
             pDesk.Visible = false;
             DeskFormCollection.Add(frm);
@@ -157,6 +164,9 @@ namespace SolteVex
                 p_Main.Controls.Remove(old);
                 old.Dispose();
             }
+            // 窗体比桌面的内容区大时可以滚动，整个窗体（如基本资料的保存按钮）都能看到
+            frm.AutoScroll = true;
+            frm.AutoScrollMinSize = frm.ClientSize;
             frm.TopLevel = false;
             frm.FormBorderStyle = FormBorderStyle.None;
             frm.Dock = DockStyle.Fill;
@@ -263,10 +273,19 @@ namespace SolteVex
 
         partial void OpenUpdateList()
         {
+            // 只留一个下拉列表，失去焦点、点了其中一项或打开别的窗体时关闭
+            CloseUpdateList();
             FrmUpdateList list = new FrmUpdateList(this);
+            frmUpdateList = list;
             list.StartPosition = FormStartPosition.Manual;
             list.Location = lbUpdateList.PointToScreen(new Point(0, lbUpdateList.Height));
+            list.Deactivate += delegate { this.BeginInvoke(new MethodInvoker(delegate { if (!list.IsDisposed) list.Close(); })); };
             list.Show(this);
+        }
+
+        private void CloseUpdateList()
+        {
+            if (frmUpdateList != null && !frmUpdateList.IsDisposed) frmUpdateList.Close();
         }
 
         /// <summary>
@@ -274,6 +293,7 @@ namespace SolteVex
         /// </summary>
         public void UpDate_System()
         {
+            CloseUpdateList();
             FrmDeskSiteAdmin.UpDate_System(this);
         }
 
@@ -282,6 +302,7 @@ namespace SolteVex
         /// </summary>
         public void View_version()
         {
+            CloseUpdateList();
             Sites site = Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1L), PublicValue.currentLoginedUser.ID);
             if (site == null)
             {

@@ -245,7 +245,8 @@ namespace SolteVex
             this.lbMin.Top = 10;
             this.lbClose.Top = 10;
             this.lbMin.Click += delegate { this.WindowState = FormWindowState.Minimized; };
-            this.lbClose.Click += delegate { this.Close(); };
+            // 系统设置“关闭主窗体”：退出程序，或最小化到托盘区（通知区域图标可再打开）
+            this.lbClose.Click += delegate { if (PublicValue.systemConfig.isClosed) this.Close(); else this.Hide(); };
             // 
             // p_Top_Left_Down, p_Top_Right_Down: 功能栏
             // 

@@ -65,7 +65,7 @@ namespace SolteVex
             if (PublicValue.messageLogics.get_user_msg(userId, ref xml, ref err) >= 0)
             {
                 System.Data.DataTable msgs = Shove._Convert.XMLToDataTable(xml);
-                if (msgs != null)
+                if (msgs != null && msgs.Columns.Contains("content"))
                 {
                     msgs.Columns.Add("type_id", typeof(string), "'0'");
                     msgs.Columns.Add("title", typeof(string), "content");
