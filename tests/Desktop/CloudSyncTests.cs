@@ -1,0 +1,89 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Threading;
+using CloudHost = CloudServer.CloudHost;
+using Record = CloudServer.Record;
+using SolteVex.Tests.MessageClient;
+using Xunit;
+
+namespace SolteVex.Tests.Desktop
+{
+    /// <summary>
+    /// The desktop program's calls of the cloud server (the stand-in, started in the test process):
+    /// the update thread's version check and the sync that copies the account's notices and
+    /// messages into the user's own database (a copy of Data/Templates/eims3.s3db).
+    /// </summary>
+    public class CloudSyncTests : IDisposable
+    {
+        private const long UserId = 10001;
+        private readonly string userDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ElbeMex Data", UserId.ToString());
+        private readonly CloudHost host;
+
+        public CloudSyncTests()
+        {
+            host = CloudFixture.Start();
+            Directory.CreateDirectory(userDir);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Templates", "eims3.s3db"), Path.Combine(userDir, "eims3.s3db"), true);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(userDir, true);
+        }
+
+        [Fact]
+        public void UpdateCheckHandsTheServersFtpListToTheDownload()
+        {
+            Record update = host.Store.Single("update");
+            string newest = update["newver"];
+            update["newver"] = "v9.9.99,9999";
+            try
+            {
+                ThreadUpdate thread = new ThreadUpdate { JumpSleep = true };
+                thread.Run();
+                for (int i = 0; i < 300 && thread.RunState < 3; i++) Thread.Sleep(100);
+
+                // No FTP server listens here, so the download fails, but only after it took the
+                // file name from the server's FTP list.
+                Assert.Equal(5, thread.RunState);
+                Assert.EndsWith("SolteVexSetup.exe", thread.UpdateFileName);
+            }
+            finally
+            {
+                update["newver"] = newest;
+            }
+        }
+
+        [Fact]
+        public void SyncCopiesTheNoticesAndMessagesOfTheAccountOnce()
+        {
+            lock (host.Store.Sync)
+            {
+                host.Store.Table("user_msgs").Add(new Record { { "id", "90" }, { "sender_id", "10002" }, { "receive_id", "10001" }, { "sender_time", "2024-06-01 10:00:00" }, { "content", "新闻栏目已审核。" } });
+            }
+            PublicValue.currentLoginedUser.default_identity = 1;
+
+            PublicFunction.SyncUserSites(UserId);
+            PublicFunction.SyncUserSites(UserId);
+
+            DataTable notices = Query("select [UnifyId],[TypeId],[Title],[Content],[SenderId] from t_notifys where ([UnifyId] = 1 and [TypeId] = 1) or [UnifyId] = 90 order by [TypeId] desc, [UnifyId]");
+            Assert.Equal(2, notices.Rows.Count);
+            Assert.Equal(new object[] { 1L, 1L, "系统通知", "欢迎使用。", 0L }, notices.Rows[0].ItemArray);
+            Assert.Equal(new object[] { 90L, 0L, "新闻栏目已审核。", "新闻栏目已审核。", 10002L }, notices.Rows[1].ItemArray);
+            Assert.Equal("应用通知", Query("select [Title] from t_app_notifys where [UnifyId] = 1").Rows[0][0]);
+        }
+
+        private DataTable Query(string sql)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + Path.Combine(userDir, "eims3.s3db")))
+            using (SQLiteDataAdapter da = new SQLiteDataAdapter(sql, conn))
+            {
+                DataTable dt = new DataTable();
+                da.Fill(dt);
+                return dt;
+            }
+        }
+    }
+}
