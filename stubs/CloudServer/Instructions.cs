@@ -32,12 +32,14 @@ namespace CloudServer
                 { "224", SendMobileCode }, { "225", CheckMobileCode },
                 { "301", EditSite }, { "310", EditSite }, { "314", EditSite }, { "318", EditSite }, { "311", EditSite },
                 { "302", GetAllSites }, { "303", GetOwnSites }, { "304", GetUsedSites }, { "305", GetSiteUsers },
-                { "307", AddSiteUser }, { "308", RemoveSiteUser }, { "312", GetSiteInformation }, { "316", CheckUserInSite },
+                { "307", AddSiteUser }, { "308", RemoveSiteUser }, { "309", DeleteSite }, { "312", GetSiteInformation }, { "316", CheckUserInSite },
                 { "324", Refuse("手机站试用未开通") }, { "325", Refuse("手机站服务未购买") }, { "326", Refuse("站点服务未开通") },
                 { "327", CreateSite }, { "332", GetSiteVersions },
+                { "401", DeleteGroup }, { "402", GetGroups }, { "403", GrantGroup }, { "404", EditGroup }, { "405", AddGroupUser },
+                { "406", RemoveGroupUser }, { "408", CreateGroup },
                 { "501", GetNotify }, { "502", SendUserMessage }, { "503", GetUserMessages }, { "504", GetAppNotify },
                 { "505", ReadAppNotify }, { "506", ReadNotify }, { "507", (s, q, r) => List(q, r, "notify_types", "notify_type") },
-                { "601", (s, q, r) => List(q, r, "apps", "app") }, { "609", GetUserApps }, { "612", GetUserApps }, { "615", GetApp },
+                { "601", (s, q, r) => List(q, r, "apps", "app") }, { "609", GetUserApps }, { "612", GetUserApps }, { "613", CreateSoftOwner }, { "614", CreateSoftUser }, { "615", GetApp },
                 { "633", NotAppUser }, { "702", NoPayments },
                 { "801", Versions }, { "802", UpdateInformation }, { "813", UpdateInformation },
                 { "803", (s, q, r) => List(q, r, "trades", "trade") }, { "804", (s, q, r) => List(q, r, "ctl_types", "ctl_type") },
@@ -160,7 +162,7 @@ namespace CloudServer
             s.UserId = long.Parse(user.Get("id"));
             s.Changed = true;
             string uid = user.Get("id");
-            r.List("site_all", store.Table("sites").Where(x => x.Get("owner_id") == uid));
+            r.List("site_all", Sites().Where(x => x.Get("owner_id") == uid));
             r.List("site_use", UsedSites(uid));
             r.List("app_all", store.Table("apps"));
             r.List("app_type", store.Table("app_types"));
@@ -172,7 +174,7 @@ namespace CloudServer
         {
             foreach (Record su in store.Table("site_users").Where(x => x.Get("user_id") == userId))
             {
-                Record site = store.Find("sites", "id", su.Get("site_id"));
+                Record site = Sites().FirstOrDefault(x => x.Get("id") == su.Get("site_id"));
                 if (site != null)
                 {
                     Record row = new Record();
@@ -323,9 +325,16 @@ namespace CloudServer
         {
             string newest = store.Single("update").Get("newver");
             r.Set("newver", newest);
-            // Download places are given only when the client is older than the newest version.
-            r.List("ftp", string.CompareOrdinal(q.Arg("cur_ver"), newest) < 0 ? store.Table("update") : new List<Record>());
+            // Download places are given only when the client is older than the newest version;
+            // versions are "vX.Y.Z,NNNN" and compare by the number after the comma.
+            r.List("ftp", VersionNumber(q.Arg("cur_ver")) < VersionNumber(newest) ? store.Table("update") : new List<Record>());
             return null;
+        }
+
+        private static int VersionNumber(string version)
+        {
+            int number;
+            return int.TryParse(version.Substring(version.IndexOf(',') + 1), out number) ? number : -1;
         }
 
         private string ServerInformation(Session s, Request q, Reply r)
@@ -479,6 +488,58 @@ namespace CloudServer
             return null;
         }
 
+        /// <summary>A new account (613 registers an owner, 614 an account under its creator); it is not activated.</summary>
+        private Record NewUser(Request q, Record creator)
+        {
+            Record user = new Record();
+            user["id"] = store.NextId("users").ToString();
+            foreach (string field in new[] { "name", "company_name", "email", "telephone", "mobile", "gender", "fax" })
+            {
+                user[field] = q.Arg(field);
+            }
+            user["password_md5"] = Shove._Security.Encrypt.MD5(q.Arg("password"), "utf-8");
+            user["address"] = q.Arg("home_addr");
+            user["reality_name"] = "";
+            user["is_actived"] = "0";
+            user["is_allow_login"] = user["user_state"] = "1";
+            user["login_count"] = "0";
+            user["register_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            user["email_verified"] = user["mobile_verified"] = "0";
+            user["default_identity"] = creator == null ? "1" : "2";
+            user["soft_type"] = creator == null ? q.Arg("soft_type") : creator.Get("soft_type");
+            user["creater_id"] = creator == null ? "0" : creator.Get("id");
+            user["soft_owner_id"] = creator == null ? user["id"] : creator.Get("soft_owner_id");
+            user["site_owner_id"] = creator == null ? user["id"] : creator.Get("site_owner_id");
+            user["soft_user_id"] = user["id"];
+            store.Table("users").Add(user);
+            return user;
+        }
+
+        private string CreateSoftOwner(Session s, Request q, Reply r)
+        {
+            if (store.Find("users", "name", q.Arg("name")) != null)
+            {
+                return "用户名已存在";
+            }
+            r.Set("soft_owner_id", NewUser(q, null).Get("id"));
+            return null;
+        }
+
+        private string CreateSoftUser(Session s, Request q, Reply r)
+        {
+            Record creator = User(q.Arg("creater_id"));
+            if (creator == null)
+            {
+                return "用户不存在";
+            }
+            if (store.Find("users", "name", q.Arg("name")) != null)
+            {
+                return "用户名已存在";
+            }
+            r.Set("soft_user_id", NewUser(q, creator).Get("id"));
+            return null;
+        }
+
         private string SendMobileCode(Session s, Request q, Reply r)
         {
             return SendCode(q, "mobile");
@@ -529,9 +590,15 @@ namespace CloudServer
 
         private Record OwnSite(Request q, out string error)
         {
-            Record site = store.Find("sites", "id", q.Arg("site_id"));
+            Record site = Sites().FirstOrDefault(x => x.Get("id") == q.Arg("site_id"));
             error = site == null ? "站点不存在" : null;
             return site;
+        }
+
+        /// <summary>The sites that have not been deleted.</summary>
+        private IEnumerable<Record> Sites()
+        {
+            return store.Table("sites").Where(x => x.Get("is_deleted") != "1");
         }
 
         private string EditSite(Session s, Request q, Reply r)
@@ -560,14 +627,14 @@ namespace CloudServer
         private string GetAllSites(Session s, Request q, Reply r)
         {
             string uid = q.Arg("user_id");
-            r.List("site", store.Newer("sites", q.Arg("data_ver")).Where(x => x.Get("owner_id") == uid || x.Get("creater_id") == uid));
+            r.List("site", store.Newer("sites", q.Arg("data_ver")).Where(x => x.Get("is_deleted") != "1" && (x.Get("owner_id") == uid || x.Get("creater_id") == uid)));
             return null;
         }
 
         private string GetOwnSites(Session s, Request q, Reply r)
         {
             string uid = q.Arg("user_id");
-            r.List("site", store.Table("sites").Where(x => x.Get("owner_id") == uid));
+            r.List("site", Sites().Where(x => x.Get("owner_id") == uid));
             return null;
         }
 
@@ -631,12 +698,169 @@ namespace CloudServer
             return removed == 0 ? "该用户不在站点中" : null;
         }
 
+        private string DeleteSite(Session s, Request q, Reply r)
+        {
+            string error;
+            Record site = OwnSite(q, out error);
+            if (site == null)
+            {
+                return error;
+            }
+            if (site.Get("owner_id") != q.Arg("soft_owner_id"))
+            {
+                return "您不是该站点的拥有者";
+            }
+            site["is_deleted"] = "1";
+            site["data_ver"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            return null;
+        }
+
         private string CheckUserInSite(Session s, Request q, Reply r)
         {
             string uid = q.Arg("user_id"), sid = q.Arg("site_id");
-            bool inSite = store.Table("sites").Any(x => x.Get("id") == sid && x.Get("owner_id") == uid)
+            bool inSite = Sites().Any(x => x.Get("id") == sid && x.Get("owner_id") == uid)
                 || store.Table("site_users").Any(x => x.Get("site_id") == sid && x.Get("user_id") == uid);
             r.Set("result", inSite ? "1" : "0");
+            return null;
+        }
+
+        // ---------- the back office's permission groups of a site ----------
+
+        private Record Group(Request q, out string error)
+        {
+            Record group = store.Find("groups", "id", q.Arg("group_id"));
+            error = group == null ? "该组不存在" : null;
+            return group;
+        }
+
+        private string GetGroups(Session s, Request q, Reply r)
+        {
+            string error;
+            Record site = OwnSite(q, out error);
+            if (site == null)
+            {
+                return error;
+            }
+            List<Record> rows = new List<Record>();
+            foreach (Record g in store.Table("groups").Where(x => x.Get("site_id") == site.Get("id")))
+            {
+                Record row = new Record();
+                foreach (var kv in g) row[kv.Key] = kv.Value;
+                row["menber_counts"] = store.Table("group_users").Count(x => x.Get("group_id") == g.Get("id")).ToString();
+                row["site_name"] = site.Get("name");
+                rows.Add(row);
+            }
+            r.List("group", rows);
+            return null;
+        }
+
+        private string CreateGroup(Session s, Request q, Reply r)
+        {
+            string error;
+            Record site = OwnSite(q, out error);
+            if (site == null)
+            {
+                return error;
+            }
+            if (User(q.Arg("user_id")) == null)
+            {
+                return "用户不存在";
+            }
+            if (store.Table("groups").Any(x => x.Get("site_id") == site.Get("id") && x.Get("name") == q.Arg("site_group_name")))
+            {
+                return "该组名已存在";
+            }
+            Record g = new Record();
+            g["id"] = store.NextId("groups").ToString();
+            g["name"] = q.Arg("site_group_name");
+            g["description"] = q.Arg("site_group_desc");
+            g["site_id"] = site.Get("id");
+            g["user_id"] = q.Arg("user_id");
+            g["create_date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            store.Table("groups").Add(g);
+            r.Set("group_id", g["id"]);
+            return null;
+        }
+
+        private string EditGroup(Session s, Request q, Reply r)
+        {
+            string error;
+            Record g = Group(q, out error);
+            if (g == null)
+            {
+                return error;
+            }
+            g["name"] = q.Arg("group_name");
+            g["description"] = q.Arg("desc");
+            return null;
+        }
+
+        private string DeleteGroup(Session s, Request q, Reply r)
+        {
+            string error;
+            Record g = Group(q, out error);
+            if (g == null)
+            {
+                return error;
+            }
+            store.Table("groups").Remove(g);
+            store.Table("group_users").RemoveAll(x => x.Get("group_id") == g.Get("id"));
+            return null;
+        }
+
+        private string AddGroupUser(Session s, Request q, Reply r)
+        {
+            string error;
+            Record g = Group(q, out error);
+            if (g == null)
+            {
+                return error;
+            }
+            if (User(q.Arg("user_id")) == null)
+            {
+                return "用户不存在";
+            }
+            if (!store.Table("group_users").Any(x => x.Get("group_id") == g.Get("id") && x.Get("user_id") == q.Arg("user_id")))
+            {
+                Record gu = new Record();
+                gu["group_id"] = g.Get("id");
+                gu["user_id"] = q.Arg("user_id");
+                store.Table("group_users").Add(gu);
+            }
+            return null;
+        }
+
+        private string RemoveGroupUser(Session s, Request q, Reply r)
+        {
+            int removed = store.Table("group_users").RemoveAll(x => x.Get("group_id") == q.Arg("group_id") && x.Get("user_id") == q.Arg("user_id"));
+            return removed == 0 ? "该用户不在组中" : null;
+        }
+
+        /// <summary>Gives the members of a group the use of a site: each becomes a site user, under the group.</summary>
+        private string GrantGroup(Session s, Request q, Reply r)
+        {
+            string error;
+            Record g = Group(q, out error);
+            Record site = g == null ? null : OwnSite(q, out error);
+            if (site == null)
+            {
+                return error;
+            }
+            foreach (Record gu in store.Table("group_users").Where(x => x.Get("group_id") == g.Get("id")))
+            {
+                Record su = store.Table("site_users").FirstOrDefault(x => x.Get("site_id") == site.Get("id") && x.Get("user_id") == gu.Get("user_id"));
+                if (su == null)
+                {
+                    su = new Record();
+                    su["site_id"] = site.Get("id");
+                    su["user_id"] = gu.Get("user_id");
+                    su["is_allow_design"] = su["is_allow_edit"] = "1";
+                    store.Table("site_users").Add(su);
+                }
+                su["group_id"] = g.Get("id");
+                su["group_name"] = g.Get("name");
+                su["data_ver"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            }
             return null;
         }
 
@@ -675,6 +899,13 @@ namespace CloudServer
             {
                 return "用户不存在";
             }
+            // An application with a price is installed only once bought, and no purchase is on record.
+            Record app = store.Find("apps", "id", q.Arg("app_id"));
+            decimal price;
+            if (app != null && decimal.TryParse(app.Get("price"), out price) && price > 0)
+            {
+                return "该应用为收费应用，请先购买";
+            }
             Record site = new Record();
             foreach (string field in new[] { "name", "site_alias", "description", "guid", "company_name", "trade_type_id", "province_id", "city_id", "area_id",
                 "domain_name", "m_domain_name", "ftp_ip", "ftp_port", "ftp_username", "ftp_password", "ftp_path", "app_id", "source" })
@@ -700,15 +931,19 @@ namespace CloudServer
             {
                 return error;
             }
-            Record current = new Record();
-            current["ver_id"] = site.Get("ver_id");
-            current["name"] = site.Get("name");
-            r.Item("site", current);
-            Record version = new Record();
-            version["ver_id"] = site.Get("ver_id");
-            version["name"] = site.Get("builder_ver");
-            r.Item("version", version);
+            // The site's version and the newest one, each split as "name,number" ("4.2.15,4215").
+            r.Item("site", VersionItem(site.Get("builder_ver")));
+            r.Item("version", VersionItem(store.Single("update").Get("newver")));
             return null;
+        }
+
+        private static Record VersionItem(string version)
+        {
+            string[] parts = version.Split(',');
+            Record item = new Record();
+            item["name"] = parts[0];
+            item["ver_id"] = parts.Length > 1 ? parts[1] : "";
+            return item;
         }
 
         private string GetUserApps(Session s, Request q, Reply r)
