@@ -20,6 +20,20 @@ namespace SolteVex.SystemForms
             this._ShowState = showState;
             InitializeComponent();
             this.labTitle.Text = "在线升级";
+            // 升级窗体以 ShowDialog 打开，撤销时隐藏；Mono 在 ShowDialog 结束时销毁它的窗口句柄，
+            // 撤销线程经它报告“已撤销操作”（Invoke）就会失败。句柄销毁后在这里重建，ShowMsg 才能关闭本窗体。
+            Form upgrade = showState == null ? null : showState.Target as Form;
+            if (upgrade != null)
+            {
+                upgrade.HandleDestroyed += delegate
+                {
+                    if (upgrade.Disposing || upgrade.IsDisposed || !this.IsHandleCreated || this.IsDisposed) return;
+                    this.BeginInvoke(new MethodInvoker(delegate
+                    {
+                        if (!upgrade.IsDisposed && !upgrade.IsHandleCreated && !this.IsDisposed) { IntPtr handle = upgrade.Handle; }
+                    }));
+                };
+            }
         }
 
         private void InitializeComponent()
