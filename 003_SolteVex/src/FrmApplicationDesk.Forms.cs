@@ -171,8 +171,21 @@ namespace SolteVex
             frm.FormBorderStyle = FormBorderStyle.None;
             frm.Dock = DockStyle.Fill;
             if (frm.Tag == null) frm.Tag = "form";
+            ShowText(frm);
             p_Main.Controls.Add(frm);
             LoadAppForm(frm);
+        }
+
+        /// <summary>
+        /// 设计器和菜单代码给左边菜单等文字用了透明度为 0 的颜色（如 FromArgb(0, 104, 100, 99)）：
+        /// Windows 画文字不管透明度，Mono 照透明画就看不见（“联系我们”等菜单项找不到）。这里把它们画成不透明。
+        /// </summary>
+        private static void ShowText(Control c)
+        {
+            if (c.ForeColor.A == 0) c.ForeColor = Color.FromArgb(255, c.ForeColor);
+            c.ForeColorChanged += delegate { if (c.ForeColor.A == 0) c.ForeColor = Color.FromArgb(255, c.ForeColor); };
+            c.ControlAdded += delegate (object sender, ControlEventArgs e) { ShowText(e.Control); };
+            foreach (Control child in c.Controls) ShowText(child);
         }
 
         #endregion
