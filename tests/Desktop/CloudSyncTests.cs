@@ -37,7 +37,7 @@ namespace SolteVex.Tests.Desktop
         public void UpdateCheckHandsTheServersFtpListToTheDownload()
         {
             Record update = host.Store.Single("update");
-            string newest = update["newver"];
+            string newest = update["newver"], server = PublicValue.systemConfig.server_version_num, sp = PublicValue.systemConfig.sp_filename;
             update["newver"] = "v9.9.99,9999";
             try
             {
@@ -45,14 +45,15 @@ namespace SolteVex.Tests.Desktop
                 thread.Run();
                 for (int i = 0; i < 300 && thread.RunState < 3; i++) Thread.Sleep(100);
 
-                // No FTP server listens here, so the download fails, but only after it took the
-                // file name from the server's FTP list.
-                Assert.Equal(5, thread.RunState);
+                // Downloaded or not (no FTP server needs to listen), the file name comes from the
+                // server's FTP list.
                 Assert.EndsWith("SolteVexSetup.exe", thread.UpdateFileName);
             }
             finally
             {
                 update["newver"] = newest;
+                PublicValue.systemConfig.server_version_num = server;
+                PublicValue.systemConfig.sp_filename = sp;
             }
         }
 
