@@ -39,7 +39,7 @@ namespace SolteVex
         #region 桌面
 
         /// <summary>
-        /// 重新摆放桌面图标：显示在桌面上的应用（T_Applications）和网站（t_sites、t_usesites）
+        /// 重新摆放桌面图标：显示在桌面上的系统应用（T_Applications；其他已安装的应用是用户的网站实例）和网站（t_sites、t_usesites）
         /// </summary>
         public void ReplayThisDesk()
         {
@@ -51,7 +51,7 @@ namespace SolteVex
             pDesk.SuspendLayout();
             pDesk.Controls.Clear();
 
-            DataTable apps = SQLiteHelper.GetDataTable("select [UnifyId],[Name] from T_Applications where [State] = 1 and [is_show_on_desk] = 1 order by [Order]");
+            DataTable apps = SQLiteHelper.GetDataTable("select [UnifyId],[Name] from T_Applications where [State] = 1 and [is_system] = 1 and [is_show_on_desk] = 1 order by [Order]");
             if (apps != null)
             {
                 foreach (DataRow dr in apps.Rows)
