@@ -4,13 +4,13 @@
 
 public partial class Admin_BusinessManger_CarriageCompanyAdd
 {
-    protected global::System.Web.UI.WebControls.Label address;
+    protected global::System.Web.UI.WebControls.TextBox address;
     protected global::System.Web.UI.WebControls.Button btnOk;
-    protected global::System.Web.UI.WebControls.Label carriageMen;
+    protected global::System.Web.UI.WebControls.TextBox carriageMen;
     protected global::System.Web.UI.WebControls.DropDownList carriageWay;
     protected global::System.Web.UI.WebControls.TextBox description;
     protected global::System.Web.UI.WebControls.TextBox email;
-    protected global::System.Web.UI.WebControls.Label foundUrl;
+    protected global::System.Web.UI.WebControls.TextBox foundUrl;
     protected global::System.Web.UI.WebControls.TextBox foundtele;
     protected global::System.Web.UI.WebControls.TextBox name;
     protected global::System.Web.UI.WebControls.TextBox telephone;

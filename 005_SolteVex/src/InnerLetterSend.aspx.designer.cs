@@ -10,5 +10,5 @@ public partial class InnerLetterSend1
     protected global::System.Web.UI.HtmlControls.HtmlInputHidden saveIds;
     protected global::System.Web.UI.WebControls.DropDownList selectUsers;
     protected global::System.Web.UI.WebControls.DropDownList selecttemplate;
-    protected global::System.Web.UI.WebControls.CheckBox title;
+    protected global::System.Web.UI.WebControls.TextBox title;
 }

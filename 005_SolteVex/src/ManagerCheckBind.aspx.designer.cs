@@ -13,5 +13,5 @@ public partial class Admin_ManagerCheckBind
     protected global::System.Web.UI.WebControls.Label bchange;
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl binded;
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl binding;
-    protected global::System.Web.UI.WebControls.CheckBox title;
+    protected global::System.Web.UI.WebControls.Label title;
 }

@@ -5,7 +5,7 @@
 public partial class Edit_AddUserGroup
 {
     protected global::System.Web.UI.WebControls.TextBox detailPage;
-    protected global::System.Web.UI.WebControls.Label groupName;
+    protected global::System.Web.UI.WebControls.TextBox groupName;
     protected global::System.Web.UI.WebControls.TextBox groupdesc;
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl spanImage;
 }

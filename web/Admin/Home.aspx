@@ -9,7 +9,10 @@
     <form id="form1" runat="server">
         <div>
             <span id="spHomeCompanyName" runat="server"></span>
-            <asp:DropDownList ID="SelectLanguage" runat="server" />
+            <asp:DropDownList ID="SelectLanguage" runat="server">
+                <asp:ListItem Value="s">简体中文</asp:ListItem>
+                <asp:ListItem Value="t">繁體中文</asp:ListItem>
+            </asp:DropDownList>
         </div>
         <div>
             开通时间：<span id="spOpenTime" runat="server"></span>

@@ -9,5 +9,5 @@
 <asp:Label ID="bchange" runat="server"/>
 <div id="binded" runat="server"/>
 <div id="binding" runat="server"/>
-<asp:CheckBox ID="title" runat="server"/>
+<asp:Label ID="title" runat="server"/>
 </form>

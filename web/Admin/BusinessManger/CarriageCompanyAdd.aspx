@@ -1,12 +1,12 @@
 <%@ Page Language="C#" Inherits="Admin_BusinessManger_CarriageCompanyAdd, SolteVex.Web" %>
 <form runat="server">
-<asp:Label ID="address" runat="server"/>
+<asp:TextBox ID="address" runat="server"/>
 <asp:Button ID="btnOk" runat="server" OnClick="btnOk_Click"/>
-<asp:Label ID="carriageMen" runat="server"/>
+<asp:TextBox ID="carriageMen" runat="server"/>
 <asp:DropDownList ID="carriageWay" runat="server"/>
 <asp:TextBox ID="description" runat="server"/>
 <asp:TextBox ID="email" runat="server"/>
-<asp:Label ID="foundUrl" runat="server"/>
+<asp:TextBox ID="foundUrl" runat="server"/>
 <asp:TextBox ID="foundtele" runat="server"/>
 <asp:TextBox ID="name" runat="server"/>
 <asp:TextBox ID="telephone" runat="server"/>

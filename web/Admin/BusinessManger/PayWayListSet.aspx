@@ -8,7 +8,17 @@
 <asp:TextBox ID="pidNo" runat="server"/>
 <div id="lbKey" runat="server"/>
 <asp:TextBox ID="keyNo" runat="server"/>
-<asp:DropDownList ID="currencyCode" runat="server"/>
+<asp:DropDownList ID="currencyCode" runat="server">
+<asp:ListItem Value=""></asp:ListItem>
+<asp:ListItem Value="USD">USD</asp:ListItem>
+<asp:ListItem Value="CNY">CNY</asp:ListItem>
+<asp:ListItem Value="EUR">EUR</asp:ListItem>
+<asp:ListItem Value="GBP">GBP</asp:ListItem>
+<asp:ListItem Value="HKD">HKD</asp:ListItem>
+<asp:ListItem Value="JPY">JPY</asp:ListItem>
+<asp:ListItem Value="AUD">AUD</asp:ListItem>
+<asp:ListItem Value="CAD">CAD</asp:ListItem>
+</asp:DropDownList>
 <tr id="tdCurrencyCode" runat="server"/>
 <div id="warningtip" runat="server"/>
 <div id="template1" runat="server"/>

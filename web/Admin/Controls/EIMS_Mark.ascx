@@ -1,16 +1,41 @@
 <%@ Control Language="C#" Inherits="Admin_Controls_EIMS_Mark, SolteVex.Web" %>
 <asp:CheckBox ID="addWater" runat="server"/>
 <asp:DropDownList ID="ddlMarkImg" runat="server"/>
-<asp:DropDownList ID="ddlLocation" runat="server"/>
-<asp:DropDownList ID="ddlMarkType" runat="server"/>
+<asp:DropDownList ID="ddlLocation" runat="server">
+<asp:ListItem Value="1">左上</asp:ListItem>
+<asp:ListItem Value="2">上中</asp:ListItem>
+<asp:ListItem Value="3">右上</asp:ListItem>
+<asp:ListItem Value="4">左中</asp:ListItem>
+<asp:ListItem Value="5">居中</asp:ListItem>
+<asp:ListItem Value="6">右中</asp:ListItem>
+<asp:ListItem Value="7">左下</asp:ListItem>
+<asp:ListItem Value="8">下中</asp:ListItem>
+<asp:ListItem Value="9">右下</asp:ListItem>
+</asp:DropDownList>
+<asp:DropDownList ID="ddlMarkType" runat="server">
+<asp:ListItem Value="0">图片水印</asp:ListItem>
+<asp:ListItem Value="1">文字水印</asp:ListItem>
+</asp:DropDownList>
 <asp:DropDownList ID="ddlFontType" runat="server"/>
-<asp:DropDownList ID="ddlFontMark" runat="server"/>
+<asp:DropDownList ID="ddlFontMark" runat="server">
+<asp:ListItem Value="0">0</asp:ListItem>
+<asp:ListItem Value="0.2">0.2</asp:ListItem>
+<asp:ListItem Value="0.4">0.4</asp:ListItem>
+<asp:ListItem Value="0.6">0.6</asp:ListItem>
+<asp:ListItem Value="0.8">0.8</asp:ListItem>
+</asp:DropDownList>
 <asp:DropDownList ID="ddlMultiColor" runat="server"/>
 <asp:TextBox ID="txtFontSize" runat="server"/>
 <asp:CheckBox ID="cbxIsBold" runat="server"/>
 <asp:TextBox ID="txtContent" runat="server"/>
 <div id="textMark" runat="server"/>
-<asp:DropDownList ID="ddlTransparency" runat="server"/>
+<asp:DropDownList ID="ddlTransparency" runat="server">
+<asp:ListItem Value="0">0</asp:ListItem>
+<asp:ListItem Value="0.2">0.2</asp:ListItem>
+<asp:ListItem Value="0.4">0.4</asp:ListItem>
+<asp:ListItem Value="0.6">0.6</asp:ListItem>
+<asp:ListItem Value="0.8">0.8</asp:ListItem>
+</asp:DropDownList>
 <asp:FileUpload ID="fuMarkImgPath" runat="server"/>
 <div id="imageMark" runat="server"/>
 <div id="watermarkset" runat="server"/>

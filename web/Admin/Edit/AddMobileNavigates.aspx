@@ -11,7 +11,10 @@
 <uc:Admin_Controls_EIMS_ReleColumn ID="ReleColumn1" runat="server"/>
 <tr id="ReleUserGroup" runat="server"/>
 <asp:TextBox ID="linkUrl" runat="server"/>
-<asp:DropDownList ID="linkUrlWay" runat="server"/>
+<asp:DropDownList ID="linkUrlWay" runat="server">
+<asp:ListItem Value="_self">本窗口</asp:ListItem>
+<asp:ListItem Value="_blank">新窗口</asp:ListItem>
+</asp:DropDownList>
 <asp:Button ID="confirm" runat="server"/>
 <asp:Button runat="server" OnClick="Confrim"/>
 </form>

@@ -11,7 +11,10 @@
 <asp:CheckBox ID="isShow" runat="server"/>
 <asp:CheckBox ID="isShow1" runat="server"/>
 <asp:TextBox ID="linkUrl" runat="server"/>
-<asp:DropDownList ID="linkUrlWay" runat="server"/>
+<asp:DropDownList ID="linkUrlWay" runat="server">
+<asp:ListItem Value="_self">本窗口</asp:ListItem>
+<asp:ListItem Value="_blank">新窗口</asp:ListItem>
+</asp:DropDownList>
 <asp:TextBox ID="nDescription" runat="server"/>
 <asp:TextBox ID="naviName" runat="server"/>
 <asp:DropDownList ID="relDataType" runat="server"/>

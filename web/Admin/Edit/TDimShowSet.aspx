@@ -4,10 +4,22 @@
 <asp:CheckBox ID="chkAPPIOS" runat="server"/>
 <asp:CheckBox ID="chkMobile" runat="server"/>
 <asp:CheckBox ID="chkWeiXin" runat="server"/>
-<asp:DropDownList ID="dropAPPAndLevel" runat="server"/>
-<asp:DropDownList ID="dropAPPIOSLevel" runat="server"/>
-<asp:DropDownList ID="dropMobileLevel" runat="server"/>
-<asp:DropDownList ID="dropWeiXinLevel" runat="server"/>
+<asp:DropDownList ID="dropAPPAndLevel" runat="server">
+<asp:ListItem Value="1">距左</asp:ListItem>
+<asp:ListItem Value="2">距右</asp:ListItem>
+</asp:DropDownList>
+<asp:DropDownList ID="dropAPPIOSLevel" runat="server">
+<asp:ListItem Value="1">距左</asp:ListItem>
+<asp:ListItem Value="2">距右</asp:ListItem>
+</asp:DropDownList>
+<asp:DropDownList ID="dropMobileLevel" runat="server">
+<asp:ListItem Value="1">距左</asp:ListItem>
+<asp:ListItem Value="2">距右</asp:ListItem>
+</asp:DropDownList>
+<asp:DropDownList ID="dropWeiXinLevel" runat="server">
+<asp:ListItem Value="1">距左</asp:ListItem>
+<asp:ListItem Value="2">距右</asp:ListItem>
+</asp:DropDownList>
 <asp:FileUpload ID="eHead_Upload" runat="server"/>
 <asp:TextBox ID="txtAPPAndLevel" runat="server"/>
 <asp:TextBox ID="txtAPPAndVertical" runat="server"/>
