@@ -6,7 +6,9 @@
 <asp:TextBox ID="OrderstateDateTime" runat="server"/>
 <asp:TextBox ID="OrderstateDateTime2" runat="server"/>
 <asp:TextBox ID="OrderstateDateTime3" runat="server"/>
-<cc:CyteNex_Data ID="ShoveWebContrl_Data" runat="server"/>
+<cc:CyteNex_Data ID="ShoveWebContrl_Data" runat="server"><ItemTemplate>
+<div><img src="<%# Eval("SmallImageUrl") %>"/> <%# Eval("ProductName") %> <%# Eval("PriceOrig") %> × <%# Eval("Quantity") %> <%# Eval("PreferentialPrice") %> <%# Eval("ActualPrice") %></div>
+</ItemTemplate></cc:CyteNex_Data>
 <div id="aBankLicence" runat="server"/>
 <div id="aBusinessLicense" runat="server"/>
 <div id="aTaxRegistration" runat="server"/>
