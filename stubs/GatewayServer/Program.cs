@@ -150,7 +150,15 @@ namespace GatewayServer
                     case "/cgi-bin/menu/create": menu = data2["button"]; reply = Ok(); break;
                     case "/cgi-bin/menu/delete": menu = null; reply = Ok(); break;
                     case "/cgi-bin/user/get": reply = new Dictionary<string, object> { { "total", 0 }, { "count", 0 }, { "data", new Dictionary<string, object> { { "openid", new string[0] } } }, { "next_openid", "" } }; break;
-                    case "/cgi-bin/user/info": reply = Error(46004, "invalid openid"); break;
+                    case "/cgi-bin/user/info":
+                        // A follower's profile as WeChat gives it for the OpenID asked about (a
+                        // subscriber in the default group; the stand-in knows no names).
+                        string openId = request.QueryString["openid"] ?? "";
+                        reply = openId.Length == 0 ? Error(40003, "invalid openid") : new Dictionary<string, object> {
+                            { "subscribe", 1 }, { "openid", openId }, { "nickname", openId }, { "sex", 0 }, { "language", request.QueryString["lang"] ?? "zh_CN" },
+                            { "city", "" }, { "province", "" }, { "country", "" }, { "headimgurl", "" },
+                            { "subscribe_time", (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds }, { "groupid", 0 }, { "remark", "" } };
+                        break;
                     case "/cgi-bin/groups/get":
                         List<object> list = new List<object>();
                         foreach (KeyValuePair<long, string> g in groups) list.Add(new Dictionary<string, object> { { "id", g.Key }, { "name", g.Value }, { "count", 0 } });
