@@ -26,10 +26,30 @@ using SolteVex.Site.Service.Base;
 /// </summary>
 public static class EIMS3_BPublicFunction
 {
+    private static bool isCompleteOwnerInfo = false;
+
     /// <summary>
-    /// 站长资料是否已完善（站长资料页确认后置为 true）
+    /// 站长资料是否已完善：站长保存在云端的资料有站长资料页保存时必填的联系人、手机和邮箱
+    /// （读到完善后记住，站长资料页保存后置为 true）
     /// </summary>
-    public static bool IsCompleteOwnerInfo = false;
+    public static bool IsCompleteOwnerInfo
+    {
+        get
+        {
+            if (!isCompleteOwnerInfo)
+            {
+                string msg;
+                DataRow dr;
+                using (SolteVex.Business.CloudBusinessLogic logic = new SolteVex.Business.CloudBusinessLogic())
+                {
+                    dr = logic.Cloud_Get_User_UserInformation(SitePublicValue.SiteInfo.OwnerId, out msg);
+                }
+                isCompleteOwnerInfo = dr != null && !string.IsNullOrEmpty(dr["name"].ToString()) && !string.IsNullOrEmpty(dr["mobile"].ToString()) && !string.IsNullOrEmpty(dr["email"].ToString());
+            }
+            return isCompleteOwnerInfo;
+        }
+        set { isCompleteOwnerInfo = value; }
+    }
 
     /// <summary>
     /// 网站工程文件名
