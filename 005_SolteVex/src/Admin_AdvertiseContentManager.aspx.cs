@@ -20,5 +20,8 @@ public partial class AdvertiseContentManager : AdminBasePage
     }
     private void BindData()
     {
+        string erMsg;
+        adList.DataSource = SolteVex.Site.Service.Advertisement.Create().GetContent(string.Empty, out erMsg);
+        adList.DataBind();
     }
 }
