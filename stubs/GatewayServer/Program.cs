@@ -98,6 +98,7 @@ namespace GatewayServer
                     return;
                 }
                 lock (sent) sent.Add("sms to " + form["to"] + ": " + form["content"]);
+                Console.WriteLine("sms to " + form["to"] + ": " + form["content"]);
                 Write(context, "text/plain", "0,sent to " + form["to"].Split(',').Length + " number(s)");
                 return;
             }
