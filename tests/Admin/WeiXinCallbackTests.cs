@@ -1,0 +1,76 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using SolteVex.Site.Business;
+using SolteVex.Tests.Navigate;
+using SolteVex.Tests.Pay;
+using Xunit;
+
+namespace SolteVex.Tests.Admin
+{
+    /// <summary>
+    /// WeChat's callback (/Admin/WeiXin/WeiXinCallback.aspx) with the WeChat stand-in
+    /// (stubs/GatewayServer) on 127.0.0.1:8091: a signed subscribe stores the follower that WeChat
+    /// describes and is answered with the welcome text (option 11104).
+    /// </summary>
+    public class WeiXinCallbackTests
+    {
+        private static string Query(string token)
+        {
+            string timestamp = "1700000000", nonce = "n1";
+            string[] parts = { token, timestamp, nonce };
+            Array.Sort(parts, StringComparer.Ordinal);
+            using (SHA1 sha1 = SHA1.Create())
+            {
+                string signature = string.Concat(sha1.ComputeHash(Encoding.UTF8.GetBytes(string.Concat(parts))).Select(b => b.ToString("x2")));
+                return "signature=" + signature + "&timestamp=" + timestamp + "&nonce=" + nonce;
+            }
+        }
+
+        [Fact]
+        public void ASubscribeStoresTheFollowerAndGetsTheWelcome()
+        {
+            AddUserGroupTests.SchemaTables("T_WXUsers", "T_WXUserGroup");
+            NavigateDatabase.Execute("create table if not exists F8_Options (Id integer primary key, Name nvarchar(50), [Group] nvarchar(50), Remark nvarchar(200), [Key] nvarchar(100), Value nvarchar(500), IsCanEdit boolean, IsPassword boolean);"
+                + "insert or replace into F8_Options (Id, Name, Value, IsCanEdit, IsPassword) values (11104, '11104', '欢迎关注', 1, 0), (11163, '11163', '1', 1, 0),"
+                + " (11106, '11106', '" + Shove._Security.Encrypt.EncryptSES("tok", SitePublicFunction.PublicKey, "utf-8") + "', 1, 0);");
+            foreach (string id in new[] { "11104", "11106", "11163" })
+            {
+                SolteVex.Site.Cache.CacheData.Remove("Option." + id);
+            }
+            Shove.Gateways.Weixin.Gongzhong.Utility.InitializeAccessToken("wxapp", "secret");
+
+            string exe = Path.Combine(AddUserGroupTests.Repo, "stubs", "GatewayServer", "bin", "Release", "GatewayServer.exe");
+            using (Process gateway = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 8091") { UseShellExecute = false }))
+            {
+                try
+                {
+                    for (int i = 0; i < 50; i++)
+                    {
+                        try { using (new TcpClient("127.0.0.1", 8091)) break; }
+                        catch (SocketException) { Thread.Sleep(200); }
+                    }
+                    PageRun run = PageRun.Run(new Admin_WeiXin_WeiXinCallback(), Query("tok"),
+                        "<xml><ToUserName><![CDATA[gh_dev]]></ToUserName><FromUserName><![CDATA[oFan1]]></FromUserName><CreateTime>1700000000</CreateTime>"
+                        + "<MsgType><![CDATA[event]]></MsgType><Event><![CDATA[subscribe]]></Event></xml>");
+
+                    Assert.Contains("<Content><![CDATA[欢迎关注]]></Content>", run.Output);
+                    Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_WXUsers where OpenId = 'oFan1'")));
+                }
+                finally
+                {
+                    if (!gateway.HasExited)
+                    {
+                        gateway.Kill();
+                        gateway.WaitForExit(5000);
+                    }
+                }
+            }
+        }
+    }
+}
