@@ -3,7 +3,7 @@
 <form id="form1" runat="server">
 <asp:Label ID="couponBacth" runat="server"/>
 <asp:DropDownList ID="couponProject" runat="server"/>
-<asp:Repeater ID="couponMoneys" runat="server"/>
+<asp:Repeater ID="couponMoneys" runat="server"><ItemTemplate><div><%# Eval("Money") %></div></ItemTemplate></asp:Repeater>
 <asp:Label ID="noDataTip" runat="server"/>
 <cc:CyteNex_TextBox ID="endTime" runat="server"/>
 </form>

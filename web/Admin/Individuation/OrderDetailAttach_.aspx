@@ -3,8 +3,8 @@
 <asp:Label ID="orderNo" runat="server"/>
 <asp:Image ID="frontImg" runat="server"/>
 <asp:Image ID="reverseImg" runat="server"/>
-<asp:Repeater ID="releProdcutsImg" runat="server"/>
-<asp:Repeater ID="releProdcutsName" runat="server"/>
+<asp:Repeater ID="releProdcutsImg" runat="server"><ItemTemplate><img src="<%# Eval("BigImageUrl") %>"/></ItemTemplate></asp:Repeater>
+<asp:Repeater ID="releProdcutsName" runat="server"><ItemTemplate><div><%# Eval("Name") %></div></ItemTemplate></asp:Repeater>
 <div id="areaColorLeftOne" runat="server"/>
 <asp:Label ID="areaColorLeftOneRgb" runat="server"/>
 <asp:Label ID="areaColorLeftOneCmyk" runat="server"/>
@@ -31,8 +31,8 @@
 <asp:Label ID="areaColorRightFourCmyk" runat="server"/>
 <asp:Repeater ID="logoLeftImgs" runat="server"/>
 <asp:Repeater ID="logoRightImgs" runat="server"/>
-<asp:Repeater ID="leftWords" runat="server"/>
-<asp:Repeater ID="rightWords" runat="server"/>
+<asp:Repeater ID="leftWords" runat="server"><ItemTemplate><div><%# Eval("RGB") %> <%# Eval("CMYK") %></div></ItemTemplate></asp:Repeater>
+<asp:Repeater ID="rightWords" runat="server"><ItemTemplate><div><%# Eval("RGB") %> <%# Eval("CMYK") %></div></ItemTemplate></asp:Repeater>
 <asp:Label ID="labelsex" runat="server"/>
 <asp:Label ID="labelsize" runat="server"/>
 <asp:Label ID="labelwidth" runat="server"/>
