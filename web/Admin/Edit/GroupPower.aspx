@@ -2,4 +2,5 @@
 <form runat="server">
 <asp:TextBox ID="powerName" runat="server"/>
 <asp:TextBox ID="powerdesc" runat="server"/>
+<div id="powerLists" runat="server"/>
 </form>
