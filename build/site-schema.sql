@@ -162,7 +162,10 @@ CREATE TABLE IF NOT EXISTS [F8_DeliveryAddress] (
     [ForeignCityName] NVARCHAR,
     [ForeignCountryName] NVARCHAR,
     [ForeignProvinceName] NVARCHAR,
-    [TypeId] INTEGER
+    [TypeId] INTEGER,
+    [LastName] NVARCHAR(100),
+    [CallTitle] NVARCHAR(20),
+    [Extend1] NVARCHAR(50)
 );
 CREATE TABLE IF NOT EXISTS [F8_Departments] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1506,7 +1509,7 @@ CREATE TABLE IF NOT EXISTS [T_Options] (
     [SiteName] NVARCHAR,
     [SiteUrl] NVARCHAR,
     [SleepMillisecond] NVARCHAR,
-    [SMSAccount] INTEGER,
+    [SMSAccount] NVARCHAR,
     [SMSCCTip] NVARCHAR,
     [SMSPass] NVARCHAR,
     [TableId] INTEGER,
@@ -3049,6 +3052,34 @@ CREATE VIEW IF NOT EXISTS [VF8_CarriageCost] AS select
                     left outer join T_System_Citys on a.CityId=T_System_Citys.Id
                     left outer join T_System_Areas on a.AreaId=T_System_Areas.Id
                     left outer join T_System_Provinces on a.ProvinceId=T_System_Provinces.Id;
+-- The views that the code reads and SiteRefreshView does not build: the products of the PC data (the
+-- device views' first), the orders and the delivery addresses with the names their virtual columns
+-- (T_VirtualColumns of tables 33 and 50) give.
+CREATE VIEW IF NOT EXISTS [VT_Products] AS select * from VT_Products_1;
+CREATE VIEW IF NOT EXISTS [VF8_Orders] AS select a.*,
+    (select sum(d.Quantity) from F8_OrderDetails as d where d.OrderId=a.Id) as Quantity,
+    s.OrderStatus as OrderStatusName, s.FontStatus as OrderFrontStatusName,
+    cc.Name as CarriageCompanyName, cc.CompanyUrl as CarriageCompanyUrl, cw.Name as CarriageWayName,
+    co.Name as CountryName, p.Name as ProvincesName, c.Name as CityName, ar.Name as AreaName,
+    u.Name as UserName, a.ReceiveTime as ConfirmDateTime,
+    case a.DeviceType when 1 then 'PC' when 2 then '手机' when 3 then '微信' when 4 then 'APP' end as DeviceTypeName
+    from F8_Orders as a
+    left join F8_OrderStatus as s on s.Identify=a.Status
+    left join F8_CarriageCompany as cc on cc.Id=a.CarriageCompanyId
+    left join F8_CarriageWay as cw on cw.Id=a.CarriageWayId
+    left join T_System_Country as co on co.Id=a.CountryId
+    left join T_System_Provinces as p on p.Id=a.ProvinceId
+    left join T_System_Citys as c on c.Id=a.CityId
+    left join T_System_Areas as ar on ar.Id=a.AreaId
+    left join T_Users as u on u.Id=a.UserId;
+CREATE VIEW IF NOT EXISTS [VF8_DeliveryAddress] AS select a.*,
+    co.Name as CountryName, co.Name_en as CountryName_en, p.Name as ProvinceName, p.Name_en as ProvinceName_en,
+    c.Name as CityName, c.Name_en as CityName_en, ar.Name as AreaName, ar.Name_en as AreaName_en
+    from F8_DeliveryAddress as a
+    left join T_System_Country as co on co.Id=a.CountryId
+    left join T_System_Provinces as p on p.Id=a.ProvinceId
+    left join T_System_Citys as c on c.Id=a.CityId
+    left join T_System_Areas as ar on ar.Id=a.AreaId;
 CREATE VIEW IF NOT EXISTS [VF8_Banks] AS select 
                         *,
                         case when Status=0 then '暂停' when Status=1 then '启用' end as StatusName 

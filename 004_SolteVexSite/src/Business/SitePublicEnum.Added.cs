@@ -23,20 +23,24 @@
             交易成功 = 1
         }
 
+        /// <summary>
+        /// F8_Options ids of the pay ways' settings, the ones PayWaySet (OptionEnum) and the gateway
+        /// pages read: 支付宝 10001-10003, 财付通 10006-10008, 银联在线 11117-11119, 贝宝 10016/10017/10019
+        /// </summary>
         public enum OnLinePayOption
         {
-            Pay_Alipay_Account = 1,
-            Pay_Alipay_PID = 2,
-            Pay_Alipay_KEY = 3,
-            Pay_Tenpay_Account = 4,
-            Pay_Tenpay_PID = 5,
-            Pay_Tenpay_KEY = 6,
-            Pay_ChinaBank_PID = 7,
-            Pay_ChinaBank_MerchantCode = 8,
-            Pay_ChinaBank_Key = 9,
-            Pay_Paypal_ID = 10,
-            Pay_Paypal_KEY = 11,
-            Pay_Paypal_Currency = 12
+            Pay_Alipay_Account = 10001,
+            Pay_Alipay_PID = 10002,
+            Pay_Alipay_KEY = 10003,
+            Pay_Tenpay_Account = 10006,
+            Pay_Tenpay_PID = 10007,
+            Pay_Tenpay_KEY = 10008,
+            Pay_ChinaBank_PID = 11117,
+            Pay_ChinaBank_MerchantCode = 11118,
+            Pay_ChinaBank_Key = 11119,
+            Pay_Paypal_ID = 10016,
+            Pay_Paypal_KEY = 10017,
+            Pay_Paypal_Currency = 10019
         }
 
         public enum DrawMoneyStatus
@@ -87,10 +91,11 @@
             货到付款 = 2
         }
 
+        // F8_Options 11017 IsOpenShoppingIntegral, 11018 OneMoneyToManyIntegral
         public enum EBOptionIdType
         {
-            订单消费赠送积分开启 = 1,
-            订单消费赠送积分一元兑换数 = 2
+            订单消费赠送积分开启 = 11017,
+            订单消费赠送积分一元兑换数 = 11018
         }
 
         public enum ProductType
@@ -124,9 +129,10 @@
             Prestore = 4
         }
 
+        // F8_Options 11156 ShoppingChat_OrderIsOpenPrepaidAmount
         public enum EBOptionEnum
         {
-            是否在线支付定金 = 1
+            是否在线支付定金 = 11156
         }
 
         public enum UserOperType
@@ -232,26 +238,33 @@
             FactoryOpenerFail = 1
         }
 
+        // The PayPal options as the PayPal pages read them by number: 10019 currency, 10016 account,
+        // 10018 rate
         public enum Option
         {
-            启用币种代号 = 1,
-            贝宝帐户 = 2,
-            在线支付汇率 = 3
+            启用币种代号 = 10019,
+            贝宝帐户 = 10016,
+            在线支付汇率 = 10018
         }
 
+        // 财付通 options (10008 OnlinePay_Tenpay_MD5Key, 10009 its fee scale, 10007 its merchant number);
+        // 是否允许在线支付 as 财付通's OnlinePay_Tenpay_Status_ON 10005, as the PayPal page checks its
+        // own 10015 first: a guess
         public enum SiteOptionEnum
         {
-            在线支付配置_财付通_通信密钥 = 1,
-            在线支付配置_财付通_手续费 = 2,
-            下单设置_是否允许在线支付 = 3,
-            在线支付配置_财付通_商户ID = 4
+            在线支付配置_财付通_通信密钥 = 10008,
+            在线支付配置_财付通_手续费 = 10009,
+            下单设置_是否允许在线支付 = 10005,
+            在线支付配置_财付通_商户ID = 10007
         }
 
+        // No option row holds a WeChat on/off switch: a guess
         public enum OptionKeys
         {
             微信开启 = 1
         }
 
+        // a guess
         public enum OptionEnabled
         {
             关闭 = 1
@@ -299,10 +312,11 @@
             新闻列表 = 2
         }
 
+        // F8_Options 11107 WeiXin_AppId, 11108 WeiXin_AppSecret
         public enum SystemConfig
         {
-            微信公众号AppId = 1,
-            微信公众号AppSecret = 2
+            微信公众号AppId = 11107,
+            微信公众号AppSecret = 11108
         }
 
         public enum OptionConstInt
@@ -416,23 +430,24 @@
         }
 
         /// <summary>
-        /// 选项编号 (T_Options ids read by Option.GetBoolean / Option.GetInt)
+        /// 选项编号 (F8_Options ids read by Option.GetBoolean / Option.GetInt), as ShoppingCart.2.cs
+        /// reads the same settings by number
         /// </summary>
         public static class OptionKey
         {
-            public const long 是否开启库存管理 = 1;
-            public const long 购物是否使用会员积分 = 2;
-            public const long 积分可抵现金比例 = 3;
-            public const long 购物车是否显示发票 = 4;
-            public const long 购物车是否显示配送时间 = 5;
-            public const long 购物车是否否显示优惠券 = 6;
-            public const long 购物车是否否显示礼品卡 = 7;
-            public const long 购物是否获取积分 = 8;
-            public const long 积分转换比例 = 9;
-            public const long 是否开启货到付款最高限额 = 10;
-            public const long 货到付款最高限额 = 11;
-            public const long 免保价配送快递费门槛金额 = 12;
-            public const long 是否需要选择配送时间 = 13;
+            public const long 是否开启库存管理 = 11003;
+            public const long 购物是否使用会员积分 = 11010;
+            public const long 积分可抵现金比例 = 11016;
+            public const long 购物车是否显示发票 = 11174;
+            public const long 购物车是否显示配送时间 = 11173;
+            public const long 购物车是否否显示优惠券 = 11011;
+            public const long 购物车是否否显示礼品卡 = 11051;
+            public const long 购物是否获取积分 = 11017;
+            public const long 积分转换比例 = 11018;
+            public const long 是否开启货到付款最高限额 = 11004;
+            public const long 货到付款最高限额 = 11012;
+            public const long 免保价配送快递费门槛金额 = 11035;
+            public const long 是否需要选择配送时间 = 11006;
         }
 
         // Types that the back office (parts 005, 008) names under SitePublicEnum. Values come from
@@ -484,15 +499,16 @@
         }
 
         /// <summary>
-        /// 支付方式编号 (a guess: no payment-way rows are shipped)
+        /// 支付方式编号 (F8_Banks.Id: 1 支付宝, 2 财付通, 5 工商银行直联, 6 银联在线; no row ships for 贝宝支付,
+        /// 4 is the id left free: a guess)
         /// </summary>
         public enum PayWay
         {
             Alipay = 1,
             TenPay = 2,
-            PayPal = 3,
-            Icbc = 4,
-            Unioni = 5
+            PayPal = 4,
+            Icbc = 5,
+            Unioni = 6
         }
 
         /// <summary>

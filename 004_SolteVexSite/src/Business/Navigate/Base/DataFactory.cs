@@ -72,11 +72,10 @@ namespace SolteVex.Site.Business.Navigate.Base
                 return null;
             MethodInfo m = type.GetMethod("Create", BindingFlags.Static | BindingFlags.Public, null, new Type[] { typeof(long[]) }, null);
             // A null or empty ids array is passed as an empty array, so the class's Create(long[])
-            // never receives null.
-            if (ids != null && ids.Length > 0)
-                return m.Invoke(null, new object[] { ids }) as System.Collections.Generic.List<IDataType>;
-            else
-                return m.Invoke(null, new object[] { new long[0] }) as System.Collections.Generic.List<IDataType>;
+            // never receives null. A class whose Create(long[]) gives a list of its own type (the
+            // product type of the Service namespace) has it copied into a list of IDataType.
+            object list = m.Invoke(null, new object[] { ids != null && ids.Length > 0 ? ids : new long[0] });
+            return list as System.Collections.Generic.List<IDataType> ?? new System.Collections.Generic.List<IDataType>(System.Linq.Enumerable.Cast<IDataType>((System.Collections.IEnumerable)list));
         }
 
         public IDataType CreateType(DataRow rowInfo)
