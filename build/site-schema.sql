@@ -820,7 +820,7 @@ CREATE TABLE IF NOT EXISTS [T_ColumnsConfig] (
     [ColumnName] NVARCHAR,
     [ColumnRadixPoint] NVARCHAR,
     [ColumnType] NVARCHAR,
-    [DataType] NVARCHAR,
+    [DataType] INTEGER,
     [Description] NVARCHAR,
     [DeviceP] NVARCHAR,
     [DifferentiateTag] NVARCHAR,
@@ -843,7 +843,7 @@ CREATE TABLE IF NOT EXISTS [T_ColumnsConfig] (
     [ShowInListOriginal] NVARCHAR,
     [TableId] INTEGER,
     [type] NVARCHAR,
-    [TypeId] INTEGER,
+    [TypeId] INTEGER DEFAULT -1,
     [WeixinColumnName] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_EimsToHtml] (
@@ -954,7 +954,8 @@ CREATE TABLE IF NOT EXISTS [T_FileTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_FileTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1130,7 +1131,8 @@ CREATE TABLE IF NOT EXISTS [T_JobTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_JobTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1213,7 +1215,8 @@ CREATE TABLE IF NOT EXISTS [T_LinkTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_LinkTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1357,7 +1360,8 @@ CREATE TABLE IF NOT EXISTS [T_NewExtends] (
     [SeoDescription] NVARCHAR,
     [SEOTitle] NVARCHAR,
     [SmallImageUrl] NVARCHAR,
-    [TypeId] INTEGER
+    [TypeId] INTEGER,
+    [Content] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_News] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1446,7 +1450,8 @@ CREATE TABLE IF NOT EXISTS [T_NewsTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_NewsTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1654,7 +1659,8 @@ CREATE TABLE IF NOT EXISTS [T_OrderTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_OrderTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1752,7 +1758,8 @@ CREATE TABLE IF NOT EXISTS [T_ProductExtends] (
     [TypeId] INTEGER,
     [Value] NVARCHAR,
     [Video] NVARCHAR,
-    [Voice] NVARCHAR
+    [Voice] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_ProductMaster] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1863,7 +1870,8 @@ CREATE TABLE IF NOT EXISTS [T_ProductTypeExtends] (
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
     [TableId] INTEGER,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_ProductTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1996,7 +2004,8 @@ CREATE TABLE IF NOT EXISTS [T_QuestionnaireTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_QuestionnaireTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -2116,7 +2125,8 @@ CREATE TABLE IF NOT EXISTS [T_ResumeTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_ResumeTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,

@@ -576,6 +576,14 @@ namespace SolteVex.Site.Service
             return ServiceFactoryCreator.Create<ProductType, ProductType>(TableID, ids, QueryFields);
         }
 
+        /// <summary>
+        /// 用指定编号集合初始化ProductType实例集合（DataFactory.CreateGeneral 所取的形式）
+        /// </summary>
+        public static List<SolteVex.Site.Business.Navigate.Base.IService> CreateGeneral(long[] ids)
+        {
+            return ServiceFactoryCreator.Create<ProductType, SolteVex.Site.Business.Navigate.Base.IService>(TableID, ids, QueryFields);
+        }
+
         private bool isDispose;
         public static long TableID = 18;
         public static string[] QueryFields = new string[] { 
