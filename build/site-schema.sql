@@ -267,7 +267,9 @@ CREATE TABLE IF NOT EXISTS [F8_Favorites] (
     [DateTime] TIMESTAMP,
     [UserId] INTEGER,
     [Content] TEXT,
-    [TypeId] INTEGER
+    [TypeId] INTEGER,
+    [Params] NVARCHAR(300),
+    [ParamsIds] NVARCHAR(300)
 );
 CREATE TABLE IF NOT EXISTS [F8_InnerLetter] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -368,7 +370,11 @@ CREATE TABLE IF NOT EXISTS [F8_OrderDetails] (
     [Status] INTEGER,
     [SwapIntegral] INTEGER,
     [type] NVARCHAR,
-    [TypeId] INTEGER
+    [TypeId] INTEGER,
+    [ParentId] INTEGER,
+    [PackageId] INTEGER,
+    [PackageProIds] NVARCHAR(200),
+    [OrigPriceFrom] NVARCHAR(200)
 );
 CREATE TABLE IF NOT EXISTS [F8_Orders] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -428,7 +434,10 @@ CREATE TABLE IF NOT EXISTS [F8_Orders] (
     [TotalPrepaidAmount] REAL,
     [TypeId] INTEGER,
     [UseBanlance] NVARCHAR,
-    [UseOnlineMoney] REAL
+    [UseOnlineMoney] REAL,
+    [BackRemark] TEXT,
+    [TravelTime] DATETIME,
+    [ProductType] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [F8_OrdersLog] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1004,7 +1013,8 @@ CREATE TABLE IF NOT EXISTS [T_FileTypes] (
     [W_IndexImage] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_FlashElement] (
-    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ProductId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_FlashNavigations] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1272,7 +1282,8 @@ CREATE TABLE IF NOT EXISTS [T_NavigatePlans] (
     [DayPlan] DateTime,
     [Price1] Float,
     [Price2] Float,
-    [Price3] Float
+    [Price3] Float,
+    [YearPlan] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_NavigateRelation] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1520,7 +1531,11 @@ CREATE TABLE IF NOT EXISTS [T_Options] (
     [TableId] INTEGER,
     [Telephone] NVARCHAR,
     [Title] NVARCHAR,
-    [Type] NVARCHAR
+    [Type] NVARCHAR,
+    [ManagerEmailChecked] BOOLEAN,
+    [ManagerMobileChecked] BOOLEAN,
+    [CanEditPageElement] NVARCHAR(50),
+    [CanEditMobilePageElement] NVARCHAR(50)
 );
 CREATE TABLE IF NOT EXISTS [T_OrderDetails] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1850,7 +1865,19 @@ CREATE TABLE IF NOT EXISTS [T_Products] (
     [W_DetailImage] NVARCHAR,
     [W_IndexImage] NVARCHAR,
     [WaterMarkConfig] NVARCHAR,
-    [Weight] REAL
+    [Weight] REAL,
+    [BusinessId] INTEGER,
+    [EditProperty] Boolean,
+    [PrepaidAmount] FLOAT,
+    [isRecommend] Boolean,
+    [ProductProperty] Boolean,
+    [CouponTypeId] NVARCHAR(200),
+    [Status] INTEGER,
+    [BindProducts] NVARCHAR(300),
+    [RealTypeId] INTEGER,
+    [PeriodOfValidity] DATETIME,
+    [CustomerF1] NVARCHAR(100),
+    [CustomerF2] NVARCHAR(100)
 );
 CREATE TABLE IF NOT EXISTS [T_ProductTypeExtends] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1955,7 +1982,9 @@ CREATE TABLE IF NOT EXISTS [T_QuestionnaireDetail] (
     [Score] INTEGER,
     [RelatedId] INTEGER,
     [ClientIp] NVARCHAR(50),
-    [ParentId] INTEGER
+    [ParentId] INTEGER,
+    [AnswerNo] NVARCHAR(20),
+    [AnswerId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_QuestionnaireExtends] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -2196,7 +2225,8 @@ CREATE TABLE IF NOT EXISTS [T_SyncIndustryData] (
     [NavigateId] INTEGER,
     [DataLine] NVARCHAR(500),
     [DataType] INTEGER,
-    [Status] INTEGER default 0
+    [Status] INTEGER default 0,
+    [SyncFields] NVARCHAR(1000)
 );
 CREATE TABLE IF NOT EXISTS [T_SyncIndustryFiles] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -2216,7 +2246,8 @@ CREATE TABLE IF NOT EXISTS [T_SyncIndustryTask] (
     [IndustryId] INTEGER,
     [Status] INTEGER default 0,
     [Message] NVARCHAR(500),
-    [Name] NVARCHAR
+    [Name] NVARCHAR,
+    [SyncFields] NVARCHAR(1000)
 );
 CREATE TABLE IF NOT EXISTS [T_System_Areas] (
     [Id] INTEGER PRIMARY KEY NOT NULL,
@@ -2488,7 +2519,19 @@ CREATE TABLE IF NOT EXISTS [T_Users] (
     [Type] NVARCHAR,
     [TypeId] INTEGER,
     [UserId] INTEGER,
-    [Year] NVARCHAR
+    [Year] NVARCHAR,
+    [ProtectPwsQestion] NVARCHAR(1000),
+    [SinaNo] NVARCHAR(30),
+    [SouhuKey] NVARCHAR(100),
+    [SouhuNo] NVARCHAR(30),
+    [AlipayNo] NVARCHAR(30),
+    [Profession] NVARCHAR(50),
+    [Education] NVARCHAR(50),
+    [Income] NVARCHAR(50),
+    [VerifyStatus] INTEGER,
+    [IsHot] Boolean,
+    [IsRecommend] Boolean,
+    [CommentStar] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_UsersLog] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -3063,9 +3106,11 @@ CREATE VIEW IF NOT EXISTS [VF8_CarriageCost] AS select
                     left outer join T_System_Areas on a.AreaId=T_System_Areas.Id
                     left outer join T_System_Provinces on a.ProvinceId=T_System_Provinces.Id;
 -- The views that the code reads and SiteRefreshView does not build: the products of the PC data (the
--- device views' first), the orders and the delivery addresses with the names their virtual columns
--- (T_VirtualColumns of tables 33 and 50) give.
-CREATE VIEW IF NOT EXISTS [VT_Products] AS select * from VT_Products_1;
+-- device views' first, with the product columns it leaves out), the orders, their details (with the
+-- product's columns that the cart and the reports read) and the delivery addresses, with the names
+-- their virtual columns (T_VirtualColumns of tables 33 and 50) give.
+CREATE VIEW IF NOT EXISTS [VT_Products] AS select a.*, e.[Introduce], b.[DetailImage], b.[DetailPageUrl], b.[DiscountWay], b.[Model], b.[NameTypeId], b.[NavigateId], b.[OrderId], b.[ParentId], b.[ParentIDList], b.[PayInstalment], b.[ProductId], b.[PropertyIds], b.[setEncryption], b.[Spec], b.[SPId], b.[UserGroupId], b.[UserId], b.[BusinessId], b.[EditProperty], b.[PrepaidAmount], b.[ProductProperty], b.[CouponTypeId], b.[Status], b.[BindProducts], b.[RealTypeId], b.[PeriodOfValidity], b.[CustomerF1], b.[CustomerF2]
+    from VT_Products_1 as a join T_Products as b on b.Id=a.Id left join T_ProductExtends as e on e.Id=a.ExtendId;
 CREATE VIEW IF NOT EXISTS [VF8_Orders] AS select a.*,
     (select sum(d.Quantity) from F8_OrderDetails as d where d.OrderId=a.Id) as Quantity,
     s.OrderStatus as OrderStatusName, s.FontStatus as OrderFrontStatusName,
@@ -3082,6 +3127,13 @@ CREATE VIEW IF NOT EXISTS [VF8_Orders] AS select a.*,
     left join T_System_Citys as c on c.Id=a.CityId
     left join T_System_Areas as ar on ar.Id=a.AreaId
     left join T_Users as u on u.Id=a.UserId;
+CREATE VIEW IF NOT EXISTS [VF8_OrderDetails] AS select a.*,
+    o.[DateTime], o.UserId, o.OrderNo, p.TypeId as ProductTypeId, t.Name as TypeName, p.Quantity as StockQty,
+    p.BusinessId, p.MarketPrice, p.NavigateId, p.NameTypeId, p.Unit, p.Price
+    from F8_OrderDetails as a
+    left join F8_Orders as o on o.Id=a.OrderId
+    left join VT_Products as p on p.Id=a.ProductId
+    left join T_ProductTypeExtends as t on t.MasterId=p.TypeId and t.DeviceType=1;
 CREATE VIEW IF NOT EXISTS [VF8_DeliveryAddress] AS select a.*,
     co.Name as CountryName, co.Name_en as CountryName_en, p.Name as ProvinceName, p.Name_en as ProvinceName_en,
     c.Name as CityName, c.Name_en as CityName_en, ar.Name as AreaName, ar.Name_en as AreaName_en

@@ -552,7 +552,7 @@ namespace SolteVex.Site.Business
                 DataTable data = null;
                 try
                 {
-                    data = factory.Open("F8_OrderDetails", null, condition, "", 0, 0);
+                    data = factory.Open("VF8_OrderDetails", null, condition, "", 0, 0);
                 }
                 catch (Exception ex)
                 {
