@@ -3107,8 +3107,9 @@ CREATE VIEW IF NOT EXISTS [VF8_CarriageCost] AS select
                     left outer join T_System_Provinces on a.ProvinceId=T_System_Provinces.Id;
 -- The views that the code reads and SiteRefreshView does not build: the products of the PC data (the
 -- device views' first, with the product columns it leaves out), the orders, their details (with the
--- product's columns that the cart and the reports read) and the delivery addresses, with the names
--- their virtual columns (T_VirtualColumns of tables 33 and 50) give.
+-- product's columns that the cart and the reports read), the coupons (status names as
+-- SitePublicEnum.CouponStatus) and the delivery addresses, with the names their virtual columns
+-- (T_VirtualColumns of tables 33, 50 and 70) give.
 CREATE VIEW IF NOT EXISTS [VT_Products] AS select a.*, e.[Introduce], b.[DetailImage], b.[DetailPageUrl], b.[DiscountWay], b.[Model], b.[NameTypeId], b.[NavigateId], b.[OrderId], b.[ParentId], b.[ParentIDList], b.[PayInstalment], b.[ProductId], b.[PropertyIds], b.[setEncryption], b.[Spec], b.[SPId], b.[UserGroupId], b.[UserId], b.[BusinessId], b.[EditProperty], b.[PrepaidAmount], b.[ProductProperty], b.[CouponTypeId], b.[Status], b.[BindProducts], b.[RealTypeId], b.[PeriodOfValidity], b.[CustomerF1], b.[CustomerF2]
     from VT_Products_1 as a join T_Products as b on b.Id=a.Id left join T_ProductExtends as e on e.Id=a.ExtendId;
 CREATE VIEW IF NOT EXISTS [VF8_Orders] AS select a.*,
@@ -3134,6 +3135,11 @@ CREATE VIEW IF NOT EXISTS [VF8_OrderDetails] AS select a.*,
     left join F8_Orders as o on o.Id=a.OrderId
     left join VT_Products as p on p.Id=a.ProductId
     left join T_ProductTypeExtends as t on t.MasterId=p.TypeId and t.DeviceType=1;
+CREATE VIEW IF NOT EXISTS [VF8_Coupons] AS select a.*, t.Name as TypeName,
+    case a.Status when 1 then '未使用' when 2 then '已发放' when 3 then '已使用' when 4 then '过期' when 5 then '作废'
+        when 6 then '暂停' when 7 then '已删除' when 8 then '已结清' end as StatusName
+    from F8_Coupons as a
+    left join F8_CouponTypes as t on t.Id=a.TypeId;
 CREATE VIEW IF NOT EXISTS [VF8_DeliveryAddress] AS select a.*,
     co.Name as CountryName, co.Name_en as CountryName_en, p.Name as ProvinceName, p.Name_en as ProvinceName_en,
     c.Name as CityName, c.Name_en as CityName_en, ar.Name as AreaName, ar.Name_en as AreaName_en

@@ -145,10 +145,12 @@
             购物赠送 = 1
         }
 
+        // F8_CarriageCompany.CostType as CarriageCompany.GetFreight and SiteRefreshView read it:
+        // 1 一口价 (one price for the country, province -1), 2 区域定价
         public enum CarriageCompanyCostType
         {
-            按省份设置 = 1,
-            统一设置 = 2
+            按省份设置 = 2,
+            统一设置 = 1
         }
 
         public enum IntegralOperType
