@@ -647,7 +647,10 @@ namespace SolteVex.Site.Business.Navigate.Field
 					}
 				}
 				StringBuilder reCreateSql = new StringBuilder();
-				reCreateSql.Append("PRAGMA foreign_keys = OF;ALTER TABLE [").Append(tableName).Append("] RENAME TO ").Append(oldTable);
+				// legacy_alter_table: the rename leaves the views on the table name (SQLite 3.26 and
+				// later point them at the renamed copy, which is dropped below, and then refuse every
+				// later rename for the broken views).
+				reCreateSql.Append("PRAGMA foreign_keys = OF;PRAGMA legacy_alter_table = ON;ALTER TABLE [").Append(tableName).Append("] RENAME TO ").Append(oldTable);
 				reCreateSql.Append(";CREATE TABLE [").Append(tableName).Append("] (").Append(fields.ToString()).Append(")");
 				reCreateSql.Append(";INSERT INTO [").Append(tableName).Append("] (").Append(fieldNames0).Append(") SELECT ").Append(fieldNames1).Append(" FROM ").Append(oldTable);
 				reCreateSql.Append(";UPDATE sqlite_sequence set seq=").Append(StartNO).Append(" where name = '").Append(tableName).Append("'");
@@ -816,7 +819,7 @@ namespace SolteVex.Site.Business.Navigate.Field
 					}
 				}
 				StringBuilder reCreateSql = new StringBuilder();
-				reCreateSql.Append("PRAGMA foreign_keys = OF;ALTER TABLE [").Append(tableName).Append("] RENAME TO ").Append(oldTable);
+				reCreateSql.Append("PRAGMA foreign_keys = OF;PRAGMA legacy_alter_table = ON;ALTER TABLE [").Append(tableName).Append("] RENAME TO ").Append(oldTable);
 				reCreateSql.Append(";CREATE TABLE [").Append(tableName).Append("] (").Append(fields.ToString()).Append(")");
 				reCreateSql.Append(";INSERT INTO [").Append(tableName).Append("] (").Append(fieldNames).Append(") SELECT ").Append(fieldNames).Append(" FROM ").Append(oldTable);
 				reCreateSql.Append(";UPDATE sqlite_sequence set seq=").Append(StartNO).Append(" where name='").Append(tableName).Append("'");
