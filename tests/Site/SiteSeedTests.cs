@@ -1,0 +1,102 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using SolteVex.Site.Business;
+using SolteVex.Site.Business.Navigate.Base;
+using SolteVex.Site.Business.Navigate.Field;
+using SolteVex.Site.Service;
+using SolteVex.Tests.Navigate;
+using Xunit;
+
+namespace SolteVex.Tests.Site
+{
+    /// <summary>
+    /// The site database that build/web.sh makes (build/site-schema.sql and build/site-seed.sql) as
+    /// the site's test file, with the code's own jobs run on it: the pay-way form's save read back by
+    /// the gateway, and a news column with one article added the way AddNavigate and ContentEdit
+    /// do it. The file is removed afterwards, so the other tests lay out their own tables again.
+    /// </summary>
+    public class SiteSeedTests : IDisposable
+    {
+        public SiteSeedTests()
+        {
+            NavigateDatabase.Create();
+            File.Delete(NavigateDatabase.File);
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "build", "site-schema.sql")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + NavigateDatabase.File))
+            {
+                conn.Open();
+                foreach (string script in new[] { "site-schema.sql", "site-seed.sql" })
+                {
+                    using (SQLiteCommand cmd = conn.CreateCommand())
+                    {
+                        cmd.CommandText = File.ReadAllText(Path.Combine(dir, "build", script));
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            SQLiteConnection.ClearAllPools();
+            File.Delete(NavigateDatabase.File);
+        }
+
+        [Fact]
+        public void PayWayTheFormSavesIsWhatTheGatewayReads()
+        {
+            string erMsg;
+            Assert.True(new SiteBackGroundLogic.PayWay().SetPayWayByLineId((long)SitePublicEnum.PayWay.Alipay, "pay@example.com", "2088000000000001", "alikey", out erMsg), erMsg);
+
+            // PayWaySet shows the saved values from its option ids, the Alipay pages read them by key
+            Assert.Equal("2088000000000001", Option.GetString((long)OptionEnum.AlipayPartner));
+            SiteBackGroundLogic.EBOption gateway = new SiteBackGroundLogic.EBOption();
+            Assert.Equal("pay@example.com", gateway.GetEBOptionValueByKey("OnlinePay_Alipay_UserName", out erMsg));
+            Assert.Equal("alikey", gateway.GetEBOptionValueByKey("OnlinePay_Alipay_MD5Key", out erMsg));
+        }
+
+        [Fact]
+        public void AnArticleIsAddedToANewsColumn()
+        {
+            string erMsg;
+            SolteVex.Site.Business.Navigate.Public.Navigate column = SolteVex.Site.Business.Navigate.Public.Navigate.Create();
+            column.SetProperty("Name", "新闻动态");
+            column.DataTypeId = (int)SitePublicEnum.NavigateDataType.新闻;
+            column.TypeTable = "T_NewsTypes";
+            column.TypeTableId = 12;
+            column.ContentTable = "T_News";
+            column.ContentTableId = 10;
+            column.HtmlFileName = "xinwen";
+            column = SolteVex.Site.Business.Navigate.Public.NavigateCollection.Create().Add(column, out erMsg);
+            Assert.True(column != null && column.ID > 0, erMsg);
+
+            IDataType category = column.CreateType(-1);
+            ((DataType)category).SetProperty(SitePublicEnum.DeviceDataType.PC数据, "NavigateId", column.ID);
+            ((DataType)category).SetProperty(SitePublicEnum.DeviceDataType.PC数据, "Name", "公司新闻");
+            category = column.TypeCollection.Add(category, out erMsg);
+            Assert.True(category != null && category.ID > 0, erMsg);
+
+            // ContentEdit's form: the column's default edit fields, then each value set by field
+            Field[] fields = FieldFactory.Create(SitePublicEnum.Model.content, column.ID).GetColumns(2, -1, SitePublicEnum.DeviceDataType.PC数据);
+            Assert.Contains(fields, f => f.PCFieldsName == "Title");
+            IDataContent article = column.CreateContent(-1);
+            string[] values = { "公司成立十周年", "<p>内容</p>", category.ID.ToString() };
+            foreach (Field field in fields.Where(f => f.PCFieldsName == "Title" || f.PCFieldsName == "Content" || f.PCFieldsName == "TypeId"))
+            {
+                string value = values[Array.IndexOf(new[] { "Title", "Content", "TypeId" }, field.PCFieldsName)];
+                ((DataContent)article).SetProperty(SitePublicEnum.DeviceDataType.PC数据, field.PCFieldsName, field.ConvertData(value));
+            }
+            article = column.ContentCollection.Add(article, out erMsg);
+            Assert.True(article != null && article.ID > 0, erMsg);
+
+            Assert.Equal("公司成立十周年", NavigateDatabase.Scalar("select Title from T_News where Id=" + article.ID));
+            Assert.Equal("<p>内容</p>", NavigateDatabase.Scalar("select Content from T_NewExtends where DeviceType=1 and MasterId=" + article.ID));
+        }
+    }
+}
