@@ -2,8 +2,9 @@
 {
     /// <summary>
     /// 枚举统一: the enumerations and code tables that the site code names under SitePublicEnum
-    /// and that SitePublicEnum.cs does not hold. Members are the ones the code uses, numbered from 1
-    /// in the order first met.
+    /// and that SitePublicEnum.cs does not hold. Members are the ones the code uses. Where the code,
+    /// the upgrade SQL or the option rows show a number, the member has it (the enum says where
+    /// from); the others are numbered from 1 in the order first met: guesses.
     /// </summary>
     public partial class SitePublicEnum
     {
@@ -55,25 +56,28 @@
             领取手工积分 = 2
         }
 
+        // F8_Orders.Status, the Identify of F8_OrderStatus: 1 未付款, 2 已付款, 3 待发货, 4 已发货 (待确认),
+        // 5 已完成, as the status notices of SiteBackGroundLogic.Order pair them (11088-11091 待付款,
+        // 待发货, 待确认, 已完成). Ordered has no use: a guess.
         public enum OrderStatus
         {
             已经下单 = 1,
-            物品已经发货 = 2,
-            物品已经收货 = 3,
-            交易成功 = 4,
-            已经支付 = 5,
-            等待付款 = 6,
-            已付款 = 7,
-            WaitPay = 8,
-            WaitAllocated = 9,
-            WaitAccept = 10,
+            物品已经发货 = 3,
+            物品已经收货 = 4,
+            交易成功 = 5,
+            已经支付 = 2,
+            等待付款 = 1,
+            已付款 = 2,
+            WaitPay = 1,
+            WaitAllocated = 3,
+            WaitAccept = 4,
             Ordered = 11,
             /// <summary>
             /// 待付款状态 and 等待发货状态 are the Identify values of F8_OrderStatus (1 未付款, 3 待发货).
             /// </summary>
             待付款状态 = 1,
             等待发货状态 = 3,
-            WaitingPay = 14,
+            WaitingPay = 1,
             /// <summary>
             /// The names of the order pages of part 008: F8_OrderStatus Identify 3 待发货, 4 已发货
             /// (待确认), 5 已完成; BeInstalled (待安装) and NoPickUp (待自提) have no row: new values (a guess).
@@ -121,12 +125,14 @@
             返还积分 = 3
         }
 
+        // F8_Orders.PayType as SitePublicEnum.OrderPayType numbers it (2 积分支付, 4 在线支付, 1 账户支付):
+        // Customized pays online with an optional part from the balance, Prestore from the balance
         public enum PayType
         {
-            积分支付 = 1,
-            在线支付 = 2,
-            Customized = 3,
-            Prestore = 4
+            积分支付 = 2,
+            在线支付 = 4,
+            Customized = 4,
+            Prestore = 1
         }
 
         // F8_Options 11156 ShoppingChat_OrderIsOpenPrepaidAmount
@@ -295,17 +301,20 @@
             视频 = 5
         }
 
+        // Message numbers (F8_Language.Number, read by BuildReturnMsg): 1 异常错误, 10033 超时, 50003
+        // 优惠券 [XXXX] 已过期或已使用, 50010 当前消费金额不能使用该优惠券, 20042-20044 收货地址; ErrorOpenFactory
+        // and 无效的用户ID have no text of their own: guesses
         public enum ErrorCode
         {
             数据库连接失败 = 1,
             ErrorOpenFactory = 2,
-            ErrorUserSessionOverTime = 3,
-            ErrorCouponStatus = 4,
-            ErrorCouponCanNotBeUsed = 5,
+            ErrorUserSessionOverTime = 10033,
+            ErrorCouponStatus = 50003,
+            ErrorCouponCanNotBeUsed = 50010,
             无效的用户ID = 6,
-            用户送货地址添加失败 = 7,
-            用户送货地址更新失败 = 8,
-            用户送货地址删除失败 = 9
+            用户送货地址添加失败 = 20042,
+            用户送货地址更新失败 = 20043,
+            用户送货地址删除失败 = 20044
         }
 
         public enum SiteModuleType
