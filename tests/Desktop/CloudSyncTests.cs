@@ -17,7 +17,8 @@ namespace SolteVex.Tests.Desktop
     /// </summary>
     public class CloudSyncTests : IDisposable
     {
-        private const long UserId = 10001;
+        // 10002: its messages are its own, the other tests read those of 10001.
+        private const long UserId = 10002;
         private readonly string userDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ElbeMex Data", UserId.ToString());
         private readonly CloudHost host;
 
@@ -62,7 +63,7 @@ namespace SolteVex.Tests.Desktop
         {
             lock (host.Store.Sync)
             {
-                host.Store.Table("user_msgs").Add(new Record { { "id", "90" }, { "sender_id", "10002" }, { "receive_id", "10001" }, { "sender_time", "2024-06-01 10:00:00" }, { "content", "新闻栏目已审核。" } });
+                host.Store.Table("user_msgs").Add(new Record { { "id", "90" }, { "sender_id", "10001" }, { "receive_id", "10002" }, { "sender_time", "2024-06-01 10:00:00" }, { "content", "新闻栏目已审核。" } });
             }
             PublicValue.currentLoginedUser.default_identity = 1;
 
@@ -72,7 +73,7 @@ namespace SolteVex.Tests.Desktop
             DataTable notices = Query("select [UnifyId],[TypeId],[Title],[Content],[SenderId] from t_notifys where ([UnifyId] = 1 and [TypeId] = 1) or [UnifyId] = 90 order by [TypeId] desc, [UnifyId]");
             Assert.Equal(2, notices.Rows.Count);
             Assert.Equal(new object[] { 1L, 1L, "系统通知", "欢迎使用。", 0L }, notices.Rows[0].ItemArray);
-            Assert.Equal(new object[] { 90L, 0L, "新闻栏目已审核。", "新闻栏目已审核。", 10002L }, notices.Rows[1].ItemArray);
+            Assert.Equal(new object[] { 90L, 0L, "新闻栏目已审核。", "新闻栏目已审核。", 10001L }, notices.Rows[1].ItemArray);
             Assert.Equal("应用通知", Query("select [Title] from t_app_notifys where [UnifyId] = 1").Rows[0][0]);
         }
 
