@@ -8,7 +8,8 @@
 //                               key sent back in a later exchange stands for the client's key),
 //     client id + cipher text   a <msg> request under the session key (Shove Ses cipher),
 //                               answered under the same key; a length of 0 asks for a new key.
-//   The relay EIMS_MessageClient_Proxy(string) carries the same payloads as Base64 over SOAP.
+//   The relay EIMS_MessageClient_Proxy(string) carries the same payloads as Base64 over SOAP;
+//   a form posted to /update/site/ on the same port is the desktop's site update gateway.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -335,6 +336,11 @@ namespace CloudServer
             {
                 return;
             }
+            if (lines[0].StartsWith("POST /update/site"))
+            {
+                WriteHttp(s, "200 OK", "text/xml; charset=utf-8", instructions.SiteUpdate(Form(Encoding.UTF8.GetString(body))));
+                return;
+            }
             string result;
             try
             {
@@ -361,6 +367,21 @@ namespace CloudServer
                 + result
                 + "</EIMS_MessageClient_ProxyResult></EIMS_MessageClient_ProxyResponse></soap:Body></soap:Envelope>";
             WriteHttp(s, "200 OK", "text/xml; charset=utf-8", soap);
+        }
+
+        /// <summary>The fields of a form post (application/x-www-form-urlencoded).</summary>
+        private static Dictionary<string, string> Form(string body)
+        {
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            foreach (string pair in body.Split('&'))
+            {
+                int eq = pair.IndexOf('=');
+                if (eq > 0)
+                {
+                    form[Uri.UnescapeDataString(pair.Substring(0, eq).Replace('+', ' '))] = Uri.UnescapeDataString(pair.Substring(eq + 1).Replace('+', ' '));
+                }
+            }
+            return form;
         }
 
         /// <summary>One relay call: Base64 of a length-prefixed payload in, Base64 of the bare answer out ("" for an unknown session).</summary>

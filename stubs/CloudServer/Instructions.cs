@@ -85,6 +85,38 @@ namespace CloudServer
             return sb.ToString();
         }
 
+        /// <summary>The site update gateway (a form post answered as eplus/head): action 402 gives the site's version on the server.</summary>
+        public string SiteUpdate(IDictionary<string, string> form)
+        {
+            string action, siteId, userId, result = "-1", description;
+            form.TryGetValue("action", out action);
+            form.TryGetValue("site_id", out siteId);
+            form.TryGetValue("user_id", out userId);
+            lock (store.Sync)
+            {
+                Record site = Sites().FirstOrDefault(x => x.Get("id") == siteId);
+                if (action != "402")
+                {
+                    description = "不支持的操作 " + action;
+                }
+                else if (site == null)
+                {
+                    description = "站点不存在";
+                }
+                else if (site.Get("owner_id") != userId && !store.Table("site_users").Any(x => x.Get("site_id") == siteId && x.Get("user_id") == userId))
+                {
+                    description = "您没有该站点的权限";
+                }
+                else
+                {
+                    result = "0";
+                    description = site.Get("builder_ver");
+                }
+            }
+            return "<?xml version=\"1.0\" encoding=\"utf-8\"?><eplus><head><result>" + result + "</result><description>" + Escape(description)
+                + "</description></head><message></message></eplus>";
+        }
+
         private static string Escape(string text)
         {
             return System.Security.SecurityElement.Escape(text ?? "");
