@@ -178,7 +178,7 @@ namespace SolteVex
         #region 服务器地址（本机的服务）
 
         public static string DesignUrl = "http://127.0.0.1:8080/Account/GeteWay.aspx";
-        public static string SiteUpDateUrl = "http://127.0.0.1:8080/update/site/";
+        public static string SiteUpDateUrl = "http://isv.portal.example/update/site/";
         public static string http_UpdatePatch_Path = "http://127.0.0.1:8080/update/patch/";
         public static string UpdateLog_Link = "http://127.0.0.1:8080/update/log.aspx";
         public static string DownInstallUrl = "http://127.0.0.1:8080/update/SolteVexSetup.exe";
