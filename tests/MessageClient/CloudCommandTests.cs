@@ -28,6 +28,18 @@ namespace SolteVex.Tests.MessageClient
             Assert.Equal("demo-site", groups.Rows[0]["site_name"].ToString());
         }
 
+        [Fact]
+        public void UpdateCheckOffersTheNewerVersionAndWhereToGetIt()
+        {
+            string newest = "", places = "", error = "";
+
+            // As ThreadUpdate asks with the client's own version (System.config's version_num).
+            Assert.Equal(0, logics.get_update_information("v4.2.15,4215", ref newest, ref places, ref error));
+
+            Assert.Equal("v4.2.16,4216", newest);
+            Assert.Contains("<update_filename>SolteVexSetup.exe</update_filename>", places);
+        }
+
         private int Install(long appId, ref long siteId, ref string message)
         {
             // As the app shop's IsvHelper.InstallApplication asks for the app's site.
