@@ -66,7 +66,7 @@ namespace SolteVex
                 string sz_remark = "";
                 string xml_Ftps = "";
 
-                int ret = PublicValue.messageLogics.get_update_information(version_num, ref new_version, ref sz_remark, ref xml_Ftps);
+                int ret = PublicValue.messageLogics.get_update_information(version_num, ref new_version, ref xml_Ftps, ref sz_remark);
 
                 if (ret < 0)
                 {
