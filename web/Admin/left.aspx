@@ -3,6 +3,7 @@
 <html>
 <head runat="server">
     <meta charset="utf-8" />
+    <script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
     <title>菜单</title>
 </head>
 <body>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="AddAppNavigates, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
 <form runat="server">
 <asp:DropDownList ID="ddlPCNavigates" runat="server"/>
 <asp:CheckBox ID="isInvokeLink" runat="server"/>

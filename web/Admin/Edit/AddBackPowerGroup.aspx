@@ -1,5 +1,6 @@
 <%@ Page Language="C#" Inherits="AddBackPowerGroup, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
 <form runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 <div id="body" runat="server"/>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Edit_AddCloumn, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
 <head runat="server"></head>
 <form runat="server">
 <asp:DropDownList ID="editType" runat="server"/>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="BackGLinePower, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
 <head runat="server"></head>
 <form runat="server">
 <table id="allGroupList" runat="server"/>

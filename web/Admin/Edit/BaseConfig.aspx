@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Edit_BaseConfig, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
 <head runat="server"></head>
 <form runat="server">
 <asp:GridView ID="GridView1" runat="server"/>

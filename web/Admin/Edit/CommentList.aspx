@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_Edit_CommentList, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
 <form runat="server">
 <div id="OneLineTip" runat="server"/>
 <input type="text" id="contentName" runat="server"/>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_Edit_Productconfig, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
 <form id="form1" runat="server">
 <asp:RadioButtonList ID="rbtIsMitOrder" runat="server"/>
 <div id="divMitOrder" runat="server"/>

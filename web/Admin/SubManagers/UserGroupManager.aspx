@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_SubManagers_UserGroupManager, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
 <form runat="server">
 <a id="editChangeColDisplay" runat="server"/>
 <asp:DropDownList ID="fieldsList" runat="server"/>

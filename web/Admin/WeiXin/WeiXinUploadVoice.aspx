@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="WeiXinUploadVoice, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
 <form runat="server">
 <asp:FileUpload ID="fileUploadVoice" runat="server"/>
 <asp:Button runat="server" OnClick="submit_Click"/>

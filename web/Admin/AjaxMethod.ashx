@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="EIMS3_AjaxHandler, SolteVex.Web" %>
