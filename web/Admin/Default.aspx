@@ -5,7 +5,7 @@
 <html>
 <head runat="server">
     <meta charset="utf-8" />
-    <script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+    <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
     <title>网站管理后台</title>
 </head>
 <body>

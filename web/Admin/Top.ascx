@@ -1,5 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="MenuNav" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <div id="menu" runat="server">
     <div id="menu1" runat="server"><asp:HyperLink ID="indexLink" runat="server" /></div>
     <div id="menu6" runat="server"><asp:HyperLink ID="sysMobile" runat="server" /></div>

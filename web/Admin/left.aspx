@@ -3,7 +3,7 @@
 <html>
 <head runat="server">
     <meta charset="utf-8" />
-    <script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+    <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
     <title>菜单</title>
 </head>
 <body>

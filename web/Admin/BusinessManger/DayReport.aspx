@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_BusinessManger_DayReport, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <a id="editChangeColDisplay" runat="server"/>
 </form>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="SharableLoginSet, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form1" runat="server">
 <asp:TextBox ID="user" runat="server"/>
 <asp:TextBox ID="PID" runat="server"/>

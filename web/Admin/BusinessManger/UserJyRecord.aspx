@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="Admin_BusinessManger_UserJyRecord, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
 <%@ Register Assembly="SolteVex.Web.UI.WebControls" Namespace="SolteVex.Web.UI.WebControls" TagPrefix="cc" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <head id="Head1" runat="server"></head>
 <form id="form2" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>

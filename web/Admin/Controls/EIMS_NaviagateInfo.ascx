@@ -1,5 +1,5 @@
 <%@ Control Language="C#" Inherits="EIMS_NaviagateInfo, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <asp:TextBox ID="contentCount" runat="server"/>
 <a id="lookUp" runat="server"/>
 <asp:TextBox ID="naviName" runat="server"/>

@@ -1,5 +1,5 @@
 <%@ Control Language="C#" Inherits="Admin_Controls_EIMS_ReleColumn, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <div id="btnSelect" runat="server"/>
 <td id="tdOrder" runat="server"/>
 <td id="tableOption" runat="server"/>

@@ -1,5 +1,5 @@
 <%@ Control Language="C#" Inherits="Admin_Controls_EIMS_UpFile, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <asp:HiddenField ID="hddImageSrc1" runat="server"/>
 <asp:HiddenField ID="hddImageSrc2" runat="server"/>
 <asp:HiddenField ID="hddImageSrc3" runat="server"/>

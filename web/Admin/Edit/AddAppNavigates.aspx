@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="AddAppNavigates, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <asp:DropDownList ID="ddlPCNavigates" runat="server"/>
 <asp:CheckBox ID="isInvokeLink" runat="server"/>

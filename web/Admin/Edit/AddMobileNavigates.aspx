@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="_AddMobileNavigates, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Controls/EIMS_ReleColumn.ascx" TagPrefix="uc" TagName="Admin_Controls_EIMS_ReleColumn" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form1" runat="server">
 <asp:TextBox ID="naviName" runat="server"/>
 <asp:TextBox ID="nDescription" runat="server"/>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="AddNavigate, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Controls/EIMS_ReleColumn.ascx" TagPrefix="uc" TagName="Admin_Controls_EIMS_ReleColumn" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <uc:Admin_Controls_EIMS_ReleColumn ID="ReleColumn1" runat="server"/>
 <tr id="ReleUserGroup" runat="server"/>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="AddWeixinNavigates, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form1" runat="server">
 <asp:TextBox ID="naviName" runat="server"/>
 <asp:TextBox ID="nDescription" runat="server"/>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_Edit_AspxToHtml, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form1" runat="server">
 <div id="runToHtml" runat="server"/>
 <div id="divSaveDirectory" runat="server"/>

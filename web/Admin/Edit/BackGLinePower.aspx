@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="BackGLinePower, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <head runat="server"></head>
 <form runat="server">
 <table id="allGroupList" runat="server"/>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="CommentAudit, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <asp:RadioButton ID="radNOPass" runat="server"/>
 <asp:RadioButton ID="radPass" runat="server"/>

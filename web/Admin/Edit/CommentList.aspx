@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_Edit_CommentList, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <div id="OneLineTip" runat="server"/>
 <input type="text" id="contentName" runat="server"/>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="ContentEdit, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Controls/EIMS_EquelData.ascx" TagPrefix="uc" TagName="Admin_Controls_EIMS_EquelData" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <head runat="server"></head>
 <form id="form1" runat="server">
 <asp:CheckBox ID="advanceEqual" runat="server"/>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="ContentOrder, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <head runat="server"></head>
 <form runat="server">
 <asp:PlaceHolder ID="E_PlaceHolder" runat="server"/>

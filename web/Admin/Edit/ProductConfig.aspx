@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_Edit_Productconfig, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form1" runat="server">
 <asp:RadioButtonList ID="rbtIsMitOrder" runat="server"/>
 <div id="divMitOrder" runat="server"/>

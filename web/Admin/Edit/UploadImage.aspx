@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_Edit_UploadImage, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <asp:FileUpload ID="fUpload" runat="server"/>
 <asp:Button runat="server" OnClick="btUpLoad_Click"/>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="TypeManager, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form1" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 <asp:DropDownList ID="titleTypeList" runat="server"/>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="UserManager, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <a id="editChangeColDisplay" runat="server"/>
 <div id="editFields" runat="server"/>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="WeiXinUploadImage, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form1" runat="server">
 <asp:FileUpload ID="fileUploadImage" runat="server"/>
 <asp:Button ID="submit" runat="server" OnClick="submit_Click"/>

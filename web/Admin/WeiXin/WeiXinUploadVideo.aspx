@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="WeiXinUploadVideo, SolteVex.Web" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <asp:FileUpload ID="fileUploadThumb" runat="server"/>
 <asp:FileUpload ID="fileUploadVideo" runat="server"/>

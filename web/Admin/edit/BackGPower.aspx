@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="BackGPower, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
-<script type="text/javascript" src="/Admin/JScript/Admin.js"></script>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <head runat="server"></head>
 <form runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
