@@ -2727,7 +2727,6 @@ CREATE TABLE IF NOT EXISTS [T_WXUsers] (
     [Language] NVARCHAR(20),
     [UserFrom] INTEGER,
     [LastLocation] NVARCHAR(200),
-    [CityName] NVARCHAR,
     [TDimId] INTEGER
 );
 
