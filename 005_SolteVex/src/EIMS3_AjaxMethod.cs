@@ -2253,7 +2253,7 @@ public class EIMS3_AjaxMethod
     void ChangeMethod()
     {
         convertStatus = 1;
-        string connString = SitePublicFunction.GetConfigKeyValue("ConnectionString");
+        string connString = SitePublicFunction.GetConfigKeyValue("ConnectionString", false);
         if (connString.ToLower().Contains("server"))
         {
             convertStatus = -1;
