@@ -1,8 +1,12 @@
 <%@ Page Language="C#" Inherits="MarketTrendReport, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<meta charset="utf-8" />
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form2" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 <asp:DropDownList ID="deviceYearType" runat="server"/>
 <asp:DropDownList ID="deviceMonthType" runat="server"/>
 <div id="content" runat="server"/>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList');</script>
 </form>

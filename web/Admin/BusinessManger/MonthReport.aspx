@@ -1,6 +1,9 @@
 <%@ Page Language="C#" Inherits="Admin_BusinessManger_MonthReport, SolteVex.Web" %>
+<meta charset="utf-8" />
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <asp:DropDownList ID="ddlYear" runat="server"/>
 <a id="editChangeColDisplay" runat="server"/>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList');</script>
 </form>

@@ -1,6 +1,7 @@
 <%@ Page Language="C#" Inherits="SolteVex.SiteDataManager.TransactionReport1, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
 <%@ Register Assembly="SolteVex.Web.UI.WebControls" Namespace="SolteVex.Web.UI.WebControls" TagPrefix="cc" %>
+<meta charset="utf-8" />
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <head id="Head1" runat="server"></head>
 <form id="form2" runat="server">
@@ -9,4 +10,6 @@
 <cc:CyteNex_TextBox ID="endAll" runat="server"/>
 <a id="editChangeColDisplay" runat="server"/>
 <div id="content" runat="server"/>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList');</script>
 </form>

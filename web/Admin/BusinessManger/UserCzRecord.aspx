@@ -1,8 +1,11 @@
 <%@ Page Language="C#" Inherits="Admin_BusinessManger_UserCzRecord, SolteVex.Web" %>
+<meta charset="utf-8" />
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <a id="editChangeColDisplay" runat="server"/>
 <asp:Label ID="lbMoney" runat="server"/>
 <asp:Label ID="lbPay" runat="server"/>
 <asp:Label ID="lbbalance" runat="server"/>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList');</script>
 </form>

@@ -123,8 +123,14 @@ var DownFiles = {
 var DataList = {
     Fields: null,
     Container: null,
+    // Without fields the list is the one the page's address names (option, nId, dataType).
     Load: function (container, fields) {
         DataList.Container = typeof container == 'string' ? document.getElementById(container) : container;
+        if (!fields) {
+            var q = {}, parts = window.location.search.substring(1).split('&'), i, kv;
+            for (i = 0; i < parts.length; i++) { kv = parts[i].split('='); q[kv[0].toLowerCase()] = decodeURIComponent(kv[1] || ''); }
+            fields = { Option: q.option, NavigateId: q.nid, DataType: q.datatype || 1, PageSize: 20, EnablePaging: true };
+        }
         DataList.Fields = fields;
         if (!fields.PageIndex) fields.PageIndex = 1;
         DataList.Refresh();
