@@ -1,5 +1,8 @@
 <%@ Page Language="C#" Inherits="Admin_BusinessManger_PayWayList, SolteVex.Web" %>
+<meta charset="utf-8" />
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <a id="editChangeColDisplay" runat="server"/>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList', { Option: 29 });</script>
 </form>

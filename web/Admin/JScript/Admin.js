@@ -123,16 +123,14 @@ var DownFiles = {
 var DataList = {
     Fields: null,
     Container: null,
-    // Without fields the list is the one the page's address names (option, nId, dataType).
+    // The list of the option, column and data type that the page's address names, unless the
+    // fields given name others.
     Load: function (container, fields) {
         DataList.Container = typeof container == 'string' ? document.getElementById(container) : container;
-        if (!fields) {
-            var q = {}, parts = window.location.search.substring(1).split('&'), i, kv;
-            for (i = 0; i < parts.length; i++) { kv = parts[i].split('='); q[kv[0].toLowerCase()] = decodeURIComponent(kv[1] || ''); }
-            fields = { Option: q.option, NavigateId: q.nid, DataType: q.datatype || 1, PageSize: 20, EnablePaging: true };
-        }
-        DataList.Fields = fields;
-        if (!fields.PageIndex) fields.PageIndex = 1;
+        var q = {}, parts = window.location.search.substring(1).split('&'), i, kv, k;
+        for (i = 0; i < parts.length; i++) { kv = parts[i].split('='); q[kv[0].toLowerCase()] = decodeURIComponent(kv[1] || ''); }
+        DataList.Fields = { Option: q.option, NavigateId: q.nid, DataType: q.datatype || 1, PageSize: 20, PageIndex: 1, EnablePaging: true };
+        for (k in fields || {}) DataList.Fields[k] = fields[k];
         DataList.Refresh();
     },
     Refresh: function () {
@@ -159,7 +157,7 @@ var DataList = {
         return false;
     },
     Checks: function () {
-        return document.querySelectorAll('input[type=checkbox][value]');
+        return document.querySelectorAll('input[type=checkbox][BindId]');
     },
     SelectAll: function () {
         var c = DataList.Checks(), i;
@@ -171,7 +169,7 @@ var DataList = {
     },
     DelMultiLines: function (option) {
         var c = DataList.Checks(), ids = [], i;
-        for (i = 0; i < c.length; i++) if (c[i].checked) ids.push(c[i].value);
+        for (i = 0; i < c.length; i++) if (c[i].checked) ids.push(c[i].getAttribute('BindId'));
         if (!ids.length || !confirm('确定删除选中的数据吗？')) return;
         AdminAjax('DataList', 'Delete', {
             Option: option, DeleteId: ids.join(','),
@@ -180,6 +178,23 @@ var DataList = {
         }, function () { DataList.Refresh(); });
     }
 };
+
+// A list row's command (the element carries its row's BindId): the answer is "true" or "false,<reason>".
+function AdminRowCommand(method, data) {
+    var r = AdminAjax('EIMS3_AjaxMethod', method, data);
+    if (r == 'true') DataList.Refresh();
+    else alert(r ? r.replace(/^false,?/, '') || '操作失败' : '操作失败');
+}
+
+// An order row's status list: the chosen status for that order.
+function ChangeOrderStatus(select) {
+    AdminRowCommand('ChangeOrderStatus', { Id: select.getAttribute('BindId'), Status: select.value });
+}
+
+// A pay way row's pause/resume link.
+function ChangePayWayStatus(link) {
+    AdminRowCommand('ChangePayWayStatus', { Id: link.getAttribute('BindId') });
+}
 
 var RelMethod = {
     // Removes a chosen related row and keeps the hidden list of chosen ids in step.
