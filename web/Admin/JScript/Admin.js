@@ -167,6 +167,14 @@ var DataList = {
         var c = DataList.Checks(), i;
         for (i = 0; i < c.length; i++) c[i].checked = false;
     },
+    DelSigleLine: function (option, el) {
+        if (!confirm('确定删除此数据吗？')) return;
+        AdminAjax('DataList', 'Delete', {
+            Option: option, DeleteId: el.getAttribute('BindId'),
+            NavigateId: DataList.Fields ? DataList.Fields.NavigateId : -1,
+            DataType: DataList.Fields ? DataList.Fields.DataType : 1
+        }, function () { DataList.Refresh(); });
+    },
     DelMultiLines: function (option) {
         var c = DataList.Checks(), ids = [], i;
         for (i = 0; i < c.length; i++) if (c[i].checked) ids.push(c[i].getAttribute('BindId'));
@@ -194,6 +202,24 @@ function ChangeOrderStatus(select) {
 // A pay way row's pause/resume link.
 function ChangePayWayStatus(link) {
     AdminRowCommand('ChangePayWayStatus', { Id: link.getAttribute('BindId') });
+}
+
+// A power group row's delete link.
+function DelGroup(link) {
+    if (confirm('确定删除此权限组吗？')) AdminRowCommand('DelGroup', { GroupIds: link.getAttribute('BindId') });
+}
+
+// Shows or hides the ticked rows of a content list on the site.
+function BatchChangeLineShow(show) {
+    var c = DataList.Checks(), ids = [], i;
+    for (i = 0; i < c.length; i++) if (c[i].checked) ids.push(c[i].getAttribute('BindId'));
+    if (!ids.length) { alert('请选择数据'); return; }
+    AdminRowCommand('BatchChangeLineShow', { NavigateId: DataList.Fields ? DataList.Fields.NavigateId : -1, IsShow: show, LineIds: ids.join(',') });
+}
+
+// A row command that opens a page in a dialog with the row's id as the named field.
+function ShowDiag(el, title, url, idName, width, height) {
+    JqueryDialog.Open(title, url + (url.indexOf('?') < 0 ? '?' : '&') + idName + '=' + el.getAttribute('BindId'), width, height);
 }
 
 var RelMethod = {
