@@ -97,8 +97,11 @@ namespace SolteVex.Tests.Admin
             ProcessStartInfo install = new ProcessStartInfo("mariadb-install-db", "--no-defaults --auth-root-authentication-method=normal --user=" + user + " --datadir=" + dir + "/data");
             install.UseShellExecute = false;
             install.RedirectStandardOutput = true;
+            install.RedirectStandardError = true;
             using (Process p = Process.Start(install))
             {
+                p.ErrorDataReceived += delegate { };
+                p.BeginErrorReadLine();
                 p.StandardOutput.ReadToEnd();
                 p.WaitForExit();
             }
