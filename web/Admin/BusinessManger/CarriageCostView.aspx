@@ -5,6 +5,6 @@
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 <asp:DropDownList ID="carriageWayList" runat="server"/>
 <asp:DropDownList ID="companyList" runat="server"/>
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <div id="content" runat="server"/>
 </form>

@@ -3,7 +3,7 @@
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form2" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <asp:DropDownList ID="selectProject" runat="server"/>
 <asp:DropDownList ID="selectBatch" runat="server"/>
 <asp:DropDownList ID="selectStatus" runat="server"/>

@@ -10,7 +10,7 @@
 <asp:DropDownList ID="productType" runat="server"/>
 <cc:CyteNex_TextBox ID="beginAll" runat="server"/>
 <cc:CyteNex_TextBox ID="endAll" runat="server"/>
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <div id="content" runat="server"/>
 <div id="dataList"></div>
 <script type="text/javascript">DataList.Load('dataList');</script>

@@ -2,7 +2,7 @@
 <meta charset="utf-8" />
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <asp:Label ID="lbMoney" runat="server"/>
 <asp:Label ID="lbPay" runat="server"/>
 <asp:Label ID="lbbalance" runat="server"/>

@@ -4,7 +4,7 @@
 <form runat="server">
 <asp:PlaceHolder ID="E_PlaceHolder" runat="server"/>
 <table id="dataTable" runat="server"/>
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <input type="hidden" id="hfId" runat="server"/>
 <asp:HiddenField ID="hfMsg" runat="server"/>
 <input type="hidden" id="hfnId" runat="server"/>

@@ -9,6 +9,6 @@
 <input type="text" id="contentName" runat="server"/>
 <asp:DropDownList ID="commAuditState" runat="server"/>
 <asp:CheckBox ID="isDisplay" runat="server"/>
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <div id="editFields" runat="server"/>
 </form>

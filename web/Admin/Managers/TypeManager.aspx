@@ -5,7 +5,7 @@
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 <asp:DropDownList ID="titleTypeList" runat="server"/>
 <input type="text" id="typeName" runat="server"/>
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <div id="editFields" runat="server"/>
 <div id="content" runat="server"/>
 </form>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="UserManager, SolteVex.Web" %>
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <div id="editFields" runat="server"/>
 <asp:DropDownList ID="fieldsList" runat="server"/>
 </form>

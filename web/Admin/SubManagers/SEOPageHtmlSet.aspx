@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_SubManagers_SEOPageHtmlSet, SolteVex.Web" %>
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 </form>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="Admin_SubManagers_UserGroupManager, SolteVex.Web" %>
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <asp:DropDownList ID="fieldsList" runat="server"/>
 </form>
