@@ -20,15 +20,8 @@ function saveColumns() {
 }
 </script>
 <form runat="server">
-<asp:GridView ID="GridView1" runat="server" OnRowDataBound="GridView1_RowDataBound" AutoGenerateColumns="false">
-<Columns>
-<asp:TemplateField HeaderText="顺序"><ItemTemplate><asp:TextBox ID="labelOrder" runat="server" ReadOnly="true"/></ItemTemplate></asp:TemplateField>
-<asp:TemplateField HeaderText="显示名称"><ItemTemplate><asp:TextBox ID="labelText" runat="server"/></ItemTemplate></asp:TemplateField>
-<asp:TemplateField HeaderText="字段"><ItemTemplate><asp:TextBox ID="colText" runat="server" ReadOnly="true"/></ItemTemplate></asp:TemplateField>
-<asp:TemplateField HeaderText="类型"><ItemTemplate><asp:TextBox ID="colType" runat="server" ReadOnly="true"/></ItemTemplate></asp:TemplateField>
-<asp:TemplateField HeaderText="启用"><ItemTemplate><input type="checkbox" id="isEnabled" runat="server"/></ItemTemplate></asp:TemplateField>
-<asp:TemplateField HeaderText="列表中显示"><ItemTemplate><input type="checkbox" id="showInList" runat="server"/></ItemTemplate></asp:TemplateField>
-</Columns>
-</asp:GridView>
+<asp:GridView ID="GridView1" runat="server" OnRowDataBound="GridView1_RowDataBound" AutoGenerateColumns="false"><Columns><asp:TemplateField><ItemTemplate>
+<asp:TextBox ID="labelOrder" runat="server"/> <asp:TextBox ID="labelText" runat="server"/> <asp:TextBox ID="colText" runat="server"/> <asp:TextBox ID="colType" runat="server"/> <input type="checkbox" id="isEnabled" runat="server"/> <input type="checkbox" id="showInList" runat="server"/>
+</ItemTemplate></asp:TemplateField></Columns></asp:GridView>
 <input type="button" id="btnSave" value="保存" onclick="saveColumns()" />
 </form>
