@@ -1,5 +1,6 @@
 <%@ Page Language="C#" Inherits="ContentManager, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <head id="Head1" runat="server"></head>
 <form id="form1" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
@@ -8,6 +9,6 @@
 <input type="text" id="contentName" runat="server"/>
 <asp:DropDownList ID="commAuditState" runat="server"/>
 <asp:CheckBox ID="isDisplay" runat="server"/>
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <div id="editFields" runat="server"/>
 </form>

@@ -1,10 +1,11 @@
 <%@ Page Language="C#" Inherits="TypeManager, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form1" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 <asp:DropDownList ID="titleTypeList" runat="server"/>
 <input type="text" id="typeName" runat="server"/>
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <div id="editFields" runat="server"/>
 <div id="content" runat="server"/>
 </form>
