@@ -54,7 +54,10 @@ namespace SolteVex
         public static Sites GetSiteInformationByGuid(string projPath, long userId)
         {
             if (string.IsNullOrEmpty(projPath)) return null;
-            string path = projPath.TrimEnd('\\', '/').Replace("'", "''");
+            string path = projPath.TrimEnd('\\', '/');
+            // 传入的是工程文件时，按它所在的目录找
+            if (path.EndsWith(".eims", StringComparison.OrdinalIgnoreCase)) path = path.Substring(0, Math.Max(path.LastIndexOfAny(new char[] { '\\', '/' }), 0));
+            path = path.Replace("'", "''");
             return Find("rtrim(DirectoryPath, '\\/') = '" + path + "' or Guid = '" + projPath.Replace("'", "''") + "'", userId);
         }
 
