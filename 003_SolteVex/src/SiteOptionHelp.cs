@@ -3138,7 +3138,7 @@ namespace SolteVex
             for (int j = 0; j < dInfoChild.Length; j++)
             {
                 string strChildPath
-                    = strFromPath + "\\" + dInfoChild[j].ToString();
+                    = strFromPath + "\\" + dInfoChild[j].Name;
                 string strDirectoryName
                     = strChildPath.Substring(strChildPath.LastIndexOf("\\") + 1, strChildPath.Length - strChildPath.LastIndexOf("\\") - 1);
                 GetDirectory(strChildPath, FilePathCollection, isonlysitepage);

@@ -48,10 +48,12 @@ namespace SolteVex
             TabPage code = new TabPage("代码");
             code.Name = "代码";
 
+            // Every file has its browser, which saving goes through (FrmDesigner.SaveFile); only a
+            // web page shows it, as its design view.
+            page.MyWebBrowser = new MyWebBrower(page);
+            page.MyWebBrowser.Dock = DockStyle.Fill;
             if (page.Type == "WebForm")
             {
-                page.MyWebBrowser = new MyWebBrower(page);
-                page.MyWebBrowser.Dock = DockStyle.Fill;
                 TabPage design = new TabPage("设计");
                 design.Name = "设计";
                 design.Controls.Add(page.MyWebBrowser);
@@ -62,7 +64,7 @@ namespace SolteVex
             // Switching views carries the edits over: the source into the design view and back.
             views.Selecting += delegate(object sender, TabControlCancelEventArgs e)
             {
-                if (page.MyWebBrowser == null || e.TabPage == null)
+                if (page.Type != "WebForm" || e.TabPage == null)
                 {
                     return;
                 }

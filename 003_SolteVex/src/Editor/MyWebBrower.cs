@@ -22,7 +22,13 @@ namespace SolteVex
 
         public void Save(bool isUpdateVersion)
         {
-            if (Document != null && DocumentText != null)
+            // The view shown is the one saved: the design view's page, or the code view's text
+            // (a code file has the code view only).
+            if (_page.TabDesign == null || _page.TabDesign.SelectedTab == null || _page.TabDesign.SelectedTab.Name != "设计")
+            {
+                _page.TextStoraty = _page.SourceView.Text;
+            }
+            else if (Document != null && DocumentText != null)
             {
                 _page.TextStoraty = DocumentText;
             }
@@ -43,6 +49,13 @@ namespace SolteVex
         {
             if (Document == null)
             {
+                // No browser engine shows the page: the markup goes at the end of its body.
+                string text = _page.TextStoraty ?? "";
+                int body = text.LastIndexOf("</body>", StringComparison.OrdinalIgnoreCase);
+                _page.TextStoraty = body < 0 ? text + html : text.Insert(body, html + "\n");
+                _page.SourceView.Refresh();
+                _page.IsDirty = true;
+                _page.UpdateDirty();
                 return;
             }
             HtmlElement element = Document.ActiveElement ?? Document.Body;

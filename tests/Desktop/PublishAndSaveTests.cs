@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SolteVex.Tests.Desktop
+{
+    /// <summary>
+    /// The file list that publishing uploads (SiteOptionHelp's walk of the site folder) and the
+    /// designer's save of a page shown in its code view.
+    /// </summary>
+    public class PublishAndSaveTests : IDisposable
+    {
+        private readonly string root = Path.Combine(Path.GetTempPath(), "publish-" + Guid.NewGuid().ToString("N"));
+
+        public PublishAndSaveTests()
+        {
+            Directory.CreateDirectory(Path.Combine(root, "css"));
+            Directory.CreateDirectory(Path.Combine(root, "m", "images"));
+            File.WriteAllText(Path.Combine(root, "index.aspx"), "<html><head></head><body><form></form></body></html>");
+            File.WriteAllText(Path.Combine(root, "css", "style.css"), "body { color: #333; }");
+            File.WriteAllText(Path.Combine(root, "m", "images", "logo.png"), "png");
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(root, true); } catch { }
+        }
+
+        [Fact]
+        public void PublishWalkListsTheFilesOfEverySubfolder()
+        {
+            SiteOptionHelp helper = new SiteOptionHelp();
+            helper.GetFilePathCollection(root, false);
+
+            Assert.Equal(3, helper.FilePathCollection.Count);
+            Assert.Contains(helper.FilePathCollection, f => f.EndsWith("logo.png"));
+            Assert.Equal(4, helper.DirectoryCollection.Count);
+        }
+
+        [Fact]
+        public void SaveInTheCodeViewKeepsTheCodeViewsText()
+        {
+            AppConfig.DefaultSitePath = root;
+            ObviVia page = new ObviVia(".\\index.aspx");
+            page.SaveToStoraty();
+            page.TabDesign = new TabControl();
+            page.TabDesign.TabPages.Add(new TabPage("设计") { Name = "设计" });
+            page.TabDesign.TabPages.Add(new TabPage("代码") { Name = "代码" });
+            page.SourceView = new SourceView(page);
+            page.MyWebBrowser = new MyWebBrower(page);
+            page.TabDesign.SelectedIndex = 1;
+
+            page.SourceView.Text = "<html><head></head><body><form>edited</form></body></html>";
+            page.MyWebBrowser.Save(true);
+
+            Assert.Contains("edited", File.ReadAllText(Path.Combine(root, "index.aspx")));
+        }
+    }
+}
