@@ -41,10 +41,10 @@ namespace SolteVex
         private void InitializeComponent()
         {
             this.rbItems = new System.Windows.Forms.RadioButton[ItemNames.Length];
-            this.pContentTop.SuspendLayout();
+            this.pContent.SuspendLayout();
             this.SuspendLayout();
             // 
-            // pContentTop
+            // pContent (the content area; pContentTop lies under it)
             // 
             for (int i = 0; i < ItemNames.Length; i++)
             {
@@ -53,10 +53,9 @@ namespace SolteVex
                 this.rbItems[i].Location = new System.Drawing.Point(20 + (i / 4) * 200, 10 + (i % 4) * 26);
                 this.rbItems[i].Name = "rbItem" + (i + 1).ToString();
                 this.rbItems[i].Text = ItemNames[i];
-                this.pContentTop.Controls.Add(this.rbItems[i]);
+                this.pContent.Controls.Add(this.rbItems[i]);
             }
             this.rbItems[0].Checked = true;
-            this.pContentTop.Size = new System.Drawing.Size(420, 116);
             // 
             // btnConfirm
             // 
@@ -67,8 +66,8 @@ namespace SolteVex
             this.ClientSize = new System.Drawing.Size(432, 230);
             this.Name = "FrmPopupSynchronousData";
             this.Text = "同步数据";
-            this.pContentTop.ResumeLayout(false);
-            this.pContentTop.PerformLayout();
+            this.pContent.ResumeLayout(false);
+            this.pContent.PerformLayout();
             this.ResumeLayout(false);
         }
 

@@ -1260,6 +1260,15 @@ namespace SolteVex
                     FilePathCollection.Clear();
                     DirectoryCollection.Clear();
                     FtpStartOrther("获取FTP相关信息...");
+                    // A server that refuses the login (wrong user or password) is reported before
+                    // any transfer is queued.
+                    if (ftp_class == null || !ftp_class.OpenConnect())
+                    {
+                        new ShoveMessageBox("EIMS Error NO:501  FTP连接失败!请检查FTP信息是否填写正确，网络设备工作是否正常。", "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Error).ShowDialog();
+                        FtpEndOrther();
+                        return;
+                    }
+                    ftp_class.CloseConnect();
 
                     switch (frmpopup.flag)
                     {
