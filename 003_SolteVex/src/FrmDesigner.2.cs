@@ -807,9 +807,9 @@ namespace SolteVex
 			{
 				Regex regex = new Regex("<style.[\\s\\S]*</style>", RegexOptions.IgnoreCase);
 				String str = regex.Match(((ObviVia)this.tabContain.SelectedTab).SourceView.Text).Value;
-				// The selector text is used as a regex without escaping, and the match stops at
-				// the first "}", so the first rule whose text matches is the one replaced.
-				regex = new Regex(fcss.treeView1.SelectedNode.Text + "[^}]*}", RegexOptions.IgnoreCase);
+				// The selector is matched as written (escaped: ".title" is not "<title"), up to
+				// the first "}", so the first rule of that name is the one replaced.
+				regex = new Regex(Regex.Escape(fcss.treeView1.SelectedNode.Text) + "[^}]*}", RegexOptions.IgnoreCase);
 				String cur = regex.Match(((ObviVia)this.tabContain.SelectedTab).SourceView.Text).Value;
 				((ObviVia)this.tabContain.SelectedTab).SourceView.Text = ((ObviVia)this.tabContain.SelectedTab).SourceView.Text.Replace(cur, cs.StyleName + "\n{" + cs.CurrStyle + "\n}");
 				((ObviVia)this.tabContain.SelectedTab).SourceView.Save(true);

@@ -21,21 +21,21 @@ namespace SolteVex
     {	
         private void docCodeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            fcode.DockState = DockState.DockBottomAutoHide;
+            fcode.DockState = DockState.DockBottom;
             fcode.Show(dockPanel1);
             fcode.Focus();
         }
 
         private void docCssToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            fcss.DockState = DockState.DockRightAutoHide;
+            fcss.DockState = DockState.DockRight;
             fcss.Show(dockPanel1);
             fcss.Focus();
         }
 
         private void docFileToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ffile.DockState = DockState.DockRightAutoHide;
+            ffile.DockState = DockState.DockRight;
             ffile.Show(dockPanel1);
             ffile.Focus();
         }
@@ -81,7 +81,7 @@ namespace SolteVex
 
         private void propertyToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            fpro.DockState = DockState.DockRightAutoHide;
+            fpro.DockState = DockState.DockRight;
             fpro.Show(dockPanel1);
             fpro.Focus();
         }

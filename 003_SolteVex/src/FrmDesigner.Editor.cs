@@ -300,6 +300,7 @@ namespace SolteVex
             ffile.DockState = DockState.DockRight;
             // The page area fills what the panes leave (the last laid out: first in z-order).
             plDesign.BringToFront();
+            InitToolBoxData();
             InitiaBaseControl();
             InitialUserControl();
             UpdateToolMenuState(true);
@@ -342,6 +343,57 @@ namespace SolteVex
                 item.Enabled = siteOpen;
             }
             shoveTabControl1.Enabled = siteOpen && tabContain != null && tabContain.TabPages.Count > 0;
+            // The View menu's panes (site folder, css styles, properties, page code) serve an open site.
+            docFileToolStripMenuItem.Enabled = siteOpen;
+            docCssToolStripMenuItem.Enabled = siteOpen;
+            propertyToolStripMenuItem.Enabled = siteOpen;
+            docCodeToolStripMenuItem.Enabled = siteOpen;
+        }
+
+        /// <summary>
+        /// Fills the tool bar tabs from the designer's tool box data (Properties.Resources.ToolBox):
+        /// a Category fills the tab of its dispName; a click puts the markup of the item's control
+        /// type (ToolBoxWindow.GetDataObject) into the page.
+        /// </summary>
+        private void InitToolBoxData()
+        {
+            ToolBoxWindow markup = new ToolBoxWindow();
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.LoadXml(Properties.Resources.ToolBox);
+            foreach (System.Xml.XmlElement category in doc.GetElementsByTagName("Category"))
+            {
+                foreach (TabPage tab in shoveTabControl1.TabPages)
+                {
+                    ToolStrip strip = tab.Controls.Count > 0 ? tab.Controls[0] as ToolStrip : null;
+                    if (strip == null || tab.Text != category.GetAttribute("dispName"))
+                    {
+                        continue;
+                    }
+                    strip.Items.Clear();
+                    foreach (System.Xml.XmlNode node in category.ChildNodes)
+                    {
+                        System.Xml.XmlElement item = node as System.Xml.XmlElement;
+                        if (item == null)
+                        {
+                            continue;
+                        }
+                        ZalreZo control = new ZalreZo();
+                        control.Tagg = item.GetAttribute("data");
+                        control.TagPrefix = item.GetAttribute("tagPrefix");
+                        control.NameSpace = item.GetAttribute("nameSpace");
+                        ToolStripButton button = new ToolStripButton(item.GetAttribute("name"));
+                        button.Tag = control;
+                        button.Click += delegate(object sender, EventArgs e)
+                        {
+                            if (IsPageCanEdit())
+                            {
+                                InsertTextAndHTML((string)markup.GetDataObject((ZalreZo)((ToolStripItem)sender).Tag).GetData(DataFormats.Html));
+                            }
+                        };
+                        strip.Items.Add(button);
+                    }
+                }
+            }
         }
 
         /// <summary>

@@ -15,6 +15,9 @@ BMP = 'System.Drawing.Bitmap, System.Drawing, Version=4.0.0.0, Culture=neutral, 
 ICO = 'System.Drawing.Icon, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a'
 # Text resources: name -> value (the smallest document their readers accept).
 TEXT = {'ControlTypes': '<Items />', 'ToolBox': '<ToolBox />', 'DataListEditHTML': ''}
+# The designer's tool box data is a file of its own.
+with open(os.path.join(SRC, 'Resources', 'ToolBox.xml'), encoding='utf-8') as f:
+    TEXT['ToolBox'] = f.read()
 
 HEAD = '''<?xml version="1.0" encoding="utf-8"?>
 <root>

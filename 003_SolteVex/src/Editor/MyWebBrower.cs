@@ -49,9 +49,11 @@ namespace SolteVex
         {
             if (Document == null)
             {
-                // No browser engine shows the page: the markup goes at the end of its body.
+                // No browser engine shows the page: the markup goes at the end of its form (server
+                // controls live there), or of its body.
                 string text = _page.TextStoraty ?? "";
-                int body = text.LastIndexOf("</body>", StringComparison.OrdinalIgnoreCase);
+                int body = text.LastIndexOf("</form>", StringComparison.OrdinalIgnoreCase);
+                body = body < 0 ? text.LastIndexOf("</body>", StringComparison.OrdinalIgnoreCase) : body;
                 _page.TextStoraty = body < 0 ? text + html : text.Insert(body, html + "\n");
                 _page.SourceView.Refresh();
                 _page.IsDirty = true;
