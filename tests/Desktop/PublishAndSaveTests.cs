@@ -39,6 +39,21 @@ namespace SolteVex.Tests.Desktop
         }
 
         [Fact]
+        public void ExportCopiesTheFilesOfEverySubfolder()
+        {
+            string target = root + "-export";
+            try
+            {
+                Assert.False(PublicFunction.CopyDirectorySecurity(root, target));
+                Assert.Equal("png", File.ReadAllText(Path.Combine(target, "m", "images", "logo.png")));
+            }
+            finally
+            {
+                try { Directory.Delete(target, true); } catch { }
+            }
+        }
+
+        [Fact]
         public void SaveInTheCodeViewKeepsTheCodeViewsText()
         {
             AppConfig.DefaultSitePath = root;
