@@ -333,7 +333,7 @@ namespace SolteVex.Web.UI.WebControls
             //输出验证码
             StringBuilder sbSrc = new StringBuilder();
             sbSrc.Append(SupportDir).Append("/BuildImage.aspx?");
-            sbSrc.Append("Code=").Append(CheckCode);    //验证码
+            sbSrc.Append("Code=").Append(v);    //验证码
             sbSrc.Append("&Charset=").Append(encDes.EncryptString(this.Charset.ToString()));       //验证码字符集
             sbSrc.Append("&ForeColor=").Append(encDes.EncryptString(ForeColor.Name));               //前景色
             sbSrc.Append("&BackColor=").Append(encDes.EncryptString(BackColor.Name));                 //背景色

@@ -331,14 +331,14 @@ namespace CyviZa.Toolbox
             try
             {
                 path1 = path1.TrimEnd('\\').TrimEnd('/');
-                path1 = string.Format("{0}\\", path1);
+                path1 = string.Format("{0}{1}", path1, Path.DirectorySeparatorChar);
                 path2 = path2.TrimStart('\\').TrimStart('/');
 
                 result = Path.Combine(path1, path2);
                 result = result.Replace("\\", "/");
                 if (!string.IsNullOrEmpty(result))
                 {
-                    result = result.Replace("/", "\\");
+                    result = result.Replace('/', Path.DirectorySeparatorChar);
                 }
                 return result;
             }
@@ -358,7 +358,7 @@ namespace CyviZa.Toolbox
             }
             if (!string.IsNullOrEmpty(result))
             {
-                result = result.Replace("/", "\\");
+                result = result.Replace('/', Path.DirectorySeparatorChar);
             }
 
             return result;
