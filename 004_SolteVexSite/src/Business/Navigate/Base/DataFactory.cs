@@ -73,10 +73,10 @@ namespace SolteVex.Site.Business.Navigate.Base
             MethodInfo m = type.GetMethod("Create", BindingFlags.Static | BindingFlags.Public, null, new Type[] { typeof(long[]) }, null);
             // A null or empty ids array is passed as an empty array, so the class's Create(long[])
             // never receives null.
-            if (ids != null && ids.Length > 0)
-                return m.Invoke(null, new object[] { ids }) as System.Collections.Generic.List<IDataType>;
-            else
-                return m.Invoke(null, new object[] { new long[0] }) as System.Collections.Generic.List<IDataType>;
+            // The product type's Create gives its own list type (List<ProductType>), so the items
+            // are handed on one by one.
+            System.Collections.IEnumerable list = m.Invoke(null, new object[] { ids != null && ids.Length > 0 ? ids : new long[0] }) as System.Collections.IEnumerable;
+            return list == null ? null : new System.Collections.Generic.List<IDataType>(System.Linq.Enumerable.Cast<IDataType>(list));
         }
 
         public IDataType CreateType(DataRow rowInfo)
