@@ -313,8 +313,8 @@ public class SubPage_ReplaceBanner : System.Web.UI.Page
             return false;
         }
 
-        fromPath = FileHelper.PathCombine(System.Web.HttpContext.Current.Server.MapPath("~/"), fromPath.TrimStart('\\').TrimStart('/'));
-        toPath = FileHelper.PathCombine(System.Web.HttpContext.Current.Server.MapPath("~/"), toPath.TrimStart('\\').TrimStart('/'));
+        fromPath = fromPath.StartsWith(System.Web.HttpContext.Current.Server.MapPath("~/")) ? fromPath : FileHelper.PathCombine(System.Web.HttpContext.Current.Server.MapPath("~/"), fromPath.TrimStart('\\').TrimStart('/'));
+        toPath = toPath.StartsWith(System.Web.HttpContext.Current.Server.MapPath("~/")) ? toPath : FileHelper.PathCombine(System.Web.HttpContext.Current.Server.MapPath("~/"), toPath.TrimStart('\\').TrimStart('/'));
 
         if (!File.Exists(fromPath))
         {

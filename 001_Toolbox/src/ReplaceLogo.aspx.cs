@@ -218,12 +218,12 @@ public partial class SubPage_ReplaceLogo : System.Web.UI.Page
         #region 组合换路劲
         string basepaths = System.Web.HttpContext.Current.Server.MapPath("~/");
         string fromfilePath = fromPath.TrimStart('\\');
-        fromPath = System.IO.Path.Combine(basepaths, fromfilePath.TrimStart('/'));
+        fromPath = System.IO.Path.Combine(basepaths, fromfilePath.StartsWith(basepaths) ? fromfilePath : fromfilePath.TrimStart('/'));
 
 
         string basepath = System.Web.HttpContext.Current.Server.MapPath("~/");
         string tofilePath = toPath.TrimStart('\\');
-        toPath = System.IO.Path.Combine(basepath, tofilePath.TrimStart('/'));
+        toPath = System.IO.Path.Combine(basepath, tofilePath.StartsWith(basepath) ? tofilePath : tofilePath.TrimStart('/'));
         #endregion
 
         if (!System.IO.File.Exists(fromPath))

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_StandardSite_SubPage_ReplaceImages, CyviZa.Toolbox" %>
+<script type="text/javascript">function closeWindow() { parent.location.href = parent.location.href; }</script>
 <form runat="server">
 <asp:Image ID="ImgBackground" runat="server"/>
 <asp:FileUpload ID="fileUpload" runat="server"/>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="SubPage_ReplaceLogo, CyviZa.Toolbox" %>
+<script type="text/javascript">var trimImg = { close: function () { parent.location.href = parent.location.href; } };</script>
 <form runat="server">
 <div id="lblTitle" runat="server"/>
 <div id="c_upload_time" runat="server"/>
