@@ -1,7 +1,10 @@
-// The client functions that the site's controls write calls to (CyteNex_Paging's "GO" button).
+// The client functions that the site's controls write calls to (CyteNex_Paging's "GO" button:
+// the typed page number goes into the page parameter of the address it is given).
 function CyteNexPaging(url, e, el, dataId, method, key, goId) {
     if (goId) {
-        url = url.replace(new RegExp('([?&]' + key + '=)[^&]*'), '$1' + encodeURIComponent(document.getElementById(goId).value));
+        var value = encodeURIComponent(document.getElementById(goId).value);
+        var param = new RegExp('([?&]' + key + '=)[^&]*');
+        url = param.test(url) ? url.replace(param, '$1' + value) : url + (url.indexOf('?') < 0 ? '?' : '&') + key + '=' + value;
     }
     window.location = url;
 }
