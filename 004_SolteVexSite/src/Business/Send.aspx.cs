@@ -49,7 +49,7 @@ namespace SolteVex.Site.Business
             long userId = siteUser.IsLogined();
             if (userId < 0)
             {
-                Response.Redirect("Login.aspx", true);
+                Response.Redirect("/Login.aspx", true);
                 return;
             }
             double orderAmount = Shove._Convert.StrToDouble(Shove._Web.Utility.GetRequest("PayMoney"), 0);

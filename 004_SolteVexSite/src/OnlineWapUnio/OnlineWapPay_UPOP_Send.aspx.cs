@@ -103,7 +103,7 @@ namespace OnlineWapUnio
                 string erMsg = string.Empty;
                 if (user == null || !user.IsLogin)
                 {
-                    this.Response.Redirect("Login.aspx", true);
+                    this.Response.Redirect("/Login.aspx", true);
                     return;
                 }
 

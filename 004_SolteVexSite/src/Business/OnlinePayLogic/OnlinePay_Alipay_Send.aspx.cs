@@ -25,7 +25,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
             string message = string.Empty;
             if (userID < 0)
             {
-                Response.Redirect("Login.aspx", true); return;
+                Response.Redirect("/Login.aspx", true); return;
             }
 
             Shove._Convert.StrToBool(op.GetEBOptionValueByKey("OnlinePay_Alipay_Status_ON", out message), false);

@@ -19,7 +19,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
             string message = string.Empty;
             if (userID < 0)
             {
-                Response.Redirect("Login.aspx", true); return;
+                Response.Redirect("/Login.aspx", true); return;
             }
 
             int type = Shove._Convert.StrToInt(Shove._Web.Utility.GetRequest("PayType"), -1);

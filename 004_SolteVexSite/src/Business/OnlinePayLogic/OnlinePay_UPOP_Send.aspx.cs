@@ -73,7 +73,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 long userId = userLogin.IsLogined();
                 if (userId < 0)
                 {
-                    Response.Redirect("Login.aspx", true);
+                    Response.Redirect("/Login.aspx", true);
                     return;
                 }
 

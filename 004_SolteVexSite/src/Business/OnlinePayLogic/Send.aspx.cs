@@ -44,7 +44,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
             string erMsg = string.Empty;
             if (userId < 0)
             {
-                Response.Redirect("Login.aspx", true);
+                Response.Redirect("/Login.aspx", true);
                 return;
             }
 

@@ -30,7 +30,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
         string resultmsg = string.Empty;
         if (_user == null || !_user.IsLogin)
         {
-            Response.Redirect("Login.aspx", true);
+            Response.Redirect("/Login.aspx", true);
             return;
         }
         //用户ID

@@ -35,7 +35,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             {
                 // Redirect with endResponse true stops the request. The return keeps the rest of
                 // the method out of the flow.
-                Response.Redirect("Login.aspx", true);
+                Response.Redirect("/Login.aspx", true);
                 return;
             }
             #endregion

@@ -47,7 +47,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             //只允许会员支付
             if (user == null || !user.IsLogin)
             {
-                Response.Redirect("Login.aspx", true);
+                Response.Redirect("/Login.aspx", true);
                 return;
             }
             SolteVex.Site.Business.Service.OnlinePay.TenWapPay tenPay =

@@ -66,7 +66,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 
             if (user == null || user.IsLogin == false)
             {
-                Response.Redirect("Login.aspx", true);
+                Response.Redirect("/Login.aspx", true);
                 return;
             }
             long userId = user.ID;

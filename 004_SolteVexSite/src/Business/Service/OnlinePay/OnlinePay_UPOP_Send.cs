@@ -39,7 +39,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 string str = string.Empty;
                 if ((user == null) || !user.IsLogin)
                 {
-                    base.Response.Redirect("Login.aspx", true);
+                    base.Response.Redirect("/Login.aspx", true);
                 }
                 else
                 {

@@ -41,7 +41,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             string error = string.Empty;
             if (_paramUser == null || !_paramUser.IsLogin)
             {
-                Response.Redirect("Login.aspx", true);
+                Response.Redirect("/Login.aspx", true);
                 return;
             }
             

@@ -55,7 +55,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 			string erMsg = string.Empty;
 			if (user == null || !user.IsLogin)
 			{
-				Response.Redirect("Login.aspx", true);
+				Response.Redirect("/Login.aspx", true);
 				return;
 			}
 			long userId = user.ID;
