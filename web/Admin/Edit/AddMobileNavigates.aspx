@@ -1,5 +1,6 @@
 <%@ Page Language="C#" Inherits="_AddMobileNavigates, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Controls/EIMS_ReleColumn.ascx" TagPrefix="uc" TagName="Admin_Controls_EIMS_ReleColumn" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form1" runat="server">
 <asp:TextBox ID="naviName" runat="server"/>
 <asp:TextBox ID="nDescription" runat="server"/>
@@ -11,7 +12,10 @@
 <uc:Admin_Controls_EIMS_ReleColumn ID="ReleColumn1" runat="server"/>
 <tr id="ReleUserGroup" runat="server"/>
 <asp:TextBox ID="linkUrl" runat="server"/>
-<asp:DropDownList ID="linkUrlWay" runat="server"/>
+<asp:DropDownList ID="linkUrlWay" runat="server">
+<asp:ListItem Value="_self">本窗口</asp:ListItem>
+<asp:ListItem Value="_blank">新窗口</asp:ListItem>
+</asp:DropDownList>
 <asp:Button ID="confirm" runat="server"/>
 <asp:Button runat="server" OnClick="Confrim"/>
 </form>
