@@ -60,6 +60,7 @@
             <p>购物车</p>
             <div id="cartItems"></div>
             <p>收货人：<input id="contacter" type="text" /> 手机：<input id="mobile" type="text" /> 地址：<input id="address" type="text" />
+                快递：<select id="company"></select>
                 <input type="button" value="提交订单" onclick="submitOrder()" /></p>
             <p id="cartTip"></p>
         </div>
@@ -71,6 +72,11 @@
                 for (i = 0; i < cart.length; i++) { html.push('<p>' + cart[i].ProductId + ' × ' + cart[i].Quantity + ' ￥' + cart[i].ActualPrice + '</p>'); }
                 document.getElementById('cartItems').innerHTML = html.join('');
             });
+            AjaxMethod('ShoppingCart', 'GetCarriageWay', null, function (r) {
+                var o = eval('(' + r + ')'), select = document.getElementById('company'), i;
+                var companies = o && o.msg && o.msg.Company ? o.msg.Company : [];
+                for (i = 0; i < companies.length; i++) { select.options.add(new Option(companies[i].Name, companies[i].Id)); }
+            });
             function submitOrder() {
                 var tip = document.getElementById('cartTip'), ids = [], i;
                 for (i = 0; i < cart.length; i++) { ids.push(cart[i].Id); }
@@ -79,7 +85,7 @@
                 AjaxMethod('DeliveryAddress', 'Add', address, function (r) {
                     var a = eval('(' + r + ')');
                     if (!a || a.result != 1) { tip.innerHTML = a ? a.msg : r; return; }
-                    AjaxMethod('ShoppingCart', 'SubmitOrder', { deliveryId: a.msg[a.msg.length - 1].Id, ids: ids.join(','), completeAddress: address.address, companyId: 0 }, function (s) {
+                    AjaxMethod('ShoppingCart', 'SubmitOrder', { deliveryId: a.msg[a.msg.length - 1].Id, ids: ids.join(','), completeAddress: address.address, companyId: document.getElementById('company').value || 0 }, function (s) {
                         var o = eval('(' + s + ')');
                         if (o && o.result == 1) { window.location = '/index.aspx'; } else { tip.innerHTML = o ? o.msg : s; }
                     });
