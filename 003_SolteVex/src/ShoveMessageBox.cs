@@ -147,7 +147,7 @@ namespace SolteVex
             this.button1.BgRightHover = ((System.Drawing.Image)(resources.GetObject("button1.BgRightHover")));
             this.button1.Font = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.button1.FontHoverColor = System.Drawing.Color.Black;
-            this.button1.FontLeaveColor = System.Drawing.Color.White;
+            this.button1.FontLeaveColor = System.Drawing.Color.Black;
             this.button1.Location = new System.Drawing.Point(148, 29);
             this.button1.Name = "button1";
             this.button1.SetButtonType = WeldeTix.ButtonType.登录;
@@ -171,7 +171,7 @@ namespace SolteVex
             this.button2.BgRightHover = ((System.Drawing.Image)(resources.GetObject("button2.BgRightHover")));
             this.button2.Font = new System.Drawing.Font("微软雅黑", 9F);
             this.button2.FontHoverColor = System.Drawing.Color.Black;
-            this.button2.FontLeaveColor = System.Drawing.Color.White;
+            this.button2.FontLeaveColor = System.Drawing.Color.Black;
             this.button2.Location = new System.Drawing.Point(225, 29);
             this.button2.Name = "button2";
             this.button2.SetButtonType = WeldeTix.ButtonType.登录;
