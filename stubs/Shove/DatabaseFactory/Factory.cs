@@ -104,14 +104,19 @@ namespace Shove.DatabaseFactory
         private DataTable Fill(DbCommand cmd)
         {
             DataTable dt = new DataTable();
+            // Load takes keys and constraints from the reader and checks them at its end (a left
+            // join's unmatched rows hold nulls in a key): it loads in a set that does not enforce
+            // them. The library's tables are filled as a data adapter does, with plain columns
+            // (callers clear them, edit them, add rows).
+            DataSet loading = new DataSet { EnforceConstraints = false };
+            loading.Tables.Add(dt);
             using (DbDataReader reader = cmd.ExecuteReader())
             {
                 dt.Load(reader);
             }
-            // Load takes keys and constraints from the reader; the library's tables are filled as a
-            // data adapter does, with plain columns (callers clear them, edit them, add rows).
             dt.PrimaryKey = null;
             dt.Constraints.Clear();
+            loading.Tables.Remove(dt);
             foreach (DataColumn column in dt.Columns)
             {
                 column.ReadOnly = false;
