@@ -10,8 +10,8 @@ function saveColumns() {
     for (i = 0; i < rows.length; i++) {
         ids.push(rows[i].getAttribute('BindId'));
         columnIds.push(rows[i].getAttribute('ColumnId'));
-        labels.push(rows[i].querySelector('input[id$="labelText"]').value);
-        shows.push(rows[i].querySelector('input[id$="showInList"]').checked);
+        labels.push(rows[i].querySelector('input[name$="$labelText"]').value);
+        shows.push(rows[i].querySelector('input[name$="$showInList"]').checked);
     }
     var r = AdminAjax('EIMS3_AjaxMethod', 'ColSelectAll', { Option: q.option, NavigateId: q.nid, TypeId: q.typeid || -1, DataType: q.datatype || 1,
         Ids: ids.join(','), ColumnIds: columnIds.join(','), Labels: labels.join(','), IsShows: shows.join(',') });
