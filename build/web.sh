@@ -45,6 +45,7 @@ fi
 # The cloud login/message server stand-in (controller on TCP 3002): the site's login asks it.
 if [ "$cloud" = 1 ] && ! (exec 3<>/dev/tcp/127.0.0.1/3002) 2>/dev/null; then
     grep -q login.portal.example /etc/hosts || echo '127.0.0.1 login.portal.example isv.portal.example' >> /etc/hosts
+    grep -q c.report.example /etc/hosts || echo '127.0.0.1 c.report.example c.stats.example' >> /etc/hosts
     mono stubs/CloudServer/bin/Release/CloudServer.exe > "$root/Logs/cloudserver.log" 2>&1 &
     sleep 2
 fi

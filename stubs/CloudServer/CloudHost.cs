@@ -9,7 +9,8 @@
 //     client id + cipher text   a <msg> request under the session key (Shove Ses cipher),
 //                               answered under the same key; a length of 0 asks for a new key.
 //   The relay EIMS_MessageClient_Proxy(string) carries the same payloads as Base64 over SOAP;
-//   a form posted to /update/site/ on the same port is the desktop's site update gateway.
+//   a form posted to /update/site/ on the same port is the desktop's site update gateway, and a
+//   GET of /c.do the visit statistics service (VisitReport).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +37,7 @@ namespace CloudServer
 
         private readonly CloudStore store;
         private readonly Instructions instructions;
+        private readonly VisitReport visits;
         private readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
         private readonly Dictionary<string, byte[]> issuedKeys = new Dictionary<string, byte[]>();
         private readonly List<TcpListener> listeners = new List<TcpListener>();
@@ -47,6 +49,7 @@ namespace CloudServer
             mcLabelConfig.LoadConfig();
             store = new CloudStore(dataFile);
             instructions = new Instructions(store);
+            visits = new VisitReport(store);
             this.httpPort = httpPort;
         }
 
@@ -303,6 +306,7 @@ namespace CloudServer
             string[] lines = header.ToString().Split(new[] { "\r\n" }, StringSplitOptions.None);
             int contentLength = 0;
             bool expectContinue = false;
+            string userAgent = "";
             foreach (string line in lines)
             {
                 int colon = line.IndexOf(':');
@@ -320,6 +324,15 @@ namespace CloudServer
                 {
                     expectContinue = true;
                 }
+                else if (name == "user-agent")
+                {
+                    userAgent = value;
+                }
+            }
+            if (lines[0].StartsWith("GET /c.do"))
+            {
+                WriteHttp(s, "200 OK", "text/xml; charset=utf-8", visits.Get(lines[0].Split(' ')[1], userAgent));
+                return;
             }
             if (!lines[0].StartsWith("POST ") || contentLength <= 0)
             {

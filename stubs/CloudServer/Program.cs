@@ -3,7 +3,8 @@
 // (HTTP, port 80 by default) on 127.0.0.1 until it is stopped.
 //   mono CloudServer.exe [--data CloudData.xml] [--http-port 80]
 // The client reaches it by the fixed host names login.portal.example and isv.portal.example,
-// which /etc/hosts maps to 127.0.0.1.
+// which /etc/hosts maps to 127.0.0.1; the site's visit statistics (VisitReport) by
+// c.report.example and c.stats.example, mapped the same way.
 using System;
 using System.IO;
 using System.Threading;
