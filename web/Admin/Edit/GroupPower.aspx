@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Edit_GroupPower, SolteVex.Web" %>
+<meta charset="utf-8" />
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <asp:TextBox ID="powerName" runat="server"/>

@@ -157,7 +157,7 @@ var DataList = {
         return false;
     },
     Checks: function () {
-        return document.querySelectorAll('input[type=checkbox][BindId]');
+        return document.querySelectorAll('input[type=checkbox][BindId], [BindId] > input[type=checkbox]');
     },
     SelectAll: function () {
         var c = DataList.Checks(), i;
@@ -176,8 +176,7 @@ var DataList = {
         }, function () { DataList.Refresh(); });
     },
     DelMultiLines: function (option) {
-        var c = DataList.Checks(), ids = [], i;
-        for (i = 0; i < c.length; i++) if (c[i].checked) ids.push(c[i].getAttribute('BindId'));
+        var ids = AdminCheckedIds();
         if (!ids.length || !confirm('确定删除选中的数据吗？')) return;
         AdminAjax('DataList', 'Delete', {
             Option: option, DeleteId: ids.join(','),
@@ -211,8 +210,7 @@ function DelGroup(link) {
 
 // Shows or hides the ticked rows of a content list on the site.
 function BatchChangeLineShow(show) {
-    var c = DataList.Checks(), ids = [], i;
-    for (i = 0; i < c.length; i++) if (c[i].checked) ids.push(c[i].getAttribute('BindId'));
+    var ids = AdminCheckedIds();
     if (!ids.length) { alert('请选择数据'); return; }
     AdminRowCommand('BatchChangeLineShow', { NavigateId: DataList.Fields ? DataList.Fields.NavigateId : -1, IsShow: show, LineIds: ids.join(',') });
 }
@@ -267,4 +265,165 @@ function restoreDBS(button) {
 function deleteDBS(button) {
     if (!confirm('确定删除此备份吗？')) return;
     if (AdminAjax('EIMS3_AjaxMethod', 'DeleteDBS', { FileName: AdminBackupName(button) }) == '1') window.location.reload();
+}
+
+// A field of the page's address (the first one of that name, case ignored).
+function AdminQuery(name) {
+    var parts = window.location.search.substring(1).split('&'), i, kv;
+    for (i = 0; i < parts.length; i++) {
+        kv = parts[i].split('=');
+        if (kv[0].toLowerCase() == name.toLowerCase()) return decodeURIComponent((kv[1] || '').replace(/\+/g, ' '));
+    }
+    return '';
+}
+
+// The ids (BindId) of the ticked rows of a list: on the box, or on the span around a grid's box.
+function AdminCheckedIds() {
+    var c = DataList.Checks(), ids = [], i;
+    for (i = 0; i < c.length; i++) if (c[i].checked) ids.push(c[i].getAttribute('BindId') || c[i].parentNode.getAttribute('BindId'));
+    return ids;
+}
+
+// A page of a power group (GroupPower): its access is taken from the group (the group is the address's Id).
+function DeletePage(el, id) {
+    if (!confirm('确定取消此页面的访问权限吗？')) { if (el.type == 'checkbox') el.checked = true; return; }
+    var r = AdminAjax('EIMS3_PageRule', 'DeletePagePowerFromGroup', { groupId: AdminQuery('Id'), powerId: id });
+    if (r != 'true') { alert('操作失败'); if (el.type == 'checkbox') el.checked = true; return; }
+    var li = el.parentNode;
+    while (li && li.tagName != 'LI') li = li.parentNode;
+    if (li) li.parentNode.removeChild(li);
+}
+
+// A tip box at the mouse: the page's description (url-encoded text) or its preview image.
+function AdminTip(html) {
+    var tip = document.getElementById('adminTip'), e = window.event;
+    if (!tip) {
+        tip = document.createElement('div');
+        tip.id = 'adminTip';
+        tip.style.cssText = 'position:absolute;z-index:1001;background:#ffffe1;border:1px solid #888;padding:4px;max-width:300px';
+        document.body.appendChild(tip);
+    }
+    if (html != null) tip.innerHTML = html;
+    tip.style.display = html == null ? 'none' : '';
+    if (e && html != null) { tip.style.left = (e.pageX + 12) + 'px'; tip.style.top = (e.pageY + 12) + 'px'; }
+}
+
+function mousemove_Desc(text) {
+    var div = document.createElement('div');
+    div.appendChild(document.createTextNode(decodeURIComponent(String(text).replace(/\+/g, ' '))));
+    AdminTip(div.innerHTML);
+}
+
+function mouseleave_Desc() {
+    AdminTip(null);
+}
+
+function mousemove_img(src) {
+    if (src) AdminTip('<img src="' + String(src).replace(/"/g, '&quot;') + '" style="max-width:290px" />');
+}
+
+function mouseleave_img() {
+    AdminTip(null);
+}
+
+// A tab of an editor or input control (one per device): shows its container, hides the other tabs' containers.
+function ChangeEditTabli(tab, containerId, kind) {
+    var tabs = tab.parentNode.childNodes, i, m, box;
+    for (i = 0; i < tabs.length; i++) {
+        m = tabs[i].getAttribute && /ChangeEditTabli\(this,'([^']+)'/.exec(tabs[i].getAttribute('onclick') || '');
+        if (!m) continue;
+        box = document.getElementById(m[1]);
+        if (box) box.style.display = m[1] == containerId ? '' : 'none';
+        tabs[i].className = m[1] == containerId ? 'selected' : '';
+    }
+}
+
+// A power box of BackGPower (the element clicked is the box or the span around it); with fixed the
+// box keeps its state. The hidden idList the save reads is "column ids|system ids|" of the ticked boxes.
+function ChangePower(el, fixed) {
+    var box = el.tagName == 'INPUT' ? el : el.getElementsByTagName('input')[0];
+    if (!box) return false;
+    if (fixed) { box.checked = !box.checked; return false; }
+    var all = document.querySelectorAll('[nId]'), nav = [], sys = [], i, b, p;
+    for (i = 0; i < all.length; i++) {
+        b = all[i].tagName == 'INPUT' ? all[i] : all[i].getElementsByTagName('input')[0];
+        if (!b || !b.checked) continue;
+        for (p = all[i]; p && !(p.id && p.id.indexOf('naviPower') == 0); p = p.parentNode);
+        (p ? nav : sys).push(all[i].getAttribute('nId'));
+    }
+    var ids = document.getElementById('idList');
+    if (ids) ids.value = nav.join(',') + '|' + sys.join(',') + '|';
+    return true;
+}
+
+// The rows of a tree list below a row (by their ParentId) open or close with its image.
+DataList.ListExpendeSub = function (img) {
+    var tr = img.parentNode;
+    while (tr && tr.tagName != 'TR') tr = tr.parentNode;
+    var open = tr.getAttribute('opened') != '1';
+    tr.setAttribute('opened', open ? '1' : '0');
+    img.src = open ? img.src.replace('line_close_', 'line_open_') : img.src.replace('line_open_', 'line_close_');
+    var rows = tr.parentNode.rows, shown = {}, i, pid;
+    shown[img.getAttribute('BindId')] = open;
+    for (i = 0; i < rows.length; i++) {
+        pid = rows[i].getAttribute('ParentId');
+        if (pid != null && shown.hasOwnProperty(pid)) {
+            rows[i].style.display = shown[pid] ? '' : 'none';
+            shown[rows[i].getAttribute('BindId')] = shown[pid] && rows[i].getAttribute('opened') == '1';
+        }
+    }
+};
+
+// A row's order box: edited on a click, shown again when left, digits only.
+DataList.ListOrderEdit = function (box) {
+    box.className = 'dataList_OrderEdit';
+};
+DataList.ListOrderShow = function (box) {
+    box.className = 'dataList_OrderShow';
+};
+DataList.ListOrderCheck = function (box) {
+    if (/[^\d]/.test(box.value)) box.value = box.value.replace(/[^\d]/g, '');
+};
+// No server method takes a row's order: the new value stands as the box's shown value.
+DataList.ListOrderUpdate = function (box, colName) {
+    box.title = box.value;
+};
+
+// The list's tool select "移动到": the ticked users go into the chosen group (1: site users).
+function GetMoveUsersGroup(select, kind) {
+    var ids = AdminCheckedIds();
+    if (select.value == '-1') return;
+    if (!ids.length) { alert('请选择数据'); select.value = '-1'; return; }
+    if (kind == 1) AdminRowCommand('User_SetGroup', { UserIds: ids.join(','), GroudId: select.value });
+}
+
+// UserPower: the users of the address's Id go into the ticked group of the list.
+function User_SetGroup(userIds, containerId) {
+    var rows = document.querySelectorAll('tr[BindId]'), i, group = '';
+    for (i = 0; i < rows.length; i++) {
+        var box = rows[i].querySelector('input[type=checkbox]');
+        if (box && box.checked) group = rows[i].getAttribute('BindId');
+    }
+    if (!group) { alert('请选择权限组'); return; }
+    var r = AdminAjax('EIMS3_AjaxMethod', 'User_SetGroup', { UserIds: userIds || AdminQuery('Id'), GroudId: group });
+    if (window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted(r == 'true' ? '保存成功' : '保存失败', 'true', String(r == 'true'));
+    else alert(r == 'true' ? '保存成功' : '保存失败');
+}
+
+function ViewOrderDetail(orderId) {
+    JqueryDialog.Open('订单详情', '../BusinessManger/OrderDetail.aspx?Id=' + orderId, 800, 500);
+}
+
+// ManagerCheckBind: the code goes to the number or address typed (1 mobile, 2 e-mail); changeBind
+// shows the form for another one.
+function SendCheckCode(checkType) {
+    var r = AdminAjax('EIMS3_AjaxMethod', 'SendCodeSysSet', { CheckType: checkType, MobileOrEmail: document.getElementById('ainmobile').value });
+    alert(r == 'true' ? '验证码已发送' : (r || '发送失败'));
+}
+
+function changeBind(checkType) {
+    var binded = document.getElementById('binded'), binding = document.getElementById('binding');
+    if (binded) binded.style.display = 'none';
+    if (binding) binding.style.display = '';
+    else window.location.href = window.location.href + (window.location.search ? '&' : '?') + 'change=true';
 }
