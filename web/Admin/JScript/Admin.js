@@ -427,3 +427,119 @@ function changeBind(checkType) {
     if (binding) binding.style.display = '';
     else window.location.href = window.location.href + (window.location.search ? '&' : '?') + 'change=true';
 }
+
+// The type lists of a content's type (Type control): the chosen type is the control's value, the
+// lists after it go, and the chosen type's sub-types (EIMS3_AjaxMethod.GetSubType) come as a new list.
+var TypeList = {
+    TypeChange: function (select) {
+        var box = select.parentNode, lists = box.querySelectorAll('select.typeList'), i, index = parseInt(select.getAttribute('index'), 10);
+        for (i = 0; i < lists.length; i++) if (parseInt(lists[i].getAttribute('index'), 10) > index) box.removeChild(lists[i]);
+        var value = select.value, hidden = document.querySelector('input[id$="hdTypeValue"]');
+        if (value == '-1' && index > 0) {
+            for (i = 0; i < lists.length; i++) if (parseInt(lists[i].getAttribute('index'), 10) == index - 1) value = lists[i].value;
+        }
+        if (hidden) hidden.value = value;
+        if (select.value == '-1') return;
+        var subs = AdminJson(AdminAjax('EIMS3_AjaxMethod', 'GetSubType', { Option: AdminQuery('option'), NavigateId: AdminQuery('nId'), TypeId: select.value, DataType: AdminQuery('dataType') || 1 }));
+        if (!subs.length) return;
+        var next = AdminSelect(subs, '-1');
+        next.className = 'typeList';
+        next.setAttribute('index', index + 1);
+        next.onchange = function () { TypeList.TypeChange(this); };
+        box.appendChild(next);
+    }
+};
+
+// The department list of the chosen department type (EIMS3_AjaxMethod.GetDepartments) in the area's list box.
+var Department = {
+    GetSubType: function (select, listId) {
+        var list = document.getElementById(listId);
+        list.innerHTML = '';
+        if (!/^\d+$/.test(select.value)) return;
+        list.appendChild(AdminSelect(AdminJson(AdminAjax('EIMS3_AjaxMethod', 'GetDepartments', { TypeId: select.value })), ''));
+    }
+};
+
+// The answers of GetSubType/GetDepartments are script literals: [{Id:1,Name:'..'},...].
+function AdminJson(text) {
+    try { return text ? new Function('return ' + text)() || [] : []; } catch (e) { return []; }
+}
+
+function AdminSelect(items, emptyValue) {
+    var s = document.createElement('select'), i;
+    s.options.add(new Option('请选择', emptyValue));
+    for (i = 0; i < items.length; i++) s.options.add(new Option(items[i].Name, items[i].Id));
+    return s;
+}
+
+// AddCloumn: the chosen edit type's description shows as the list's tip, and its own settings
+// block (the element named by the option's init) shows alone.
+function ChangeSelect() {
+    var select = document.getElementById('editType'), i, el, opt = select.options[select.selectedIndex];
+    select.title = opt ? opt.getAttribute('tip') || '' : '';
+    for (i = 0; i < select.options.length; i++) {
+        el = document.getElementById(select.options[i].getAttribute('init'));
+        if (el) el.style.display = select.options[i] == opt ? '' : 'none';
+    }
+}
+
+// The watermark control: its settings open and close; type 0 is an image mark, 1 a text mark.
+function OpenWaterMark(el, setId, typeId) {
+    var set = document.getElementById(setId);
+    set.style.display = set.style.display == 'none' ? '' : 'none';
+    var type = document.getElementById(typeId);
+    if (type && type.onchange) type.onchange();
+}
+
+function ChangeWaterType(select, textId, imageId) {
+    document.getElementById(textId).style.display = select.value == '1' ? '' : 'none';
+    document.getElementById(imageId).style.display = select.value == '0' ? '' : 'none';
+}
+
+// ManagerInfo: the verification dialog (ManagerCheckBind) of the e-mail or mobile; 0 when it is
+// verified already (a change), 1 when not.
+function AdminCheckBind(type, state) {
+    var field = document.querySelector('[id$="' + (type == 'email' ? 'Email' : 'Mobile') + '"]');
+    var number = field ? (field.value || field.innerText || '') : '';
+    JqueryDialog.Open(type == 'email' ? '邮箱验证' : '手机验证', 'ManagerCheckBind.aspx?type=' + type + '&change=' + (state == 0) + '&number=' + encodeURIComponent(number), 500, 300);
+}
+
+function CheckEmail(state) {
+    AdminCheckBind('email', state);
+}
+
+function CheckMobile(state) {
+    AdminCheckBind('mobile', state);
+}
+
+// A related column's choice: SelectRelData in a dialog with the column's relation (its list's
+// config attribute, url-encoded already) for the address's option and column.
+RelMethod.SelectRelData = function (button, listId, valueId) {
+    var holder = button.parentNode.querySelector('[config]') || document.querySelector('[config]');
+    JqueryDialog.Open('选择关联数据', 'SelectRelData.aspx?config=' + (holder ? holder.getAttribute('config') : '') + '&option=' + AdminQuery('option')
+        + '&nId=' + AdminQuery('nId') + '&dataType=' + (AdminQuery('dataType') || 1), 800, 450);
+};
+
+// The image list of a content (EIMS_MultiImage): the hidden field holds its entries ("file|..."
+// by commas) in the order of the rows' order boxes; a deleted image leaves the list.
+var ReleImages = {
+    Rows: function (tableId) {
+        var rows = document.getElementById(tableId).rows, list = [], i;
+        for (i = 1; i < rows.length; i++) list.push(rows[i]);
+        return list;
+    },
+    ResetImageList: function (hiddenId, tableId) {
+        var rows = ReleImages.Rows(tableId), table = document.getElementById(tableId), i;
+        rows.sort(function (a, b) { return (parseInt(a.cells[0].getElementsByTagName('input')[0].value, 10) || 0) - (parseInt(b.cells[0].getElementsByTagName('input')[0].value, 10) || 0); });
+        var entries = [];
+        for (i = 0; i < rows.length; i++) { rows[i].parentNode.appendChild(rows[i]); entries.push(rows[i].cells[1].innerText); }
+        document.getElementById(hiddenId).value = entries.join(',');
+    },
+    DeleteFile: function (el, img, hiddenId, tableId) {
+        if (!confirm('确定删除此图片吗？')) return;
+        var tr = el.parentNode;
+        while (tr && tr.tagName != 'TR') tr = tr.parentNode;
+        tr.parentNode.removeChild(tr);
+        ReleImages.ResetImageList(hiddenId, tableId);
+    }
+};
