@@ -35,7 +35,7 @@ namespace SolteVex
         #region 构造函数
         public DatabaseManage(string sitePath)
         {
-            _sitePath = sitePath.Substring(0, sitePath.LastIndexOf("\\") + 1) + "App_Data\\Sd.s3db";
+            _sitePath = sitePath.Substring(0, sitePath.LastIndexOf("\\") + 1) + "App_Data\\#sd.asmx";
 
             InitializeComponent();
             InitiaTreeView();

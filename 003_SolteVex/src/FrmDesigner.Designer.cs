@@ -119,7 +119,7 @@ namespace SolteVex
                 //当前使用版本不许创建网站，是否需要升级。
                 ShoveMessageBox smb = new ShoveMessageBox("正在使用的EIMS建站系统，不具有创建网站的功能，是否需要升级到完整版本。", "创建网站失败!", MessageBoxButtons.YesNo);
 
-                if (smb.DialogResult == DialogResult.OK)
+                if (smb.ShowDialog() == DialogResult.Yes)
                 {
                     PublicValue.systemConfig.version_num = "3.2.12,47";
                     PublicValue.systemConfig.sp_filename = "";
@@ -142,7 +142,7 @@ namespace SolteVex
                 {
                     string limite_new = "";
                     Sites tmp = new Sites();
-                    tmp.Guid = new Guid().ToString();
+                    tmp.Guid = Guid.NewGuid().ToString();
                     tmp.Source = fpwi.IsDataBlockSite ? 2 : 0;
                     tmp.CreateDate = DateTime.Now;
                     tmp.DirectoryPath = fpwi.SitePath;
@@ -154,6 +154,8 @@ namespace SolteVex
                     tmp.CityId = fpwi.CityId;
                     tmp.AreaId = fpwi.AreaId;
                     tmp.Url = fpwi.SiteDomain;
+                    tmp.m_Domain = fpwi.MobileDomain;
+                    tmp.SiteBuilderVersion = PublicValue.systemConfig.version_num;
                     tmp.FtpIp = fpwi.FTP_IP;
                     tmp.FtpUser = fpwi.FTP_User;
                     tmp.FtpPass = fpwi.FTP_Pass;

@@ -1110,7 +1110,8 @@ namespace SolteVex
         {
             if (!string.IsNullOrEmpty(_sitePath))
             {
-                new DatabaseManage(SiteDirectory).Show(this);
+                // DatabaseManage takes the folder of a project file path written with "\".
+                new DatabaseManage(SiteDirectory + "\\").Show(this);
             }
         }
 

@@ -85,7 +85,7 @@ namespace SolteVex
         /// </summary>
         private static readonly int[][][] OptionBoxes = new int[][][] {
             new int[][] { new int[] { 1, 3, 12, 65, 25 }, new int[] { 2, 77, 12, 125, 25 }, new int[] { 3, 135, 12, 183, 25 },
-                new int[] { 8, 3, 27, 29, 40 }, new int[] { 6, 40, 27, 64, 40 }, new int[] { 7, 74, 27, 98, 40 }, new int[] { 4, 110, 27, 158, 40 } },
+                new int[] { 8, 3, 27, 29, 40 }, new int[] { 6, 40, 27, 64, 40 }, new int[] { 7, 74, 27, 98, 40 }, new int[] { 4, 110, 27, 158, 40 }, new int[] { 5, 168, 27, 216, 40 } },
             new int[][] { new int[] { 1, 3, 12, 65, 25 }, new int[] { 2, 77, 12, 125, 25 }, new int[] { 3, 135, 12, 183, 25 },
                 new int[] { 8, 3, 27, 29, 40 }, new int[] { 6, 40, 27, 64, 40 } },
             new int[][] { new int[] { 1, 3, 7, 65, 18 }, new int[] { 2, 77, 7, 125, 18 }, new int[] { 3, 135, 7, 183, 18 },

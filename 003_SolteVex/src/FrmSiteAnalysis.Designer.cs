@@ -310,14 +310,14 @@ namespace SolteVex
             this.unifyid = NewColumn("UnifyId", "编号", 60, false);
             this.indexno = NewColumn("indexno", "序号", 40, true);
             this.username = NewColumn("username", "网站简称", 80, true);
-            this.sitename = NewColumn("sitename", "网站名称", 100, true);
-            this.domain = NewColumn("domain", "域名", 100, true);
+            this.sitename = NewColumn("sitename", "网站名称", 80, true);
+            this.domain = NewColumn("domain", "域名", 80, true);
             this.createtime = NewColumn("createtime", "创建时间", 110, true);
             this.sitestate = NewColumn("sitestate", "手机网站", 60, true);
             this.sitepath = NewColumn("sitepath", "本地文件路径", 60, true);
             this.sitepath.MinimumWidth = 60;
             this.owner = NewColumn("owner", "所有者", 50, true);
-            this.option = NewColumn("option", "操作", 195, true);
+            this.option = NewColumn("option", "操作", 240, true);
             this.dgv.Columns.AddRange(new DataGridViewColumn[] { this.unifyid, this.indexno, this.username, this.sitename, this.domain, this.createtime, this.sitestate, this.sitepath, this.owner, this.option });
             this.wbNotifyManager = new WebBrowser();
             this.wbNotifyManager.Name = "wbNotifyManager";

@@ -128,6 +128,10 @@ namespace SolteVex
                             {
                                 return 4;
                             }
+                            if (X > 168 && X < 216)//手机网站
+                            {
+                                return 5;
+                            }
                         }
                         break;
                     // Layout 1 has the same local row, but only codes 8 and 6 on the remote row.

@@ -220,8 +220,8 @@ namespace SolteVex
             {
                 using (System.Data.SQLite.SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection("Data Source=" + path))
                 using (System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand("insert into t_sites ([UnifyId], [Name], [site_alias], [description], [company_name], [domain_name], [OwnerId], [CreaterId], [source], "
-                    + "[trade_type_id], [province_id], [city_id], [area_id], [Guid], [create_time], [DirectoryPath], [SiteBuilderVersion], [ftp_ip], [ftp_port], [ftp_username], [ftp_password], [ftp_path], [application_id]) "
-                    + "values (@unifyId, @name, @alias, @description, @company, @url, @owner, @creater, @source, @type, @province, @city, @area, @guid, @time, @path, @version, @ftp_ip, @ftp_port, @ftp_user, @ftp_pass, @ftp_path, 1)", conn))
+                    + "[trade_type_id], [province_id], [city_id], [area_id], [Guid], [create_time], [DirectoryPath], [SiteBuilderVersion], [ftp_ip], [ftp_port], [ftp_username], [ftp_password], [ftp_path], [m_domain_name], [application_id]) "
+                    + "values (@unifyId, @name, @alias, @description, @company, @url, @owner, @creater, @source, @type, @province, @city, @area, @guid, @time, @path, @version, @ftp_ip, @ftp_port, @ftp_user, @ftp_pass, @ftp_path, @m_domain, 1)", conn))
                 {
                     conn.Open();
                     cmd.Parameters.AddWithValue("@unifyId", UnifyId);
@@ -246,6 +246,7 @@ namespace SolteVex
                     cmd.Parameters.AddWithValue("@ftp_user", FtpUser);
                     cmd.Parameters.AddWithValue("@ftp_pass", FtpPass);
                     cmd.Parameters.AddWithValue("@ftp_path", FtpRootDir);
+                    cmd.Parameters.AddWithValue("@m_domain", m_Domain);
                     cmd.ExecuteNonQuery();
                 }
             }

@@ -11,7 +11,7 @@ namespace SolteVex.Tests.Desktop
     /// <summary>
     /// DatabaseManage (the designer's manager of a site's SQLite database) on a database the test
     /// makes: the tree of tables, columns and indexes read from sqlite_master, and a table's rows
-    /// opened in a page of the window. The window reads the site's App_Data\Sd.s3db, the path it
+    /// opened in a page of the window. The window reads the site's App_Data\#sd.asmx, the path it
     /// builds from the site's project file with '\' separators.
     /// </summary>
     public class DatabaseManageTests : IDisposable
@@ -22,9 +22,9 @@ namespace SolteVex.Tests.Desktop
         public DatabaseManageTests()
         {
             Directory.CreateDirectory(root);
-            // The site's project file as the designer names it; the database is the site's App_Data\Sd.s3db.
+            // The site's project file as the designer names it; the database is the site's App_Data\#sd.asmx.
             project = Path.Combine(root, "demo") + "\\demo.eims";
-            string database = Path.Combine(root, "demo", "App_Data", "Sd.s3db");
+            string database = Path.Combine(root, "demo", "App_Data", "#sd.asmx");
             Directory.CreateDirectory(Path.GetDirectoryName(database));
             using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + database))
             {
@@ -67,7 +67,7 @@ namespace SolteVex.Tests.Desktop
                 Application.DoEvents();
 
                 TreeView tv = Find<TreeView>(form);
-                Assert.Equal("Sd.s3db", tv.Nodes[0].Text);
+                Assert.Equal("#sd.asmx", tv.Nodes[0].Text);
                 TreeNodeCollection tables = tv.Nodes[0].Nodes[0].Nodes;
                 // The designer's own bookkeeping tables are not shown.
                 Assert.Single(tables);

@@ -41,7 +41,7 @@ namespace SolteVex.Tests.MessageClient
 
             Assert.True(config.isUpdate);
             Assert.Equal("alice", Stored("last_login_user"));
-            Assert.Equal("v4.2.15,4215", Stored("version_num"));
+            Assert.Equal("4.2.15,4215", Stored("version_num"));
         }
 
         [Fact]
