@@ -317,7 +317,7 @@ namespace SolteVex
             this.sitepath = NewColumn("sitepath", "本地文件路径", 60, true);
             this.sitepath.MinimumWidth = 60;
             this.owner = NewColumn("owner", "所有者", 50, true);
-            this.option = NewColumn("option", "操作", 240, true);
+            this.option = NewColumn("option", "操作", 225, true);
             this.dgv.Columns.AddRange(new DataGridViewColumn[] { this.unifyid, this.indexno, this.username, this.sitename, this.domain, this.createtime, this.sitestate, this.sitepath, this.owner, this.option });
             this.wbNotifyManager = new WebBrowser();
             this.wbNotifyManager.Name = "wbNotifyManager";

@@ -521,7 +521,8 @@ namespace SolteVex
                 String[] strFiles = Directory.GetFiles(strFromPath); //拷贝文件
                 for (int i = 0; i < strFiles.Length; i++)
                 {
-                    String strFileName = strFiles[i].Substring(strFiles[i].LastIndexOf("\\") + 1, strFiles[i].Length - strFiles[i].LastIndexOf("\\") - 1);
+                    // The name after the last separator, "\\" or "/" (Mono lists the files with "/").
+                    String strFileName = strFiles[i].Substring(Math.Max(strFiles[i].LastIndexOf("\\"), strFiles[i].LastIndexOf("/")) + 1);
                     File.Copy(strFiles[i], strToPath + "\\" + strFileName, true);
                 }
                 DirectoryInfo dirInfo = new DirectoryInfo(strFromPath);
@@ -530,11 +531,11 @@ namespace SolteVex
                 for (int j = 0; j < ZiPath.Length; j++)
                 {
                     //判断文件夹是svn,跳过
-                    if (ZiPath[j].ToString() == ".svn" || ZiPath[j].ToString() == "Temporary")//svn/临时目录不拷贝
+                    if (ZiPath[j].Name == ".svn" || ZiPath[j].Name == "Temporary")//svn/临时目录不拷贝
                     {
                         continue;
                     }
-                    String strPath = strFromPath + "\\" + ZiPath[j].ToString();
+                    String strPath = strFromPath + "\\" + ZiPath[j].Name;
                     String strSecondPath = strPath.Substring(strPath.LastIndexOf("\\") + 1, strPath.Length - strPath.LastIndexOf("\\") - 1);
 
                     if (!Directory.Exists(strToPath + "\\" + strSecondPath))
