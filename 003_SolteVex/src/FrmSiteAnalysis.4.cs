@@ -604,6 +604,7 @@ namespace SolteVex
                 else
                 {
                     ShoveMessageBox sm = new ShoveMessageBox(err_msg, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    sm.ShowDialog();
                     return;
                 }
             }
