@@ -162,7 +162,10 @@ CREATE TABLE IF NOT EXISTS [F8_DeliveryAddress] (
     [ForeignCityName] NVARCHAR,
     [ForeignCountryName] NVARCHAR,
     [ForeignProvinceName] NVARCHAR,
-    [TypeId] INTEGER
+    [TypeId] INTEGER,
+    [LastName] NVARCHAR(100),
+    [CallTitle] NVARCHAR(20),
+    [Extend1] NVARCHAR(50)
 );
 CREATE TABLE IF NOT EXISTS [F8_Departments] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -264,7 +267,9 @@ CREATE TABLE IF NOT EXISTS [F8_Favorites] (
     [DateTime] TIMESTAMP,
     [UserId] INTEGER,
     [Content] TEXT,
-    [TypeId] INTEGER
+    [TypeId] INTEGER,
+    [Params] NVARCHAR(300),
+    [ParamsIds] NVARCHAR(300)
 );
 CREATE TABLE IF NOT EXISTS [F8_InnerLetter] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -365,7 +370,11 @@ CREATE TABLE IF NOT EXISTS [F8_OrderDetails] (
     [Status] INTEGER,
     [SwapIntegral] INTEGER,
     [type] NVARCHAR,
-    [TypeId] INTEGER
+    [TypeId] INTEGER,
+    [ParentId] INTEGER,
+    [PackageId] INTEGER,
+    [PackageProIds] NVARCHAR(200),
+    [OrigPriceFrom] NVARCHAR(200)
 );
 CREATE TABLE IF NOT EXISTS [F8_Orders] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -425,7 +434,10 @@ CREATE TABLE IF NOT EXISTS [F8_Orders] (
     [TotalPrepaidAmount] REAL,
     [TypeId] INTEGER,
     [UseBanlance] NVARCHAR,
-    [UseOnlineMoney] REAL
+    [UseOnlineMoney] REAL,
+    [BackRemark] TEXT,
+    [TravelTime] DATETIME,
+    [ProductType] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [F8_OrdersLog] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -817,7 +829,7 @@ CREATE TABLE IF NOT EXISTS [T_ColumnsConfig] (
     [ColumnName] NVARCHAR,
     [ColumnRadixPoint] NVARCHAR,
     [ColumnType] NVARCHAR,
-    [DataType] NVARCHAR,
+    [DataType] INTEGER,
     [Description] NVARCHAR,
     [DeviceP] NVARCHAR,
     [DifferentiateTag] NVARCHAR,
@@ -840,7 +852,7 @@ CREATE TABLE IF NOT EXISTS [T_ColumnsConfig] (
     [ShowInListOriginal] NVARCHAR,
     [TableId] INTEGER,
     [type] NVARCHAR,
-    [TypeId] INTEGER,
+    [TypeId] INTEGER DEFAULT -1,
     [WeixinColumnName] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_EimsToHtml] (
@@ -951,7 +963,8 @@ CREATE TABLE IF NOT EXISTS [T_FileTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_FileTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1000,7 +1013,8 @@ CREATE TABLE IF NOT EXISTS [T_FileTypes] (
     [W_IndexImage] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_FlashElement] (
-    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ProductId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_FlashNavigations] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1127,7 +1141,8 @@ CREATE TABLE IF NOT EXISTS [T_JobTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_JobTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1210,7 +1225,8 @@ CREATE TABLE IF NOT EXISTS [T_LinkTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_LinkTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1266,7 +1282,8 @@ CREATE TABLE IF NOT EXISTS [T_NavigatePlans] (
     [DayPlan] DateTime,
     [Price1] Float,
     [Price2] Float,
-    [Price3] Float
+    [Price3] Float,
+    [YearPlan] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_NavigateRelation] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1354,7 +1371,8 @@ CREATE TABLE IF NOT EXISTS [T_NewExtends] (
     [SeoDescription] NVARCHAR,
     [SEOTitle] NVARCHAR,
     [SmallImageUrl] NVARCHAR,
-    [TypeId] INTEGER
+    [TypeId] INTEGER,
+    [Content] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_News] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1443,7 +1461,8 @@ CREATE TABLE IF NOT EXISTS [T_NewsTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_NewsTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1506,13 +1525,17 @@ CREATE TABLE IF NOT EXISTS [T_Options] (
     [SiteName] NVARCHAR,
     [SiteUrl] NVARCHAR,
     [SleepMillisecond] NVARCHAR,
-    [SMSAccount] INTEGER,
+    [SMSAccount] NVARCHAR,
     [SMSCCTip] NVARCHAR,
     [SMSPass] NVARCHAR,
     [TableId] INTEGER,
     [Telephone] NVARCHAR,
     [Title] NVARCHAR,
-    [Type] NVARCHAR
+    [Type] NVARCHAR,
+    [ManagerEmailChecked] BOOLEAN,
+    [ManagerMobileChecked] BOOLEAN,
+    [CanEditPageElement] NVARCHAR(50),
+    [CanEditMobilePageElement] NVARCHAR(50)
 );
 CREATE TABLE IF NOT EXISTS [T_OrderDetails] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1651,7 +1674,8 @@ CREATE TABLE IF NOT EXISTS [T_OrderTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_OrderTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1749,7 +1773,8 @@ CREATE TABLE IF NOT EXISTS [T_ProductExtends] (
     [TypeId] INTEGER,
     [Value] NVARCHAR,
     [Video] NVARCHAR,
-    [Voice] NVARCHAR
+    [Voice] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_ProductMaster] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1840,7 +1865,19 @@ CREATE TABLE IF NOT EXISTS [T_Products] (
     [W_DetailImage] NVARCHAR,
     [W_IndexImage] NVARCHAR,
     [WaterMarkConfig] NVARCHAR,
-    [Weight] REAL
+    [Weight] REAL,
+    [BusinessId] INTEGER,
+    [EditProperty] Boolean,
+    [PrepaidAmount] FLOAT,
+    [isRecommend] Boolean,
+    [ProductProperty] Boolean,
+    [CouponTypeId] NVARCHAR(200),
+    [Status] INTEGER,
+    [BindProducts] NVARCHAR(300),
+    [RealTypeId] INTEGER,
+    [PeriodOfValidity] DATETIME,
+    [CustomerF1] NVARCHAR(100),
+    [CustomerF2] NVARCHAR(100)
 );
 CREATE TABLE IF NOT EXISTS [T_ProductTypeExtends] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1860,7 +1897,8 @@ CREATE TABLE IF NOT EXISTS [T_ProductTypeExtends] (
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
     [TableId] INTEGER,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_ProductTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1944,7 +1982,9 @@ CREATE TABLE IF NOT EXISTS [T_QuestionnaireDetail] (
     [Score] INTEGER,
     [RelatedId] INTEGER,
     [ClientIp] NVARCHAR(50),
-    [ParentId] INTEGER
+    [ParentId] INTEGER,
+    [AnswerNo] NVARCHAR(20),
+    [AnswerId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_QuestionnaireExtends] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1993,7 +2033,8 @@ CREATE TABLE IF NOT EXISTS [T_QuestionnaireTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_QuestionnaireTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -2113,7 +2154,8 @@ CREATE TABLE IF NOT EXISTS [T_ResumeTypeExtends] (
     [SeoDescription] NVARCHAR,
     [SeoKeywords] NVARCHAR,
     [SeoTitle] NVARCHAR,
-    [Target] NVARCHAR
+    [Target] NVARCHAR,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_ResumeTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -2183,7 +2225,8 @@ CREATE TABLE IF NOT EXISTS [T_SyncIndustryData] (
     [NavigateId] INTEGER,
     [DataLine] NVARCHAR(500),
     [DataType] INTEGER,
-    [Status] INTEGER default 0
+    [Status] INTEGER default 0,
+    [SyncFields] NVARCHAR(1000)
 );
 CREATE TABLE IF NOT EXISTS [T_SyncIndustryFiles] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -2203,7 +2246,8 @@ CREATE TABLE IF NOT EXISTS [T_SyncIndustryTask] (
     [IndustryId] INTEGER,
     [Status] INTEGER default 0,
     [Message] NVARCHAR(500),
-    [Name] NVARCHAR
+    [Name] NVARCHAR,
+    [SyncFields] NVARCHAR(1000)
 );
 CREATE TABLE IF NOT EXISTS [T_System_Areas] (
     [Id] INTEGER PRIMARY KEY NOT NULL,
@@ -2475,7 +2519,19 @@ CREATE TABLE IF NOT EXISTS [T_Users] (
     [Type] NVARCHAR,
     [TypeId] INTEGER,
     [UserId] INTEGER,
-    [Year] NVARCHAR
+    [Year] NVARCHAR,
+    [ProtectPwsQestion] NVARCHAR(1000),
+    [SinaNo] NVARCHAR(30),
+    [SouhuKey] NVARCHAR(100),
+    [SouhuNo] NVARCHAR(30),
+    [AlipayNo] NVARCHAR(30),
+    [Profession] NVARCHAR(50),
+    [Education] NVARCHAR(50),
+    [Income] NVARCHAR(50),
+    [VerifyStatus] INTEGER,
+    [IsHot] Boolean,
+    [IsRecommend] Boolean,
+    [CommentStar] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_UsersLog] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -3049,6 +3105,49 @@ CREATE VIEW IF NOT EXISTS [VF8_CarriageCost] AS select
                     left outer join T_System_Citys on a.CityId=T_System_Citys.Id
                     left outer join T_System_Areas on a.AreaId=T_System_Areas.Id
                     left outer join T_System_Provinces on a.ProvinceId=T_System_Provinces.Id;
+-- The views that the code reads and SiteRefreshView does not build: the products of the PC data (the
+-- device views' first, with the product columns it leaves out), the orders, their details (with the
+-- product's columns that the cart and the reports read), the coupons (status names as
+-- SitePublicEnum.CouponStatus) and the delivery addresses, with the names their virtual columns
+-- (T_VirtualColumns of tables 33, 50 and 70) give.
+CREATE VIEW IF NOT EXISTS [VT_Products] AS select a.*, e.[Introduce], b.[DetailImage], b.[DetailPageUrl], b.[DiscountWay], b.[Model], b.[NameTypeId], b.[NavigateId], b.[OrderId], b.[ParentId], b.[ParentIDList], b.[PayInstalment], b.[ProductId], b.[PropertyIds], b.[setEncryption], b.[Spec], b.[SPId], b.[UserGroupId], b.[UserId], b.[BusinessId], b.[EditProperty], b.[PrepaidAmount], b.[ProductProperty], b.[CouponTypeId], b.[Status], b.[BindProducts], b.[RealTypeId], b.[PeriodOfValidity], b.[CustomerF1], b.[CustomerF2]
+    from VT_Products_1 as a join T_Products as b on b.Id=a.Id left join T_ProductExtends as e on e.Id=a.ExtendId;
+CREATE VIEW IF NOT EXISTS [VF8_Orders] AS select a.*,
+    (select sum(d.Quantity) from F8_OrderDetails as d where d.OrderId=a.Id) as Quantity,
+    s.OrderStatus as OrderStatusName, s.FontStatus as OrderFrontStatusName,
+    cc.Name as CarriageCompanyName, cc.CompanyUrl as CarriageCompanyUrl, cw.Name as CarriageWayName,
+    co.Name as CountryName, p.Name as ProvincesName, c.Name as CityName, ar.Name as AreaName,
+    u.Name as UserName, a.ReceiveTime as ConfirmDateTime,
+    case a.DeviceType when 1 then 'PC' when 2 then '手机' when 3 then '微信' when 4 then 'APP' end as DeviceTypeName
+    from F8_Orders as a
+    left join F8_OrderStatus as s on s.Identify=a.Status
+    left join F8_CarriageCompany as cc on cc.Id=a.CarriageCompanyId
+    left join F8_CarriageWay as cw on cw.Id=a.CarriageWayId
+    left join T_System_Country as co on co.Id=a.CountryId
+    left join T_System_Provinces as p on p.Id=a.ProvinceId
+    left join T_System_Citys as c on c.Id=a.CityId
+    left join T_System_Areas as ar on ar.Id=a.AreaId
+    left join T_Users as u on u.Id=a.UserId;
+CREATE VIEW IF NOT EXISTS [VF8_OrderDetails] AS select a.*,
+    o.[DateTime], o.UserId, o.OrderNo, p.TypeId as ProductTypeId, t.Name as TypeName, p.Quantity as StockQty,
+    p.BusinessId, p.MarketPrice, p.NavigateId, p.NameTypeId, p.Unit, p.Price
+    from F8_OrderDetails as a
+    left join F8_Orders as o on o.Id=a.OrderId
+    left join VT_Products as p on p.Id=a.ProductId
+    left join T_ProductTypeExtends as t on t.MasterId=p.TypeId and t.DeviceType=1;
+CREATE VIEW IF NOT EXISTS [VF8_Coupons] AS select a.*, t.Name as TypeName,
+    case a.Status when 1 then '未使用' when 2 then '已发放' when 3 then '已使用' when 4 then '过期' when 5 then '作废'
+        when 6 then '暂停' when 7 then '已删除' when 8 then '已结清' end as StatusName
+    from F8_Coupons as a
+    left join F8_CouponTypes as t on t.Id=a.TypeId;
+CREATE VIEW IF NOT EXISTS [VF8_DeliveryAddress] AS select a.*,
+    co.Name as CountryName, co.Name_en as CountryName_en, p.Name as ProvinceName, p.Name_en as ProvinceName_en,
+    c.Name as CityName, c.Name_en as CityName_en, ar.Name as AreaName, ar.Name_en as AreaName_en
+    from F8_DeliveryAddress as a
+    left join T_System_Country as co on co.Id=a.CountryId
+    left join T_System_Provinces as p on p.Id=a.ProvinceId
+    left join T_System_Citys as c on c.Id=a.CityId
+    left join T_System_Areas as ar on ar.Id=a.AreaId;
 CREATE VIEW IF NOT EXISTS [VF8_Banks] AS select 
                         *,
                         case when Status=0 then '暂停' when Status=1 then '启用' end as StatusName 
