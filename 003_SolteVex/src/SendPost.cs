@@ -93,7 +93,9 @@ namespace SolteVex
             catch (Exception ex)
             {
                 string strHead = "<?xml version=\"1.0\"?><eplus><head><result>-2</result><description>" + ex.Message + "</description></head><message></message></eplus>";
-                XmlDoc.LoadXml(strHead);
+                XmlDocument error = new XmlDocument();
+                error.LoadXml(strHead);
+                XmlDoc = error;
             }
         }
 
@@ -133,7 +135,9 @@ namespace SolteVex
                 
                 reader = new XmlTextReader(respSteam);
                 reader.XmlResolver = null;
-                XmlDoc.Load(reader);
+                XmlDocument reply = new XmlDocument();
+                reply.Load(reader);
+                XmlDoc = reply;
                 reader.Close();
             }
             catch
@@ -165,7 +169,8 @@ namespace SolteVex
             }
         }
         #region 属性
-        private XmlDocument _XmlDoc = new XmlDocument();
+        // Null until the reply (or the error document) is in: the callers poll XmlDoc for it.
+        private XmlDocument _XmlDoc = null;
         public XmlDocument XmlDoc
         {
             get 
