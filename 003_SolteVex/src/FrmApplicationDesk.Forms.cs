@@ -13,10 +13,16 @@ namespace SolteVex
     public partial class FrmApplicationDesk
     {
         private FrmDeskMessage frmDeskMessage;
+        private FrmUpdateList frmUpdateList;
 
         partial void AfterLogin()
         {
             ReplayThisDesk();
+            // 系统设置“默认登录设置”选了网站管理平台时，登录后直接打开它
+            if (PublicValue.systemConfig.default_form == (short)PublicValue.Enum_DefaultForm.SiteManage)
+            {
+                OpenSiteManager();
+            }
 
             // 账号未激活时，桌面显示后提示激活（FrmActiveWarn → SoftActive）
             if (!PublicValue.currentLoginedUser.mobile_verified)
@@ -33,7 +39,7 @@ namespace SolteVex
         #region 桌面
 
         /// <summary>
-        /// 重新摆放桌面图标：显示在桌面上的应用（T_Applications）和网站（t_sites、t_usesites）
+        /// 重新摆放桌面图标：显示在桌面上的系统应用（T_Applications；其他已安装的应用是用户的网站实例）和网站（t_sites、t_usesites）
         /// </summary>
         public void ReplayThisDesk()
         {
@@ -45,7 +51,7 @@ namespace SolteVex
             pDesk.SuspendLayout();
             pDesk.Controls.Clear();
 
-            DataTable apps = SQLiteHelper.GetDataTable("select [UnifyId],[Name] from T_Applications where [State] = 1 and [is_show_on_desk] = 1 order by [Order]");
+            DataTable apps = SQLiteHelper.GetDataTable("select [UnifyId],[Name] from T_Applications where [State] = 1 and [is_system] = 1 and [is_show_on_desk] = 1 order by [Order]");
             if (apps != null)
             {
                 foreach (DataRow dr in apps.Rows)
@@ -100,6 +106,7 @@ namespace SolteVex
         /// </summary>
         public void LoadAppForm(Form frm)
         {
+            CloseUpdateList();
             DeskFormCollection.Hide();
             pDesk.Visible = false;
             DeskFormCollection.Add(frm);
@@ -157,12 +164,28 @@ namespace SolteVex
                 p_Main.Controls.Remove(old);
                 old.Dispose();
             }
+            // 窗体比桌面的内容区大时可以滚动，整个窗体（如基本资料的保存按钮）都能看到
+            frm.AutoScroll = true;
+            frm.AutoScrollMinSize = frm.ClientSize;
             frm.TopLevel = false;
             frm.FormBorderStyle = FormBorderStyle.None;
             frm.Dock = DockStyle.Fill;
             if (frm.Tag == null) frm.Tag = "form";
+            ShowText(frm);
             p_Main.Controls.Add(frm);
             LoadAppForm(frm);
+        }
+
+        /// <summary>
+        /// 设计器和菜单代码给左边菜单等文字用了透明度为 0 的颜色（如 FromArgb(0, 104, 100, 99)）：
+        /// Windows 画文字不管透明度，Mono 照透明画就看不见（“联系我们”等菜单项找不到）。这里把它们画成不透明。
+        /// </summary>
+        private static void ShowText(Control c)
+        {
+            if (c.ForeColor.A == 0) c.ForeColor = Color.FromArgb(255, c.ForeColor);
+            c.ForeColorChanged += delegate { if (c.ForeColor.A == 0) c.ForeColor = Color.FromArgb(255, c.ForeColor); };
+            c.ControlAdded += delegate (object sender, ControlEventArgs e) { ShowText(e.Control); };
+            foreach (Control child in c.Controls) ShowText(child);
         }
 
         #endregion
@@ -263,10 +286,19 @@ namespace SolteVex
 
         partial void OpenUpdateList()
         {
+            // 只留一个下拉列表，失去焦点、点了其中一项或打开别的窗体时关闭
+            CloseUpdateList();
             FrmUpdateList list = new FrmUpdateList(this);
+            frmUpdateList = list;
             list.StartPosition = FormStartPosition.Manual;
             list.Location = lbUpdateList.PointToScreen(new Point(0, lbUpdateList.Height));
+            list.Deactivate += delegate { this.BeginInvoke(new MethodInvoker(delegate { if (!list.IsDisposed) list.Close(); })); };
             list.Show(this);
+        }
+
+        private void CloseUpdateList()
+        {
+            if (frmUpdateList != null && !frmUpdateList.IsDisposed) frmUpdateList.Close();
         }
 
         /// <summary>
@@ -274,6 +306,7 @@ namespace SolteVex
         /// </summary>
         public void UpDate_System()
         {
+            CloseUpdateList();
             FrmDeskSiteAdmin.UpDate_System(this);
         }
 
@@ -282,6 +315,7 @@ namespace SolteVex
         /// </summary>
         public void View_version()
         {
+            CloseUpdateList();
             Sites site = Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1L), PublicValue.currentLoginedUser.ID);
             if (site == null)
             {

@@ -521,8 +521,7 @@ namespace SolteVex
                 String[] strFiles = Directory.GetFiles(strFromPath); //拷贝文件
                 for (int i = 0; i < strFiles.Length; i++)
                 {
-                    // The name after the last separator, "\\" or "/" (Mono lists the files with "/").
-                    String strFileName = strFiles[i].Substring(Math.Max(strFiles[i].LastIndexOf("\\"), strFiles[i].LastIndexOf("/")) + 1);
+                    String strFileName = Path.GetFileName(strFiles[i]);
                     File.Copy(strFiles[i], strToPath + "\\" + strFileName, true);
                 }
                 DirectoryInfo dirInfo = new DirectoryInfo(strFromPath);

@@ -1,12 +1,16 @@
 <%@ Page Language="C#" Inherits="Admin_BusinessManger_UserJyRecord, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
 <%@ Register Assembly="SolteVex.Web.UI.WebControls" Namespace="SolteVex.Web.UI.WebControls" TagPrefix="cc" %>
+<meta charset="utf-8" />
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <head id="Head1" runat="server"></head>
 <form id="form2" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 <asp:DropDownList ID="PayType" runat="server"/>
 <cc:CyteNex_TextBox ID="beginAll" runat="server"/>
 <cc:CyteNex_TextBox ID="endAll" runat="server"/>
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <div id="content" runat="server"/>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList');</script>
 </form>

@@ -1,9 +1,10 @@
 <%@ Page Language="C#" Inherits="ContentOrder, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <head runat="server"></head>
 <form runat="server">
 <asp:PlaceHolder ID="E_PlaceHolder" runat="server"/>
 <table id="dataTable" runat="server"/>
-<a id="editChangeColDisplay" runat="server"/>
+<a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <input type="hidden" id="hfId" runat="server"/>
 <asp:HiddenField ID="hfMsg" runat="server"/>
 <input type="hidden" id="hfnId" runat="server"/>
