@@ -209,6 +209,9 @@ namespace SolteVex
                 project.SetAttribute("guid", Guid);
                 project.SetAttribute("createrId", CreaterId.ToString());
                 project.SetAttribute("siteBuilderVersion", SiteBuilderVersion);
+                // The template's project file carries the web root's own site's mobile domain and check value.
+                project.SetAttribute("m_Domain", m_Domain);
+                project.SetAttribute("projVersion", Security.MD5(UnifyId.ToString() + Guid + CreaterId.ToString() + SiteBuilderVersion + PublicFunction.m_Key));
                 doc.Save(projPath);
                 DirectoryPath = target;
             }

@@ -70,6 +70,7 @@ namespace SolteVex.Tests.Desktop
             XmlDocument project = new XmlDocument();
             project.Load(Path.Combine(folder, "shop.eims"));
             Assert.Equal(site.UnifyId.ToString(), project.DocumentElement.GetAttribute("unifyId"));
+            Assert.Equal("m.shop.example", project.DocumentElement.GetAttribute("m_Domain"));
             Assert.True(File.Exists(Path.Combine(folder, "Admin", "Login.aspx")));
             XmlDocument config = new XmlDocument();
             config.Load(Path.Combine(folder, "web.config"));
