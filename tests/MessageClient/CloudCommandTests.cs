@@ -34,9 +34,9 @@ namespace SolteVex.Tests.MessageClient
             string newest = "", places = "", error = "";
 
             // As ThreadUpdate asks with the client's own version (System.config's version_num).
-            Assert.Equal(0, logics.get_update_information("v4.2.15,4215", ref newest, ref places, ref error));
+            Assert.Equal(0, logics.get_update_information("4.2.15,4215", ref newest, ref places, ref error));
 
-            Assert.Equal("v4.2.16,4216", newest);
+            Assert.Equal("4.2.16,4216", newest);
             Assert.Contains("<update_filename>SolteVexSetup.exe</update_filename>", places);
         }
 
