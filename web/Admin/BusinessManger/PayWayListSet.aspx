@@ -1,13 +1,12 @@
 <%@ Page Language="C#" Inherits="Admin_BusinessManger_PayWaySet, SolteVex.Web" %>
 <form id="form1" runat="server">
 <asp:HiddenField ID="hdLoadError" runat="server"/>
-<div id="lbAccount" runat="server"/>
-<asp:TextBox ID="account" runat="server"/>
-<tr id="tbAccount" runat="server"/>
-<div id="lbPID" runat="server"/>
-<asp:TextBox ID="pidNo" runat="server"/>
-<div id="lbKey" runat="server"/>
-<asp:TextBox ID="keyNo" runat="server"/>
+<div id="template1" runat="server">
+<table>
+<tr id="tbAccount" runat="server"><td><div id="lbAccount" runat="server"/></td><td><asp:TextBox ID="account" runat="server"/></td></tr>
+<tr><td><div id="lbPID" runat="server"/></td><td><asp:TextBox ID="pidNo" runat="server"/></td></tr>
+<tr><td><div id="lbKey" runat="server"/></td><td><asp:TextBox ID="keyNo" runat="server"/></td></tr>
+<tr id="tdCurrencyCode" runat="server"><td></td><td>
 <asp:DropDownList ID="currencyCode" runat="server">
 <asp:ListItem Value=""></asp:ListItem>
 <asp:ListItem Value="USD">USD</asp:ListItem>
@@ -19,16 +18,17 @@
 <asp:ListItem Value="AUD">AUD</asp:ListItem>
 <asp:ListItem Value="CAD">CAD</asp:ListItem>
 </asp:DropDownList>
-<tr id="tdCurrencyCode" runat="server"/>
+</td></tr>
+</table>
 <div id="warningtip" runat="server"/>
-<div id="template1" runat="server"/>
+</div>
+<div id="template2" runat="server">
 <asp:TextBox ID="icbcAccount" runat="server"/>
 <asp:TextBox ID="icbcCode" runat="server"/>
 <asp:FileUpload ID="icbcPublicCert" runat="server"/>
 <asp:FileUpload ID="icbcPrivateCert" runat="server"/>
 <asp:FileUpload ID="icbcFileKey" runat="server"/>
 <asp:TextBox ID="icbcCharKey" runat="server"/>
-<div id="template2" runat="server"/>
-<asp:Button ID="btnOk" runat="server"/>
-<asp:Button runat="server" OnClick="submit"/>
+</div>
+<asp:Button ID="btnOk" runat="server" OnClick="submit"/>
 </form>
