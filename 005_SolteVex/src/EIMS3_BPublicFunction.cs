@@ -679,16 +679,11 @@ public static class EIMS3_BPublicFunction
     }
 
     /// <summary>
-    /// 按模块、栏目与设备类型取数据类型的查询条件，并给出所用的设备字段名
+    /// 按模块、栏目与设备类型取数据类型的查询条件（DeviceP = 1 等），并给出设备标识
     /// </summary>
     public static string GetDataTypeColumn(SitePublicEnum.Model model, long navigateId, int dataType, out string fieldName)
     {
-        fieldName = "DataType";
-        if (dataType < 1)
-        {
-            return string.Empty;
-        }
-        return "[" + fieldName + "]=" + dataType.ToString();
+        return new SiteBackGroundLogic.BackLogic().GetDataTypeColumn(model, (int)navigateId, dataType, out fieldName);
     }
 
     /// <summary>

@@ -75,14 +75,21 @@ public partial class InnerLetterSend1 : AdminBasePage
         // The empty collections are what gets passed to Add when receiveType is not 0, 1 or 2.
         Shove.DatabaseFactory.Factory.FieldCollect field = new Shove.DatabaseFactory.Factory.FieldCollect(new string[0]);
         Shove.DatabaseFactory.Factory.FieldValueCollect value= new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[0]);
-        // Types 0 and 1 store the list in ReceiveUser; type 2 stores it in ReceiveGroup and also
-        // stores the group ids in ReceiveGroupIds.
+        // Types 0 and 1 store the names in ReceiveUser and the members' ids in ReceiveUserIds, which
+        // the member's letter list reads; type 2 stores it in ReceiveGroup and also stores the
+        // group ids in ReceiveGroupIds.
         if(receivetype==0||receivetype==1)
          {
-             field = new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "Sender", "ReceiveUser", "Title", "Content", "SendTime", "IsSystem" });
+             string receiveUserIds = ",";
+             foreach (string name in receiveUsers.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+             {
+                 DataRow user = new SolteVex.Site.Business.SiteFrontBaseLogic.User().QueryByName(name, out error);
+                 receiveUserIds += user == null ? string.Empty : user["Id"] + ",";
+             }
+             field = new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "Sender", "ReceiveUser", "ReceiveUserIds", "Title", "Content", "SendTime", "IsSystem" });
              // Values pair with field names by position, so both arrays must change together;
              // Sender is "system" and IsSystem is 1.
-             value = new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[] { "system", receiveUsers, msgTitle, msgcontents, SitePublicFunction.FormatDateTimeToString(DateTime.Now),1});   
+             value = new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[] { "system", receiveUsers, receiveUserIds, msgTitle, msgcontents, SitePublicFunction.FormatDateTimeToString(DateTime.Now),1});   
          
          }
          else if (receivetype == 2)
