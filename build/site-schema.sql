@@ -899,7 +899,8 @@ CREATE TABLE IF NOT EXISTS [T_FileExtends] (
     [IsShow] INTEGER,
     [MasterId] INTEGER,
     [Order] INTEGER,
-    [TypeId] INTEGER
+    [TypeId] INTEGER,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_Files] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
