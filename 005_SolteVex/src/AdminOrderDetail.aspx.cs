@@ -399,7 +399,7 @@ public partial class AdminOrderDetail1 : AdminBasePage
         }
         string sqlTmp = string.Empty;
 
-        DataTable datatab = CouponCollection.Create((SitePublicEnum.CouponType)couponType).ChildrensByTable("Id in ('" + string.Join("','", couponIds.Replace("'", "''").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) + "')", string.Empty, 0, 0, out sqlTmp);
+        DataTable datatab = CouponCollection.Create((SitePublicEnum.CouponType)couponType).ChildrensByTable("Id in ('" + string.Join("','", Array.ConvertAll(couponIds.Replace("'", "''").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries), id => id.Split('-')[0])) + "')", string.Empty, 0, 0, out sqlTmp);
 
 
         string repareCouponNo = string.Empty;
