@@ -11,6 +11,7 @@
 <head runat="server">
     <meta charset="utf-8" />
     <title>首页</title>
+    <script type="text/javascript" src="/Js/jqueryV172.js"></script>
     <script type="text/javascript" src="/Ajax/AjaxMethod.ashx"></script>
     <script type="text/javascript" src="/Js/Control.js"></script>
 </head>
