@@ -660,8 +660,11 @@ CREATE TABLE IF NOT EXISTS [T_AdvisoryExtends] (
     [DeviceType] NVARCHAR,
     [IsPush] INTEGER,
     [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
     [MasterId] INTEGER,
     [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
     [TypeId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_Advisorys] (
@@ -897,8 +900,11 @@ CREATE TABLE IF NOT EXISTS [T_FileExtends] (
     [IndexImage] NVARCHAR,
     [IsPush] INTEGER,
     [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
     [MasterId] INTEGER,
     [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
     [TypeId] INTEGER,
     [Introduce] NVARCHAR
 );
@@ -1096,9 +1102,13 @@ CREATE TABLE IF NOT EXISTS [T_JobExtends] (
     [DeviceType] NVARCHAR,
     [IsPush] INTEGER,
     [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
     [MasterId] INTEGER,
     [Order] INTEGER,
-    [TypeId] INTEGER
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [TypeId] INTEGER,
+    [Description] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_Jobs] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1186,8 +1196,11 @@ CREATE TABLE IF NOT EXISTS [T_LinkExtends] (
     [ImageUrl] NVARCHAR,
     [IsPush] INTEGER,
     [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
     [MasterId] INTEGER,
     [Order] INTEGER,
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
     [TypeId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_Links] (
@@ -1993,9 +2006,13 @@ CREATE TABLE IF NOT EXISTS [T_QuestionnaireExtends] (
     [DeviceType] NVARCHAR,
     [IsPush] INTEGER,
     [IsShow] INTEGER,
+    [Keywords] NVARCHAR,
     [MasterId] INTEGER,
     [Order] INTEGER,
-    [TypeId] INTEGER
+    [SeoDescription] NVARCHAR,
+    [SEOTitle] NVARCHAR,
+    [TypeId] INTEGER,
+    [Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_Questionnaires] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,

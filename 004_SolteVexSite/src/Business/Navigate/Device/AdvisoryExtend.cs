@@ -49,7 +49,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         public static long TableID = 123;
 
         public static string[] QueryFields = new string[]{"Id","DeviceType","MasterId","TypeId",
-                "Order","IsShow","DataVersion", "IsPush"};
+                "Order","IsShow","DataVersion", "IsPush", "SEOTitle", "Keywords", "SeoDescription"};
 
         /// <summary>
         /// Built once per application domain from the master table, like the LinkExtend list.

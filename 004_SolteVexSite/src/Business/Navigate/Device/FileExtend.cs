@@ -47,7 +47,10 @@ namespace SolteVex.Site.Business.Navigate.Device
             "IsPush",
             "ImageUrl",
             "IndexImage",
-            "DetailImage"
+            "DetailImage",
+            "SEOTitle",
+            "Keywords",
+            "SeoDescription"
         };
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         /// <summary>
         /// 查询字段
         /// </summary>
-        public static string[] QueryFields = new string[] { "Id", "DeviceType", "MasterId", "TypeId", "Order", "IsShow", "DataVersion", "IsPush" };
+        public static string[] QueryFields = new string[] { "Id", "DeviceType", "MasterId", "TypeId", "Order", "IsShow", "DataVersion", "IsPush", "SEOTitle", "Keywords", "SeoDescription" };
 
         /// <summary>
         /// 自定义字段，从数据库中读取相应的字段名

@@ -227,7 +227,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         public static long TableID = 129;
 
         public static string[] QueryFields = new string[]{"Id","DeviceType","MasterId","TypeId",
-                "Order","IsShow","DataVersion", "IsPush","ImageUrl"};
+                "Order","IsShow","DataVersion", "IsPush","ImageUrl", "SEOTitle", "Keywords", "SeoDescription"};
 
         /// <summary>
         /// Static initializer, so the custom column list is read once per application domain.

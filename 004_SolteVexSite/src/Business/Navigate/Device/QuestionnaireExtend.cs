@@ -21,7 +21,7 @@ namespace SolteVex.Site.Business.Navigate.Device
 		/// <summary>
 		/// 获取所有常规查询字段集合
 		/// </summary>
-		public static string[] QueryFields = new string[] { "Id", "DeviceType", "MasterId", "TypeId", "Order", "IsShow", "DataVersion", "IsPush" };
+		public static string[] QueryFields = new string[] { "Id", "DeviceType", "MasterId", "TypeId", "Order", "IsShow", "DataVersion", "IsPush", "SEOTitle", "Keywords", "SeoDescription" };
 
 		/// <summary>
 		/// 获取扩展字段集合

@@ -12,7 +12,7 @@ namespace SolteVex.Site.Business.Navigate.Public
   /// The Add below uses new, not override. A call made through a TypeCollection reference runs the
   /// base Add instead.
   /// </summary>
-  public  class VirtualTypeCollection : TypeCollection
+  public  class VirtualTypeCollection : TypeCollection, ITypeCollection
     {
         protected VirtualTypeCollection()
         {
