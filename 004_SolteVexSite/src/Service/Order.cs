@@ -692,9 +692,10 @@ namespace SolteVex.Site.Service
             string[] strCouponsArray = (CouponIDs + "," + GiftCouponIDs).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string strChId in strCouponsArray)
             {
-                // An id that does not parse becomes -1. Any coupon that comes back with an ID
-                // below 1 stops the cancel with 50001.
-                Coupon ch = Coupon.Create(_Convert.StrToLong(strChId, -1));
+                // Gift entries are "couponId-productId" (ShoppingCart), so the id is the part
+                // before '-'. An id that does not parse becomes -1. Any coupon that comes back
+                // with an ID below 1 stops the cancel with 50001.
+                Coupon ch = Coupon.Create(_Convert.StrToLong(strChId.Split('-')[0], -1));
                 if (ch.ID < 1)
                 {
                     CloseFactory(true);
