@@ -416,7 +416,7 @@ CREATE TABLE IF NOT EXISTS [F8_Orders] (
     [TotalWeight] FLOAT DEFAULT 0,
     [DeliveryAddressId] INTEGER,
     [CouponToMoney] REAL,
-    [DeliveryTime] DATETIME,
+    [DeliveryTime] NVARCHAR(200),
     [DepartmentId] INTEGER,
     [DeviceType] NVARCHAR,
     [ExchageOrderId] INTEGER,
