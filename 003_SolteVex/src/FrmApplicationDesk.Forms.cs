@@ -23,6 +23,16 @@ namespace SolteVex
             {
                 OpenSiteManager();
             }
+            // 选了“登录设计平台”时，桌面显示后打开当前网站的设计器（同网站列表的“设计”）
+            else if (PublicValue.systemConfig.default_form == (short)PublicValue.Enum_DefaultForm.DesignManage)
+            {
+                this.Shown += delegate
+                {
+                    SiteOptionHelp help = new SiteOptionHelp();
+                    help.InitializeData(Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1L), PublicValue.currentLoginedUser.ID), this, 1);
+                    help.SiteDesign();
+                };
+            }
 
             // 账号未激活时，桌面显示后提示激活（FrmActiveWarn → SoftActive）
             if (!PublicValue.currentLoginedUser.mobile_verified)
