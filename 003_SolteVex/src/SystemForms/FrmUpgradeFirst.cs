@@ -447,6 +447,9 @@ namespace SolteVex.SystemForms
                     // second dialog runs modally. It is closed afterwards.
                     this.Hide();
                     fus.ShowDialog();
+                    // 撤销升级时 fus 取消了关闭、隐藏自己来结束 ShowDialog；Mono 这时不发它的 FormClosed，
+                    // 它的 ShowDialog 停用的本窗体不会重新启用，停用的窗体 Close 不掉，桌面也就一直停用
+                    this.Enabled = true;
                     Close();
                 }
             }
