@@ -470,6 +470,7 @@ namespace SolteVex
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(378, 239);
             this.Controls.Add(this.pnlIamge);
+            this.Controls.Add(this.pbClose);
             this.Name = "FrmPopupOpenMobileSite";
             this.ShowInTaskbar = false;
             this.Text = "Form98";
