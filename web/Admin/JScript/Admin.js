@@ -220,6 +220,23 @@ function ShowDiag(el, title, url, idName, width, height) {
     JqueryDialog.Open(title, url + (url.indexOf('?') < 0 ? '?' : '&') + idName + '=' + el.getAttribute('BindId'), width, height);
 }
 
+// A content list's add and edit commands: the list names no page ('../?option=18&...', 008
+// SwichPage gives the edit page only for Modify/Add), the content's edit page takes the fields.
+function ContentEdit(title, url, width, height) {
+    JqueryDialog.Open(title, url.replace(/^\.\.\/\?/, '../Edit/ContentEdit.aspx?'), width, height);
+}
+
+function AddContent(title, url, width, height) {
+    ContentEdit(title, url, width, height);
+}
+
+// ContentEdit's answer after a save: the message, the dialog closed and the list read again.
+function GoToHistory(message, close, typeId, id) {
+    if (message) alert(message);
+    if (close) JqueryDialog.Close();
+    DataList.Refresh();
+}
+
 var RelMethod = {
     // Removes a chosen related row and keeps the hidden list of chosen ids in step.
     DelTableRow: function (el, listId, valueId) {

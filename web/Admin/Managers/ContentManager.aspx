@@ -10,5 +10,7 @@
 <asp:DropDownList ID="commAuditState" runat="server"/>
 <asp:CheckBox ID="isDisplay" runat="server"/>
 <a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList', { Option: 18 });</script>
 <div id="editFields" runat="server"/>
 </form>

@@ -6,6 +6,8 @@
 <asp:DropDownList ID="titleTypeList" runat="server"/>
 <input type="text" id="typeName" runat="server"/>
 <a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList', { Option: 17 });</script>
 <div id="editFields" runat="server"/>
 <div id="content" runat="server"/>
 </form>
