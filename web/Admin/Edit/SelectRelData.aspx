@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="SelectRelData, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <div id="divContent" runat="server"/>
 <div id="divPager" runat="server"/>
@@ -11,4 +12,5 @@
 <input type="hidden" id="hdRowCount" runat="server"/>
 <div id="lbType" runat="server"/>
 <asp:DropDownList ID="listFristType" runat="server"/>
+<input type="button" value="确定" onclick="RelMethod.Choose()"/>
 </form>

@@ -3,6 +3,10 @@
  * 由框架页、左侧菜单和写出这些调用的页面引入。后台 Ajax 经 /Admin/AjaxMethod.ashx?class=类&method=方法。
  */
 
+// The server code's startup scripts (SitePublicFunction.RunScript, the left menu's, the editors')
+// run in jQuery's $(function(){...}): the page loads it after this script.
+if (!window.jQuery) document.write('<script type="text/javascript" src="/Js/jqueryV172.js"><\/script>');
+
 // POST data (an object of request fields) to a back office Ajax method; with a callback the call is
 // asynchronous and the callback gets the answer text, otherwise the answer text is returned.
 function AdminAjax(cls, method, data, callback) {
@@ -70,6 +74,7 @@ function AdminToggleList(el) {
 
 // A menu section title: opens or closes its list of entries.
 function changeNav(span) {
+    if (span && span.jquery) span = span[0];
     AdminToggleList(span);
     return true;
 }
@@ -234,6 +239,11 @@ function AddContent(title, url, width, height) {
 function GoToHistory(message, close, typeId, id) {
     if (message) alert(message);
     if (close) JqueryDialog.Close();
+    DataList.Refresh();
+}
+
+// ContentEdit's answer after a category is saved (with the category's parent list): the list read again.
+function RefreshList(parentIdList) {
     DataList.Refresh();
 }
 
@@ -532,9 +542,29 @@ function CheckMobile(state) {
 // A related column's choice: SelectRelData in a dialog with the column's relation (its list's
 // config attribute, url-encoded already) for the address's option and column.
 RelMethod.SelectRelData = function (button, listId, valueId) {
+    RelMethod.Target = { list: listId, value: valueId };
     var holder = button.parentNode.querySelector('[config]') || document.querySelector('[config]');
     JqueryDialog.Open('选择关联数据', 'SelectRelData.aspx?config=' + (holder ? holder.getAttribute('config') : '') + '&option=' + AdminQuery('option')
         + '&nId=' + AdminQuery('nId') + '&dataType=' + (AdminQuery('dataType') || 1), 800, 450);
+};
+
+// SelectRelData's 确定: the chosen category goes to the opening field's list and hidden ids
+// (one row unless the relation is multi-select), as the field itself writes its rows.
+RelMethod.Choose = function () {
+    var list = document.getElementById('listFristType'), p = window.parent;
+    if (!list || list.value == '-1') { alert('请选择类别'); return; }
+    var multi = document.getElementById('hdIsMuiltSelect').value == '1', t = p.RelMethod.Target;
+    var table = p.document.getElementById(t.list), field = p.document.getElementById(t.value);
+    if (!multi) while (table.rows.length) table.deleteRow(0);
+    var tr = table.insertRow(-1);
+    tr.setAttribute('data', list.value);
+    tr.insertCell(-1).innerHTML = list.value;
+    tr.insertCell(-1).appendChild(document.createTextNode(list.options[list.selectedIndex].text));
+    tr.insertCell(-1).innerHTML = '<span style="cursor:pointer" onclick="RelMethod.DelTableRow(this,\'' + t.list + '\',\'' + t.value + '\')">删除</span>';
+    var ids = [], i;
+    for (i = 0; i < table.rows.length; i++) ids.push(table.rows[i].getAttribute('data'));
+    field.value = ids.join(',');
+    p.JqueryDialog.Close();
 };
 
 // The image list of a content (EIMS_MultiImage): the hidden field holds its entries ("file|..."
