@@ -7,7 +7,7 @@
 <input type="text" id="typeName" runat="server"/>
 <a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <div id="dataList"></div>
-<script type="text/javascript">DataList.Load('dataList', { Option: 17 });</script>
+<script type="text/javascript">DataList.Load('dataList', { Option: 17, EnablePaging: false });</script>
 <div id="editFields" runat="server"/>
 <div id="content" runat="server"/>
 </form>
