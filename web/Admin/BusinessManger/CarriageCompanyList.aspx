@@ -4,5 +4,7 @@
 <form id="form2" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 <a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList', { Option: 28 });</script>
 <div id="content" runat="server"/>
 </form>

@@ -2,6 +2,5 @@
 <form id="form1" runat="server">
 <asp:TextBox ID="wayName" runat="server"/>
 <asp:TextBox ID="wayDescription" runat="server"/>
-<asp:Button ID="btnOk" runat="server"/>
-<asp:Button runat="server" OnClick="submit"/>
+<asp:Button ID="btnOk" runat="server" OnClick="submit"/>
 </form>
