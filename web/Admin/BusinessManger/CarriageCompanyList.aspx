@@ -5,6 +5,6 @@
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 <a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <div id="dataList"></div>
-<script type="text/javascript">DataList.Load('dataList', { Option: 28 });</script>
+<script type="text/javascript">DataList.Load('dataList', { Option: 28, EnablePaging: false });</script>
 <div id="content" runat="server"/>
 </form>

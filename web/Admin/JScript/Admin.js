@@ -208,6 +208,17 @@ function ChangePayWayStatus(link) {
     AdminRowCommand('ChangePayWayStatus', { Id: link.getAttribute('BindId') });
 }
 
+// A carriage way's or company's status link (EIMS3_AjaxMethod.ChangeCarriageWayStatus / LocalCompany
+// take the row's Id and the new Status; they answer 1): the row is put in use or stopped.
+function AdminCarriageStatus(method, link) {
+    var r = AdminAjax('EIMS3_AjaxMethod', method, { Id: link.getAttribute('BindId'), Status: confirm('启用？（取消则停用）') });
+    if (r == '1') DataList.Refresh(); else alert('操作失败');
+}
+
+function ChangeCarriageWay(link) { AdminCarriageStatus('ChangeCarriageWayStatus', link); }
+
+function LockCompany(link) { AdminCarriageStatus('LocalCompany', link); }
+
 // A power group row's delete link.
 function DelGroup(link) {
     if (confirm('确定删除此权限组吗？')) AdminRowCommand('DelGroup', { GroupIds: link.getAttribute('BindId') });
