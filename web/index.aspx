@@ -81,12 +81,14 @@
             function submitOrder() {
                 var tip = document.getElementById('cartTip'), ids = [], i;
                 for (i = 0; i < cart.length; i++) { ids.push(cart[i].Id); }
-                var address = { nid: 0, pid: 0, cid: 0, aid: 0, tel: '', zip: '', tname: '', mobile: document.getElementById('mobile').value,
+                var address = { nid: 1, pid: 0, cid: 0, aid: 0, tel: '', zip: '', tname: '', mobile: document.getElementById('mobile').value,
                     contacter: document.getElementById('contacter').value, address: document.getElementById('address').value };
                 AjaxMethod('DeliveryAddress', 'Add', address, function (r) {
                     var a = eval('(' + r + ')');
                     if (!a || a.result != 1) { tip.innerHTML = a ? a.msg : r; return; }
-                    AjaxMethod('ShoppingCart', 'SubmitOrder', { deliveryId: a.msg[a.msg.length - 1].Id, ids: ids.join(','), completeAddress: address.address, companyId: document.getElementById('company').value || 0 }, function (s) {
+                    var added = a.msg[0], j; // the address just added: the member's list comes newest first
+                    for (j = 1; j < a.msg.length; j++) { if (+a.msg[j].Id > +added.Id) added = a.msg[j]; }
+                    AjaxMethod('ShoppingCart', 'SubmitOrder', { deliveryId: added.Id, ids: ids.join(','), completeAddress: address.address, companyId: document.getElementById('company').value || 0 }, function (s) {
                         var o = eval('(' + s + ')');
                         if (o && o.result == 1) { window.location = '/index.aspx'; } else { tip.innerHTML = o ? o.msg : s; }
                     });
