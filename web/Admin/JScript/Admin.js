@@ -3,6 +3,10 @@
  * 由框架页、左侧菜单和写出这些调用的页面引入。后台 Ajax 经 /Admin/AjaxMethod.ashx?class=类&method=方法。
  */
 
+// The server code's startup scripts (SitePublicFunction.RunScript, the left menu's, the editors')
+// run in jQuery's $(function(){...}): the page loads it after this script.
+if (!window.jQuery) document.write('<script type="text/javascript" src="/Js/jqueryV172.js"><\/script>');
+
 // POST data (an object of request fields) to a back office Ajax method; with a callback the call is
 // asynchronous and the callback gets the answer text, otherwise the answer text is returned.
 function AdminAjax(cls, method, data, callback) {
@@ -70,6 +74,7 @@ function AdminToggleList(el) {
 
 // A menu section title: opens or closes its list of entries.
 function changeNav(span) {
+    if (span && span.jquery) span = span[0];
     AdminToggleList(span);
     return true;
 }
@@ -203,6 +208,17 @@ function ChangePayWayStatus(link) {
     AdminRowCommand('ChangePayWayStatus', { Id: link.getAttribute('BindId') });
 }
 
+// A carriage way's or company's status link (EIMS3_AjaxMethod.ChangeCarriageWayStatus / LocalCompany
+// take the row's Id and the new Status; they answer 1): the row is put in use or stopped.
+function AdminCarriageStatus(method, link) {
+    var r = AdminAjax('EIMS3_AjaxMethod', method, { Id: link.getAttribute('BindId'), Status: confirm('启用？（取消则停用）') });
+    if (r == '1') DataList.Refresh(); else alert('操作失败');
+}
+
+function ChangeCarriageWay(link) { AdminCarriageStatus('ChangeCarriageWayStatus', link); }
+
+function LockCompany(link) { AdminCarriageStatus('LocalCompany', link); }
+
 // A power group row's delete link.
 function DelGroup(link) {
     if (confirm('确定删除此权限组吗？')) AdminRowCommand('DelGroup', { GroupIds: link.getAttribute('BindId') });
@@ -218,6 +234,28 @@ function BatchChangeLineShow(show) {
 // A row command that opens a page in a dialog with the row's id as the named field.
 function ShowDiag(el, title, url, idName, width, height) {
     JqueryDialog.Open(title, url + (url.indexOf('?') < 0 ? '?' : '&') + idName + '=' + el.getAttribute('BindId'), width, height);
+}
+
+// A content list's add and edit commands: the list names no page ('../?option=18&...', 008
+// SwichPage gives the edit page only for Modify/Add), the content's edit page takes the fields.
+function ContentEdit(title, url, width, height) {
+    JqueryDialog.Open(title, url.replace(/^\.\.\/\?/, '../Edit/ContentEdit.aspx?'), width, height);
+}
+
+function AddContent(title, url, width, height) {
+    ContentEdit(title, url, width, height);
+}
+
+// ContentEdit's answer after a save: the message, the dialog closed and the list read again.
+function GoToHistory(message, close, typeId, id) {
+    if (message) alert(message);
+    if (close) JqueryDialog.Close();
+    DataList.Refresh();
+}
+
+// ContentEdit's answer after a category is saved (with the category's parent list): the list read again.
+function RefreshList(parentIdList) {
+    DataList.Refresh();
 }
 
 var RelMethod = {
@@ -515,9 +553,29 @@ function CheckMobile(state) {
 // A related column's choice: SelectRelData in a dialog with the column's relation (its list's
 // config attribute, url-encoded already) for the address's option and column.
 RelMethod.SelectRelData = function (button, listId, valueId) {
+    RelMethod.Target = { list: listId, value: valueId };
     var holder = button.parentNode.querySelector('[config]') || document.querySelector('[config]');
     JqueryDialog.Open('选择关联数据', 'SelectRelData.aspx?config=' + (holder ? holder.getAttribute('config') : '') + '&option=' + AdminQuery('option')
         + '&nId=' + AdminQuery('nId') + '&dataType=' + (AdminQuery('dataType') || 1), 800, 450);
+};
+
+// SelectRelData's 确定: the chosen category goes to the opening field's list and hidden ids
+// (one row unless the relation is multi-select), as the field itself writes its rows.
+RelMethod.Choose = function () {
+    var list = document.getElementById('listFristType'), p = window.parent;
+    if (!list || list.value == '-1') { alert('请选择类别'); return; }
+    var multi = document.getElementById('hdIsMuiltSelect').value == '1', t = p.RelMethod.Target;
+    var table = p.document.getElementById(t.list), field = p.document.getElementById(t.value);
+    if (!multi) while (table.rows.length) table.deleteRow(0);
+    var tr = table.insertRow(-1);
+    tr.setAttribute('data', list.value);
+    tr.insertCell(-1).innerHTML = list.value;
+    tr.insertCell(-1).appendChild(document.createTextNode(list.options[list.selectedIndex].text));
+    tr.insertCell(-1).innerHTML = '<span style="cursor:pointer" onclick="RelMethod.DelTableRow(this,\'' + t.list + '\',\'' + t.value + '\')">删除</span>';
+    var ids = [], i;
+    for (i = 0; i < table.rows.length; i++) ids.push(table.rows[i].getAttribute('data'));
+    field.value = ids.join(',');
+    p.JqueryDialog.Close();
 };
 
 // The image list of a content (EIMS_MultiImage): the hidden field holds its entries ("file|..."
