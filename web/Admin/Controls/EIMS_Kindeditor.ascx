@@ -1,4 +1,5 @@
 <%@ Control Language="C#" Inherits="EIMS_Kindeditor, SolteVex.Web" %>
+<script type="text/javascript" src="/kindEditor/kindeditor-all-min.js" charset="utf-8"></script>
 <asp:Literal ID="Literal_KindEditor1" runat="server"/>
 <asp:Literal ID="Literal_KindEditor2" runat="server"/>
 <asp:Literal ID="Literal_KindEditor3" runat="server"/>
