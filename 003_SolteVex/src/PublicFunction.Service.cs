@@ -42,18 +42,18 @@ namespace SolteVex
         /// </summary>
         public static void SyncUserSites(long userId)
         {
+            string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/ElbeMex Data/" + userId.ToString() + "/eims3.s3db";
             string xml = "", err = "";
             if (PublicValue.messageLogics.get_all_sites(userId, 0, ref xml, ref err) >= 0)
             {
-                SaveSites("t_sites", Shove._Convert.XMLToDataTable(xml), userId);
+                SaveSites(path, "t_sites", Shove._Convert.XMLToDataTable(xml));
             }
             xml = "";
             err = "";
             if (PublicValue.messageLogics.get_all_sites_using(userId, 0, ref xml, ref err) >= 0)
             {
-                SaveSites("t_usesites", Shove._Convert.XMLToDataTable(xml), userId);
+                SaveSites(path, "t_usesites", Shove._Convert.XMLToDataTable(xml));
             }
-            string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/ElbeMex Data/" + userId.ToString() + "/eims3.s3db";
             string[,] notify = new string[,] { { "TypeId", "type_id" }, { "Title", "title" }, { "Content", "content" }, { "SenderId", "sender_id" }, { "LinkUrl", "url" },
                 { "ReaderCount", "reader_count" }, { "DateTime", "sender_time" }, { "ApplicationId", "application_id" } };
             xml = "";
@@ -90,9 +90,8 @@ namespace SolteVex
             }
         }
 
-        private static void SaveSites(string table, System.Data.DataTable sites, long userId)
+        private static void SaveSites(string path, string table, System.Data.DataTable sites)
         {
-            string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/ElbeMex Data/" + userId.ToString() + "/eims3.s3db";
             string[,] map = new string[,] { { "Name", "name" }, { "site_alias", "site_alias" }, { "description", "description" }, { "company_name", "company_name" },
                 { "domain_name", "domain_name" }, { "OwnerId", "owner_id" }, { "CreaterId", "creater_id" }, { "source", "source" }, { "trade_type_id", "trade_type_id" },
                 { "province_id", "province_id" }, { "city_id", "city_id" }, { "area_id", "area_id" }, { "Guid", "guid" }, { "count_password", "count_password" },
@@ -107,20 +106,20 @@ namespace SolteVex
         /// 按服务器编号（id 列）新增或更新 table 的行：map 是本机列和服务器列的对照，前 count 项写入；
         /// 有 TypeId 列时同一编号按类型分开（通知和用户消息同在 t_notifys）
         /// </summary>
-        private static void SaveRows(string path, string table, System.Data.DataTable sites, string[,] map, int count)
+        private static void SaveRows(string path, string table, System.Data.DataTable rows, string[,] map, int count)
         {
-            if (sites == null || !sites.Columns.Contains("id")) return;
-            string key = "[UnifyId] = @unifyId" + (sites.Columns.Contains("type_id") ? " and [TypeId] = @typeId" : "");
+            if (rows == null || !rows.Columns.Contains("id")) return;
+            string key = "[UnifyId] = @unifyId" + (rows.Columns.Contains("type_id") ? " and [TypeId] = @typeId" : "");
             try
             {
                 using (System.Data.SQLite.SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection("Data Source=" + path))
                 {
                     conn.Open();
-                    foreach (System.Data.DataRow dr in sites.Rows)
+                    foreach (System.Data.DataRow dr in rows.Rows)
                     {
                         long unifyId = Shove._Convert.StrToLong(dr["id"].ToString(), -1);
                         if (unifyId <= 0) continue;
-                        string typeId = sites.Columns.Contains("type_id") ? dr["type_id"].ToString() : "";
+                        string typeId = rows.Columns.Contains("type_id") ? dr["type_id"].ToString() : "";
                         using (System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand("insert into " + table + " ([UnifyId]" + (typeId == "" ? "" : ", [TypeId]") + ") select @unifyId" + (typeId == "" ? "" : ", @typeId") + " where not exists (select 1 from " + table + " where " + key + ")", conn))
                         {
                             cmd.Parameters.AddWithValue("@unifyId", unifyId);
@@ -132,7 +131,7 @@ namespace SolteVex
                         {
                             for (int i = 0; i < count; i++)
                             {
-                                if (!sites.Columns.Contains(map[i, 1]) || dr[map[i, 1]].ToString() == "") continue;
+                                if (!rows.Columns.Contains(map[i, 1]) || dr[map[i, 1]].ToString() == "") continue;
                                 set += (set == "" ? "" : ", ") + "[" + map[i, 0] + "] = @p" + i;
                                 cmd.Parameters.AddWithValue("@p" + i, dr[map[i, 1]].ToString());
                             }

@@ -358,7 +358,7 @@ namespace CloudServer
             string newest = store.Single("update").Get("newver");
             r.Set("newver", newest);
             // Download places are given only when the client is older than the newest version;
-            // versions are "vX.Y.Z,NNNN" and compare by the number after the comma.
+            // versions are "X.Y.Z,NNNN" and compare by the number after the comma.
             r.List("ftp", VersionNumber(q.Arg("cur_ver")) < VersionNumber(newest) ? store.Table("update") : new List<Record>());
             return null;
         }
