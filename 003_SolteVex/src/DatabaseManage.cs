@@ -1149,8 +1149,7 @@ namespace SolteVex
             gv.CurrentCellDirtyStateChanged += new EventHandler(gv_CurrentCellDirtyStateChanged);
             gv.PreviewKeyDown += new PreviewKeyDownEventHandler(gv_PreviewKeyDown);
             gv.RowValidated += new DataGridViewCellEventHandler(gv_RowValidated);
-            // Mono's DataGridView raises neither CurrentCellDirtyStateChanged for a typed edit nor
-            // RowValidated: an edit is marked by its committed value, and written when its row is left.
+            // 单元格的值提交时标记修改，离开该行时写入
             gv.CellValueChanged += new DataGridViewCellEventHandler(gv_CurrentCellDirtyStateChanged);
             gv.RowLeave += new DataGridViewCellEventHandler(gv_RowValidated);
             gv.Dock = DockStyle.Fill;

@@ -174,8 +174,7 @@ namespace WebHost
                         case "keep-alive":
                             break;
                         case "content-type":
-                            // Mono's System.Web names no charset for a plain text/html (IIS names the
-                            // site's response encoding, utf-8): a page without a meta charset was read as Latin-1.
+                            // A plain text/html is answered with the site's response encoding, utf-8, named.
                             resp.ContentType = h.Value == "text/html" ? "text/html; charset=utf-8" : h.Value;
                             break;
                         case "location":

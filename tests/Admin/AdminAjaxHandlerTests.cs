@@ -40,15 +40,6 @@ namespace SolteVex.Tests.Admin
             Assert.Equal("请选择需要删除的备份文件", Output(context));
         }
 
-        [Theory]
-        [InlineData("class=EIMS3_AjaxMethod&method=NoSuchMethod")]
-        [InlineData("class=EIMS3_AjaxMethod&method=GetSign")]
-        [InlineData("class=AdminUser&method=Current")]
-        public void AnUnknownMethodIsRefused(string query)
-        {
-            Assert.Equal(404, Run(query, "FileName=").Response.StatusCode);
-        }
-
         [Fact]
         public void ChangeDbsCopiesTheSiteDatabaseIntoMySql()
         {

@@ -56,7 +56,7 @@ namespace SolteVex.Tests.Admin
 
             long id = Convert.ToInt64(NavigateDatabase.Scalar("select Id from F8_CarriageWay"));
             new WayPage().Submit(Post("op=1&Id=" + id), "顺丰速运", "隔日达");
-            Assert.Equal("顺丰速运|隔日达", Convert.ToString(NavigateDatabase.Scalar("select Name || '|' || Description from F8_CarriageWay where Id=" + id)));
+            Assert.Equal("顺丰速运|隔日达", Convert.ToString(NavigateDatabase.Scalar("select Name || '|' || Description from F8_CarriageWay where Id=@p0", id)));
             Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from F8_CarriageWay")));
         }
 

@@ -76,8 +76,8 @@ namespace SolteVex.Tests.Admin
             Assert.Equal("T_LinkExtends", Convert.ToString(NavigateDatabase.Scalar("select Name from T_Tables where Id=129")));
             Assert.Equal(8L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_LinkExtends")));
             long masterId = Convert.ToInt64(NavigateDatabase.Scalar("select Id from T_Links where Name='乙'"));
-            Assert.Equal("1,2,3,4", Convert.ToString(NavigateDatabase.Scalar("select group_concat(DeviceType) from (select DeviceType from T_LinkExtends where MasterId=" + masterId + " order by DeviceType)")));
-            Assert.Equal("http://127.0.0.1/b", Convert.ToString(NavigateDatabase.Scalar("select Url from T_LinkExtends where MasterId=" + masterId + " and DeviceType=3")));
+            Assert.Equal("1,2,3,4", Convert.ToString(NavigateDatabase.Scalar("select group_concat(DeviceType) from (select DeviceType from T_LinkExtends where MasterId=@p0 order by DeviceType)", masterId)));
+            Assert.Equal("http://127.0.0.1/b", Convert.ToString(NavigateDatabase.Scalar("select Url from T_LinkExtends where MasterId=@p0 and DeviceType=3", masterId)));
             // the big field stays in the master table; the fields of LinkExtend are there
             Assert.Equal(0L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from pragma_table_info('T_LinkExtends') where name='Intro'")));
             Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from pragma_table_info('T_LinkExtends') where name='IsPush'")));

@@ -38,7 +38,7 @@ namespace SolteVex.Tests.Admin
             AddUserGroupTests.SchemaTables("T_WXUsers", "T_WXUserGroup");
             NavigateDatabase.Execute("create table if not exists F8_Options (Id integer primary key, Name nvarchar(50), [Group] nvarchar(50), Remark nvarchar(200), [Key] nvarchar(100), Value nvarchar(500), IsCanEdit boolean, IsPassword boolean);"
                 + "insert or replace into F8_Options (Id, Name, Value, IsCanEdit, IsPassword) values (11104, '11104', '欢迎关注', 1, 0), (11163, '11163', '1', 1, 0),"
-                + " (11106, '11106', '" + Shove._Security.Encrypt.EncryptSES("tok", SitePublicFunction.PublicKey, "utf-8") + "', 1, 0);");
+                + " (11106, '11106', @p0, 1, 0);", Shove._Security.Encrypt.EncryptSES("tok", SitePublicFunction.PublicKey, "utf-8"));
             foreach (string id in new[] { "11104", "11106", "11163" })
             {
                 SolteVex.Site.Cache.CacheData.Remove("Option." + id);

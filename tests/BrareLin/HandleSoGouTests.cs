@@ -22,10 +22,10 @@ namespace SolteVex.Tests.BrareLin
         private static string Page(int page)
         {
             string items = page == 1
-                ? Item("http://www.other-site.com/a.html", "防水涂料 价格", "其他公司")
-                  + Item("http://www.client-shop.com/product/1.html", "防水涂料 厂家", "客户公司")
-                  + Item("http://www.third.com/", "无关结果", "")
-                : Item("http://www.other-site.com/p" + page + ".html", "涂料", "其他公司");
+                ? Item("http://www.other-site.example/a.html", "防水涂料 价格", "其他公司")
+                  + Item("http://www.client-shop.example/product/1.html", "防水涂料 厂家", "客户公司")
+                  + Item("http://www.third.example/", "无关结果", "")
+                : Item("http://www.other-site.example/p" + page + ".html", "涂料", "其他公司");
             return "<html><head><script>var a = 1;</script></head><body><div id=\"main\">" + items + "</div></body></html>";
         }
 
@@ -49,7 +49,7 @@ namespace SolteVex.Tests.BrareLin
                 Assert.Equal("3", V("release_site_id"));
                 Assert.Equal("2", V("ranking"));
                 Assert.Equal("1", V("position"));
-                Assert.Equal("http://www.client-shop.com/product/1.html", V("url"));
+                Assert.Equal("http://www.client-shop.example/product/1.html", V("url"));
                 Assert.Equal("3", V("search_type"));
                 Assert.Equal("true", V("is_release_site_data"));
                 Assert.Equal("1", V("count"));
@@ -65,7 +65,7 @@ namespace SolteVex.Tests.BrareLin
                     stored = reader.ReadToEnd();
                 }
                 Assert.Contains("<span style='border: 2px solid green;'>防水涂料 厂家</span>", stored);
-                Assert.Contains("www.third.com", stored);
+                Assert.Contains("www.third.example", stored);
                 Assert.DoesNotContain("RemoveSearchRelease", service.Actions);
             }
         }

@@ -96,7 +96,7 @@ namespace SolteVex.Tests.BrareLin
                     break;
                 case "GetKeyWordMD":
                     result = "<LId>7</LId><StrName>防水涂料</StrName><StrReleaseSiteId>3</StrReleaseSiteId>"
-                        + "<StrSiteUrl>http://www.client-shop.com</StrSiteUrl><StrCompanyName>客户公司</StrCompanyName>"
+                        + "<StrSiteUrl>http://www.client-shop.example</StrSiteUrl><StrCompanyName>客户公司</StrCompanyName>"
                         + "<StrCompanyShortName>客户</StrCompanyShortName><IIsShort>1</IIsShort><StrProduct_Id>5</StrProduct_Id>"
                         + "<StrTrademark /><StrSerialNumber>SN-1</StrSerialNumber><StrStrSiteId>9</StrStrSiteId>";
                     break;

@@ -14,7 +14,7 @@ namespace SolteVex.Tests.Navigate
         public ContentTableTests()
         {
             NavigateDatabase.Create();
-            NavigateDatabase.Execute("insert into T_Links (Name, Url, DeviceP) values ('Debian', 'https://www.debian.org/', 1);");
+            NavigateDatabase.Execute("insert into T_Links (Name, Url, DeviceP) values ('示例', 'https://www.example.org/', 1);");
         }
 
         [Fact]
@@ -25,7 +25,7 @@ namespace SolteVex.Tests.Navigate
             Assert.True(TableFactory.Create(7).CopyTo("T_LinksBackup", out erMsg), erMsg);
 
             Assert.True(TableFactory.ExistTable("T_LinksBackup"));
-            Assert.Equal("Debian", NavigateDatabase.Scalar("select Name from T_LinksBackup"));
+            Assert.Equal("示例", NavigateDatabase.Scalar("select Name from T_LinksBackup"));
         }
 
         [Fact]

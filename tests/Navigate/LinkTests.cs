@@ -18,8 +18,8 @@ namespace SolteVex.Tests.Navigate
         public void AddedLinkIsReadBackWithItsDeviceRows()
         {
             Link link = Link.Create();
-            link.Name = "Debian";
-            link.Url = "https://www.debian.org/";
+            link.Name = "示例";
+            link.Url = "https://www.example.org/";
             link.IsPc = true;
             link.IsMobile = true;
             link.PCData.SetProperty("TypeId", 3L);
@@ -29,14 +29,14 @@ namespace SolteVex.Tests.Navigate
 
             Assert.True(added != null, erMsg);
             Link read = Link.Create(added.ID);
-            Assert.Equal("Debian", read.Name);
-            Assert.Equal("https://www.debian.org/", read.Url);
+            Assert.Equal("示例", read.Name);
+            Assert.Equal("https://www.example.org/", read.Url);
             Assert.True(read.IsPc);
             Assert.True(read.IsMobile);
             Assert.False(read.IsWeixin);
-            Assert.Equal(3L, System.Convert.ToInt64(NavigateDatabase.Scalar("select TypeId from T_LinkExtends where DeviceType=1 and MasterId=" + added.ID)));
+            Assert.Equal(3L, System.Convert.ToInt64(NavigateDatabase.Scalar("select TypeId from T_LinkExtends where DeviceType=1 and MasterId=@p0", added.ID)));
             // The mobile row is copied from the row of the device being visited (PC here).
-            Assert.Equal(3L, System.Convert.ToInt64(NavigateDatabase.Scalar("select TypeId from T_LinkExtends where DeviceType=2 and MasterId=" + added.ID)));
+            Assert.Equal(3L, System.Convert.ToInt64(NavigateDatabase.Scalar("select TypeId from T_LinkExtends where DeviceType=2 and MasterId=@p0", added.ID)));
         }
     }
 }

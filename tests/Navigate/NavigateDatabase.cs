@@ -48,7 +48,7 @@ namespace SolteVex.Tests.Navigate
                 + "insert into T_Tables (Id, Name, AliasName) values (2, 'T_Advisorys', '咨询');");
         }
 
-        public static void Execute(string sql)
+        public static void Execute(string sql, params object[] values)
         {
             using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + File))
             {
@@ -56,12 +56,16 @@ namespace SolteVex.Tests.Navigate
                 using (SQLiteCommand cmd = conn.CreateCommand())
                 {
                     cmd.CommandText = sql;
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                    }
                     cmd.ExecuteNonQuery();
                 }
             }
         }
 
-        public static object Scalar(string sql)
+        public static object Scalar(string sql, params object[] values)
         {
             using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + File))
             {
@@ -69,6 +73,10 @@ namespace SolteVex.Tests.Navigate
                 using (SQLiteCommand cmd = conn.CreateCommand())
                 {
                     cmd.CommandText = sql;
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                    }
                     return cmd.ExecuteScalar();
                 }
             }

@@ -6,6 +6,7 @@ using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Service;
+using SolteVex.Site.Service.Base;
 using SolteVex.Tests.Navigate;
 using Xunit;
 
@@ -44,6 +45,8 @@ namespace SolteVex.Tests.Site
 
         public void Dispose()
         {
+            // The thread's shared factory (a request's, outside the web) is closed before the file goes.
+            DBFactory.Create(false).CloseFactory(true);
             SQLiteConnection.ClearAllPools();
             File.Delete(NavigateDatabase.File);
         }
@@ -59,6 +62,16 @@ namespace SolteVex.Tests.Site
             SiteBackGroundLogic.EBOption gateway = new SiteBackGroundLogic.EBOption();
             Assert.Equal("pay@example.com", gateway.GetEBOptionValueByKey("OnlinePay_Alipay_UserName", out erMsg));
             Assert.Equal("alikey", gateway.GetEBOptionValueByKey("OnlinePay_Alipay_MD5Key", out erMsg));
+        }
+
+        [Fact]
+        public void ProductTypesComeBackAsDataTypes()
+        {
+            // The product list control (EIMS_C_40018) reads the product types (table 18) as data types
+            NavigateDatabase.Execute("insert into T_ProductTypes (NavigateId) values (1)");
+            long id = (long)NavigateDatabase.Scalar("select max(Id) from T_ProductTypes");
+
+            Assert.Equal(id, Assert.Single(DataFactory.CreateByTable(18).CreateType(new[] { id })).ID);
         }
 
         [Fact]
@@ -95,8 +108,8 @@ namespace SolteVex.Tests.Site
             article = column.ContentCollection.Add(article, out erMsg);
             Assert.True(article != null && article.ID > 0, erMsg);
 
-            Assert.Equal("公司成立十周年", NavigateDatabase.Scalar("select Title from T_News where Id=" + article.ID));
-            Assert.Equal("<p>内容</p>", NavigateDatabase.Scalar("select Content from T_NewExtends where DeviceType=1 and MasterId=" + article.ID));
+            Assert.Equal("公司成立十周年", NavigateDatabase.Scalar("select Title from T_News where Id=@p0", article.ID));
+            Assert.Equal("<p>内容</p>", NavigateDatabase.Scalar("select Content from T_NewExtends where DeviceType=1 and MasterId=@p0", article.ID));
         }
     }
 }

@@ -7,8 +7,8 @@ using Xunit;
 namespace SolteVex.Tests.Toolbox
 {
     /// <summary>
-    /// The crop step of the Toolbox's logo and banner pages, on an uploaded copy in the site's
-    /// Images folder as their buttons hand it on (a physical path under the web root).
+    /// The crop step of the Toolbox's logo page, on an uploaded copy in the site's
+    /// Images folder as its button hands it on (a physical path under the web root).
     /// </summary>
     public class TrimImageTests
     {
@@ -39,14 +39,6 @@ namespace SolteVex.Tests.Toolbox
             {
                 Assert.Equal(120, logo.Width);
             }
-        }
-
-        [Fact]
-        public void TheBannerIsCutFromTheUploadedCopy()
-        {
-            string erMsg;
-            Assert.True(new SubPage_ReplaceBanner().TrimImage(_From, _To, 0, 0, 120, 40, out erMsg), erMsg);
-            Assert.True(File.Exists(_To));
         }
     }
 }

@@ -647,9 +647,7 @@ namespace SolteVex.Site.Business.Navigate.Field
 					}
 				}
 				StringBuilder reCreateSql = new StringBuilder();
-				// legacy_alter_table: the rename leaves the views on the table name (SQLite 3.26 and
-				// later point them at the renamed copy, which is dropped below, and then refuse every
-				// later rename for the broken views).
+				// legacy_alter_table：重命名时视图仍指向原表名
 				reCreateSql.Append("PRAGMA foreign_keys = OF;PRAGMA legacy_alter_table = ON;ALTER TABLE [").Append(tableName).Append("] RENAME TO ").Append(oldTable);
 				reCreateSql.Append(";CREATE TABLE [").Append(tableName).Append("] (").Append(fields.ToString()).Append(")");
 				reCreateSql.Append(";INSERT INTO [").Append(tableName).Append("] (").Append(fieldNames0).Append(") SELECT ").Append(fieldNames1).Append(" FROM ").Append(oldTable);
