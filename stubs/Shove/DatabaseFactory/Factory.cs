@@ -107,7 +107,7 @@ namespace Shove.DatabaseFactory
             // Load takes keys and constraints from the reader and checks them at its end (a left
             // join's unmatched rows hold nulls in a key): it loads in a set that does not enforce
             // them. The library's tables are filled as a data adapter does, with plain columns
-            // (callers clear them, edit them, add rows).
+            // (callers clear them, edit them, add rows) and no name (callers put several into one set).
             DataSet loading = new DataSet { EnforceConstraints = false };
             loading.Tables.Add(dt);
             using (DbDataReader reader = cmd.ExecuteReader())
@@ -117,6 +117,7 @@ namespace Shove.DatabaseFactory
             dt.PrimaryKey = null;
             dt.Constraints.Clear();
             loading.Tables.Remove(dt);
+            dt.TableName = string.Empty;
             foreach (DataColumn column in dt.Columns)
             {
                 column.ReadOnly = false;
