@@ -1,11 +1,15 @@
 using System;
+using System.Data;
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Web;
 using MySql.Data.MySqlClient;
+using Shove.DatabaseFactory;
+using SolteVex.Site.Business;
 using SolteVex.Tests.Ajax;
 using Xunit;
 
@@ -58,7 +62,10 @@ namespace SolteVex.Tests.Admin
                 c.Open();
                 SQLiteCommand cmd = c.CreateCommand();
                 cmd.CommandText = "drop table if exists T_ConvNotes; create table T_ConvNotes (Id integer primary key autoincrement, Title nvarchar(50));"
-                    + "insert into T_ConvNotes (Title) values ('first'); insert into T_ConvNotes (Title) values ('second');";
+                    + "insert into T_ConvNotes (Title) values ('first'); insert into T_ConvNotes (Title) values ('second');"
+                    + "drop table if exists F8_CarriageCompany; create table F8_CarriageCompany (Id integer primary key autoincrement, Name nvarchar(50), IsUsed boolean, Sort integer);"
+                    + "insert into F8_CarriageCompany (Name, IsUsed, Sort) values ('later', 1, 2); insert into F8_CarriageCompany (Name, IsUsed, Sort) values ('unused', 0, 1);"
+                    + "insert into F8_CarriageCompany (Name, IsUsed, Sort) values ('first', 1, 1);";
                 cmd.ExecuteNonQuery();
             }
 
@@ -76,6 +83,12 @@ namespace SolteVex.Tests.Admin
                         Assert.Equal("first,second", new MySqlCommand("select group_concat(Title order by Id) from T_ConvNotes", conn).ExecuteScalar());
                         Assert.Equal(2L, Convert.ToInt64(new MySqlCommand("select count(*) from F8_Language where Number in (10011, 30001)", conn).ExecuteScalar()));
                     }
+
+                    // The site's lists on the converted database: the company list, ordered by [Sort].
+                    string error;
+                    DataTable companies = new SiteFrontBaseLogic.Carriage(new Factory("mysql", "server=127.0.0.1;uid=root;pwd=;database=soltevex_conv"), false).GetCarriageCompany(out error);
+                    Assert.Equal("", error);
+                    Assert.Equal(new[] { "first", "later" }, companies.Rows.Cast<DataRow>().Select(row => row["Name"].ToString()).ToArray());
                 }
                 finally
                 {
@@ -86,7 +99,8 @@ namespace SolteVex.Tests.Admin
     }
 
     /// <summary>
-    /// Debian's MariaDB server with a fresh data folder, root without password, on 127.0.0.1:3306.
+    /// Debian's MariaDB server with a fresh data folder, root without password, on 127.0.0.1:3306;
+    /// table names are case-insensitive (lower_case_table_names=1), as the site's SQL names them.
     /// </summary>
     internal static class MariaDb
     {
@@ -94,7 +108,7 @@ namespace SolteVex.Tests.Admin
         {
             string dir = Path.Combine(Path.GetTempPath(), "mariadb_" + Guid.NewGuid().ToString("N"));
             string user = Environment.UserName;
-            ProcessStartInfo install = new ProcessStartInfo("mariadb-install-db", "--no-defaults --auth-root-authentication-method=normal --user=" + user + " --datadir=" + dir + "/data");
+            ProcessStartInfo install = new ProcessStartInfo("mariadb-install-db", "--no-defaults --auth-root-authentication-method=normal --user=" + user + " --datadir=" + dir + "/data --lower-case-table-names=1");
             install.UseShellExecute = false;
             install.RedirectStandardOutput = true;
             install.RedirectStandardError = true;
@@ -105,7 +119,7 @@ namespace SolteVex.Tests.Admin
                 p.StandardOutput.ReadToEnd();
                 p.WaitForExit();
             }
-            Process server = Process.Start("/usr/sbin/mariadbd", "--no-defaults --user=" + user + " --datadir=" + dir + "/data --socket=" + dir + "/sock --pid-file=" + dir + "/pid --log-error=" + dir + "/error.log --bind-address=127.0.0.1 --port=3306");
+            Process server = Process.Start("/usr/sbin/mariadbd", "--no-defaults --user=" + user + " --datadir=" + dir + "/data --socket=" + dir + "/sock --pid-file=" + dir + "/pid --log-error=" + dir + "/error.log --bind-address=127.0.0.1 --port=3306 --lower-case-table-names=1");
             for (int i = 0; i < 60; i++)
             {
                 Thread.Sleep(500);

@@ -54,9 +54,49 @@ namespace Shove.DatabaseFactory
         private DbCommand CreateCommand(string sql)
         {
             DbCommand cmd = connection.CreateCommand();
-            cmd.CommandText = sql;
+            cmd.CommandText = ProviderSql(sql);
             cmd.Transaction = transaction;
             return cmd;
+        }
+
+        /// <summary>
+        /// The callers write names in brackets ([Order], [DateTime]) for SQLite and MSSQL: for MySQL a
+        /// bracketed name outside the string literals is quoted with backticks.
+        /// </summary>
+        private string ProviderSql(string sql)
+        {
+            if (provider != "mysql" || string.IsNullOrEmpty(sql) || sql.IndexOf('[') < 0)
+            {
+                return sql;
+            }
+            StringBuilder result = new StringBuilder(sql.Length);
+            int i = 0;
+            while (i < sql.Length)
+            {
+                char c = sql[i];
+                if (c == '\'' || c == '"')
+                {
+                    int end = i + 1;
+                    while (end < sql.Length && (sql[end] != c || (end + 1 < sql.Length && sql[end + 1] == c)))
+                    {
+                        end += sql[end] == c ? 2 : 1;
+                    }
+                    end = Math.Min(end + 1, sql.Length);
+                    result.Append(sql, i, end - i);
+                    i = end;
+                    continue;
+                }
+                int close = c == '[' ? sql.IndexOf(']', i + 1) : -1;
+                if (close > i + 1 && sql.IndexOf('[', i + 1, close - i - 1) < 0)
+                {
+                    result.Append('`').Append(sql, i + 1, close - i - 1).Append('`');
+                    i = close + 1;
+                    continue;
+                }
+                result.Append(c);
+                i++;
+            }
+            return result.ToString();
         }
 
         private static void AddParameter(DbCommand cmd, string name, object value)
@@ -230,7 +270,7 @@ namespace Shove.DatabaseFactory
                         AddParameter(cmd, "@p" + i, values[i]);
                     }
                 }
-                cmd.CommandText = "insert into " + Quote(tableName) + " (" + names + ") values (" + marks + ")";
+                cmd.CommandText = ProviderSql("insert into " + Quote(tableName) + " (" + names + ") values (" + marks + ")");
                 long count = cmd.ExecuteNonQuery();
                 if (count < 1)
                 {
@@ -270,7 +310,7 @@ namespace Shove.DatabaseFactory
                         AddParameter(cmd, "@p" + i, values[i]);
                     }
                 }
-                cmd.CommandText = "update " + Quote(tableName) + " set " + sets + Where(condition);
+                cmd.CommandText = ProviderSql("update " + Quote(tableName) + " set " + sets + Where(condition));
                 return cmd.ExecuteNonQuery();
             }
         }
