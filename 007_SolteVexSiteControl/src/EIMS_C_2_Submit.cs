@@ -224,8 +224,8 @@ namespace SolteVex.Site.Control
                 //如果传入的商品数量,则认为只订购一个商品，那么传过来的数量就是该商品的数量。
                 if(_Page.Form.FindControl(this._NameTag + "_num") != null)
 	            {
-		            HiddenField hf = (HiddenField)_Page.Form.FindControl(this._NameTag + "_num");
-                    _ProCountList_ = hf.Value;
+		            TextBox hf = (TextBox)_Page.Form.FindControl(this._NameTag + "_num");
+                    _ProCountList_ = hf.Text;
                     if(!_ProCountList_.EndsWith(";"))
                     {
                         _ProCountList_ += ";";
