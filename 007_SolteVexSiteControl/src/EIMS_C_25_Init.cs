@@ -1057,7 +1057,7 @@ namespace SolteVex.Site.Control
 
                     StringBuilder strSql = new StringBuilder();
                     strSql.AppendFormat("select count(*) as count from {0} a , {1} b where a.id=b.masterid and b.deviceType=" + CachePage.CurrentVisitDevice, navigate.ContentTable, andOP2);
-                    strSql.AppendFormat(" and typeid in(select id from {0} where NavigateId={1}) ", navigate.TypeTable, separator[i].ToString());
+                    strSql.AppendFormat(" and b.typeid in(select id from {0} where NavigateId={1}) ", navigate.TypeTable, separator[i].ToString());
                     strSql.AppendFormat(" {0}", strAndOp);
 
                     dt = factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs(strSql.ToString()));
