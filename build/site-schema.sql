@@ -2116,7 +2116,11 @@ CREATE TABLE IF NOT EXISTS [T_ResumeExtends] (
     [Order] INTEGER,
     [SeoDescription] NVARCHAR,
     [SEOTitle] NVARCHAR,
-    [TypeId] INTEGER
+    [TypeId] INTEGER,
+    [EduEx] NVARCHAR,
+    [WorkEx] NVARCHAR,
+    [SelfEvaluation] NVARCHAR,
+    [WorkIntention] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_Resumes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
