@@ -1077,3 +1077,29 @@ INSERT INTO [T_UserGroup] ([Id], [Name], [Default], [Description], [Discount], [
 INSERT INTO [T_Users] ([Id], [Name], [Password], [RealityName], [Email], [Mobile], [TypeId], [isCanLogin], [Balance], [Integral], [FreezeMoney], [LoginCount], [DateTime]) VALUES (1, 'member', 'AFD1D4F8FE4B904D558EABF88E2D9658', '示例会员', 'member@example.com', '13800000009', 1, 0, 0, 0, 0, 0, '2024-01-01 00:00:00');
 INSERT INTO [T_UserInUGroup] ([UserId], [GroupId]) VALUES (1, 1);
 INSERT INTO [T_TempSiteUserGroup] ([Id], [name], [menber_counts], [site_id], [description], [user_id], [create_date], [site_name]) VALUES (1, '管理员', '1', 20001, '网站管理员', 10001, '2024-01-01 00:00:00', 'demo-site');
+
+-- The front end's product pages (product.aspx: the sliding pictures EIMS_C_10, the previous/next
+-- links EIMS_C_3; Appointment/index.aspx: the appointment form EIMS_C_2): one product column
+-- (navigate 10, type 1 产品), one category, two products with their PC rows, one appointment
+-- (order) type; the pictures are
+-- build/site-seed-files/Private/ProductImg/Other/p1.png and p2.png.
+INSERT INTO [T_Navigates] ([Id], [Name], [TypeId], [RelatedContent], [RelatedType], [ParentId], [ParentIdList], [isShow], [DeviceP], [Order]) VALUES (10, '产品中心', 1, '17', '18', -1, ',10,', 1, 1, 1);
+INSERT INTO [T_ProductTypes] ([Id], [Name], [NavigateId], [ParentId], [ParentIDList], [DeviceP]) VALUES (10, '示例产品', 10, -1, ',10,', 1);
+INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DateTime]) VALUES (11, 11, '示例产品一', 100, 90, 120, 'A-1', 10, 10, 'p1.png', 'p1.png', 'p1.png,p2.png', 1, 1, 1, '2024-01-01 00:00:00');
+INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DateTime]) VALUES (12, 12, '示例产品二', 200, 180, 240, 'A-2', 10, 10, 'p2.png', 'p2.png', 'p2.png,p1.png', 1, 1, 1, '2024-01-02 00:00:00');
+INSERT INTO [T_OrderTypes] ([Id], [Name], [ParentId], [ParentIDList], [isShow], [DeviceP], [Order]) VALUES (10, '在线预约', -1, ',10,', 1, 1, 1);
+INSERT INTO [T_ProductTypeExtends] ([MasterId], [DeviceType], [Name], [IsShow], [Order], [TableId]) VALUES (10, '1', '示例产品', 1, 1, 18);
+INSERT INTO [T_ProductMaster] ([Id], [SPId], [MasterName], [Name], [DeviceP]) VALUES (11, 11, '示例产品一', '示例产品一', 1);
+INSERT INTO [T_ProductMaster] ([Id], [SPId], [MasterName], [Name], [DeviceP]) VALUES (12, 12, '示例产品二', '示例产品二', 1);
+INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (11, '1', 10, '示例产品一', 1, 1, 'p1.png', 'p1.png');
+INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (12, '1', 10, '示例产品二', 1, 2, 'p2.png', 'p2.png');
+-- The member agreement that the sign-up page with agreement (EIMS_C_13) shows (option 11001).
+UPDATE F8_Options SET [Value] = '注册即表示您同意遵守本站的会员服务条款。' WHERE [Id] = '11001';
+-- The sign-up page's member types (EIMS_C_13) are the top-level groups (ParentId -1, as the back office adds them).
+UPDATE T_UserGroup SET ParentId = -1 WHERE Id = 1;
+-- The message board (Message/index.aspx, EIMS_C_1) and the job application form (Job/Apply.aspx,
+-- EIMS_C_27): the message text column that the board's form binds (T_Advisorys.Title), one message
+-- type and one application type for their rows' type.
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'Title', '留言内容:', 'NVARCHAR', '200', NULL, '单行输入', 1, 1, 0, 0, 8);
+INSERT INTO [T_AdvisoryTypes] ([Id], [ParentId], [ParentIDList], [DeviceP]) VALUES (10, -1, ',10,', 1);
+INSERT INTO [T_ResumeTypes] ([Id], [Name], [ParentId], [ParentIDList], [isShow], [DeviceP], [Order]) VALUES (10, '在线应聘', -1, ',10,', 1, 1, 1);

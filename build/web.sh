@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds the web parts, fills web/bin from the build output, creates the site database
-# web/App_Data/site.db (build/site-schema.sql) when it is missing, starts the cloud stand-in
+# web/App_Data/site.db (build/site-schema.sql) when it is missing (with the seed's pictures,
+# build/site-seed-files), starts the cloud stand-in
 # (stubs/CloudServer) unless it runs already, then serves web/ on 127.0.0.1 with the xsp4 stand-in
 # stubs/WebHost (Debian's xsp4 4.2 does not start on Mono 6.8), which takes xsp4's options.
 #   bash build/web.sh [--no-build] [--no-cloud] [port]    (default port 8080)
@@ -40,6 +41,7 @@ for script in sys.argv[2:]:
 con.commit()
 con.close()
 PY
+    cp -r build/site-seed-files/. "$root/"
 fi
 
 # The cloud login/message server stand-in (controller on TCP 3002): the site's login asks it.

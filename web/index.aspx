@@ -18,6 +18,16 @@
 <body>
     <form id="form1" runat="server">
         <p><img id="logo" src="/Images/logo.png" alt="" /> <a href="/list.aspx">产品</a> <a href="/Login.aspx">登录 / 注册</a></p>
+        <p><a href="/Member/Profile.aspx">会员资料</a> <a href="/Member/Register.aspx">会员注册</a> <a href="/Message/index.aspx">留言板</a> <a href="/Job/Apply.aspx">在线应聘</a> <a href="/EIMS_C_25.aspx">站内搜索</a> <a href="/Video/index.aspx">视频</a></p>
+        <div id="EIMS_C_17_FloatAdvertismentBox" runat="server" style="position:absolute;right:10px;top:100px"></div>
+        <cc:CyteNex_IsPostBack ID="EIMS_C_17_FloatAdvertisment_IsPostBack" runat="server" Ec-NameSpace="SolteVex.EIMS_C_17" Ec-MainMethod="SolteVexMain"
+            Ec-Code='namespace SolteVex { public class EIMS_C_17 { public void SolteVexMain(System.Web.UI.Page page) { SolteVex.Site.Control.EIMS_C_17_Init.Create(page, 1, "EIMS_C_17").Run(); } } }'>
+            <cc:AttributeItem Name="ImageUrl" Value="/Images/ad.png" />
+            <cc:AttributeItem Name="LinkUrl" Value="/list.aspx" />
+            <cc:AttributeItem Name="OnLineServiceLocation" Value="100" />
+            <cc:AttributeItem Name="OnLineServicePosition" Value="bottom" />
+            <cc:AttributeItem Name="RightFixedIsEnable" Value="true" />
+        </cc:CyteNex_IsPostBack>
         <div id="EIMS_C_12_1">
             <div id="EIMS_C_12_1_DIV" runat="server">
                 <p>账户名：</p><cc:CyteNex_TextBox ID="EIMS_C_12_1_LoginUser" runat="server" DefaultField="Name,Email,Mobile" />

@@ -14,7 +14,7 @@
             <input id="EIMS_C_40018_1_typeId" runat="server" type="hidden" />
             <asp:Repeater ID="EIMS_C_40018_1_repProductList" runat="server">
                 <ItemTemplate>
-                    <p><%# Eval("Name") %> ￥<%# Eval("MemberPrice") %>
+                    <p><a href="/product.aspx?Id=<%# Eval("ID") %>"><%# Eval("Name") %></a> ￥<%# Eval("MemberPrice") %> <a href="/Appointment/index.aspx?id=<%# Eval("ID") %>">在线预约</a>
                         <a href="javascript:void(0)" onclick="AjaxMethod('ShoppingCart','AddProduct',{productId:<%# Eval("ID") %>,quantity:1},function(r){alert(r);})">加入购物车</a></p>
                 </ItemTemplate>
             </asp:Repeater>
