@@ -1,0 +1,180 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Reflection;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using SolteVex.Site.Cache;
+using SolteVex.Site.Control;
+using SolteVex.Site.Service;
+using SolteVex.Tests.Ajax;
+using SolteVex.Tests.Navigate;
+using SolteVex.Web.UI.WebControls;
+using Xunit;
+
+namespace SolteVex.Tests.SiteControl
+{
+    /// <summary>
+    /// The front-end forms whose Submit writes (EIMS_C_63 the member's profile, EIMS_C_1 the message
+    /// board, EIMS_C_27 the job application), each on a page the test builds with the ids and
+    /// attributes that the site's page (Member/Profile.aspx, Message/index.aspx, Job/Apply.aspx)
+    /// gives it, posted back and run through the control's own Submit, on the site database that
+    /// build/web.sh makes (build/site-schema.sql and build/site-seed.sql). The file is removed
+    /// afterwards, so the other tests lay out their own tables again.
+    /// </summary>
+    public class FormSubmitTests : IDisposable
+    {
+        private Page _Page;
+        private HtmlForm _Form;
+
+        public FormSubmitTests()
+        {
+            NavigateDatabase.Create();
+            File.Delete(NavigateDatabase.File);
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "build", "site-schema.sql")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + NavigateDatabase.File))
+            {
+                conn.Open();
+                foreach (string script in new[] { "site-schema.sql", "site-seed.sql" })
+                {
+                    using (SQLiteCommand cmd = conn.CreateCommand())
+                    {
+                        cmd.CommandText = File.ReadAllText(Path.Combine(dir, "build", script));
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+            }
+            NewPage();
+        }
+
+        /// <summary>A page posted back (a new request) with its form, as the site's page makes it.</summary>
+        private void NewPage()
+        {
+            HttpContext context = FakeRequest.Create("Form.aspx", "", "a=1");
+            _Page = new Page();
+            _Form = new HtmlForm();
+            // The request the page serves.
+            foreach (FieldInfo f in typeof(Page).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (f.FieldType == typeof(HttpContext)) f.SetValue(_Page, context);
+                else if (f.FieldType == typeof(HttpRequest)) f.SetValue(_Page, context.Request);
+            }
+            _Page.Controls.Add(_Form);
+            // What the form does for its page when the page starts: it becomes the page's Form.
+            MethodInfo register = typeof(Page).GetMethod("RegisterForm", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (register != null)
+            {
+                register.Invoke(_Page, new object[] { _Form });
+            }
+            else
+            {
+                typeof(Page).GetField("_form", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_Page, _Form);
+            }
+        }
+
+        public void Dispose()
+        {
+            SQLiteConnection.ClearAllPools();
+            File.Delete(NavigateDatabase.File);
+        }
+
+        private CyteNex_IsPostBack PostBack(string id, params string[] values)
+        {
+            CyteNex_IsPostBack postBack = new CyteNex_IsPostBack() { ID = id };
+            foreach (string value in values)
+            {
+                postBack.AttributeList.Add(new AttributeItem() { Value = value });
+            }
+            _Form.Controls.Add(postBack);
+            return postBack;
+        }
+
+        private CyteNex_TextBox TextBox(string id, string bindField, string text)
+        {
+            CyteNex_TextBox box = new CyteNex_TextBox() { ID = id, BindField = bindField, Text = text };
+            _Form.Controls.Add(box);
+            return box;
+        }
+
+        private static object Scalar(string sql, params object[] values)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + NavigateDatabase.File))
+            {
+                conn.Open();
+                using (SQLiteCommand cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = sql;
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                    }
+                    return cmd.ExecuteScalar();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheMemberSavesTheProfile()
+        {
+            // The member of the seed, signed in on this request.
+            User member = User.Create(1);
+            member.IsLogin = true;
+            CacheRequest.Set("User.Current", member);
+
+            const string Tag = "EIMS_C_63_1";
+            PostBack(Tag + "_IsPostBack", "", "/Login.aspx", "/Member/Profile.aspx", "", "0", "", "", "", "", "");
+            HtmlGenericControl div = new HtmlGenericControl("div") { ID = Tag + "_DIV" };
+            _Form.Controls.Add(div);
+            div.Controls.Add(new HtmlInputText() { ID = Tag + "_Name", Value = "member" });
+            div.Controls.Add(new HtmlInputHidden() { ID = "H" + Tag + "_Name", Value = "member" });
+            div.Controls.Add(new CyteNex_TextBox() { ID = Tag + "_RealityName", BindField = "RealityName", Text = "张三" });
+            div.Controls.Add(new CyteNex_TextBox() { ID = Tag + "_QQ", BindField = "QQ", Text = "10086" });
+            TextBox(Tag + "_Mobile", null, "13900000001");
+
+            EIMS_C_63_Submit.Create(_Page, 1, Tag).Run();
+
+            Assert.Equal("张三|10086|13900000001", Scalar("select RealityName || '|' || QQ || '|' || Mobile from T_Users where Id = @p0", 1));
+        }
+
+        [Fact]
+        public void TwoMessagesArePostedOnTheBoard()
+        {
+            const string Tag = "EIMS_C_1_1";
+            foreach (string[] message in new[] { new[] { "李四", "第一条留言" }, new[] { "王五", "第二条留言" } })
+            {
+                NewPage();
+                PostBack(Tag + "_IsPostBack", "false", "false", "false", "10", "", "提交留言成功", "提交留言失败", "请先登录", "", "#", "");
+                _Form.Controls.Add(new CyteNex_Button() { ID = Tag + "_Submit", AttributeControlID = Tag + "_IsPostBack" });
+                TextBox(Tag + "_AuthorName", "AuthorName", message[0]);
+                TextBox(Tag + "_Title", "Title", message[1]);
+                EIMS_C_1_Submit.Create(_Page, 1, Tag).Run();
+            }
+
+            Assert.Equal(2L, Scalar("select count(*) from T_Advisorys"));
+            Assert.Equal("李四:第一条留言,王五:第二条留言", Scalar("select group_concat(AuthorName || ':' || Title) from (select * from T_Advisorys order by Id)"));
+            Assert.Equal(2L, Scalar("select count(*) from T_AdvisoryExtends where TypeId = @p0", 10));
+        }
+
+        [Fact]
+        public void AJobApplicationIsSent()
+        {
+            const string Tag = "EIMS_C_27_1";
+            PostBack(Tag + "_IsPostBack", "false", "", "", "10", "#", "false");
+            _Form.Controls.Add(new CyteNex_Button() { ID = Tag + "_Submit", AttributeControlID = Tag + "_IsPostBack" });
+            TextBox(Tag + "_Job", null, "销售");
+            TextBox(Tag + "_Name", null, "赵六");
+            TextBox(Tag + "_Work", null, "三年销售");
+            TextBox(Tag + "_Email", null, "zhao@example.com");
+
+            EIMS_C_27_Submit.Create(_Page, 1, Tag).Run();
+
+            Assert.Equal("赵六|销售|zhao@example.com", Scalar("select Name || '|' || JobId || '|' || Email from T_Resumes"));
+            Assert.Equal("三年销售", Scalar("select WorkEx from T_ResumeExtends where TypeId = @p0", 10));
+        }
+    }
+}
