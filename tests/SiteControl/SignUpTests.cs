@@ -63,7 +63,7 @@ namespace SolteVex.Tests.SiteControl
         /// The site's database with the member tables the sign-up reads and writes: users, their
         /// groups with a default one, the register rows of both, and the refusal text 10003.
         /// </summary>
-        private static void CreateDatabase()
+        internal static void CreateDatabase()
         {
             NavigateDatabase.Create();
             NavigateDatabase.Execute("drop table if exists T_Users; drop table if exists T_UserInUGroup; drop table if exists T_UserGroup;"
