@@ -17,7 +17,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <p><img id="logo" src="/Images/logo.png" alt="" /> <a href="/list.aspx">产品</a> <a href="/Login.aspx">登录 / 注册</a></p>
+        <p><img id="logo" src="/Images/logo.png" alt="" /> <a href="/list.aspx">产品</a> <a href="/Login.aspx">登录 / 注册</a> <a href="/EIMS_C_10003.aspx">搜索</a></p>
         <div id="EIMS_C_12_1">
             <div id="EIMS_C_12_1_DIV" runat="server">
                 <p>账户名：</p><cc:CyteNex_TextBox ID="EIMS_C_12_1_LoginUser" runat="server" DefaultField="Name,Email,Mobile" />
@@ -55,6 +55,18 @@
                 <cc:AttributeItem Name="AutoLoginDays" Value="5" />
                 <cc:AttributeItem Name="Verify" Value="false" />
                 <cc:AttributeItem Name="AllowLoginGroup" Value="-1" />
+            </cc:CyteNex_IsPostBack>
+        </div>
+        <div id="EIMS_C_229_1">
+            <p>分站：</p>
+            <cc:CyteNex_Data ID="EIMS_C_229_1_DataHead" runat="server">
+                <ItemTemplate><p><%# Eval("Name") %></p></ItemTemplate>
+            </cc:CyteNex_Data>
+            <cc:CyteNex_IsPostBack ID="EIMS_C_229_1_IsPostBack" runat="server" IsPostBackRun="true" Ec-NameSpace="SolteVex.EIMS_C_229_1" Ec-MainMethod="SolteVexMain"
+                Ec-Code='namespace SolteVex { public class EIMS_C_229_1 { public void SolteVexMain(System.Web.UI.Page page) { SolteVex.Site.Control.EIMS_C_229_Init.Create(page, 1, "EIMS_C_229_1").Run(); } } }'>
+                <cc:AttributeItem Name="NavArray" Value="1,2" />
+                <cc:AttributeItem Name="Condition" Value="" />
+                <cc:AttributeItem Name="FirstNavArray" Value="" />
             </cc:CyteNex_IsPostBack>
         </div>
         <div id="cart">

@@ -724,7 +724,7 @@ namespace SolteVex.Site.Control
                     StringBuilder stb = new StringBuilder();
                     stb.AppendFormat("select count(*) as count from {0} a , {1} b where a.id=b.masterid ",
                        nav.ContentTable, extendInfo);
-                    stb.AppendFormat(" and typeid in(select id from {0} where NavigateId={1}) ", nav.TypeTable, separator[i].ToString());
+                    stb.AppendFormat(" and b.typeid in(select id from {0} where NavigateId={1}) ", nav.TypeTable, separator[i].ToString());
                     stb.AppendFormat(" {0}", findWhere);
                     string RealSql = SitePublicFunction.ConvertSqlForDbs(stb.ToString());
 
