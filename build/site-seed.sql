@@ -1077,10 +1077,11 @@ INSERT INTO [T_UserGroup] ([Id], [Name], [Default], [Description], [Discount], [
 INSERT INTO [T_Users] ([Id], [Name], [Password], [RealityName], [Email], [Mobile], [TypeId], [isCanLogin], [Balance], [Integral], [FreezeMoney], [LoginCount], [DateTime]) VALUES (1, 'member', 'AFD1D4F8FE4B904D558EABF88E2D9658', '示例会员', 'member@example.com', '13800000009', 1, 0, 0, 0, 0, 0, '2024-01-01 00:00:00');
 INSERT INTO [T_UserInUGroup] ([UserId], [GroupId]) VALUES (1, 1);
 INSERT INTO [T_TempSiteUserGroup] ([Id], [name], [menber_counts], [site_id], [description], [user_id], [create_date], [site_name]) VALUES (1, '管理员', '1', 20001, '网站管理员', 10001, '2024-01-01 00:00:00', 'demo-site');
--- A news column (1, 新闻动态: category 公司新闻, three articles) and a download column (2, 下载中心: category 资料下载),
+-- A news column (1, 新闻动态: category 公司新闻, three articles), a download column (2, 下载中心: category 资料下载)
+-- and a consultation column (3, 在线咨询: category 产品咨询),
 -- shown in the back office and on the PC site, as AddNavigate and ContentEdit write them: the sub-site list
--- (EIMS_C_229), the search (EIMS_C_10003), the article view (EIMS_C_10005) and the file upload (EIMS_C_40021)
--- of the front end read them. The SMS gateway account (短信设置; the gateway stand-in takes any), with which
+-- (EIMS_C_229), the search (EIMS_C_10003), the article view (EIMS_C_10005), the file upload (EIMS_C_40021) and
+-- the form control (EIMS_C_10002) of the front end read them. The SMS gateway account (短信设置; the gateway stand-in takes any), with which
 -- the password change's mobile code (User.ashx SendMobileCode) is sent.
 INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (1, '1', '0', '0', '1', '0', 'xinwen', 0, '10', '12', 0, 2);
 INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (2, '1', '0', '0', '1', '0', 'xiazai', 0, '5', '6', 0, 3);
@@ -1096,4 +1097,12 @@ INSERT INTO [T_NewExtends] ([Id], [ContentType], [DeviceType], [IsPush], [IsShow
 INSERT INTO [T_NewExtends] ([Id], [ContentType], [DeviceType], [IsPush], [IsShow], [MasterId], [Order], [TypeId], [Content]) VALUES (3, '0', '1', 0, 1, 3, 999999, 1, '<p>公司迁入新办公楼。</p>');
 INSERT INTO [T_FileTypes] ([Id], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HasChild], [Hierarchy], [IsHide], [IsMust], [isOpenChecked], [LastDevStatus], [NavigateId], [ParentId]) VALUES (1, '0', '0', '1', '0', '0', '1', 0, 0, 0, 0, 2, -1);
 INSERT INTO [T_FileTypeExtends] ([Id], [DeviceType], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 1, 1, '资料下载', 999999);
+INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (3, '1', '0', '0', '1', '0', 'zixun', 0, '2', '3', 0, 4);
+INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (3, '1', 0, 0, 1, 0, 3, '在线咨询', 999999);
+INSERT INTO [T_AdvisoryTypes] ([Id], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HasChild], [Hierarchy], [IsHide], [IsMust], [isOpenChecked], [LastDevStatus], [NavigateId], [ParentId]) VALUES (1, '0', '0', '1', '0', '0', '1', 0, 0, 0, 0, 3, -1);
+INSERT INTO [T_AdvisoryTypeExtends] ([Id], [DeviceType], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 1, 1, '产品咨询', 999999);
 UPDATE [T_Options] SET [SMSAccount] = 'demo-sms', [SMSPass] = 'demo-sms';
+-- The consultation columns that the front end's form control (EIMS_C_10002) binds its inputs to.
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'Title', '主题:', 'NVARCHAR', '200', NULL, '单行输入', 1, 1, 0, 0, 8);
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'Telephone', '电话:', 'NVARCHAR', '50', NULL, '单行输入', 1, 1, 0, 0, 9);
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'Email', '邮箱:', 'NVARCHAR', '50', NULL, '单行输入', 1, 1, 0, 0, 10);
