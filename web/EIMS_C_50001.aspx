@@ -19,7 +19,7 @@
         <p><a href="/index.aspx">首页</a></p>
         <cc:CyteNex_IsPostBack ID="EIMS_C_50001_IsPostBack" runat="server" IsPostBackRun="true" Ec-NameSpace="SolteVex.EIMS_C_50001" Ec-MainMethod="SolteVexMain"
             Ec-Code='namespace SolteVex { public class EIMS_C_50001 { public void SolteVexMain(System.Web.UI.Page page) { if (page.IsPostBack &amp;&amp; page.Request.Form["EIMS_C_50001_Submit"] != null) { SolteVex.Site.Control.EIMS_C_50001_Submit.Create(page, 1, "EIMS_C_50001").Run(); } SolteVex.Site.Control.EIMS_C_50001_Init.Create(page, 1, "EIMS_C_50001").Run(); } } }'>
-            <cc:AttributeItem Name="ReturnUrl" Value="/index.aspx" />
+            <cc:AttributeItem Name="ReturnUrl" Value="/Member/Index.aspx" />
         </cc:CyteNex_IsPostBack>
     </form>
 </body>
