@@ -17,7 +17,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <p><img id="logo" src="/Images/logo.png" alt="" /> <a href="/list.aspx">产品</a> <a href="/Login.aspx">登录 / 注册</a> <a href="/EIMS_C_10003.aspx">搜索</a></p>
+        <p><img id="logo" src="/Images/logo.png" alt="" /> <a href="/list.aspx">产品</a> <a href="/Login.aspx">登录 / 注册</a></p>
         <div id="EIMS_C_12_1">
             <div id="EIMS_C_12_1_DIV" runat="server">
                 <p>账户名：</p><cc:CyteNex_TextBox ID="EIMS_C_12_1_LoginUser" runat="server" DefaultField="Name,Email,Mobile" />
@@ -57,6 +57,7 @@
                 <cc:AttributeItem Name="AllowLoginGroup" Value="-1" />
             </cc:CyteNex_IsPostBack>
         </div>
+        <p><a href="/EIMS_C_10003.aspx">搜索</a></p>
         <div id="EIMS_C_229_1">
             <p>分站：</p>
             <cc:CyteNex_Data ID="EIMS_C_229_1_DataHead" runat="server">
