@@ -1099,8 +1099,36 @@ UPDATE F8_Options SET [Value] = '注册即表示您同意遵守本站的会员�
 -- The sign-up page's member types (EIMS_C_13) are the top-level groups (ParentId -1, as the back office adds them).
 UPDATE T_UserGroup SET ParentId = -1 WHERE Id = 1;
 -- The message board (Message/index.aspx, EIMS_C_1) and the job application form (Job/Apply.aspx,
--- EIMS_C_27): the message text column that the board's form binds (T_Advisorys.Title), one message
--- type and one application type for their rows' type.
-INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'Title', '留言内容:', 'NVARCHAR', '200', NULL, '单行输入', 1, 1, 0, 0, 8);
+-- EIMS_C_27): one message type and one application type for their rows' type (the board's form binds
+-- T_Advisorys.Title, whose column row the consultation block below adds).
 INSERT INTO [T_AdvisoryTypes] ([Id], [ParentId], [ParentIDList], [DeviceP]) VALUES (10, -1, ',10,', 1);
 INSERT INTO [T_ResumeTypes] ([Id], [Name], [ParentId], [ParentIDList], [isShow], [DeviceP], [Order]) VALUES (10, '在线应聘', -1, ',10,', 1, 1, 1);
+-- A news column (1, 新闻动态: category 公司新闻, three articles), a download column (2, 下载中心: category 资料下载)
+-- and a consultation column (3, 在线咨询: category 产品咨询),
+-- shown in the back office and on the PC site, as AddNavigate and ContentEdit write them: the sub-site list
+-- (EIMS_C_229), the search (EIMS_C_10003), the article view (EIMS_C_10005), the file upload (EIMS_C_40021) and
+-- the form control (EIMS_C_10002) of the front end read them. The SMS gateway account (短信设置; the gateway stand-in takes any), with which
+-- the password change's mobile code (User.ashx SendMobileCode) is sent.
+INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (1, '1', '0', '0', '1', '0', 'xinwen', 0, '10', '12', 0, 2);
+INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (2, '1', '0', '0', '1', '0', 'xiazai', 0, '5', '6', 0, 3);
+INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 0, 1, 0, 1, '新闻动态', 999999);
+INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (2, '1', 0, 0, 1, 0, 2, '下载中心', 999999);
+INSERT INTO [T_NewsTypes] ([Id], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HasChild], [Hierarchy], [IsAllowAdvisory], [IsAllowComments], [IsAllowReplyAdvisory], [IsAllowReplyComments], [IsHide], [IsMust], [isOpenChecked], [LastDevStatus], [NavigateId], [ParentId]) VALUES (1, '0', '0', '1', '0', '0', '1', 0, 0, 0, 0, 0, 0, 0, 0, 1, -1);
+INSERT INTO [T_NewsTypeExtends] ([Id], [DeviceType], [IsEnbaledUrl], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 0, 1, 1, '公司新闻', 999999);
+INSERT INTO [T_News] ([Id], [ClickCount], [DateTime], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [isAllowComments], [IsAudited], [isHot], [LastDevStatus], [ReleVirtualType], [Title], [UpdateHTML], [UserId]) VALUES (1, 0, '2024-01-01 09:00:00', '0', '0', '1', '0', 0, 0, 0, 0, '0', '公司成立十周年', '0', 0);
+INSERT INTO [T_News] ([Id], [ClickCount], [DateTime], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [isAllowComments], [IsAudited], [isHot], [LastDevStatus], [ReleVirtualType], [Title], [UpdateHTML], [UserId]) VALUES (2, 0, '2024-02-01 09:00:00', '0', '0', '1', '0', 0, 0, 0, 0, '0', '新品发布会', '0', 0);
+INSERT INTO [T_News] ([Id], [ClickCount], [DateTime], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [isAllowComments], [IsAudited], [isHot], [LastDevStatus], [ReleVirtualType], [Title], [UpdateHTML], [UserId]) VALUES (3, 0, '2024-03-01 09:00:00', '0', '0', '1', '0', 0, 0, 0, 0, '0', '公司乔迁新址', '0', 0);
+INSERT INTO [T_NewExtends] ([Id], [ContentType], [DeviceType], [IsPush], [IsShow], [MasterId], [Order], [TypeId], [Content]) VALUES (1, '0', '1', 0, 1, 1, 999999, 1, '<p>公司成立十周年庆典举行。</p>');
+INSERT INTO [T_NewExtends] ([Id], [ContentType], [DeviceType], [IsPush], [IsShow], [MasterId], [Order], [TypeId], [Content]) VALUES (2, '0', '1', 0, 1, 2, 999999, 1, '<p>公司发布新一代产品。</p>');
+INSERT INTO [T_NewExtends] ([Id], [ContentType], [DeviceType], [IsPush], [IsShow], [MasterId], [Order], [TypeId], [Content]) VALUES (3, '0', '1', 0, 1, 3, 999999, 1, '<p>公司迁入新办公楼。</p>');
+INSERT INTO [T_FileTypes] ([Id], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HasChild], [Hierarchy], [IsHide], [IsMust], [isOpenChecked], [LastDevStatus], [NavigateId], [ParentId]) VALUES (1, '0', '0', '1', '0', '0', '1', 0, 0, 0, 0, 2, -1);
+INSERT INTO [T_FileTypeExtends] ([Id], [DeviceType], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 1, 1, '资料下载', 999999);
+INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (3, '1', '0', '0', '1', '0', 'zixun', 0, '2', '3', 0, 4);
+INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (3, '1', 0, 0, 1, 0, 3, '在线咨询', 999999);
+INSERT INTO [T_AdvisoryTypes] ([Id], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HasChild], [Hierarchy], [IsHide], [IsMust], [isOpenChecked], [LastDevStatus], [NavigateId], [ParentId]) VALUES (1, '0', '0', '1', '0', '0', '1', 0, 0, 0, 0, 3, -1);
+INSERT INTO [T_AdvisoryTypeExtends] ([Id], [DeviceType], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 1, 1, '产品咨询', 999999);
+UPDATE [T_Options] SET [SMSAccount] = 'demo-sms', [SMSPass] = 'demo-sms';
+-- The consultation columns that the front end's form control (EIMS_C_10002) binds its inputs to.
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'Title', '主题:', 'NVARCHAR', '200', NULL, '单行输入', 1, 1, 0, 0, 8);
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'Telephone', '电话:', 'NVARCHAR', '50', NULL, '单行输入', 1, 1, 0, 0, 9);
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'Email', '邮箱:', 'NVARCHAR', '50', NULL, '单行输入', 1, 1, 0, 0, 10);
