@@ -1084,7 +1084,7 @@ INSERT INTO [T_TempSiteUserGroup] ([Id], [name], [menber_counts], [site_id], [de
 -- (order) type; the pictures are
 -- build/site-seed-files/Private/ProductImg/Other/p1.png and p2.png.
 INSERT INTO [T_Navigates] ([Id], [Name], [TypeId], [RelatedContent], [RelatedType], [ParentId], [ParentIdList], [isShow], [DeviceP], [Order]) VALUES (10, '产品中心', 1, '17', '18', -1, ',10,', 1, 1, 1);
-INSERT INTO [T_NavigateExtends] ([MasterId], [DeviceType], [Name], [IsShow], [Order], [ParentId]) VALUES (10, '1', '产品中心', 1, 1, -1);
+INSERT INTO [T_NavigateExtends] ([Id], [MasterId], [DeviceType], [Name], [IsShow], [Order], [ParentId]) VALUES (10, 10, '1', '产品中心', 1, 1, -1);
 INSERT INTO [T_ProductTypes] ([Id], [Name], [NavigateId], [ParentId], [ParentIDList], [DeviceP]) VALUES (10, '示例产品', 10, -1, ',10,', 1);
 INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DateTime]) VALUES (11, 11, '示例产品一', 100, 90, 120, 'A-1', 10, 10, 'p1.png', 'p1.png', 'p1.png,p2.png', 1, 1, 1, '2024-01-01 00:00:00');
 INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DateTime]) VALUES (12, 12, '示例产品二', 200, 180, 240, 'A-2', 10, 10, 'p2.png', 'p2.png', 'p2.png,p1.png', 1, 1, 1, '2024-01-02 00:00:00');
