@@ -46,6 +46,12 @@ function LeftHyLink(url, option, nId, leftUrl, page, dataType) {
     }
 }
 
+// Sends the right frame to url (the left menu's startup script: a section whose service is not open
+// shows its enable page); the last argument is the section's data type.
+function GoRightUrl(url, option, nId, leftUrl, dataType) {
+    LeftHyLink(url, option, nId, leftUrl, '', dataType);
+}
+
 // Marks the clicked menu entry as the selected one; the link's own href then runs.
 function processRightUrl(a) {
     var items = document.getElementsByTagName('li'), i;
