@@ -12,7 +12,7 @@
             <p>密　码：<asp:TextBox ID="tbPassword" runat="server" TextMode="Password" /></p>
             <p>验证码：<asp:TextBox ID="tbCheckCode" runat="server" MaxLength="4" />
                 <img src="CheckCode.aspx" alt="验证码" onclick="this.src='CheckCode.aspx?'+Math.random()" /></p>
-            <p><asp:ImageButton runat="server" ImageUrl="images/login.gif" AlternateText="登录" OnClick="btnLogin_Click1" /></p>
+            <p><asp:ImageButton runat="server" ImageUrl="Images/login.gif" AlternateText="登录" OnClick="btnLogin_Click1" /></p>
         </div>
     </form>
 </body>
