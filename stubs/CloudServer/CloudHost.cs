@@ -9,8 +9,8 @@
 //     client id + cipher text   a <msg> request under the session key (Shove Ses cipher),
 //                               answered under the same key; a length of 0 asks for a new key.
 //   The relay EIMS_MessageClient_Proxy(string) carries the same payloads as Base64 over SOAP;
-//   a form posted to /update/site/ on the same port is the desktop's site update gateway, and a
-//   GET of /c.do the visit statistics service (VisitReport).
+//   a form posted to /update/site/ on the same port is the desktop's site update gateway, a
+//   GET of /c.do the visit statistics service (VisitReport), and a GET of /?p= the account portal.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -332,6 +332,13 @@ namespace CloudServer
             if (lines[0].StartsWith("GET /c.do"))
             {
                 WriteHttp(s, "200 OK", "text/xml; charset=utf-8", visits.Get(lines[0].Split(' ')[1], userAgent));
+                return;
+            }
+            if (lines[0].StartsWith("GET /?p="))
+            {
+                // The account portal that the back office's enable pages (Open*Page) show in a frame:
+                // no service is bought or opened here.
+                WriteHttp(s, "200 OK", "text/html; charset=utf-8", "<html><body>本站点尚未购买或开通此服务。</body></html>");
                 return;
             }
             if (!lines[0].StartsWith("POST ") || contentLength <= 0)
