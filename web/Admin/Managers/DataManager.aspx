@@ -2,7 +2,6 @@
 <form runat="server">
 <div id="detail" runat="server"/>
 <div id="firstSet" runat="server"/>
-<asp:TextBox ID="inPws" runat="server"/>
-<div id="logindiv" runat="server"/>
-<asp:Button runat="server" OnClick="loginBtn_Click"/>
+<div id="logindiv" runat="server">数据库密码：<asp:TextBox ID="inPws" runat="server" TextMode="Password"/>
+<asp:Button runat="server" Text="登录" OnClick="loginBtn_Click"/></div>
 </form>

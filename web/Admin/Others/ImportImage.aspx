@@ -1,4 +1,4 @@
 <%@ Page Language="C#" Inherits="ImportImage, SolteVex.Web" %>
 <form runat="server">
-<asp:DropDownList ID="imageInPNavi" runat="server"/>
+类别：<asp:DropDownList ID="imageInPNavi" runat="server"/>
 </form>
