@@ -1,12 +1,11 @@
 <%@ Page Language="C#" Inherits="AddAppNavigates, SolteVex.Web" %>
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
-<asp:DropDownList ID="ddlPCNavigates" runat="server"/>
-<asp:CheckBox ID="isInvokeLink" runat="server"/>
-<asp:CheckBox ID="isManage" runat="server"/>
-<asp:CheckBox ID="isShow" runat="server"/>
-<asp:TextBox ID="linkUrl" runat="server"/>
-<asp:TextBox ID="nDescription" runat="server"/>
-<asp:TextBox ID="naviName" runat="server"/>
-<asp:Button runat="server" OnClick="Confrim"/>
+<p>PC栏目：<asp:DropDownList ID="ddlPCNavigates" runat="server"/></p>
+<p>栏目名称：<asp:TextBox ID="naviName" runat="server"/></p>
+<p>说明：<asp:TextBox ID="nDescription" runat="server"/></p>
+<p><asp:CheckBox ID="isShow" runat="server" Text="显示"/>
+<asp:CheckBox ID="isManage" runat="server" Text="管理导航"/></p>
+<p><asp:CheckBox ID="isInvokeLink" runat="server" Text="调用外链"/> 外链：<asp:TextBox ID="linkUrl" runat="server"/></p>
+<p><asp:Button runat="server" Text="确定" OnClick="Confrim"/></p>
 </form>
