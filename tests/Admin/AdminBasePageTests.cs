@@ -39,6 +39,11 @@ namespace SolteVex.Tests.Admin
                 + "&t3=-987654"
                 + "&t4=" + HttpUtility.UrlEncode(page.TrimStart('\\'))
                 + "&t7=" + HttpUtility.UrlEncode(SolteVex.MessageClient.Security.EncryptSES("1", SitePublicFunction.m_Key));
+            return Visit(query);
+        }
+
+        private static string Visit(string query)
+        {
             HttpContext context = FakeRequest.Create("Admin/Home.aspx", query, null);
             context.ApplicationInstance = new HttpApplication();
             new LoginPage().Check(context);
@@ -60,6 +65,49 @@ namespace SolteVex.Tests.Admin
             string to = Open(DateTime.Now.AddHours(-1));
             Assert.DoesNotContain("令牌已超时", to);
             Assert.Contains("非法访问", to);
+        }
+
+        /// <summary>
+        /// 服务器数据 / 本地数据: the desktop (part 003) computes the back office's address of a site
+        /// (PublicFunction.ClientSiteDataManager) with its key; the site decodes it with its own.
+        /// </summary>
+        [Fact]
+        public void AddressTheDesktopComputesIsAccepted()
+        {
+            SolteVex.Tests.Navigate.NavigateDatabase.Create();
+            SolteVex.Tests.MessageClient.CloudFixture.Start();
+            const long userId = 990004;
+            string userDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ElbeMex Data", userId.ToString());
+            Directory.CreateDirectory(userDir);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Templates", "eims3.s3db"), Path.Combine(userDir, "eims3.s3db"), true);
+            try
+            {
+                // The site of the test root (NavigateTests.eims: site 1), owned by the stand-in's 10001.
+                using (System.Data.SQLite.SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(userDir, "eims3.s3db")))
+                using (System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand("insert into t_sites ([UnifyId],[Name],[OwnerId],[Guid]) values (1, 'NavigateTests', 10001, @guid)", conn))
+                {
+                    conn.Open();
+                    cmd.Parameters.AddWithValue("@guid", Guid.NewGuid().ToString());
+                    cmd.ExecuteNonQuery();
+                }
+                string url = "site.example";
+                Assert.True(ComputeAddress(ref url, userId, AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "\\NavigateTests.eims"));
+
+                string to = Visit(url.Substring(url.IndexOf('?') + 1));
+                Assert.DoesNotContain("/Admin/Error.aspx", to);
+            }
+            finally
+            {
+                Directory.Delete(userDir, true);
+            }
+        }
+
+        // Apart from the test: PublicValue's static setup reads System.config from the folder the fixtures prepare.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static bool ComputeAddress(ref string url, long userId, string sitePath)
+        {
+            SolteVex.PublicValue.currentLoginedUser.ID = userId;
+            return SolteVex.PublicFunction.ClientSiteDataManager(ref url, "", 1, sitePath, userId);
         }
     }
 }

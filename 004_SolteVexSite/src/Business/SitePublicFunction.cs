@@ -32,7 +32,7 @@ namespace SolteVex.Site.Business
         /// <summary>
         /// 用户加密密钥
         /// </summary>
-        public static string m_Key = "YOUR_SECRET_KEY_24_CHARS";
+        public static string m_Key = "<TRIPLE_DES_KEY>";
 
         /// <summary>
         /// 写COOKIE
