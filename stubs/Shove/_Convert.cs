@@ -63,7 +63,7 @@ namespace Shove
 
         /// <summary>
         /// The rows of an XML document as a table: the repeated child elements of the root become rows,
-        /// their child elements (or attributes) columns. Null when the text is no XML.
+        /// their child elements (or attributes) columns. Null when the text is no XML or lists no row.
         /// </summary>
         public static System.Data.DataTable XMLToDataTable(string xml)
         {
@@ -75,7 +75,7 @@ namespace Shove
             {
                 System.Data.DataSet ds = new System.Data.DataSet();
                 ds.ReadXml(new System.IO.StringReader(xml));
-                return ds.Tables.Count > 0 ? ds.Tables[0] : new System.Data.DataTable();
+                return ds.Tables.Count > 0 ? ds.Tables[0] : null;
             }
             catch
             {
