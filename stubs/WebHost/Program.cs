@@ -2,11 +2,16 @@
 // ASP.NET application in one folder on the given address and port with HttpListener, the
 // requests running in the application's own domain through System.Web's HttpRuntime.
 //   mono WebHost.exe --address 127.0.0.1 --port 8080 --root <web root>
-// The same options as xsp4. The program copies itself into <root>/bin, where the application
-// domain loads it from, and starts the application again when its domain is unloaded (a change
-// of web.config or bin/).
+// The same options as xsp4. The desktop program (part 003) starts it beside its exe as
+// SolteVex.WebServer.exe with that server's options, /port:N /path:<site folder> [/silent:1]; it
+// then answers http://localhost:N/, the address the desktop opens. The program copies itself into
+// <root>/bin, where the application domain loads it from, and starts the application again when
+// its domain is unloaded (a change of web.config or bin/).
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Web.Hosting;
 
@@ -18,23 +23,59 @@ namespace WebHost
         {
             string address = "127.0.0.1", root = Directory.GetCurrentDirectory();
             int port = 8080;
-            for (int i = 0; i + 1 < args.Length; i += 2)
+            for (int i = 0; i < args.Length; i++)
             {
-                switch (args[i])
+                string value = i + 1 < args.Length ? args[i + 1] : "";
+                switch (args[i].Split(':')[0])
                 {
-                    case "--address": address = args[i + 1]; break;
-                    case "--port": port = int.Parse(args[i + 1]); break;
-                    case "--root": root = args[i + 1]; break;
+                    case "--address": address = value; i++; break;
+                    case "--port": port = int.Parse(value); i++; break;
+                    case "--root": root = value; i++; break;
+                    case "/port": address = "localhost"; port = int.Parse(args[i].Substring(6)); break;
+                    case "/path": root = args[i].Substring(6).Trim('"').Replace('\\', '/'); break;
                 }
             }
             root = Path.GetFullPath(root).TrimEnd('/') + "/";
             string self = typeof(Program).Assembly.Location;
             string bin = Path.Combine(root, "bin");
             Directory.CreateDirectory(bin);
-            string copy = Path.Combine(bin, Path.GetFileName(self));
+            // The site's native library (SolteVex.EccEncry.dll) is loaded by name from assemblies that
+            // the application domain shadow-copies: the root and bin/ go on the library path, as
+            // build/web.sh sets it, and the program starts itself again with it (the loader reads
+            // it at start).
+            string libs = root.TrimEnd('/') + ":" + bin;
+            string libraryPath = Environment.GetEnvironmentVariable("LD_LIBRARY_PATH") ?? "";
+            if (!libraryPath.StartsWith(libs, StringComparison.Ordinal))
+            {
+                Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", libs + (libraryPath == "" ? "" : ":" + libraryPath));
+                List<string> argv = new List<string>(File.ReadAllText("/proc/self/cmdline").TrimEnd('\0').Split('\0'));
+                argv.Add(null);
+                execv("/proc/self/exe", argv.ToArray());
+            }
+            string copy = Path.Combine(bin, typeof(Program).Assembly.GetName().Name + Path.GetExtension(self));
             if (!string.Equals(Path.GetFullPath(self), Path.GetFullPath(copy), StringComparison.Ordinal))
             {
                 File.Copy(self, copy, true);
+            }
+            if (address == "localhost")
+            {
+                // The desktop ends the running SolteVex.WebServer by its process name before it
+                // starts another on its port; under Mono that name is mono's, so the server ends the
+                // one recorded beside it for the port.
+                string pidFile = Path.ChangeExtension(self, port + ".pid");
+                try
+                {
+                    int previous = int.Parse(File.ReadAllText(pidFile));
+                    if (File.ReadAllText("/proc/" + previous + "/cmdline").Contains(Path.GetFileName(self)))
+                    {
+                        Process.GetProcessById(previous).Kill();
+                        Thread.Sleep(500);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                File.WriteAllText(pidFile, Process.GetCurrentProcess().Id.ToString());
             }
             string prefix = "http://" + address + ":" + port + "/";
             Console.WriteLine("Listening on " + prefix + " (root " + root + ")");
@@ -48,6 +89,9 @@ namespace WebHost
                 Thread.Sleep(200);
             }
         }
+
+        [DllImport("libc")]
+        private static extern int execv(string path, string[] argv);
 
         private static void Serve(object state)
         {
