@@ -182,10 +182,10 @@ namespace SolteVex
                         }
 
 
-                        _sitePath = fpwi.SitePath + fpwi.SiteName + "\\" + fpwi.SiteName + ".eims";
+                        _sitePath = tmp.DirectoryPath + "\\" + fpwi.SiteName + ".eims";
                         FtpHelper.UpProjectVersionToString(_sitePath); //获取版本信息
-                        OpenProject(fpwi.SitePath + fpwi.SiteName + "\\" + fpwi.SiteName + ".eims", "");
-                        SetSiteName(fpwi.SitePath + fpwi.SiteName + "\\" + fpwi.SiteName + ".eims");
+                        OpenProject(_sitePath, "");
+                        SetSiteName(_sitePath);
                         ffile.DockState = DockState.DockRight;
 
                         //重写用户最近打开项目列表
