@@ -1509,7 +1509,7 @@ namespace SolteVex
                     img = null;
                     //判断文件是否存在
                     if (File.Exists(smallImagePath + dt.Rows[k]["SmallImage"].ToString())) {
-                        img = Image.FromFile(smallImagePath + dt.Rows[k]["SmallImage"].ToString());
+                        img = Image.FromFile((smallImagePath + dt.Rows[k]["SmallImage"].ToString()).Replace('\\', Path.DirectorySeparatorChar));
                     }
                     // Site folder is the type folder plus the row's SiteName.
                     path = basePath + dr["SiteName"].ToString();

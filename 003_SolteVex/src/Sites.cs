@@ -129,6 +129,7 @@ namespace SolteVex
                 }
                 project.SetAttribute("name", Name);
                 project.SetAttribute("url", Url);
+                project.SetAttribute("siteType", SiteType.ToString());
                 project.SetAttribute("m_State", m_State.ToString());
                 project.SetAttribute("m_Domain", m_Domain);
                 project.SetAttribute("m_Style", m_Style.ToString());
@@ -205,6 +206,7 @@ namespace SolteVex
                 }
                 project.SetAttribute("name", Name);
                 project.SetAttribute("url", Url);
+                project.SetAttribute("siteType", SiteType.ToString());
                 project.SetAttribute("unifyId", UnifyId.ToString());
                 project.SetAttribute("guid", Guid);
                 project.SetAttribute("createrId", CreaterId.ToString());
