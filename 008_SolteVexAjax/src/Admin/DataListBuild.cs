@@ -694,7 +694,7 @@ namespace SolteVex.Ajax.Admin
             int typeId = -1;
             string levelInField = "Name";
             string protoCondition = this.Condition;
-            Field[] bindFields = FieldCustomer.Create(Model.NavigateTableManage, this.DataType, (long)this.NavigateId, this.Condition).Execute();
+            Field[] bindFields = FieldCustomer.Create(Model.data, this.DataType, (long)this.NavigateId, this.Condition).Execute();
             if (string.IsNullOrEmpty(protoCondition))
             {
                 Field field = Field.Create();

@@ -601,3 +601,72 @@ var ReleImages = {
         ReleImages.ResetImageList(hiddenId, tableId);
     }
 };
+
+// The power group list's 批量删除: the ticked groups (EIMS3_AjaxMethod.DelGroup takes their ids by commas).
+function DelMoreGroup() {
+    var ids = AdminCheckedIds();
+    if (!ids.length) { alert('请选择数据'); return; }
+    if (confirm('确定删除选中的权限组吗？')) AdminRowCommand('DelGroup', { GroupIds: ids.join(',') });
+}
+
+// NotilyOrder's save: the texts of the ticked order states (an unticked one is saved empty);
+// saveType 1 is the short messages (EIMS3_AjaxMethod.FoundbuttonSubmitOrder).
+function FoundbuttonSubmitOrder(saveType) {
+    var data = { SaveType: saveType }, states = ['Payment', 'Already', 'Despatch', 'Confirm', 'Finish'], i;
+    for (i = 0; i < states.length; i++) {
+        data['Msg' + states[i]] = document.getElementById('chkMsg' + states[i]).checked ? document.getElementById('contMsg' + states[i]).value : '';
+    }
+    alert(AdminAjax('EIMS3_AjaxMethod', 'FoundbuttonSubmitOrder', data) == 'true' ? '保存成功' : '保存失败');
+}
+
+// DataPwsSet: the check code goes to the chosen mobile (CheckType 1) or e-mail (2) of the list,
+// whose items are "手机验证(..)" / "邮箱验证(..)" with the address as value.
+function SendCodeData(selectId, tipId) {
+    var select = document.getElementById(selectId);
+    if (!select || select.selectedIndex < 0) { alert('请选择验证类型'); return; }
+    var mobile = select.options[select.selectedIndex].text.indexOf('手机') == 0;
+    var r = AdminAjax('EIMS3_AjaxMethod', 'SendCodeData', { CheckType: mobile ? 1 : 2, Account: select.value });
+    document.getElementById(tipId).innerHTML = mobile ? '点击获取手机安全校验码' : '点击获取邮箱安全校验码';
+    alert(r == 'true' ? '验证码已发送' : (r || '发送失败'));
+}
+
+// The visit figures (EIMS3_AjaxMethod.StartVisitSum/GetVisitSum): "mobile today|today|history",
+// or 1 while the summary is being fetched, 2 when there is none, -1 on an error.
+function VisitSum(mobileId, todayId, historyId) {
+    var show = function (r) {
+        if (r == '1') { setTimeout(function () { AdminAjax('EIMS3_AjaxMethod', 'GetVisitSum', {}, show); }, 1000); return; }
+        var v = r && r.indexOf('|') > 0 ? r.split('|') : [r == '2' ? '0' : '--', r == '2' ? '0' : '--', r == '2' ? '0' : '--'];
+        document.getElementById(mobileId).innerHTML = v[0];
+        document.getElementById(todayId).innerHTML = v[1];
+        document.getElementById(historyId).innerHTML = v[2];
+    };
+    AdminAjax('EIMS3_AjaxMethod', 'StartVisitSum', {}, show);
+}
+
+// The image-text editor (WeiXinUploadImgText): its rows (标题, 图片文件名, 描述) are kept in the
+// hidden content as "index***title***file***description" joined by "###", the first row the cover.
+var ImgText = {
+    AddRow: function (tableId, values) {
+        var tr = document.getElementById(tableId).insertRow(-1), i;
+        for (i = 0; i < 3; i++) {
+            var box = document.createElement('input');
+            box.type = 'text';
+            box.value = values ? values[i] || '' : '';
+            tr.insertCell(-1).appendChild(box);
+        }
+    },
+    Load: function (tableId, contentId) {
+        var text = document.getElementById(contentId).value, items = text ? text.split('###') : [''], i;
+        for (i = 0; i < items.length; i++) ImgText.AddRow(tableId, items[i] ? items[i].split('***').slice(1) : null);
+    },
+    Save: function (tableId, contentId) {
+        var rows = document.getElementById(tableId).rows, items = [], i;
+        for (i = 1; i < rows.length; i++) {
+            var v = [], boxes = rows[i].getElementsByTagName('input'), k;
+            for (k = 0; k < 3; k++) v.push(boxes[k].value.replace(/\*\*\*|###/g, ''));
+            if (v.join('')) items.push(items.length + '***' + v.join('***'));
+        }
+        document.getElementById(contentId).value = items.join('###');
+        return true;
+    }
+};
