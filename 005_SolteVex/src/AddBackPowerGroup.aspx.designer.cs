@@ -8,7 +8,7 @@ public partial class AddBackPowerGroup
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl body;
     protected global::System.Web.UI.WebControls.Button btnCancel;
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl companyName;
-    protected global::System.Web.UI.HtmlControls.HtmlInputHidden groupName;
-    protected global::System.Web.UI.HtmlControls.HtmlInputHidden textMarket;
+    protected global::System.Web.UI.HtmlControls.HtmlInputText groupName;
+    protected global::System.Web.UI.HtmlControls.HtmlTextArea textMarket;
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl titleOption;
 }

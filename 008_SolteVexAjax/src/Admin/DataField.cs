@@ -1710,7 +1710,7 @@ namespace SolteVex.Ajax.Admin
 
 			objBindCmds[0].CommandName = "权限明细";
 			objBindCmds[0].CommandText = "权限明细";
-			objBindCmds[0].CommandHref = @"JqueryDialog.Open('权限明细','../Edit/BackGPower.aspx?$option&UserId=$Id&ifFram=0&isUser=true&viewoption=save&BelongGroup=#group_id#', 800, 500);";
+			objBindCmds[0].CommandHref = @"JqueryDialog.Open('权限明细','../Edit/BackGPower.aspx?option=" + (int)Model.PowerMange + @"&UserId=$Id&ifFram=0&isUser=true&viewoption=save&BelongGroup=#group_id#', 800, 500);";
 			objBindCmds[0].HrefOpenType = @"ShowDialog";
 
 			objBindCmds[1].CommandName = "删除";
@@ -1773,7 +1773,7 @@ namespace SolteVex.Ajax.Admin
 
 			objBindCmds[0].CommandName = "权限明细";
 			objBindCmds[0].CommandText = "权限明细";
-			objBindCmds[0].CommandHref = @"JqueryDialog.Open('组权限明细','../Edit/BackGPower.aspx?$option&UserId=$Id&ifFram=0&isUser=false&viewoption=save', 800, 500);";
+			objBindCmds[0].CommandHref = @"JqueryDialog.Open('组权限明细','../Edit/BackGPower.aspx?option=" + (int)Model.PowerMangeToGroup + @"&UserId=$Id&ifFram=0&isUser=false&viewoption=save', 800, 500);";
 			objBindCmds[0].HrefOpenType = @"ShowDialog";
 
 			objBindCmds[1].CommandName = "组员列表";

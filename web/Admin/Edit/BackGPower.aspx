@@ -24,7 +24,7 @@
 <div id="titleMobile" runat="server"/>
 <div id="mobile" runat="server"/>
 <div id="nMobel" runat="server"/>
-<asp:Button ID="confirm" runat="server" OnClick="confirm_Click"/>
+<asp:Button ID="confirm" runat="server" Text="保存" OnClick="confirm_Click"/>
 <div id="cmdDiv" runat="server"/>
 <div id="warning" runat="server"/>
 <asp:HiddenField ID="idList" runat="server"/>
