@@ -239,7 +239,7 @@ public static class EIMS3_BPublicFunction
     public static void CheckPrivateDirectory()
     {
         string root = HttpContext.Current.Server.MapPath("~/Private");
-        foreach (string folder in new string[] { "", "Files", "ProductImg", "NewsImgs", "ResumesImgs", "Comment", "WeiXin" })
+        foreach (string folder in new string[] { "", "Files", "ProductImg", "NewsImgs", "ResumesImgs", "Comment", "WeiXin", "WeiXin/Image", "WeiXin/Thumb", "WeiXin/Voice", "WeiXin/Video" })
         {
             string path = Path.Combine(root, folder);
             if (!Directory.Exists(path))

@@ -201,8 +201,8 @@ namespace SolteVex.Site.Business
             图文 = 5,
             缩略图 = 6,
             News = 7,
-            // The English names of parts 005 and 008 for the same types; Material (a piece of a
-            // multi-article message) has no counterpart: a new value (a guess).
+            // The English names of parts 005 and 008 for the same types; Material is a piece of a
+            // multi-article message (图文), the type the image-text list reads.
             Text = 文字,
             Image = 图片,
             image = 图片,
@@ -210,7 +210,7 @@ namespace SolteVex.Site.Business
             Video = 视频,
             ImgText = 图文,
             Thumb = 缩略图,
-            Material = 8
+            Material = 图文
         }
 
         /// <summary>

@@ -1,9 +1,13 @@
-<%@ Page Language="C#" Inherits="Admin_WeiXin_WeiXinUploadImgText, SolteVex.Web" %>
+<%@ Page Language="C#" Inherits="WeiXinUploadImgText, SolteVex.Web" %>
+<meta charset="utf-8" />
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
-<asp:Repeater ID="imgtext_left" runat="server" OnItemDataBound="imgtext_left_ItemDataBound"><ItemTemplate>
-<div><%# Eval("ID") %> <%# Eval("Title") %></div>
-<asp:Repeater runat="server"><ItemTemplate><div><%# Eval("ID") %> <%# Eval("Title") %></div></ItemTemplate></asp:Repeater>
-</ItemTemplate></asp:Repeater>
-<div id="page_rowCount" runat="server"/>
-<div id="page_totallPage" runat="server"/>
+<div id="media_top_img" runat="server"/>
+<div id="media_title" runat="server"/>
+<asp:Repeater ID="media_repeaterow" runat="server"><ItemTemplate><div><%# Eval("Title") %></div></ItemTemplate></asp:Repeater>
+<table id="imgTextRows"><tr><th>标题</th><th>图片文件名</th><th>描述</th></tr></table>
+<input type="button" value="添加一条图文" onclick="ImgText.AddRow('imgTextRows')"/>
+<textarea id="media_content" runat="server" style="display:none"></textarea>
+<asp:Button runat="server" Text="保存" OnClientClick="return ImgText.Save('imgTextRows', 'media_content')" OnClick="confirm_Click"/>
 </form>
+<script type="text/javascript">ImgText.Load('imgTextRows', 'media_content');</script>
