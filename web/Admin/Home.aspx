@@ -3,6 +3,7 @@
 <html>
 <head runat="server">
     <meta charset="utf-8" />
+    <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
     <title>首页</title>
 </head>
 <body>
@@ -28,6 +29,12 @@
             <span id="spMeshIntegrateAssess" runat="server"></span>
             <span id="spMeshMarketQuality" runat="server"></span>
         </div>
+        <div>
+            今日手机访问量：<span id="visitMobileToday">--</span>
+            今日访问量：<span id="visitToday">--</span>
+            历史访问量：<span id="visitHistory">--</span>
+        </div>
+        <script type="text/javascript">VisitSum('visitMobileToday', 'visitToday', 'visitHistory');</script>
         <div id="navisList" runat="server">
             <div id="navisPCList" runat="server"></div>
             <div id="divM" runat="server"><div id="navisMobileList" runat="server"></div></div>

@@ -1,19 +1,18 @@
 <%@ Page Language="C#" Inherits="NotilyOrder1, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
 <%@ Register Src="~/Admin/Controls/EIMS_Kindeditor.ascx" TagPrefix="uc" TagName="EIMS_Kindeditor" %>
+<meta charset="utf-8" />
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <head runat="server"></head>
 <form id="form1" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
-<asp:CheckBox ID="chkMsgPayment" runat="server"/>
-<asp:CheckBox ID="chkMsgAlready" runat="server"/>
-<asp:CheckBox ID="chkMsgDespatch" runat="server"/>
-<asp:CheckBox ID="chkMsgConfirm" runat="server"/>
-<asp:CheckBox ID="chkMsgFinish" runat="server"/>
-<asp:TextBox ID="contMsgPayment" runat="server"/>
-<asp:TextBox ID="contMsgAlready" runat="server"/>
-<asp:TextBox ID="contMsgDespatch" runat="server"/>
-<asp:TextBox ID="contMsgConfirm" runat="server"/>
-<asp:TextBox ID="contMsgFinish" runat="server"/>
+<p>订单状态短信内容</p>
+<p><asp:CheckBox ID="chkMsgPayment" runat="server" Text="待付款"/> <asp:TextBox ID="contMsgPayment" runat="server"/></p>
+<p><asp:CheckBox ID="chkMsgAlready" runat="server" Text="已付款"/> <asp:TextBox ID="contMsgAlready" runat="server"/></p>
+<p><asp:CheckBox ID="chkMsgDespatch" runat="server" Text="待发货"/> <asp:TextBox ID="contMsgDespatch" runat="server"/></p>
+<p><asp:CheckBox ID="chkMsgConfirm" runat="server" Text="待确认"/> <asp:TextBox ID="contMsgConfirm" runat="server"/></p>
+<p><asp:CheckBox ID="chkMsgFinish" runat="server" Text="已完成"/> <asp:TextBox ID="contMsgFinish" runat="server"/></p>
+<input type="button" value="保存短信内容" onclick="FoundbuttonSubmitOrder(1)"/>
 <asp:CheckBox ID="chkEmailPayment" runat="server"/>
 <asp:CheckBox ID="chkEmailAlready" runat="server"/>
 <asp:CheckBox ID="chkEmailDespatch" runat="server"/>
