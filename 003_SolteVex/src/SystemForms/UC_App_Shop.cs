@@ -55,6 +55,7 @@ namespace SolteVex.SystemForms
             }
             if (IsvHelper.InstallApplication(info))
             {
+                PublicFunction.SyncUserSites(PublicValue.currentLoginedUser.ID);
                 info.Refresh();
                 UC_App_Shop_Load(this, EventArgs.Empty);
                 desk.ReplayThisDesk();
