@@ -85,7 +85,7 @@ namespace SolteVex
                 string[,] app = new string[,] { { "Name", "name" }, { "TypeId", "application_type_id" }, { "EimsId", "user_id" }, { "State", "state" }, { "Order", "order" },
                     { "is_private", "is_private" }, { "is_system", "is_system" }, { "is_auto_install", "is_auto_install" }, { "is_show_on_desk", "is_show_on_desk" },
                     { "install_count", "install_count" }, { "all_users_count", "all_user_count" }, { "Price", "price" }, { "PriceUnit", "price_unit" },
-                    { "Description", "description" }, { "Ico", "icon" }, { "supplier", "company_name" }, { "CreateDate", "create_time" } };
+                    { "Description", "description" }, { "Logo", "icon" }, { "supplier", "company_name" }, { "CreateDate", "create_time" } };
                 SaveRows(AppDomain.CurrentDomain.BaseDirectory + "Data/Templates/Models.s3db", "T_Applications", Shove._Convert.XMLToDataTable(xml), app, app.GetLength(0));
             }
         }
