@@ -688,9 +688,9 @@ namespace SolteVex
                 if (Ids.Trim() != "")
                 {
                     // Notifications whose type is gone are removed before the types, in the
-                    // current user's database. The type tables themselves go through the overload
-                    // without a user id.
-                    if (tableName == "T_NotifyType") SQLiteHelper.ExecuteNonQuery(string.Format("delete from t_notifys where `TypeId` not in ({0})", Ids), PublicValue.currentLoginedUser.ID);
+                    // current user's database; user messages (TypeId 0, no notify type) stay. The
+                    // type tables themselves go through the overload without a user id.
+                    if (tableName == "T_NotifyType") SQLiteHelper.ExecuteNonQuery(string.Format("delete from t_notifys where `TypeId` > 0 and `TypeId` not in ({0})", Ids), PublicValue.currentLoginedUser.ID);
                     Ids = string.Format("delete from {0} where {1} not in ({2})", tableName, fieldName, Ids);
                     SQLiteHelper.ExecuteNonQuery(Ids);
                 }

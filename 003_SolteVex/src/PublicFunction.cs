@@ -571,7 +571,7 @@ namespace SolteVex
         public static int GetNotifyCount()
         {
             int WindowCount = 0;
-            string sql = String.Format("Select sum(count) FROM (select count(1) as count {0}\r\n            from t_app_notifys where `IsDel` = 0 and `IsRead` = 0 UNION{0}\r\n            select count(1) as count from t_notifys where `IsDel` = 0 and `IsRead` = 0)", "");
+            string sql = String.Format("Select sum(count) FROM (select count(1) as count {0}\r\n            from t_app_notifys where `IsDel` = 0 and `IsRead` = 0 UNION ALL{0}\r\n            select count(1) as count from t_notifys where `IsDel` = 0 and `IsRead` = 0)", "");
             WindowCount = SQLiteHelper.ExecuteScalar(sql, PublicValue.currentLoginedUser.ID);
             return WindowCount < 0 ? 0 : WindowCount;
         }

@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using CloudHost = CloudServer.CloudHost;
 using Record = CloudServer.Record;
@@ -75,6 +77,38 @@ namespace SolteVex.Tests.Desktop
             Assert.Equal(new object[] { 1L, 1L, "系统通知", "欢迎使用。", 0L }, notices.Rows[0].ItemArray);
             Assert.Equal(new object[] { 90L, 0L, "新闻栏目已审核。", "新闻栏目已审核。", 10001L }, notices.Rows[1].ItemArray);
             Assert.Equal("应用通知", Query("select [Title] from t_app_notifys where [UnifyId] = 1").Rows[0][0]);
+        }
+
+        [Fact]
+        public void UserMessagesStayOverTheNextLoginAndCountAmongTheUnread()
+        {
+            lock (host.Store.Sync)
+            {
+                foreach (Record m in host.Store.Table("user_msgs").Where(m => m.Get("receive_id") == "10002")) m["read"] = "1";
+                host.Store.Table("user_msgs").Add(new Record { { "id", "91" }, { "sender_id", "10001" }, { "receive_id", "10002" }, { "sender_time", "2024-06-02 10:00:00" }, { "content", "产品栏目已审核。" } });
+            }
+            // Identity 2 has no notices: one unread user message and one unread application notice.
+            PublicValue.currentLoginedUser.default_identity = 2;
+            long loggedIn = PublicValue.currentLoginedUser.ID;
+            PublicValue.currentLoginedUser.ID = UserId;
+            try
+            {
+                PublicFunction.SyncUserSites(UserId);
+                // The next login: its reply's notice types prune the local notices (FrmUserLogin.ClearSiteTable), then the sync runs again.
+                string types = "<get_notify_types>" + string.Concat(host.Store.Table("notify_types").Select(t => "<t_notify_type><id>" + t.Get("id") + "</id></t_notify_type>")) + "</get_notify_types>";
+                using (FrmUserLogin login = new FrmUserLogin())
+                {
+                    typeof(FrmUserLogin).GetMethod("ClearSiteTable", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(login, new object[] { types });
+                }
+                PublicFunction.SyncUserSites(UserId);
+
+                Assert.Equal(1L, Query("select count(1) from t_notifys where [UnifyId] = 91 and [TypeId] = 0").Rows[0][0]);
+                Assert.Equal(2, PublicFunction.GetNotifyCount());
+            }
+            finally
+            {
+                PublicValue.currentLoginedUser.ID = loggedIn;
+            }
         }
 
         private DataTable Query(string sql)
