@@ -49,7 +49,7 @@ namespace SolteVex
         /// <summary>
         /// 忘记密码页面
         /// </summary>
-        public static string ForgetUrl = "http://127.0.0.1:8080/Account/FindPassword.aspx";
+        public static string ForgetUrl = "http://isv.portal.example/Account/FindPassword.aspx";
 
         /// <summary>
         /// 把多段路径合成一个本机路径（斜杠和反斜杠都当作分隔符）

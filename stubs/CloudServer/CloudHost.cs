@@ -9,8 +9,9 @@
 //     client id + cipher text   a <msg> request under the session key (Shove Ses cipher),
 //                               answered under the same key; a length of 0 asks for a new key.
 //   The relay EIMS_MessageClient_Proxy(string) carries the same payloads as Base64 over SOAP;
-//   a form posted to /update/site/ on the same port is the desktop's site update gateway, and a
-//   GET of /c.do the visit statistics service (VisitReport).
+//   a form posted to /update/site/ on the same port is the desktop's site update gateway, a
+//   GET of /c.do the visit statistics service (VisitReport), and /Account/FindPassword.aspx the
+//   page that the login form's password help opens (AppConfig.ForgetUrl).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -332,6 +333,11 @@ namespace CloudServer
             if (lines[0].StartsWith("GET /c.do"))
             {
                 WriteHttp(s, "200 OK", "text/xml; charset=utf-8", visits.Get(lines[0].Split(' ')[1], userAgent));
+                return;
+            }
+            if (lines[0].StartsWith("GET /Account/FindPassword.aspx"))
+            {
+                WriteHttp(s, "200 OK", "text/html; charset=utf-8", "<html><head><meta charset=\"utf-8\"><title>\u627e\u56de\u5bc6\u7801</title></head><body><h1>\u627e\u56de\u5bc6\u7801</h1></body></html>");
                 return;
             }
             if (!lines[0].StartsWith("POST ") || contentLength <= 0)
