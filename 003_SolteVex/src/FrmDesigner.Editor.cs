@@ -232,9 +232,9 @@ namespace SolteVex
             {
                 page.MyWebBrowser.MenuCmd(html);
             }
-            else
+            else if (FindTextBox(page.SourceView) != null)
             {
-                page.SourceView.Text = page.SourceView.Text.Replace("</body>", html + "\r\n</body>");
+                FindTextBox(page.SourceView).SelectedText = html;
                 page.UpdateCodeDirty(true);
             }
         }
