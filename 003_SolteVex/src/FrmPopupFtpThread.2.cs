@@ -667,7 +667,8 @@ namespace SolteVex
                         Application.DoEvents();
                         _FTP.OpenConnect();
                         // -1 is treated as an inconclusive check and asked once more. 0 means
-                        // there is no server database, so only the config restore below runs.
+                        // there is no server database, so only the config restore below runs (for a
+                        // backup that an earlier run left).
                         int fileExists = _FTP.FileExists(@"/App_Data/#sd.asmx");
                         if (fileExists == -1)
                         {
@@ -958,8 +959,9 @@ namespace SolteVex
                         } while (false);
                     }
                     // The original config is restored before success is reported; failing to
-                    // restore turns the whole run into a failure.
-                    if (!failed)
+                    // restore turns the whole run into a failure. Without a server database there
+                    // is a config to restore only when an earlier run backed one up.
+                    if (!failed && (!restoreOnly || File.Exists(Path.Combine(tempDir, @"Web.Config.bak"))))
                     {
                         _FTP.OpenConnect();
                         if (!_FTP.ChokeUpLoadFile(@"/Web.Config", Path.Combine(tempDir, @"Web.Config.bak")))
