@@ -820,7 +820,14 @@ namespace SolteVex
 
         private void lblFindPass_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(AppConfig.ForgetUrl);
+            try
+            {
+                System.Diagnostics.Process.Start(AppConfig.ForgetUrl);
+            }
+            catch (Exception ex)
+            {
+                new ShoveMessageBox("打开网址失败：" + ex.Message, "系统提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Information).ShowDialog(this);
+            }
         }
         #endregion
 
