@@ -10,7 +10,8 @@
 //                               answered under the same key; a length of 0 asks for a new key.
 //   The relay EIMS_MessageClient_Proxy(string) carries the same payloads as Base64 over SOAP;
 //   a form posted to /update/site/ on the same port is the desktop's site update gateway, a
-//   GET of /c.do the visit statistics service (VisitReport), and a GET of /?p= the account portal.
+//   GET of /c.do the visit statistics service (VisitReport), a GET of /?p= the account portal, and
+//   /Account/FindPassword.aspx the page that the login form's password help opens (AppConfig.ForgetUrl).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -339,6 +340,11 @@ namespace CloudServer
                 // The account portal that the back office's enable pages (Open*Page) show in a frame:
                 // no service is bought or opened here.
                 WriteHttp(s, "200 OK", "text/html; charset=utf-8", "<html><body>本站点尚未购买或开通此服务。</body></html>");
+                return;
+            }
+            if (lines[0].StartsWith("GET /Account/FindPassword.aspx"))
+            {
+                WriteHttp(s, "200 OK", "text/html; charset=utf-8", "<html><head><meta charset=\"utf-8\"><title>\u627e\u56de\u5bc6\u7801</title></head><body><h1>\u627e\u56de\u5bc6\u7801</h1></body></html>");
                 return;
             }
             if (!lines[0].StartsWith("POST ") || contentLength <= 0)
