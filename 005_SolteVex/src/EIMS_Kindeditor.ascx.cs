@@ -307,7 +307,7 @@ public partial class EIMS_Kindeditor : System.Web.UI.UserControl, IUserControl
     /// <summary>
     /// ID
     /// </summary>
-    public override string ID { get { return this._ID; } set { this._ID = value; } }
+    public override string ID { get { return this._ID; } set { this._ID = value; base.ID = value; } }
 
     /// <summary>
     /// 是否启用

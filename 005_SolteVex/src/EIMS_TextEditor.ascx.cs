@@ -18,7 +18,7 @@ public partial class EIMS_TextEditor : System.Web.UI.UserControl, SolteVex.Ajax.
     # region apply value
 
     /// <summary>
-    /// Stays empty unless a caller sets it; the override hides the base control's ID.
+    /// Stays empty unless a caller sets it; the control's ID too, so its fields post under it.
     /// </summary>
     private string _ID = string.Empty;
     private bool _Enabled = true; // 是否启用只读
@@ -399,6 +399,7 @@ public partial class EIMS_TextEditor : System.Web.UI.UserControl, SolteVex.Ajax.
         set
         {
             _ID = value;
+            base.ID = value;
         }
     }
 

@@ -1,4 +1,5 @@
 <%@ Control Language="C#" Inherits="EIMS_TextEditor, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <script type="text/javascript" src="/kindEditor/kindeditor-all-min.js" charset="utf-8"></script>
 <asp:Literal ID="Literal_KindEditor1" runat="server"/>
 <asp:Literal ID="Literal_KindEditor2" runat="server"/>

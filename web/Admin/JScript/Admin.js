@@ -376,6 +376,11 @@ function ChangeEditTabli(tab, containerId, kind) {
     }
 }
 
+// A text editor's change (EIMS_TextEditor): the editor's text into the hidden field that its Save reads.
+function ComputeInputNums(editor, valueId, containerId) {
+    document.getElementById(valueId).value = editor.html();
+}
+
 // A power box of BackGPower (the element clicked is the box or the span around it); with fixed the
 // box keeps its state. The hidden idList the save reads is "column ids|system ids|" of the ticked boxes.
 function ChangePower(el, fixed) {

@@ -3,5 +3,5 @@
 <head runat="server"></head>
 <form runat="server">
 <uc:EIMS_TextEditor ID="TextEditor1" runat="server"/>
-<asp:Button runat="server" OnClick="Submit_Click"/>
+<asp:Button runat="server" Text="保存" OnClick="Submit_Click"/>
 </form>
