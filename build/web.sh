@@ -21,7 +21,8 @@ if [ "$build" = 1 ]; then
     done
 fi
 
-mkdir -p "$root/bin" "$root/App_Data" "$root/Logs"
+# attached/: where the editor's upload handler (kindEditor/upload_json.ashx) saves files.
+mkdir -p "$root/bin" "$root/App_Data" "$root/Logs" "$root/attached"
 for d in 005_SolteVex 001_Toolbox 007_SolteVexSiteControl; do
     cp -u $d/bin/Release/*.dll $d/bin/Release/*.dll.config "$root/bin/" 2>/dev/null || true
 done
