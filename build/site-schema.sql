@@ -426,7 +426,6 @@ CREATE TABLE IF NOT EXISTS [F8_Orders] (
     [IntegralToMoney] REAL,
     [InvalidType] NVARCHAR,
     [OrderId] INTEGER,
-    [ProductId] INTEGER,
     [ReceiveTime] DATETIME,
     [ReleationId] INTEGER,
     [ShoppingMoney] REAL,
@@ -1859,7 +1858,6 @@ CREATE TABLE IF NOT EXISTS [T_Products] (
     [ParentIDList] NVARCHAR,
     [PayInstalment] NVARCHAR,
     [Price] REAL,
-    [ProductId] INTEGER,
     [PropertyIds] NVARCHAR,
     [Quantity] NVARCHAR,
     [RelatedImages] NVARCHAR,
@@ -1958,7 +1956,6 @@ CREATE TABLE IF NOT EXISTS [T_ProductTypes] (
     [NavigateId] INTEGER,
     [ParentId] INTEGER,
     [ParentIDList] NVARCHAR,
-    [ProductId] INTEGER,
     [PropertyKeys] NVARCHAR,
     [Quantity] NVARCHAR,
     [ScreeningKeys] NVARCHAR,
@@ -3127,7 +3124,7 @@ CREATE VIEW IF NOT EXISTS [VF8_CarriageCost] AS select
 -- product's columns that the cart and the reports read), the coupons (status names as
 -- SitePublicEnum.CouponStatus) and the delivery addresses, with the names their virtual columns
 -- (T_VirtualColumns of tables 33, 50 and 70) give.
-CREATE VIEW IF NOT EXISTS [VT_Products] AS select a.*, e.[Introduce], b.[DetailImage], b.[DetailPageUrl], b.[DiscountWay], b.[Model], b.[NameTypeId], b.[NavigateId], b.[OrderId], b.[ParentId], b.[ParentIDList], b.[PayInstalment], b.[ProductId], b.[PropertyIds], b.[setEncryption], b.[Spec], b.[SPId], b.[UserGroupId], b.[UserId], b.[BusinessId], b.[EditProperty], b.[PrepaidAmount], b.[ProductProperty], b.[CouponTypeId], b.[Status], b.[BindProducts], b.[RealTypeId], b.[PeriodOfValidity], b.[CustomerF1], b.[CustomerF2]
+CREATE VIEW IF NOT EXISTS [VT_Products] AS select a.*, e.[Introduce], b.[DetailImage], b.[DetailPageUrl], b.[DiscountWay], b.[Model], b.[NameTypeId], b.[NavigateId], b.[OrderId], b.[ParentId], b.[ParentIDList], b.[PayInstalment], b.[PropertyIds], b.[setEncryption], b.[Spec], b.[SPId], b.[UserGroupId], b.[UserId], b.[BusinessId], b.[EditProperty], b.[PrepaidAmount], b.[ProductProperty], b.[CouponTypeId], b.[Status], b.[BindProducts], b.[RealTypeId], b.[PeriodOfValidity], b.[CustomerF1], b.[CustomerF2]
     from VT_Products_1 as a join T_Products as b on b.Id=a.Id left join T_ProductExtends as e on e.Id=a.ExtendId;
 CREATE VIEW IF NOT EXISTS [VF8_Orders] AS select a.*,
     (select sum(d.Quantity) from F8_OrderDetails as d where d.OrderId=a.Id) as Quantity,

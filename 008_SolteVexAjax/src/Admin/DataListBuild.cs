@@ -847,7 +847,7 @@ namespace SolteVex.Ajax.Admin
             DataListField.BindCommand[] bindToolCmd = null;
             if ((long)this.NavigateId == 0x1fL)
             {
-                bindFields = FieldCustomer.Create(Model.ProductPropertyCategory, this.DataType, (long)this.NavigateId, this.Condition).Execute();
+                bindFields = FieldCustomer.Create(Model.financereport, this.DataType, (long)this.NavigateId, this.Condition).Execute();
             }
             else
             {

@@ -128,13 +128,13 @@ var DownFiles = {
 var DataList = {
     Fields: null,
     Container: null,
-    // The list of the option, column and data type that the page's address names, unless the
-    // fields given name others.
+    // The list of the option, column and data type that the page's address names, with no search
+    // condition, unless the fields given name others.
     Load: function (container, fields) {
         DataList.Container = typeof container == 'string' ? document.getElementById(container) : container;
         var q = {}, parts = window.location.search.substring(1).split('&'), i, kv, k;
         for (i = 0; i < parts.length; i++) { kv = parts[i].split('='); q[kv[0].toLowerCase()] = decodeURIComponent(kv[1] || ''); }
-        DataList.Fields = { Option: q.option, NavigateId: q.nid, DataType: q.datatype || 1, PageSize: 20, PageIndex: 1, EnablePaging: true };
+        DataList.Fields = { Option: q.option, NavigateId: q.nid, DataType: q.datatype || 1, PageSize: 20, PageIndex: 1, EnablePaging: true, Condition: '' };
         for (k in fields || {}) DataList.Fields[k] = fields[k];
         DataList.Refresh();
     },
