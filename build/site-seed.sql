@@ -43,6 +43,7 @@ INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [i
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (49, 'F8_DepartmentsTypes', '电商门店区域表', '电商门店区域表', 1, 1);
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (50, 'F8_DeliveryAddress', '电商收货地址表', '电商收货地址表', 1, 1);
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (51, 'F8_UserIntegral', '用户积分表', '用户积分表', 1, 1);
+INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (52, 'T_EimsToHtml', '静态页', '静态页生成记录', 1, 0);
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (53, 'F8_SMS', '短信发送表', '短信发送表', 1, 1);
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (54, 'F8_CPSRegister', 'CPS会员注册表', 'CPS会员注册表', 1, 1);
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (55, 'F8_OrdersLog', '订单操作日志表', '订单操作日志表', 1, 1);

@@ -1120,7 +1120,7 @@ namespace SolteVex.Ajax.Admin
             DataField config = DataField.Create(this.Context);
             DataListField.BindCommand[] bindCommands = config.seohtmlCommands();
             DataListField.BindCommand[] bindToolCmd = config.seohtmlToolCmd();
-            Field[] bindFields = FieldFactory.Create(Model.EIMSToHtml, this.NavigateId).GetColumns(1, -1L, this.DataType);
+            Field[] bindFields = FieldFactory.Create(Model.seohtml, this.NavigateId).GetColumns(1, -1L, this.DataType);
             this.Context.Response.Write(BuildGetGridView("T_EimsToHtml", bindFields, bindCommands, bindToolCmd, this.PageSize, this.EnabledPageing, this.PageIndex, this.Option, string.Empty, (long)this.NavigateId, string.Empty, false, true, false, -1L, this.Condition, this.DataType, ""));
         }
 
