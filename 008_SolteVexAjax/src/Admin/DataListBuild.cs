@@ -847,7 +847,7 @@ namespace SolteVex.Ajax.Admin
             DataListField.BindCommand[] bindToolCmd = null;
             if ((long)this.NavigateId == 0x1fL)
             {
-                bindFields = FieldCustomer.Create(Model.ProductPropertyCategory, this.DataType, (long)this.NavigateId, this.Condition).Execute();
+                bindFields = FieldCustomer.Create(Model.financereport, this.DataType, (long)this.NavigateId, this.Condition).Execute();
             }
             else
             {
@@ -1120,7 +1120,7 @@ namespace SolteVex.Ajax.Admin
             DataField config = DataField.Create(this.Context);
             DataListField.BindCommand[] bindCommands = config.seohtmlCommands();
             DataListField.BindCommand[] bindToolCmd = config.seohtmlToolCmd();
-            Field[] bindFields = FieldFactory.Create(Model.EIMSToHtml, this.NavigateId).GetColumns(1, -1L, this.DataType);
+            Field[] bindFields = FieldFactory.Create(Model.seohtml, this.NavigateId).GetColumns(1, -1L, this.DataType);
             this.Context.Response.Write(BuildGetGridView("T_EimsToHtml", bindFields, bindCommands, bindToolCmd, this.PageSize, this.EnabledPageing, this.PageIndex, this.Option, string.Empty, (long)this.NavigateId, string.Empty, false, true, false, -1L, this.Condition, this.DataType, ""));
         }
 

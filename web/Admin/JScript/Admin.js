@@ -134,13 +134,13 @@ var DownFiles = {
 var DataList = {
     Fields: null,
     Container: null,
-    // The list of the option, column and data type that the page's address names, unless the
-    // fields given name others.
+    // The list of the option, column and data type that the page's address names, with no search
+    // condition, unless the fields given name others.
     Load: function (container, fields) {
         DataList.Container = typeof container == 'string' ? document.getElementById(container) : container;
         var q = {}, parts = window.location.search.substring(1).split('&'), i, kv, k;
         for (i = 0; i < parts.length; i++) { kv = parts[i].split('='); q[kv[0].toLowerCase()] = decodeURIComponent(kv[1] || ''); }
-        DataList.Fields = { Option: q.option, NavigateId: q.nid, DataType: q.datatype || 1, PageSize: 20, PageIndex: 1, EnablePaging: true };
+        DataList.Fields = { Option: q.option, NavigateId: q.nid, DataType: q.datatype || 1, PageSize: 20, PageIndex: 1, EnablePaging: true, Condition: '' };
         for (k in fields || {}) DataList.Fields[k] = fields[k];
         DataList.Refresh();
     },
@@ -380,6 +380,11 @@ function ChangeEditTabli(tab, containerId, kind) {
         if (box) box.style.display = m[1] == containerId ? '' : 'none';
         tabs[i].className = m[1] == containerId ? 'selected' : '';
     }
+}
+
+// A text editor's change (EIMS_TextEditor): the editor's text into the hidden field that its Save reads.
+function ComputeInputNums(editor, valueId, containerId) {
+    document.getElementById(valueId).value = editor.html();
 }
 
 // A power box of BackGPower (the element clicked is the box or the span around it); with fixed the
