@@ -557,7 +557,7 @@ namespace SolteVex.Site.Business
             CourseCategory = 118,
             CourseEdit = 119,
             Current = 120,
-            DataControl = data,
+            DataControl = 121,
             DataML = DataControl,
             DesignTemplate = 123,
             EIMSToHtml = 124,

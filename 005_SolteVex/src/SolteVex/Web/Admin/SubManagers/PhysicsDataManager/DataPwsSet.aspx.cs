@@ -156,7 +156,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
             else
             {
                 SitePublicFunction.DelCookie("DataCheckType");
-                ClientScript.RegisterClientScriptBlock(this.GetType(), new Guid().ToString(), "alert('操作成功！');LeftHyLink('/Admin/Managers/DataManager.aspx'," + 16 + ",1,'/Admin/left.aspx')", true);
+                ClientScript.RegisterClientScriptBlock(this.GetType(), new Guid().ToString(), "alert('操作成功！');LeftHyLink('/Admin/Managers/DataManager.aspx'," + (int)SitePublicEnum.Model.DataControl + ",1,'/Admin/left.aspx')", true);
             }
 
             #endregion
