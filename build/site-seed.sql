@@ -1086,15 +1086,18 @@ INSERT INTO [T_TempSiteUserGroup] ([Id], [name], [menber_counts], [site_id], [de
 -- build/site-seed-files/Private/ProductImg/Other/p1.png and p2.png.
 INSERT INTO [T_Navigates] ([Id], [Name], [TypeId], [RelatedContent], [RelatedType], [ParentId], [ParentIdList], [isShow], [DeviceP], [Order]) VALUES (10, '产品中心', 1, '17', '18', -1, ',10,', 1, 1, 1);
 INSERT INTO [T_NavigateExtends] ([Id], [MasterId], [DeviceType], [Name], [IsShow], [Order], [ParentId]) VALUES (10, 10, '1', '产品中心', 1, 1, -1);
-INSERT INTO [T_ProductTypes] ([Id], [Name], [NavigateId], [ParentId], [ParentIDList], [DeviceP]) VALUES (10, '示例产品', 10, -1, ',10,', 1);
-INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DateTime]) VALUES (11, 11, '示例产品一', 100, 90, 120, 'A-1', 10, 10, 'p1.png', 'p1.png', 'p1.png,p2.png', 1, 1, 1, '2024-01-01 00:00:00');
-INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DateTime]) VALUES (12, 12, '示例产品二', 200, 180, 240, 'A-2', 10, 10, 'p2.png', 'p2.png', 'p2.png,p1.png', 1, 1, 1, '2024-01-02 00:00:00');
+INSERT INTO [T_ProductTypes] ([Id], [Name], [NavigateId], [ParentId], [ParentIDList], [DeviceP], [DeviceM]) VALUES (10, '示例产品', 10, -1, ',10,', 1, 1);
+INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DeviceM], [DateTime]) VALUES (11, 11, '示例产品一', 100, 90, 120, 'A-1', 10, 10, 'p1.png', 'p1.png', 'p1.png,p2.png', 1, 1, 1, 1, '2024-01-01 00:00:00');
+INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DeviceM], [DateTime]) VALUES (12, 12, '示例产品二', 200, 180, 240, 'A-2', 10, 10, 'p2.png', 'p2.png', 'p2.png,p1.png', 1, 1, 1, 1, '2024-01-02 00:00:00');
 INSERT INTO [T_OrderTypes] ([Id], [Name], [ParentId], [ParentIDList], [isShow], [DeviceP], [Order]) VALUES (10, '在线预约', -1, ',10,', 1, 1, 1);
 INSERT INTO [T_ProductTypeExtends] ([MasterId], [DeviceType], [Name], [IsShow], [Order], [TableId]) VALUES (10, '1', '示例产品', 1, 1, 18);
+INSERT INTO [T_ProductTypeExtends] ([MasterId], [DeviceType], [Name], [IsShow], [Order], [TableId]) VALUES (10, '2', '示例产品', 1, 1, 18);
 INSERT INTO [T_ProductMaster] ([Id], [SPId], [MasterName], [Name], [DeviceP]) VALUES (11, 11, '示例产品一', '示例产品一', 1);
 INSERT INTO [T_ProductMaster] ([Id], [SPId], [MasterName], [Name], [DeviceP]) VALUES (12, 12, '示例产品二', '示例产品二', 1);
 INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (11, '1', 10, '示例产品一', 1, 1, 'p1.png', 'p1.png');
+INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (11, '2', 10, '示例产品一', 1, 1, 'p1.png', 'p1.png');
 INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (12, '1', 10, '示例产品二', 1, 2, 'p2.png', 'p2.png');
+INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (12, '2', 10, '示例产品二', 1, 2, 'p2.png', 'p2.png');
 -- The member agreement that the sign-up page with agreement (EIMS_C_13) shows (option 11001).
 UPDATE F8_Options SET [Value] = '注册即表示您同意遵守本站的会员服务条款。' WHERE [Id] = '11001';
 -- The sign-up page's member types (EIMS_C_13) are the top-level groups (ParentId -1, as the back office adds them).
