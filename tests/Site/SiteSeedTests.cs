@@ -22,6 +22,12 @@ namespace SolteVex.Tests.Site
     {
         public SiteSeedTests()
         {
+            CreateSiteDatabase();
+        }
+
+        /// <summary>The site's test file made anew from build/site-schema.sql and build/site-seed.sql.</summary>
+        internal static void CreateSiteDatabase()
+        {
             NavigateDatabase.Create();
             File.Delete(NavigateDatabase.File);
             string dir = AppDomain.CurrentDomain.BaseDirectory;

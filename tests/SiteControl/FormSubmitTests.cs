@@ -10,6 +10,7 @@ using SolteVex.Site.Control;
 using SolteVex.Site.Service;
 using SolteVex.Tests.Ajax;
 using SolteVex.Tests.Navigate;
+using SolteVex.Tests.Site;
 using SolteVex.Web.UI.WebControls;
 using Xunit;
 
@@ -30,25 +31,7 @@ namespace SolteVex.Tests.SiteControl
 
         public FormSubmitTests()
         {
-            NavigateDatabase.Create();
-            File.Delete(NavigateDatabase.File);
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "build", "site-schema.sql")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + NavigateDatabase.File))
-            {
-                conn.Open();
-                foreach (string script in new[] { "site-schema.sql", "site-seed.sql" })
-                {
-                    using (SQLiteCommand cmd = conn.CreateCommand())
-                    {
-                        cmd.CommandText = File.ReadAllText(Path.Combine(dir, "build", script));
-                        cmd.ExecuteNonQuery();
-                    }
-                }
-            }
+            SiteSeedTests.CreateSiteDatabase();
             NewPage();
         }
 
@@ -65,16 +48,7 @@ namespace SolteVex.Tests.SiteControl
                 else if (f.FieldType == typeof(HttpRequest)) f.SetValue(_Page, context.Request);
             }
             _Page.Controls.Add(_Form);
-            // What the form does for its page when the page starts: it becomes the page's Form.
-            MethodInfo register = typeof(Page).GetMethod("RegisterForm", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (register != null)
-            {
-                register.Invoke(_Page, new object[] { _Form });
-            }
-            else
-            {
-                typeof(Page).GetField("_form", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_Page, _Form);
-            }
+            SignUpTests.RegisterForm(_Page, _Form);
         }
 
         public void Dispose()
@@ -101,23 +75,6 @@ namespace SolteVex.Tests.SiteControl
             return box;
         }
 
-        private static object Scalar(string sql, params object[] values)
-        {
-            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + NavigateDatabase.File))
-            {
-                conn.Open();
-                using (SQLiteCommand cmd = conn.CreateCommand())
-                {
-                    cmd.CommandText = sql;
-                    for (int i = 0; i < values.Length; i++)
-                    {
-                        cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                    }
-                    return cmd.ExecuteScalar();
-                }
-            }
-        }
-
         [Fact]
         public void TheMemberSavesTheProfile()
         {
@@ -138,7 +95,7 @@ namespace SolteVex.Tests.SiteControl
 
             EIMS_C_63_Submit.Create(_Page, 1, Tag).Run();
 
-            Assert.Equal("张三|10086|13900000001", Scalar("select RealityName || '|' || QQ || '|' || Mobile from T_Users where Id = @p0", 1));
+            Assert.Equal("张三|10086|13900000001", NavigateDatabase.Scalar("select RealityName || '|' || QQ || '|' || Mobile from T_Users where Id = @p0", 1));
         }
 
         [Fact]
@@ -155,9 +112,9 @@ namespace SolteVex.Tests.SiteControl
                 EIMS_C_1_Submit.Create(_Page, 1, Tag).Run();
             }
 
-            Assert.Equal(2L, Scalar("select count(*) from T_Advisorys"));
-            Assert.Equal("李四:第一条留言,王五:第二条留言", Scalar("select group_concat(AuthorName || ':' || Title) from (select * from T_Advisorys order by Id)"));
-            Assert.Equal(2L, Scalar("select count(*) from T_AdvisoryExtends where TypeId = @p0", 10));
+            Assert.Equal(2L, NavigateDatabase.Scalar("select count(*) from T_Advisorys"));
+            Assert.Equal("李四:第一条留言,王五:第二条留言", NavigateDatabase.Scalar("select group_concat(AuthorName || ':' || Title) from (select * from T_Advisorys order by Id)"));
+            Assert.Equal(2L, NavigateDatabase.Scalar("select count(*) from T_AdvisoryExtends where TypeId = @p0", 10));
         }
 
         [Fact]
@@ -173,8 +130,8 @@ namespace SolteVex.Tests.SiteControl
 
             EIMS_C_27_Submit.Create(_Page, 1, Tag).Run();
 
-            Assert.Equal("赵六|销售|zhao@example.com", Scalar("select Name || '|' || JobId || '|' || Email from T_Resumes"));
-            Assert.Equal("三年销售", Scalar("select WorkEx from T_ResumeExtends where TypeId = @p0", 10));
+            Assert.Equal("赵六|销售|zhao@example.com", NavigateDatabase.Scalar("select Name || '|' || JobId || '|' || Email from T_Resumes"));
+            Assert.Equal("三年销售", NavigateDatabase.Scalar("select WorkEx from T_ResumeExtends where TypeId = @p0", 10));
         }
     }
 }

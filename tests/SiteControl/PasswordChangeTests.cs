@@ -53,15 +53,7 @@ namespace SolteVex.Tests.SiteControl
             }
             HtmlForm form = new HtmlForm();
             page.Controls.Add(form);
-            MethodInfo register = typeof(Page).GetMethod("RegisterForm", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (register != null)
-            {
-                register.Invoke(page, new object[] { form });
-            }
-            else
-            {
-                typeof(Page).GetField("_form", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, form);
-            }
+            SignUpTests.RegisterForm(page, form);
             CyteNex_IsPostBack postBack = new CyteNex_IsPostBack() { ID = "EIMS_C_50004_IsPostBack" };
             postBack.AttributeList.Add(new AttributeItem() { Value = "/EIMS_C_50001.aspx" });
             form.Controls.Add(postBack);

@@ -24,6 +24,20 @@ namespace SolteVex.Tests.SiteControl
         private readonly Page _Page = new Page();
         private readonly HtmlForm _Form = new HtmlForm();
 
+        /// <summary>What the form does for its page when the page starts: it becomes the page's Form.</summary>
+        internal static void RegisterForm(Page page, HtmlForm form)
+        {
+            MethodInfo register = typeof(Page).GetMethod("RegisterForm", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (register != null)
+            {
+                register.Invoke(page, new object[] { form });
+            }
+            else
+            {
+                typeof(Page).GetField("_form", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, form);
+            }
+        }
+
         public SignUpTests() : this(null)
         {
         }
@@ -32,16 +46,7 @@ namespace SolteVex.Tests.SiteControl
         {
             FakeRequest.Create("EIMS_C_40001.aspx", "", "a=1", cookies);
             _Page.Controls.Add(_Form);
-            // What the form does for its page when the page starts: it becomes the page's Form.
-            MethodInfo register = typeof(Page).GetMethod("RegisterForm", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (register != null)
-            {
-                register.Invoke(_Page, new object[] { _Form });
-            }
-            else
-            {
-                typeof(Page).GetField("_form", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_Page, _Form);
-            }
+            RegisterForm(_Page, _Form);
 
             CyteNex_IsPostBack postBack = new CyteNex_IsPostBack();
             postBack.ID = Tag + "_IsPostBack";
