@@ -13,7 +13,7 @@ namespace SolteVex.MessageClient
     public partial class Logics
     {
         string sesKey;
-        private static object lockObj;
+        private static object lockObj = new object();
         private long user_id_temp;
         private string password_temp;
         private long site_id_temp;
@@ -28,9 +28,6 @@ namespace SolteVex.MessageClient
         public Logics(string Key)
         {
             sesKey = Key;
-            // lockObj is static but is replaced by each new Logics, so instances created later no
-            // longer share the lock with earlier ones.
-            lockObj = new object();
         }
 
         /// <summary>
