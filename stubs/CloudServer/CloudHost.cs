@@ -11,7 +11,8 @@
 //   The relay EIMS_MessageClient_Proxy(string) carries the same payloads as Base64 over SOAP;
 //   a form posted to /update/site/ on the same port is the desktop's site update gateway, a
 //   GET of /c.do the visit statistics service (VisitReport), a GET of /?p= the account portal, and
-//   /Account/FindPassword.aspx the page that the login form's password help opens (AppConfig.ForgetUrl).
+//   /Account/FindPassword.aspx the page that the login form's password help opens (AppConfig.ForgetUrl):
+//   a placeholder page of the account portal with a heading only; it recovers no password.
 using System;
 using System.Collections.Generic;
 using System.IO;

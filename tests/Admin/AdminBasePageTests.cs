@@ -93,8 +93,10 @@ namespace SolteVex.Tests.Admin
                 string url = "site.example";
                 Assert.True(ComputeAddress(ref url, userId, AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "\\NavigateTests.eims"));
 
-                string to = Visit(url.Substring(url.IndexOf('?') + 1));
-                Assert.DoesNotContain("/Admin/Error.aspx", to);
+                // Accepted: no redirect, and the user id is kept in the site's loginid cookie.
+                Assert.Equal("", Visit(url.Substring(url.IndexOf('?') + 1)));
+                HttpCookie cookie = HttpContext.Current.Response.Cookies["loginid" + SitePublicFunction.GetSiteId()];
+                Assert.Equal(userId.ToString(), Shove._Security.Encrypt.DecryptSES(HttpUtility.UrlDecode(cookie.Value), SitePublicFunction.m_Key, "utf-8"));
             }
             finally
             {

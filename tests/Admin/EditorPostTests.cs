@@ -46,7 +46,7 @@ namespace SolteVex.Tests.Admin
             Page post = new Page() { EnableEventValidation = false };
             Control other = new System.Web.UI.HtmlControls.HtmlInputHidden();
             post.Controls.Add(other);
-            Assert.NotNull(other.UniqueID);
+            _ = other.UniqueID; // numbers the unnamed control before the editor, as the post's page does
             EIMS_Kindeditor editor = Load(post);
             IPostBackDataHandler field = post.FindControl(name) as IPostBackDataHandler;
             Assert.NotNull(field);

@@ -123,7 +123,7 @@ namespace SolteVex.Tests.BrareLin
             DataTable table = new DataTable("release");
             table.Columns.Add("id", typeof(long));
             table.Columns.Add("url", typeof(string));
-            table.Rows.Add(1L, "http://www.release-site.com");
+            table.Rows.Add(1L, "http://release.example.com");
             DataSet ds = new DataSet();
             ds.Tables.Add(table);
             using (MemoryStream ms = new MemoryStream())

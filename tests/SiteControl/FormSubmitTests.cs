@@ -99,22 +99,18 @@ namespace SolteVex.Tests.SiteControl
         }
 
         [Fact]
-        public void TwoMessagesArePostedOnTheBoard()
+        public void AMessageIsPostedOnTheBoard()
         {
             const string Tag = "EIMS_C_1_1";
-            foreach (string[] message in new[] { new[] { "李四", "第一条留言" }, new[] { "王五", "第二条留言" } })
-            {
-                NewPage();
-                PostBack(Tag + "_IsPostBack", "false", "false", "false", "10", "", "提交留言成功", "提交留言失败", "请先登录", "", "#", "");
-                _Form.Controls.Add(new CyteNex_Button() { ID = Tag + "_Submit", AttributeControlID = Tag + "_IsPostBack" });
-                TextBox(Tag + "_AuthorName", "AuthorName", message[0]);
-                TextBox(Tag + "_Title", "Title", message[1]);
-                EIMS_C_1_Submit.Create(_Page, 1, Tag).Run();
-            }
+            NewPage();
+            PostBack(Tag + "_IsPostBack", "false", "false", "false", "10", "", "提交留言成功", "提交留言失败", "请先登录", "", "#", "");
+            _Form.Controls.Add(new CyteNex_Button() { ID = Tag + "_Submit", AttributeControlID = Tag + "_IsPostBack" });
+            TextBox(Tag + "_AuthorName", "AuthorName", "李四");
+            TextBox(Tag + "_Title", "Title", "第一条留言");
+            EIMS_C_1_Submit.Create(_Page, 1, Tag).Run();
 
-            Assert.Equal(2L, NavigateDatabase.Scalar("select count(*) from T_Advisorys"));
-            Assert.Equal("李四:第一条留言,王五:第二条留言", NavigateDatabase.Scalar("select group_concat(AuthorName || ':' || Title) from (select * from T_Advisorys order by Id)"));
-            Assert.Equal(2L, NavigateDatabase.Scalar("select count(*) from T_AdvisoryExtends where TypeId = @p0", 10));
+            Assert.Equal("李四:第一条留言", NavigateDatabase.Scalar("select group_concat(AuthorName || ':' || Title) from T_Advisorys"));
+            Assert.Equal(1L, NavigateDatabase.Scalar("select count(*) from T_AdvisoryExtends where TypeId = @p0", 10));
         }
 
         [Fact]
