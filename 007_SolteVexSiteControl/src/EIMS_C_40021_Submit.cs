@@ -89,20 +89,20 @@ this._NameTag = nameTag;
             {
                 SolteVex.Site.Business.Navigate.Public.File file = SolteVex.Site.Business.Navigate.Public.File.Create();
 
-                file.SetProperty("DateTime", SitePublicFunction.FormatDateTimeToString(DateTime.Now));
+                file.SetProperty("DateTime", DateTime.Now);
                 file.SetProperty("TypeId", downTypeId);
-                file.SetProperty("[Name]", downTitle);
+                file.SetProperty("Name", downTitle);
                 file.SetProperty("Introduce", downIntroduction);
                 file.SetProperty("FileUrl", filePath);
                 // Every upload is saved with DeviceP 1 and the other three device flags 0.
-                file.SetProperty("DeviceP", 1);
-                file.SetProperty("DeviceM", 0);
-                file.SetProperty("DeviceW",0);
-                file.SetProperty("DeviceApp", 0);
+                file.SetProperty("IsPc", true);
+                file.SetProperty("IsMobile", false);
+                file.SetProperty("IsWeixin", false);
+                file.SetProperty("IsApp", false);
                 string innerError = string.Empty;
                 // innerError is not shown to the user; a false result and any exception both give
                 // the same alert.
-                if (file.Update(out innerError))
+                if (SolteVex.Site.Business.Navigate.Public.FileCollection.Create().Add(file, out innerError) != null)
                 {
                     Shove._Web.JavaScript.Alert(_Page, "上传成功！");
                     // Navigating to the same address reloads with a GET, so a later refresh does

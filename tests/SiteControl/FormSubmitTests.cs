@@ -18,11 +18,12 @@ namespace SolteVex.Tests.SiteControl
 {
     /// <summary>
     /// The front-end forms whose Submit writes (EIMS_C_63 the member's profile, EIMS_C_1 the message
-    /// board, EIMS_C_27 the job application), each on a page the test builds with the ids and
-    /// attributes that the site's page (Member/Profile.aspx, Message/index.aspx, Job/Apply.aspx)
-    /// gives it, posted back and run through the control's own Submit, on the site database that
-    /// build/web.sh makes (build/site-schema.sql and build/site-seed.sql). The file is removed
-    /// afterwards, so the other tests lay out their own tables again.
+    /// board, EIMS_C_27 the job application, EIMS_C_40021 the file link), each on a page the test
+    /// builds with the ids and attributes that the site's page (Member/Profile.aspx,
+    /// Message/index.aspx, Job/Apply.aspx, Download/Upload.aspx) gives it, posted back and run
+    /// through the control's own Submit, on the site database that build/web.sh makes
+    /// (build/site-schema.sql and build/site-seed.sql). The file is removed afterwards, so the
+    /// other tests lay out their own tables again.
     /// </summary>
     public class FormSubmitTests : IDisposable
     {
@@ -132,6 +133,23 @@ namespace SolteVex.Tests.SiteControl
 
             Assert.Equal("赵六|销售|zhao@example.com", NavigateDatabase.Scalar("select Name || '|' || JobId || '|' || Email from T_Resumes"));
             Assert.Equal("三年销售", NavigateDatabase.Scalar("select WorkEx from T_ResumeExtends where TypeId = @p0", 10));
+        }
+
+        [Fact]
+        public void TwoFilesAreEnteredForDownload()
+        {
+            const string Tag = "EIMS_C_40021_1";
+            foreach (string[] file in new[] { new[] { "资料一", "/Private/upload/a.txt" }, new[] { "资料二", "/Private/upload/b.txt" } })
+            {
+                NewPage();
+                PostBack(Tag + "_IsPostBack", "/Private/upload/", "1");
+                _Form.Controls.Add(new System.Web.UI.WebControls.TextBox() { ID = Tag + "_DownTitle", Text = file[0] });
+                _Form.Controls.Add(new HtmlInputHidden() { ID = Tag + "_FilePath", Value = file[1] });
+                EIMS_C_40021_Submit.Create(_Page, 1, Tag).Run();
+            }
+
+            Assert.Equal("资料一:/Private/upload/a.txt,资料二:/Private/upload/b.txt", NavigateDatabase.Scalar("select group_concat(Name || ':' || FileUrl) from (select * from T_Files order by Id)"));
+            Assert.Equal(2L, NavigateDatabase.Scalar("select count(*) from T_FileExtends where TypeId = @p0 and DeviceType = '1'", 1));
         }
     }
 }
