@@ -5,6 +5,13 @@
 <head runat="server">
     <meta charset="utf-8" />
     <title>产品详情</title>
+    <script type="text/javascript" src="/Js/EIMS_C_10.js"></script>
+    <style type="text/css">
+        .EIMS_C_10_1_LeftButtonsH, .EIMS_C_10_1_ImageListH, .EIMS_C_10_1_RightButtonsH { display: inline-block; vertical-align: middle; }
+        .EIMS_C_10_1_ImageListH { width: 360px; overflow: hidden; white-space: nowrap; }
+        .EIMS_C_10_1_ShowPanelH div { display: inline-block; margin-right: 5px; }
+        .EIMS_C_10_1_ShowPanelH img { height: 60px; }
+    </style>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -286,7 +286,7 @@ namespace SolteVex.Site.Control
 				"\" IsKeepStyleMouseOver=\"" + sIsKeepStyleMouseOver + "\" AutoScrolling=\"" + sAutoScrolling + "\" PageOpenStyle=\"" + sPageOpenStyle +
 				"\" BigImageCol=\"" + BigImageCol + "\" ChangeWithMove=\"" + sChangeWithMove + "\" CBigImageAn=\"" + sCBigImageAn +
  				"\" Rows=\"" + iRows + "\" isDirection=\"" + sIsdirection + "\" BigBtnShowWay=\"" + sEBigBtnShowWay + "\" AutoScrollAn=\"" + sEAutoScrollAn +
-				"\" AutoRollTime=\"" + sAutoRollTime + "\"</P>\n");
+				"\" AutoRollTime=\"" + sAutoRollTime + "\"></P>\n");
 			// This replaces any markup already inside the panel.
 			ImgPanel.InnerHtml = img.ToString();
 			ImgPanel.Attributes.Add("class", this._NameTag + "_ImageShow" + sShowWay);
