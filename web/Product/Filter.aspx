@@ -14,7 +14,7 @@
             <ItemTemplate><a href="?TypeId=<%# Eval("ID") %>"><%# Eval("Name") %></a>
                 <asp:Repeater ID="EIMS_C_50006_repType" runat="server"><ItemTemplate> <a href="?TypeId=<%# Eval("ID") %>"><%# Eval("Name") %></a></ItemTemplate></asp:Repeater></ItemTemplate>
         </asp:Repeater></p>
-        <p>排序：<a href="?TypeId=<%= Request["TypeId"] %>&amp;Order=1">价格</a> <a href="?TypeId=<%= Request["TypeId"] %>&amp;Order=2">销量</a> <a href="?TypeId=<%= Request["TypeId"] %>&amp;Order=3">评论</a> <a href="?TypeId=<%= Request["TypeId"] %>&amp;Order=4">最新</a></p>
+        <p>排序：<a href="?TypeId=<%= Server.UrlEncode(Request["TypeId"]) %>&amp;Order=1">价格</a> <a href="?TypeId=<%= Server.UrlEncode(Request["TypeId"]) %>&amp;Order=2">销量</a> <a href="?TypeId=<%= Server.UrlEncode(Request["TypeId"]) %>&amp;Order=3">评论</a> <a href="?TypeId=<%= Server.UrlEncode(Request["TypeId"]) %>&amp;Order=4">最新</a></p>
         <asp:Repeater ID="EIMS_C_50006_repProductList" runat="server">
             <ItemTemplate><p><%# Eval("Name") %> ￥<%# Eval("MemberPrice") %></p></ItemTemplate>
         </asp:Repeater>
