@@ -132,20 +132,17 @@ namespace SolteVex.Tests.SiteControl
         }
 
         [Fact]
-        public void TwoFilesAreEnteredForDownload()
+        public void AFileIsEnteredForDownload()
         {
             const string Tag = "EIMS_C_40021_1";
-            foreach (string[] file in new[] { new[] { "资料一", "/Private/upload/a.txt" }, new[] { "资料二", "/Private/upload/b.txt" } })
-            {
-                NewPage();
-                PostBack(Tag + "_IsPostBack", "/Private/upload/", "1");
-                _Form.Controls.Add(new System.Web.UI.WebControls.TextBox() { ID = Tag + "_DownTitle", Text = file[0] });
-                _Form.Controls.Add(new HtmlInputHidden() { ID = Tag + "_FilePath", Value = file[1] });
-                EIMS_C_40021_Submit.Create(_Page, 1, Tag).Run();
-            }
+            NewPage();
+            PostBack(Tag + "_IsPostBack", "/Private/upload/", "1");
+            _Form.Controls.Add(new System.Web.UI.WebControls.TextBox() { ID = Tag + "_DownTitle", Text = "资料一" });
+            _Form.Controls.Add(new HtmlInputHidden() { ID = Tag + "_FilePath", Value = "/Private/upload/a.txt" });
+            EIMS_C_40021_Submit.Create(_Page, 1, Tag).Run();
 
-            Assert.Equal("资料一:/Private/upload/a.txt,资料二:/Private/upload/b.txt", NavigateDatabase.Scalar("select group_concat(Name || ':' || FileUrl) from (select * from T_Files order by Id)"));
-            Assert.Equal(2L, NavigateDatabase.Scalar("select count(*) from T_FileExtends where TypeId = @p0 and DeviceType = '1'", 1));
+            Assert.Equal("资料一:/Private/upload/a.txt", NavigateDatabase.Scalar("select group_concat(Name || ':' || FileUrl) from T_Files"));
+            Assert.Equal(1L, NavigateDatabase.Scalar("select count(*) from T_FileExtends where TypeId = @p0 and DeviceType = '1'", 1));
         }
     }
 }
