@@ -1072,10 +1072,11 @@ INSERT OR IGNORE INTO T_VirtualColumns (Id, TableId, ColumnName, ColumnAliasName
 INSERT OR IGNORE INTO T_VirtualColumns (Id, TableId, ColumnName, ColumnAliasName, ColumnType, ColumnLength, ColumnRadixPoint, ColumnInitValue, ColumnEditType, isSystem, isShow, IsMust, IsReadOnly, DisplayOrder, [Description], [Order], DifferentiateTag) VALUES (11128, 79, 'ReceiveTime', '确认收货时间:', 'DateTime', NULL, NULL, NULL,'日期输入', NULL, NULL, 0, 1, NULL, NULL, '0', 0);
 INSERT OR IGNORE INTO T_VirtualColumns (Id, TableId, ColumnName, ColumnAliasName, ColumnType, ColumnLength, ColumnRadixPoint, ColumnInitValue, ColumnEditType, isSystem, isShow, IsMust, IsReadOnly, DisplayOrder, [Description], [Order], DifferentiateTag) VALUES (11129, 79, 'UserName', '会员名称:', 'NVARCHAR', 50, NULL, NULL,'单行输入', NULL, NULL, 0, 1, NULL, NULL, '0', 0);
 INSERT OR IGNORE INTO T_VirtualColumns (Id, TableId, ColumnName, ColumnAliasName, ColumnType, ColumnLength, ColumnRadixPoint, ColumnInitValue, ColumnEditType, isSystem, isShow, IsMust, IsReadOnly, DisplayOrder, Description, [Order], DifferentiateTag) VALUES (11130, 36, 'Name', '会员名:', 'NVARCHAR', 50, NULL, NULL,'单行输入', NULL, NULL, 0, NULL, NULL, NULL, 100, 0);
--- One member group (the default one), one site user (member / member123) and one back-office
+-- One member group (the default one), one site user (member / member123: MD5 of the password and
+-- SitePublicFunction.PublicKey, as 004 Service/User.cs Login checks it) and one back-office
 -- admin group of the site's owner (the code refreshes that table from the cloud).
 INSERT INTO [T_UserGroup] ([Id], [Name], [Default], [Description], [Discount], [Integral], [Order], [ParentId]) VALUES (1, '普通会员', 1, '默认会员组', 1, 0, 1, 0);
-INSERT INTO [T_Users] ([Id], [Name], [Password], [RealityName], [Email], [Mobile], [TypeId], [isCanLogin], [Balance], [Integral], [FreezeMoney], [LoginCount], [DateTime]) VALUES (1, 'member', 'AFD1D4F8FE4B904D558EABF88E2D9658', '示例会员', 'member@example.com', '13800000009', 1, 0, 0, 0, 0, 0, '2024-01-01 00:00:00');
+INSERT INTO [T_Users] ([Id], [Name], [Password], [RealityName], [Email], [Mobile], [TypeId], [isCanLogin], [Balance], [Integral], [FreezeMoney], [LoginCount], [DateTime]) VALUES (1, 'member', 'C82432F0203A4E6A797011AE7A35F54E', '示例会员', 'member@example.com', '13800000009', 1, 0, 0, 0, 0, 0, '2024-01-01 00:00:00');
 INSERT INTO [T_UserInUGroup] ([UserId], [GroupId]) VALUES (1, 1);
 INSERT INTO [T_TempSiteUserGroup] ([Id], [name], [menber_counts], [site_id], [description], [user_id], [create_date], [site_name]) VALUES (1, '管理员', '1', 20001, '网站管理员', 10001, '2024-01-01 00:00:00', 'demo-site');
 
