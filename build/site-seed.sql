@@ -1100,6 +1100,15 @@ INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsS
 INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (11, '2', 10, '示例产品一', 1, 1, 'p1.png', 'p1.png');
 INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (12, '1', 10, '示例产品二', 1, 2, 'p2.png', 'p2.png');
 INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (12, '2', 10, '示例产品二', 1, 2, 'p2.png', 'p2.png');
+-- Carriage for the cart's orders (ShoppingCart GetCarriageWay lists the companies in use, SubmitOrder
+-- charges CarriageCompany.GetFreight): one way, two companies with one price for the whole country
+-- (CostType 1: F8_CarriageCost with ProvinceId, CityId and AreaId -1), for country 1, the one the
+-- order form (index.aspx) enters.
+INSERT INTO [F8_CarriageWay] ([Id], [ParentId], [Name], [IsUsed], [IsDefault], [Sort]) VALUES (1, 0, '快递', 1, 1, 1);
+INSERT INTO [F8_CarriageCompany] ([Id], [CarriageWayId], [Name], [isUsed], [IsDefault], [Sort], [CostType]) VALUES (1, 1, '示例快递', 1, 1, 1, 1);
+INSERT INTO [F8_CarriageCompany] ([Id], [CarriageWayId], [Name], [isUsed], [IsDefault], [Sort], [CostType]) VALUES (2, 1, '示例物流', 1, 0, 2, 1);
+INSERT INTO [F8_CarriageCost] ([CarriageCompanyId], [CountryId], [ProvinceId], [CityId], [AreaId], [Money], [ContinuedHeavyMoney], [IsCashOnDelivery]) VALUES (1, 1, -1, -1, -1, 10, 0, 0);
+INSERT INTO [F8_CarriageCost] ([CarriageCompanyId], [CountryId], [ProvinceId], [CityId], [AreaId], [Money], [ContinuedHeavyMoney], [IsCashOnDelivery]) VALUES (2, 1, -1, -1, -1, 15, 0, 0);
 -- The member agreement that the sign-up page with agreement (EIMS_C_13) shows (option 11001).
 UPDATE F8_Options SET [Value] = '注册即表示您同意遵守本站的会员服务条款。' WHERE [Id] = '11001';
 -- The sign-up page's member types (EIMS_C_13) are the top-level groups (ParentId -1, as the back office adds them).
