@@ -260,7 +260,7 @@ public partial class Left : AdminBasePage
             case SitePublicEnum.Model.SiteContentManger:
                 ContentManager(ref sbMenuHtml);
                 break;
-            case SitePublicEnum.Model.SiteUserMgr:
+            case SitePublicEnum.Model.notpayorder:
                 UserManager(ref sbMenuHtml);
                 break;
             case SitePublicEnum.Model.DataControl:
@@ -332,7 +332,7 @@ public partial class Left : AdminBasePage
             {
                 // The owner's e-commerce link opens the order list, while a non-owner's opens the
                 // member list.
-                sbHomeMenuHtml.Append("<li class='subli'><a href=\"javascript:LeftHyLink('" + urlIndex + "/Admin/BusinessManger/OrderManger.aspx'," + (int)SitePublicEnum.Model.SiteUserMgr + ",5,'" + urlIndex + "/Admin/left.aspx','','1')\">电商运营</a></li>");
+                sbHomeMenuHtml.Append("<li class='subli'><a href=\"javascript:LeftHyLink('" + urlIndex + "/Admin/BusinessManger/OrderManger.aspx'," + (int)SitePublicEnum.Model.notpayorder + ",5,'" + urlIndex + "/Admin/left.aspx','','1')\">电商运营</a></li>");
             }
             else
             {
@@ -399,7 +399,7 @@ public partial class Left : AdminBasePage
             //电商运营
             if (DataListFunction.IsOpenEBuyOneService || SitePublicValue.Service.IsOpenMember)
             {
-                sbHomeMenuHtml.Append("<li class='subli'><a href=\"javascript:LeftHyLink('" + urlIndex + "/Admin/Managers/UserManager.aspx'," + (int)SitePublicEnum.Model.SiteUserMgr + ",1,'" + urlIndex + "/Admin/left.aspx','','1')\">电商运营</a></li>");
+                sbHomeMenuHtml.Append("<li class='subli'><a href=\"javascript:LeftHyLink('" + urlIndex + "/Admin/Managers/UserManager.aspx'," + (int)SitePublicEnum.Model.notpayorder + ",1,'" + urlIndex + "/Admin/left.aspx','','1')\">电商运营</a></li>");
             }
             else
             {
@@ -438,7 +438,7 @@ public partial class Left : AdminBasePage
             sbUserMenuHtml.Append(@"
                 <li class='topNavi'><span id='orderManage' onclick='return  changeNav(this); '>订单管理</span>
                     <ul style='text-indent: 16px; list-style: none;display:none'>
-                        <li class='subli'><font class='left_Point'>·</font><a onclick='return processRightUrl(this);' href=""javascript:LeftHyLink('BusinessManger/OrderManger.aspx'," + (int)SitePublicEnum.Model.SiteUserMgr + @",1,'','',1)"">待付款订单</a></li>
+                        <li class='subli'><font class='left_Point'>·</font><a onclick='return processRightUrl(this);' href=""javascript:LeftHyLink('BusinessManger/OrderManger.aspx'," + (int)SitePublicEnum.Model.notpayorder + @",1,'','',1)"">待付款订单</a></li>
                         <li class='subli'><font class='left_Point'>·</font><a onclick='return processRightUrl(this);' href=""javascript:LeftHyLink('BusinessManger/OrderManger.aspx',22,4,'','',1)"">待发货订单</a></li>
                         <li class='subli'><font class='left_Point'>·</font><a onclick='return processRightUrl(this);' href=""javascript:LeftHyLink('BusinessManger/OrderManger.aspx',23,5,'','',1)"">已发货订单</a></li>
                         <li class='subli'><font class='left_Point'>·</font><a onclick='return processRightUrl(this);' href=""javascript:LeftHyLink('BusinessManger/OrderManger.aspx',24,6,'','',1)"">已完成订单</a></li>

@@ -269,7 +269,7 @@ public class MenuNav : System.Web.UI.UserControl
         if (DataListFunction.IsOpenEBuyOneService || SitePublicValue.Service.IsOpenMember)
         {
             string siteUrl = EIMS3_BPublicFunction.GetUrl();
-            usersLink.NavigateUrl = "javascript:LeftHyLink('" + siteUrl + "/Admin/BusinessManger/OrderManger.aspx'," + ((int)SitePublicEnum.Model.NewOrder) + ",5,'" + siteUrl + "/Admin/left.aspx')";
+            usersLink.NavigateUrl = "javascript:LeftHyLink('" + siteUrl + "/Admin/BusinessManger/OrderManger.aspx'," + ((int)SitePublicEnum.Model.notpayorder) + ",5,'" + siteUrl + "/Admin/left.aspx')";
         }
         else
         {
