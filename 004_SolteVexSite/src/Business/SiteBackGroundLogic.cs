@@ -72,7 +72,7 @@ namespace SolteVex.Site.Business
                 Factory isheng = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
                 try
                 {
-                    dt = isheng.Open("F8_Orders", selectFields, condition, "[DateTime] desc", beginIndex, pageSize);
+                    dt = isheng.Open("VF8_Orders", selectFields, condition, "[DateTime] desc", beginIndex, pageSize);
                 }
                 catch (Exception ex)
                 {

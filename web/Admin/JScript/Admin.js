@@ -463,6 +463,20 @@ function ViewOrderDetail(orderId) {
     JqueryDialog.Open('订单详情', '../BusinessManger/OrderDetail.aspx?Id=' + orderId, 800, 500);
 }
 
+// OrderSend (订单发货): OrderAjax.SendOrder through the page Ajax handler (PageAjaxHandler, type orderajax)
+// with the page's order, the way and company chosen and the number typed; it answers true or its message.
+function SendOrder() {
+    var id = (/[?&]Id=(\d+)/i.exec(window.location.search) || [])[1], no = document.getElementById('IncarriageNo');
+    var x = new XMLHttpRequest();
+    x.open('POST', '/Admin/PageAjax.ashx?type=orderajax&method=SendOrder', false);
+    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded; charset=utf-8');
+    x.send('id=' + id + '&carriageId=' + document.getElementById('carriageway').value + '&companyId=' + document.getElementById('companyName').value
+        + '&carriageNo=' + encodeURIComponent(no ? no.value : ''));
+    var r = x.status == 200 ? x.responseText : '发货失败';
+    if (r == 'true' && window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted('发货成功', 'true', 'true');
+    else alert(r == 'true' ? '发货成功' : r);
+}
+
 // ManagerCheckBind: the code goes to the number or address typed (1 mobile, 2 e-mail); changeBind
 // shows the form for another one.
 function SendCheckCode(checkType) {

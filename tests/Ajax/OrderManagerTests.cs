@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Reflection;
+using System.Web;
+using SolteVex.Ajax.Admin;
+using SolteVex.Ajax.Admin.PageAjax;
+using SolteVex.Site.Business;
+using SolteVex.Site.Service.Base;
+using SolteVex.Tests.Navigate;
+using SolteVex.Tests.Site;
+using Xunit;
+
+namespace SolteVex.Tests.Ajax
+{
+    /// <summary>
+    /// The back office's orders on the site database that build/web.sh makes (build/site-schema.sql and
+    /// build/site-seed.sql), with two orders of the seeded member: 待付款订单 (OrderManger.aspx with the
+    /// option that Left.aspx passes: DataList's data for it) and 发货 (OrderSend.aspx's
+    /// button: OrderAjax.SendOrder through the page Ajax handler). The file is removed afterwards.
+    /// </summary>
+    public class OrderManagerTests : IDisposable
+    {
+        public OrderManagerTests()
+        {
+            SiteSeedTests.CreateSiteDatabase();
+            NavigateDatabase.Execute("insert into F8_Orders (Id, UserId, OrderNo, Status, PayType, CarriageWayId, CarriageCompanyId, TotalMoney, ActualTotalMoney, Mobile, [DateTime], OrderType)"
+                + " values (@p0, 1, @p1, 1, 4, 1, 1, 90, 100, '13800000001', '2024-05-01 10:00:00', 1), (@p2, 1, @p3, 3, 4, 1, 1, 180, 190, '13800000001', '2024-05-02 10:00:00', 1)",
+                901, "ORDER-UNPAID-901", 902, "ORDER-PAID-902");
+        }
+
+        public void Dispose()
+        {
+            SitePublicValue.SiteInfo.IsEBusiness = 1;
+            DBFactory.Create(false).CloseFactory(true);
+            SQLiteConnection.ClearAllPools();
+            File.Delete(NavigateDatabase.File);
+        }
+
+        private static string Output(HttpContext context)
+        {
+            context.Response.Flush();
+            return ((FakeRequest)((IServiceProvider)context).GetService(typeof(HttpWorkerRequest))).Output.ToString();
+        }
+
+        [Fact]
+        public void TheUnpaidOrderListListsTheUnpaidOrderOnly()
+        {
+            // The option as the request brings it (Left.aspx: 待付款订单), its list found by the
+            // option's name as the grid (EIMS_DataGrid1) finds it
+            SitePublicEnum.Model option = (SitePublicEnum.Model)Shove._Convert.StrToInt(((int)SitePublicEnum.Model.notpayorder).ToString(), 0);
+            DataListData data = new DataListData() { Option = option, NavigateId = 1, DataType = SitePublicEnum.DeviceDataType.PC数据, EnabledPageing = true, PageSize = 20 };
+            data.Condition = DataListCondition.Create(option, string.Empty, 1).Execute();
+            MethodInfo list = typeof(DataListData).GetMethod(option + "Data", BindingFlags.Instance | BindingFlags.Public);
+            Assert.NotNull(list);
+
+            List<IService> orders = (List<IService>)list.Invoke(data, null);
+            Assert.Equal(901L, Assert.Single(orders).ID);
+        }
+
+        [Fact]
+        public void AnOrderWaitingForShipmentIsShippedAndItsShortMessageQueued()
+        {
+            NavigateDatabase.Execute("update F8_Options set [Value] = @p0 where Id = 11090", "订单【订单编号】【订单状态】");
+            // A site not made as a shop (the cloud's sites here): the back office's order logic moves the state
+            SitePublicValue.SiteInfo.IsEBusiness = 0;
+
+            // The owner logged in to the back office (10001): the operator of the order's log
+            string login = "loginid" + SitePublicFunction.GetSiteId() + "=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES("10001", SitePublicFunction.m_Key, "utf-8"));
+            HttpContext context = FakeRequest.Create("Admin/PageAjax.ashx", "type=orderajax&method=SendOrder", "id=902&carriageId=1&companyId=2&carriageNo=SF1001", login);
+            new PageAjaxHandler().ProcessRequest(context);
+
+            Assert.Equal("true", Output(context));
+            Assert.Equal("4,2,SF1001", NavigateDatabase.Scalar("select Status || ',' || CarriageCompanyId || ',' || CarriageNo from F8_Orders where Id = 902"));
+            // 待确认 goes to the order's mobile as number###text, for the site's message thread to send
+            Assert.Equal("13800000001###订单ORDER-PAID-902待确认", NavigateDatabase.Scalar("select Parameters from F8_Thread"));
+        }
+    }
+}
