@@ -1072,20 +1072,22 @@ INSERT OR IGNORE INTO T_VirtualColumns (Id, TableId, ColumnName, ColumnAliasName
 INSERT OR IGNORE INTO T_VirtualColumns (Id, TableId, ColumnName, ColumnAliasName, ColumnType, ColumnLength, ColumnRadixPoint, ColumnInitValue, ColumnEditType, isSystem, isShow, IsMust, IsReadOnly, DisplayOrder, [Description], [Order], DifferentiateTag) VALUES (11128, 79, 'ReceiveTime', '确认收货时间:', 'DateTime', NULL, NULL, NULL,'日期输入', NULL, NULL, 0, 1, NULL, NULL, '0', 0);
 INSERT OR IGNORE INTO T_VirtualColumns (Id, TableId, ColumnName, ColumnAliasName, ColumnType, ColumnLength, ColumnRadixPoint, ColumnInitValue, ColumnEditType, isSystem, isShow, IsMust, IsReadOnly, DisplayOrder, [Description], [Order], DifferentiateTag) VALUES (11129, 79, 'UserName', '会员名称:', 'NVARCHAR', 50, NULL, NULL,'单行输入', NULL, NULL, 0, 1, NULL, NULL, '0', 0);
 INSERT OR IGNORE INTO T_VirtualColumns (Id, TableId, ColumnName, ColumnAliasName, ColumnType, ColumnLength, ColumnRadixPoint, ColumnInitValue, ColumnEditType, isSystem, isShow, IsMust, IsReadOnly, DisplayOrder, Description, [Order], DifferentiateTag) VALUES (11130, 36, 'Name', '会员名:', 'NVARCHAR', 50, NULL, NULL,'单行输入', NULL, NULL, 0, NULL, NULL, NULL, 100, 0);
--- One member group (the default one), one site user (member / member123) and one back-office
+-- One member group (the default one), one site user (member / member123: MD5 of the password and
+-- SitePublicFunction.PublicKey, as 004 Service/User.cs Login checks it) and one back-office
 -- admin group of the site's owner (the code refreshes that table from the cloud).
 INSERT INTO [T_UserGroup] ([Id], [Name], [Default], [Description], [Discount], [Integral], [Order], [ParentId]) VALUES (1, '普通会员', 1, '默认会员组', 1, 0, 1, 0);
-INSERT INTO [T_Users] ([Id], [Name], [Password], [RealityName], [Email], [Mobile], [TypeId], [isCanLogin], [Balance], [Integral], [FreezeMoney], [LoginCount], [DateTime]) VALUES (1, 'member', 'AFD1D4F8FE4B904D558EABF88E2D9658', '示例会员', 'member@example.com', '13800000009', 1, 0, 0, 0, 0, 0, '2024-01-01 00:00:00');
+INSERT INTO [T_Users] ([Id], [Name], [Password], [RealityName], [Email], [Mobile], [TypeId], [isCanLogin], [Balance], [Integral], [FreezeMoney], [LoginCount], [DateTime]) VALUES (1, 'member', 'C82432F0203A4E6A797011AE7A35F54E', '示例会员', 'member@example.com', '13800000009', 1, 0, 0, 0, 0, 0, '2024-01-01 00:00:00');
 INSERT INTO [T_UserInUGroup] ([UserId], [GroupId]) VALUES (1, 1);
 INSERT INTO [T_TempSiteUserGroup] ([Id], [name], [menber_counts], [site_id], [description], [user_id], [create_date], [site_name]) VALUES (1, '管理员', '1', 20001, '网站管理员', 10001, '2024-01-01 00:00:00', 'demo-site');
 
 -- The front end's product pages (product.aspx: the sliding pictures EIMS_C_10, the previous/next
 -- links EIMS_C_3; Appointment/index.aspx: the appointment form EIMS_C_2): one product column
--- (navigate 10, type 1 产品), one category, two products with their PC rows, one appointment
+-- (navigate 10, type 1 产品; BackgroundShow and IsManage (管理导航) as AddNavigate writes them, so that the
+-- back office's PC云网站 lists it), one category, two products with their PC rows, one appointment
 -- (order) type; the pictures are
 -- build/site-seed-files/Private/ProductImg/Other/p1.png and p2.png.
-INSERT INTO [T_Navigates] ([Id], [Name], [TypeId], [RelatedContent], [RelatedType], [ParentId], [ParentIdList], [isShow], [DeviceP], [Order]) VALUES (10, '产品中心', 1, '17', '18', -1, ',10,', 1, 1, 1);
-INSERT INTO [T_NavigateExtends] ([Id], [MasterId], [DeviceType], [Name], [IsShow], [Order], [ParentId]) VALUES (10, 10, '1', '产品中心', 1, 1, -1);
+INSERT INTO [T_Navigates] ([Id], [Name], [TypeId], [RelatedContent], [RelatedType], [ParentId], [ParentIdList], [isShow], [DeviceP], [Order], [BackgroundShow]) VALUES (10, '产品中心', 1, '17', '18', -1, ',10,', 1, 1, 1, '1');
+INSERT INTO [T_NavigateExtends] ([Id], [MasterId], [DeviceType], [Name], [IsShow], [Order], [ParentId], [IsManage]) VALUES (10, 10, '1', '产品中心', 1, 1, -1, 1);
 INSERT INTO [T_ProductTypes] ([Id], [Name], [NavigateId], [ParentId], [ParentIDList], [DeviceP], [DeviceM]) VALUES (10, '示例产品', 10, -1, ',10,', 1, 1);
 INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DeviceM], [DateTime]) VALUES (11, 11, '示例产品一', 100, 90, 120, 'A-1', 10, 10, 'p1.png', 'p1.png', 'p1.png,p2.png', 1, 1, 1, 1, '2024-01-01 00:00:00');
 INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DeviceM], [DateTime]) VALUES (12, 12, '示例产品二', 200, 180, 240, 'A-2', 10, 10, 'p2.png', 'p2.png', 'p2.png,p1.png', 1, 1, 1, 1, '2024-01-02 00:00:00');
@@ -1098,6 +1100,15 @@ INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsS
 INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (11, '2', 10, '示例产品一', 1, 1, 'p1.png', 'p1.png');
 INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (12, '1', 10, '示例产品二', 1, 2, 'p2.png', 'p2.png');
 INSERT INTO [T_ProductExtends] ([MasterId], [DeviceType], [TypeId], [Name], [IsShow], [Order], [SmallImageUrl], [BigImageUrl]) VALUES (12, '2', 10, '示例产品二', 1, 2, 'p2.png', 'p2.png');
+-- Carriage for the cart's orders (ShoppingCart GetCarriageWay lists the companies in use, SubmitOrder
+-- charges CarriageCompany.GetFreight): one way, two companies with one price for the whole country
+-- (CostType 1: F8_CarriageCost with ProvinceId, CityId and AreaId -1), for country 1, the one the
+-- order form (index.aspx) enters.
+INSERT INTO [F8_CarriageWay] ([Id], [ParentId], [Name], [IsUsed], [IsDefault], [Sort]) VALUES (1, 0, '快递', 1, 1, 1);
+INSERT INTO [F8_CarriageCompany] ([Id], [CarriageWayId], [Name], [isUsed], [IsDefault], [Sort], [CostType]) VALUES (1, 1, '示例快递', 1, 1, 1, 1);
+INSERT INTO [F8_CarriageCompany] ([Id], [CarriageWayId], [Name], [isUsed], [IsDefault], [Sort], [CostType]) VALUES (2, 1, '示例物流', 1, 0, 2, 1);
+INSERT INTO [F8_CarriageCost] ([CarriageCompanyId], [CountryId], [ProvinceId], [CityId], [AreaId], [Money], [ContinuedHeavyMoney], [IsCashOnDelivery]) VALUES (1, 1, -1, -1, -1, 10, 0, 0);
+INSERT INTO [F8_CarriageCost] ([CarriageCompanyId], [CountryId], [ProvinceId], [CityId], [AreaId], [Money], [ContinuedHeavyMoney], [IsCashOnDelivery]) VALUES (2, 1, -1, -1, -1, 15, 0, 0);
 -- The member agreement that the sign-up page with agreement (EIMS_C_13) shows (option 11001).
 UPDATE F8_Options SET [Value] = '注册即表示您同意遵守本站的会员服务条款。' WHERE [Id] = '11001';
 -- The sign-up page's member types (EIMS_C_13) are the top-level groups (ParentId -1, as the back office adds them).
@@ -1109,14 +1120,14 @@ INSERT INTO [T_AdvisoryTypes] ([Id], [ParentId], [ParentIDList], [DeviceP]) VALU
 INSERT INTO [T_ResumeTypes] ([Id], [Name], [ParentId], [ParentIDList], [isShow], [DeviceP], [Order]) VALUES (10, '在线应聘', -1, ',10,', 1, 1, 1);
 -- A news column (1, 新闻动态: category 公司新闻, three articles), a download column (2, 下载中心: category 资料下载)
 -- and a consultation column (3, 在线咨询: category 产品咨询),
--- shown in the back office and on the PC site, as AddNavigate and ContentEdit write them: the sub-site list
+-- shown in the back office and on the PC site, as AddNavigate (root column: ParentId -1, 管理导航 ticked) and ContentEdit write them: the sub-site list
 -- (EIMS_C_229), the search (EIMS_C_10003), the article view (EIMS_C_10005), the file upload (EIMS_C_40021) and
 -- the form control (EIMS_C_10002) of the front end read them. The SMS gateway account (短信设置; the gateway stand-in takes any), with which
 -- the password change's mobile code (User.ashx SendMobileCode) is sent.
-INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (1, '1', '0', '0', '1', '0', 'xinwen', 0, '10', '12', 0, 2);
-INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (2, '1', '0', '0', '1', '0', 'xiazai', 0, '5', '6', 0, 3);
-INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 0, 1, 0, 1, '新闻动态', 999999);
-INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (2, '1', 0, 0, 1, 0, 2, '下载中心', 999999);
+INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId], [ParentId]) VALUES (1, '1', '0', '0', '1', '0', 'xinwen', 0, '10', '12', 0, 2, -1);
+INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId], [ParentId]) VALUES (2, '1', '0', '0', '1', '0', 'xiazai', 0, '5', '6', 0, 3, -1);
+INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 1, 1, 0, 1, '新闻动态', 999999);
+INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (2, '1', 0, 1, 1, 0, 2, '下载中心', 999999);
 INSERT INTO [T_NewsTypes] ([Id], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HasChild], [Hierarchy], [IsAllowAdvisory], [IsAllowComments], [IsAllowReplyAdvisory], [IsAllowReplyComments], [IsHide], [IsMust], [isOpenChecked], [LastDevStatus], [NavigateId], [ParentId]) VALUES (1, '0', '0', '1', '0', '0', '1', 0, 0, 0, 0, 0, 0, 0, 0, 1, -1);
 INSERT INTO [T_NewsTypeExtends] ([Id], [DeviceType], [IsEnbaledUrl], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 0, 1, 1, '公司新闻', 999999);
 INSERT INTO [T_News] ([Id], [ClickCount], [DateTime], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [isAllowComments], [IsAudited], [isHot], [LastDevStatus], [ReleVirtualType], [Title], [UpdateHTML], [UserId]) VALUES (1, 0, '2024-01-01 09:00:00', '0', '0', '1', '0', 0, 0, 0, 0, '0', '公司成立十周年', '0', 0);
@@ -1127,8 +1138,8 @@ INSERT INTO [T_NewExtends] ([Id], [ContentType], [DeviceType], [IsPush], [IsShow
 INSERT INTO [T_NewExtends] ([Id], [ContentType], [DeviceType], [IsPush], [IsShow], [MasterId], [Order], [TypeId], [Content]) VALUES (3, '0', '1', 0, 1, 3, 999999, 1, '<p>公司迁入新办公楼。</p>');
 INSERT INTO [T_FileTypes] ([Id], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HasChild], [Hierarchy], [IsHide], [IsMust], [isOpenChecked], [LastDevStatus], [NavigateId], [ParentId]) VALUES (1, '0', '0', '1', '0', '0', '1', 0, 0, 0, 0, 2, -1);
 INSERT INTO [T_FileTypeExtends] ([Id], [DeviceType], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 1, 1, '资料下载', 999999);
-INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (3, '1', '0', '0', '1', '0', 'zixun', 0, '2', '3', 0, 4);
-INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (3, '1', 0, 0, 1, 0, 3, '在线咨询', 999999);
+INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId], [ParentId]) VALUES (3, '1', '0', '0', '1', '0', 'zixun', 0, '2', '3', 0, 4, -1);
+INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (3, '1', 0, 1, 1, 0, 3, '在线咨询', 999999);
 INSERT INTO [T_AdvisoryTypes] ([Id], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HasChild], [Hierarchy], [IsHide], [IsMust], [isOpenChecked], [LastDevStatus], [NavigateId], [ParentId]) VALUES (1, '0', '0', '1', '0', '0', '1', 0, 0, 0, 0, 3, -1);
 INSERT INTO [T_AdvisoryTypeExtends] ([Id], [DeviceType], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 1, 1, '产品咨询', 999999);
 UPDATE [T_Options] SET [SMSAccount] = 'demo-sms', [SMSPass] = 'demo-sms';
