@@ -999,7 +999,7 @@ namespace SolteVex.Ajax.Admin
             this.EnabledPageing = true;
             if ((this.NavigateId == 1L) || (this.NavigateId == 3L))
             {
-                bindFields = FieldFactory.Create(Model.SetPublicauthority, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
+                bindFields = FieldFactory.Create(Model.users, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
             }
             config = DataField.Create(this.Context);
             config.Option = this.Option;

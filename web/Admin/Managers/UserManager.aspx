@@ -4,4 +4,6 @@
 <a id="editChangeColDisplay" runat="server" href="javascript:void(0)">编辑表显示字段</a>
 <div id="editFields" runat="server"/>
 <asp:DropDownList ID="fieldsList" runat="server"/>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList', { Option: 19 });</script>
 </form>
