@@ -241,7 +241,7 @@ namespace SolteVex.Site.Service
                                 " LEFT JOIN T_Products AS B ON A.ProductId=B.Id\r\n" +
                                 " LEFT JOIN T_ProductExtends as C on B.Id=C.MasterId\r\n" +
                                 " LEFT JOIN T_ProductTypes as D on C.TypeId=D.Id\r\n" +
-                                " left join T_ProductTypeExtends AS E ON D.Id=E.MasterId\r\n" +
+                                " left join T_ProductTypeExtends AS E ON D.Id=E.MasterId and E.DeviceType=C.DeviceType\r\n" +
                                 " INNER JOIN F8_Orders AS F ON A.OrderId=F.Id\r\n" +
                                 " where  " + condition + "\r\n" +
                                 " group by D.Id,date(F.[DateTime])) as A";
