@@ -1081,11 +1081,12 @@ INSERT INTO [T_TempSiteUserGroup] ([Id], [name], [menber_counts], [site_id], [de
 
 -- The front end's product pages (product.aspx: the sliding pictures EIMS_C_10, the previous/next
 -- links EIMS_C_3; Appointment/index.aspx: the appointment form EIMS_C_2): one product column
--- (navigate 10, type 1 产品), one category, two products with their PC rows, one appointment
+-- (navigate 10, type 1 产品; BackgroundShow and IsManage (管理导航) as AddNavigate writes them, so that the
+-- back office's PC云网站 lists it), one category, two products with their PC rows, one appointment
 -- (order) type; the pictures are
 -- build/site-seed-files/Private/ProductImg/Other/p1.png and p2.png.
-INSERT INTO [T_Navigates] ([Id], [Name], [TypeId], [RelatedContent], [RelatedType], [ParentId], [ParentIdList], [isShow], [DeviceP], [Order]) VALUES (10, '产品中心', 1, '17', '18', -1, ',10,', 1, 1, 1);
-INSERT INTO [T_NavigateExtends] ([Id], [MasterId], [DeviceType], [Name], [IsShow], [Order], [ParentId]) VALUES (10, 10, '1', '产品中心', 1, 1, -1);
+INSERT INTO [T_Navigates] ([Id], [Name], [TypeId], [RelatedContent], [RelatedType], [ParentId], [ParentIdList], [isShow], [DeviceP], [Order], [BackgroundShow]) VALUES (10, '产品中心', 1, '17', '18', -1, ',10,', 1, 1, 1, '1');
+INSERT INTO [T_NavigateExtends] ([Id], [MasterId], [DeviceType], [Name], [IsShow], [Order], [ParentId], [IsManage]) VALUES (10, 10, '1', '产品中心', 1, 1, -1, 1);
 INSERT INTO [T_ProductTypes] ([Id], [Name], [NavigateId], [ParentId], [ParentIDList], [DeviceP], [DeviceM]) VALUES (10, '示例产品', 10, -1, ',10,', 1, 1);
 INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DeviceM], [DateTime]) VALUES (11, 11, '示例产品一', 100, 90, 120, 'A-1', 10, 10, 'p1.png', 'p1.png', 'p1.png,p2.png', 1, 1, 1, 1, '2024-01-01 00:00:00');
 INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DeviceM], [DateTime]) VALUES (12, 12, '示例产品二', 200, 180, 240, 'A-2', 10, 10, 'p2.png', 'p2.png', 'p2.png,p1.png', 1, 1, 1, 1, '2024-01-02 00:00:00');
@@ -1109,14 +1110,14 @@ INSERT INTO [T_AdvisoryTypes] ([Id], [ParentId], [ParentIDList], [DeviceP]) VALU
 INSERT INTO [T_ResumeTypes] ([Id], [Name], [ParentId], [ParentIDList], [isShow], [DeviceP], [Order]) VALUES (10, '在线应聘', -1, ',10,', 1, 1, 1);
 -- A news column (1, 新闻动态: category 公司新闻, three articles), a download column (2, 下载中心: category 资料下载)
 -- and a consultation column (3, 在线咨询: category 产品咨询),
--- shown in the back office and on the PC site, as AddNavigate and ContentEdit write them: the sub-site list
+-- shown in the back office and on the PC site, as AddNavigate (root column: ParentId -1, 管理导航 ticked) and ContentEdit write them: the sub-site list
 -- (EIMS_C_229), the search (EIMS_C_10003), the article view (EIMS_C_10005), the file upload (EIMS_C_40021) and
 -- the form control (EIMS_C_10002) of the front end read them. The SMS gateway account (短信设置; the gateway stand-in takes any), with which
 -- the password change's mobile code (User.ashx SendMobileCode) is sent.
-INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (1, '1', '0', '0', '1', '0', 'xinwen', 0, '10', '12', 0, 2);
-INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (2, '1', '0', '0', '1', '0', 'xiazai', 0, '5', '6', 0, 3);
-INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 0, 1, 0, 1, '新闻动态', 999999);
-INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (2, '1', 0, 0, 1, 0, 2, '下载中心', 999999);
+INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId], [ParentId]) VALUES (1, '1', '0', '0', '1', '0', 'xinwen', 0, '10', '12', 0, 2, -1);
+INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId], [ParentId]) VALUES (2, '1', '0', '0', '1', '0', 'xiazai', 0, '5', '6', 0, 3, -1);
+INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 1, 1, 0, 1, '新闻动态', 999999);
+INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (2, '1', 0, 1, 1, 0, 2, '下载中心', 999999);
 INSERT INTO [T_NewsTypes] ([Id], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HasChild], [Hierarchy], [IsAllowAdvisory], [IsAllowComments], [IsAllowReplyAdvisory], [IsAllowReplyComments], [IsHide], [IsMust], [isOpenChecked], [LastDevStatus], [NavigateId], [ParentId]) VALUES (1, '0', '0', '1', '0', '0', '1', 0, 0, 0, 0, 0, 0, 0, 0, 1, -1);
 INSERT INTO [T_NewsTypeExtends] ([Id], [DeviceType], [IsEnbaledUrl], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 0, 1, 1, '公司新闻', 999999);
 INSERT INTO [T_News] ([Id], [ClickCount], [DateTime], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [isAllowComments], [IsAudited], [isHot], [LastDevStatus], [ReleVirtualType], [Title], [UpdateHTML], [UserId]) VALUES (1, 0, '2024-01-01 09:00:00', '0', '0', '1', '0', 0, 0, 0, 0, '0', '公司成立十周年', '0', 0);
@@ -1127,8 +1128,8 @@ INSERT INTO [T_NewExtends] ([Id], [ContentType], [DeviceType], [IsPush], [IsShow
 INSERT INTO [T_NewExtends] ([Id], [ContentType], [DeviceType], [IsPush], [IsShow], [MasterId], [Order], [TypeId], [Content]) VALUES (3, '0', '1', 0, 1, 3, 999999, 1, '<p>公司迁入新办公楼。</p>');
 INSERT INTO [T_FileTypes] ([Id], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HasChild], [Hierarchy], [IsHide], [IsMust], [isOpenChecked], [LastDevStatus], [NavigateId], [ParentId]) VALUES (1, '0', '0', '1', '0', '0', '1', 0, 0, 0, 0, 2, -1);
 INSERT INTO [T_FileTypeExtends] ([Id], [DeviceType], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 1, 1, '资料下载', 999999);
-INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId]) VALUES (3, '1', '0', '0', '1', '0', 'zixun', 0, '2', '3', 0, 4);
-INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (3, '1', 0, 0, 1, 0, 3, '在线咨询', 999999);
+INSERT INTO [T_Navigates] ([Id], [BackgroundShow], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HtmlFileName], [IsAspxToHtml], [RelatedContent], [RelatedType], [ReleTypeId], [TypeId], [ParentId]) VALUES (3, '1', '0', '0', '1', '0', 'zixun', 0, '2', '3', 0, 4, -1);
+INSERT INTO [T_NavigateExtends] ([Id], [DeviceType], [IsInvokeLink], [IsManage], [IsShow], [isShow1], [MasterId], [Name], [Order]) VALUES (3, '1', 0, 1, 1, 0, 3, '在线咨询', 999999);
 INSERT INTO [T_AdvisoryTypes] ([Id], [DeviceApp], [DeviceM], [DeviceP], [DeviceW], [HasChild], [Hierarchy], [IsHide], [IsMust], [isOpenChecked], [LastDevStatus], [NavigateId], [ParentId]) VALUES (1, '0', '0', '1', '0', '0', '1', 0, 0, 0, 0, 3, -1);
 INSERT INTO [T_AdvisoryTypeExtends] ([Id], [DeviceType], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (1, '1', 0, 1, 1, '产品咨询', 999999);
 UPDATE [T_Options] SET [SMSAccount] = 'demo-sms', [SMSPass] = 'demo-sms';
