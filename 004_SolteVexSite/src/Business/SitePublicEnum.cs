@@ -556,7 +556,7 @@ namespace SolteVex.Site.Business
             Completelist = 117,
             CourseCategory = 118,
             CourseEdit = 119,
-            Current = 120,
+            Current = PowerMangeToCurrentUesr,
             DataControl = 121,
             DataML = DataControl,
             DesignTemplate = 123,
@@ -656,8 +656,8 @@ namespace SolteVex.Site.Business
             Authorization = 217,
             SEOset = 218,
             内容模块 = 219,
-            Group = 220,
-            User = 221,
+            Group = PowerMangeToGroup,
+            User = PowerMange,
             // Top.ascx's sections are Left.aspx's sections (its option) under other names
             Sys = SiteSetupPC
         }
