@@ -794,7 +794,7 @@ CREATE TABLE IF NOT EXISTS [T_BPList] (
 );
 CREATE TABLE IF NOT EXISTS [T_BPower] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [BelongGroup] NVARCHAR,
+    [BelongGroup] INTEGER DEFAULT -1,
     [BindId] INTEGER,
     [CarriageWayId] INTEGER,
     [GroupId] INTEGER,

@@ -388,7 +388,8 @@ function ComputeInputNums(editor, valueId, containerId) {
 }
 
 // A power box of BackGPower (the element clicked is the box or the span around it); with fixed the
-// box keeps its state. The hidden idList the save reads is "column ids|system ids|" of the ticked boxes.
+// box keeps its state. The hidden idList the save reads is "column ids|system ids|" of the boxes left
+// unticked: T_BPower keeps the rights taken away (AdminUser/AdminUserGroup.HasNavigateRule).
 function ChangePower(el, fixed) {
     var box = el.tagName == 'INPUT' ? el : el.getElementsByTagName('input')[0];
     if (!box) return false;
@@ -396,8 +397,8 @@ function ChangePower(el, fixed) {
     var all = document.querySelectorAll('[nId]'), nav = [], sys = [], i, b, p;
     for (i = 0; i < all.length; i++) {
         b = all[i].tagName == 'INPUT' ? all[i] : all[i].getElementsByTagName('input')[0];
-        if (!b || !b.checked) continue;
-        for (p = all[i]; p && !(p.id && p.id.indexOf('naviPower') == 0); p = p.parentNode);
+        if (!b || b.checked) continue;
+        for (p = b; p && !(p.id && p.id.indexOf('naviPower') == 0); p = p.parentNode);
         (p ? nav : sys).push(all[i].getAttribute('nId'));
     }
     var ids = document.getElementById('idList');
