@@ -859,6 +859,14 @@ namespace CloudServer
                 gu["user_id"] = q.Arg("user_id");
                 store.Table("group_users").Add(gu);
             }
+            // A user of the group's site is that site's user under the group now (as GrantGroup).
+            Record su = store.Table("site_users").FirstOrDefault(x => x.Get("site_id") == g.Get("site_id") && x.Get("user_id") == q.Arg("user_id"));
+            if (su != null)
+            {
+                su["group_id"] = g.Get("id");
+                su["group_name"] = g.Get("name");
+                su["data_ver"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            }
             return null;
         }
 
