@@ -1143,3 +1143,12 @@ INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [Colum
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (20, 'LastLoginTime', '最后登录时间:', 'DATETIME', NULL, NULL, '日期输入', 1, 1, 0, 1, 3);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (20, 'LastLoginIp', '最后登录IP:', 'NVARCHAR', '50', NULL, '单行输入', 1, 1, 0, 1, 4);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (20, 'LoginCount', '登录次数:', 'INTEGER', NULL, NULL, '单行输入', 1, 1, 0, 1, 5);
+-- The board's messages (EIMS_C_1, type 10) belong to the consultation column (3, 在线咨询) as a category of it (留言管理,
+-- the name the upgrade gives the board's category), and the sample news and product categories allow comments and
+-- replies, as the back office's category form writes them; the articles carry their category on T_News too, where the
+-- comment list (DataListData.commentData) joins it.
+UPDATE [T_AdvisoryTypes] SET [NavigateId] = 3, [DeviceApp] = '0', [DeviceM] = '0', [DeviceW] = '0', [HasChild] = '0', [Hierarchy] = '1', [IsHide] = 0, [IsMust] = 0, [isOpenChecked] = 0, [LastDevStatus] = 0 WHERE [Id] = 10;
+INSERT INTO [T_AdvisoryTypeExtends] ([Id], [DeviceType], [IsNavigation], [IsShow], [MasterId], [Name], [Order]) VALUES (10, '1', 0, 1, 10, '留言管理', 999999);
+UPDATE [T_NewsTypes] SET [IsAllowComments] = 1, [IsAllowReplyComments] = 1 WHERE [Id] = 1;
+UPDATE [T_ProductTypes] SET [IsAllowComments] = 1, [IsAllowReplyComments] = 1 WHERE [Id] = 10;
+UPDATE [T_News] SET [TypeId] = 1 WHERE [Id] IN (1, 2, 3);

@@ -294,7 +294,7 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
                         else
                         {
                             //点击评论后转到对应的评论页面
-                            Operate.Text = "评论(<span><a style='cursor:pointer; color:red;' onclick=\"JqueryDialog.Open('评论','../Edit/CommentList.aspx?option=comment&nId=" + NavigateId + "&Id=" + item.ID + "&state=1'" + ", 800, 450);\">" + item.GetPropertyToInteger("__commentCount") + "</a></span>/" + item.GetPropertyToInteger("__sumCount") + ")";
+                            Operate.Text = "评论(<span><a style='cursor:pointer; color:red;' onclick=\"JqueryDialog.Open('评论','../Edit/CommentList.aspx?option=" + (int)SitePublicEnum.Model.comment + "&nId=" + NavigateId + "&Id=" + item.ID + "&state=1'" + ", 800, 450);\">" + item.GetPropertyToInteger("__commentCount") + "</a></span>/" + item.GetPropertyToInteger("__sumCount") + ")";
                         }
                     }
                     else if (Operate.CommandName == "访问密码" && !item.GetPropertyToBool("__EnabledEncryption"))

@@ -17,7 +17,7 @@ public partial class Admin_Edit_CommentList : AdminBasePage
     public string dataType = "评论";
     protected void Page_Load(object sender, EventArgs e)
     {
-        SitePublicEnum.Model mod = (SitePublicEnum.Model)Shove._Convert.StrToInt(Request["comment"], -1);
+        SitePublicEnum.Model mod = (SitePublicEnum.Model)Shove._Convert.StrToInt(Request["option"], -1);
         if (mod != SitePublicEnum.Model.comment)
         {
             // Any other value, including a missing or unparsable one (-1), switches the labels to
@@ -35,7 +35,7 @@ public partial class Admin_Edit_CommentList : AdminBasePage
      
         fieldList.Items.Add(new ListItem(dataType + "内容", "content"));
         fieldList.Items.Add(new ListItem(dataType + "人", "nickName"));
-        SitePublicEnum.Model mod = (SitePublicEnum.Model)Shove._Convert.StrToInt(Request["comment"], -1);
+        SitePublicEnum.Model mod = (SitePublicEnum.Model)Shove._Convert.StrToInt(Request["option"], -1);
         // 1 for comments and 2 otherwise; for products it decides whether isAllowComments or
         // IsAllowAdvisory must be set on the type.
         int UserAgent = 2;

@@ -68,6 +68,11 @@ namespace SolteVex.Web.UI.WebControls
 
         protected override void OnLoad(EventArgs e)
         {
+            // 前台页面不保存视图状态(SolteVexBasePage)，回发的点击坐标由此引发按钮的点击事件
+            if (this.Page.IsPostBack && this.Page.Request.Form[this.UniqueID + ".x"] != null)
+            {
+                this.Page.RegisterRequiresRaiseEvent(this);
+            }
             if (!this.Page.IsPostBack && this.ClientCheck)
             {
                 StringBuilder sb = new StringBuilder();

@@ -30,6 +30,14 @@
                 <cc:AttributeItem Name="Url" Value="/News/Detail.aspx" />
             </cc:CyteNex_IsPostBack>
         </div>
+        <div id="EIMS_Comment">
+            <p>昵称：<asp:TextBox ID="EIMS_NickName" runat="server" /></p>
+            <p>评论内容：<asp:TextBox ID="EIMS_Content" runat="server" TextMode="MultiLine" /></p>
+            <cc:CyteNex_ImageButton ID="EIMS_CommentSubmit" runat="server" Cse="新闻评论" ClientCheck="false" AlternateText="提交评论" SuccessPage="/index.aspx">
+                <cc:FormActionItem CtrlId="EIMS_NickName" CType="文本框" />
+                <cc:FormActionItem CtrlId="EIMS_Content" CType="文本框" />
+            </cc:CyteNex_ImageButton>
+        </div>
     </form>
 </body>
 </html>

@@ -174,7 +174,7 @@ namespace SolteVex.Ajax.Admin
                     // NaviDataType is turned into its enum name here to build the dialog title,
                     // for example "Product评论".
                     objBindCmds[2].CommandHref =
-                                    @"JqueryDialog.Open('" + NaviDataType + @"评论','/Admin/Edit/CommentList.aspx?option=comment&$nId&$Id', 800, 450);";
+                                    @"JqueryDialog.Open('" + NaviDataType + @"评论','/Admin/Edit/CommentList.aspx?option=" + (int)Model.comment + @"&$nId&$Id', 800, 450);";
                     objBindCmds[2].HrefOpenType = @"ShowDialog";
                 }
             }
@@ -191,7 +191,7 @@ namespace SolteVex.Ajax.Admin
                 objBindCmds[6].CommandName = "咨询";
                 objBindCmds[6].CommandText = "咨询";
                 objBindCmds[6].CommandHref =
-                                @"JqueryDialog.Open('产品咨询','/Admin/Edit/CommentList.aspx?option=advisory&$nId&$Id', 800, 450);";
+                                @"JqueryDialog.Open('产品咨询','/Admin/Edit/CommentList.aspx?option=" + (int)Model.advisory + @"&$nId&$Id', 800, 450);";
                 objBindCmds[6].HrefOpenType = @"ShowDialog";
             }
 

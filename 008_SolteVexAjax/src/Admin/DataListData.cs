@@ -1222,14 +1222,14 @@ namespace SolteVex.Ajax.Admin
                 {
                     CommentStarName = "rtrim(isnull(CommentStar,'0')) + '星级' as CommentStarName";
                 }
-                if (navigate.TableName == "T_News")
+                if (navigate.ContentTable == "T_News")
                 {
                     dt = work.Factory.Open(SitePublicFunction.ConvertSqlForDbs(
                             @"(select a.*,(CASE a.Status WHEN 1 THEN '未审核' WHEN 2 THEN '通过' WHEN 3 THEN '未通过' END) AS AStatus," + CommentStarName + @",b.[Title],c.isAllowComments,c.isAllowReplyComments 
                             from T_NewsComments as a,T_News as b,T_NewsTypes as c 
                             where a.NewsId=b.Id and b.TypeId=c.Id) as x"), null, this.Condition, "[DateTime] desc", this.BeginIndex, this.PageSize);
                 }
-                else if (navigate.TableName == "T_Products")
+                else if (navigate.ContentTable == "T_Products")
                 {
                     dt = work.Factory.Open(SitePublicFunction.ConvertSqlForDbs(
                             @"(select a.*,(CASE a.Status WHEN 1 THEN '未审核' WHEN 2 THEN '通过' WHEN 3 THEN '未通过' END) AS AStatus," + CommentStarName + @",b.[Name],c.isAllowComments,c.isAllowReplyComments 
@@ -1258,7 +1258,7 @@ namespace SolteVex.Ajax.Admin
             {
 
                 Navigate navigate = Navigate.Create(this.NavigateId);
-                if (navigate.TableName == "T_News")
+                if (navigate.ContentTable == "T_News")
                 {
                     dt = work.Factory.Open(SitePublicFunction.ConvertSqlForDbs(@"(select a.*,(CASE a.Status WHEN 1 THEN '未审核' WHEN 2 THEN '通过' WHEN 3 THEN '未通过' END) AS AStatus,b.[Title],c.isAllowComments,c.isAllowReplyComments 
                             from T_NewsComments as a,T_News as b,T_NewsTypes as c 
@@ -1266,7 +1266,7 @@ namespace SolteVex.Ajax.Admin
 
 
                 }
-                else if (navigate.TableName == "T_Products")
+                else if (navigate.ContentTable == "T_Products")
                 {
                     dt = work.Factory.Open(SitePublicFunction.ConvertSqlForDbs(@"(select a.*,(CASE a.Status WHEN 1 THEN '未审核' WHEN 2 THEN '通过' WHEN 3 THEN '未通过' END) AS AStatus,b.[Name],c.isAllowComments,c.isAllowReplyComments 
                             from T_ProductComments as a,T_Products as b,T_ProductTypes as c

@@ -5,4 +5,6 @@
 <input type="text" id="contentName" runat="server"/>
 <asp:DropDownList ID="fieldList" runat="server"/>
 <asp:Label ID="lbTitle" runat="server"/>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList', { Condition: '<Condition><Span Name="Id" Value="' + ((/[?&]Id=(-?\d+)/i.exec(window.location.search) || [])[1] || -1) + '"/></Condition>' });</script>
 </form>

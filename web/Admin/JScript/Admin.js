@@ -464,6 +464,18 @@ function ViewOrderDetail(orderId) {
     JqueryDialog.Open('订单详情', '../BusinessManger/OrderDetail.aspx?Id=' + orderId, 800, 500);
 }
 
+// A comment row's 删除 (CommentList, DataList comment): EditAjax.DelComment through the page Ajax
+// handler (type editajax) with the list's column and the row's BindId; the list is read again.
+function DelComment(option, el) {
+    if (!confirm('确定删除此数据吗？')) return;
+    var x = new XMLHttpRequest();
+    x.open('POST', '/Admin/PageAjax.ashx?type=editajax&method=DelComment', false);
+    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded; charset=utf-8');
+    x.send('nId=' + DataList.Fields.NavigateId + '&lineId=' + el.getAttribute('BindId'));
+    if (x.responseText != 'true') alert('删除失败');
+    DataList.Refresh();
+}
+
 // ManagerCheckBind: the code goes to the number or address typed (1 mobile, 2 e-mail); changeBind
 // shows the form for another one.
 function SendCheckCode(checkType) {

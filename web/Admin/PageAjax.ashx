@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="SolteVex.Ajax.Admin.PageAjax.PageAjaxHandler, SolteVex.Ajax" %>
