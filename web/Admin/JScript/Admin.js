@@ -388,7 +388,8 @@ function ComputeInputNums(editor, valueId, containerId) {
 }
 
 // A power box of BackGPower (the element clicked is the box or the span around it); with fixed the
-// box keeps its state. The hidden idList the save reads is "column ids|system ids|" of the ticked boxes.
+// box keeps its state. The hidden idList the save reads is "column ids|system ids|" of the boxes left
+// unticked: T_BPower keeps the rights taken away (AdminUser/AdminUserGroup.HasNavigateRule).
 function ChangePower(el, fixed) {
     var box = el.tagName == 'INPUT' ? el : el.getElementsByTagName('input')[0];
     if (!box) return false;
@@ -396,8 +397,8 @@ function ChangePower(el, fixed) {
     var all = document.querySelectorAll('[nId]'), nav = [], sys = [], i, b, p;
     for (i = 0; i < all.length; i++) {
         b = all[i].tagName == 'INPUT' ? all[i] : all[i].getElementsByTagName('input')[0];
-        if (!b || !b.checked) continue;
-        for (p = all[i]; p && !(p.id && p.id.indexOf('naviPower') == 0); p = p.parentNode);
+        if (!b || b.checked) continue;
+        for (p = b; p && !(p.id && p.id.indexOf('naviPower') == 0); p = p.parentNode);
         (p ? nav : sys).push(all[i].getAttribute('nId'));
     }
     var ids = document.getElementById('idList');
@@ -475,6 +476,18 @@ function SendOrder() {
     var r = x.status == 200 ? x.responseText : '发货失败';
     if (r == 'true' && window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted('发货成功', 'true', 'true');
     else alert(r == 'true' ? '发货成功' : r);
+}
+
+// A comment row's 删除 (CommentList, DataList comment): EditAjax.DelComment through the page Ajax
+// handler (type editajax) with the list's column and the row's BindId; the list is read again.
+function DelComment(option, el) {
+    if (!confirm('确定删除此数据吗？')) return;
+    var x = new XMLHttpRequest();
+    x.open('POST', '/Admin/PageAjax.ashx?type=editajax&method=DelComment', false);
+    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded; charset=utf-8');
+    x.send('nId=' + DataList.Fields.NavigateId + '&lineId=' + el.getAttribute('BindId'));
+    if (x.responseText != 'true') alert('删除失败');
+    DataList.Refresh();
 }
 
 // ManagerCheckBind: the code goes to the number or address typed (1 mobile, 2 e-mail); changeBind
