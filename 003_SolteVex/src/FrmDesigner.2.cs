@@ -244,7 +244,7 @@ namespace SolteVex
 				// or each "</style>" in the source.
 				if (str == "")
 				{
-					((ObviVia)this.tabContain.SelectedTab).SourceView.Text = ((ObviVia)this.tabContain.SelectedTab).SourceView.Text.Replace("</head>", "<style>\n" + cs.StyleName + "\n{\n\t" + cs.CurrStyle + "}\n</style>");
+					((ObviVia)this.tabContain.SelectedTab).SourceView.Text = ((ObviVia)this.tabContain.SelectedTab).SourceView.Text.Replace("</head>", "<style>\n" + cs.StyleName + "\n{\n\t" + cs.CurrStyle + "}\n</style>\n</head>");
 				}
 				else
 					((ObviVia)this.tabContain.SelectedTab).SourceView.Text = ((ObviVia)this.tabContain.SelectedTab).SourceView.Text.Replace("</style>", cs.StyleName + "\n{\n" + cs.CurrStyle + "}\n</style>");
