@@ -659,6 +659,17 @@ namespace SolteVex
                                 failed = true;
                             }
                         }
+                        // A config backup that an earlier run left is not this site's to restore:
+                        // every restore below uploads only the backup that this run saves.
+                        try
+                        {
+                            File.Delete(Path.Combine(tempDir, @"Web.Config.bak"));
+                        }
+                        catch (Exception ex)
+                        {
+                            SystemForms.FtpClass.RecordError(Path.Combine(tempDir, @"Web.Config.bak"), @"删除", false, ex.ToString());
+                            failed = true;
+                        }
                     }
                     if (!failed)
                     {
@@ -667,8 +678,7 @@ namespace SolteVex
                         Application.DoEvents();
                         _FTP.OpenConnect();
                         // -1 is treated as an inconclusive check and asked once more. 0 means
-                        // there is no server database, so only the config restore below runs (for a
-                        // backup that an earlier run left).
+                        // there is no server database, so no config is changed or restored.
                         int fileExists = _FTP.FileExists(@"/App_Data/#sd.asmx");
                         if (fileExists == -1)
                         {
@@ -959,9 +969,8 @@ namespace SolteVex
                         } while (false);
                     }
                     // The original config is restored before success is reported; failing to
-                    // restore turns the whole run into a failure. Without a server database there
-                    // is a config to restore only when an earlier run backed one up.
-                    if (!failed && (!restoreOnly || File.Exists(Path.Combine(tempDir, @"Web.Config.bak"))))
+                    // restore turns the whole run into a failure.
+                    if (!failed && !restoreOnly)
                     {
                         _FTP.OpenConnect();
                         if (!_FTP.ChokeUpLoadFile(@"/Web.Config", Path.Combine(tempDir, @"Web.Config.bak")))
