@@ -1174,7 +1174,7 @@ namespace SolteVex
 
         private void publishSiteToFTPToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (SiteHelper != null && site != null) SiteHelper.FtpUpdate();
+            if (SiteHelper != null && site != null) SiteHelper.DataTransfer(SiteOptionHelp.TransfType.弹出命令选择窗口);
         }
 
         private void siteinformationManagerToolStripMenuItem_Click(object sender, EventArgs e)
