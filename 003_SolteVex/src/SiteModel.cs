@@ -33,16 +33,19 @@ namespace SolteVex
             if (frmNew.ShowDialog() == DialogResult.OK)
             {
                 Sites si = new Sites();
-                si.Guid = new System.Guid().ToString();
+                si.Guid = System.Guid.NewGuid().ToString();
                 si.CreateDate = System.DateTime.Now;
                 si.DirectoryPath = frmNew.SitePath;
                 si.Name = frmNew.SiteName;
+                si.Alias = frmNew.SiteAlias;
                 si.Company = frmNew.SiteCompany;
                 si.SiteType = frmNew.Industy;
                 si.ProvinceId = frmNew.ProvinceId;
                 si.CityId = frmNew.CityId;
                 si.AreaId = frmNew.AreaId;
                 si.Url = frmNew.SiteDomain;
+                si.m_Domain = frmNew.MobileDomain;
+                si.SiteBuilderVersion = PublicValue.systemConfig.version_num;
                 si.FtpIp = frmNew.FTP_IP;
                 si.FtpUser = frmNew.FTP_User;
                 si.FtpPass = frmNew.FTP_Pass;
@@ -55,10 +58,9 @@ namespace SolteVex
                 string msg = "";
                 if (si.CreateSite(SitePath,SiteName, ref msg))
                 {
-                    // The project file path is SitePath + SiteName + "\" + SiteName + ".eims",
-                    // e.g. "D:\Sites\" and "shop" give "D:\Sites\shop\shop.eims". So SitePath must
-                    // end with a separator.
-                    pForm.OpenSite(frmNew.SitePath + frmNew.SiteName + "\\" + frmNew.SiteName + ".eims");                                       
+                    // CreateSite leaves DirectoryPath as the new site's folder (the typed folder
+                    // joined with the site name); its project file is <site name>.eims there.
+                    pForm.OpenSite(si.DirectoryPath + "\\" + frmNew.SiteName + ".eims");                                       
                 }
                 else
                 {
