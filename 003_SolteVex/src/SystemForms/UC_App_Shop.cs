@@ -59,6 +59,7 @@ namespace SolteVex.SystemForms
                 info.Refresh();
                 UC_App_Shop_Load(this, EventArgs.Empty);
                 desk.ReplayThisDesk();
+                shop.BindInstallCount();
             }
         }
 
