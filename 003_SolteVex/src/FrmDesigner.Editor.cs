@@ -287,6 +287,13 @@ namespace SolteVex
             _sitePath = projectFile;
             AppConfig.DefaultSitePath = FolderOf(projectFile);
             SetSiteName(projectFile);
+            // The project's site (by its unifyId) is the one the Tools menu works on.
+            Sites opened = Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicFunction.GetUnifyId(projectFile), -1), PublicValue.currentLoginedUser.ID);
+            if (opened != null)
+            {
+                site = opened;
+                SiteHelper.InitializeData(site, frm_application_desk, 1);
+            }
             if (!ffile.panel1.Controls.Contains(stv))
             {
                 stv.windowAdd += stv_windowAdd;
