@@ -1181,7 +1181,13 @@ namespace SolteVex
 
         private void publishSiteToFTPToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (SiteHelper != null && site != null) SiteHelper.DataTransfer(SiteOptionHelp.TransfType.弹出命令选择窗口);
+            if (SiteHelper != null && site != null)
+            {
+                // As the site row's 发布网站: the FTP client is made from the site's stored details.
+                site = Sites.GetSiteInformationByUnifyId(site.UnifyId, PublicValue.currentLoginedUser.ID) ?? site;
+                SiteHelper.InitializeData(site, frm_application_desk, 1);
+                SiteHelper.DataTransfer(SiteOptionHelp.TransfType.弹出命令选择窗口);
+            }
         }
 
         private void siteinformationManagerToolStripMenuItem_Click(object sender, EventArgs e)
