@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -135,6 +136,59 @@ namespace SolteVex.Tests.Desktop
             finally
             {
                 ftp.Dispose();
+            }
+        }
+
+        [Fact]
+        public void A_page_publish_to_a_server_without_the_database_sends_no_config_that_an_earlier_run_left()
+        {
+            const long user = 990004;
+            const long siteId = 30401;
+            string userDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ElbeMex Data", user.ToString());
+            string backup = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp", "Web.Config.bak");
+            Directory.CreateDirectory(userDir);
+            Directory.CreateDirectory(Path.GetDirectoryName(backup));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Templates", "eims3.s3db"), Path.Combine(userDir, "eims3.s3db"), true);
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + Path.Combine(userDir, "eims3.s3db")))
+            using (SQLiteCommand cmd = new SQLiteCommand("insert into t_sites ([UnifyId],[Name],[company_name],[OwnerId],[CreaterId],[DirectoryPath],[ftp_ip],[ftp_port],[ftp_username],[ftp_password],[ftp_path]) "
+                + "values (@id, 'pages', 'Example Co', @user, @user, @dir, '127.0.0.1', @port, 'anonymous', 'guest', '/www')", conn))
+            {
+                conn.Open();
+                cmd.Parameters.AddWithValue("@id", siteId);
+                cmd.Parameters.AddWithValue("@user", user);
+                cmd.Parameters.AddWithValue("@dir", site);
+                cmd.Parameters.AddWithValue("@port", port);
+                cmd.ExecuteNonQuery();
+            }
+            // The server config that a merge run for another site saved and left behind.
+            File.WriteAllText(backup, "<configuration><!-- another site --></configuration>");
+
+            // 上传网页文件 as SiteOptionHelp.DataTransfer queues it, then the transfer window with its merge step.
+            SiteOptionHelp helper = new SiteOptionHelp();
+            helper.InitializeData(Sites.GetSiteInformationByUnifyId(siteId, user), null, 1);
+            helper.GetFilePathCollection(site, true);
+            helper.ShoveFtpUpdateFilesList(helper.FilePathCollection);
+            FrmPopupFtpThread window = new FrmPopupFtpThread(helper.ftp_class, siteId, user, true, "网页文件");
+            try
+            {
+                window.Show();
+                DateTime end = DateTime.Now.AddSeconds(60);
+                while (DateTime.Now < end && !(window.Is_Merge_Table_Column_Thread_Run && !window.Is_Merge_Table_Column_Thread_Runing))
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+
+                Assert.True(window.Is_Merge_Table_Column_Thread_Run);
+                Assert.Equal(File.ReadAllText(Path.Combine(site, "index.html")), File.ReadAllText(Path.Combine(serverRoot, "www", "index.html")));
+                Assert.False(File.Exists(Path.Combine(serverRoot, "www", "Web.Config")));
+            }
+            finally
+            {
+                window.Dispose();
+                helper.ftp_class.Dispose();
+                File.Delete(backup);
+                Directory.Delete(userDir, true);
             }
         }
 
