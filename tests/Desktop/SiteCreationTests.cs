@@ -28,14 +28,14 @@ namespace SolteVex.Tests.Desktop
             Directory.CreateDirectory(userDir);
             Directory.CreateDirectory(root);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Templates", "eims3.s3db"), Path.Combine(userDir, "eims3.s3db"), true);
-            LogIn();
+            LogIn(LocalUser);
         }
 
         // Apart from the constructor: PublicValue's static setup reads System.config from the folder prepared above.
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void LogIn()
+        private static void LogIn(long user)
         {
-            PublicValue.currentLoginedUser.ID = LocalUser;
+            PublicValue.currentLoginedUser.ID = user;
         }
 
         public void Dispose()
@@ -82,6 +82,76 @@ namespace SolteVex.Tests.Desktop
             Assert.Equal("m.shop.example", stored.m_Domain);
             Assert.Equal(site.Guid, stored.Guid);
             Assert.Equal(folder, stored.DirectoryPath);
+        }
+
+        [Fact]
+        public void ModelSiteGetsItsOwnGuidAliasMobileDomainAndVersion()
+        {
+            // 使用模型 creates the site for the logged-in account, here one of the stand-in's, in its own database.
+            string modelUserDir = Path.Combine(Path.GetDirectoryName(userDir), "10002");
+            Directory.CreateDirectory(modelUserDir);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Templates", "eims3.s3db"), Path.Combine(modelUserDir, "eims3.s3db"), true);
+            LogIn(10002);
+            try
+            {
+                using (CreateSiteForm shop = new CreateSiteForm(null))
+                {
+                    // A user model is a site folder with its project file, as 另存为模型 keeps it; the empty template is one.
+                    SiteModel model = new SiteModel();
+                    model.SitePath = AppDomain.CurrentDomain.BaseDirectory + "Data\\Templates\\Sites\\System\\Empty\\";
+                    model.SiteName = "Empty";
+                    shop.Controls.Add(model);
+                    shop.Show();
+                    Application.Idle += FillNewSiteForm;
+                    try
+                    {
+                        model.btnUse.PerformClick();
+                    }
+                    finally
+                    {
+                        Application.Idle -= FillNewSiteForm;
+                    }
+                }
+
+                XmlDocument project = new XmlDocument();
+                project.Load(Path.Combine(root, "modelsite", "modelsite.eims"));
+                Sites stored = Sites.GetSiteInformationByUnifyId(long.Parse(project.DocumentElement.GetAttribute("unifyId")), 10002);
+                Assert.Equal("Model Site", stored.Alias);
+                Assert.Equal("m.modelsite.example", stored.m_Domain);
+                Assert.Equal(PublicValue.systemConfig.version_num, stored.SiteBuilderVersion);
+                Assert.NotEqual(Guid.Empty, new Guid(stored.Guid));
+                Assert.Equal(Path.Combine(root, "modelsite"), stored.DirectoryPath);
+            }
+            finally
+            {
+                LogIn(LocalUser);
+                Directory.Delete(modelUserDir, true);
+            }
+        }
+
+        // Fills the 新建站点 dialog as a user would (the folder typed without a separator) and presses 确定.
+        private void FillNewSiteForm(object sender, EventArgs e)
+        {
+            Form dialog = null;
+            foreach (Form f in Application.OpenForms)
+            {
+                if (f is FrmPopupWebsiteInformation && f.Visible) dialog = f;
+            }
+            if (dialog == null) return;
+            Application.Idle -= FillNewSiteForm;
+            Button ok = null;
+            // Each box comes right after its label.
+            for (int i = 0; i < dialog.Controls.Count; i++)
+            {
+                Control c = dialog.Controls[i];
+                if (c is Button && c.Text == "确定") ok = (Button)c;
+                if (!(c is Label) || i + 1 == dialog.Controls.Count || !(dialog.Controls[i + 1] is TextBox)) continue;
+                if (c.Text == "站点名称：") dialog.Controls[i + 1].Text = "modelsite";
+                if (c.Text == "站点别名：") dialog.Controls[i + 1].Text = "Model Site";
+                if (c.Text == "本机目录：") dialog.Controls[i + 1].Text = root;
+                if (c.Text == "手机域名：") dialog.Controls[i + 1].Text = "m.modelsite.example";
+            }
+            ok.PerformClick();
         }
 
         [Fact]
