@@ -287,6 +287,13 @@ namespace SolteVex
             _sitePath = projectFile;
             AppConfig.DefaultSitePath = FolderOf(projectFile);
             SetSiteName(projectFile);
+            // The project's site (by its unifyId) is the one the Tools menu works on.
+            Sites opened = Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicFunction.GetUnifyId(projectFile), -1), PublicValue.currentLoginedUser.ID);
+            if (opened != null)
+            {
+                site = opened;
+                SiteHelper.InitializeData(site, frm_application_desk, 1);
+            }
             if (!ffile.panel1.Controls.Contains(stv))
             {
                 stv.windowAdd += stv_windowAdd;
@@ -1174,7 +1181,13 @@ namespace SolteVex
 
         private void publishSiteToFTPToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (SiteHelper != null && site != null) SiteHelper.FtpUpdate();
+            if (SiteHelper != null && site != null)
+            {
+                // As the site row's 发布网站: the FTP client is made from the site's stored details.
+                site = Sites.GetSiteInformationByUnifyId(site.UnifyId, PublicValue.currentLoginedUser.ID) ?? site;
+                SiteHelper.InitializeData(site, frm_application_desk, 1);
+                SiteHelper.DataTransfer(SiteOptionHelp.TransfType.弹出命令选择窗口);
+            }
         }
 
         private void siteinformationManagerToolStripMenuItem_Click(object sender, EventArgs e)
