@@ -282,11 +282,11 @@ public partial class EIMS_MultiImage : System.Web.UI.UserControl, IUserControl
             else ftp = "/Private/ProductImg/Other/";
             // Every read checks the folder and creates it if missing, so each access touches the
             // file system.
-            if (!System.IO.Directory.Exists(HttpContext.Current.Server.MapPath("\\" + ftp)))
+            if (!System.IO.Directory.Exists(HttpContext.Current.Server.MapPath("~" + ftp)))
             {
                 try
                 {
-                    System.IO.Directory.CreateDirectory(System.IO.Path.Combine(HttpContext.Current.Server.MapPath("/"), ftp));
+                    System.IO.Directory.CreateDirectory(HttpContext.Current.Server.MapPath("~" + ftp));
                 }
                 catch (Exception bugs)
                 {
