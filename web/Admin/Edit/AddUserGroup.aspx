@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Edit_AddUserGroup, SolteVex.Web" %>
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
 <p>权限组名称：<asp:TextBox ID="groupName" runat="server"/></p>
 <p>描述：<asp:TextBox ID="groupdesc" runat="server"/></p>
