@@ -540,6 +540,18 @@ function OpenWaterMark(el, setId, typeId) {
     if (type && type.onchange) type.onchange();
 }
 
+// ImageWaterMark: the chosen column's types (EIMS3_AjaxMethod.GetAllType, option 菜单模块 214) fill
+// 类别; the chosen type goes to hdSelectTypeValue, which the server reads (-1: all the column's types).
+function GetType(select) {
+    var list = document.getElementById('typeList'), hidden = document.getElementById('hdSelectTypeValue'), types = [], i;
+    if (select.value != '-1') types = AdminJson(AdminAjax('EIMS3_AjaxMethod', 'GetAllType', { Option: 214, NavigateId: select.value, DataType: AdminQuery('dataType') || 1 }));
+    list.options.length = 0;
+    list.options.add(new Option('请选择类别', '-1'));
+    for (i = 0; i < types.length; i++) list.options.add(new Option(types[i].Name, types[i].Id));
+    list.onchange = function () { hidden.value = this.value; };
+    hidden.value = '-1';
+}
+
 function ChangeWaterType(select, textId, imageId) {
     document.getElementById(textId).style.display = select.value == '1' ? '' : 'none';
     document.getElementById(imageId).style.display = select.value == '0' ? '' : 'none';
