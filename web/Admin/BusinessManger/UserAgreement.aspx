@@ -5,5 +5,5 @@
 <form id="form1" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 <uc:EIMS_Kindeditor ID="useragreement" runat="server"/>
-<asp:Button ID="confirm" runat="server" OnClick="confirm_Click"/>
+<asp:Button ID="confirm" runat="server" Text="保存" OnClick="confirm_Click"/>
 </form>

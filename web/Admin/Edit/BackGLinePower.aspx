@@ -7,5 +7,5 @@
 <div id="navigteName" runat="server"/>
 <input type="hidden" id="selectedIds" runat="server"/>
 <div id="visitUserList" runat="server"/>
-<asp:Button runat="server" OnClick="confrim_Click"/>
+<asp:Button runat="server" Text="确定" OnClick="confrim_Click"/>
 </form>

@@ -20,8 +20,13 @@ function saveColumns() {
 }
 </script>
 <form runat="server">
-<asp:GridView ID="GridView1" runat="server" OnRowDataBound="GridView1_RowDataBound" AutoGenerateColumns="false"><Columns><asp:TemplateField><ItemTemplate>
-<asp:TextBox ID="labelOrder" runat="server"/> <asp:TextBox ID="labelText" runat="server"/> <asp:TextBox ID="colText" runat="server"/> <asp:TextBox ID="colType" runat="server"/> <input type="checkbox" id="isEnabled" runat="server"/> <input type="checkbox" id="showInList" runat="server"/>
-</ItemTemplate></asp:TemplateField></Columns></asp:GridView>
+<asp:GridView ID="GridView1" runat="server" OnRowDataBound="GridView1_RowDataBound" AutoGenerateColumns="false"><Columns>
+<asp:TemplateField HeaderText="排序"><ItemTemplate><asp:TextBox ID="labelOrder" runat="server"/></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="显示名称"><ItemTemplate><asp:TextBox ID="labelText" runat="server"/></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="字段名称"><ItemTemplate><asp:TextBox ID="colText" runat="server"/></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="字段类型"><ItemTemplate><asp:TextBox ID="colType" runat="server"/></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="启用"><ItemTemplate><input type="checkbox" id="isEnabled" runat="server"/></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="在列表显示"><ItemTemplate><input type="checkbox" id="showInList" runat="server"/></ItemTemplate></asp:TemplateField>
+</Columns></asp:GridView>
 <input type="button" id="btnSave" value="保存" onclick="saveColumns()" />
 </form>

@@ -6,8 +6,7 @@
 <asp:CheckBox ID="advanceEqual" runat="server"/>
 <asp:PlaceHolder ID="E_PlaceHolder" runat="server"/>
 <uc:Admin_Controls_EIMS_EquelData ID="EquelData" runat="server"/>
-<asp:Button ID="okButton" runat="server" OnClick="okButton_Click"/>
-<asp:Button ID="contiuneBtn" runat="server"/>
+<asp:Button ID="okButton" runat="server" Text="保存" OnClick="okButton_Click"/>
+<asp:Button ID="contiuneBtn" runat="server" Text="保存继续" OnClick="contiuneButton_Click"/>
 <div id="comment" runat="server"/>
-<asp:Button runat="server" OnClick="contiuneButton_Click"/>
 </form>

@@ -23,7 +23,7 @@
 <asp:Label ID="tbQQ" runat="server"/>
 <asp:Label ID="tbRemark" runat="server"/>
 <asp:Label ID="tbTelephone" runat="server"/>
-<asp:TextBox ID="tbUserId" runat="server"/>
+会员：<asp:TextBox ID="tbUserId" runat="server"/>
 <div id="vAddress" runat="server"/>
 <div id="vCompany" runat="server"/>
 <div id="vCompanyUrl" runat="server"/>
@@ -40,6 +40,6 @@
 <div id="vRemark" runat="server"/>
 <div id="vTelephone" runat="server"/>
 <div id="vUserId" runat="server"/>
-<asp:Button runat="server" OnClick="btnBack_Click"/>
-<asp:Button runat="server" OnClick="Export_Click"/>
+<asp:Button runat="server" Text="返回" OnClick="btnBack_Click"/>
+<asp:Button runat="server" Text="导出" OnClick="Export_Click"/>
 </form>

@@ -34,7 +34,7 @@
 <asp:Label ID="tbRemark" runat="server"/>
 <table id="dataTable" runat="server"/>
 <asp:PlaceHolder ID="E_PlaceHolder" runat="server"/>
-<asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click"/>
+<asp:Button ID="btnBack" runat="server" Text="返回" OnClick="btnBack_Click"/>
 <asp:HiddenField ID="hfMsg" runat="server"/>
 <asp:HiddenField ID="hfOrderNumber" runat="server"/>
 </form>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="ContentResume, SolteVex.Web" %>
 <form runat="server">
-<asp:Button ID="btnDownFile" runat="server" OnClick="btnDownFile_Click"/>
+<asp:Button ID="btnDownFile" runat="server" Text="下载简历附件" OnClick="btnDownFile_Click"/>
 <input type="hidden" id="hfId" runat="server"/>
 <input type="hidden" id="hfNId" runat="server"/>
 <asp:Label ID="lbAddress" runat="server"/>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_Edit_IndustryEdit, SolteVex.Web" %>
 <form id="form1" runat="server">
-<asp:DropDownList ID="Industry" runat="server"/>
-<asp:Button ID="config" runat="server" OnClick="config_Click"/>
+行业：<asp:DropDownList ID="Industry" runat="server"/>
+<asp:Button ID="config" runat="server" Text="确定" OnClick="config_Click"/>
 </form>

@@ -54,11 +54,11 @@
 <div id="divIntegralToMoney" runat="server"/>
 <asp:CheckBox ID="chkProductRemark" runat="server"/>
 <div id="divProductRemark" runat="server"/>
-<asp:Button ID="bt_Submit" runat="server" OnClick="bt_Submit_Click"/>
+<asp:Button ID="bt_Submit" runat="server" Text="保存" OnClick="bt_Submit_Click"/>
 <asp:HiddenField ID="hiddDiscount" runat="server"/>
 <asp:HiddenField ID="hiddProperty" runat="server"/>
 <asp:HiddenField ID="hiddScreening" runat="server"/>
 <asp:HiddenField ID="hiddPropertyIsDelete" runat="server"/>
 <asp:HiddenField ID="hiddScreeningIsDelete" runat="server"/>
-<asp:Button runat="server" OnClick="bt_Cancel_Click"/>
+<asp:Button runat="server" Text="取消" OnClick="bt_Cancel_Click"/>
 </form>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="AddSecondaryAttribute, SolteVex.Web" %>
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
-<asp:TextBox ID="txtProperty" runat="server"/>
-<asp:Button runat="server" OnClick="Confrim"/>
+属性名称：<asp:TextBox ID="txtProperty" runat="server"/>
+<asp:Button runat="server" Text="保存" OnClick="Confrim"/>
 </form>

@@ -1,8 +1,8 @@
 <%@ Page Language="C#" Inherits="Admin_ServerManagers_WeiboServer, SolteVex.Web" %>
 <form runat="server">
-<asp:TextBox ID="weiboAccount" runat="server"/>
-<asp:TextBox ID="weiboAppkey" runat="server"/>
-<asp:TextBox ID="weiboPws" runat="server"/>
-<asp:TextBox ID="weiboSecret" runat="server"/>
-<asp:Button runat="server" OnClick="lbSubmit_Click"/>
+<p>账户：<asp:TextBox ID="weiboAccount" runat="server"/></p>
+<p>AppKey：<asp:TextBox ID="weiboAppkey" runat="server"/></p>
+<p>密码：<asp:TextBox ID="weiboPws" runat="server"/></p>
+<p>AppSecret：<asp:TextBox ID="weiboSecret" runat="server"/></p>
+<asp:Button runat="server" Text="保存" OnClick="lbSubmit_Click"/>
 </form>

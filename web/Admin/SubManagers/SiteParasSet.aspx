@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Admin_SubManagers_SiteParasSet, SolteVex.Web" %>
 <form runat="server">
-<asp:CheckBox ID="openshut" runat="server"/>
-<asp:Button runat="server" OnClick="saveData_Click"/>
+<asp:CheckBox ID="openshut" runat="server" Text="隐藏快捷服务"/>
+<asp:Button runat="server" Text="保存" OnClick="saveData_Click"/>
 </form>

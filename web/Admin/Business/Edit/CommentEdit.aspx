@@ -3,6 +3,6 @@
 <div id="commentImages" runat="server"/>
 <asp:Label ID="contentLabel" runat="server"/>
 <asp:TextBox ID="tbContent" runat="server"/>
-<asp:TextBox ID="tbReplyContent" runat="server"/>
-<asp:Button runat="server" OnClick="lbSubmit_Click"/>
+回复内容：<asp:TextBox ID="tbReplyContent" runat="server"/>
+<asp:Button runat="server" Text="回复" OnClick="lbSubmit_Click"/>
 </form>

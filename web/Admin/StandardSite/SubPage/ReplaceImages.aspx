@@ -2,8 +2,8 @@
 <script type="text/javascript">function closeWindow() { parent.location.href = parent.location.href; }</script>
 <form runat="server">
 <asp:Image ID="ImgBackground" runat="server"/>
-<asp:FileUpload ID="fileUpload" runat="server"/>
+图片：<asp:FileUpload ID="fileUpload" runat="server"/>
 <asp:HiddenField ID="hidImageurl" runat="server"/>
-<asp:Button runat="server" OnClick="lbtnUpload_Click"/>
-<asp:Button runat="server" OnClick="lbDownload_Click"/>
+<asp:Button runat="server" Text="上传" OnClick="lbtnUpload_Click"/>
+<asp:Button runat="server" Text="下载" OnClick="lbDownload_Click"/>
 </form>

@@ -8,7 +8,7 @@
 <div id="c_upload_time" runat="server"/>
 <asp:Image ID="image_logo" runat="server"/>
 <div id="c_before" runat="server">
-<asp:FileUpload ID="fileUpload" runat="server"/>
+Logo图片：<asp:FileUpload ID="fileUpload" runat="server"/>
 <asp:Button runat="server" Text="上传" OnClick="btnUpload_Click"/>
 </div>
 <div id="c_later" runat="server">
