@@ -252,6 +252,33 @@ function AddContent(title, url, width, height) {
     ContentEdit(title, url, width, height);
 }
 
+// A list's 导出数据 (008 DataField): Edit/OutToExcel.aspx sends the list's rows as a file; it needs the
+// option, the column and a file name (the WeChat user lists pass their option and list id).
+function OutputData(option, nId) {
+    var f = DataList.Fields || {};
+    window.location.href = '/Admin/Edit/OutToExcel.aspx?option=' + (option || f.Option) + '&nId=' + (nId || f.NavigateId)
+        + '&dataType=' + (f.DataType || 1) + '&fileName=data';
+}
+
+// The authorised-user list (option 60): a row's 删除 and the tool bar's 批量删除 take the accounts off
+// the site (EIMS3_AjaxMethod.DelSiteUser answers "true" or the reason).
+function DelSiteUsers(ids) {
+    if (!ids || !confirm('确定删除选中的数据吗？')) return;
+    var answer = AdminAjax('EIMS3_AjaxMethod', 'DelSiteUser', { EimsIds: ids });
+    if (answer != 'true') alert(answer || '删除失败');
+    DataList.Refresh();
+}
+
+function DelSingle(el) {
+    DelSiteUsers(el.getAttribute('BindId'));
+}
+
+function DelMoreId() {
+    var ids = AdminCheckedIds();
+    if (!ids.length) { alert('请选择数据'); return; }
+    DelSiteUsers(ids.join(','));
+}
+
 // ContentEdit's answer after a save: the message, the dialog closed and the list read again.
 function GoToHistory(message, close, typeId, id) {
     if (message) alert(message);
