@@ -252,6 +252,33 @@ function AddContent(title, url, width, height) {
     ContentEdit(title, url, width, height);
 }
 
+// A list's 导出数据 (008 DataField): Edit/OutToExcel.aspx sends the list's rows as a file; it needs the
+// option, the column and a file name (the WeChat user lists pass their option and list id).
+function OutputData(option, nId) {
+    var f = DataList.Fields || {};
+    window.location.href = '/Admin/Edit/OutToExcel.aspx?option=' + (option || f.Option) + '&nId=' + (nId || f.NavigateId)
+        + '&dataType=' + (f.DataType || 1) + '&fileName=data';
+}
+
+// The authorised-user list (option 60): a row's 删除 and the tool bar's 批量删除 take the accounts off
+// the site (EIMS3_AjaxMethod.DelSiteUser answers "true" or the reason).
+function DelSiteUsers(ids) {
+    if (!ids || !confirm('确定删除选中的数据吗？')) return;
+    var answer = AdminAjax('EIMS3_AjaxMethod', 'DelSiteUser', { EimsIds: ids });
+    if (answer != 'true') alert(answer || '删除失败');
+    DataList.Refresh();
+}
+
+function DelSingle(el) {
+    DelSiteUsers(el.getAttribute('BindId'));
+}
+
+function DelMoreId() {
+    var ids = AdminCheckedIds();
+    if (!ids.length) { alert('请选择数据'); return; }
+    DelSiteUsers(ids.join(','));
+}
+
 // ContentEdit's answer after a save: the message, the dialog closed and the list read again.
 function GoToHistory(message, close, typeId, id) {
     if (message) alert(message);
@@ -565,6 +592,18 @@ function OpenWaterMark(el, setId, typeId) {
     set.style.display = set.style.display == 'none' ? '' : 'none';
     var type = document.getElementById(typeId);
     if (type && type.onchange) type.onchange();
+}
+
+// ImageWaterMark: the chosen column's types (EIMS3_AjaxMethod.GetAllType, option 菜单模块 214) fill
+// 类别; the chosen type goes to hdSelectTypeValue, which the server reads (-1: all the column's types).
+function GetType(select) {
+    var list = document.getElementById('typeList'), hidden = document.getElementById('hdSelectTypeValue'), types = [], i;
+    if (select.value != '-1') types = AdminJson(AdminAjax('EIMS3_AjaxMethod', 'GetAllType', { Option: 214, NavigateId: select.value, DataType: AdminQuery('dataType') || 1 }));
+    list.options.length = 0;
+    list.options.add(new Option('请选择类别', '-1'));
+    for (i = 0; i < types.length; i++) list.options.add(new Option(types[i].Name, types[i].Id));
+    list.onchange = function () { hidden.value = this.value; };
+    hidden.value = '-1';
 }
 
 function ChangeWaterType(select, textId, imageId) {
