@@ -1083,14 +1083,15 @@ INSERT INTO [T_TempSiteUserGroup] ([Id], [name], [menber_counts], [site_id], [de
 -- The front end's product pages (product.aspx: the sliding pictures EIMS_C_10, the previous/next
 -- links EIMS_C_3; Appointment/index.aspx: the appointment form EIMS_C_2): one product column
 -- (navigate 10, type 1 产品; BackgroundShow and IsManage (管理导航) as AddNavigate writes them, so that the
--- back office's PC云网站 lists it), one category, two products with their PC rows, one appointment
+-- back office's PC云网站 lists it), one category, two products with their PC rows (AliaName, which its content list
+-- shows, is the name, as ContentEdit saves a product's name to it too), one appointment
 -- (order) type; the pictures are
 -- build/site-seed-files/Private/ProductImg/Other/p1.png and p2.png.
 INSERT INTO [T_Navigates] ([Id], [Name], [TypeId], [RelatedContent], [RelatedType], [ParentId], [ParentIdList], [isShow], [DeviceP], [Order], [BackgroundShow]) VALUES (10, '产品中心', 1, '17', '18', -1, ',10,', 1, 1, 1, '1');
 INSERT INTO [T_NavigateExtends] ([Id], [MasterId], [DeviceType], [Name], [IsShow], [Order], [ParentId], [IsManage]) VALUES (10, 10, '1', '产品中心', 1, 1, -1, 1);
 INSERT INTO [T_ProductTypes] ([Id], [Name], [NavigateId], [ParentId], [ParentIDList], [DeviceP], [DeviceM]) VALUES (10, '示例产品', 10, -1, ',10,', 1, 1);
-INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DeviceM], [DateTime]) VALUES (11, 11, '示例产品一', 100, 90, 120, 'A-1', 10, 10, 'p1.png', 'p1.png', 'p1.png,p2.png', 1, 1, 1, 1, '2024-01-01 00:00:00');
-INSERT INTO [T_Products] ([Id], [MasterId], [Name], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DeviceM], [DateTime]) VALUES (12, 12, '示例产品二', 200, 180, 240, 'A-2', 10, 10, 'p2.png', 'p2.png', 'p2.png,p1.png', 1, 1, 1, 1, '2024-01-02 00:00:00');
+INSERT INTO [T_Products] ([Id], [MasterId], [Name], [AliaName], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DeviceM], [DateTime]) VALUES (11, 11, '示例产品一', '示例产品一', 100, 90, 120, 'A-1', 10, 10, 'p1.png', 'p1.png', 'p1.png,p2.png', 1, 1, 1, 1, '2024-01-01 00:00:00');
+INSERT INTO [T_Products] ([Id], [MasterId], [Name], [AliaName], [Price], [MemberPrice], [MarketPrice], [Model], [TypeId], [NavigateId], [SmallImageUrl], [BigImageUrl], [RelatedImages], [isShow], [IsAudited], [DeviceP], [DeviceM], [DateTime]) VALUES (12, 12, '示例产品二', '示例产品二', 200, 180, 240, 'A-2', 10, 10, 'p2.png', 'p2.png', 'p2.png,p1.png', 1, 1, 1, 1, '2024-01-02 00:00:00');
 INSERT INTO [T_OrderTypes] ([Id], [Name], [ParentId], [ParentIDList], [isShow], [DeviceP], [Order]) VALUES (10, '在线预约', -1, ',10,', 1, 1, 1);
 INSERT INTO [T_ProductTypeExtends] ([MasterId], [DeviceType], [Name], [IsShow], [Order], [TableId]) VALUES (10, '1', '示例产品', 1, 1, 18);
 INSERT INTO [T_ProductTypeExtends] ([MasterId], [DeviceType], [Name], [IsShow], [Order], [TableId]) VALUES (10, '2', '示例产品', 1, 1, 18);

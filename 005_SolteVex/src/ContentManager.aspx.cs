@@ -137,7 +137,7 @@ public partial class ContentManager : AdminBasePage
         int dataType = Shove._Convert.StrToInt(Request["dataType"], (int)SitePublicEnum.DeviceDataType.PC数据);
         if (option < 0 || nId < 0)
             return;
-        string url = "../Edit/ChangeColDisplay.aspx?option=" + (int)option + "&nId=" + nId + "&dataType=" + dataType;
+        string url = "../Edit/ChangeColDisplay.aspx?option=" + (int)SitePublicEnum.Model.content + "&nId=" + nId + "&dataType=" + dataType;
         // Each channel that is not enabled goes to its own enable page before any search controls
         // are built.
         if (dataType == (int)SitePublicEnum.DeviceDataType.PC数据 && !SitePublicFunction.IsEnabled((int)SitePublicEnum.DeviceDataType.PC数据))
@@ -196,7 +196,7 @@ public partial class ContentManager : AdminBasePage
 
         //Get Fields
 
-        var serarchFields = FieldFactory.Create(option, nId).GetColumns((int)FieldType.SearcherField);
+        var serarchFields = FieldFactory.Create(SitePublicEnum.Model.content, nId).GetColumns((int)FieldType.SearcherField);
 
         if (serarchFields != null)
         {

@@ -143,7 +143,7 @@ public partial class TypeManager : AdminBasePage
             }
         }
 
-        string url = "../Edit/ChangeColDisplay.aspx?option=" + (int)option + "&nId=" + nid + "&dataType=" + (int)dataType;
+        string url = "../Edit/ChangeColDisplay.aspx?option=" + (int)SitePublicEnum.Model.type + "&nId=" + nid + "&dataType=" + (int)dataType;
         // Only the owner gets the column-display dialog. Other users have that section hidden.
         if (AdminUser.Current().IsOwer)
         {

@@ -222,8 +222,8 @@
 
         public enum InheritParentTypeID
         {
-            无父类型 = 1,
-            类型上下关系错误 = 2
+            无父类型 = -1,
+            类型上下关系错误 = -2
         }
 
         public enum DefaultMsg

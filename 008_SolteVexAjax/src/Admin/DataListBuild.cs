@@ -587,7 +587,7 @@ namespace SolteVex.Ajax.Admin
             else
             {
                 openedId = "";
-                bindFields = FieldFactory.Create(Model.NavigateContentManage, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
+                bindFields = FieldFactory.Create(Model.content, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
                 DataField config = DataField.Create(this.Context);
                 config.Option = this.Option;
                 config.NavigateId = this.NavigateId;
@@ -617,7 +617,7 @@ namespace SolteVex.Ajax.Admin
             NavigateDataType datatype = (NavigateDataType)thiscommon.DataTypeId;
             if (this.NavigateId == -100L)
             {
-                bindFields = FieldCustomer.Create(Model.NavigateTypeManage, this.DataType, this.NavigateId, this.Condition).Execute();
+                bindFields = FieldCustomer.Create(Model.type, this.DataType, this.NavigateId, this.Condition).Execute();
                 this.EnabledPageing = true;
             }
             else
@@ -627,7 +627,7 @@ namespace SolteVex.Ajax.Admin
                     this.Context.Response.Write(DataListFunction.BuildEmptyDataList(bindTable, "当前栏目不存在类别表管理", true));
                     return;
                 }
-                bindFields = FieldFactory.Create(Model.NavigateTypeManage, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
+                bindFields = FieldFactory.Create(Model.type, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
                 if (string.IsNullOrEmpty(protoCondition))
                 {
                     Field field = Field.Create();
