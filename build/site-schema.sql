@@ -655,6 +655,7 @@ CREATE TABLE IF NOT EXISTS [F8_UserPayNumberList] (
 );
 CREATE TABLE IF NOT EXISTS [T_AdvisoryExtends] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Content] NVARCHAR(1000),
     [DataVersion] NVARCHAR,
     [DeviceType] NVARCHAR,
     [IsPush] INTEGER,
@@ -662,6 +663,7 @@ CREATE TABLE IF NOT EXISTS [T_AdvisoryExtends] (
     [Keywords] NVARCHAR,
     [MasterId] INTEGER,
     [Order] INTEGER,
+    [ReplyContent] NVARCHAR(1000),
     [SeoDescription] NVARCHAR,
     [SEOTitle] NVARCHAR,
     [TypeId] INTEGER

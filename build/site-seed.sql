@@ -690,6 +690,8 @@ INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [Colum
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'TypeId', '类别:', 'INTEGER', NULL, '<Relation><NavID>10000</NavID><TypeIDList></TypeIDList><ContentWay>4</ContentWay><ContentList></ContentList><MultSelect>false</MultSelect><Text>绑定栏目:自动获取当前栏目,绑定所有类别,只能单选</Text></Relation>', '关联数据', 1, 1, 0, 0, 5);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'Address', '地址:', 'NVARCHAR', '300', NULL, '单行输入', 1, 1, 0, 0, 6);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'ReplyTime', '回复时间:', 'DATETIME', NULL, NULL, '日期输入', 1, 1, 0, 0, 7);
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'Content', '咨询内容:', 'NVARCHAR', '1000', NULL, '图文编辑器', 1, 1, 0, 0, 11);
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (2, 'ReplyContent', '回复内容:', 'NVARCHAR', '1000', NULL, '图文编辑器', 1, 1, 0, 0, 12);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (3, 'NavigateId', '栏目ID:', 'INTEGER', NULL, NULL, '单行输入', 1, 1, 0, 0, 1);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (3, 'Name', '名称:', 'NVARCHAR', '200', NULL, '单行输入', 1, 1, 1, 0, 2);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (3, 'isShow', '是否显示:', 'BOOLEAN', NULL, NULL, '是否字段', 1, 1, 0, 0, 3);
@@ -1116,7 +1118,7 @@ UPDATE F8_Options SET [Value] = '注册即表示您同意遵守本站的会员�
 UPDATE T_UserGroup SET ParentId = -1 WHERE Id = 1;
 -- The message board (Message/index.aspx, EIMS_C_1) and the job application form (Job/Apply.aspx,
 -- EIMS_C_27): one message type and one application type for their rows' type (the board's form binds
--- T_Advisorys.Title, whose column row the consultation block below adds).
+-- Content, kept on the message's T_AdvisoryExtends row with the back office's reply, ReplyContent).
 INSERT INTO [T_AdvisoryTypes] ([Id], [ParentId], [ParentIDList], [DeviceP]) VALUES (10, -1, ',10,', 1);
 INSERT INTO [T_ResumeTypes] ([Id], [Name], [ParentId], [ParentIDList], [isShow], [DeviceP], [Order]) VALUES (10, '在线应聘', -1, ',10,', 1, 1, 1);
 -- A news column (1, 新闻动态: category 公司新闻, three articles), a download column (2, 下载中心: category 资料下载)

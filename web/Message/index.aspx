@@ -7,7 +7,7 @@
     <title>留言板</title>
     <script type="text/javascript">
         function EIMS_C_1_1_Check() {
-            if (document.getElementById('EIMS_C_1_1_Title').value.replace(/\s/g, '') == '') { alert('留言内容不能为空'); return false; }
+            if (document.getElementById('EIMS_C_1_1_Content').value.replace(/\s/g, '') == '') { alert('留言内容不能为空'); return false; }
             return true;
         }
     </script>
@@ -16,7 +16,7 @@
     <form id="form1" runat="server">
         <div id="EIMS_C_1_1">
             <p>姓名：<cc:CyteNex_TextBox ID="EIMS_C_1_1_AuthorName" runat="server" BindField="AuthorName" DisplayName="姓名" /></p>
-            <p>留言内容：<cc:CyteNex_TextBox ID="EIMS_C_1_1_Title" runat="server" BindField="Title" DisplayName="留言内容" TextMode="MultiLine" /></p>
+            <p>留言内容：<cc:CyteNex_TextBox ID="EIMS_C_1_1_Content" runat="server" BindField="Content" DisplayName="留言内容" TextMode="MultiLine" /></p>
             <cc:CyteNex_Button ID="EIMS_C_1_1_Submit" runat="server" Text="提交留言" AttributeControlID="EIMS_C_1_1_IsPostBack" ClientEventName="EIMS_C_1_1_Check()"
                 Ec-NameSpace="SolteVex.EIMS_C_1_1_Submit" Ec-MainMethod="SolteVexMain"
                 Ec-Code='namespace SolteVex { public class EIMS_C_1_1_Submit { public void SolteVexMain(System.Web.UI.Page page) { SolteVex.Site.Control.EIMS_C_1_Submit.Create(page, 1, "EIMS_C_1_1").Run(); } } }' />
