@@ -107,10 +107,10 @@ namespace SolteVex.Tests.SiteControl
             PostBack(Tag + "_IsPostBack", "false", "false", "false", "10", "", "提交留言成功", "提交留言失败", "请先登录", "", "#", "");
             _Form.Controls.Add(new CyteNex_Button() { ID = Tag + "_Submit", AttributeControlID = Tag + "_IsPostBack" });
             TextBox(Tag + "_AuthorName", "AuthorName", "李四");
-            TextBox(Tag + "_Title", "Title", "第一条留言");
+            TextBox(Tag + "_Content", "Content", "第一条留言");
             EIMS_C_1_Submit.Create(_Page, 1, Tag).Run();
 
-            Assert.Equal("李四:第一条留言", NavigateDatabase.Scalar("select group_concat(AuthorName || ':' || Title) from T_Advisorys"));
+            Assert.Equal("李四:第一条留言", NavigateDatabase.Scalar("select group_concat(a.AuthorName || ':' || e.Content) from T_Advisorys a join T_AdvisoryExtends e on e.MasterId = a.Id"));
             Assert.Equal(1L, NavigateDatabase.Scalar("select count(*) from T_AdvisoryExtends where TypeId = @p0", 10));
         }
 
