@@ -17,20 +17,13 @@ namespace SolteVex.Tests.Admin
     /// markup offers (Mark1's OptionImgList) is one that MarkImages takes, and the first one marks
     /// the pictures of the products of the chosen column and category.
     /// </summary>
-    public class ImageWaterMarkTests : IDisposable
+    public class ImageWaterMarkTests : SiteDatabaseTests
     {
         private readonly string _Private = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Private");
 
-        public ImageWaterMarkTests()
+        public override void Dispose()
         {
-            SiteSeedTests.CreateSiteDatabase();
-        }
-
-        public void Dispose()
-        {
-            DBFactory.Create(false).CloseFactory(true);
-            SQLiteConnection.ClearAllPools();
-            File.Delete(NavigateDatabase.File);
+            base.Dispose();
             if (Directory.Exists(_Private)) Directory.Delete(_Private, true);
         }
 

@@ -20,20 +20,8 @@ namespace SolteVex.Tests.Admin
     /// link passes is the one BackGPower gives each column's box list (EIMS_NaviPowerList), which then
     /// reads the rights of the group (T_BPower keeps the columns taken away), on the seeded site database.
     /// </summary>
-    public class NaviPowerListTests : IDisposable
+    public class NaviPowerListTests : SiteDatabaseTests
     {
-        public NaviPowerListTests()
-        {
-            SiteSeedTests.CreateSiteDatabase();
-        }
-
-        public void Dispose()
-        {
-            DBFactory.Create(false).CloseFactory(true);
-            SQLiteConnection.ClearAllPools();
-            File.Delete(NavigateDatabase.File);
-        }
-
         [Fact]
         public void TheGroupsColumnsAreTheGroups()
         {

@@ -15,20 +15,8 @@ namespace SolteVex.Tests.Ajax
     /// PublicFunction.NewsComment) is in the back office's comment list of that article (CommentList.aspx:
     /// DataList option comment of the news column, its condition the article's Id), on the seeded site database.
     /// </summary>
-    public class CommentListTests : IDisposable
+    public class CommentListTests : SiteDatabaseTests
     {
-        public CommentListTests()
-        {
-            SiteSeedTests.CreateSiteDatabase();
-        }
-
-        public void Dispose()
-        {
-            DBFactory.Create(false).CloseFactory(true);
-            SQLiteConnection.ClearAllPools();
-            File.Delete(NavigateDatabase.File);
-        }
-
         [Fact]
         public void AnArticlesCommentIsListed()
         {

@@ -16,20 +16,8 @@ namespace SolteVex.Tests.Ajax
     /// the list writes and reads its columns under the option that its 编辑表显示字段
     /// (ChangeColDisplay.aspx, option content) shows and changes. The file is removed afterwards.
     /// </summary>
-    public class ContentListTests : IDisposable
+    public class ContentListTests : SiteDatabaseTests
     {
-        public ContentListTests()
-        {
-            SiteSeedTests.CreateSiteDatabase();
-        }
-
-        public void Dispose()
-        {
-            DBFactory.Create(false).CloseFactory(true);
-            SQLiteConnection.ClearAllPools();
-            File.Delete(NavigateDatabase.File);
-        }
-
         [Fact]
         public void TheNewsListsColumnsAreTheOnesItsColumnSettingsShow()
         {

@@ -20,22 +20,19 @@ namespace SolteVex.Tests.Ajax
     /// option that Left.aspx passes: DataList's data for it) and 发货 (OrderSend.aspx's
     /// button: OrderAjax.SendOrder through the page Ajax handler). The file is removed afterwards.
     /// </summary>
-    public class OrderManagerTests : IDisposable
+    public class OrderManagerTests : SiteDatabaseTests
     {
         public OrderManagerTests()
         {
-            SiteSeedTests.CreateSiteDatabase();
             NavigateDatabase.Execute("insert into F8_Orders (Id, UserId, OrderNo, Status, PayType, CarriageWayId, CarriageCompanyId, TotalMoney, ActualTotalMoney, Mobile, [DateTime], OrderType)"
                 + " values (@p0, 1, @p1, 1, 4, 1, 1, 90, 100, '13800000001', '2024-05-01 10:00:00', 1), (@p2, 1, @p3, 3, 4, 1, 1, 180, 190, '13800000001', '2024-05-02 10:00:00', 1)",
                 901, "ORDER-UNPAID-901", 902, "ORDER-PAID-902");
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             SitePublicValue.SiteInfo.IsEBusiness = 1;
-            DBFactory.Create(false).CloseFactory(true);
-            SQLiteConnection.ClearAllPools();
-            File.Delete(NavigateDatabase.File);
+            base.Dispose();
         }
 
         private static string Output(HttpContext context)

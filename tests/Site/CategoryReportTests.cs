@@ -17,20 +17,8 @@ namespace SolteVex.Tests.Site
     /// database: the page sends its device select as the list's condition, and a paid order of the
     /// sample product, which has a PC and a mobile row, is counted once.
     /// </summary>
-    public class CategoryReportTests : IDisposable
+    public class CategoryReportTests : SiteDatabaseTests
     {
-        public CategoryReportTests()
-        {
-            SiteSeedTests.CreateSiteDatabase();
-        }
-
-        public void Dispose()
-        {
-            DBFactory.Create(false).CloseFactory(true);
-            SQLiteConnection.ClearAllPools();
-            File.Delete(NavigateDatabase.File);
-        }
-
         [Fact]
         public void ASaleIsCountedOnce()
         {

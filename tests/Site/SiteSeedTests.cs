@@ -18,12 +18,8 @@ namespace SolteVex.Tests.Site
     /// the gateway, and a news column with one article added the way AddNavigate and ContentEdit
     /// do it. The file is removed afterwards, so the other tests lay out their own tables again.
     /// </summary>
-    public class SiteSeedTests : IDisposable
+    public class SiteSeedTests : SiteDatabaseTests
     {
-        public SiteSeedTests()
-        {
-            CreateSiteDatabase();
-        }
 
         /// <summary>The site's test file made anew from build/site-schema.sql and build/site-seed.sql.</summary>
         internal static void CreateSiteDatabase()
@@ -47,14 +43,6 @@ namespace SolteVex.Tests.Site
                     }
                 }
             }
-        }
-
-        public void Dispose()
-        {
-            // The thread's shared factory (a request's, outside the web) is closed before the file goes.
-            DBFactory.Create(false).CloseFactory(true);
-            SQLiteConnection.ClearAllPools();
-            File.Delete(NavigateDatabase.File);
         }
 
         [Fact]
@@ -116,6 +104,26 @@ namespace SolteVex.Tests.Site
 
             Assert.Equal("公司成立十周年", NavigateDatabase.Scalar("select Title from T_News where Id=@p0", article.ID));
             Assert.Equal("<p>内容</p>", NavigateDatabase.Scalar("select Content from T_NewExtends where DeviceType=1 and MasterId=@p0", article.ID));
+        }
+    }
+
+    /// <summary>
+    /// A test class on the site database that build/web.sh makes (SiteSeedTests.CreateSiteDatabase);
+    /// the file is removed afterwards, so the other tests lay out their own tables again.
+    /// </summary>
+    public abstract class SiteDatabaseTests : IDisposable
+    {
+        protected SiteDatabaseTests()
+        {
+            SiteSeedTests.CreateSiteDatabase();
+        }
+
+        public virtual void Dispose()
+        {
+            // The thread's shared factory (a request's, outside the web) is closed before the file goes.
+            DBFactory.Create(false).CloseFactory(true);
+            SQLiteConnection.ClearAllPools();
+            File.Delete(NavigateDatabase.File);
         }
     }
 }
