@@ -10,12 +10,17 @@ if (!window.jQuery) document.write('<script type="text/javascript" src="/Js/jque
 // POST data (an object of request fields) to a back office Ajax method; with a callback the call is
 // asynchronous and the callback gets the answer text, otherwise the answer text is returned.
 function AdminAjax(cls, method, data, callback) {
+    return AdminPost('/Admin/AjaxMethod.ashx?class=' + cls + '&method=' + method, data, callback);
+}
+
+// A form POST of data to url (the Ajax handlers): its answer, or with a callback none (the callback gets it).
+function AdminPost(url, data, callback) {
     var body = [], k;
     for (k in data || {}) {
         if (data.hasOwnProperty(k)) body.push(encodeURIComponent(k) + '=' + encodeURIComponent(data[k]));
     }
     var x = new XMLHttpRequest(), async = typeof callback == 'function';
-    x.open('POST', '/Admin/AjaxMethod.ashx?class=' + cls + '&method=' + method, async);
+    x.open('POST', url, async);
     x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded; charset=utf-8');
     if (async) x.onreadystatechange = function () { if (x.readyState == 4) callback(x.status == 200 ? x.responseText : null); };
     x.send(body.join('&'));
@@ -494,13 +499,9 @@ function ViewOrderDetail(orderId) {
 // OrderSend (订单发货): OrderAjax.SendOrder through the page Ajax handler (PageAjaxHandler, type orderajax)
 // with the page's order, the way and company chosen and the number typed; it answers true or its message.
 function SendOrder() {
-    var id = (/[?&]Id=(\d+)/i.exec(window.location.search) || [])[1], no = document.getElementById('IncarriageNo');
-    var x = new XMLHttpRequest();
-    x.open('POST', '/Admin/PageAjax.ashx?type=orderajax&method=SendOrder', false);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded; charset=utf-8');
-    x.send('id=' + id + '&carriageId=' + document.getElementById('carriageway').value + '&companyId=' + document.getElementById('companyName').value
-        + '&carriageNo=' + encodeURIComponent(no ? no.value : ''));
-    var r = x.status == 200 ? x.responseText : '发货失败';
+    var no = document.getElementById('IncarriageNo');
+    var r = AdminPost('/Admin/PageAjax.ashx?type=orderajax&method=SendOrder', { id: AdminQuery('Id'), carriageId: document.getElementById('carriageway').value,
+        companyId: document.getElementById('companyName').value, carriageNo: no ? no.value : '' }) || '发货失败';
     if (r == 'true' && window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted('发货成功', 'true', 'true');
     else alert(r == 'true' ? '发货成功' : r);
 }
@@ -509,11 +510,7 @@ function SendOrder() {
 // handler (type editajax) with the list's column and the row's BindId; the list is read again.
 function DelComment(option, el) {
     if (!confirm('确定删除此数据吗？')) return;
-    var x = new XMLHttpRequest();
-    x.open('POST', '/Admin/PageAjax.ashx?type=editajax&method=DelComment', false);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded; charset=utf-8');
-    x.send('nId=' + DataList.Fields.NavigateId + '&lineId=' + el.getAttribute('BindId'));
-    if (x.responseText != 'true') alert('删除失败');
+    if (AdminPost('/Admin/PageAjax.ashx?type=editajax&method=DelComment', { nId: DataList.Fields.NavigateId, lineId: el.getAttribute('BindId') }) != 'true') alert('删除失败');
     DataList.Refresh();
 }
 
