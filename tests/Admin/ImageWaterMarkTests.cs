@@ -1,10 +1,8 @@
 using System;
-using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Text.RegularExpressions;
-using SolteVex.Site.Service.Base;
 using SolteVex.Tests.Ajax;
 using SolteVex.Tests.Navigate;
 using SolteVex.Tests.Site;

@@ -1,13 +1,10 @@
 using System;
-using System.Data.SQLite;
-using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Web;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.AdminRule;
-using SolteVex.Site.Service.Base;
 using SolteVex.Tests.Ajax;
 using SolteVex.Tests.Navigate;
 using SolteVex.Tests.Site;

@@ -1,9 +1,6 @@
 using System;
-using System.Data.SQLite;
-using System.IO;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
-using SolteVex.Site.Service.Base;
 using SolteVex.Tests.Navigate;
 using SolteVex.Tests.Site;
 using Xunit;

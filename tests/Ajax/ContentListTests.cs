@@ -1,10 +1,7 @@
 using System;
-using System.Data.SQLite;
-using System.IO;
 using System.Linq;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
-using SolteVex.Site.Service.Base;
 using SolteVex.Tests.Navigate;
 using SolteVex.Tests.Site;
 using Xunit;

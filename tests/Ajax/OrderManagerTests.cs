@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
-using System.IO;
 using System.Reflection;
 using System.Web;
 using SolteVex.Ajax.Admin;
@@ -44,9 +42,9 @@ namespace SolteVex.Tests.Ajax
         [Fact]
         public void TheUnpaidOrderListListsTheUnpaidOrderOnly()
         {
-            // The option as the request brings it (Left.aspx: 待付款订单), its list found by the
-            // option's name as the grid (EIMS_DataGrid1) finds it
-            SitePublicEnum.Model option = (SitePublicEnum.Model)Shove._Convert.StrToInt(((int)SitePublicEnum.Model.notpayorder).ToString(), 0);
+            // The option that Left.aspx passes (待付款订单), its list found by the option's name as the
+            // grid (EIMS_DataGrid1) finds it
+            SitePublicEnum.Model option = SitePublicEnum.Model.notpayorder;
             DataListData data = new DataListData() { Option = option, NavigateId = 1, DataType = SitePublicEnum.DeviceDataType.PC数据, EnabledPageing = true, PageSize = 20 };
             data.Condition = DataListCondition.Create(option, string.Empty, 1).Execute();
             MethodInfo list = typeof(DataListData).GetMethod(option + "Data", BindingFlags.Instance | BindingFlags.Public);

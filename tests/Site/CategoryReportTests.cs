@@ -1,12 +1,9 @@
 using System;
 using System.Data;
-using System.Data.SQLite;
-using System.IO;
 using System.Linq;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
 using SolteVex.Site.Service;
-using SolteVex.Site.Service.Base;
 using SolteVex.Tests.Navigate;
 using Xunit;
 
