@@ -37,16 +37,8 @@ namespace SolteVex.Tests.Admin
         /// </summary>
         public static void Post(Page page, string markup, string query, NameValueCollection form, string handler)
         {
-            HttpContext context = SolteVex.Tests.Ajax.FakeRequest.Create(markup, query, "");
-            context.ApplicationInstance = new HttpApplication();
-            context.Handler = page;
+            Open(page, markup, query);
             page.EnableEventValidation = false;
-            foreach (FieldInfo f in typeof(Page).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-            {
-                if (f.FieldType == typeof(HttpContext)) f.SetValue(page, context);
-                else if (f.FieldType == typeof(HttpRequest)) f.SetValue(page, context.Request);
-                else if (f.FieldType == typeof(HttpResponse)) f.SetValue(page, context.Response);
-            }
             foreach (Match m in Regex.Matches(File.ReadAllText(Path.Combine(Repo, "web", markup)), "<asp:(\\w+) ID=\"(\\w+)\""))
             {
                 FieldInfo field = page.GetType().BaseType.GetField(m.Groups[2].Value, BindingFlags.NonPublic | BindingFlags.Instance);
@@ -60,6 +52,20 @@ namespace SolteVex.Tests.Admin
                 field.SetValue(page, control);
             }
             page.GetType().BaseType.GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { page, EventArgs.Empty });
+        }
+
+        /// <summary>Hands the page a POST of the markup's address as the web host does.</summary>
+        public static void Open(Page page, string markup, string query)
+        {
+            HttpContext context = SolteVex.Tests.Ajax.FakeRequest.Create(markup, query, "");
+            context.ApplicationInstance = new HttpApplication();
+            context.Handler = page;
+            foreach (FieldInfo f in typeof(Page).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (f.FieldType == typeof(HttpContext)) f.SetValue(page, context);
+                else if (f.FieldType == typeof(HttpRequest)) f.SetValue(page, context.Request);
+                else if (f.FieldType == typeof(HttpResponse)) f.SetValue(page, context.Response);
+            }
         }
 
         private class GroupPage : Edit_AddUserGroup

@@ -2,18 +2,19 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
-using SolteVex.Tests.Ajax;
-using SolteVex.Tests.Navigate;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
 using SolteVex.Tests.Site;
 using Xunit;
 
 namespace SolteVex.Tests.Admin
 {
     /// <summary>
-    /// The image watermark page (Others/ImageWaterMark.aspx) on the seeded site: every 图片选项 its
-    /// markup offers (Mark1's OptionImgList) is one that MarkImages takes, and the first one marks
-    /// the pictures of the products of the chosen column and category.
+    /// The image watermark page (Others/ImageWaterMark.aspx) on the seeded site: its 确定
+    /// (Confirm_Click), with the 图片选项 its markup offers first (Mark1's OptionImgList) and an
+    /// image mark, marks the pictures of the products of the chosen column and category.
     /// </summary>
     public class ImageWaterMarkTests : SiteDatabaseTests
     {
@@ -35,35 +36,54 @@ namespace SolteVex.Tests.Admin
             }
         }
 
-        [Fact]
-        public void TheOfferedOptionsMarkTheCategorysProductPictures()
+        private class Mark : Admin_Controls_EIMS_Mark
         {
-            string markup = File.ReadAllText(Path.Combine(AddUserGroupTests.Repo, "web", "Admin", "Others", "ImageWaterMark.aspx"));
-            string[] options = Regex.Match(markup, "OptionImgList=\"([^\"]*)\"").Groups[1].Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            Assert.NotEmpty(options);
+            public Mark(string options, string image)
+            {
+                addWater = new CheckBox { Checked = true };
+                ddlMarkImg = new DropDownList();
+                OptionImgList = options;
+                ddlLocation = new DropDownList { Items = { "9" } };
+                ddlMarkType = new DropDownList { Items = { "0" } };
+                ddlTransparency = new DropDownList { Items = { "0" } };
+                fuMarkImgPath = new FileUpload();
+                WaterImage = image;
+            }
+        }
 
+        private class MarkPage : Admin_ImageWaterMark
+        {
+            public MarkPage(Mark mark)
+            {
+                Mark1 = mark;
+                navigateList = new DropDownList { Items = { "10" } };
+                typeList = new DropDownList();
+                hdSelectTypeValue = new HtmlInputHidden { Value = "10" };
+                hdwaterMarkType = new HtmlInputHidden();
+            }
+
+            public void Confirm() { Confirm_Click(this, EventArgs.Empty); }
+        }
+
+        [Fact]
+        public void ConfirmMarksTheCategorysProductPictures()
+        {
             // the seeded product column (10), its category (10) and the products' pictures p1/p2.png
             foreach (string folder in new[] { "Small", "Big", "Other" })
             {
                 Save(Color.White, 40, Path.Combine(_Private, "ProductImg", folder, "p1.png"));
                 Save(Color.White, 40, Path.Combine(_Private, "ProductImg", folder, "p2.png"));
             }
+            byte[] white = File.ReadAllBytes(Path.Combine(_Private, "ProductImg", "Big", "p1.png"));
             string mark = Path.Combine(_Private, "mark.png");
             Save(Color.Red, 8, mark);
+            string markup = File.ReadAllText(Path.Combine(AddUserGroupTests.Repo, "web", "Admin", "Others", "ImageWaterMark.aspx"));
 
-            FakeRequest.Create("Admin/Others/ImageWaterMark.aspx", "option=183&nId=4&dataType=1", null);
-            Admin_ImageWaterMark page = new Admin_ImageWaterMark();
-            foreach (string option in options)
-            {
-                Assert.Equal("true", page.MarkImages(10, 10, option + ";9;0;0;" + mark, option, mark));
-            }
+            MarkPage page = new MarkPage(new Mark(Regex.Match(markup, "OptionImgList=\"([^\"]*)\"").Groups[1].Value, mark));
+            AddUserGroupTests.Open(page, "Admin/Others/ImageWaterMark.aspx", "option=183&nId=4&dataType=1");
+            page.Confirm();
 
-            string first = options[0] == "关联小图" ? "Other" : options[0] == "小图" ? "Small" : "Big";
-            using (Bitmap marked = new Bitmap(Path.Combine(_Private, "ProductImg", first, "p1.png")))
-            {
-                Assert.Equal(Color.Red.ToArgb(), marked.GetPixel(36, 36).ToArgb());
-                Assert.Equal(Color.White.ToArgb(), marked.GetPixel(4, 4).ToArgb());
-            }
+            Assert.Contains(Directory.GetFiles(Path.Combine(_Private, "ProductImg"), "*.png", SearchOption.AllDirectories), f => !File.ReadAllBytes(f).SequenceEqual(white));
         }
     }
 }

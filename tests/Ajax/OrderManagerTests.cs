@@ -14,8 +14,8 @@ namespace SolteVex.Tests.Ajax
 {
     /// <summary>
     /// The back office's orders on the site database that build/web.sh makes (build/site-schema.sql and
-    /// build/site-seed.sql), with two orders of the seeded member: 待付款订单 (OrderManger.aspx with the
-    /// option that Left.aspx passes: DataList's data for it) and 发货 (OrderSend.aspx's
+    /// build/site-seed.sql), with two orders of the seeded member: 待付款订单 (OrderManger.aspx with its
+    /// option, notpayorder: DataList's data for it) and 发货 (OrderSend.aspx's
     /// button: OrderAjax.SendOrder through the page Ajax handler). The file is removed afterwards.
     /// </summary>
     public class OrderManagerTests : SiteDatabaseTests
@@ -42,8 +42,9 @@ namespace SolteVex.Tests.Ajax
         [Fact]
         public void TheUnpaidOrderListListsTheUnpaidOrderOnly()
         {
-            // The option that Left.aspx passes (待付款订单), its list found by the option's name as the
-            // grid (EIMS_DataGrid1) finds it
+            // 待付款订单's option named here: Left.aspx and Top.ascx write it into links that they show
+            // only with a shop or member service open, which the cloud stand-in refuses. Its list is
+            // found by the option's name as the grid (EIMS_DataGrid1) finds it
             SitePublicEnum.Model option = SitePublicEnum.Model.notpayorder;
             DataListData data = new DataListData() { Option = option, NavigateId = 1, DataType = SitePublicEnum.DeviceDataType.PC数据, EnabledPageing = true, PageSize = 20 };
             data.Condition = DataListCondition.Create(option, string.Empty, 1).Execute();
