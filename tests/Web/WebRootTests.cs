@@ -11,14 +11,13 @@ namespace SolteVex.Tests.Web
     public class WebRootTests
     {
         /// <summary>
-        /// The web root as build/web.sh makes it (bin/ from the build, the site database) serves
-        /// the back office's login page with its controls.
+        /// Serves the web root as build/web.sh makes it (bin/ from the build, the site database) on
+        /// the port, and hands use the back office's login page once it answers.
         /// </summary>
-        [Fact]
-        public void StartedByWebSh_TheLoginPageOpens()
+        public static void Serve(int port, Action<string> use)
         {
             string repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", ".."));
-            ProcessStartInfo start = new ProcessStartInfo("bash", "build/web.sh --no-build --no-cloud 8095")
+            ProcessStartInfo start = new ProcessStartInfo("bash", "build/web.sh --no-build --no-cloud " + port)
             {
                 WorkingDirectory = repo,
                 UseShellExecute = false
@@ -34,7 +33,7 @@ namespace SolteVex.Tests.Web
                         {
                             using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
                             {
-                                html = client.DownloadString("http://127.0.0.1:8095/Admin/Login.aspx");
+                                html = client.DownloadString("http://127.0.0.1:" + port + "/Admin/Login.aspx");
                             }
                         }
                         catch (WebException)
@@ -43,9 +42,7 @@ namespace SolteVex.Tests.Web
                         }
                     }
                     Assert.NotNull(html);
-                    Assert.Contains("name=\"tbUserName\"", html);
-                    Assert.Contains("name=\"tbCheckCode\"", html);
-                    Assert.Contains("CheckCode.aspx", html);
+                    use(html);
                 }
                 finally
                 {
@@ -56,6 +53,17 @@ namespace SolteVex.Tests.Web
                     }
                 }
             }
+        }
+
+        [Fact]
+        public void StartedByWebSh_TheLoginPageOpens()
+        {
+            Serve(8095, html =>
+            {
+                Assert.Contains("name=\"tbUserName\"", html);
+                Assert.Contains("name=\"tbCheckCode\"", html);
+                Assert.Contains("CheckCode.aspx", html);
+            });
         }
     }
 }
