@@ -68,12 +68,8 @@ namespace SolteVex.Tests.Admin
         [Fact]
         public void ConfirmMarksTheCategorysProductPictures()
         {
-            // the seeded product column (10), its category (10) and the products' pictures p1/p2.png
-            foreach (string folder in new[] { "Small", "Big", "Other" })
-            {
-                Save(Color.White, 40, Path.Combine(_Private, "ProductImg", folder, "p1.png"));
-                Save(Color.White, 40, Path.Combine(_Private, "ProductImg", folder, "p2.png"));
-            }
+            // the seeded product column (10), its category (10) and a picture of its products, p1.png
+            foreach (string folder in new[] { "Small", "Big", "Other" }) Save(Color.White, 40, Path.Combine(_Private, "ProductImg", folder, "p1.png"));
             byte[] white = File.ReadAllBytes(Path.Combine(_Private, "ProductImg", "Big", "p1.png"));
             string mark = Path.Combine(_Private, "mark.png");
             Save(Color.Red, 8, mark);
