@@ -146,6 +146,7 @@ public partial class WeiXinUploadImgText : AdminBasePage
                 thumbnail.FileName = arrvalues[2].ToString();
                 if (!thumbnail.Add(2, out strerr))
                 {
+                    factory.CloseFactory(true);
                     SitePublicFunction.Alert(Page, strerr);
                     return;
                 }
@@ -163,6 +164,7 @@ public partial class WeiXinUploadImgText : AdminBasePage
                     child = WXMaterialCollection.Create().Add(child, out strerr);
                     if (child == null || child.ID < 1)
                     {
+                        factory.CloseFactory(true);
                         SitePublicFunction.Alert(this.Page, strerr);
                         return;
                     }
@@ -174,6 +176,7 @@ public partial class WeiXinUploadImgText : AdminBasePage
                     child = WXMaterialCollection.Create().Add(child, out strerr);
                     if (child == null || child.ID < 1)
                     {
+                        factory.CloseFactory(true);
                         SitePublicFunction.Alert(this.Page, strerr);
                         return;
                     }

@@ -513,6 +513,7 @@ public class WeiXinFactory
                 item.WXIdentify = wxIdentify;
                 if (!item.Update(out erMsg))
                 {
+                    dbFactory.CloseFactory(true);
                     return false;
                 }
             }
