@@ -120,6 +120,21 @@ public partial class WeiXinUploadImgText : AdminBasePage
 
         string strerr = string.Empty;
 
+        // Each row gets its own copy of the picture it names: the removal below, as a 图文's delete,
+        // deletes its items' files, which a picture material or another 图文 may still use.
+        string imagePath = AppDomain.CurrentDomain.BaseDirectory + "Private/WeiXin/Image/";
+        string[] fileNames = new string[arrContent.Length];
+        for (int i = 0; i < arrContent.Length; i++)
+        {
+            string fileName = arrContent[i].Split(new string[] { "***" }, StringSplitOptions.None)[2];
+            fileNames[i] = fileName;
+            if (System.IO.File.Exists(imagePath + fileName))
+            {
+                fileNames[i] = DateTime.Now.ToString("yyyyMMddHHmmssfff") + i + System.IO.Path.GetExtension(fileName);
+                System.IO.File.Copy(imagePath + fileName, imagePath + fileNames[i]);
+            }
+        }
+
         SolteVex.Site.Service.Base.DBFactory factory = SolteVex.Site.Service.Base.DBFactory.Create(true);
 
         if (id > 0)
@@ -143,7 +158,7 @@ public partial class WeiXinUploadImgText : AdminBasePage
             try
             {
                 WXThumbnail thumbnail = WXThumbnail.Create();
-                thumbnail.FileName = arrvalues[2].ToString();
+                thumbnail.FileName = fileNames[i];
                 if (!thumbnail.Add(2, out strerr))
                 {
                     factory.CloseFactory(true);
@@ -156,7 +171,7 @@ public partial class WeiXinUploadImgText : AdminBasePage
                 child.Title = arrvalues[1];
                 child.Type = SitePublicEnum.WXMessageType.Material;
                 child.ThumbnailId = thumbnail.ID;
-                child.FileName = arrvalues[2];
+                child.FileName = fileNames[i];
                 child.Description = arrvalues[3];
                 child.DetailUrl = string.Empty;
                 if (i == 0)
