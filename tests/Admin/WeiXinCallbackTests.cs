@@ -32,6 +32,19 @@ namespace SolteVex.Tests.Admin
             }
         }
 
+        /// <summary>The WeChat stand-in started on 127.0.0.1:8091, once it takes connections.</summary>
+        internal static Process StartGateway()
+        {
+            string exe = Path.Combine(AddUserGroupTests.Repo, "stubs", "GatewayServer", "bin", "Release", "GatewayServer.exe");
+            Process gateway = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 8091") { UseShellExecute = false });
+            for (int i = 0; i < 50; i++)
+            {
+                try { using (new TcpClient("127.0.0.1", 8091)) break; }
+                catch (SocketException) { Thread.Sleep(200); }
+            }
+            return gateway;
+        }
+
         [Fact]
         public void ASubscribeStoresTheFollowerAndGetsTheWelcome()
         {
@@ -45,16 +58,10 @@ namespace SolteVex.Tests.Admin
             }
             Shove.Gateways.Weixin.Gongzhong.Utility.InitializeAccessToken("wxapp", "secret");
 
-            string exe = Path.Combine(AddUserGroupTests.Repo, "stubs", "GatewayServer", "bin", "Release", "GatewayServer.exe");
-            using (Process gateway = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 8091") { UseShellExecute = false }))
+            using (Process gateway = StartGateway())
             {
                 try
                 {
-                    for (int i = 0; i < 50; i++)
-                    {
-                        try { using (new TcpClient("127.0.0.1", 8091)) break; }
-                        catch (SocketException) { Thread.Sleep(200); }
-                    }
                     PageRun run = PageRun.Run(new Admin_WeiXin_WeiXinCallback(), Query("tok"),
                         "<xml><ToUserName><![CDATA[gh_dev]]></ToUserName><FromUserName><![CDATA[oFan1]]></FromUserName><CreateTime>1700000000</CreateTime>"
                         + "<MsgType><![CDATA[event]]></MsgType><Event><![CDATA[subscribe]]></Event></xml>");
