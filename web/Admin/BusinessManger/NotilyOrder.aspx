@@ -13,21 +13,18 @@
 <p><asp:CheckBox ID="chkMsgConfirm" runat="server" Text="待确认"/> <asp:TextBox ID="contMsgConfirm" runat="server"/></p>
 <p><asp:CheckBox ID="chkMsgFinish" runat="server" Text="已完成"/> <asp:TextBox ID="contMsgFinish" runat="server"/></p>
 <input type="button" value="保存短信内容" onclick="FoundbuttonSubmitOrder(1)"/>
-<asp:CheckBox ID="chkEmailPayment" runat="server"/>
-<asp:CheckBox ID="chkEmailAlready" runat="server"/>
-<asp:CheckBox ID="chkEmailDespatch" runat="server"/>
-<asp:CheckBox ID="chkEmailConfirm" runat="server"/>
-<asp:CheckBox ID="chkEmailFinish" runat="server"/>
-<input type="text" id="titleEmailPayment" runat="server"/>
+<p>订单状态邮件内容</p>
+<p><asp:CheckBox ID="chkEmailPayment" runat="server" Text="待付款"/> 邮件标题：<input type="text" id="titleEmailPayment" runat="server"/></p>
 <uc:EIMS_Kindeditor ID="KindEditor1" runat="server"/>
-<input type="text" id="titleEmailAlready" runat="server"/>
+<p><asp:CheckBox ID="chkEmailAlready" runat="server" Text="已付款"/> 邮件标题：<input type="text" id="titleEmailAlready" runat="server"/></p>
 <uc:EIMS_Kindeditor ID="KindEditor9" runat="server"/>
-<input type="text" id="titleEmailDespatch" runat="server"/>
+<p><asp:CheckBox ID="chkEmailDespatch" runat="server" Text="待发货"/> 邮件标题：<input type="text" id="titleEmailDespatch" runat="server"/></p>
 <uc:EIMS_Kindeditor ID="KindEditor2" runat="server"/>
-<input type="text" id="titleEmailConfirm" runat="server"/>
+<p><asp:CheckBox ID="chkEmailConfirm" runat="server" Text="待确认"/> 邮件标题：<input type="text" id="titleEmailConfirm" runat="server"/></p>
 <uc:EIMS_Kindeditor ID="KindEditor3" runat="server"/>
-<input type="text" id="titleEmailFinish" runat="server"/>
+<p><asp:CheckBox ID="chkEmailFinish" runat="server" Text="已完成"/> 邮件标题：<input type="text" id="titleEmailFinish" runat="server"/></p>
 <uc:EIMS_Kindeditor ID="KindEditor4" runat="server"/>
+<input type="button" value="保存邮件内容" onclick="FoundbuttonSubmitOrder(2)"/>
 <div id="content" runat="server"/>
 <asp:HiddenField ID="HiddenTab" runat="server"/>
 </form>

@@ -684,11 +684,14 @@ function DelMoreGroup() {
 }
 
 // NotilyOrder's save: the texts of the ticked order states (an unticked one is saved empty);
-// saveType 1 is the short messages (EIMS3_AjaxMethod.FoundbuttonSubmitOrder).
+// saveType 1 is the short messages, 2 the e-mails as "title###content", the content from the
+// state's editor (EIMS3_AjaxMethod.FoundbuttonSubmitOrder).
 function FoundbuttonSubmitOrder(saveType) {
     var data = { SaveType: saveType }, states = ['Payment', 'Already', 'Despatch', 'Confirm', 'Finish'], i;
+    var editors = ['KindEditor1', 'KindEditor9', 'KindEditor2', 'KindEditor3', 'KindEditor4'];
     for (i = 0; i < states.length; i++) {
-        data['Msg' + states[i]] = document.getElementById('chkMsg' + states[i]).checked ? document.getElementById('contMsg' + states[i]).value : '';
+        if (saveType == 2) data['Email' + states[i]] = document.getElementById('chkEmail' + states[i]).checked ? document.getElementById('titleEmail' + states[i]).value + '###' + document.getElementById(editors[i] + '_dfEditorValue').value : '';
+        else data['Msg' + states[i]] = document.getElementById('chkMsg' + states[i]).checked ? document.getElementById('contMsg' + states[i]).value : '';
     }
     alert(AdminAjax('EIMS3_AjaxMethod', 'FoundbuttonSubmitOrder', data) == 'true' ? '保存成功' : '保存失败');
 }
