@@ -1,8 +1,12 @@
 <%@ Page Language="C#" Inherits="WeiXinMessageManage, SolteVex.Web" %>
 <%@ Register Src="~/Admin/Top.ascx" TagPrefix="uc" TagName="MenuNav" %>
 <%@ Register Assembly="SolteVex.Web.UI.WebControls" Namespace="SolteVex.Web.UI.WebControls" TagPrefix="cc" %>
+<meta charset="utf-8" />
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form2" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 <cc:CyteNex_TextBox ID="beginAll" runat="server"/>
 <cc:CyteNex_TextBox ID="endAll" runat="server"/>
+<div id="dataList"></div>
 </form>
+<script type="text/javascript">DataList.Load('dataList');</script>

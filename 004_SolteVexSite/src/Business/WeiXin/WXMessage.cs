@@ -35,6 +35,17 @@ namespace SolteVex.Site.Business.WeiXin
         public string DetailUrl { get; set; }
         public string ThumbnailUrl { get; set; }
         public bool IsDeleted { get; set; }
+
+        private WXUsers user;
+        /// <summary>
+        /// The follower (WXUserId), whose name, sex and place the message lists show (the columns
+        /// of FieldCustomer's weixin list, the reply command's #Name#)
+        /// </summary>
+        public WXUsers User { get { return user ?? (user = WXUsers.Create(WXUserId)); } }
+        public string Name { get { return User.Name; } }
+        public string NameNoReadMessage { get { return User.Name; } }
+        public string NameReadMessage { get { return User.Name; } }
+        public string SexName { get { return User.SexName; } }
         #endregion
 
         protected WXMessage()
