@@ -39,7 +39,7 @@
                 <p>欢迎您：</p><cc:CyteNex_TextBox ID="EIMS_C_12_1_UserName" runat="server" DefaultField="Name" ReadOnly="true" />
                 <a href="javascript:void(0)" onclick="SolteVex.Ajax.Ajax.UserLogout();window.location.reload();">退出</a>
                 <div id="EIMS_C_40012_1">
-                    <p>我的订单（共<span id="EIMS_C_40012_1_totalnumber" runat="server"></span>个）<select id="EIMS_C_40012_1_selectage" runat="server"></select></p>
+                    <p>我的订单（共<span id="EIMS_C_40012_1_totalnumber" runat="server"></span>个）<select id="EIMS_C_40012_1_selectage" runat="server" onchange="location.href='?status=' + this.value"><option value="-1">请选择</option></select></p>
                     <asp:Repeater ID="EIMS_C_40012_1_AllList" runat="server">
                         <ItemTemplate><p><%# Eval("OrderNo") %> ￥<%# Eval("TotalMoney") %> <%# Eval("DateTime") %></p></ItemTemplate>
                     </asp:Repeater>
