@@ -506,17 +506,17 @@ namespace CloudServer
             bool onlyCreated = q.Arg("read_only_create_id").ToLowerInvariant() == "true";
             string condition = q.Arg("condition");
             List<Record> users = store.Table("users")
-                .Where(u => u.Get("id") == uid || u.Get("creater_id") == uid || (!onlyCreated && u.Get("soft_owner_id") == User(uid).Get("soft_owner_id")))
+                .Where(u => u.Get("creater_id") == uid || (!onlyCreated && u.Get("soft_owner_id") == User(uid).Get("soft_owner_id")))
                 .Where(u => condition == "" || condition == "0" || u.Get("name").Contains(condition) || u.Get("reality_name").Contains(condition))
                 .ToList();
             int size, no;
             if (!int.TryParse(q.Arg("page_size"), out size) || size <= 0) size = 20;
-            if (!int.TryParse(q.Arg("page_no"), out no) || no <= 0) no = 1;
+            if (!int.TryParse(q.Arg("page_no"), out no) || no < 0) no = 0;
             int pages = Math.Max(1, (users.Count + size - 1) / size);
             r.Set("rowcount", users.Count.ToString());
             r.Set("pagecount", pages.ToString());
             r.Set("pageno", no.ToString());
-            r.List("user", users.Skip((no - 1) * size).Take(size));
+            r.List("user", users.Skip(no * size).Take(size));
             return null;
         }
 
