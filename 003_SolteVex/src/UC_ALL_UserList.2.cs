@@ -76,7 +76,7 @@ namespace SolteVex
                 dgv_AllUserList_UserList.DataSource = dtUserList;
                 return;
             }
-            dgv_AllUserList_UserList.DataSource = dtUserList;
+            dgv_AllUserList_UserList.DataSource = null;
             lb_UserList_Total.Text = "共0页 0条记录";
             if (dtUserList == null)
             {
@@ -96,6 +96,7 @@ namespace SolteVex
                 dr["options"] = Options;
                 dtindex++;
             }
+            dgv_AllUserList_UserList.DataSource = dtUserList; // bound once 序号 and 操作 are filled: Mono's grid binds a column only to the columns the table has then
 
             lb_UserList_Total.Text = "共" + this.pageCount.ToString() + "页 " + rowsCount.ToString() + "条记录";
             //指定跳转到具体的那一页

@@ -121,7 +121,7 @@ namespace SolteVex
                 dgv_MyCreate_UserList.DataSource = dtUserList;
                 return;
             }
-            dgv_MyCreate_UserList.DataSource = dtUserList;
+            dgv_MyCreate_UserList.DataSource = null;
             lb_UserList_Total.Text = "共0页 0条记录";
 
             if (dtUserList == null)
@@ -148,6 +148,7 @@ namespace SolteVex
                 dr["options"] = string.Format("详情 编辑 {0}", dr["is_allow_login"].ToString() == "1" ? "锁定" : "开启");//操作
                 searckIndex++;
             }
+            dgv_MyCreate_UserList.DataSource = dtUserList; // bound once 序号 and 操作 are filled: Mono's grid binds a column only to the columns the table has then
             // The total label is only filled after a successful load. Every earlier return leaves
             // it at "共0页 0条记录".
             lb_UserList_Total.Text = "共" + pageCount.ToString() + "页 " + rowsCount.ToString() + "条记录";
