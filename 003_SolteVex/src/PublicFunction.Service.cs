@@ -96,7 +96,7 @@ namespace SolteVex
                 { "domain_name", "domain_name" }, { "OwnerId", "owner_id" }, { "CreaterId", "creater_id" }, { "source", "source" }, { "trade_type_id", "trade_type_id" },
                 { "province_id", "province_id" }, { "city_id", "city_id" }, { "area_id", "area_id" }, { "Guid", "guid" }, { "count_password", "count_password" },
                 { "create_time", "create_time" }, { "ftp_ip", "ftp_ip" }, { "ftp_port", "ftp_port" }, { "ftp_username", "ftp_username" }, { "ftp_password", "ftp_password" },
-                { "ftp_path", "ftp_path" }, { "m_domain_name", "m_domain_name" }, { "m_on", "m_on" }, { "m_style", "m_style" }, { "m_style_range", "m_style_range" },
+                { "FtpRootDir", "ftp_path" }, { "m_domain_name", "m_domain_name" }, { "m_on", "m_on" }, { "m_style", "m_style" }, { "m_style_range", "m_style_range" },
                 { "m_state", "m_state" }, { "is_show_on_desk", "is_show_on_desk" }, { "status", "status" }, { "application_id", "application_id" },
                 { "siteName", "name" }, { "Company", "company_name" }, { "group_id", "group_id" } };
             SaveRows(path, table, sites, map, map.GetLength(0));

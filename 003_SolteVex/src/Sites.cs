@@ -78,7 +78,7 @@ namespace SolteVex
                     {
                         using (System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand("update " + table + " set [Name] = @name, [site_alias] = @alias, [description] = @description, [company_name] = @company, [domain_name] = @url, "
                             + "[count_password] = @count_password, [DirectoryPath] = @path, [SiteBuilderVersion] = @version, [ftp_ip] = @ftp_ip, [ftp_port] = @ftp_port, [ftp_username] = @ftp_user, "
-                            + "[ftp_password] = @ftp_pass, [ftp_path] = @ftp_path, [m_domain_name] = @m_domain, [m_on] = @m_on, [m_style] = @m_style, [m_style_range] = @m_style_range, "
+                            + "[ftp_password] = @ftp_pass, [FtpRootDir] = @ftp_path, [m_domain_name] = @m_domain, [m_on] = @m_on, [m_style] = @m_style, [m_style_range] = @m_style_range, "
                             + "[m_state] = @m_state, [m_period] = @m_period where [UnifyId] = @unifyId", conn))
                         {
                             cmd.Parameters.AddWithValue("@name", Name);
@@ -228,7 +228,7 @@ namespace SolteVex
             {
                 using (System.Data.SQLite.SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection("Data Source=" + path))
                 using (System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand("insert into t_sites ([UnifyId], [Name], [site_alias], [description], [company_name], [domain_name], [OwnerId], [CreaterId], [source], "
-                    + "[trade_type_id], [province_id], [city_id], [area_id], [Guid], [create_time], [DirectoryPath], [SiteBuilderVersion], [ftp_ip], [ftp_port], [ftp_username], [ftp_password], [ftp_path], [m_domain_name], [application_id]) "
+                    + "[trade_type_id], [province_id], [city_id], [area_id], [Guid], [create_time], [DirectoryPath], [SiteBuilderVersion], [ftp_ip], [ftp_port], [ftp_username], [ftp_password], [FtpRootDir], [m_domain_name], [application_id]) "
                     + "values (@unifyId, @name, @alias, @description, @company, @url, @owner, @creater, @source, @type, @province, @city, @area, @guid, @time, @path, @version, @ftp_ip, @ftp_port, @ftp_user, @ftp_pass, @ftp_path, @m_domain, 1)", conn))
                 {
                     conn.Open();
@@ -305,7 +305,7 @@ namespace SolteVex
             s.FtpPort = (int)Long(dr, "ftp_port", 21);
             s.FtpUser = Str(dr, "ftp_username");
             s.FtpPass = Str(dr, "ftp_password");
-            s.FtpRootDir = Str(dr, "ftp_path");
+            s.FtpRootDir = Str(dr, "FtpRootDir");
             s.m_Domain = Str(dr, "m_domain_name");
             s.m_On = (int)Long(dr, "m_on", 0);
             s.m_Style = (int)Long(dr, "m_style", 0);

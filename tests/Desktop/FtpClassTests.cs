@@ -150,7 +150,7 @@ namespace SolteVex.Tests.Desktop
             Directory.CreateDirectory(Path.GetDirectoryName(backup));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Templates", "eims3.s3db"), Path.Combine(userDir, "eims3.s3db"), true);
             using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + Path.Combine(userDir, "eims3.s3db")))
-            using (SQLiteCommand cmd = new SQLiteCommand("insert into t_sites ([UnifyId],[Name],[company_name],[OwnerId],[CreaterId],[DirectoryPath],[ftp_ip],[ftp_port],[ftp_username],[ftp_password],[ftp_path]) "
+            using (SQLiteCommand cmd = new SQLiteCommand("insert into t_sites ([UnifyId],[Name],[company_name],[OwnerId],[CreaterId],[DirectoryPath],[ftp_ip],[ftp_port],[ftp_username],[ftp_password],[FtpRootDir]) "
                 + "values (@id, 'pages', 'Example Co', @user, @user, @dir, '127.0.0.1', @port, 'anonymous', 'guest', '/www')", conn))
             {
                 conn.Open();
