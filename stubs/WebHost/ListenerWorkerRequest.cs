@@ -50,7 +50,21 @@ namespace WebHost
         {
             string app = HttpRuntime.AppDomainAppVirtualPath.TrimEnd('/');
             string rel = virtualPath.StartsWith(app, StringComparison.Ordinal) ? virtualPath.Substring(app.Length) : virtualPath;
-            return Path.Combine(HttpRuntime.AppDomainAppPath, rel.TrimStart('/'));
+            // IIS finds a path in any case: a part that is not on disk as written is taken in the case it has there.
+            string path = HttpRuntime.AppDomainAppPath;
+            foreach (string part in rel.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string next = Path.Combine(path, part);
+                if (!File.Exists(next) && !Directory.Exists(next) && Directory.Exists(path))
+                {
+                    foreach (string entry in Directory.GetFileSystemEntries(path))
+                    {
+                        if (string.Equals(Path.GetFileName(entry), part, StringComparison.OrdinalIgnoreCase)) { next = entry; break; }
+                    }
+                }
+                path = next;
+            }
+            return rel.EndsWith("/", StringComparison.Ordinal) ? path.TrimEnd('/') + "/" : path;
         }
 
         public override string GetKnownRequestHeader(int index)
