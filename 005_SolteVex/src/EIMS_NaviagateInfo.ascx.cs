@@ -118,7 +118,7 @@ public partial class EIMS_NaviagateInfo : System.Web.UI.UserControl,SolteVex.Aja
         if (haveView)
         {
             // Arguments in order: page, model number, column id, left page, empty, device number.
-            this.lookUp.HRef = "javascript:LeftHyLink('../Default.aspx/ContentManager.aspx'," + ((int)iModel) + "," + NaviId + ",'/Admin/Left.aspx','',"+((int)DataType)+")";
+            this.lookUp.HRef = "javascript:LeftHyLink('Managers/ContentManager.aspx'," + ((int)iModel) + "," + NaviId + ",'/Admin/Left.aspx','',"+((int)DataType)+")";
         }
         else {
             this.lookUp.HRef = "javascript:alert('您没有权限访问该栏目')";
