@@ -233,9 +233,7 @@ public partial class Left : AdminBasePage
         }
         else
         {
-            // Only data-original is set for a stored logo; ImageUrl keeps whatever the markup
-            // gives it.
-            eHead_Img.Attributes.Add("data-original", url);
+            eHead_Img.ImageUrl = url;
         }
 
         // The short company name is preferred; the full name is used when the short one is empty.
