@@ -613,7 +613,7 @@ function ChangeWaterType(select, textId, imageId) {
 function AdminCheckBind(type, state) {
     var field = document.querySelector('[id$="' + (type == 'email' ? 'Email' : 'Mobile') + '"]');
     var number = field ? (field.value || field.innerText || '') : '';
-    JqueryDialog.Open(type == 'email' ? '邮箱验证' : '手机验证', 'ManagerCheckBind.aspx?type=' + type + '&change=' + (state == 0) + '&number=' + encodeURIComponent(number), 500, 300);
+    JqueryDialog.Open(type == 'email' ? '邮箱验证' : '手机验证', '/Admin/ManagerCheckBind.aspx?type=' + type + '&change=' + (state == 0) + '&number=' + encodeURIComponent(number), 500, 300);
 }
 
 function CheckEmail(state) {
