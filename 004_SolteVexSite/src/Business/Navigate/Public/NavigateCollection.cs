@@ -46,6 +46,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             }
             FieldCollect fc = new FieldCollect(new string[] {  
                 "TypeID",
+                "ParentId",
                 "RelatedType",
                 "RelatedContent",
                 "ReleTypeId",
@@ -67,6 +68,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             });
             FieldValueCollect vc = new FieldValueCollect(new object[] { 
                 t.DataTypeId,
+                t.ParentId,
                 t.TypeTableId,
                 t.ContentTableId,
                 t.ReleTypeId,
