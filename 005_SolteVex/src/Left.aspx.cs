@@ -515,7 +515,7 @@ public partial class Left : AdminBasePage
                                                 "                <ul style='text-indent: 16px; list-style: none;'>");
                     if (GetSysPower((long)SitePublicRules.SystemRule.EBuyUserGroup))
                     {
-                        sbUserMenuHtml.Append(@"<li class='subli'><font class='left_Point'>·</font><a onclick='return processRightUrl(this);' href=""javascript:LeftHyLink('SubManagers/UserGroupManager.aspx'," + (int)SitePublicEnum.Model.SiteUserGroup + @",2,'','',1)"">权限组管理</a></li>");
+                        sbUserMenuHtml.Append(@"<li class='subli'><font class='left_Point'>·</font><a onclick='return processRightUrl(this);' href=""javascript:LeftHyLink('SubManagers/UserGroupManager.aspx'," + (int)SitePublicEnum.Model.usergroups + @",2,'','',1)"">权限组管理</a></li>");
                     }
                     if (GetSysPower((long)SitePublicRules.SystemRule.EBuyUserGrant))
                     {
@@ -701,7 +701,7 @@ public partial class Left : AdminBasePage
                 <li class='subTopNavi'><span onclick='return  changeNav(this); '>title设置(SEO设置)</span>
                     <ul style='text-indent: 8px; list-style: none; display:none'>
                         <li class='subli'><font class='left_Point'>·</font><a onclick='return processRightUrl(this);' href=""javascript:LeftHyLink('SubManagers/seoManager.aspx'," + (int)SitePublicEnum.Model.SiteSetupPC + @",5)"">title设置</a></li>
-                        <li class='subli'><font class='left_Point'>·</font><a onclick='return processRightUrl(this);' href=""javascript:LeftHyLink('SubManagers/SEOPageHtmlSet.aspx'," + (int)SitePublicEnum.Model.SEOset + @",12)"">页面静态化设置</a></li>
+                        <li class='subli'><font class='left_Point'>·</font><a onclick='return processRightUrl(this);' href=""javascript:LeftHyLink('SubManagers/SEOPageHtmlSet.aspx'," + (int)SitePublicEnum.Model.seohtml + @",12)"">页面静态化设置</a></li>
                     </ul>
                 </li>");
         sbSysMenuHtml.Append(@"

@@ -536,8 +536,7 @@ namespace SolteVex.Site.Business
             // and read back). Modules that it names in other letters (BackgroupList, users ...)
             // get no second name here: FieldCustomer finds its methods by the member's text
             // (Option.ToString() + "Fields"), which a second name for one value would change.
-            // Product*, SEOset, SiteUserGroup and SetPublicauthorityGroup take the number of the
-            // section or list that their pages open.
+            // Product* take the number of the section that their pages open.
             Account = 100,
             MyEnterpriseInfo = 101,
             Add = 102,
@@ -617,7 +616,7 @@ namespace SolteVex.Site.Business
             Send = 177,
             SendKindAppManage = 178,
             SetPublicauthority = 179,
-            SetPublicauthorityGroup = usergroups,
+            SetPublicauthorityGroup = 180,
             Shop = 181,
             SiteCompanyPower = 182,
             SiteContentManger = 183,
@@ -631,7 +630,7 @@ namespace SolteVex.Site.Business
             SiteSetupPC = 191,
             SiteShoppingManage = 192,
             SiteTypeManager = 193,
-            SiteUserGroup = usergroups,
+            SiteUserGroup = 194,
             SysMangerWise = 196,
             TableNavigate_Article = 197,
             TableNavigate_PD = 198,
@@ -654,7 +653,7 @@ namespace SolteVex.Site.Business
             APP = 215,
             Weixin = 216,
             Authorization = 217,
-            SEOset = seohtml,
+            SEOset = 218,
             内容模块 = 219,
             Group = PowerMangeToGroup,
             User = PowerMange,

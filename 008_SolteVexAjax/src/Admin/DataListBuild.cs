@@ -1029,7 +1029,7 @@ namespace SolteVex.Ajax.Admin
             bindTable = "T_UserGroup";
             condition = this.Condition;
             this.EnabledPageing = false;
-            bindFields = FieldFactory.Create(Model.SetPublicauthorityGroup, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
+            bindFields = FieldFactory.Create(Model.usergroups, this.NavigateId).GetColumns(1, (long)typeId, this.DataType);
             Field field = Field.Create();
             field.PCFieldsName = "__SubCount";
             field.FiledsText = "子类别数量";
