@@ -1,4 +1,4 @@
-namespace SolteVex.Site.Business
+﻿namespace SolteVex.Site.Business
 {
     /// <summary>
     /// 枚举统一
@@ -681,8 +681,9 @@ namespace SolteVex.Site.Business
             News = 新闻,
             Order = 订购,
             Questionnaires = 问卷调查,
+            // the news list: DataField gives CommonContent and products the 评论 of their rows
+            CommonContent = 新闻,
             // no counterpart here: new values (a guess)
-            CommonContent = 13,
             ThirdOrder = 14,
             ArticleScore = 15,
             ECommerce = 16,
