@@ -269,11 +269,11 @@ namespace SolteVex.Site.Business.Navigate.Public
 			// formatted string.
 			FieldCollect fields = new FieldCollect(new string[]{"DateTime", "IsAudited", "ReleVirtualType", "HtmlFileName", "UpdateHTML", "HtmlSaveDirectory", "LastDevStatus",
 																"DeviceP", "DeviceM", "DeviceW", "DeviceApp", "Title", "Author", "CopyFrom", "ClickCount", "isHot",
-																"isAllowComments", "UserId", "ToUserId", "WaterMarkConfig"});
+																"isAllowComments", "UserId", "ToUserId", "WaterMarkConfig", "TypeId"});
 			FieldValueCollect values = new FieldValueCollect(new object[]{SitePublicFunction.FormatDateTimeToString(DateTime), IsAudited, ReleVirtualType,
 															HtmlFileName, UpdateHTML, HtmlSaveDirectory, LastDevStatus,
 															IsPc, IsMobile, IsWeixin, IsApp,
-															Title, Author, CopyFrom, ClickCount, IsHot, IsAllowComments, UserId, ToUserId, WaterMarkConfig});
+															Title, Author, CopyFrom, ClickCount, IsHot, IsAllowComments, UserId, ToUserId, WaterMarkConfig, TypeId});
 
 			// The master row update and SaveDeviceData both run while this one factory is open.
 			// Any failure closes it with true.

@@ -36,10 +36,12 @@ namespace SolteVex.Site.Business.Navigate.Public
             // Flag order is Pc, Mobile, Weixin, App; for example Pc and Weixin only give "1010".
             info.LastDevStatus = (info.IsPc ? "1" : "0") + (info.IsMobile ? "1" : "0") + (info.IsWeixin ? "1" : "0") + (info.IsApp ? "1" : "0");
 
-            FieldCollect fields = new FieldCollect("DateTime", "IsAudited", "ReleVirtualType", "HtmlFileName", "UpdateHTML", "HtmlSaveDirectory", "LastDevStatus", "DeviceP", "DeviceM", "DeviceW", "DeviceApp", "Title", "Author", "CopyFrom", "ClickCount", "isHot", "isAllowComments", "UserId", "ToUserId", "WaterMarkConfig");
+            FieldCollect fields = new FieldCollect("DateTime", "IsAudited", "ReleVirtualType", "HtmlFileName", "UpdateHTML", "HtmlSaveDirectory", "LastDevStatus", "DeviceP", "DeviceM", "DeviceW", "DeviceApp", "Title", "Author", "CopyFrom", "ClickCount", "isHot", "isAllowComments", "UserId", "ToUserId", "WaterMarkConfig", "TypeId");
+            // TypeId (the category of the device edited) also goes on the master row, where the comment
+            // list and its condition look for the article's category.
             // Values must stay in the same order as the fields above, because they are paired by
             // position.
-            FieldValueCollect values = new FieldValueCollect(SitePublicFunction.FormatDateTimeToString(info.DateTime), info.IsAudited, info.ReleVirtualType, info.HtmlFileName, info.UpdateHTML, info.HtmlSaveDirectory, info.LastDevStatus, info.IsPc, info.IsMobile, info.IsWeixin, info.IsApp, info.Title, info.Author, info.CopyFrom, info.ClickCount, info.IsHot, info.IsAllowComments, info.UserId, info.ToUserId, info.WaterMarkConfig);
+            FieldValueCollect values = new FieldValueCollect(SitePublicFunction.FormatDateTimeToString(info.DateTime), info.IsAudited, info.ReleVirtualType, info.HtmlFileName, info.UpdateHTML, info.HtmlSaveDirectory, info.LastDevStatus, info.IsPc, info.IsMobile, info.IsWeixin, info.IsApp, info.Title, info.Author, info.CopyFrom, info.ClickCount, info.IsHot, info.IsAllowComments, info.UserId, info.ToUserId, info.WaterMarkConfig, info.TypeId);
                         
             if (!OpenFactory(false))
             {
