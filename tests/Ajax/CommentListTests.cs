@@ -1,4 +1,6 @@
 using System;
+using System.Text.RegularExpressions;
+using System.Web;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
 using SolteVex.Tests.Navigate;
@@ -29,6 +31,27 @@ namespace SolteVex.Tests.Ajax
 
             Assert.Equal(1, list.commentRowCount());
             Assert.Equal("写得好", Assert.Single(list.commentData()).GetPropertyToString("Content"));
+        }
+
+        /// <summary>
+        /// The comment list's 批量删除 (DataField.commentToolCmd: DataList.DelMultiLines with its option) through
+        /// DataList.Delete takes the two ticked comments away.
+        /// </summary>
+        [Fact]
+        public void TwoTickedCommentsAreDeleted()
+        {
+            string msg = string.Empty;
+            Assert.True(SolteVex.Web.UI.WebControls.PublicFunction.NewsComment(DateTime.Now.ToString("s"), "Ann", -1, 1, "一", true, ref msg), msg);
+            Assert.True(SolteVex.Web.UI.WebControls.PublicFunction.NewsComment(DateTime.Now.ToString("s"), "Bob", -1, 1, "二", true, ref msg), msg);
+            DataField field = DataField.Create(null);
+            field.Option = SitePublicEnum.Model.comment;
+            string option = Regex.Match(field.commentToolCmd()[0].CommandHref, @"DelMultiLines\('([^']*)'").Groups[1].Value;
+
+            HttpContext context = FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Delete",
+                "Option=" + option + "&DataType=1&NavigateId=1&DeleteId=" + NavigateDatabase.Scalar("select group_concat(Id) from T_NewsComments"));
+            new EIMS3_AjaxHandler().ProcessRequest(context);
+
+            Assert.Equal(0L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_NewsComments")));
         }
     }
 }

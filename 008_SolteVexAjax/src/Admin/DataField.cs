@@ -1920,7 +1920,7 @@ namespace SolteVex.Ajax.Admin
 			objBindCmds[0].CommandName = "批量删除";
 			objBindCmds[0].CommandText = "批量删除";
 			objBindCmds[0].CommandHref =
-							@"DataList.DelMultiLines('" + Option + @"','$grid');";
+							@"DataList.DelMultiLines('" + (int)Option + @"','$grid');";
 
 			if (Option == Model.ProductComment)
 			{

@@ -392,6 +392,28 @@ namespace SolteVex.Ajax.Admin
                 _contex.Response.Write("false," + messge);
         }
 
+        // The comment list's 批量删除 (option comment): the ticked comments of the column's comment
+        // table and their replies, as EditAjax.DelComment deletes one.
+        public void comment()
+        {
+            string table = Navigate.Create(this.NavigateId).DataTypeId == 1 ? "T_ProductComments" : "T_NewsComments";
+            string ids = String.Join(",", SplitIds(DeleteId));
+            DBFactory factory = DBFactory.Create(false);
+            try
+            {
+                factory.Factory.Delete(table, "Id in (" + ids + ") or ParentId in (" + ids + ")");
+                factory.CloseFactory(false);
+            }
+            catch (Exception e)
+            {
+                factory.CloseFactory(true);
+                SitePublicFunction.RecordError(e);
+                _contex.Response.Write("false");
+                return;
+            }
+            _contex.Response.Write("true");
+        }
+
         public void carriageWay()
         {
             var carriages = CarriageCollection.Create();
