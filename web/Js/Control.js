@@ -8,3 +8,14 @@ function CyteNexPaging(url, e, el, dataId, method, key, goId) {
     }
     window.location = url;
 }
+
+// CyteNex_ImageButton's client check (onclick): its items, URL-encoded, are "<kind>|"<text box id>"|<message>&"
+// (kind 1: not empty); a text box that fails shows its message and the post stops.
+function SolteVex_Check(items) {
+    items = decodeURIComponent(items.replace(/\+/g, ' ')).split('&');
+    for (var i = 0; i < items.length; i++) {
+        var item = items[i].split('|'), box = item.length > 2 && document.getElementById(item[1].replace(/^\s*"|"\s*$/g, ''));
+        if (box && item[0].trim() == '1' && !box.value.trim()) { alert(item[2].trim()); box.focus(); return false; }
+    }
+    return true;
+}

@@ -6,6 +6,7 @@
     <meta charset="utf-8" />
     <title>新闻</title>
     <script type="text/javascript" src="/Ajax/AjaxMethod.ashx"></script>
+    <script type="text/javascript" src="/Js/Control.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -33,9 +34,9 @@
         <div id="EIMS_Comment">
             <p>昵称：<asp:TextBox ID="EIMS_NickName" runat="server" /></p>
             <p>评论内容：<asp:TextBox ID="EIMS_Content" runat="server" TextMode="MultiLine" /></p>
-            <cc:CyteNex_ImageButton ID="EIMS_CommentSubmit" runat="server" Cse="新闻评论" ClientCheck="false" AlternateText="提交评论" SuccessPage="/index.aspx">
+            <cc:CyteNex_ImageButton ID="EIMS_CommentSubmit" runat="server" Cse="新闻评论" AlternateText="提交评论" SuccessPage="/index.aspx">
                 <cc:FormActionItem CtrlId="EIMS_NickName" CType="文本框" />
-                <cc:FormActionItem CtrlId="EIMS_Content" CType="文本框" />
+                <cc:FormActionItem CtrlId="EIMS_Content" CType="文本框" ClientEvent="不能为空" ErrorMsg="评论内容不能为空" />
             </cc:CyteNex_ImageButton>
         </div>
     </form>
