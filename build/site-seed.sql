@@ -772,6 +772,7 @@ INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [Colum
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (17, 'MarketPrice', '市场价:', 'FLOAT', NULL, NULL, '单行输入', 1, 1, 0, 0, 14);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (17, 'isHot', '热门:', 'BOOLEAN', NULL, NULL, '是否字段', 1, 1, 0, 0, 15);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (17, 'isNew', '新品:', 'BOOLEAN', NULL, NULL, '是否字段', 1, 1, 0, 0, 16);
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (17, 'WaterMarkConfig', '图片水印:', 'NVARCHAR', '500', NULL, '图片水印', 1, 1, 0, 0, 900);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (18, 'NavigateId', '栏目ID:', 'INTEGER', NULL, NULL, '单行输入', 1, 1, 0, 0, 1);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (18, 'Name', '名称:', 'NVARCHAR', '200', NULL, '单行输入', 1, 1, 1, 0, 2);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (18, 'isShow', '是否显示:', 'BOOLEAN', NULL, NULL, '是否字段', 1, 1, 0, 0, 3);
@@ -1087,8 +1088,8 @@ INSERT INTO [T_TempSiteUserGroup] ([Id], [name], [menber_counts], [site_id], [de
 -- (navigate 10, type 1 产品; BackgroundShow and IsManage (管理导航) as AddNavigate writes them, so that the
 -- back office's PC云网站 lists it), one category, two products with their PC rows (AliaName, which its content list
 -- shows, is the name, as ContentEdit saves a product's name to it too), one appointment
--- (order) type; the pictures are
--- build/site-seed-files/Private/ProductImg/Other/p1.png and p2.png.
+-- (order) type; the pictures are p1.png and p2.png in build/site-seed-files/Private/ProductImg/Other,
+-- Small and Big (小图, 大图) and in Private/NewsImgs (the 多图 column's folder).
 INSERT INTO [T_Navigates] ([Id], [Name], [TypeId], [RelatedContent], [RelatedType], [ParentId], [ParentIdList], [isShow], [DeviceP], [Order], [BackgroundShow]) VALUES (10, '产品中心', 1, '17', '18', -1, ',10,', 1, 1, 1, '1');
 INSERT INTO [T_NavigateExtends] ([Id], [MasterId], [DeviceType], [Name], [IsShow], [Order], [ParentId], [IsManage]) VALUES (10, 10, '1', '产品中心', 1, 1, -1, 1);
 INSERT INTO [T_ProductTypes] ([Id], [Name], [NavigateId], [ParentId], [ParentIDList], [DeviceP], [DeviceM]) VALUES (10, '示例产品', 10, -1, ',10,', 1, 1);
