@@ -7,7 +7,7 @@
 <asp:TextBox ID="OrderstateDateTime2" runat="server"/>
 <asp:TextBox ID="OrderstateDateTime3" runat="server"/>
 <cc:CyteNex_Data ID="ShoveWebContrl_Data" runat="server"><ItemTemplate>
-<div><img src="<%# Eval("SmallImageUrl") %>"/> <%# Eval("ProductName") %> <%# Eval("PriceOrig") %> × <%# Eval("Quantity") %> <%# Eval("PreferentialPrice") %> <%# Eval("ActualPrice") %></div>
+<div><img src="/Private/ProductImg/Small/<%# Eval("SmallImageUrl") %>"/> <%# Eval("ProductName") %> <%# Eval("PriceOrig") %> × <%# Eval("Quantity") %> <%# Eval("PreferentialPrice") %> <%# Eval("ActualPrice") %></div>
 </ItemTemplate></cc:CyteNex_Data>
 <div id="aBankLicence" runat="server"/>
 <div id="aBusinessLicense" runat="server"/>
