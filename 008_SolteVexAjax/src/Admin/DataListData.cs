@@ -306,14 +306,14 @@ namespace SolteVex.Ajax.Admin
 
         public long bd_import_contentRowCount()
         {
-            Field[] fields = FieldFactory.Create(Model.News, this.NavigateId).GetColumns(2, -1, this.DataType);
+            Field[] fields = FieldFactory.Create(Model.content, this.NavigateId).GetColumns(2, -1, this.DataType);
             return fields.Length;
         }
 
         public List<IService> bd_import_contentData()
         {
 
-            Field[] fields = FieldFactory.Create(Model.News, this.NavigateId).GetColumns(2, -1, this.DataType);
+            Field[] fields = FieldFactory.Create(Model.content, this.NavigateId).GetColumns(2, -1, this.DataType);
             Common common = null;
             List<IService> iServices = new List<IService>();
             int num = 1;

@@ -38,10 +38,18 @@ namespace Shove._Excel
             }
         }
 
-        /// <summary>True when a sheet of the workbook holds at least one row.</summary>
+        /// <summary>True when a sheet of the workbook holds at least one row; false when the stream is no workbook.</summary>
         public static bool HasData(Stream excelFileStream)
         {
-            IWorkbook workbook = WorkbookFactory.Create(excelFileStream);
+            IWorkbook workbook;
+            try
+            {
+                workbook = WorkbookFactory.Create(excelFileStream);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
             for (int i = 0; i < workbook.NumberOfSheets; i++)
             {
                 if (workbook.GetSheetAt(i).PhysicalNumberOfRows > 0)
