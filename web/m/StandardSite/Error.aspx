@@ -1,1 +1,2 @@
 <%@ Page Language="C#" Inherits="m_StandardSite_Error, CyviZa.Toolbox" %>
+<p><%= Server.HtmlEncode(errorInfo) %></p>
