@@ -1,4 +1,4 @@
-﻿namespace SolteVex.Site.Business
+namespace SolteVex.Site.Business
 {
     /// <summary>
     /// 枚举统一
