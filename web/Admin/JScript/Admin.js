@@ -471,13 +471,67 @@ DataList.ListOrderUpdate = function (box, colName) {
     box.title = box.value;
 };
 
-// The list's tool select "移动到": the ticked users go into the chosen group (1: site users).
+// The WeChat follower list's group selects (DataField weixin -5): a row's 移动到 (kind 1) moves that
+// follower, the tool bar's 移动组 (2) the ticked ones, into the chosen group (WeixinAjax.ChangeOrderStatus
+// answers {result:1,msg:..} or the reason).
 function GetMoveUsersGroup(select, kind) {
-    var ids = AdminCheckedIds();
+    var ids = kind == 1 ? [select.getAttribute('BindId')] : AdminCheckedIds();
     if (select.value == '-1') return;
     if (!ids.length) { alert('请选择数据'); select.value = '-1'; return; }
-    if (kind == 1) AdminRowCommand('User_SetGroup', { UserIds: ids.join(','), GroudId: select.value });
+    var r = AdminJson(AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=ChangeOrderStatus', { UserIds: ids.join(','), GroupId: select.value }));
+    if (r.result != 1) alert(r.msg || '操作失败');
+    DataList.Refresh();
 }
+
+// The WeChat message lists (a row per follower): 回复 opens the follower's chat window.
+function ReplyMsg(userId, name) {
+    JqueryDialog.Open('回复 ' + name, '../WeiXin/WeixinChatWindow.aspx?Id=' + userId, 600, 480);
+}
+
+// The message lists' 删除 (kind 1: the row) and 批量删除 (2: the ticked rows): WeixinAjax.WeixinDeleteMessage
+// takes those followers' messages off the lists ("true" or "false,<reason>").
+function List_DelManageList(option, el, kind) {
+    var ids = kind == 1 ? [el.getAttribute('BindId')] : AdminCheckedIds();
+    if (!ids.length) { alert('请选择数据'); return; }
+    if (!confirm('确定删除选中的数据吗？')) return;
+    var r = AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=WeixinDeleteMessage', { Ids: ids.join(',') });
+    if (r != 'true') alert(r ? r.replace(/^false,?/, '') || '删除失败' : '删除失败');
+    DataList.Refresh();
+}
+
+// The follower list's 群发消息: a text to the ticked followers, or with none ticked to all
+// (WeixinAjax.SendHerdTextMessage, Type 1: its users' condition, -1 for all).
+function HerdUsersMessage() {
+    var ids = AdminCheckedIds(), text = prompt(ids.length ? '群发消息（选中的用户）' : '群发消息（全部关注用户）', '');
+    if (!text) return;
+    var r = AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=SendHerdTextMessage', { Type: 1, GroupIdMaybeUsers: ids.length ? 'Id in (' + ids.join(',') + ')' : '-1', TextContent: text });
+    alert(r == 'true' ? '发送成功' : (r ? r.replace(/^false,?/, '') || '发送失败' : '发送失败'));
+}
+
+// WeixinChatWindow: the follower's (the address's Id) messages after the last one shown
+// (WeixinAjax.GetUserMsg), and a text sent to the follower (SendMsg answers the messages after it too).
+var WeixinChat = {
+    LastId: -1,
+    Show: function (r) {
+        var msgs = AdminJson(r), list = document.getElementById('msgList'), i, div;
+        if (msgs.msg) { alert(msgs.msg); return; }
+        for (i = 0; i < msgs.length; i++) {
+            div = document.createElement('div');
+            div.appendChild(document.createTextNode((msgs[i].MsgDirection == 2 ? '回复 ' : '') + msgs[i].DateTime + '：' + (msgs[i].TextContent || msgs[i].Title || msgs[i].FileName)));
+            list.appendChild(div);
+            WeixinChat.LastId = msgs[i].Id;
+        }
+    },
+    Load: function () {
+        WeixinChat.Show(AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=GetUserMsg', { UserId: AdminQuery('Id'), LastMsgId: WeixinChat.LastId }));
+    },
+    Send: function () {
+        var box = document.getElementById('msgText');
+        if (!box.value) return;
+        WeixinChat.Show(AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=SendMsg', { UserId: AdminQuery('Id'), GetLastMsgId: WeixinChat.LastId, msg: box.value }));
+        box.value = '';
+    }
+};
 
 // UserPower: the users of the address's Id go into the ticked group of the list.
 function User_SetGroup(userIds, containerId) {
