@@ -749,13 +749,13 @@ namespace SolteVex.Ajax.Admin
             string condition = this.Condition;
             if (this.NavigateId == -1)
             {
-                condition += string.IsNullOrEmpty(condition) ? "ReadUserId =0 AND MsgDirection=1 GROUP BY WXUserId" : " and ReadUserId =0 AND MsgDirection=1 GROUP BY WXUserId";
+                condition += string.IsNullOrEmpty(condition) ? "ReadUserId =0 AND IsDeleted =0 AND MsgDirection=1 GROUP BY WXUserId" : " and ReadUserId =0 AND IsDeleted =0 AND MsgDirection=1 GROUP BY WXUserId";
                 return WXMessageCollection.Create().Count(condition);
             }
             //已读消息人数
             else if (this.NavigateId == -2)
             {
-                condition += string.IsNullOrEmpty(condition) ? "ReadUserId >0 GROUP BY WXUserId" : " and ReadUserId >0 GROUP BY WXUserId";
+                condition += string.IsNullOrEmpty(condition) ? "ReadUserId >0 AND IsDeleted =0 GROUP BY WXUserId" : " and ReadUserId >0 AND IsDeleted =0 GROUP BY WXUserId";
                 return WXMessageCollection.Create().Count(condition);
             }
             //消息统计
@@ -831,13 +831,13 @@ namespace SolteVex.Ajax.Admin
             if (this.NavigateId == -1)
             {
                 //未读消息人数
-                condition += string.IsNullOrEmpty(condition) ? "ReadUserId =0 GROUP BY WXUserId" : " and ReadUserId =0 GROUP BY WXUserId";
+                condition += string.IsNullOrEmpty(condition) ? "ReadUserId =0 AND IsDeleted =0 GROUP BY WXUserId" : " and ReadUserId =0 AND IsDeleted =0 GROUP BY WXUserId";
                 lists = SitePublicFunction.ToBaseIService<WXMessage>(WXMessageCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -2)
             {
                 //已读消息人数
-                condition += string.IsNullOrEmpty(condition) ? "ReadUserId >0 GROUP BY WXUserId" : " and ReadUserId >0 GROUP BY WXUserId";
+                condition += string.IsNullOrEmpty(condition) ? "ReadUserId >0 AND IsDeleted =0 GROUP BY WXUserId" : " and ReadUserId >0 AND IsDeleted =0 GROUP BY WXUserId";
                 lists = SitePublicFunction.ToBaseIService<WXMessage>(WXMessageCollection.Create().ChildrensByObject(condition, "[DateTime] desc", this.BeginIndex, this.PageSize, out allCount));
             }
             else if (this.NavigateId == -3)
