@@ -1328,10 +1328,8 @@ namespace SolteVex.Ajax.Admin
 
 				objBindCmds[1].CommandName = "批量删除";
 				objBindCmds[1].CommandText = "批量删除";
-				// Option is concatenated without an int cast here, so the script gets the enum
-				// member's name, not its number.
 				objBindCmds[1].CommandHref =
-								@"DataList.DelMultiLines('" + Option + @"','$grid');";
+								@"DataList.DelMultiLines('" + (int)Option + @"','$grid');";
 				objBindCmds[1].HrefOpenType = @"ShowDialog";
 
 				objBindCmds[2].CommandName = "批量下载";
