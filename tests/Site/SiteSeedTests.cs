@@ -147,6 +147,8 @@ namespace SolteVex.Tests.Site
         {
             // The thread's shared factory (a request's, outside the web) is closed before the file goes.
             DBFactory.Create(false).CloseFactory(true);
+            // Its rows cached by Id would stand for other databases' rows of the same Id.
+            SolteVex.Site.Cache.CacheData.Clear();
             SQLiteConnection.ClearAllPools();
             File.Delete(NavigateDatabase.File);
         }
