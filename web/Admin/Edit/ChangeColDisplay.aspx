@@ -2,21 +2,22 @@
 <meta charset="utf-8" />
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <script type="text/javascript">
-// ColSelectAll saves each row's label and list display for the list of the address's option and column.
+// 保存 hands each row to ColEnabled (ColEditLabel), which saves its label and its 启用 and 在列表显示 choices for the list
+// of the address's option and column (ColSelectAll would enable every field).
 function saveColumns() {
     var q = {}, parts = window.location.search.substring(1).split('&'), i, kv;
     for (i = 0; i < parts.length; i++) { kv = parts[i].split('='); q[kv[0].toLowerCase()] = decodeURIComponent(kv[1] || ''); }
-    var rows = document.querySelectorAll('tr[BindId]'), ids = [], columnIds = [], labels = [], shows = [];
+    var rows = document.querySelectorAll('tr[BindId]'), failed = [], label, r;
     for (i = 0; i < rows.length; i++) {
-        ids.push(rows[i].getAttribute('BindId'));
-        columnIds.push(rows[i].getAttribute('ColumnId'));
-        labels.push(rows[i].querySelector('input[name$="$labelText"]').value);
-        shows.push(rows[i].querySelector('input[name$="$showInList"]').checked);
+        label = rows[i].querySelector('input[name$="$labelText"]').value;
+        r = AdminAjax('EIMS3_AjaxMethod', 'ColEnabled', { Option: q.option, NavigateId: q.nid, TypeId: q.typeid || -1, DataType: q.datatype || 1,
+            Id: rows[i].getAttribute('BindId'), ColumnId: rows[i].getAttribute('ColumnId'), Label: label,
+            Eabled: rows[i].querySelector('input[name$="$isEnabled"]').checked, ShowInList: rows[i].querySelector('input[name$="$showInList"]').checked });
+        if (!r || r == '0') failed.push(label);
     }
-    var r = AdminAjax('EIMS3_AjaxMethod', 'ColSelectAll', { Option: q.option, NavigateId: q.nid, TypeId: q.typeid || -1, DataType: q.datatype || 1,
-        Ids: ids.join(','), ColumnIds: columnIds.join(','), Labels: labels.join(','), IsShows: shows.join(',') });
-    if (window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted(r == 'true' ? '保存成功' : '保存失败', 'true', String(r == 'true'));
-    else alert(r == 'true' ? '保存成功' : '保存失败');
+    r = failed.length == 0 ? '保存成功' : '保存失败：' + failed.join(',');
+    if (window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted(r, 'true', String(failed.length == 0));
+    else alert(r);
 }
 </script>
 <form runat="server">
