@@ -1157,6 +1157,9 @@ INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [Colum
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (20, 'LastLoginTime', '最后登录时间:', 'DATETIME', NULL, NULL, '日期输入', 1, 1, 0, 1, 3);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (20, 'LastLoginIp', '最后登录IP:', 'NVARCHAR', '50', NULL, '单行输入', 1, 1, 0, 1, 4);
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (20, 'LoginCount', '登录次数:', 'INTEGER', NULL, NULL, '单行输入', 1, 1, 0, 1, 5);
+-- Each category table's ParentIDList (as the upgrade scripts' row for a new category table, 72, has it): the 类别
+-- import (ImportProduct) converts each category's ParentIDList, which it builds itself, by this column's type.
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) SELECT [TypeTable], 'ParentIDList', '上级ID串:', 'NVARCHAR', 2000, NULL, '单行输入', 1, 0, 1, 1, 0 FROM [T_NavigateTypes] WHERE [TypeTable] <> '';
 -- The board's messages (EIMS_C_1, type 10) belong to the consultation column (3, 在线咨询) as a category of it (留言管理,
 -- the name the upgrade gives the board's category), and the sample news and product categories allow comments and
 -- replies, as the back office's category form writes them; the articles carry their category on T_News too, where the

@@ -333,14 +333,14 @@ namespace SolteVex.Ajax.Admin
 
         public long bd_import_typeRowCount()
         {
-            Field[] fields = FieldFactory.Create(Model.Temps, this.NavigateId).GetColumns(2, -1, this.DataType);
+            Field[] fields = FieldFactory.Create(Model.type, this.NavigateId).GetColumns(2, -1, this.DataType);
             return fields.Length;
 
         }
         public List<IService> bd_import_typeData()
         {
 
-            Field[] fields = FieldFactory.Create(Model.Temps, this.NavigateId).GetColumns(2, -1, this.DataType);
+            Field[] fields = FieldFactory.Create(Model.type, this.NavigateId).GetColumns(2, -1, this.DataType);
             Common common = null;
             int num = 1;
             List<IService> iServices = new List<IService>();
