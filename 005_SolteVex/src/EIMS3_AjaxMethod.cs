@@ -1206,6 +1206,7 @@ public class EIMS3_AjaxMethod
             if (navigate.TypeTableId > 0)
             {
                 _context.Response.Write("1");
+                return;
             }
         }
         else if (tableKey == "bd_import_content")
@@ -1213,6 +1214,7 @@ public class EIMS3_AjaxMethod
             if (navigate.ContentTableId > 0)
             {
                 _context.Response.Write("1");
+                return;
             }
         }
         _context.Response.Write("-1");
