@@ -52,7 +52,9 @@ namespace SolteVex.Site.Service
                 "isLowerPrices", "LowerPricesStartTime", "LowerPricesEndTime", 
                 "MaxIntegralToMoney", 
                 "SaleCount", "CommentCount", 
-                "MonthRecommend","WaterMarkConfig"
+                "MonthRecommend","WaterMarkConfig",
+                // the category of the device edited also goes on the master row, where the comment list looks for it
+                "TypeId"
              });
             FieldValueCollect values = new FieldValueCollect(new object[] { 
                 SitePublicFunction.FormatDateTimeToString(t.DateTime), 
@@ -69,7 +71,8 @@ namespace SolteVex.Site.Service
                 t.IsLowerPrices, SitePublicFunction.FormatDateTimeToString(t.LowerPricesStartTime), SitePublicFunction.FormatDateTimeToString(t.LowerPricesEndTime), 
                 t.MaxIntegralToMoney, 
                 t.SaleCount, t.CommentCount, 
-                t.MonthRecommend,t.WaterMarkConfig
+                t.MonthRecommend,t.WaterMarkConfig,
+                t.TypeId
              });
             if (!base.OpenFactory(false))
             {
