@@ -508,6 +508,15 @@ function HerdUsersMessage() {
     alert(r == 'true' ? '发送成功' : (r ? r.replace(/^false,?/, '') || '发送失败' : '发送失败'));
 }
 
+// The group list's (DataField weixin -6) 群发消息: a text to the row's group (SendHerdTextMessage,
+// Type 2: the group's condition; its WeChat group id is sent to).
+function HerdGroupMessage(el) {
+    var text = prompt('群发消息（本组用户）', '');
+    if (!text) return;
+    var r = AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=SendHerdTextMessage', { Type: 2, GroupIdMaybeUsers: 'Id=' + el.getAttribute('BindId'), TextContent: text });
+    alert(r == 'true' ? '发送成功' : (r ? r.replace(/^false,?/, '') || '发送失败' : '发送失败'));
+}
+
 // WeixinChatWindow: the follower's (the address's Id) messages after the last one shown
 // (WeixinAjax.GetUserMsg), and a text sent to the follower (SendMsg answers the messages after it too).
 var WeixinChat = {

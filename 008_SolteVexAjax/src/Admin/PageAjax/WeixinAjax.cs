@@ -65,7 +65,8 @@ namespace SolteVex.Ajax.Admin.PageAjax
         {
             string sGroupIdMayUsers = Utility.FilteSqlInfusion(_context.Request["GroupIdMaybeUsers"]);
             string sTextContent = Utility.FilteSqlInfusion(_context.Request["TextContent"]);
-            int sType = _Convert.StrToInt(_context.Request["Type"], 1);
+            // The posted Type (1 users, 2 a group): the query's type names this class for PageAjax.ashx.
+            int sType = _Convert.StrToInt(_context.Request.Form["Type"], 1);
             string strErrorMsg = string.Empty;
             bool ISSuccess = false;
             if (sType == 1)
