@@ -182,8 +182,15 @@ namespace GatewayServer
                         reply = groups.ContainsKey(Convert.ToInt64(data2["to_groupid"])) ? Ok() : Error(40050, "invalid group id");
                         break;
                     case "/cgi-bin/qrcode/create":
+                        // The code's picture (showqrcode) is a QR code of the code's url, as WeChat draws it.
                         string ticket = "t" + (nextId++);
-                        lock (media) media["qr:" + ticket] = Encoding.UTF8.GetBytes(json.Serialize(data2));
+                        ZXing.BarcodeWriter writer = new ZXing.BarcodeWriter { Format = ZXing.BarcodeFormat.QR_CODE, Options = new ZXing.Common.EncodingOptions { Width = 258, Height = 258 } };
+                        using (System.Drawing.Bitmap picture = writer.Write("http://127.0.0.1/q/" + ticket))
+                        using (MemoryStream jpeg = new MemoryStream())
+                        {
+                            picture.Save(jpeg, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            lock (media) media["qr:" + ticket] = jpeg.ToArray();
+                        }
                         reply = new Dictionary<string, object> { { "ticket", ticket }, { "url", "http://127.0.0.1/q/" + ticket } };
                         break;
                     case "/cgi-bin/media/upload":

@@ -517,6 +517,22 @@ function HerdGroupMessage(el) {
     alert(r == 'true' ? '发送成功' : (r ? r.replace(/^false,?/, '') || '发送失败' : '发送失败'));
 }
 
+// WeiXinAddTDim (the QR-code list's 添加二维码): WeixinAjax.WeiXinAddTDim makes a permanent QR code of
+// the name through WeChat ({result:1,msg:..} or the reason); the list is read again.
+function WeiXinAddTDim() {
+    var r = AdminJson(AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=WeiXinAddTDim', { tdimName: document.getElementById('tdimName').value }));
+    if (r.result == 1) window.parent.JqueryDialog.SubmitCompleted('添加成功', 'true', 'true');
+    else alert(r.msg || '添加失败');
+}
+
+// The QR-code list's 下载 (the row's id) and 批量下载 (-1: the ticked rows): Others/DownLoadFile.aspx
+// sends their pictures as a zip (option 3, list -13).
+function BatchDownload(id) {
+    var ids = id == -1 ? AdminCheckedIds() : [id];
+    if (!ids.length) { alert('请选择数据'); return; }
+    DownFiles.Download('/Admin/Others/DownLoadFile.aspx?option=3&nId=-13&Id=' + ids.join(','));
+}
+
 // WeixinChatWindow: the follower's (the address's Id) messages after the last one shown
 // (WeixinAjax.GetUserMsg), and a text sent to the follower (SendMsg answers the messages after it too).
 var WeixinChat = {
