@@ -5,8 +5,8 @@
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form id="form2" runat="server">
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
-<cc:CyteNex_TextBox ID="beginAll" runat="server"/>
-<cc:CyteNex_TextBox ID="endAll" runat="server"/>
+时间：<cc:CyteNex_TextBox ID="beginAll" runat="server"/>
+至 <cc:CyteNex_TextBox ID="endAll" runat="server"/>
 <div id="dataList"></div>
 </form>
 <script type="text/javascript">DataList.Load('dataList');</script>
