@@ -734,6 +734,11 @@ public static class EIMS3_BPublicFunction
             object value = field.GetValue(item);
             return value == null ? string.Empty : value.ToString();
         }
+        // A column kept per device (a news category's Name is in its extend table) is read for PC.
+        if (item is SolteVex.Site.Business.Navigate.Base.IService service)
+        {
+            return service.GetPropertyToString(SitePublicEnum.DeviceDataType.PC数据, name);
+        }
         return string.Empty;
     }
 
