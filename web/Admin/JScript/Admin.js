@@ -13,6 +13,11 @@ function AdminAjax(cls, method, data, callback) {
     return AdminPost('/Admin/AjaxMethod.ashx?class=' + cls + '&method=' + method, data, callback);
 }
 
+// The same through the page Ajax handler (/Admin/PageAjax.ashx, PageAjaxHandler: type names its class).
+function AdminPageAjax(type, method, data, callback) {
+    return AdminPost('/Admin/PageAjax.ashx?type=' + type + '&method=' + method, data, callback);
+}
+
 // A form POST of data to url (the Ajax handlers): its answer, or with a callback none (the callback gets it).
 function AdminPost(url, data, callback) {
     var body = [], k;
@@ -206,7 +211,12 @@ var DataList = {
 function AdminRowCommand(method, data) {
     var r = AdminAjax('EIMS3_AjaxMethod', method, data);
     if (r == 'true') DataList.Refresh();
-    else alert(r ? r.replace(/^false,?/, '') || '操作失败' : '操作失败');
+    else alert(AdminRefusal(r, '操作失败'));
+}
+
+// The reason in a refused answer ("false,<reason>"), or text when it gives none.
+function AdminRefusal(answer, text) {
+    return answer ? answer.replace(/^false,?/, '') || text : text;
 }
 
 // An order row's status list: the chosen status for that order.
@@ -478,7 +488,7 @@ function GetMoveUsersGroup(select, kind) {
     var ids = kind == 1 ? [select.getAttribute('BindId')] : AdminCheckedIds();
     if (select.value == '-1') return;
     if (!ids.length) { alert('请选择数据'); select.value = '-1'; return; }
-    var r = AdminJson(AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=ChangeOrderStatus', { UserIds: ids.join(','), GroupId: select.value }));
+    var r = AdminJson(AdminPageAjax('weixinajax', 'ChangeOrderStatus', { UserIds: ids.join(','), GroupId: select.value }));
     if (r.result != 1) alert(r.msg || '操作失败');
     DataList.Refresh();
 }
@@ -494,33 +504,35 @@ function List_DelManageList(option, el, kind) {
     var ids = kind == 1 ? [el.getAttribute('BindId')] : AdminCheckedIds();
     if (!ids.length) { alert('请选择数据'); return; }
     if (!confirm('确定删除选中的数据吗？')) return;
-    var r = AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=WeixinDeleteMessage', { Ids: ids.join(',') });
-    if (r != 'true') alert(r ? r.replace(/^false,?/, '') || '删除失败' : '删除失败');
+    var r = AdminPageAjax('weixinajax', 'WeixinDeleteMessage', { Ids: ids.join(',') });
+    if (r != 'true') alert(AdminRefusal(r, '删除失败'));
     DataList.Refresh();
 }
 
-// The follower list's 群发消息: a text to the ticked followers, or with none ticked to all
-// (WeixinAjax.SendHerdTextMessage, Type 1: its users' condition, -1 for all).
-function HerdUsersMessage() {
-    var ids = AdminCheckedIds(), text = prompt(ids.length ? '群发消息（选中的用户）' : '群发消息（全部关注用户）', '');
+// 群发消息: a text typed at the prompt (title) to the followers (WeixinAjax.SendHerdTextMessage, Type 1)
+// or the group (Type 2: its WeChat group id is sent to) of the condition.
+function HerdTextMessage(title, type, condition) {
+    var text = prompt(title, '');
     if (!text) return;
-    var r = AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=SendHerdTextMessage', { Type: 1, GroupIdMaybeUsers: ids.length ? 'Id in (' + ids.join(',') + ')' : '-1', TextContent: text });
-    alert(r == 'true' ? '发送成功' : (r ? r.replace(/^false,?/, '') || '发送失败' : '发送失败'));
+    var r = AdminPageAjax('weixinajax', 'SendHerdTextMessage', { Type: type, GroupIdMaybeUsers: condition, TextContent: text });
+    alert(r == 'true' ? '发送成功' : AdminRefusal(r, '发送失败'));
 }
 
-// The group list's (DataField weixin -6) 群发消息: a text to the row's group (SendHerdTextMessage,
-// Type 2: the group's condition; its WeChat group id is sent to).
+// The follower list's 群发消息: to the ticked followers, or with none ticked to all (-1).
+function HerdUsersMessage() {
+    var ids = AdminCheckedIds();
+    HerdTextMessage(ids.length ? '群发消息（选中的用户）' : '群发消息（全部关注用户）', 1, ids.length ? 'Id in (' + ids.join(',') + ')' : '-1');
+}
+
+// The group list's (DataField weixin -6) 群发消息: to the row's group.
 function HerdGroupMessage(el) {
-    var text = prompt('群发消息（本组用户）', '');
-    if (!text) return;
-    var r = AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=SendHerdTextMessage', { Type: 2, GroupIdMaybeUsers: 'Id=' + el.getAttribute('BindId'), TextContent: text });
-    alert(r == 'true' ? '发送成功' : (r ? r.replace(/^false,?/, '') || '发送失败' : '发送失败'));
+    HerdTextMessage('群发消息（本组用户）', 2, 'Id=' + el.getAttribute('BindId'));
 }
 
 // WeiXinAddTDim (the QR-code list's 添加二维码): WeixinAjax.WeiXinAddTDim makes a permanent QR code of
 // the name through WeChat ({result:1,msg:..} or the reason); the list is read again.
 function WeiXinAddTDim() {
-    var r = AdminJson(AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=WeiXinAddTDim', { tdimName: document.getElementById('tdimName').value }));
+    var r = AdminJson(AdminPageAjax('weixinajax', 'WeiXinAddTDim', { tdimName: document.getElementById('tdimName').value }));
     if (r.result == 1) window.parent.JqueryDialog.SubmitCompleted('添加成功', 'true', 'true');
     else alert(r.msg || '添加失败');
 }
@@ -548,12 +560,12 @@ var WeixinChat = {
         }
     },
     Load: function () {
-        WeixinChat.Show(AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=GetUserMsg', { UserId: AdminQuery('Id'), LastMsgId: WeixinChat.LastId }));
+        WeixinChat.Show(AdminPageAjax('weixinajax', 'GetUserMsg', { UserId: AdminQuery('Id'), LastMsgId: WeixinChat.LastId }));
     },
     Send: function () {
         var box = document.getElementById('msgText');
         if (!box.value) return;
-        WeixinChat.Show(AdminPost('/Admin/PageAjax.ashx?type=weixinajax&method=SendMsg', { UserId: AdminQuery('Id'), GetLastMsgId: WeixinChat.LastId, msg: box.value }));
+        WeixinChat.Show(AdminPageAjax('weixinajax', 'SendMsg', { UserId: AdminQuery('Id'), GetLastMsgId: WeixinChat.LastId, msg: box.value }));
         box.value = '';
     }
 };
@@ -579,7 +591,7 @@ function ViewOrderDetail(orderId) {
 // with the page's order, the way and company chosen and the number typed; it answers true or its message.
 function SendOrder() {
     var no = document.getElementById('IncarriageNo');
-    var r = AdminPost('/Admin/PageAjax.ashx?type=orderajax&method=SendOrder', { id: AdminQuery('Id'), carriageId: document.getElementById('carriageway').value,
+    var r = AdminPageAjax('orderajax', 'SendOrder', { id: AdminQuery('Id'), carriageId: document.getElementById('carriageway').value,
         companyId: document.getElementById('companyName').value, carriageNo: no ? no.value : '' }) || '发货失败';
     if (r == 'true' && window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted('发货成功', 'true', 'true');
     else alert(r == 'true' ? '发货成功' : r);
@@ -589,7 +601,7 @@ function SendOrder() {
 // handler (type editajax) with the list's column and the row's BindId; the list is read again.
 function DelComment(option, el) {
     if (!confirm('确定删除此数据吗？')) return;
-    if (AdminPost('/Admin/PageAjax.ashx?type=editajax&method=DelComment', { nId: DataList.Fields.NavigateId, lineId: el.getAttribute('BindId') }) != 'true') alert('删除失败');
+    if (AdminPageAjax('editajax', 'DelComment', { nId: DataList.Fields.NavigateId, lineId: el.getAttribute('BindId') }) != 'true') alert('删除失败');
     DataList.Refresh();
 }
 

@@ -22,7 +22,7 @@ var ImportForm = {
     Types: function () {
         var nav = document.getElementById('ddlNavigate').value, types = document.getElementById('ddlTypes'), list = [], i;
         types.options.length = 0;
-        if (nav != '-1') list = eval('(' + AdminAjax('EIMS3_AjaxMethod', 'GetNaivgateAllTypes', { NavigateId: nav, dataType: AdminQuery('dataType') || 1 }) + ')');
+        if (nav != '-1') list = AdminJson(AdminAjax('EIMS3_AjaxMethod', 'GetNaivgateAllTypes', { NavigateId: nav, dataType: AdminQuery('dataType') || 1 }));
         for (i = 0; i < list.length; i++) types.options.add(new Option(list[i].Name, list[i].Id));
         ImportForm.Columns();
     },
