@@ -32,17 +32,35 @@ namespace SolteVex.Tests.Admin
             }
         }
 
-        /// <summary>The WeChat stand-in started on 127.0.0.1:8091, once it takes connections.</summary>
-        internal static Process StartGateway()
+        /// <summary>
+        /// run with the WeChat stand-in on 127.0.0.1:8091 (once it takes connections), the token of the app
+        /// appId taken afresh (a token of another test's stand-in run is unknown to a new one); the stand-in
+        /// is stopped afterwards.
+        /// </summary>
+        internal static void WithGateway(string appId, Action run)
         {
+            Shove.Gateways.Weixin.Gongzhong.Utility.InitializeAccessToken(appId, "secret");
             string exe = Path.Combine(AddUserGroupTests.Repo, "stubs", "GatewayServer", "bin", "Release", "GatewayServer.exe");
-            Process gateway = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 8091") { UseShellExecute = false });
-            for (int i = 0; i < 50; i++)
+            using (Process gateway = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 8091") { UseShellExecute = false }))
             {
-                try { using (new TcpClient("127.0.0.1", 8091)) break; }
-                catch (SocketException) { Thread.Sleep(200); }
+                try
+                {
+                    for (int i = 0; i < 50; i++)
+                    {
+                        try { using (new TcpClient("127.0.0.1", 8091)) break; }
+                        catch (SocketException) { Thread.Sleep(200); }
+                    }
+                    run();
+                }
+                finally
+                {
+                    if (!gateway.HasExited)
+                    {
+                        gateway.Kill();
+                        gateway.WaitForExit(5000);
+                    }
+                }
             }
-            return gateway;
         }
 
         [Fact]
@@ -56,28 +74,15 @@ namespace SolteVex.Tests.Admin
             {
                 SolteVex.Site.Cache.CacheData.Remove("Option." + id);
             }
-            Shove.Gateways.Weixin.Gongzhong.Utility.InitializeAccessToken("wxapp", "secret");
-
-            using (Process gateway = StartGateway())
+            WithGateway("wxapp", () =>
             {
-                try
-                {
-                    PageRun run = PageRun.Run(new Admin_WeiXin_WeiXinCallback(), Query("tok"),
-                        "<xml><ToUserName><![CDATA[gh_dev]]></ToUserName><FromUserName><![CDATA[oFan1]]></FromUserName><CreateTime>1700000000</CreateTime>"
-                        + "<MsgType><![CDATA[event]]></MsgType><Event><![CDATA[subscribe]]></Event></xml>");
+                PageRun run = PageRun.Run(new Admin_WeiXin_WeiXinCallback(), Query("tok"),
+                    "<xml><ToUserName><![CDATA[gh_dev]]></ToUserName><FromUserName><![CDATA[oFan1]]></FromUserName><CreateTime>1700000000</CreateTime>"
+                    + "<MsgType><![CDATA[event]]></MsgType><Event><![CDATA[subscribe]]></Event></xml>");
 
-                    Assert.Contains("<Content><![CDATA[欢迎关注]]></Content>", run.Output);
-                    Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_WXUsers where OpenId = 'oFan1'")));
-                }
-                finally
-                {
-                    if (!gateway.HasExited)
-                    {
-                        gateway.Kill();
-                        gateway.WaitForExit(5000);
-                    }
-                }
-            }
+                Assert.Contains("<Content><![CDATA[欢迎关注]]></Content>", run.Output);
+                Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_WXUsers where OpenId = 'oFan1'")));
+            });
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Web;
 using SolteVex.Ajax.Admin.PageAjax;
 using SolteVex.Tests.Admin;
@@ -18,23 +17,14 @@ namespace SolteVex.Tests.Ajax
         public void AGroupsMessageGoesToTheGroup()
         {
             NavigateDatabase.Execute("insert into T_WXUserGroup (Id, Name, WeiXinGroupId) values (7, '北京客户', 101)");
-            Shove.Gateways.Weixin.Gongzhong.Utility.InitializeAccessToken("wxgroups", "secret"); // its own app: a token of another test's stand-in run is unknown here
-            using (Process gateway = WeiXinCallbackTests.StartGateway())
+            WeiXinCallbackTests.WithGateway("wxgroups", () =>
             {
-                try
-                {
-                    HttpContext context = FakeRequest.Create("Admin/PageAjax.ashx", "type=weixinajax&method=SendHerdTextMessage", "Type=2&GroupIdMaybeUsers=Id%3D7&TextContent=hi");
-                    new PageAjaxHandler().ProcessRequest(context);
-                    context.Response.Flush();
+                HttpContext context = FakeRequest.Create("Admin/PageAjax.ashx", "type=weixinajax&method=SendHerdTextMessage", "Type=2&GroupIdMaybeUsers=Id%3D7&TextContent=hi");
+                new PageAjaxHandler().ProcessRequest(context);
+                context.Response.Flush();
 
-                    Assert.Equal("true", ((FakeRequest)((System.IServiceProvider)context).GetService(typeof(HttpWorkerRequest))).Output.ToString());
-                }
-                finally
-                {
-                    gateway.Kill();
-                    gateway.WaitForExit(5000);
-                }
-            }
+                Assert.Equal("true", ((FakeRequest)((System.IServiceProvider)context).GetService(typeof(HttpWorkerRequest))).Output.ToString());
+            });
         }
     }
 }

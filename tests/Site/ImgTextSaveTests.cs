@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using SolteVex.Site.Business.WeiXin;
 using SolteVex.Tests.Admin;
 using SolteVex.Tests.Navigate;
@@ -17,19 +16,7 @@ namespace SolteVex.Tests.Site
         public void AnEmptySaveLeavesTheDatabaseWritable()
         {
             string erMsg;
-            Shove.Gateways.Weixin.Gongzhong.Utility.InitializeAccessToken("wximgtext", "secret");
-            using (Process gateway = WeiXinCallbackTests.StartGateway())
-            {
-                try
-                {
-                    Assert.False(WeiXinFactory.Create().UploaMassImageTextMessage(-1, out erMsg));
-                }
-                finally
-                {
-                    gateway.Kill();
-                    gateway.WaitForExit(5000);
-                }
-            }
+            WeiXinCallbackTests.WithGateway("wximgtext", () => Assert.False(WeiXinFactory.Create().UploaMassImageTextMessage(-1, out erMsg)));
             // Another connection's write, as the next request's
             NavigateDatabase.Execute("insert into T_WXThumbnail (FileName) values ('a.jpg')");
         }
