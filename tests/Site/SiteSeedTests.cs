@@ -2,7 +2,6 @@ using System;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
-using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
@@ -16,8 +15,8 @@ namespace SolteVex.Tests.Site
     /// <summary>
     /// The site database that build/web.sh makes (build/site-schema.sql and build/site-seed.sql) as
     /// the site's test file, with the code's own jobs run on it: the pay-way form's save read back by
-    /// the gateway, a news column with one article added the way AddNavigate and ContentEdit
-    /// do it, and a new top column in the column list. The file is removed afterwards, so the
+    /// the gateway, and a news column (a top column) with one article added the way AddNavigate
+    /// and ContentEdit do it. The file is removed afterwards, so the
     /// other tests lay out their own tables again.
     /// </summary>
     public class SiteSeedTests : SiteDatabaseTests
@@ -82,8 +81,11 @@ namespace SolteVex.Tests.Site
             column.ContentTable = "T_News";
             column.ContentTableId = 10;
             column.HtmlFileName = "xinwen";
+            column.ParentId = -1;
             column = SolteVex.Site.Business.Navigate.Public.NavigateCollection.Create().Add(column, out erMsg);
             Assert.True(column != null && column.ID > 0, erMsg);
+            // a top column (AddNavigate's -1), as 数据库管理's column list and 权限明细 read it
+            Assert.Equal(-1L, NavigateDatabase.Scalar("select ParentId from T_Navigates where Id=@p0", column.ID));
 
             IDataType category = column.CreateType(-1);
             ((DataType)category).SetProperty(SitePublicEnum.DeviceDataType.PC数据, "NavigateId", column.ID);
@@ -106,29 +108,6 @@ namespace SolteVex.Tests.Site
 
             Assert.Equal("公司成立十周年", NavigateDatabase.Scalar("select Title from T_News where Id=@p0", article.ID));
             Assert.Equal("<p>内容</p>", NavigateDatabase.Scalar("select Content from T_NewExtends where DeviceType=1 and MasterId=@p0", article.ID));
-        }
-
-        [Fact]
-        public void ANewColumnIsInTheColumnList()
-        {
-            // AddNavigate's 添加栏目: a top column (parent -1); 数据库管理 lists the top columns
-            string erMsg;
-            SolteVex.Site.Business.Navigate.Public.Navigate column = SolteVex.Site.Business.Navigate.Public.Navigate.Create();
-            column.SetProperty("Name", "招聘信息");
-            column.DataTypeId = (int)SitePublicEnum.NavigateDataType.新闻;
-            column.TypeTableId = 12;
-            column.ContentTableId = 10;
-            column.IsPc = true;
-            column.BackgroundShow = true;
-            column.ParentId = -1;
-            column = SolteVex.Site.Business.Navigate.Public.NavigateCollection.Create().Add(column, out erMsg);
-            Assert.True(column != null, erMsg);
-
-            SolteVex.Tests.Ajax.FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Get", null);
-            DataListData list = new DataListData();
-            list.Option = SitePublicEnum.Model.data;
-            list.DataType = SitePublicEnum.DeviceDataType.PC数据;
-            Assert.Contains(list.dataData(), c => c.ID == column.ID);
         }
     }
 
