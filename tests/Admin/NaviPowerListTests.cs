@@ -1,9 +1,15 @@
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
+using System.Web.Compilation;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using SolteVex.Ajax.Admin;
-using SolteVex.Site.Business;
+using SolteVex.Site.Business.Navigate.AdminRule;
+using Column = SolteVex.Site.Business.Navigate.Public.Navigate;
 using SolteVex.Tests.Ajax;
 using SolteVex.Tests.Navigate;
 using SolteVex.Tests.Site;
@@ -12,9 +18,10 @@ using Xunit;
 namespace SolteVex.Tests.Admin
 {
     /// <summary>
-    /// 权限明细 of a back-office power group (BackGroupList's command, BackGPower.aspx): the product
-    /// column's box list (EIMS_NaviPowerList), bound as BackGPower binds it with the option of the
-    /// link, offers the column's category, unticked where the group's rights (T_BPower) take it away.
+    /// 权限明细 of a back-office power group (BackGroupList's command, BackGPower.aspx): the page's
+    /// InitNaviPower, on the page the link opens, binds the product column's box list
+    /// (EIMS_NaviPowerList): the column ticked, its category offered and unticked where the group's
+    /// rights (T_BPower) take it away.
     /// </summary>
     public class NaviPowerListTests : SiteDatabaseTests
     {
@@ -30,6 +37,8 @@ namespace SolteVex.Tests.Admin
                 type = new CheckBoxList();
             }
 
+            public bool Checked { get { return title.Checked; } }
+
             public ListItem[] Items { get { return type.Items.Cast<ListItem>().ToArray(); } }
         }
 
@@ -39,15 +48,21 @@ namespace SolteVex.Tests.Admin
             NavigateDatabase.Execute("insert into T_BPower (UserId, PowerId, [Type], IdType, ParentId) values (1, 10, 'navigate', 'G', 10)");
             string href = DataField.Create(FakeRequest.Create("Admin/Edit/BackGroupList.aspx", "", null)).backgrouplistCommands()[0].CommandHref;
 
-            // BackGPower.InitNaviPower for the seeded product column (10) on the page the link opens
-            PowerList list = new PowerList { Page = new System.Web.UI.Page() };
-            AddUserGroupTests.Open(list.Page, "Admin/Edit/BackGPower.aspx", Regex.Match(href, @"\?([^']*)").Groups[1].Value.Replace("$Id", "1"));
-            list.NavigateId = 10;
-            list.Option = (SitePublicEnum.Model)Shove._Convert.StrToInt(list.Request["option"], -1);
-            list.UserId = 1;
-            list.Enabled = true;
-            list.BindNaviData();
+            // LoadControl takes the box list's class from where the web host's compiler leaves it
+            object built = FormatterServices.GetUninitializedObject(typeof(BuildManager).Assembly.GetType("System.Web.Compilation.BuildManagerCacheItem"));
+            built.GetType().GetField("Type").SetValue(built, typeof(PowerList));
+            ((IDictionary)typeof(BuildManager).GetField("buildCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))["/Admin/Controls/EIMS_NaviPowerList.ascx"] = built;
 
+            // BindData's group (the link's UserId) and its viewoption, for the seeded product column (10)
+            BackGPower page = new BackGPower();
+            AddUserGroupTests.Open(page, "Admin/Edit/BackGPower.aspx", Regex.Match(href, @"\?([^']*)").Groups[1].Value.Replace("$Id", "1"));
+            HtmlGenericControl boxes = new HtmlGenericControl();
+            typeof(BackGPower).GetField("powerList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, boxes);
+            typeof(BackGPower).GetField("adminUser", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, AdminUserGroup.Create(1));
+            typeof(BackGPower).GetMethod("InitNaviPower", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { new List<Column> { Column.Create(10) }, "save", 1L });
+
+            PowerList list = (PowerList)Assert.Single(boxes.Controls.Cast<object>());
+            Assert.True(list.Checked);
             ListItem category = Assert.Single(list.Items);
             Assert.Equal("示例产品", category.Text);
             Assert.False(category.Selected);
