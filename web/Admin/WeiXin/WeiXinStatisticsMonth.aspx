@@ -1,1 +1,5 @@
 <%@ Page Language="C#" Inherits="WeiXinStatisticsMonth, SolteVex.Web" %>
+<meta charset="utf-8" />
+<script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
+<div id="dataList"></div>
+<script type="text/javascript">DataList.Load('dataList');</script>
