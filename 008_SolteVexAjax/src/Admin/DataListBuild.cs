@@ -1076,7 +1076,7 @@ namespace SolteVex.Ajax.Admin
             else if (this.NavigateId == -4L)
             {
                 string rranking = this.Context.Request["Rranking"];
-                condition = string.IsNullOrEmpty(condition) ? condition : (condition + "|" + rranking);
+                condition = condition + "|" + rranking;
             }
             else if (this.NavigateId == -15L)
             {
