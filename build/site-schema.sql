@@ -2806,8 +2806,7 @@ CREATE TABLE IF NOT EXISTS [T_WXUsers] (
     [ReadMessage] INTEGER,
     [Language] NVARCHAR(20),
     [UserFrom] INTEGER,
-    [LastLocation] NVARCHAR(200),
-    [TDimId] INTEGER
+    [LastLocation] NVARCHAR(200)
 );
 
 -- ---------- views (SiteRefreshView) ----------

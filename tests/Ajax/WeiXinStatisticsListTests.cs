@@ -1,0 +1,31 @@
+using System.Linq;
+using SolteVex.Ajax.Admin;
+using SolteVex.Site.Business;
+using SolteVex.Tests.Navigate;
+using SolteVex.Tests.Site;
+using Xunit;
+
+namespace SolteVex.Tests.Ajax
+{
+    /// <summary>
+    /// 二维码关注统计 (WeiXinTDimStatistics.aspx: DataList weixin -14, as its grid reads it) on the seeded site
+    /// database: a QR code with its two followers is one row counting them by sex.
+    /// </summary>
+    public class WeiXinStatisticsListTests : SiteDatabaseTests
+    {
+        [Fact]
+        public void AQrCodesFollowersAreCountedBySex()
+        {
+            NavigateDatabase.Execute("insert into T_WXTwoDimension (Id, Name, Type) values (5, '门店', 2);"
+                + "insert into T_WXUsers (Id, OpenId, Sex, Status) values (1, 'oFan1', 1, 1), (2, 'oFan2', 2, 1);"
+                + "insert into T_WXTDimAttention (WXUserId, TDimId) values (1, 5), (2, 5)");
+            FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Get", null);
+            DataListData list = new DataListData { Option = SitePublicEnum.Model.weixin, NavigateId = -14, EnabledPageing = true, PageSize = 20 };
+            list.Condition = DataListCondition.Create(SitePublicEnum.Model.weixin, string.Empty, -14).Execute();
+
+            Assert.Equal(1, list.weixinRowCount());
+            SolteVex.Site.Service.Base.IService row = Assert.Single(list.weixinData());
+            Assert.Equal("门店 2 1 1", string.Join(" ", new[] { "Name", "TDimIdCount", "ManCount", "GirlCount" }.Select(row.GetPropertyToString)));
+        }
+    }
+}
