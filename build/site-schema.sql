@@ -689,7 +689,7 @@ CREATE TABLE IF NOT EXISTS [T_Advisorys] (
     [IsAudited] INTEGER,
     [IsReply] INTEGER,
     [IsShowIp] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [Mobile] NVARCHAR,
     [MSN] NVARCHAR,
     [order] INTEGER,
@@ -737,7 +737,7 @@ CREATE TABLE IF NOT EXISTS [T_AdvisoryTypes] (
     [IsHide] INTEGER,
     [IsMust] INTEGER,
     [isOpenChecked] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [NavigateId] INTEGER,
     [ParentId] INTEGER,
     [ParentIDList] NVARCHAR
@@ -936,7 +936,7 @@ CREATE TABLE IF NOT EXISTS [T_Files] (
     [IsAudited] INTEGER,
     [IsReply] INTEGER,
     [IsShowIp] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [M_Introduce] NVARCHAR,
     [Mobile] NVARCHAR,
     [MSN] NVARCHAR,
@@ -1007,7 +1007,7 @@ CREATE TABLE IF NOT EXISTS [T_FileTypes] (
     [isOpenChecked] INTEGER,
     [IsShowBar] INTEGER,
     [IsShowTime] DATETIME,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [LogoText] NVARCHAR,
     [M_DetailImage] NVARCHAR,
     [M_IndexImage] NVARCHAR,
@@ -1132,7 +1132,7 @@ CREATE TABLE IF NOT EXISTS [T_Jobs] (
     [DeviceW] NVARCHAR,
     [HtmlFileName] NVARCHAR,
     [HtmlSaveDirectory] NVARCHAR,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [ReleVirtualType] NVARCHAR,
     [TypeId] INTEGER,
     [UpdateHTML] NVARCHAR
@@ -1184,7 +1184,7 @@ CREATE TABLE IF NOT EXISTS [T_JobTypes] (
     [IsHide] INTEGER,
     [IsMust] INTEGER,
     [isOpenChecked] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [M_DetailImage] NVARCHAR,
     [M_IndexImage] NVARCHAR,
     [W_DetailImage] NVARCHAR,
@@ -1215,7 +1215,7 @@ CREATE TABLE IF NOT EXISTS [T_Links] (
     [HtmlFileName] NVARCHAR,
     [HtmlSaveDirectory] NVARCHAR,
     [IsAudited] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [Name] NVARCHAR,
     [NavigateId] INTEGER,
     [ReleVirtualType] NVARCHAR,
@@ -1267,7 +1267,7 @@ CREATE TABLE IF NOT EXISTS [T_LinkTypes] (
     [IsHide] INTEGER,
     [IsMust] INTEGER,
     [isOpenChecked] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [M_Introduce] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_NavigateExtends] (
@@ -1340,7 +1340,7 @@ CREATE TABLE IF NOT EXISTS [T_Navigates] (
     [IsError] INTEGER,
     [isShow] INTEGER,
     [IsUserCreateHtml] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [M_LinkUrl] NVARCHAR,
     [M_Order] INTEGER,
     [M_Target] NVARCHAR,
@@ -1366,7 +1366,7 @@ CREATE TABLE IF NOT EXISTS [T_NavigateTypes] (
     [DeviceW] NVARCHAR,
     [isSystem] INTEGER,
     [KeyTable] NVARCHAR,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [Name] NVARCHAR,
     [TypeTable] NVARCHAR
 );
@@ -1416,7 +1416,7 @@ CREATE TABLE IF NOT EXISTS [T_News] (
     [isAllowComments] INTEGER,
     [IsAudited] INTEGER,
     [isHot] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [M_BigImageUrl] NVARCHAR,
     [M_Content] NVARCHAR,
     [M_DetailImage] NVARCHAR,
@@ -1507,7 +1507,7 @@ CREATE TABLE IF NOT EXISTS [T_NewsTypes] (
     [IsHide] INTEGER,
     [IsMust] INTEGER,
     [isOpenChecked] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [M_Introduce] NVARCHAR,
     [NavigateId] INTEGER,
     [ParentId] INTEGER,
@@ -1642,7 +1642,7 @@ CREATE TABLE IF NOT EXISTS [T_Orders] (
     [IsMust] INTEGER,
     [isOpenChecked] INTEGER,
     [IsRead] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [Mobile] NVARCHAR,
     [MSN] NVARCHAR,
     [Name] NVARCHAR,
@@ -1723,7 +1723,7 @@ CREATE TABLE IF NOT EXISTS [T_OrderTypes] (
     [IsHide] INTEGER,
     [IsMust] INTEGER,
     [isOpenChecked] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [M_DetailImage] NVARCHAR,
     [M_IndexImage] NVARCHAR,
     [W_DetailImage] NVARCHAR,
@@ -1803,7 +1803,7 @@ CREATE TABLE IF NOT EXISTS [T_ProductMaster] (
     [DeviceM] NVARCHAR,
     [DeviceP] NVARCHAR,
     [DeviceW] NVARCHAR,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [Name] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_Products] (
@@ -1840,7 +1840,7 @@ CREATE TABLE IF NOT EXISTS [T_Products] (
     [IsAudited] INTEGER,
     [isLowerPrices] INTEGER,
     [isShow] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [LowerPricesEndTime] DATETIME,
     [LowerPricesStartTime] DATETIME,
     [M_BigImageUrl] NVARCHAR,
@@ -1950,7 +1950,7 @@ CREATE TABLE IF NOT EXISTS [T_ProductTypes] (
     [isOpenChecked] INTEGER,
     [isOpenDiscount] INTEGER,
     [IsOpenRemark] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [M_DetailImage] NVARCHAR,
     [M_IndexImage] NVARCHAR,
     [M_Introduce] NVARCHAR,
@@ -1958,6 +1958,7 @@ CREATE TABLE IF NOT EXISTS [T_ProductTypes] (
     [MaxIntegralToMoney] REAL,
     [MemberPrice] REAL,
     [Name] NVARCHAR,
+    [NameLevel] INTEGER DEFAULT 1,
     [NavigateId] INTEGER,
     [ParentId] INTEGER,
     [ParentIDList] NVARCHAR,
@@ -1965,6 +1966,7 @@ CREATE TABLE IF NOT EXISTS [T_ProductTypes] (
     [Quantity] NVARCHAR,
     [ScreeningKeys] NVARCHAR,
     [SetEncryption] NVARCHAR,
+    [ShowLevel] INTEGER,
     [SubInheritDis] NVARCHAR,
     [TypeId] INTEGER,
     [UserId] INTEGER,
@@ -2032,7 +2034,7 @@ CREATE TABLE IF NOT EXISTS [T_Questionnaires] (
     [HtmlFileName] NVARCHAR,
     [HtmlSaveDirectory] NVARCHAR,
     [IsAudited] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [ParentId] INTEGER,
     [ReleVirtualType] NVARCHAR,
     [UpdateHTML] NVARCHAR
@@ -2086,7 +2088,7 @@ CREATE TABLE IF NOT EXISTS [T_QuestionnaireTypes] (
     [IsHide] INTEGER,
     [IsMust] INTEGER,
     [isOpenChecked] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [M_DetailImage] NVARCHAR,
     [M_IndexImage] NVARCHAR,
     [Score] NVARCHAR,
@@ -2147,7 +2149,7 @@ CREATE TABLE IF NOT EXISTS [T_Resumes] (
     [IsAudited] INTEGER,
     [isMarry] INTEGER,
     [JobId] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [Mobile] NVARCHAR,
     [Name] NVARCHAR,
     [NativePlace] NVARCHAR,
@@ -2205,7 +2207,7 @@ CREATE TABLE IF NOT EXISTS [T_ResumeTypes] (
     [IsHide] INTEGER,
     [IsMust] INTEGER,
     [isOpenChecked] INTEGER,
-    [LastDevStatus] INTEGER
+    [LastDevStatus] NVARCHAR(5)
 );
 CREATE TABLE IF NOT EXISTS [T_SeachCache] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -2627,7 +2629,7 @@ CREATE TABLE IF NOT EXISTS [T_Virtuals] (
     [DeviceW] NVARCHAR,
     [HtmlFileName] NVARCHAR,
     [HtmlSaveDirectory] NVARCHAR,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [UpdateHTML] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_VirtualTypeExtends] (
@@ -2668,7 +2670,7 @@ CREATE TABLE IF NOT EXISTS [T_VirtualTypes] (
     [IsHide] INTEGER,
     [IsMust] INTEGER,
     [isOpenChecked] INTEGER,
-    [LastDevStatus] INTEGER,
+    [LastDevStatus] NVARCHAR(5),
     [ResetConfig] NVARCHAR
 );
 CREATE TABLE IF NOT EXISTS [T_VisitCounts] (

@@ -21,7 +21,7 @@ namespace SolteVex.Tests.Ajax
             NavigateDatabase.Execute("drop table if exists T_Navigates; drop table if exists T_NavigateExtends; drop table if exists VT_NewsTypes_1;"
                 + "create table T_Navigates (Id integer primary key autoincrement, TypeID integer, ReleTypeId integer, ParentId integer, RelatedType nvarchar,"
                 + " RelatedContent nvarchar, DeviceP nvarchar, DeviceM nvarchar, DeviceW nvarchar, DeviceApp nvarchar, DetailPageUrl nvarchar, RelUserGroup nvarchar,"
-                + " TypeUrls nvarchar, LastDevStatus integer, BackgroundShow nvarchar, IsAspxToHtml integer, HtmlSaveDirectory nvarchar, HtmlFileName nvarchar, Name nvarchar);"
+                + " TypeUrls nvarchar, LastDevStatus nvarchar(5), BackgroundShow nvarchar, IsAspxToHtml integer, HtmlSaveDirectory nvarchar, HtmlFileName nvarchar, Name nvarchar);"
                 + "create table T_NavigateExtends (Id integer primary key autoincrement, Description nvarchar, DeviceType nvarchar, IsInvokeLink integer, IsManage integer,"
                 + " IsShow integer, isShow1 integer, LinkUrl nvarchar, LinkUrl_Back nvarchar, MasterId integer, Name nvarchar, [Order] integer, ParentId integer,"
                 + " ParentId_Back nvarchar, Target nvarchar);"
