@@ -6,7 +6,7 @@
 <uc:MenuNav ID="NaviMenu1" runat="server"/>
 类别：<asp:DropDownList ID="typeList" runat="server" onchange="ContentSearch()"/>
 搜索列：<asp:DropDownList ID="fieldList" runat="server"/>
-<input type="text" id="contentName" runat="server"/>
+<input type="text" id="contentName" runat="server" onfocus="if(this.value==this.defaultValue)this.value=''"/>
 <input type="button" value="搜索" onclick="ContentSearch()"/>
 审核状态：<asp:DropDownList ID="commAuditState" runat="server"/>
 <asp:CheckBox ID="isDisplay" runat="server" Text="显示"/>
