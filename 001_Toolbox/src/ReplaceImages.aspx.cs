@@ -102,6 +102,7 @@ public partial class Admin_StandardSite_SubPage_ReplaceImages : System.Web.UI.Pa
         Response.ContentType = "application/x-zip-compressed";
         Response.AddHeader("Content-Disposition", "attachment;filename=" + System.IO.Path.GetFileName(img));
         Response.TransmitFile(img);
+        Response.End();
     }
 
     private static bool IsWithinSiteRoot(string path)

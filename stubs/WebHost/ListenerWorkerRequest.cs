@@ -92,7 +92,9 @@ namespace WebHost
 
         public override string GetServerVariable(string name)
         {
-            return name == "SERVER_SOFTWARE" ? "WebHost" : string.Empty;
+            // IIS names CGI/1.1 as the gateway; System.Web then frames no chunks of its own into a
+            // flushed response's body (the whole body is sent with its length).
+            return name == "SERVER_SOFTWARE" ? "WebHost" : name == "GATEWAY_INTERFACE" ? "CGI/1.1" : string.Empty;
         }
 
         public override byte[] GetPreloadedEntityBody() { return null; }

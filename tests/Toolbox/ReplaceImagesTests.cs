@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using CyviZa.Toolbox;
+using SolteVex.Site.Business;
+using SolteVex.Tests.Web;
+using Xunit;
+
+namespace SolteVex.Tests.Toolbox
+{
+    /// <summary>
+    /// The site editor's picture page (StandardSite/SubPage/ReplaceImages.aspx) on the served web
+    /// root: its 下载 sends the picture (TransmitFile, a flushed response without a length) as it is.
+    /// </summary>
+    public class ReplaceImagesTests
+    {
+        [Fact]
+        public void DownloadGivesThePicture()
+        {
+            WebRootTests.Serve(8097, login =>
+            {
+                using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
+                {
+                    // the editor's cookies (SiteView) of the owner 10001 on the web root's site 20001
+                    string cookie = SiteEnum.GetCookieName(SiteEnum.CookieParaments.当前站点编号) + "20001=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES("20001", SitePublicFunction.m_Key, "utf-8"))
+                        + "; " + SiteEnum.GetCookieName(SiteEnum.CookieParaments.登录者EIMSID) + "20001=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES("10001", SitePublicFunction.m_Key, "utf-8"));
+                    string url = "http://127.0.0.1:8097/Admin/StandardSite/SubPage/ReplaceImages.aspx?p=/Images/ad.png";
+                    client.Headers[HttpRequestHeader.Cookie] = cookie;
+                    NameValueCollection form = new NameValueCollection();
+                    foreach (Match input in Regex.Matches(client.DownloadString(url), "<input[^>]*type=\"(hidden|submit)\"[^>]*>"))
+                    {
+                        string value = HttpUtility.HtmlDecode(Regex.Match(input.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+                        if (input.Groups[1].Value == "hidden" || value == "下载")
+                            form[Regex.Match(input.Value, "name=\"([^\"]+)\"").Groups[1].Value] = value;
+                    }
+
+                    client.Headers[HttpRequestHeader.Cookie] = cookie;
+                    string repo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..");
+                    Assert.Equal(File.ReadAllBytes(Path.Combine(repo, "web", "Images", "ad.png")), client.UploadValues(url, form));
+                }
+            });
+        }
+    }
+}
