@@ -8,6 +8,7 @@ using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Linq;
 using System.Text;
 using System.Web;
@@ -397,11 +398,24 @@ namespace SolteVex.Ajax.Admin
         public void comment()
         {
             string table = Navigate.Create(this.NavigateId).DataTypeId == 1 ? "T_ProductComments" : "T_NewsComments";
-            string ids = String.Join(",", SplitIds(DeleteId));
+            string[] ids = SplitIds(DeleteId);
             DBFactory factory = DBFactory.Create(false);
             try
             {
-                factory.Factory.Delete(table, "Id in (" + ids + ") or ParentId in (" + ids + ")");
+                using (DbCommand cmd = factory.Factory.Connection.CreateCommand())
+                {
+                    string[] names = new string[ids.Length];
+                    for (int i = 0; i < ids.Length; i++)
+                    {
+                        names[i] = "@id" + i;
+                        DbParameter para = cmd.CreateParameter();
+                        para.ParameterName = names[i];
+                        para.Value = long.Parse(ids[i]);
+                        cmd.Parameters.Add(para);
+                    }
+                    cmd.CommandText = "delete from " + table + " where Id in (" + String.Join(",", names) + ") or ParentId in (" + String.Join(",", names) + ")";
+                    cmd.ExecuteNonQuery();
+                }
                 factory.CloseFactory(false);
             }
             catch (Exception e)

@@ -3,7 +3,7 @@
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <script type="text/javascript">
 // 保存 hands each row to ColEnabled (ColEditLabel), which saves its label and its 启用 and 在列表显示 choices for the list
-// of the address's option and column (ColSelectAll would enable every field).
+// of the address's option and column.
 function saveColumns() {
     var q = {}, parts = window.location.search.substring(1).split('&'), i, kv;
     for (i = 0; i < parts.length; i++) { kv = parts[i].split('='); q[kv[0].toLowerCase()] = decodeURIComponent(kv[1] || ''); }
