@@ -104,9 +104,9 @@ public class Admin_Edit_Productconfig : AdminBasePage
         naviType = navifunc.DataTypeId;
 
         id = Shove._Convert.StrToLong(Request["id"], -1);
-        // Products hide most sections, and articles show theirs. Any other data type closes the
-        // dialog.
-        if (naviType == (int)DataType.Product)
+        // News categories hide the product sections, and product categories show theirs (only
+        // T_ProductTypes has their columns). Any other data type closes the dialog.
+        if (naviType == (int)DataType.News)
         {
             divMitOrder.Visible = false;
             divEncryption.Visible = false;
@@ -118,7 +118,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
             divIntegralToMoney.Visible = false;
             divProductRemark.Visible = false;
         }
-        else if (naviType == (int)DataType.Article)
+        else if (naviType == (int)DataType.Product)
         {
             divMitOrder.Visible = true;
             divEncryption.Visible = true;
@@ -207,7 +207,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
             return;
         }
 
-        if (naviType == (int)DataType.Article)
+        if (naviType == (int)DataType.Product)
         {
             cbOpenEncryption.Checked = Shove._Convert.StrToBool(type.GetPropertyToString("isEncryption").ToString(), false);
             PwdEncryption.Value = type.GetPropertyToString("setEncryption").ToString();
@@ -289,7 +289,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
         }
 
         #region 类别显示设置
-        if (naviType == (int)DataType.Article && Shove._Convert.StrToInt(type.GetPropertyToString("ParentId").ToString(), -1) == -1)
+        if (naviType == (int)DataType.Product && Shove._Convert.StrToInt(type.GetPropertyToString("ParentId").ToString(), -1) == -1)
         {
             typeShow.Visible = false;
         }
@@ -375,7 +375,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
         #region 属性设置
         // Sale and filter property Ids apply only to categories whose type table is the product
         // table.
-        if (navifunc.TypeTableId == (int)TableType.Product)
+        if (navifunc.TypeTableId == SolteVex.Site.Service.ProductType.TableID)
         {
             hiddProperty.Value = type.GetPropertyToString("SalePropertyIDS").ToString();
             hiddScreening.Value = type.GetPropertyToString("SearchPropertyIDS").ToString();
@@ -448,14 +448,14 @@ public class Admin_Edit_Productconfig : AdminBasePage
         }
         string erroInfo = string.Empty;
 
-        if (naviType == (int)DataType.Product)
+        if (naviType == (int)DataType.News)
         {
             if (!type.Update(out erroInfo))
             {
                 return;
             }
         }
-        else if (naviType == (int)DataType.Article)
+        else if (naviType == (int)DataType.Product)
         {
 
             if (divEncryption.Visible)
@@ -552,9 +552,9 @@ public class Admin_Edit_Productconfig : AdminBasePage
             {
                 ProductSaleProperty.RemoveByProduct("TypeId in (" + (oresult.ToString()) + ")", out erroInfo);
             }
-            // Only article categories carry group discounts. A failure here comes after the
+            // Only product categories carry group discounts. A failure here comes after the
             // category itself was already updated.
-            if (naviType == (int)DataType.Article)
+            if (naviType == (int)DataType.Product)
             {
                 if (!SaveDiscount())
                 {

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Specialized;
+using System.Reflection;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using SolteVex.Tests.Navigate;
+using Xunit;
+
+namespace SolteVex.Tests.Admin
+{
+    /// <summary>
+    /// A category's 设置 (/Admin/Edit/ProductConfig.aspx) on the seeded product column (10) and its
+    /// category 示例产品 (10): 保存 stores the sale and filter property ids that the page's script
+    /// wrote into hiddProperty / hiddScreening, and the page opened again writes them back there.
+    /// </summary>
+    public class ProductConfigTests : SolteVex.Tests.Site.SiteDatabaseTests
+    {
+        private class ConfigPage : Admin_Edit_Productconfig
+        {
+        }
+
+        /// <summary>The page with its sections (runat divs, tables, inputs) as made from its markup, then the named handler run on the form.</summary>
+        private static ConfigPage Post(NameValueCollection form, string handler)
+        {
+            ConfigPage page = new ConfigPage();
+            foreach (FieldInfo f in typeof(Admin_Edit_Productconfig).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+            {
+                if (typeof(HtmlControl).IsAssignableFrom(f.FieldType)) f.SetValue(page, Activator.CreateInstance(f.FieldType));
+            }
+            AddUserGroupTests.Post(page, "Admin/Edit/ProductConfig.aspx", "option=17&nId=10&dataType=1&op=2&Id=10", form, handler);
+            return page;
+        }
+
+        private static string Hidden(ConfigPage page, string id)
+        {
+            return ((HiddenField)typeof(Admin_Edit_Productconfig).GetField(id, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).Value;
+        }
+
+        [Fact]
+        public void AProductCategoryKeepsItsPropertiesAndShowsThemAgain()
+        {
+            Post(new NameValueCollection { { "hiddProperty", "2,1" }, { "hiddScreening", "3" } }, "bt_Submit_Click");
+            Assert.Equal("2,1|3", Convert.ToString(NavigateDatabase.Scalar("select PropertyKeys || '|' || ScreeningKeys from T_ProductTypes where Id = 10")));
+
+            ConfigPage again = Post(new NameValueCollection(), "bt_Cancel_Click");
+            typeof(Admin_Edit_Productconfig).GetMethod("BindData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(again, null);
+            Assert.Equal("2,1", Hidden(again, "hiddProperty"));
+            Assert.Equal("3", Hidden(again, "hiddScreening"));
+        }
+    }
+}
