@@ -139,7 +139,7 @@ public static class EIMS3_BPublicFunction
         {
             script.Append("try{window.parent.location.reload();}catch(err){}");
         }
-        script.Append("try{if(window.parent&&window.parent.CloseDialog){window.parent.CloseDialog();}else{window.close();}}catch(err){window.close();}");
+        script.Append("try{window.parent.JqueryDialog.Close();}catch(err){window.close();}");
         return script.ToString();
     }
 

@@ -761,8 +761,9 @@ namespace SolteVex.Site.Business
             会员组折扣 = 2,
             Multiselect = 3,
             Product = 产品自身折扣,
-            // no counterpart: new values (a guess)
-            Percent = 4,
+            // Productconfig's member-group rows, which the shop reads and Remove deletes as 会员组折扣
+            Percent = 会员组折扣,
+            // no counterpart: a new value (a guess)
             Wholesale = 5
         }
 
