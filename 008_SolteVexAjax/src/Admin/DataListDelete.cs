@@ -413,7 +413,8 @@ namespace SolteVex.Ajax.Admin
                         para.Value = long.Parse(ids[i]);
                         cmd.Parameters.Add(para);
                     }
-                    cmd.CommandText = "delete from " + table + " where Id in (" + String.Join(",", names) + ") or ParentId in (" + String.Join(",", names) + ")";
+                    string list = String.Join(",", names);
+                    cmd.CommandText = "delete from " + table + " where Id in (" + list + ") or ParentId in (" + list + ")";
                     cmd.ExecuteNonQuery();
                 }
                 factory.CloseFactory(false);
