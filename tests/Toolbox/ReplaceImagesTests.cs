@@ -21,6 +21,8 @@ namespace SolteVex.Tests.Toolbox
         [Fact]
         public void DownloadGivesThePicture()
         {
+            // the site's owner and id (SitePublicValue.SiteInfo), which the page checks the cookies against, come from the cloud
+            SolteVex.Tests.MessageClient.CloudFixture.Start();
             WebRootTests.Serve(8097, login =>
             {
                 using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
