@@ -410,7 +410,7 @@ namespace SolteVex
             if (tabContain != null && tabContain.SelectedTab != null)
             {
                 ObviVia tbpg = (ObviVia)tabContain.SelectedTab;
-                tbpg.SourceView.Refresh();
+                tbpg.SourceView.Reload();
                 tbpg.MyWebBrowser.Refresh();
             }
         }

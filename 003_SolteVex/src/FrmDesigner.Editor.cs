@@ -250,7 +250,7 @@ namespace SolteVex
                 page.TextStoraty = page.MyWebBrowser.DocumentText;
                 page.IsDirty = true;
                 page.UpdateDirty();
-                page.SourceView.Refresh();
+                page.SourceView.Reload();
             }
         }
 

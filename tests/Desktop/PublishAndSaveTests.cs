@@ -71,5 +71,26 @@ namespace SolteVex.Tests.Desktop
 
             Assert.Contains("edited", File.ReadAllText(Path.Combine(root, "index.aspx")));
         }
+
+        [Fact]
+        public void TypedTextInTheCodeViewOutlivesAModalDialog()
+        {
+            AppConfig.DefaultSitePath = root;
+            ObviVia page = new ObviVia(".\\index.aspx");
+            page.SaveToStoraty();
+            page.SourceView = new SourceView(page);
+            using (Form form = new Form())
+            {
+                form.Controls.Add(page.SourceView);
+                form.Show();
+                page.SourceView.Text = "<html><head></head><body><form>typed</form></body></html>";
+
+                // A modal dialog disables its owner and enables it again when it closes.
+                form.Enabled = false;
+                form.Enabled = true;
+
+                Assert.Contains("typed", page.SourceView.Text);
+            }
+        }
     }
 }

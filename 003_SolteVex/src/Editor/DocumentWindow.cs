@@ -76,7 +76,7 @@ namespace SolteVex
                 else if (page.MyWebBrowser.Document != null && page.MyWebBrowser.DocumentText != null)
                 {
                     page.TextStoraty = page.MyWebBrowser.DocumentText;
-                    page.SourceView.Refresh();
+                    page.SourceView.Reload();
                 }
             };
             page.Controls.Add(views);

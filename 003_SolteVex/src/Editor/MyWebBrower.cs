@@ -55,7 +55,7 @@ namespace SolteVex
                 int body = text.LastIndexOf("</form>", StringComparison.OrdinalIgnoreCase);
                 body = body < 0 ? text.LastIndexOf("</body>", StringComparison.OrdinalIgnoreCase) : body;
                 _page.TextStoraty = body < 0 ? text + html : text.Insert(body, html + "\n");
-                _page.SourceView.Refresh();
+                _page.SourceView.Reload();
                 _page.IsDirty = true;
                 _page.UpdateDirty();
                 return;

@@ -5,7 +5,8 @@ namespace SolteVex
 {
     /// <summary>
     /// The code view of an open page: its source in an editor; Save writes the text back to the
-    /// page's file, Refresh reloads it from the page.
+    /// page's file, Reload reloads it from the page (where the designer asks; the toolkit's own
+    /// Refresh, e.g. when a dialog disables the form, keeps what was typed).
     /// </summary>
     public class SourceView : TextEditorControl
     {
@@ -32,13 +33,13 @@ namespace SolteVex
             _page.UpdateCodeDirty(false);
         }
 
-        public override void Refresh()
+        public void Reload()
         {
             if (Text != _page.TextStoraty)
             {
                 Text = _page.TextStoraty;
             }
-            base.Refresh();
+            Refresh();
         }
     }
 }
