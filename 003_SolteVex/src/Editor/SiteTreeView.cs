@@ -20,7 +20,6 @@ namespace SolteVex
         public SiteTreeView()
         {
             Dock = DockStyle.Fill;
-            LabelEdit = true;
             HideSelection = false;
         }
 
@@ -110,6 +109,7 @@ namespace SolteVex
             node.Tag = "File";
             folder.Nodes.Add(node);
             SelectedNode = node;
+            LabelEdit = true;
             node.BeginEdit();
         }
 
@@ -130,6 +130,7 @@ namespace SolteVex
         protected override void OnAfterLabelEdit(NodeLabelEditEventArgs e)
         {
             base.OnAfterLabelEdit(e);
+            LabelEdit = false;
             if (e.Label == null || e.Label.Trim().Length == 0 || e.Label == e.Node.Text || e.Node.Parent == null)
             {
                 return;
