@@ -384,10 +384,11 @@
             CheckRolePower = 2
         }
 
+        // The F8_ProductDiscount ways that the shop's prices read (ProductDiscountWay's values)
         public enum DiscountWay
         {
-            会员组 = 1,
-            物品类型 = 2
+            会员组 = (int)ProductDiscountWay.会员组折扣,
+            物品类型 = (int)ProductDiscountWay.产品自身折扣
         }
 
         public enum ReturnCode

@@ -759,12 +759,14 @@ namespace SolteVex.Site.Business
         {
             产品自身折扣 = 1,
             会员组折扣 = 2,
-            Multiselect = 3,
+            // The quantity tiers, 产品自身折扣 as Logic.CodeConfig copies them: ProductDiscountCollection
+            // deletes and copies them as Multiselect, DiscountAdd saves them as Product, 折扣设置
+            // (DiscountConfig) lists them as Wholesale, the shop reads them as DiscountWay.物品类型
+            Multiselect = 产品自身折扣,
             Product = 产品自身折扣,
-            // Productconfig's member-group rows, which the shop reads and Remove deletes as 会员组折扣
+            // Productconfig's member-group rows, which the shop reads (DiscountWay.会员组) and Remove deletes as 会员组折扣
             Percent = 会员组折扣,
-            // no counterpart: a new value (a guess)
-            Wholesale = 5
+            Wholesale = 产品自身折扣
         }
 
         public enum ProductStatus
