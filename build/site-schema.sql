@@ -477,7 +477,7 @@ CREATE TABLE IF NOT EXISTS [F8_ProductConsult] (
 );
 CREATE TABLE IF NOT EXISTS [F8_ProductDiscount] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Discount] INTEGER,
+    [Discount] REAL,
     [DiscountType] NVARCHAR,
     [DiscountWay] NVARCHAR,
     [FromQuantity] NVARCHAR,

@@ -357,7 +357,10 @@ public class Admin_Edit_Productconfig : AdminBasePage
         string newUpList = string.Empty;
         {
             string erroinfo = string.Empty;
-            List<ProductDiscount> upList = ProductDiscountCollection.Create().ChildrensByObject("TypeId =" + type.GetPropertyToString("GroupDisParentId").ToString(), string.Empty, 0, 0, out erroinfo);
+            // The rows of GroupDisParentId when it is set, else the category's own (SaveDiscount's
+            // TypeId), as DiscountConfig reads DiscountParentId; only the member-group way.
+            long groupDisParentId = Shove._Convert.StrToLong(type.GetPropertyToString("GroupDisParentId").ToString(), -1);
+            List<ProductDiscount> upList = ProductDiscountCollection.Create().ChildrensByObject("TypeId =" + (groupDisParentId > 0 ? groupDisParentId : id) + " and DiscountWay=" + (int)ProductDiscountWay.Percent, string.Empty, 0, 0, out erroinfo);
             if (upList.Count > 0)
             {
 

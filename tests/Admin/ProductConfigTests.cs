@@ -11,7 +11,8 @@ namespace SolteVex.Tests.Admin
     /// <summary>
     /// A category's 设置 (/Admin/Edit/ProductConfig.aspx) on the seeded product column (10) and its
     /// category 示例产品 (10): 保存 stores the sale and filter property ids that the page's script
-    /// wrote into hiddProperty / hiddScreening, and the page opened again writes them back there.
+    /// wrote into hiddProperty / hiddScreening, and the member-group discounts of hiddDiscount, and
+    /// the page opened again writes them back there.
     /// </summary>
     public class ProductConfigTests : SolteVex.Tests.Site.SiteDatabaseTests
     {
@@ -46,6 +47,24 @@ namespace SolteVex.Tests.Admin
             typeof(Admin_Edit_Productconfig).GetMethod("BindData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(again, null);
             Assert.Equal("2,1", Hidden(again, "hiddProperty"));
             Assert.Equal("3", Hidden(again, "hiddScreening"));
+        }
+
+        /// <summary>
+        /// 添加会员组折扣 for 普通会员 (group 1) at 0.8, then 保存: the page opened again lists the row,
+        /// and the shop charges the seeded member (group 1) 0.8 of 示例产品一's member price 90.
+        /// </summary>
+        [Fact]
+        public void AMemberGroupDiscountIsListedAgainAndChargedByTheShop()
+        {
+            Post(new NameValueCollection { { "hiddDiscount", "-1,1,0.8|" } }, "bt_Submit_Click");
+
+            ConfigPage again = Post(new NameValueCollection(), "bt_Cancel_Click");
+            typeof(Admin_Edit_Productconfig).GetMethod("BindData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(again, null);
+            Assert.Matches("^[0-9]+,1,0.8\\|$", Hidden(again, "hiddDiscount"));
+
+            double price, discount, discountPrice;
+            string erMsg;
+            Assert.Equal(72, SolteVex.Site.Service.Product.Create(11).GetGeneralPriceByUser(SolteVex.Site.Service.User.Create(1), 1, out price, out discount, out discountPrice, out erMsg));
         }
     }
 }

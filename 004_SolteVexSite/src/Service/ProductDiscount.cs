@@ -168,6 +168,8 @@ this.Init(dataTable.Rows[0]);
 dataTable.Dispose();
 }
 protected ProductDiscount(DataRow rowInfo){
+// The table lets GetProperty read the columns that have no property (UserGroupId, listed by Productconfig).
+this.TableName = "F8_ProductDiscount";
 this.Init(rowInfo);
 }
 private void Init(DataRow rowInfo){
