@@ -10,7 +10,7 @@
 <div id="divContentCheck" runat="server"><asp:CheckBox ID="openContentCheck" runat="server" Text="开启审核"/>
 审核浏览页面：<asp:DropDownList ID="choosePage" runat="server"><asp:ListItem Text="请选择审核浏览页面" Value=""/></asp:DropDownList></div>
 <div id="discountset" runat="server"><asp:CheckBox ID="opendiscount" runat="server" Text="开启优惠"/>
-<input type="button" id="discountconfig" runat="server" value="折扣设置" onclick="window.parent.JqueryDialog.Open('折扣设置', '/Admin/Edit/DiscountConfig.aspx?TypeId=' + AdminQuery('id') + '&nId=' + AdminQuery('nid'), 550, 280)"/>
+<input type="button" id="discountconfig" runat="server" value="折扣设置" onclick="JqueryDialog.Open('折扣设置', '/Admin/Edit/DiscountConfig.aspx?TypeId=' + AdminQuery('id') + '&nId=' + AdminQuery('nid'), 550, 280)"/>
 <asp:CheckBox ID="disoveralready" runat="server" Text="覆盖商品优惠"/></div>
 <div id="typeShow" runat="server"><asp:CheckBox ID="openTypeShow" runat="server" Text="类别显示设置"/>
 <div id="showContent" runat="server">类别显示层级：<asp:TextBox ID="typeShowLevel" runat="server"/>
