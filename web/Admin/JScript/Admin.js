@@ -605,6 +605,14 @@ function DelComment(option, el) {
     DataList.Refresh();
 }
 
+// setEncryption (a content row's 访问密码): EditAjax.setEncryption through the page Ajax handler (type editajax)
+// stores the password typed for the address's product (and the products of its master); it answers the rows stored, or -1.
+function SetEncryption() {
+    var r = Number(AdminPageAjax('editajax', 'setEncryption', { encryption: document.getElementById('tbEncryption').value, id: AdminQuery('Id') }));
+    if (r > 0 && window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted('保存成功', 'true', 'false');
+    else alert(r > 0 ? '保存成功' : '保存失败');
+}
+
 // ManagerCheckBind: the code goes to the number or address typed (1 mobile, 2 e-mail); changeBind
 // shows the form for another one.
 function SendCheckCode(checkType) {
