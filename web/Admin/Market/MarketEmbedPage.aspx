@@ -1,4 +1,4 @@
 <%@ Page Language="C#" Inherits="MarketEmbedPage, SolteVex.Web" %>
 <form runat="server">
-<div id="MarketEmbed" runat="server"/>
+<iframe id="MarketEmbed" runat="server" width="100%" height="700" frameborder="0"></iframe>
 </form>
