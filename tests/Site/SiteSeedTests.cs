@@ -1,12 +1,18 @@
 using System;
 using System.Data.SQLite;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using ElbeMex.DatabaseFactory.Convert;
+using Shove.DatabaseFactory;
+using SolteVex.Site.Cache;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
+using SolteVex.Tests.Admin;
+using SolteVex.Tests.Ajax;
 using SolteVex.Tests.Navigate;
 using Xunit;
 
@@ -16,7 +22,7 @@ namespace SolteVex.Tests.Site
     /// The site database that build/web.sh makes (build/site-schema.sql and build/site-seed.sql) as
     /// the site's test file, with the code's own jobs run on it: the pay-way form's save read back by
     /// the gateway, and a news column (a top column) with one article added the way AddNavigate
-    /// and ContentEdit do it. The file is removed afterwards, so the
+    /// and ContentEdit do it, and an article's 编辑 saved on the seed switched to MariaDB. The file is removed afterwards, so the
     /// other tests lay out their own tables again.
     /// </summary>
     public class SiteSeedTests : SiteDatabaseTests
@@ -108,6 +114,36 @@ namespace SolteVex.Tests.Site
 
             Assert.Equal("公司成立十周年", NavigateDatabase.Scalar("select Title from T_News where Id=@p0", article.ID));
             Assert.Equal("<p>内容</p>", NavigateDatabase.Scalar("select Content from T_NewExtends where DeviceType=1 and MasterId=@p0", article.ID));
+        }
+
+        [Fact]
+        public void AnArticleIsSavedOnMySql()
+        {
+            const string Target = "server=127.0.0.1;uid=root;pwd=;database=soltevex_conv;charset=utf8";
+            using (Process server = MariaDb.Start())
+            {
+                try
+                {
+                    // The seed converted as 切换数据库 does, and the request's factory opened on it as the site opens it after the switch.
+                    string description = null;
+                    Assert.True(new Converter().SQLiteToMySQL(NavigateDatabase.File, Target, true, ref description), description);
+                    FakeRequest.Create("Admin/Edit/ContentEdit.aspx", "", "");
+                    CacheRequest.Set("DBFactory.DbFactory", new Factory("mysql", Target));
+                    CacheRequest.Set("DBFactory.OpenedFactory", true);
+
+                    // 编辑's save of a seed article: its ToUserId is '' (News.cs), the column INTEGER.
+                    SolteVex.Site.Business.Navigate.Public.News news = SolteVex.Site.Business.Navigate.Public.News.Create(3);
+                    news.Title = "乔迁新址已编辑";
+                    string erMsg;
+                    Assert.True(news.Update(out erMsg), erMsg);
+                    Assert.Equal("乔迁新址已编辑", CacheRequest.Get<Factory>("DBFactory.DbFactory").ExecuteScalar("select Title from T_News where Id=3"));
+                }
+                finally
+                {
+                    DBFactory.Create(false).CloseFactory(true);
+                    server.Kill();
+                }
+            }
         }
     }
 
