@@ -1,6 +1,7 @@
 using System.Linq;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
+using SolteVex.Site.Business.Navigate.Others;
 using SolteVex.Tests.Navigate;
 using SolteVex.Tests.Site;
 using Xunit;
@@ -9,7 +10,8 @@ namespace SolteVex.Tests.Ajax
 {
     /// <summary>
     /// 二维码关注统计 (WeiXinTDimStatistics.aspx: DataList weixin -14, as its grid reads it) on the seeded site
-    /// database: a QR code with its two followers is one row counting them by sex.
+    /// database: a QR code with its two followers is one row counting them by sex; 按地区统计 (-8) of the
+    /// province chosen from those the page offers lists only that province's followers.
     /// </summary>
     public class WeiXinStatisticsListTests : SiteDatabaseTests
     {
@@ -26,6 +28,20 @@ namespace SolteVex.Tests.Ajax
             Assert.Equal(1, list.weixinRowCount());
             SolteVex.Site.Service.Base.IService row = Assert.Single(list.weixinData());
             Assert.Equal("门店 2 1 1", string.Join(" ", new[] { "Name", "TDimIdCount", "ManCount", "GirlCount" }.Select(row.GetPropertyToString)));
+        }
+
+        [Fact]
+        public void TheRegionListCountsTheChosenProvincesFollowers()
+        {
+            // WeiXinStatisticsRegion offers T_System_Provinces and sends the chosen one as a [ProvinceId] span
+            long guangdong = Province.QueryByObject("[Name]='广东省'", string.Empty, 0, 0).Single().ID;
+            NavigateDatabase.Execute("insert into T_WXUsers (Id, OpenId, ProvinceId, Status) values (1, 'oFan1', @p0, 1), (2, 'oFan2', -1, 1)", guangdong);
+            FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Get", null);
+            DataListData list = new DataListData { Option = SitePublicEnum.Model.weixin, NavigateId = -8, EnabledPageing = true, PageSize = 20 };
+            list.Condition = DataListCondition.Create(SitePublicEnum.Model.weixin, "<Condition><Span Name=\"ProvinceId\" Type=\"3\" Value=\"" + guangdong + "\"/></Condition>", -8).Execute();
+
+            Assert.Equal(1, list.weixinRowCount());
+            Assert.Equal("1 100%", string.Join(" ", new[] { "rowCount", "AccountedRatio" }.Select(Assert.Single(list.weixinData()).GetPropertyToString)));
         }
     }
 }

@@ -2,7 +2,12 @@
 <meta charset="utf-8" />
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <form runat="server">
-省份：<asp:DropDownList ID="fieldsProvinces" runat="server"/>
+省份：<asp:DropDownList ID="fieldsProvinces" runat="server" onchange="RegionSearch()"/>
 </form>
 <div id="dataList"></div>
-<script type="text/javascript">DataList.Load('dataList');</script>
+<script type="text/javascript">DataList.Load('dataList');
+// The chosen province (0: 全部) as the list's condition (008 DataListCondition: [ProvinceId] of the followers).
+function RegionSearch() {
+    var p = document.getElementById('fieldsProvinces').value;
+    DataList.Load('dataList', { Condition: p != '0' ? '<Condition><Span Name="ProvinceId" Type="3" Value="' + p + '"/></Condition>' : '' });
+}</script>
