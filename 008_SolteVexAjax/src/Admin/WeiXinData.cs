@@ -446,7 +446,7 @@ namespace SolteVex.Ajax.Admin
 		                                count(*) as MesCount
 	                                FROM T_WXMessage as A 
 	                                LEFT JOIN T_TempImpowerUser as B ON A.ReadUserId=B.Id 
-	                                WHERE MsgDirection="+ (int)SitePublicEnum.WXMsgDirection.DirectionIn+ @" and IsDeleted ="+ (int)SitePublicEnum.WXMsgIsDeleted.Negative + @" " + condition + @"  
+	                                WHERE MsgDirection="+ (int)SitePublicEnum.WXMsgDirection.DirectionOut + @" " + condition + @"  
 	                                GROUP BY A.ReadUserId
                                 ) AS X",
                                 new FieldCollect("count(*) as [RowCount]"), "", "", 0, 0);
