@@ -84,5 +84,32 @@ namespace SolteVex.Tests.Admin
                 Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_WXUsers where OpenId = 'oFan1'")));
             });
         }
+
+        /// <summary>
+        /// a subscribe by scanning a QR code, in WeChat's form (EventKey qrscene_ and the code's scene, which
+        /// is its row Id; Ticket the code's ticket), is logged against that code and answered with the welcome.
+        /// </summary>
+        [Fact]
+        public void AScanSubscribeIsCountedForItsCode()
+        {
+            AddUserGroupTests.SchemaTables("T_WXUsers", "T_WXUserGroup", "T_WXTwoDimension", "T_WXTDimAttention");
+            NavigateDatabase.Execute("create table if not exists F8_Options (Id integer primary key, Name nvarchar(50), [Group] nvarchar(50), Remark nvarchar(200), [Key] nvarchar(100), Value nvarchar(500), IsCanEdit boolean, IsPassword boolean);"
+                + "insert or replace into F8_Options (Id, Name, Value, IsCanEdit, IsPassword) values (11104, '11104', '欢迎关注', 1, 0), (11163, '11163', '1', 1, 0),"
+                + " (11106, '11106', @p0, 1, 0);"
+                + "insert into T_WXTwoDimension (Id, Name, Type) values (5, '门店', 1);", Shove._Security.Encrypt.EncryptSES("tok", SitePublicFunction.PublicKey, "utf-8"));
+            foreach (string id in new[] { "11104", "11106", "11163" })
+            {
+                SolteVex.Site.Cache.CacheData.Remove("Option." + id);
+            }
+            WithGateway("wxscan", () =>
+            {
+                PageRun run = PageRun.Run(new Admin_WeiXin_WeiXinCallback(), Query("tok"),
+                    "<xml><ToUserName><![CDATA[gh_dev]]></ToUserName><FromUserName><![CDATA[oFan3]]></FromUserName><CreateTime>1700000000</CreateTime>"
+                    + "<MsgType><![CDATA[event]]></MsgType><Event><![CDATA[subscribe]]></Event><EventKey><![CDATA[qrscene_5]]></EventKey><Ticket><![CDATA[t1]]></Ticket></xml>");
+
+                Assert.Contains("<Content><![CDATA[欢迎关注]]></Content>", run.Output);
+                Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_WXTDimAttention a join T_WXUsers u on u.Id = a.WXUserId where a.TDimId = 5 and u.OpenId = 'oFan3'")));
+            });
+        }
     }
 }

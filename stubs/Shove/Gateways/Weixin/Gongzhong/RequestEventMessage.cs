@@ -16,7 +16,10 @@ namespace Shove.Gateways.Weixin.Gongzhong
             base.Read(root);
             Event = Field(root, "Event");
             EventKey = Field(root, "EventKey");
-            Ticket = Field(root, "Ticket");
+            // The one caller (WeiXinCallback's subscribe) counts the QR code by Ticket as the scene it was made
+            // with (the code's row Id); WeChat sends that scene as EventKey qrscene_<scene>, its Ticket field
+            // holding the code's ticket.
+            Ticket = EventKey.StartsWith("qrscene_") ? EventKey.Substring("qrscene_".Length) : "";
         }
     }
 }
