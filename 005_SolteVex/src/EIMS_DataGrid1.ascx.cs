@@ -154,7 +154,7 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
                     e.Row.Style.Add(HtmlTextWriterStyle.Color, "red");
                 }
             }
-            else if (Option == SitePublicEnum.Model.carriageway)
+            else if (Option == SitePublicEnum.Model.weixin)
             {
                 if (GPSLineId > 0)
                 {
@@ -489,7 +489,7 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
                     }
 
                 }
-                else if (Option == SitePublicEnum.Model.carriageway)
+                else if (Option == SitePublicEnum.Model.weixin)
                 {
                     
                     if (NavigateId == -13)
