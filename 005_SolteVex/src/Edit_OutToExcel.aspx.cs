@@ -374,7 +374,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
             onlyOutput = true;
         }
-        else if (option == Model.WeiXinStatistic)
+        else if (option == Model.weixin)
         {
             if (!System.String.IsNullOrEmpty(Request["cnd"]))
             {

@@ -644,7 +644,6 @@ namespace SolteVex.Site.Business
             WareHouseArea = 206,
             WebSite = 207,
             WeiXinCms = Weixin,
-            WeiXinStatistic = 209,
             商品 = 210,
             搜索标签 = 211,
             搜索热度 = 212,
