@@ -2,4 +2,4 @@
 <meta charset="utf-8" />
 <script type="text/javascript" src="/Admin/JScript/Admin.js" charset="utf-8"></script>
 <div id="dataList"></div>
-<script type="text/javascript">DataList.Load('dataList', { NavigateId: -15, Id: AdminQuery('Id') });</script>
+<script type="text/javascript">DataList.Load('dataList', { NavigateId: -15, Id: AdminQuery('Id'), showLineCheckbox: false });</script>
