@@ -32,6 +32,14 @@ namespace SolteVex.Tests.Admin
             return page;
         }
 
+        /// <summary>The page opened again (取消's post, then the load's BindData).</summary>
+        private static ConfigPage Reopened()
+        {
+            ConfigPage page = Post(new NameValueCollection(), "bt_Cancel_Click");
+            typeof(Admin_Edit_Productconfig).GetMethod("BindData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+            return page;
+        }
+
         private static string Hidden(ConfigPage page, string id)
         {
             return ((HiddenField)typeof(Admin_Edit_Productconfig).GetField(id, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).Value;
@@ -43,8 +51,7 @@ namespace SolteVex.Tests.Admin
             Post(new NameValueCollection { { "hiddProperty", "2,1" }, { "hiddScreening", "3" } }, "bt_Submit_Click");
             Assert.Equal("2,1|3", Convert.ToString(NavigateDatabase.Scalar("select PropertyKeys || '|' || ScreeningKeys from T_ProductTypes where Id = 10")));
 
-            ConfigPage again = Post(new NameValueCollection(), "bt_Cancel_Click");
-            typeof(Admin_Edit_Productconfig).GetMethod("BindData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(again, null);
+            ConfigPage again = Reopened();
             Assert.Equal("2,1", Hidden(again, "hiddProperty"));
             Assert.Equal("3", Hidden(again, "hiddScreening"));
         }
@@ -58,8 +65,7 @@ namespace SolteVex.Tests.Admin
         {
             Post(new NameValueCollection { { "hiddDiscount", "-1,1,0.8|" } }, "bt_Submit_Click");
 
-            ConfigPage again = Post(new NameValueCollection(), "bt_Cancel_Click");
-            typeof(Admin_Edit_Productconfig).GetMethod("BindData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(again, null);
+            ConfigPage again = Reopened();
             Assert.Matches("^[0-9]+,1,0.8\\|$", Hidden(again, "hiddDiscount"));
 
             double price, discount, discountPrice;

@@ -63,10 +63,9 @@ namespace SolteVex.Tests.Admin
             }
         }
 
-        [Fact]
-        public void ASubscribeStoresTheFollowerAndGetsTheWelcome()
+        /// <summary>the welcome text (11104), the callback's switch (11163) and its token "tok" (11106), as 微信API设置 saves them, read afresh.</summary>
+        private static void WeChatOptions()
         {
-            AddUserGroupTests.SchemaTables("T_WXUsers", "T_WXUserGroup");
             NavigateDatabase.Execute("create table if not exists F8_Options (Id integer primary key, Name nvarchar(50), [Group] nvarchar(50), Remark nvarchar(200), [Key] nvarchar(100), Value nvarchar(500), IsCanEdit boolean, IsPassword boolean);"
                 + "insert or replace into F8_Options (Id, Name, Value, IsCanEdit, IsPassword) values (11104, '11104', '欢迎关注', 1, 0), (11163, '11163', '1', 1, 0),"
                 + " (11106, '11106', @p0, 1, 0);", Shove._Security.Encrypt.EncryptSES("tok", SitePublicFunction.PublicKey, "utf-8"));
@@ -74,6 +73,13 @@ namespace SolteVex.Tests.Admin
             {
                 SolteVex.Site.Cache.CacheData.Remove("Option." + id);
             }
+        }
+
+        [Fact]
+        public void ASubscribeStoresTheFollowerAndGetsTheWelcome()
+        {
+            AddUserGroupTests.SchemaTables("T_WXUsers", "T_WXUserGroup");
+            WeChatOptions();
             WithGateway("wxapp", () =>
             {
                 PageRun run = PageRun.Run(new Admin_WeiXin_WeiXinCallback(), Query("tok"),
@@ -93,14 +99,8 @@ namespace SolteVex.Tests.Admin
         public void AScanSubscribeIsCountedForItsCode()
         {
             AddUserGroupTests.SchemaTables("T_WXUsers", "T_WXUserGroup", "T_WXTwoDimension", "T_WXTDimAttention");
-            NavigateDatabase.Execute("create table if not exists F8_Options (Id integer primary key, Name nvarchar(50), [Group] nvarchar(50), Remark nvarchar(200), [Key] nvarchar(100), Value nvarchar(500), IsCanEdit boolean, IsPassword boolean);"
-                + "insert or replace into F8_Options (Id, Name, Value, IsCanEdit, IsPassword) values (11104, '11104', '欢迎关注', 1, 0), (11163, '11163', '1', 1, 0),"
-                + " (11106, '11106', @p0, 1, 0);"
-                + "insert into T_WXTwoDimension (Id, Name, Type) values (5, '门店', 1);", Shove._Security.Encrypt.EncryptSES("tok", SitePublicFunction.PublicKey, "utf-8"));
-            foreach (string id in new[] { "11104", "11106", "11163" })
-            {
-                SolteVex.Site.Cache.CacheData.Remove("Option." + id);
-            }
+            WeChatOptions();
+            NavigateDatabase.Execute("insert into T_WXTwoDimension (Id, Name, Type) values (5, '门店', 1)");
             WithGateway("wxscan", () =>
             {
                 PageRun run = PageRun.Run(new Admin_WeiXin_WeiXinCallback(), Query("tok"),
