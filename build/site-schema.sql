@@ -480,9 +480,9 @@ CREATE TABLE IF NOT EXISTS [F8_ProductDiscount] (
     [Discount] REAL,
     [DiscountType] NVARCHAR,
     [DiscountWay] NVARCHAR,
-    [FromQuantity] NVARCHAR,
+    [FromQuantity] INTEGER,
     [ProductId] INTEGER,
-    [ToQuantity] NVARCHAR,
+    [ToQuantity] INTEGER,
     [TypeId] INTEGER,
     [UserGroupId] INTEGER
 );
