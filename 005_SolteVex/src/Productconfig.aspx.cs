@@ -526,6 +526,13 @@ public class Admin_Edit_Productconfig : AdminBasePage
                 SitePublicFunction.Alert(this.Page, erroInfo);
                 return;
             }
+            // 开启优惠, 覆盖商品优惠 and 最大抵用货币 go through the category saver, after Update (which writes the loaded
+            // ones); its integralConfig is written to IsContentShowDesc, the column the load shows in chkProductRemark.
+            if (discountset.Visible && !new SiteBackGroundLogic.ProductDiscount().SaveTypeConfig(id, opendiscount.Checked, disoveralready.Checked, chkProductRemark.Checked, txtMaxMoney.Text, chkSingle.Checked, out erroInfo))
+            {
+                SitePublicFunction.Alert(this.Page, erroInfo);
+                return;
+            }
 
         }
 
@@ -567,9 +574,10 @@ public class Admin_Edit_Productconfig : AdminBasePage
             }
 
             // Both caches are refreshed after saving, so the pages pick up the new category
-            // settings.
+            // settings; the data cache too, whose category and products SaveTypeConfig wrote past.
             SolteVex.Site.Cache.CachePage.Refresh(TableType.PublicParameter);
             SolteVex.Site.Cache.CachePage.Refresh(TableType.Content);
+            SolteVex.Site.Cache.CacheData.Clear();
             EIMS3_BPublicFunction.CloseDialog("保存成功", false);
 
         }

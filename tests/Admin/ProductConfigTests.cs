@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Reflection;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
@@ -18,6 +19,7 @@ namespace SolteVex.Tests.Admin
     {
         private class ConfigPage : Admin_Edit_Productconfig
         {
+            public bool DiscountTicked { get { return opendiscount.Checked && disoveralready.Checked; } }
         }
 
         /// <summary>The page with its sections (runat divs, tables, inputs) as made from its markup, then the named handler run on the form.</summary>
@@ -71,6 +73,43 @@ namespace SolteVex.Tests.Admin
             double price, discount, discountPrice;
             string erMsg;
             Assert.Equal(72, SolteVex.Site.Service.Product.Create(11).GetGeneralPriceByUser(SolteVex.Site.Service.User.Create(1), 1, out price, out discount, out discountPrice, out erMsg));
+        }
+
+        /// <summary>
+        /// The category's quantity tiers 10-20 at 8 (折) and 21-100 at 5, added as 折扣设置's DiscountAdd adds
+        /// them, then 保存 with 开启优惠 and 覆盖商品优惠 after the shop priced the product: the page opened again
+        /// shows both ticked, and the shop charges the seeded member 示例产品一's member price 90 by tier, for
+        /// quantities of one digit and of more (2 items get no tier).
+        /// </summary>
+        [Fact]
+        public void AnOpenedDiscountChargesTheQuantityTiers()
+        {
+            foreach (int[] tier in new[] { new[] { 10, 20, 8 }, new[] { 21, 100, 5 } })
+            {
+                SolteVex.Site.Service.ProductDiscount row = SolteVex.Site.Service.ProductDiscount.Create();
+                row.RelationType = 10;
+                row.FromQuantity = tier[0];
+                row.ToQuantity = tier[1];
+                row.DiscountType = SolteVex.Site.Business.SitePublicEnum.DiscountType.Ratio;
+                row.Discount = tier[2];
+                row.DiscountWay = SolteVex.Site.Business.SitePublicEnum.ProductDiscountWay.Product;
+                string erMsg;
+                Assert.NotNull(SolteVex.Site.Service.ProductDiscountCollection.Create().Add(row, out erMsg));
+            }
+            Assert.Equal(90, Charge(10));
+            Post(new NameValueCollection { { "opendiscount", "on" }, { "disoveralready", "on" } }, "bt_Submit_Click");
+
+            Assert.True(Reopened().DiscountTicked);
+            Assert.Equal(new double[] { 90, 72, 72, 45, 45 }, new[] { 2, 10, 15, 25, 100 }.Select(Charge));
+        }
+
+        /// <summary>What the shop (a request of its own) charges the seeded member (group 1) for each of so many 示例产品一.</summary>
+        private static double Charge(int quantity)
+        {
+            SolteVex.Tests.Ajax.FakeRequest.Create("index.aspx", "", null);
+            double price, discount, discountPrice;
+            string erMsg;
+            return SolteVex.Site.Service.Product.Create(11).GetGeneralPriceByUser(SolteVex.Site.Service.User.Create(1), quantity, out price, out discount, out discountPrice, out erMsg);
         }
     }
 }
