@@ -152,8 +152,27 @@ namespace SolteVex.Site.Service
         public bool Update(out string erMsg)
         {
             erMsg = string.Empty;
-            // Only checks the ID. Nothing is written to the database.
-            if (this.ID < 1) return false;
+            if (!this.VerifyUpdate(out erMsg)) return false;
+            if (!this.OpenFactory(false))
+            {
+                erMsg = SitePublicFunction.BuildReturnMsg(1, new string[0]);
+                return false;
+            }
+            // The columns that UserGroupDiscountCollection.Add writes, paired by position.
+            FieldCollect fields = new FieldCollect(new string[] { "TypeId", "DiscountType", "Discount", "DiscountWay", "UserGroupId" });
+            FieldValueCollect values = new FieldValueCollect(new object[] { this.RelationType, this.DiscountType, this.Discount, this.DiscountWay, this.UserGroupId });
+            try
+            {
+                this.Factory.Update(this.TableName, fields, values, "Id=" + this.ID);
+            }
+            catch (Exception ex)
+            {
+                this.CloseFactory(true);
+                erMsg = ex.Message;
+                SitePublicFunction.RecordMsg(erMsg);
+                return false;
+            }
+            this.CloseFactory(false);
             return true;
         }
 

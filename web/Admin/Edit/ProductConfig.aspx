@@ -44,7 +44,7 @@
 <asp:Button runat="server" Text="取消" OnClick="bt_Cancel_Click"/>
 <script type="text/javascript">
 // 保存 reads hiddDiscount as rows "ID,会员组ID,折扣|" (SaveDiscount: a negative ID adds the row, a negative 会员组ID
-// deletes the saved row), and hiddProperty / hiddScreening as property ids joined by ','; the load writes the saved
+// deletes the saved row, another changes it), and hiddProperty / hiddScreening as property ids joined by ','; the load writes the saved
 // ones there. Taking off a saved property sets hiddPropertyIsDelete / hiddScreeningIsDelete to "true" (the values
 // that the category's products hold of its properties are removed).
 var ConfigProperty = { tableAttribut: ['dropAttribute', 'hiddProperty', 'hiddPropertyIsDelete'], tabScreening: ['dropScreening', 'hiddScreening', 'hiddScreeningIsDelete'] };
@@ -66,7 +66,16 @@ function ConfigDiscountShow() {
     }
 }
 function ConfigDiscountAdd() {
-    document.getElementById('hiddDiscount').value += '-1,' + document.getElementById('userRankList').value + ',' + document.getElementById('tbDiscount').value + '|';
+    var h = document.getElementById('hiddDiscount'), rows = h.value.split('|'), g = document.getElementById('userRankList').value, i, f;
+    for (i = 0; i < rows.length; i++) {
+        f = rows[i].split(',');
+        if (f.length == 3 && f[1] == g) {
+            rows[i] = f[0] + ',' + g + ',' + document.getElementById('tbDiscount').value;
+            h.value = rows.join('|');
+            return ConfigDiscountShow();
+        }
+    }
+    h.value += '-1,' + g + ',' + document.getElementById('tbDiscount').value + '|';
     ConfigDiscountShow();
 }
 function ConfigDiscountDel(i) {
