@@ -1962,6 +1962,7 @@ CREATE TABLE IF NOT EXISTS [T_ProductTypes] (
     [NavigateId] INTEGER,
     [ParentId] INTEGER,
     [ParentIDList] NVARCHAR,
+    [PayInstalment] NVARCHAR(200),
     [PropertyKeys] NVARCHAR,
     [Quantity] NVARCHAR,
     [ScreeningKeys] NVARCHAR,

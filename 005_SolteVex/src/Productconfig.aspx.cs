@@ -506,7 +506,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
                 utils += (string.IsNullOrEmpty(tbPay1.Text) ? string.Empty : (Shove._Convert.StrToDouble(tbPay1.Text, 0) / 100).ToString());
                 utils += (string.IsNullOrEmpty(tbPay2.Text) ? string.Empty : "," + (Shove._Convert.StrToDouble(tbPay2.Text, 0) / 100).ToString());
                 utils += (string.IsNullOrEmpty(tbPay3.Text) ? string.Empty : "," + (Shove._Convert.StrToDouble(tbPay3.Text, 0) / 100).ToString());
-                utils = ",PayInstalment='" + utils + "'";
+                type.SetProperty("PayInstalment", utils);
             }
 
             // This check runs before Update, so a rejected combination saves none of the

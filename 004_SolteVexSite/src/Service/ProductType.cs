@@ -516,6 +516,7 @@ namespace SolteVex.Site.Service
 
                 this.IsContentShowDesc = Shove._Convert.StrToBool(rowInfo["IsContentShowDesc"].ToString(), false);
                 this._CoverContentDis = Shove._Convert.StrToBool(rowInfo["CoverContentDis"].ToString(), false);
+                this.PayInstalment = rowInfo["PayInstalment"].ToString();
 
 
                 // These go through the setters, so a stored true differs from the false default
@@ -614,6 +615,7 @@ namespace SolteVex.Site.Service
                 "MaxIntegralToMoney",
                 "IsContentShowDesc",
                 "CoverContentDis",
+                "PayInstalment",
                 "Hierarchy",
                 "IsMust",
                 "IsHide",
@@ -690,6 +692,7 @@ namespace SolteVex.Site.Service
                     "MaxIntegralToMoney",
                     "IsContentShowDesc",
                     "CoverContentDis",
+                    "PayInstalment",
                     "Hierarchy",
                     "IsMust",
                     "IsHide",
@@ -724,6 +727,7 @@ namespace SolteVex.Site.Service
                     this.MaxIntegralToMoney,
                     this.IsContentShowDesc,
                     this.CoverContentDis,
+                    this.PayInstalment,
                     this.Hierarchy,
                     this.IsMust,
                     this.IsHide,
