@@ -58,7 +58,8 @@ namespace SolteVex.Tests.Admin
 
         /// <summary>
         /// 添加会员组折扣 for 普通会员 (group 1) at 0.8, then 保存: the page opened again lists the row,
-        /// and the shop charges the seeded member (group 1) 0.8 of 示例产品一's member price 90.
+        /// and the shop charges the seeded member (group 1) 0.8 of 示例产品一's member price 90; the
+        /// listed row changed to 0.7 (the script's 修改 row) and saved is listed and charged as 0.7.
         /// </summary>
         [Fact]
         public void AMemberGroupDiscountIsListedAgainAndChargedByTheShop()
@@ -71,6 +72,25 @@ namespace SolteVex.Tests.Admin
             double price, discount, discountPrice;
             string erMsg;
             Assert.Equal(72, SolteVex.Site.Service.Product.Create(11).GetGeneralPriceByUser(SolteVex.Site.Service.User.Create(1), 1, out price, out discount, out discountPrice, out erMsg));
+
+            Post(new NameValueCollection { { "hiddDiscount", Hidden(again, "hiddDiscount").Replace(",0.8|", ",0.7|") } }, "bt_Submit_Click");
+            Assert.Matches("^[0-9]+,1,0.7\\|$", Hidden(Reopened(), "hiddDiscount"));
+            Assert.Equal(63, SolteVex.Site.Service.Product.Create(11).GetGeneralPriceByUser(SolteVex.Site.Service.User.Create(1), 1, out price, out discount, out discountPrice, out erMsg));
+        }
+
+        /// <summary>
+        /// 分期付款比例 30 and 50 as 保存 hands them on (PayInstalment "0.3,0.5" on the category before its
+        /// Update; the section is behind the cloud's IsOpenInstalment) are what the page opened again reads.
+        /// </summary>
+        [Fact]
+        public void InstalmentRatiosAreKeptOnTheCategory()
+        {
+            SolteVex.Site.Business.Navigate.Base.IDataType type = SolteVex.Site.Business.Navigate.Public.Navigate.Create(10).CreateType(10);
+            type.SetProperty("PayInstalment", "0.3,0.5");
+            string erMsg;
+            Assert.True(type.Update(out erMsg), erMsg);
+
+            Assert.Equal("0.3,0.5", SolteVex.Site.Business.Navigate.Public.Navigate.Create(10).CreateType(10).GetPropertyToString("PayInstalment"));
         }
     }
 }
