@@ -1737,7 +1737,7 @@ public class EIMS3_AjaxMethod
 
         Product currProduct = Product.Create(productId);
         //如果商品设置了独立的优惠购设置
-        if (currProduct.DiscountTypeId < 1)
+        if (productId > 0 && currProduct.DiscountTypeId < 1)
         {
             //设置批量复制模式优惠购到当前商品
             if (!(ProductDiscountCollection.Create()).CopyTypeSetToProduct(currProduct.TypeId, productId, lineId, out message))
@@ -1746,7 +1746,7 @@ public class EIMS3_AjaxMethod
                 return;
             }
         }
-        //否则当前商品有拥有独立的优惠购设置，直接删除
+        //否则当前商品有拥有独立的优惠购设置（或没有商品：折扣设置列出的类别的一行），直接删除
         else
         {
             if (!ProductDiscountCollection.Create().Remove("Id=" + lineId, out message))
