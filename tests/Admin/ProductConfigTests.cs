@@ -72,5 +72,16 @@ namespace SolteVex.Tests.Admin
             string erMsg;
             Assert.Equal(72, SolteVex.Site.Service.Product.Create(11).GetGeneralPriceByUser(SolteVex.Site.Service.User.Create(1), 1, out price, out discount, out discountPrice, out erMsg));
         }
+
+        /// <summary>折扣设置 (DiscountConfig.aspx?TypeId=10) lists a tier of the category; its 删除 sends DelDiscount the row's BindId and no ProductId.</summary>
+        [Fact]
+        public void ACategorysDiscountTierIsDeletedFromItsRow()
+        {
+            NavigateDatabase.Execute("insert into F8_ProductDiscount (Id, TypeId, ProductId, FromQuantity, ToQuantity, DiscountType, Discount, DiscountWay) values (5, 10, -1, 10, 20, 1, 0.9, 1)");
+            System.Web.HttpContext context = SolteVex.Tests.Ajax.FakeRequest.Create("Admin/AjaxMethod.ashx", "class=EIMS3_AjaxMethod&method=DelDiscount", "ProductId=&LineId=5");
+            new EIMS3_AjaxHandler().ProcessRequest(context);
+
+            Assert.Equal(0L, NavigateDatabase.Scalar("select count(*) from F8_ProductDiscount"));
+        }
     }
 }
