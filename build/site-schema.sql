@@ -2148,7 +2148,7 @@ CREATE TABLE IF NOT EXISTS [T_Resumes] (
     [HtmlSaveDirectory] NVARCHAR,
     [IsAudited] INTEGER,
     [isMarry] INTEGER,
-    [JobId] INTEGER,
+    [JobId] NVARCHAR(200),
     [LastDevStatus] NVARCHAR(5),
     [Mobile] NVARCHAR,
     [Name] NVARCHAR,

@@ -22,7 +22,7 @@ namespace SolteVex.Tests.Site
     /// The site database that build/web.sh makes (build/site-schema.sql and build/site-seed.sql) as
     /// the site's test file, with the code's own jobs run on it: the pay-way form's save read back by
     /// the gateway, and a news column (a top column) with one article added the way AddNavigate
-    /// and ContentEdit do it, and an article's 编辑 saved on the seed switched to MariaDB. The file is removed afterwards, so the
+    /// and ContentEdit do it, and an article's 编辑 saved on the seed switched to MariaDB (where an application's JobId stays text). The file is removed afterwards, so the
     /// other tests lay out their own tables again.
     /// </summary>
     public class SiteSeedTests : SiteDatabaseTests
@@ -137,6 +137,8 @@ namespace SolteVex.Tests.Site
                     string erMsg;
                     Assert.True(news.Update(out erMsg), erMsg);
                     Assert.Equal("乔迁新址已编辑", CacheRequest.Get<Factory>("DBFactory.DbFactory").ExecuteScalar("select Title from T_News where Id=3"));
+                    // An application's position: EIMS_C_27_Submit writes the job's name into T_Resumes.JobId, a text column.
+                    Assert.Equal("varchar", CacheRequest.Get<Factory>("DBFactory.DbFactory").ExecuteScalar("select data_type from information_schema.columns where table_schema=database() and table_name='t_resumes' and column_name='JobId'"));
                 }
                 finally
                 {
