@@ -1,7 +1,13 @@
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using ICSharpCode.SharpZipLib.Zip;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Others;
+using SolteVex.Tests.Admin;
 using SolteVex.Tests.Navigate;
 using SolteVex.Tests.Site;
 using Xunit;
@@ -42,6 +48,38 @@ namespace SolteVex.Tests.Ajax
 
             Assert.Equal(1, list.weixinRowCount());
             Assert.Equal("1 100%", string.Join(" ", new[] { "rowCount", "AccountedRatio" }.Select(Assert.Single(list.weixinData()).GetPropertyToString)));
+        }
+
+        private class ExportPage : Edit_OutToExcel
+        {
+            public void Load() { Page_Load(this, System.EventArgs.Empty); }
+        }
+
+        [Fact]
+        public void TheRegionExportHoldsTheChosenProvincesFollowers()
+        {
+            // 导出 (Admin.js OutputData) sends the Cnd that WeiXinStatisticsRegion gives its list for the chosen province
+            long guangdong = Province.QueryByObject("[Name]='广东省'", string.Empty, 0, 0).Single().ID;
+            NavigateDatabase.Execute("insert into T_WXUsers (Id, OpenId, ProvinceId, Status) values (1, 'oFan1', @p0, 1), (2, 'oFan2', -1, 1)", guangdong);
+            string web = Path.Combine(AddUserGroupTests.Repo, "web", "Admin"), zipFolder = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Private");
+            string cnd = Regex.Match(File.ReadAllText(Path.Combine(web, "WeiXin", "WeiXinStatisticsRegion.aspx")), @"Cnd: p != '0' \? '(\w+:)' \+ p").Groups[1].Value + guangdong;
+            string send = Regex.Match(File.ReadAllText(Path.Combine(web, "JScript", "Admin.js")), @"'&(\w+)=' \+ encodeURIComponent\(f\.Cnd\)").Groups[1].Value;
+
+            Directory.CreateDirectory(zipFolder);
+            ExportPage page = new ExportPage();
+            AddUserGroupTests.Open(page, "Admin/Edit/OutToExcel.aspx", "option=3&nId=-8&dataType=1&fileName=data&" + send + "=" + cnd);
+            MemoryStream file = new MemoryStream();
+            System.Web.HttpContext.Current.Response.Filter = file;
+            page.Load();
+            Directory.Delete(zipFolder, true);
+
+            ZipInputStream zip = new ZipInputStream(new MemoryStream(file.ToArray()));
+            MemoryStream xls = new MemoryStream();
+            zip.GetNextEntry();
+            zip.CopyTo(xls);
+            xls.Position = 0;
+            ISheet sheet = new HSSFWorkbook(xls).GetSheetAt(0);
+            Assert.Equal(new[] { "未知 1 100%" }, Enumerable.Range(1, sheet.LastRowNum).Select(r => string.Join(" ", sheet.GetRow(r).Cells)));
         }
     }
 }

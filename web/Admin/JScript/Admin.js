@@ -268,11 +268,12 @@ function AddContent(title, url, width, height) {
 }
 
 // A list's 导出数据 (008 DataField): Edit/OutToExcel.aspx sends the list's rows as a file; it needs the
-// option, the column and a file name (the WeChat user lists pass their option and list id).
+// option, the column and a file name (the WeChat user lists pass their option and list id), and the list's
+// Cnd where its page sets one (the condition as cnd).
 function OutputData(option, nId) {
     var f = DataList.Fields || {};
     window.location.href = '/Admin/Edit/OutToExcel.aspx?option=' + (option || f.Option) + '&nId=' + (nId || f.NavigateId)
-        + '&dataType=' + (f.DataType || 1) + '&fileName=data';
+        + '&dataType=' + (f.DataType || 1) + '&fileName=data' + (f.Cnd ? '&cnd=' + encodeURIComponent(f.Cnd) : '');
 }
 
 // The authorised-user list (option 60): a row's 删除 and the tool bar's 批量删除 take the accounts off
