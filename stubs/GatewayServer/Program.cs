@@ -1,12 +1,13 @@
 // Local stand-in for the remote WeChat public-platform API and the SMS gateway (outside services
 // that no run may reach). It listens on 127.0.0.1 (port from the first argument, default 8091),
-// keeps what it is sent in memory (access tokens, follower groups, menu, uploaded media, sent
-// messages and short messages) and answers in the services' own formats: JSON with
+// keeps what it is sent in memory (access tokens, follower groups, each follower's group and the
+// time it first saw the follower, menu, uploaded media, sent messages and short messages) and answers in the services' own formats: JSON with
 // errcode/errmsg for WeChat, "code,reason" text for SMS. The site's settings WeixinServer and
 // SMSGateway point at it.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Web;
@@ -19,6 +20,7 @@ namespace GatewayServer
         private static readonly JavaScriptSerializer json = new JavaScriptSerializer();
         private static readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
         private static readonly Dictionary<long, string> groups = new Dictionary<long, string> { { 0, "default" } };
+        private static readonly Dictionary<string, long[]> followers = new Dictionary<string, long[]>(); // OpenID -> { group id, subscribe time }
         private static readonly Dictionary<string, byte[]> media = new Dictionary<string, byte[]>();
         private static readonly List<string> sent = new List<string>();
         private static object menu;
@@ -60,6 +62,13 @@ namespace GatewayServer
             context.Response.ContentLength64 = data.Length;
             context.Response.OutputStream.Write(data, 0, data.Length);
             context.Response.Close();
+        }
+
+        private static long[] Follower(string openId)
+        {
+            long[] follower;
+            if (!followers.TryGetValue(openId, out follower)) followers[openId] = follower = new long[] { 0, (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds };
+            return follower;
         }
 
         private static Dictionary<string, object> Error(int code, string message)
@@ -153,16 +162,17 @@ namespace GatewayServer
                     case "/cgi-bin/user/get": reply = new Dictionary<string, object> { { "total", 0 }, { "count", 0 }, { "data", new Dictionary<string, object> { { "openid", new string[0] } } }, { "next_openid", "" } }; break;
                     case "/cgi-bin/user/info":
                         // A follower's profile as WeChat gives it for the OpenID asked about (a
-                        // subscriber in the default group; the stand-in knows no names).
+                        // subscriber in the group it was moved to, default 0, since the time the
+                        // stand-in first saw it; the stand-in knows no names).
                         string openId = request.QueryString["openid"] ?? "";
                         reply = openId.Length == 0 ? Error(40003, "invalid openid") : new Dictionary<string, object> {
                             { "subscribe", 1 }, { "openid", openId }, { "nickname", openId }, { "sex", 0 }, { "language", request.QueryString["lang"] ?? "zh_CN" },
                             { "city", "" }, { "province", "" }, { "country", "" }, { "headimgurl", "" },
-                            { "subscribe_time", (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds }, { "groupid", 0 }, { "remark", "" } };
+                            { "subscribe_time", Follower(openId)[1] }, { "groupid", Follower(openId)[0] }, { "remark", "" } };
                         break;
                     case "/cgi-bin/groups/get":
                         List<object> list = new List<object>();
-                        foreach (KeyValuePair<long, string> g in groups) list.Add(new Dictionary<string, object> { { "id", g.Key }, { "name", g.Value }, { "count", 0 } });
+                        foreach (KeyValuePair<long, string> g in groups) list.Add(new Dictionary<string, object> { { "id", g.Key }, { "name", g.Value }, { "count", followers.Values.Count(f => f[0] == g.Key) } });
                         reply = new Dictionary<string, object> { { "groups", list } };
                         break;
                     case "/cgi-bin/groups/create":
@@ -179,7 +189,10 @@ namespace GatewayServer
                         reply = Ok();
                         break;
                     case "/cgi-bin/groups/members/update":
-                        reply = groups.ContainsKey(Convert.ToInt64(data2["to_groupid"])) ? Ok() : Error(40050, "invalid group id");
+                        long toGroup = Convert.ToInt64(data2["to_groupid"]);
+                        if (!groups.ContainsKey(toGroup)) { reply = Error(40050, "invalid group id"); break; }
+                        Follower((string)data2["openid"])[0] = toGroup;
+                        reply = Ok();
                         break;
                     case "/cgi-bin/qrcode/create":
                         // The code's picture (showqrcode) is a QR code of the code's url, as WeChat draws it.
