@@ -7,6 +7,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using SolteVex.Site.Business;
+using SolteVex.Site.Business.WeiXin;
 using SolteVex.Tests.Navigate;
 using SolteVex.Tests.Pay;
 using Xunit;
@@ -88,6 +89,29 @@ namespace SolteVex.Tests.Admin
 
                 Assert.Contains("<Content><![CDATA[欢迎关注]]></Content>", run.Output);
                 Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_WXUsers where OpenId = 'oFan1'")));
+            });
+        }
+
+        /// <summary>
+        /// a subscribed follower read again from WeChat, as its chat window does (WeixinChatWindow's
+        /// AddOrUpdateByOpenID), keeps its follow time: WeChat's subscribe time, not the time of the reading.
+        /// </summary>
+        [Fact]
+        public void AFollowerReadAgainKeepsItsFollowTime()
+        {
+            AddUserGroupTests.SchemaTables("T_WXUsers", "T_WXUserGroup");
+            WeChatOptions();
+            WithGateway("wxtime", () =>
+            {
+                PageRun.Run(new Admin_WeiXin_WeiXinCallback(), Query("tok"),
+                    "<xml><ToUserName><![CDATA[gh_dev]]></ToUserName><FromUserName><![CDATA[oFan4]]></FromUserName><CreateTime>1700000000</CreateTime>"
+                    + "<MsgType><![CDATA[event]]></MsgType><Event><![CDATA[subscribe]]></Event></xml>");
+                object followed = NavigateDatabase.Scalar("select DateTime from T_WXUsers where OpenId = 'oFan4'");
+                Thread.Sleep(1100);
+                string erMsg;
+                Assert.True(WXUsersCollection.Create().AddOrUpdateByOpenID("oFan4", string.Empty, out erMsg), erMsg);
+
+                Assert.Equal(followed, NavigateDatabase.Scalar("select DateTime from T_WXUsers where OpenId = 'oFan4'"));
             });
         }
 

@@ -324,8 +324,8 @@ namespace SolteVex.Site.Business.WeiXin
             user.Name = System.Text.Encoding.UTF8.GetString(System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding("gb2312"), System.Text.Encoding.UTF8, System.Text.Encoding.GetEncoding("gb2312").GetBytes(uInfo.Nickname)));
             user.OpenId = uInfo.Openid;
             user.GroupId = groupId;
-            // The record time is the time of the sync, not the subscribe time parsed at line 1018.
-            user.DateTime = DateTime.Now;
+            // The follow time is WeChat's subscribe time (the time of the sync when WeChat gives none).
+            user.DateTime = DateTime.Parse(time);
             user.Sex = sex;
             user.CountryId = countryId;
             user.ProvinceId = proinvceId;
