@@ -1,9 +1,9 @@
 // Local stand-in for the remote WeChat public-platform API and the SMS gateway (outside services
 // that no run may reach). It listens on 127.0.0.1 (port from the first argument, default 8091),
 // keeps what it is sent in memory (access tokens, follower groups, each follower's group and the
-// time it first saw the follower, menu, uploaded media, sent messages and short messages) and answers in the services' own formats: JSON with
-// errcode/errmsg for WeChat, "code,reason" text for SMS. The site's settings WeixinServer and
-// SMSGateway point at it.
+// time it first saw the follower, menu, uploaded media, sent messages and short messages) and
+// answers in the services' own formats: JSON with errcode/errmsg for WeChat, "code,reason" text
+// for SMS. The site's settings WeixinServer and SMSGateway point at it.
 using System;
 using System.Collections.Generic;
 using System.IO;

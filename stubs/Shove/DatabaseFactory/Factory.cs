@@ -24,8 +24,8 @@ namespace Shove.DatabaseFactory
             connection.Open();
             if (provider == "mysql")
             {
-                // The site writes '' into integer columns (t_news.ToUserId, a job application's JobId),
-                // which SQLite and MySQL's non-strict mode take; MariaDB's default strict mode refuses them.
+                // The site writes '' into integer columns (t_news.ToUserId), which
+                // SQLite and MySQL's non-strict mode take; MariaDB's default strict mode refuses them.
                 ExecuteNonQuery("set session sql_mode = replace(replace(@@sql_mode, 'STRICT_TRANS_TABLES', ''), 'STRICT_ALL_TABLES', '')");
             }
         }
