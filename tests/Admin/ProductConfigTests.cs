@@ -71,13 +71,11 @@ namespace SolteVex.Tests.Admin
             ConfigPage again = Reopened();
             Assert.Matches("^[0-9]+,1,0.8\\|$", Hidden(again, "hiddDiscount"));
 
-            double price, discount, discountPrice;
-            string erMsg;
-            Assert.Equal(72, SolteVex.Site.Service.Product.Create(11).GetGeneralPriceByUser(SolteVex.Site.Service.User.Create(1), 1, out price, out discount, out discountPrice, out erMsg));
+            Assert.Equal(72, Charge(1));
 
             Post(new NameValueCollection { { "hiddDiscount", Hidden(again, "hiddDiscount").Replace(",0.8|", ",0.7|") } }, "bt_Submit_Click");
             Assert.Matches("^[0-9]+,1,0.7\\|$", Hidden(Reopened(), "hiddDiscount"));
-            Assert.Equal(63, SolteVex.Site.Service.Product.Create(11).GetGeneralPriceByUser(SolteVex.Site.Service.User.Create(1), 1, out price, out discount, out discountPrice, out erMsg));
+            Assert.Equal(63, Charge(1));
         }
 
         /// <summary>

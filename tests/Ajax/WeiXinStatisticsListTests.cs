@@ -36,12 +36,19 @@ namespace SolteVex.Tests.Ajax
             Assert.Equal("门店 2 1 1", string.Join(" ", new[] { "Name", "TDimIdCount", "ManCount", "GirlCount" }.Select(row.GetPropertyToString)));
         }
 
+        /// <summary>One follower in 广东省 (of the provinces WeiXinStatisticsRegion offers) and one with none; answers 广东省's Id.</summary>
+        private static long FollowersInGuangdongAndUnknown()
+        {
+            long guangdong = Province.QueryByObject("[Name]='广东省'", string.Empty, 0, 0).Single().ID;
+            NavigateDatabase.Execute("insert into T_WXUsers (Id, OpenId, ProvinceId, Status) values (1, 'oFan1', @p0, 1), (2, 'oFan2', -1, 1)", guangdong);
+            return guangdong;
+        }
+
         [Fact]
         public void TheRegionListCountsTheChosenProvincesFollowers()
         {
             // WeiXinStatisticsRegion offers T_System_Provinces and sends the chosen one as a [ProvinceId] span
-            long guangdong = Province.QueryByObject("[Name]='广东省'", string.Empty, 0, 0).Single().ID;
-            NavigateDatabase.Execute("insert into T_WXUsers (Id, OpenId, ProvinceId, Status) values (1, 'oFan1', @p0, 1), (2, 'oFan2', -1, 1)", guangdong);
+            long guangdong = FollowersInGuangdongAndUnknown();
             FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Get", null);
             DataListData list = new DataListData { Option = SitePublicEnum.Model.weixin, NavigateId = -8, EnabledPageing = true, PageSize = 20 };
             list.Condition = DataListCondition.Create(SitePublicEnum.Model.weixin, "<Condition><Span Name=\"ProvinceId\" Type=\"3\" Value=\"" + guangdong + "\"/></Condition>", -8).Execute();
@@ -59,8 +66,7 @@ namespace SolteVex.Tests.Ajax
         public void TheRegionExportHoldsTheChosenProvincesFollowers()
         {
             // 导出 (Admin.js OutputData) sends the Cnd that WeiXinStatisticsRegion gives its list for the chosen province
-            long guangdong = Province.QueryByObject("[Name]='广东省'", string.Empty, 0, 0).Single().ID;
-            NavigateDatabase.Execute("insert into T_WXUsers (Id, OpenId, ProvinceId, Status) values (1, 'oFan1', @p0, 1), (2, 'oFan2', -1, 1)", guangdong);
+            long guangdong = FollowersInGuangdongAndUnknown();
             string web = Path.Combine(AddUserGroupTests.Repo, "web", "Admin"), zipFolder = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Private");
             string cnd = Regex.Match(File.ReadAllText(Path.Combine(web, "WeiXin", "WeiXinStatisticsRegion.aspx")), @"Cnd: p != '0' \? '(\w+:)' \+ p").Groups[1].Value + guangdong;
             string send = Regex.Match(File.ReadAllText(Path.Combine(web, "JScript", "Admin.js")), @"'&(\w+)=' \+ encodeURIComponent\(f\.Cnd\)").Groups[1].Value;

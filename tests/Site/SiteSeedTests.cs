@@ -128,7 +128,8 @@ namespace SolteVex.Tests.Site
                     string description = null;
                     Assert.True(new Converter().SQLiteToMySQL(NavigateDatabase.File, Target, true, ref description), description);
                     FakeRequest.Create("Admin/Edit/ContentEdit.aspx", "", "");
-                    CacheRequest.Set("DBFactory.DbFactory", new Factory("mysql", Target));
+                    Factory converted = new Factory("mysql", Target);
+                    CacheRequest.Set("DBFactory.DbFactory", converted);
                     CacheRequest.Set("DBFactory.OpenedFactory", true);
 
                     // 编辑's save of a seed article: its ToUserId is '' (News.cs), the column INTEGER.
@@ -136,9 +137,9 @@ namespace SolteVex.Tests.Site
                     news.Title = "乔迁新址已编辑";
                     string erMsg;
                     Assert.True(news.Update(out erMsg), erMsg);
-                    Assert.Equal("乔迁新址已编辑", CacheRequest.Get<Factory>("DBFactory.DbFactory").ExecuteScalar("select Title from T_News where Id=3"));
+                    Assert.Equal("乔迁新址已编辑", converted.ExecuteScalar("select Title from T_News where Id=3"));
                     // An application's position: EIMS_C_27_Submit writes the job's name into T_Resumes.JobId, a text column.
-                    Assert.Equal("varchar", CacheRequest.Get<Factory>("DBFactory.DbFactory").ExecuteScalar("select data_type from information_schema.columns where table_schema=database() and table_name='t_resumes' and column_name='JobId'"));
+                    Assert.Equal("varchar", converted.ExecuteScalar("select data_type from information_schema.columns where table_schema=database() and table_name='t_resumes' and column_name='JobId'"));
                 }
                 finally
                 {
