@@ -134,10 +134,14 @@ namespace SolteVex.Tests.Site
 
                     // 编辑's save of a seed article: its ToUserId is '' (News.cs), the column INTEGER.
                     SolteVex.Site.Business.Navigate.Public.News news = SolteVex.Site.Business.Navigate.Public.News.Create(3);
-                    news.Title = "乔迁新址已编辑";
+                    // Longer than any seed text: a column sized from the seed's data would cut them.
+                    string title = new string('题', 40), body = "<p>" + new string('文', 3000) + "</p>";
+                    news.Title = title;
+                    news.SetProperty(SitePublicEnum.DeviceDataType.PC数据, "Content", body);
                     string erMsg;
                     Assert.True(news.Update(out erMsg), erMsg);
-                    Assert.Equal("乔迁新址已编辑", converted.ExecuteScalar("select Title from T_News where Id=3"));
+                    Assert.Equal(title, converted.ExecuteScalar("select Title from T_News where Id=3"));
+                    Assert.Equal(body, converted.ExecuteScalar("select Content from T_NewExtends where MasterId=3 and DeviceType=1"));
                     // An application's position: EIMS_C_27_Submit writes the job's name into T_Resumes.JobId, a text column.
                     Assert.Equal("varchar", converted.ExecuteScalar("select data_type from information_schema.columns where table_schema=database() and table_name='t_resumes' and column_name='JobId'"));
                 }
