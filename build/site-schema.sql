@@ -728,7 +728,7 @@ CREATE TABLE IF NOT EXISTS [T_AdvisoryTypeExtends] (
 );
 CREATE TABLE IF NOT EXISTS [T_AdvisoryTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [AuditBrowsePage] TEXT (200),
+    [AuditBrowsePage] NVARCHAR(200),
     [DeviceApp] TEXT,
     [DeviceM] TEXT,
     [DeviceP] TEXT,
