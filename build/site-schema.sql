@@ -1,6 +1,7 @@
 -- The site database (SQLite) of the generated web site: the T_* and F8_* tables with the columns
 -- that the code of parts 004, 005, 007, 008, 012 and 001 reads and writes, and the views that
--- Business/SiteRefreshView.cs defines (VT_*, VF8_*: its own SQL for each device).
+-- Business/SiteRefreshView.cs defines (VT_*, VF8_*: its own SQL for each device), and V_Tables,
+-- each table's columns with their alias and isShow, which the desktop's 站点数据库管理 reads.
 -- Tables that part 005's upgrade scripts create (EIMS3_BUpdateTableSql*) keep those scripts'
 -- columns and types; the other columns are those the code names (Factory.Open/Insert/Update field
 -- lists, the services' QueryFields and row reads, the SQL strings, the views).
@@ -3195,3 +3196,6 @@ CREATE VIEW IF NOT EXISTS [VT_WXMaterial] AS select
 	                b.FileName as ThumbnailName
                 from T_WXMaterial as a
                 left join T_WXThumbnail as b on a.ThumbnailId = b.Id;
+CREATE VIEW IF NOT EXISTS [V_Tables] AS select b.Name, a.ColumnName, a.ColumnAliasName, a.isShow
+                from T_TableColumns as a
+                inner join T_Tables as b on a.TableId = b.Id;

@@ -1,5 +1,6 @@
 // Stand-in for Shove.Database.SQLite (outside library, not served): one-shot statements on a SQLite
-// file: each call opens the connection, runs the SQL and closes it.
+// file: each call opens the connection, runs the SQL and closes it. An SQL error is answered as the
+// callers check for it: Select gives null, ExecuteNonQuery -1.
 using System.Data;
 using System.Data.SQLite;
 
@@ -15,22 +16,36 @@ namespace Shove.Database
 
         public static DataTable Select(string connectionString, string sql, params SQLiteParameter[] parameters)
         {
-            using (SQLiteConnection conn = new SQLiteConnection(connectionString))
-            using (SQLiteCommand cmd = Command(conn, sql, parameters))
-            using (SQLiteDataReader reader = cmd.ExecuteReader())
+            try
             {
-                DataTable dt = new DataTable();
-                dt.Load(reader);
-                return dt;
+                using (SQLiteConnection conn = new SQLiteConnection(connectionString))
+                using (SQLiteCommand cmd = Command(conn, sql, parameters))
+                using (SQLiteDataReader reader = cmd.ExecuteReader())
+                {
+                    DataTable dt = new DataTable();
+                    dt.Load(reader);
+                    return dt;
+                }
+            }
+            catch (SQLiteException)
+            {
+                return null;
             }
         }
 
         public static int ExecuteNonQuery(string connectionString, string sql, params SQLiteParameter[] parameters)
         {
-            using (SQLiteConnection conn = new SQLiteConnection(connectionString))
-            using (SQLiteCommand cmd = Command(conn, sql, parameters))
+            try
             {
-                return cmd.ExecuteNonQuery();
+                using (SQLiteConnection conn = new SQLiteConnection(connectionString))
+                using (SQLiteCommand cmd = Command(conn, sql, parameters))
+                {
+                    return cmd.ExecuteNonQuery();
+                }
+            }
+            catch (SQLiteException)
+            {
+                return -1;
             }
         }
 
