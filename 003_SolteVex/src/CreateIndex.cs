@@ -104,13 +104,9 @@ namespace SolteVex
             string sql = "begin transaction;";
             if (_oldIndexName != "") sql += "drop index " + Quote(_oldIndexName) + ";";
             sql += "create " + (chkUnique.Checked ? "unique " : "") + "index " + Quote(name) + " on " + Quote(_tableName) + " (" + string.Join(",", cols.ToArray()) + ");commit;";
-            try
+            if (SQLite.ExecuteNonQuery(SQLite.BuildConnectString(_dbPath), sql) < 0)
             {
-                SQLite.ExecuteNonQuery(SQLite.BuildConnectString(_dbPath), sql);
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show("索引保存失败：" + ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show("索引保存失败", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             IndexName = name;
