@@ -1493,7 +1493,7 @@ namespace SolteVex
         // 过滤自动增长字段
         private string FilterLengthDescription(string input)
         {
-            input = input.Replace("\r\n", "");
+            input = input.Replace("\r\n", "").Trim();
 
             bool isAutoIncrement = input.ToUpper().Contains(" AUTOINCREMENT");
             bool isPrimaryKey = input.ToUpper().Contains("PRIMARY KEY");
