@@ -829,6 +829,8 @@ namespace SolteVex
             page.GvEditeTable = gv;
             gv.CellBeginEdit += new DataGridViewCellCancelEventHandler(gv_CellBeginEdit);
             gv.CurrentCellDirtyStateChanged += new EventHandler(gv_CurrentCellDirtyStateChanged);
+            // 单元格的值提交时标记修改
+            gv.CellValueChanged += new DataGridViewCellEventHandler(gv_CurrentCellDirtyStateChanged);
             gv.PreviewKeyDown += new PreviewKeyDownEventHandler(gv_PreviewKeyDown);
             gv.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(gv_EditingControlShowing);
             gv.CellValidating += new DataGridViewCellValidatingEventHandler(gv_CellValidating);
