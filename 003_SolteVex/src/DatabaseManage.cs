@@ -458,7 +458,7 @@ namespace SolteVex
                 strsql = "";
                 strsql = "begin transaction;drop table " + tv.SelectedNode.Text + ";";
                 strsql = strsql + "delete from T_Tables where ID = " + i.ToString() + ";";
-                strsql = strsql + "delete from T_TableColumns where TableId = " + i.ToString();
+                strsql = strsql + "delete from T_TableColumns where TableId = " + i.ToString() + ";";
                 strsql += "commit;";
                 i = ExeSqls(strsql);
 
