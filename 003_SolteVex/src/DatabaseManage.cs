@@ -458,7 +458,7 @@ namespace SolteVex
                 strsql = "";
                 strsql = "begin transaction;drop table " + tv.SelectedNode.Text + ";";
                 strsql = strsql + "delete from T_Tables where ID = " + i.ToString() + ";";
-                strsql = strsql + "delete from T_TableColumns where TableId = " + i.ToString();
+                strsql = strsql + "delete from T_TableColumns where TableId = " + i.ToString() + ";";
                 strsql += "commit;";
                 i = ExeSqls(strsql);
 
@@ -829,6 +829,8 @@ namespace SolteVex
             page.GvEditeTable = gv;
             gv.CellBeginEdit += new DataGridViewCellCancelEventHandler(gv_CellBeginEdit);
             gv.CurrentCellDirtyStateChanged += new EventHandler(gv_CurrentCellDirtyStateChanged);
+            // 单元格的值提交时标记修改
+            gv.CellValueChanged += new DataGridViewCellEventHandler(gv_CurrentCellDirtyStateChanged);
             gv.PreviewKeyDown += new PreviewKeyDownEventHandler(gv_PreviewKeyDown);
             gv.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(gv_EditingControlShowing);
             gv.CellValidating += new DataGridViewCellValidatingEventHandler(gv_CellValidating);
@@ -1493,7 +1495,7 @@ namespace SolteVex
         // 过滤自动增长字段
         private string FilterLengthDescription(string input)
         {
-            input = input.Replace("\r\n", "");
+            input = input.Replace("\r\n", "").Trim();
 
             bool isAutoIncrement = input.ToUpper().Contains(" AUTOINCREMENT");
             bool isPrimaryKey = input.ToUpper().Contains("PRIMARY KEY");
