@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -9,39 +10,58 @@ using Xunit;
 namespace SolteVex.Tests.Desktop
 {
     /// <summary>
-    /// DatabaseManage (the designer's manager of a site's SQLite database) on a database the test
-    /// makes: the tree of tables, columns and indexes read from sqlite_master, and a table's rows
-    /// opened in a page of the window. The window reads the site's App_Data\#sd.asmx, the path it
-    /// builds from the site's project file with '\' separators.
+    /// DatabaseManage (the designer's manager of a site's SQLite database) on the site database that
+    /// the site template is made with (build/site-schema.sql and build/site-seed.sql): the tree of
+    /// tables and their columns read from sqlite_master, a table's columns in 编辑表's grid with
+    /// their 是否后台显示 read through the view V_Tables, and a table's rows opened in a page of the
+    /// window. The window reads the site's App_Data\#sd.asmx, the path it builds from the site's
+    /// project file with '\' separators.
     /// </summary>
     public class DatabaseManageTests : IDisposable
     {
         private readonly string root = Path.Combine(Path.GetTempPath(), "dbmanage-" + Guid.NewGuid().ToString("N"));
         private readonly string project;
+        private readonly string database;
 
         public DatabaseManageTests()
         {
             Directory.CreateDirectory(root);
             // The site's project file as the designer names it; the database is the site's App_Data\#sd.asmx.
             project = Path.Combine(root, "demo") + "\\demo.eims";
-            string database = Path.Combine(root, "demo", "App_Data", "#sd.asmx");
+            database = Path.Combine(root, "demo", "App_Data", "#sd.asmx");
             Directory.CreateDirectory(Path.GetDirectoryName(database));
             using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + database))
             {
                 conn.Open();
-                // Tables as the window itself creates them (see DatabaseManage.SaveCreateTableDirty).
-                Execute(conn, "create table T_Tables\n([ID] INTEGER  PRIMARY KEY AUTOINCREMENT NULL,Name NVARCHAR(50),AliasName NVARCHAR(50),isSystem INTEGER\n)");
-                Execute(conn, "create table T_TableColumns\n([ID] INTEGER  PRIMARY KEY AUTOINCREMENT NULL,TableId INTEGER,ColumnName NVARCHAR(50),ColumnAliasName NVARCHAR(50),isSystem INTEGER\n)");
-                Execute(conn, "create table Products\n([ID] INTEGER  PRIMARY KEY AUTOINCREMENT NULL,Name NVARCHAR(50),Price REAL\n)");
-                Execute(conn, "create index IX_Products_Name on Products (Name)");
-                Execute(conn, "insert into Products (Name, Price) values ('Tea', 12.5)");
-                Execute(conn, "insert into Products (Name, Price) values ('Coffee', 30)");
+                foreach (string script in new[] { "site-schema.sql", "site-seed.sql" })
+                {
+                    Execute(conn, File.ReadAllText(Path.Combine(SolteVex.Tests.Admin.AddUserGroupTests.Repo, "build", script)));
+                }
             }
         }
 
         private static void Execute(SQLiteConnection conn, string sql)
         {
             using (SQLiteCommand cmd = new SQLiteCommand(sql, conn)) cmd.ExecuteNonQuery();
+        }
+
+        /// <summary>The first column of each row the query gives on the site database.</summary>
+        private string[] Strings(string sql)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + database))
+            using (SQLiteDataAdapter da = new SQLiteDataAdapter(sql, conn))
+            {
+                DataTable dt = new DataTable();
+                da.Fill(dt);
+                return dt.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray();
+            }
+        }
+
+        /// <summary>Runs one of the window's commands (a handler of its tree's menu) on the selected node.</summary>
+        private static void Click(DatabaseManage form, string handler)
+        {
+            typeof(DatabaseManage).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+            Application.DoEvents();
         }
 
         public void Dispose()
@@ -59,8 +79,14 @@ namespace SolteVex.Tests.Desktop
         }
 
         [Fact]
-        public void TablesOfTheSiteDatabaseAreListedAndATableOpensWithItsRows()
+        public void TablesOfTheSiteDatabaseAreListedWithTheirColumnsForEditingAndATableOpensWithItsRows()
         {
+            // T_News's first columns as pragma table_info gives them, with their types and V_Tables' isShow
+            // (BigImageUrl's is the first set).
+            string[] columns = Strings("select p.name || ' ' || p.type || ' ' || ifnull(v.isShow, 0) from pragma_table_info('T_News') as p"
+                + " left join V_Tables as v on v.Name = 'T_News' and v.ColumnName = p.name limit 9");
+            Assert.Equal("BigImageUrl NVARCHAR(200) 1", columns[8]);
+
             using (DatabaseManage form = new DatabaseManage(project))
             {
                 form.Show();
@@ -68,24 +94,28 @@ namespace SolteVex.Tests.Desktop
 
                 TreeView tv = Find<TreeView>(form);
                 Assert.Equal("#sd.asmx", tv.Nodes[0].Text);
-                TreeNodeCollection tables = tv.Nodes[0].Nodes[0].Nodes;
+                TreeNode[] tables = tv.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().ToArray();
                 // The designer's own bookkeeping tables are not shown.
-                Assert.Single(tables);
-                TreeNode products = tables[0];
-                Assert.Equal("Products", products.Text);
-                Assert.Equal(new string[] { "ID", "Name", "Price" }, new string[] { products.Nodes[0].Nodes[0].Text, products.Nodes[0].Nodes[1].Text, products.Nodes[0].Nodes[2].Text });
-                Assert.Equal("IX_Products_Name", products.Nodes[1].Nodes[0].Text);
+                Assert.DoesNotContain(tables, t => t.Text == "T_Tables" || t.Text == "T_TableColumns");
+                TreeNode news = Assert.Single(tables, t => t.Text == "T_News");
+                Assert.Equal(columns.Select(c => c.Split(' ')[0]), news.Nodes[0].Nodes.Cast<TreeNode>().Take(columns.Length).Select(n => n.Text));
 
-                tv.SelectedNode = products;
-                typeof(DatabaseManage).GetMethod("ShowData_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
-                Application.DoEvents();
-
+                tv.SelectedNode = news;
+                Click(form, "EditeTable_Click");
                 ShoveSQLiteTabPage page = Assert.IsType<ShoveSQLiteTabPage>(Find<TabControl>(form).SelectedTab);
-                Assert.Equal("表 - Products", page.Text);
+                Assert.Equal("表 - T_News", page.Text);
+                // 列名, 数据类型 and 是否后台显示 of the grid's first rows.
+                Assert.Equal(columns, page.GvEditeTable.Rows.Cast<DataGridViewRow>().Take(columns.Length)
+                    .Select(r => r.Cells["ColName"].Value + " " + r.Cells["ColType"].Value + " " + (true.Equals(r.Cells["isShow"].Value) ? 1 : 0)));
+
+                tv.SelectedNode = Assert.Single(tables, t => t.Text == "T_Products");
+                Click(form, "ShowData_Click");
+                page = Assert.IsType<ShoveSQLiteTabPage>(Find<TabControl>(form).SelectedTab);
+                Assert.Equal("表 - T_Products", page.Text);
                 DataTable rows = Assert.IsType<DataTable>(page.GvShowTable.DataSource);
                 Assert.Equal(2, rows.Rows.Count);
-                Assert.Equal("Coffee", rows.Rows[1]["Name"]);
-                Assert.Equal(30.0, Convert.ToDouble(rows.Rows[1]["Price"]));
+                Assert.Equal("示例产品二", rows.Rows[1]["Name"]);
+                Assert.Equal(200.0, Convert.ToDouble(rows.Rows[1]["Price"]));
             }
         }
     }
