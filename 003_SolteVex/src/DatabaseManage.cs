@@ -1074,6 +1074,7 @@ namespace SolteVex
                         else
                         {
                             ColTypeS = strArr[1].ToString().ToUpper();
+                            newDr["ColType"] = ColTypeS;
                         }
                         if (ColType != null)
                         {

@@ -82,10 +82,11 @@ namespace SolteVex.Tests.Desktop
         public void TablesOfTheSiteDatabaseAreListedWithTheirColumnsForEditingAndATableOpensWithItsRows()
         {
             // T_News's first columns as pragma table_info gives them, with their types and V_Tables' isShow
-            // (BigImageUrl's is the first set).
+            // (BigImageUrl's is the first set; ChargePrice's REAL is none of the grid's own types).
             string[] columns = Strings("select p.name || ' ' || p.type || ' ' || ifnull(v.isShow, 0) from pragma_table_info('T_News') as p"
-                + " left join V_Tables as v on v.Name = 'T_News' and v.ColumnName = p.name limit 9");
+                + " left join V_Tables as v on v.Name = 'T_News' and v.ColumnName = p.name limit 10");
             Assert.Equal("BigImageUrl NVARCHAR(200) 1", columns[8]);
+            Assert.Equal("ChargePrice REAL 0", columns[9]);
 
             using (DatabaseManage form = new DatabaseManage(project))
             {
