@@ -4,7 +4,9 @@
 -- each table's columns with their alias and isShow, which the desktop's 站点数据库管理 reads.
 -- Tables that part 005's upgrade scripts create (EIMS3_BUpdateTableSql*) keep those scripts'
 -- columns and types; the other columns are those the code names (Factory.Open/Insert/Update field
--- lists, the services' QueryFields and row reads, the SQL strings, the views).
+-- lists, the services' QueryFields and row reads, the SQL strings, the views); T_ColumnsConfig has
+-- none of the names that the field lists (FieldFactory) take from T_TableColumns beside its b.*, as
+-- MariaDB refuses a derived table with two columns of one name.
 -- A text column has the type that the seed's T_TableColumns gives it (also on its extension table),
 -- else the upgrade scripts' NVARCHAR(n) or TEXT, else TEXT: 切换数据库 sizes a bare NVARCHAR from
 -- the data it finds, and MariaDB would cut longer text written later.
@@ -834,9 +836,7 @@ CREATE TABLE IF NOT EXISTS [T_ColumnsConfig] (
     [ColumnId] INTEGER,
     [ColumnInitValue] TEXT,
     [ColumnLength] TEXT,
-    [ColumnName] TEXT,
     [ColumnRadixPoint] TEXT,
-    [ColumnType] TEXT,
     [DataType] INTEGER,
     [Description] TEXT,
     [DeviceP] TEXT,
@@ -847,7 +847,6 @@ CREATE TABLE IF NOT EXISTS [T_ColumnsConfig] (
     [IsMust] INTEGER,
     [IsReadOnly] INTEGER,
     [isShow] INTEGER,
-    [isSystem] INTEGER,
     [MColumnName] TEXT,
     [name] TEXT,
     [NavigateId] INTEGER,
