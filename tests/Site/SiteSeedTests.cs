@@ -22,7 +22,7 @@ namespace SolteVex.Tests.Site
     /// The site database that build/web.sh makes (build/site-schema.sql and build/site-seed.sql) as
     /// the site's test file, with the code's own jobs run on it: the pay-way form's save read back by
     /// the gateway, and a news column (a top column) with one article added the way AddNavigate
-    /// and ContentEdit do it, and an article's 编辑 saved on the seed switched to MariaDB (where its title's field stays required and an application's JobId stays text). The file is removed afterwards, so the
+    /// and ContentEdit do it, and an article's 编辑 saved on the seed switched to MariaDB (where its title's field stays required, the column's edit field list lists it, and an application's JobId stays text). The file is removed afterwards, so the
     /// other tests lay out their own tables again.
     /// </summary>
     public class SiteSeedTests : SiteDatabaseTests
@@ -145,6 +145,10 @@ namespace SolteVex.Tests.Site
                     // The form's field of the news title, as the column-config cache reads it: still required.
                     converted.ExecuteNonQuery("insert into T_ColumnsConfig (ColumnId) select Id from T_TableColumns where TableId=10 and ColumnName='Title'");
                     Assert.True(Field.CreateByConfigID(Convert.ToInt64(converted.ExecuteScalar("select max(Id) from T_ColumnsConfig"))).IsMust);
+                    // The news column's (1) edit field list, as 编辑表显示字段 (ChangeColDisplay) reads it: it lists the title.
+                    System.Data.DataTable editFields = FieldFactory.Create(SitePublicEnum.Model.content, 1).GetEditFieldList(out erMsg);
+                    Assert.True(editFields != null, erMsg);
+                    Assert.Contains(editFields.Rows.Cast<System.Data.DataRow>(), r => r["ColumnName"].ToString() == "Title");
                     // An application's position: EIMS_C_27_Submit writes the job's name into T_Resumes.JobId, a text column.
                     Assert.Equal("varchar", converted.ExecuteScalar("select data_type from information_schema.columns where table_schema=database() and table_name='t_resumes' and column_name='JobId'"));
                 }
