@@ -45,16 +45,10 @@ namespace SolteVex.Tests.Desktop
             using (SQLiteCommand cmd = new SQLiteCommand(sql, conn)) cmd.ExecuteNonQuery();
         }
 
-        /// <summary>The first column of each row the query gives on the site database.</summary>
+        /// <summary>The first column of each row the query gives on the site database, read as the window reads it.</summary>
         private string[] Strings(string sql)
         {
-            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + database))
-            using (SQLiteDataAdapter da = new SQLiteDataAdapter(sql, conn))
-            {
-                DataTable dt = new DataTable();
-                da.Fill(dt);
-                return dt.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray();
-            }
+            return Shove.Database.SQLite.Select(Shove.Database.SQLite.BuildConnectString(database), sql).Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray();
         }
 
         /// <summary>Runs one of the window's commands (a handler of its tree's menu) on the selected node.</summary>
