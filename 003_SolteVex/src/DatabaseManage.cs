@@ -1646,7 +1646,6 @@ namespace SolteVex
             }
             if (currentPage.IsDirty)
             {
-                string aaa = dgv.SelectedCells[0].Value.ToString();
                 #region 新建表部分
 
                 CreateTable f = new CreateTable();
@@ -1684,7 +1683,7 @@ namespace SolteVex
 
                         //插入T_TableCoumn
                         sql += "insert into T_TableColumns(TableId,ColumnName,ColumnAliasName,isSystem) values(";
-                        sql += "{0},'" + SqlText(item.Cells[0].Value.ToString()) + "','" + SqlText(item.Cells[1].Value.ToString()) + "',0);";
+                        sql += "{0},'" + SqlText(item.Cells[0].Value.ToString()) + "','" + SqlText(item.Cells[1].Value == null ? "" : item.Cells[1].Value.ToString()) + "',0);";
 
                         if (item != dgv.Rows[0])
                         {
