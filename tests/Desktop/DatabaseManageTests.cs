@@ -113,5 +113,48 @@ namespace SolteVex.Tests.Desktop
                 Assert.Equal(200.0, Convert.ToDouble(rows.Rows[1]["Price"]));
             }
         }
+
+        [Fact]
+        public void CreateTableSavesAColumnWithAnEmptyAliasFromAnEmptyCell()
+        {
+            using (DatabaseManage form = new DatabaseManage(project))
+            {
+                form.Show();
+                Application.DoEvents();
+                TreeView tv = Find<TreeView>(form);
+                tv.SelectedNode = tv.Nodes[0].Nodes[0];
+                Click(form, "CreateTable_Click");
+                ShoveSQLiteTabPage page = Assert.IsType<ShoveSQLiteTabPage>(Find<TabControl>(form).SelectedTab);
+                DataGridView gv = page.GvEditeTable;
+                // A column with its 别名 left empty; the save starts from its unticked 是否后台显示 cell.
+                DataGridViewRow row = gv.Rows[gv.Rows.Add()];
+                row.Cells["ColName"].Value = "Title";
+                row.Cells["ColType"].Value = "TEXT";
+                gv.CurrentCell = row.Cells["isShow"];
+                // The name dialog is answered as a user would: a table name and 确定.
+                EventHandler answer = null;
+                answer = (s, e) =>
+                {
+                    CreateTable dialog = Application.OpenForms.OfType<CreateTable>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    Application.Idle -= answer;
+                    dialog.Controls.OfType<TextBox>().First().Text = "T_Notes";
+                    dialog.Controls.OfType<Button>().First(b => b.Text == "确定").PerformClick();
+                };
+                Application.Idle += answer;
+                try
+                {
+                    Assert.Equal(0, typeof(DatabaseManage).GetMethod("SaveCreateTableDirty", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { gv, page }));
+                }
+                finally
+                {
+                    Application.Idle -= answer;
+                }
+                Assert.Equal("表 - T_Notes", page.Text);
+            }
+            Assert.Equal(new[] { "T_Notes" }, Strings("select name from sqlite_master where type = 'table' and name = 'T_Notes'"));
+            Assert.Equal(new[] { "ID ID", "Title " }, Strings("select ColumnName || ' ' || ColumnAliasName from T_TableColumns"
+                + " where TableId = (select Id from T_Tables where Name = 'T_Notes') order by Id"));
+        }
     }
 }
