@@ -5,8 +5,10 @@
 -- Tables that part 005's upgrade scripts create (EIMS3_BUpdateTableSql*) keep those scripts'
 -- columns and types; the other columns are those the code names (Factory.Open/Insert/Update field
 -- lists, the services' QueryFields and row reads, the SQL strings, the views); T_ColumnsConfig has
--- none of the names that the field lists (FieldFactory) take from T_TableColumns beside its b.*, as
--- MariaDB refuses a derived table with two columns of one name.
+-- none of the names that the field lists (FieldFactory) take from T_TableColumns beside its b.*, nor
+-- T_NewsComments and T_ProductComments those that the 评论 lists (DataListData) take from the article
+-- or product and its category beside their a.*, as MariaDB refuses a derived table with two columns
+-- of one name.
 -- A text column has the type that the seed's T_TableColumns gives it (also on its extension table),
 -- else the upgrade scripts' NVARCHAR(n) or TEXT, else TEXT: 切换数据库 sizes a bare NVARCHAR from
 -- the data it finds, and MariaDB would cut longer text written later.
@@ -1448,8 +1450,6 @@ CREATE TABLE IF NOT EXISTS [T_NewsComments] (
     [DataType] TEXT,
     [DateTime] DATETIME,
     [Images] TEXT,
-    [isAllowComments] INTEGER,
-    [isAllowReplyComments] INTEGER,
     [IsShow] INTEGER,
     [NavigateId] INTEGER,
     [NewsId] INTEGER,
@@ -1462,7 +1462,6 @@ CREATE TABLE IF NOT EXISTS [T_NewsComments] (
     [ReplyDateTime] DATETIME,
     [Status] INTEGER,
     [SupportCount] INTEGER,
-    [Title] TEXT,
     [UserId] INTEGER
 );
 CREATE TABLE IF NOT EXISTS [T_NewsTypeExtends] (
@@ -1750,10 +1749,7 @@ CREATE TABLE IF NOT EXISTS [T_ProductComments] (
     [DataType] TEXT,
     [DateTime] DATETIME,
     [Images] NVARCHAR(400),
-    [isAllowComments] INTEGER,
-    [isAllowReplyComments] INTEGER,
     [IsShow] INTEGER,
-    [Name] TEXT,
     [NewsId] INTEGER,
     [NickName] TEXT,
     [OrderDetailId] INTEGER,
