@@ -22,7 +22,7 @@ namespace SolteVex.Tests.Site
     /// The site database that build/web.sh makes (build/site-schema.sql and build/site-seed.sql) as
     /// the site's test file, with the code's own jobs run on it: the pay-way form's save read back by
     /// the gateway, and a news column (a top column) with one article added the way AddNavigate
-    /// and ContentEdit do it, and an article's 编辑 saved on the seed switched to MariaDB (where its title's field stays required, the column's edit field list lists it, and an application's JobId stays text). The file is removed afterwards, so the
+    /// and ContentEdit do it, and an article's 编辑 saved on the seed switched to MariaDB (where its title's field stays required, the column's edit field list lists it, an application's JobId stays text, and a comment on it is counted by its 评论 list). The file is removed afterwards, so the
     /// other tests lay out their own tables again.
     /// </summary>
     public class SiteSeedTests : SiteDatabaseTests
@@ -151,6 +151,11 @@ namespace SolteVex.Tests.Site
                     Assert.Contains(editFields.Rows.Cast<System.Data.DataRow>(), r => r["ColumnName"].ToString() == "Title");
                     // An application's position: EIMS_C_27_Submit writes the job's name into T_Resumes.JobId, a text column.
                     Assert.Equal("varchar", converted.ExecuteScalar("select data_type from information_schema.columns where table_schema=database() and table_name='t_resumes' and column_name='JobId'"));
+                    // A visitor's comment on the article, counted as the news column's 评论 dialog (CommentList.aspx: DataList option comment, the article's Id) counts it.
+                    Assert.True(SolteVex.Web.UI.WebControls.PublicFunction.NewsComment(DateTime.Now.ToString("s"), "Ann", -1, 3, "写得好", true, ref erMsg), erMsg);
+                    SolteVex.Ajax.Admin.DataListData comments = new SolteVex.Ajax.Admin.DataListData { Option = SitePublicEnum.Model.comment, NavigateId = 1 };
+                    comments.Condition = SolteVex.Ajax.Admin.DataListCondition.Create(SitePublicEnum.Model.comment, "<Condition><Span Name=\"Id\" Value=\"3\"/></Condition>", 1).Execute();
+                    Assert.Equal(1, comments.commentRowCount());
                 }
                 finally
                 {
