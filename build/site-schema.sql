@@ -2272,7 +2272,6 @@ CREATE TABLE IF NOT EXISTS [T_SyncIndustryTask] (
     [IndustryId] INTEGER,
     [Status] INTEGER default 0,
     [Message] NVARCHAR(500),
-    [Name] TEXT,
     [SyncFields] NVARCHAR(1000)
 );
 CREATE TABLE IF NOT EXISTS [T_System_Areas] (
