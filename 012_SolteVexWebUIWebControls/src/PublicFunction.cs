@@ -710,6 +710,7 @@ public class PublicFunction
         comment.NewsID = newsId;
         comment.Content = content;
         comment.IsShow = show;
+        comment.DeviceType = (SolteVex.Site.Business.SitePublicEnum.DeviceDataType)CachePage.CurrentVisitDevice;
         string erMsg;
         bool ok = SolteVex.Site.Business.Navigate.Public.NewsCommentCollection.Create().Add(comment, out erMsg) != null;
         msg = erMsg;
@@ -728,6 +729,7 @@ public class PublicFunction
         comment.ProductID = productId;
         comment.Content = content;
         comment.IsShow = show;
+        comment.DeviceType = (SolteVex.Site.Business.SitePublicEnum.DeviceDataType)CachePage.CurrentVisitDevice;
         string erMsg;
         bool ok = SolteVex.Site.Service.ProductCommentCollection.Create().Add(comment, out erMsg) != null;
         msg = erMsg;

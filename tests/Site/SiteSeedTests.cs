@@ -22,7 +22,7 @@ namespace SolteVex.Tests.Site
     /// The site database that build/web.sh makes (build/site-schema.sql and build/site-seed.sql) as
     /// the site's test file, with the code's own jobs run on it: the pay-way form's save read back by
     /// the gateway, and a news column (a top column) with one article added the way AddNavigate
-    /// and ContentEdit do it, and an article's 编辑 saved on the seed switched to MariaDB (where its title's field stays required, the column's edit field list lists it, an application's JobId stays text, and a comment on it is counted by its 评论 list). The file is removed afterwards, so the
+    /// and ContentEdit do it, and an article's 编辑 saved on the seed switched to MariaDB (where its title's field stays required, the column's edit field list lists it, an application's JobId stays text, and a comment on it and one on a product are counted by their 评论 lists). The file is removed afterwards, so the
     /// other tests lay out their own tables again.
     /// </summary>
     public class SiteSeedTests : SiteDatabaseTests
@@ -155,6 +155,11 @@ namespace SolteVex.Tests.Site
                     Assert.True(SolteVex.Web.UI.WebControls.PublicFunction.NewsComment(DateTime.Now.ToString("s"), "Ann", -1, 3, "写得好", true, ref erMsg), erMsg);
                     SolteVex.Ajax.Admin.DataListData comments = new SolteVex.Ajax.Admin.DataListData { Option = SitePublicEnum.Model.comment, NavigateId = 1 };
                     comments.Condition = SolteVex.Ajax.Admin.DataListCondition.Create(SitePublicEnum.Model.comment, "<Condition><Span Name=\"Id\" Value=\"3\"/></Condition>", 1).Execute();
+                    Assert.Equal(1, comments.commentRowCount());
+                    // A visitor's comment on a seed product, counted as 产品中心's (10) 评论 dialog counts it: DataListBuild.comment keeps the PC comments (DataType=1).
+                    Assert.True(SolteVex.Web.UI.WebControls.PublicFunction.ProductComment(DateTime.Now.ToString("s"), "Ann", -1, 11, "好用", true, ref erMsg), erMsg);
+                    comments = new SolteVex.Ajax.Admin.DataListData { Option = SitePublicEnum.Model.comment, NavigateId = 10 };
+                    comments.Condition = SolteVex.Ajax.Admin.DataListCondition.Create(SitePublicEnum.Model.comment, "<Condition><Span Name=\"Id\" Value=\"11\"/></Condition>", 10).Execute() + " and DataType=1";
                     Assert.Equal(1, comments.commentRowCount());
                 }
                 finally

@@ -76,7 +76,7 @@ namespace SolteVex.Site.Service
                     return null;
                 }
                 t.OrderDetail.IsCommented = true;
-                if (!t.OrderDetail.Update(out erMsg))
+                if (t.OrderDetailId > 0 && !t.OrderDetail.Update(out erMsg))
                 {
                     this.CloseFactory(true);
                     return null;
