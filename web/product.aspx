@@ -6,6 +6,7 @@
     <meta charset="utf-8" />
     <title>产品详情</title>
     <script type="text/javascript" src="/Js/EIMS_C_10.js"></script>
+    <script type="text/javascript" src="/Js/Control.js"></script>
     <style type="text/css">
         .EIMS_C_10_1_LeftButtonsH, .EIMS_C_10_1_ImageListH, .EIMS_C_10_1_RightButtonsH { display: inline-block; vertical-align: middle; }
         .EIMS_C_10_1_ImageListH { width: 360px; overflow: hidden; white-space: nowrap; }
@@ -62,6 +63,14 @@
                 <cc:AttributeItem Name="UpMsg" Value="没有了" />
                 <cc:AttributeItem Name="DownMsg" Value="没有了" />
             </cc:CyteNex_IsPostBack>
+        </div>
+        <div id="EIMS_Comment">
+            <p>昵称：<asp:TextBox ID="EIMS_NickName" runat="server" /></p>
+            <p>评论内容：<asp:TextBox ID="EIMS_Content" runat="server" TextMode="MultiLine" /></p>
+            <cc:CyteNex_ImageButton ID="EIMS_CommentSubmit" runat="server" Cse="产品评论" AlternateText="提交评论" SuccessPage="/index.aspx">
+                <cc:FormActionItem CtrlId="EIMS_NickName" CType="文本框" />
+                <cc:FormActionItem CtrlId="EIMS_Content" CType="文本框" ClientEvent="不能为空" ErrorMsg="评论内容不能为空" />
+            </cc:CyteNex_ImageButton>
         </div>
     </form>
 </body>
