@@ -177,8 +177,9 @@ var DataList = {
         if (list) DataList.Go(parseInt(list.value, 10));
         return false;
     },
+    // A row's box (in a span with the row's BindId); a yes/no field's box (是否显示) carries BindId itself and is no row's.
     Checks: function () {
-        return document.querySelectorAll('input[type=checkbox][BindId], [BindId] > input[type=checkbox]');
+        return document.querySelectorAll('[BindId] > input[type=checkbox]');
     },
     SelectAll: function () {
         var c = DataList.Checks(), i;
@@ -364,10 +365,10 @@ function AdminQuery(name) {
     return '';
 }
 
-// The ids (BindId) of the ticked rows of a list: on the box, or on the span around a grid's box.
+// The ids (BindId) of the ticked rows of a list: on the span around a grid's box.
 function AdminCheckedIds() {
     var c = DataList.Checks(), ids = [], i;
-    for (i = 0; i < c.length; i++) if (c[i].checked) ids.push(c[i].getAttribute('BindId') || c[i].parentNode.getAttribute('BindId'));
+    for (i = 0; i < c.length; i++) if (c[i].checked) ids.push(c[i].parentNode.getAttribute('BindId'));
     return ids;
 }
 
