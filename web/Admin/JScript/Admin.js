@@ -259,9 +259,12 @@ function ShowDiag(el, title, url, idName, width, height) {
 }
 
 // A content list's add and edit commands: the list names no page ('../?option=18&...', 008
-// SwichPage gives the edit page only for Modify/Add), the content's edit page takes the fields.
+// SwichPage gives the edit page only for Modify/Add), the content's edit page takes the fields; a
+// 虚拟数据 column's (its content table T_Virtuals, EIMS3_AjaxMethod.GetNaviRelateTable with option
+// 内容模块 = 219) is Edit/VirtualAddConent.aspx, as SwichPage gives its type 12.
 function ContentEdit(title, url, width, height) {
-    JqueryDialog.Open(title, url.replace(/^\.\.\/\?/, '../Edit/ContentEdit.aspx?'), width, height);
+    var page = AdminAjax('EIMS3_AjaxMethod', 'GetNaviRelateTable', { NavId: (url.match(/nId=(\d+)/) || [])[1], Option: 219 }) == 'T_Virtuals' ? 'VirtualAddConent' : 'ContentEdit';
+    JqueryDialog.Open(title, url.replace(/^\.\.\/\?/, '../Edit/' + page + '.aspx?'), width, height);
 }
 
 function AddContent(title, url, width, height) {
@@ -613,6 +616,14 @@ function SetEncryption() {
     var r = Number(AdminPageAjax('editajax', 'setEncryption', { encryption: document.getElementById('tbEncryption').value, id: AdminQuery('Id') }));
     if (r > 0 && window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted('保存成功', 'true', 'false');
     else alert(r > 0 ? '保存成功' : '保存失败');
+}
+
+// VirtualAddConent's 添加: EditAjax.AddProcuts through the page Ajax handler (type editajax) puts the ticked products
+// into the 虚拟数据 category chosen (tdVirtualType) for the address's data type; it answers true or its message.
+function AddProcuts() {
+    var r = AdminPageAjax('editajax', 'AddProcuts', { typeId: document.getElementById('tdVirtualType').value, ids: AdminCheckedIds().join(','), dataType: AdminQuery('dataType') }) || '添加失败';
+    if (r == 'true' && window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted('添加成功', 'true', 'true');
+    else alert(r == 'true' ? '添加成功' : r);
 }
 
 // ManagerCheckBind: the code goes to the number or address typed (1 mobile, 2 e-mail); changeBind
