@@ -30,5 +30,29 @@ namespace SolteVex.Tests.Ajax
             Assert.Equal("Title,isShow,Order", string.Join(",", settings.Rows.Cast<System.Data.DataRow>()
                 .Where(r => Shove._Convert.StrToBool(r["ShowInList"].ToString(), false)).Select(r => r["ColumnName"].ToString())));
         }
+
+        /// <summary>
+        /// A 虚拟数据 column's 增加 (VirtualAddConent: EditAjax.AddProcuts through the page Ajax handler) puts the two
+        /// seeded products ticked into a category of 内容数量 2, where the column's list (its view VT_Virtuals_1) reads
+        /// them; a third is refused with the category's room.
+        /// </summary>
+        [Fact]
+        public void TwoProductsAreAddedToAVirtualCategoryAndAThirdIsRefused()
+        {
+            NavigateDatabase.Execute("insert into T_VirtualTypes (Id, NavigateId, ParentId, Name, ContentCount, DeviceP) values (7, 11, -1, '月卡', 2, 1);"
+                + "insert into T_VirtualTypeExtends (DeviceType, MasterId, Name, IsShow) values (1, 7, '月卡', 1)");
+            string[] answers = new string[2];
+            string[] ids = { "11,12", "11" };
+            for (int i = 0; i < 2; i++)
+            {
+                System.Web.HttpContext context = FakeRequest.Create("Admin/PageAjax.ashx", "type=editajax&method=AddProcuts", "typeId=7&dataType=1&ids=" + ids[i]);
+                new SolteVex.Ajax.Admin.PageAjax.PageAjaxHandler().ProcessRequest(context);
+                context.Response.Flush();
+                answers[i] = ((FakeRequest)((IServiceProvider)context).GetService(typeof(System.Web.HttpWorkerRequest))).Output.ToString();
+            }
+
+            Assert.Equal(new[] { "true", "当前最多只能添加2件商品,还可以添加0" }, answers);
+            Assert.Equal("11,12", NavigateDatabase.Scalar("select group_concat(ReleId) from (select ReleId from VT_Virtuals_1 where TypeId=7 order by ReleId)"));
+        }
     }
 }

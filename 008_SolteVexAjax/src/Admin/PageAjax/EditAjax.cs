@@ -522,7 +522,9 @@ namespace SolteVex.Ajax.Admin.PageAjax
                         new Shove.DatabaseFactory.Factory.FieldValueCollect(typeId,
                             SitePublicFunction.FormatDateTimeToString(System.DateTime.Now),
                             lid, _Convert.StrToDouble(dt.Rows[0]["MemberPrice"].ToString(), 0), true, true));
-                    if (lRet <= 0)
+                    // The content lists read the device's view (VT_Virtuals_n: the device's T_VirtualExtends row, its TypeId, with the main row).
+                    if (lRet <= 0 || df.Factory.Insert("T_VirtualExtends", new Shove.DatabaseFactory.Factory.FieldCollect("MasterId", "DeviceType", "TypeId", "IsShow"),
+                        new Shove.DatabaseFactory.Factory.FieldValueCollect(lRet, dataType == 2 ? 2 : 1, typeId, true)) <= 0)
                     {
                         df.CloseFactory(true);
                         _context.Response.Write("添加失败");
@@ -538,6 +540,8 @@ namespace SolteVex.Ajax.Admin.PageAjax
                 return;
             }
             df.CloseFactory(false);
+            // The lists' cached queries on the table are read anew, as after a content's own save.
+            SolteVex.Site.Business.Query.QueryCacheProxy.Update(Virtual.TableID);
             if (lRet > 0)
             {
                 _context.Response.Write("true");
