@@ -49,6 +49,14 @@ namespace SolteVex.Site.Business.Navigate.Public
             set;
         }
 
+        /// <summary>
+        /// 名称: the related product's (ReleId), as the content lists' column 名称 (T_VirtualColumns Name of T_Virtuals) shows it
+        /// </summary>
+        public string Name
+        {
+            get { return SolteVex.Site.Service.Product.Create(ReleId).Name; }
+        }
+
         #region 静态创建
         /// <summary>
         /// 创建实例
@@ -308,6 +316,8 @@ namespace SolteVex.Site.Business.Navigate.Public
         public static string[] QueryFields = new string[] {
                   "Id",
                   "DateTime",
+                  "IsAudited",
+                  "ReleVirtualType",
                   "HtmlFileName",
                   "UpdateHTML",
                   "HtmlSaveDirectory",
