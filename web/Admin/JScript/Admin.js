@@ -177,8 +177,9 @@ var DataList = {
         if (list) DataList.Go(parseInt(list.value, 10));
         return false;
     },
+    // A row's box (in a span with the row's BindId); a yes/no field's box (是否显示) carries BindId itself and is no row's.
     Checks: function () {
-        return document.querySelectorAll('input[type=checkbox][BindId], [BindId] > input[type=checkbox]');
+        return document.querySelectorAll('[BindId] > input[type=checkbox]');
     },
     SelectAll: function () {
         var c = DataList.Checks(), i;
@@ -258,9 +259,12 @@ function ShowDiag(el, title, url, idName, width, height) {
 }
 
 // A content list's add and edit commands: the list names no page ('../?option=18&...', 008
-// SwichPage gives the edit page only for Modify/Add), the content's edit page takes the fields.
+// SwichPage gives the edit page only for Modify/Add), the content's edit page takes the fields; a
+// 虚拟数据 column's (its content table T_Virtuals, EIMS3_AjaxMethod.GetNaviRelateTable with option
+// 内容模块 = 219) is Edit/VirtualAddConent.aspx, as SwichPage gives its type 12.
 function ContentEdit(title, url, width, height) {
-    JqueryDialog.Open(title, url.replace(/^\.\.\/\?/, '../Edit/ContentEdit.aspx?'), width, height);
+    var page = AdminAjax('EIMS3_AjaxMethod', 'GetNaviRelateTable', { NavId: (url.match(/nId=(\d+)/) || [])[1], Option: 219 }) == 'T_Virtuals' ? 'VirtualAddConent' : 'ContentEdit';
+    JqueryDialog.Open(title, url.replace(/^\.\.\/\?/, '../Edit/' + page + '.aspx?'), width, height);
 }
 
 function AddContent(title, url, width, height) {
@@ -364,10 +368,10 @@ function AdminQuery(name) {
     return '';
 }
 
-// The ids (BindId) of the ticked rows of a list: on the box, or on the span around a grid's box.
+// The ids (BindId) of the ticked rows of a list: on the span around a grid's box.
 function AdminCheckedIds() {
     var c = DataList.Checks(), ids = [], i;
-    for (i = 0; i < c.length; i++) if (c[i].checked) ids.push(c[i].getAttribute('BindId') || c[i].parentNode.getAttribute('BindId'));
+    for (i = 0; i < c.length; i++) if (c[i].checked) ids.push(c[i].parentNode.getAttribute('BindId'));
     return ids;
 }
 
@@ -612,6 +616,14 @@ function SetEncryption() {
     var r = Number(AdminPageAjax('editajax', 'setEncryption', { encryption: document.getElementById('tbEncryption').value, id: AdminQuery('Id') }));
     if (r > 0 && window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted('保存成功', 'true', 'false');
     else alert(r > 0 ? '保存成功' : '保存失败');
+}
+
+// VirtualAddConent's 添加: EditAjax.AddProcuts through the page Ajax handler (type editajax) puts the ticked products
+// into the 虚拟数据 category chosen (tdVirtualType) for the address's data type; it answers true or its message.
+function AddProcuts() {
+    var r = AdminPageAjax('editajax', 'AddProcuts', { typeId: document.getElementById('tdVirtualType').value, ids: AdminCheckedIds().join(','), dataType: AdminQuery('dataType') }) || '添加失败';
+    if (r == 'true' && window.parent != window && window.parent.JqueryDialog) window.parent.JqueryDialog.SubmitCompleted('添加成功', 'true', 'true');
+    else alert(r == 'true' ? '添加成功' : r);
 }
 
 // ManagerCheckBind: the code goes to the number or address typed (1 mobile, 2 e-mail); changeBind
