@@ -578,8 +578,8 @@ public partial class ContentEdit : AdminBasePage
         {
             if (option == Model.type)
             {
-                // NavigateId never has a form row, so a new type gets it here.
-                SetValue(option, dataType, naTypeId, isPc, isMobile, isWeixin, isApp, iData, new string[] {"NavigateId"}, new object[] { naId });
+                // NavigateId never has a form row (and SetValue skips it where it is read-only), so a new type gets it here.
+                ((SolteVex.Site.Business.Navigate.Base.DataType)iData).NavigateId = naId;
                 if (((IDataType)iData).GetPropertyToInteger(dataType, "ParentId") < 1)
                 {
                     // A new type with no parent chosen takes Id from the query string as its
