@@ -683,8 +683,9 @@ namespace SolteVex.Site.Business
             Questionnaires = 问卷调查,
             // the news list: DataField gives CommonContent and products the 评论 of their rows
             CommonContent = 新闻,
+            // the 虚拟数据 lists: DataField gives their categories 设置 (VirtualTypeSet) and 结算 (VirtualAccount)
+            ThirdOrder = 虚拟数据,
             // no counterpart here: new values (a guess)
-            ThirdOrder = 14,
             ArticleScore = 15,
             ECommerce = 16,
             Integral = 17,
