@@ -2640,12 +2640,14 @@ CREATE TABLE IF NOT EXISTS [T_VirtualTypeExtends] (
     [IndexImage] NVARCHAR(50),
     [IsNavigation] INTEGER,
     [IsShow] INTEGER,
+    [LinkUrl] NVARCHAR(200),
     [MasterId] INTEGER,
     [Name] NVARCHAR(300),
     [Order] INTEGER,
     [SeoDescription] NVARCHAR(100),
     [SeoKeywords] NVARCHAR(100),
-    [SeoTitle] NVARCHAR(100)
+    [SeoTitle] NVARCHAR(100),
+    [Target] TEXT
 );
 CREATE TABLE IF NOT EXISTS [T_VirtualTypes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,

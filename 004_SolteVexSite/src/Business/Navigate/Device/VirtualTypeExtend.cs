@@ -32,6 +32,8 @@ namespace SolteVex.Site.Business.Navigate.Device
 			"Order",
 			"IsShow",
 			"IsNavigation",
+			"Target",
+			"LinkUrl",
 			"SeoDescription",
 			"SeoTitle",
 			"SeoKeywords",
