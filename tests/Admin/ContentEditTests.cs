@@ -1,7 +1,16 @@
+using System;
+using System.Collections.Specialized;
+using System.Data.SQLite;
+using System.IO;
+using System.Net;
 using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Tests.Navigate;
+using SolteVex.Tests.Web;
 using Xunit;
 
 namespace SolteVex.Tests.Admin
@@ -10,7 +19,8 @@ namespace SolteVex.Tests.Admin
     /// The content editor's save of a static page name (ContentEdit.SaveHTMLField): ".html" is
     /// dropped; a name that another row of the table holds is, on a column not published as static
     /// pages, made unique with the row's id (on add the id the row will get, max(Id)+1); the row's
-    /// own name is no clash.
+    /// own name is no clash. And 类别管理's 增加 on a 虚拟数据 column of the served web root: the new
+    /// category is stored with the column's NavigateId.
     /// </summary>
     public class ContentEditTests
     {
@@ -34,6 +44,54 @@ namespace SolteVex.Tests.Admin
             Assert.Equal("about", Save("about.html", false, 41));
             Assert.Equal("about50", Save("about", false, 50));
             Assert.Equal("contact", Save("contact.html", true, -1));
+        }
+
+        [Fact]
+        public void ANewVirtualCategoryIsStoredWithItsColumn()
+        {
+            WebRootTests.Serve(8098, login =>
+            {
+                string db = "Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "web", "App_Data", "site.db");
+                Func<string, object[], object> sql = (text, values) =>
+                {
+                    using (SQLiteConnection conn = new SQLiteConnection(db))
+                    using (SQLiteCommand cmd = new SQLiteCommand(text, conn))
+                    {
+                        conn.Open();
+                        for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                        return cmd.ExecuteScalar();
+                    }
+                };
+                // a 虚拟数据 column (关连类型 产品) as AddNavigate stores it
+                long nId = (long)sql("insert into T_Navigates (TypeId, RelatedType, RelatedContent, ReleTypeId, ParentId, DeviceP) values (@p0, 72, 71, 1, -1, 1); select last_insert_rowid()", new object[] { 12 });
+                sql("insert into T_NavigateExtends (MasterId, DeviceType, Name) values (@p0, 1, @p1)", new object[] { nId, "点卡" });
+                try
+                {
+                    using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
+                    {
+                        string cookie = "loginid20001=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES("10001", SitePublicFunction.m_Key, "utf-8"));
+                        string url = "http://127.0.0.1:8098/Admin/Edit/ContentEdit.aspx?option=17&nId=" + nId + "&dataType=1&Id=-1&op=2";
+                        client.Headers[HttpRequestHeader.Cookie] = cookie;
+                        NameValueCollection form = new NameValueCollection { { "okButton", "保存" } };
+                        foreach (Match input in Regex.Matches(client.DownloadString(url), "<input[^>]*type=\"(hidden|text)\"[^>]*>"))
+                        {
+                            form[Regex.Match(input.Value, "name=\"([^\"]+)\"").Groups[1].Value] = HttpUtility.HtmlDecode(Regex.Match(input.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+                        }
+                        // 名称, 日期, 上级ID
+                        form["TextBox0"] = "月卡";
+                        form["TextBox1"] = "2026-12-14";
+                        form["TextBox3"] = "0";
+                        client.Headers[HttpRequestHeader.Cookie] = cookie;
+                        Assert.Contains("保存成功", Encoding.UTF8.GetString(client.UploadValues(url, form)));
+                    }
+                    Assert.Equal("月卡", sql("select b.Name from T_VirtualTypes a, T_VirtualTypeExtends b where b.MasterId = a.Id and a.NavigateId = @p0", new object[] { nId }));
+                }
+                finally
+                {
+                    sql("delete from T_VirtualTypeExtends where MasterId in (select Id from T_VirtualTypes where NavigateId = @p0); delete from T_VirtualTypes where NavigateId = @p0;"
+                        + " delete from T_NavigateExtends where MasterId = @p0; delete from T_Navigates where Id = @p0", new object[] { nId });
+                }
+            });
         }
     }
 }
