@@ -2615,6 +2615,8 @@ CREATE TABLE IF NOT EXISTS [T_Virtuals] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
     [TypeId] INTEGER,
     [DateTime] DateTime,
+    [IsAudited] INTEGER,
+    [ReleVirtualType] NVARCHAR(100),
     [ReleId] INTEGER,
     [Price] Float,
     [ReferencePrice] NVARCHAR(20),

@@ -49,6 +49,8 @@ namespace SolteVex.Tests.Admin
         [Fact]
         public void ANewVirtualCategoryIsStoredWithItsColumn()
         {
+            // the site's devices (SitePublicValue.SiteInfo), for which the category's extension rows are written, come from the cloud
+            SolteVex.Tests.MessageClient.CloudFixture.Start();
             WebRootTests.Serve(8098, login =>
             {
                 string db = "Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "web", "App_Data", "site.db");
