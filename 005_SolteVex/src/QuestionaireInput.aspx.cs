@@ -105,8 +105,10 @@ public partial class Admin_QuestionaireInput : System.Web.UI.Page
 
         // The field names must stay in the same order as the values added to the matching
         // FieldValueCollect below.
-        Factory.FieldCollect fcType = new Factory.FieldCollect("NavigateId", "ParentId", "Name", "Score");//问卷调查类型属性
-        Factory.FieldCollect fcQuestionnaire = new Factory.FieldCollect("DateTime", "TypeId", "Name");//问卷调查体属性
+        // The rows are shown on the PC as the back office's Add writes them, each with its PC
+        // extension row (DeviceType 1), which the lists' views join.
+        Factory.FieldCollect fcType = new Factory.FieldCollect("NavigateId", "ParentId", "Name", "Score", "DeviceP", "LastDevStatus");//问卷调查类型属性
+        Factory.FieldCollect fcQuestionnaire = new Factory.FieldCollect("DateTime", "TypeId", "Name", "DeviceP", "LastDevStatus", "Score", "Order");//问卷调查体属性
         // Each listed separator becomes a comma. The '.' inside the brackets is a literal dot.
         Regex regSplit = new Regex("[、，。.;:]");
         // This cuts the first separator and everything after it, so an option cell "A.Paris"
@@ -140,10 +142,12 @@ public partial class Admin_QuestionaireInput : System.Web.UI.Page
                     fvcType.Add(typeId);
                     fvcType.Add(dt.Rows[i][1].ToString());
                     fvcType.Add(typeScore);
+                    fvcType.Add(true);
+                    fvcType.Add("1000");
 
                     typeInsertId = factory.Insert("T_QuestionnaireTypes", fcType, fvcType);
 
-                    if (typeInsertId <= 0)
+                    if (typeInsertId <= 0 || factory.Insert("T_QuestionnaireTypeExtends", new Factory.FieldCollect("DeviceType", "MasterId", "Name", "IsShow"), new Factory.FieldValueCollect(1, typeInsertId, dt.Rows[i][1].ToString(), true)) <= 0)
                     {
                         factory.RollbackTranscation();
                         EIMS3_BPublicFunction.Alert(this.Page, "导入数据失败");
@@ -164,9 +168,13 @@ public partial class Admin_QuestionaireInput : System.Web.UI.Page
                         fvcQuestionnaire.Add(SitePublicFunction.FormatDateTimeToString(DateTime.Now));
                         fvcQuestionnaire.Add(typeInsertId);
                         fvcQuestionnaire.Add(dt.Rows[j][2].ToString());
+                        fvcQuestionnaire.Add(true);
+                        fvcQuestionnaire.Add("1000");
+                        fvcQuestionnaire.Add(0);
+                        fvcQuestionnaire.Add(j - i);//排序: its place under the question
 
                         long insertId = factory.Insert("T_Questionnaires", fcQuestionnaire, fvcQuestionnaire);
-                        if (insertId < 0)
+                        if (insertId < 0 || factory.Insert("T_QuestionnaireExtends", new Factory.FieldCollect("DeviceType", "MasterId", "TypeId", "Order", "IsShow"), new Factory.FieldValueCollect(1, insertId, typeInsertId, j - i, true)) <= 0)
                         {
                             factory.RollbackTranscation();
                             EIMS3_BPublicFunction.Alert(this.Page, "导入数据失败");
@@ -212,6 +220,8 @@ public partial class Admin_QuestionaireInput : System.Web.UI.Page
         }
         factory.CommitTranscation();
         factory.Close();
+        SolteVex.Site.Business.Query.QueryCacheProxy.Update(SolteVex.Site.Business.Navigate.Public.QuestionnaireType.TableID);
+        SolteVex.Site.Business.Query.QueryCacheProxy.Update(SolteVex.Site.Business.Navigate.Public.Questionnaire.TableID);
         EIMS3_BPublicFunction.CloseDialog("导入数据完成", true);
     }
 }

@@ -48,8 +48,9 @@ namespace SolteVex.Site.Business.Navigate.Public
             contentNew.LastDevStatus = (contentNew.IsPc ? "1" : "0") + (contentNew.IsMobile ? "1" : "0") + (contentNew.IsWeixin ? "1" : "0") + (contentNew.IsApp ? "1" : "0");
             // Field names and the values on the next line pair up by position, so both arrays must
             // keep the same order and count.
-            Shove.DatabaseFactory.Factory.FieldCollect typeFields = new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "DateTime", "IsAudited", "ReleVirtualType", "HtmlFileName", "UpdateHTML", "HtmlSaveDirectory", "LastDevStatus", "DeviceP", "DeviceM", "DeviceW", "DeviceApp", "Name", "Score" });
-            Shove.DatabaseFactory.Factory.FieldValueCollect typeValues = new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[] { SitePublicFunction.FormatDateTimeToString(contentNew.DateTime), contentNew.IsAudited, contentNew.ReleVirtualType, contentNew.HtmlFileName, contentNew.UpdateHTML, contentNew.HtmlSaveDirectory, contentNew.LastDevStatus, contentNew.IsPc, contentNew.IsMobile, contentNew.IsWeixin, contentNew.IsApp, contentNew.Name, contentNew.Score });
+            // TypeId and Order (the device edited) also go on the master row, where 统计 and 导出数据 read them.
+            Shove.DatabaseFactory.Factory.FieldCollect typeFields = new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "DateTime", "IsAudited", "ReleVirtualType", "HtmlFileName", "UpdateHTML", "HtmlSaveDirectory", "LastDevStatus", "DeviceP", "DeviceM", "DeviceW", "DeviceApp", "Name", "Score", "TypeId", "Order" });
+            Shove.DatabaseFactory.Factory.FieldValueCollect typeValues = new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[] { SitePublicFunction.FormatDateTimeToString(contentNew.DateTime), contentNew.IsAudited, contentNew.ReleVirtualType, contentNew.HtmlFileName, contentNew.UpdateHTML, contentNew.HtmlSaveDirectory, contentNew.LastDevStatus, contentNew.IsPc, contentNew.IsMobile, contentNew.IsWeixin, contentNew.IsApp, contentNew.Name, contentNew.Score, contentNew.TypeId, contentNew.GetPropertyToInteger("Order") });
             if (!OpenFactory(false))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);

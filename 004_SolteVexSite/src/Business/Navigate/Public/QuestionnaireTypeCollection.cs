@@ -51,10 +51,11 @@ namespace SolteVex.Site.Business.Navigate.Public
 
             #region 初始化栏目数据
             Factory.FieldCollect fieldNames = new Factory.FieldCollect("NavigateId", "DeviceP", "DeviceM", "DeviceW", "DeviceApp", "LastDevStatus", "ParentId", "HasChild", "Hierarchy", "ParentIDList", "isOpenChecked", "AuditBrowsePage",
-                "IsMust", "IsHide", "HtmlSaveDirectory", "HtmlFileName", "MinNumbers", "MaxNumbers", "AnswerIds", "Score");
+                "IsMust", "IsHide", "HtmlSaveDirectory", "HtmlFileName", "MinNumbers", "MaxNumbers", "AnswerIds", "Score", "Name");
+            // Name (the device edited) also goes on the master row, where 统计 and the import's list read it.
             Factory.FieldValueCollect fieldValues = new Factory.FieldValueCollect(
                 inst.NavigateId, inst.IsPc, inst.IsMobile, inst.IsWeixin, inst.IsApp, inst.LastDevStatus, inst.ParentId, inst.HasChild, inst.Hierarchy, inst.ParentIDList, inst.IsOpenChecked, inst.AuditBrowsePage,
-                inst.IsMust, inst.IsHide, inst.HtmlSaveDirectory, inst.HtmlFileName, inst.MinNumbers, inst.MaxNumbers, inst.AnswerIds, inst.Score);
+                inst.IsMust, inst.IsHide, inst.HtmlSaveDirectory, inst.HtmlFileName, inst.MinNumbers, inst.MaxNumbers, inst.AnswerIds, inst.Score, inst.GetPropertyToString("Name"));
             #endregion
 
             #region 入库
