@@ -124,6 +124,11 @@ namespace SolteVex.Tests.Admin
             Assert.Equal("服务态度如何", row["Name"]);
             DataRow answered = statistics.GetQuestionnaireQuestionPercent("TypeId=" + row["Id"], 1, out erMsg).Rows[0];
             Assert.Equal(new object[] { "很满意", "1", "100%" }, new[] { answered["Name"], answered["AnswerPerson"], answered["AnswerPercent"] });
+
+            // 类别管理's 编辑 renames the question (ContentEdit calls DataType.Update(out))
+            question.SetProperty(SitePublicEnum.DeviceDataType.PC数据, "Name", "服务态度");
+            Assert.True(((SolteVex.Site.Business.Navigate.Base.DataType)question).Update(out erMsg), erMsg);
+            Assert.Equal("服务态度", statistics.GetQuestionnaireQuestions("", (int)survey.ID, out hasTypes, out erMsg).Rows[0]["Name"]);
         }
     }
 }

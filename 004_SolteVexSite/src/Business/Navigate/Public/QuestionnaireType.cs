@@ -212,6 +212,12 @@ namespace SolteVex.Site.Business.Navigate.Public
         #endregion
 
         #region 更新
+        // 类别管理's 编辑 saves through DataType.Update(out), which writes none of a question's own fields.
+        public override bool Update(out string erMsg)
+        {
+            return Update(true, out erMsg);
+        }
+
         public override bool Update(bool isClearCache, out string erMsg)
         {
 
@@ -245,7 +251,8 @@ namespace SolteVex.Site.Business.Navigate.Public
                 "MinNumbers",
                 "MaxNumbers",
                 "AnswerIds",
-                "Score"
+                "Score",
+                "Name"
             });
 
             FieldValueCollect vc = new FieldValueCollect(new object[]
@@ -273,7 +280,9 @@ namespace SolteVex.Site.Business.Navigate.Public
                 MinNumbers, 
                 MaxNumbers, 
                 AnswerIds, 
-                Score 
+                Score,
+                // the name (the device edited) also on the master row, where 统计 reads it
+                GetPropertyToString("Name")
             });
 
             // Opened with true so every step below runs in one transaction; any failure closes
