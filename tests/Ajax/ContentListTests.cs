@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Web;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
 using SolteVex.Tests.Navigate;
@@ -29,6 +30,23 @@ namespace SolteVex.Tests.Ajax
             Assert.Equal(string.Empty, error);
             Assert.Equal("Title,isShow,Order", string.Join(",", settings.Rows.Cast<System.Data.DataRow>()
                 .Where(r => Shove._Convert.StrToBool(r["ShowInList"].ToString(), false)).Select(r => r["ColumnName"].ToString())));
+        }
+
+        /// <summary>
+        /// 类别管理 (DataList option type) of the news column lists a category added under 公司新闻 (添加子类) right
+        /// after it, by its name, for the owner logged in (the list read only the categories of ParentId -1).
+        /// </summary>
+        [Fact]
+        public void ASubCategoryIsListedUnderItsParent()
+        {
+            NavigateDatabase.Execute("insert into T_NewsTypes (Id, NavigateId, ParentId, ParentIDList, DeviceP) values (2, 1, 1, ',1,2,', '1');"
+                + "insert into T_NewsTypeExtends (DeviceType, MasterId, Name, IsShow, [Order]) values (1, 2, '展会新闻', 1, 0);"
+                + "insert into T_TempImpowerUser (Id, name) values (10001, 'demo')");
+            FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Get", "",
+                "loginid" + SitePublicFunction.GetSiteId() + "=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES("10001", SitePublicFunction.m_Key, "utf-8")));
+            DataListData list = new DataListData { Option = SitePublicEnum.Model.type, NavigateId = 1 };
+
+            Assert.Equal(new[] { "公司新闻", "展会新闻" }, list.typeData().Select(t => t.GetPropertyToString("Name")));
         }
 
         /// <summary>

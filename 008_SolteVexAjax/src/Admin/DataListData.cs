@@ -1646,7 +1646,9 @@ namespace SolteVex.Ajax.Admin
 
                 if (",type,selecttype,bdtype,".Contains("," + this.Option + ","))
                 {
-                    item.SetProperty("__SubCount", ((IDataType)item).Childrens.Count);
+                    //子类别紧随其父类别列出
+                    iList.InsertRange(iList.IndexOf(item) + 1, SitePublicFunction.ToBaseIService<IDataType>(((IDataType)item).Childrens));
+                    item.SetProperty("__SubCount", this.TraversalToLevel(iList, item, level + 1, strSerialLevel, indentation + "1", ref lineIndex, openedId, additionalCondition));
                 }
                 else if (this.Option == Model.usergroups)
                 {
