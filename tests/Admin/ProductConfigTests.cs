@@ -23,14 +23,14 @@ namespace SolteVex.Tests.Admin
         }
 
         /// <summary>The page with its sections (runat divs, tables, inputs) as made from its markup, then the named handler run on the form.</summary>
-        private static ConfigPage Post(NameValueCollection form, string handler)
+        private static ConfigPage Post(NameValueCollection form, string handler, string query = "option=17&nId=10&dataType=1&op=2&Id=10")
         {
             ConfigPage page = new ConfigPage();
             foreach (FieldInfo f in typeof(Admin_Edit_Productconfig).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
             {
                 if (typeof(HtmlControl).IsAssignableFrom(f.FieldType)) f.SetValue(page, Activator.CreateInstance(f.FieldType));
             }
-            AddUserGroupTests.Post(page, "Admin/Edit/ProductConfig.aspx", "option=17&nId=10&dataType=1&op=2&Id=10", form, handler);
+            AddUserGroupTests.Post(page, "Admin/Edit/ProductConfig.aspx", query, form, handler);
             return page;
         }
 
@@ -56,6 +56,17 @@ namespace SolteVex.Tests.Admin
             ConfigPage again = Reopened();
             Assert.Equal("2,1", Hidden(again, "hiddProperty"));
             Assert.Equal("3", Hidden(again, "hiddScreening"));
+        }
+
+        /// <summary>
+        /// 新闻动态's (1) category 公司新闻 (1), seeded with 开启评论 and 开启回复评论 on: 设置's 保存 with both
+        /// unticked keeps them off (the category saves through its own Update).
+        /// </summary>
+        [Fact]
+        public void ANewsCategoryKeepsItsCommentSwitches()
+        {
+            Post(new NameValueCollection(), "bt_Submit_Click", "option=17&nId=1&dataType=1&op=2&Id=1");
+            Assert.Equal("0|0", Convert.ToString(NavigateDatabase.Scalar("select IsAllowComments || '|' || IsAllowReplyComments from T_NewsTypes where Id = 1")));
         }
 
         /// <summary>

@@ -242,6 +242,11 @@ namespace SolteVex.Site.Business.Navigate.Public
             _IsAllowComments = Shove._Convert.StrToBool(rowInfo["IsAllowComments"].ToString(), false);
             _IsAllowReplyComments = Shove._Convert.StrToBool(rowInfo["IsAllowReplyComments"].ToString(), false);
         }
+        // 设置 (ProductConfig) and the other editors save through DataType.Update(out), which writes none of the comment switches.
+        public override bool Update(out string erMsg)
+        {
+            return Update(true, out erMsg);
+        }
         /// <summary>
         /// 更新
         /// </summary>
