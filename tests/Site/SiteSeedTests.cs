@@ -117,6 +117,20 @@ namespace SolteVex.Tests.Site
         }
 
         [Fact]
+        public void AJobsEditKeepsItsNameAndNumber()
+        {
+            // 招聘's 编辑: ContentEdit sets the form's fields on the job, then saves it through IDataContent.Update(out)
+            NavigateDatabase.Execute("insert into T_Jobs (Id, Name, Number, DeviceP) values (5, '前端工程师', 3, 1); insert into T_JobExtends (DeviceType, MasterId, TypeId) values (1, 5, 1)");
+            IDataContent job = SolteVex.Site.Business.Navigate.Public.Job.Create(5);
+            ((DataContent)job).SetProperty(SitePublicEnum.DeviceDataType.PC数据, "Name", "后端工程师");
+            ((DataContent)job).SetProperty(SitePublicEnum.DeviceDataType.PC数据, "Number", 5);
+            string erMsg;
+            Assert.True(job.Update(out erMsg), erMsg);
+
+            Assert.Equal("后端工程师|5", Convert.ToString(NavigateDatabase.Scalar("select Name || '|' || Number from T_Jobs where Id = 5")));
+        }
+
+        [Fact]
         public void AnArticleIsSavedOnMySql()
         {
             const string Target = "server=127.0.0.1;uid=root;pwd=;database=soltevex_conv;charset=utf8";

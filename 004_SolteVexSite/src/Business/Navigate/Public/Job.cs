@@ -190,6 +190,12 @@ namespace SolteVex.Site.Business.Navigate.Public
 
         #region Method
         #region 更新
+        // 内容管理's 编辑 saves through DataContent.Update(out), which writes none of a job's own fields.
+        public override bool Update(out string erMsg)
+        {
+            return Update(true, out erMsg);
+        }
+
         /// <summary>
         /// The main row is written first and the device data second. Every failure closes the
         /// factory with true. It is closed with false only after both writes succeed, and only then
@@ -264,6 +270,8 @@ namespace SolteVex.Site.Business.Navigate.Public
             // The cache is left untouched when isClearCache is false.
             if (isClearCache)
             {
+                // the query caches of the job lists, as DataContent.Update(out) marks them
+                Query.QueryCacheProxy.Update(this);
                 ClearCache();
             }
             #endregion
