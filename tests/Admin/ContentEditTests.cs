@@ -86,7 +86,8 @@ namespace SolteVex.Tests.Admin
                         client.Headers[HttpRequestHeader.Cookie] = cookie;
                         Assert.Contains("保存成功", Encoding.UTF8.GetString(client.UploadValues(url, form)));
                     }
-                    Assert.Equal("月卡", sql("select b.Name from T_VirtualTypes a, T_VirtualTypeExtends b where b.MasterId = a.Id and a.NavigateId = @p0", new object[] { nId }));
+                    // the name on the extension row and, for 结算 (VirtualAccount), on the category's own row
+                    Assert.Equal("月卡|月卡", sql("select a.Name || '|' || b.Name from T_VirtualTypes a, T_VirtualTypeExtends b where b.MasterId = a.Id and a.NavigateId = @p0", new object[] { nId }));
                 }
                 finally
                 {

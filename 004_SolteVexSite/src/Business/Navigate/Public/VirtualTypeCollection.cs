@@ -63,7 +63,9 @@ namespace SolteVex.Site.Business.Navigate.Public
                 "IsMust",
                 "IsHide",
                 "HtmlSaveDirectory",
-                "HtmlFileName");
+                "HtmlFileName",
+                "Name");
+            // Name (the device edited) also goes on the master row, where 结算 (VirtualAccount) reads it.
             FieldValueCollect fieldColV = new FieldValueCollect(
                 type.NavigateId,
                 type.IsPc,
@@ -80,7 +82,8 @@ namespace SolteVex.Site.Business.Navigate.Public
                 type.IsMust,
                 type.IsHide,
                 type.HtmlSaveDirectory,
-                type.HtmlFileName
+                type.HtmlFileName,
+                type.GetPropertyToString("Name")
                 );
            if (!OpenFactory(false))
             {
