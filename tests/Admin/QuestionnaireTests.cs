@@ -129,6 +129,11 @@ namespace SolteVex.Tests.Admin
             question.SetProperty(SitePublicEnum.DeviceDataType.PC数据, "Name", "服务态度");
             Assert.True(((SolteVex.Site.Business.Navigate.Base.DataType)question).Update(out erMsg), erMsg);
             Assert.Equal("服务态度", statistics.GetQuestionnaireQuestions("", (int)survey.ID, out hasTypes, out erMsg).Rows[0]["Name"]);
+
+            // 内容管理's 编辑 of the answer: its 排序 kept on its extension row and its own
+            answer.SetProperty(SitePublicEnum.DeviceDataType.PC数据, "Order", 2);
+            Assert.True(answer.Update(out erMsg), erMsg);
+            Assert.Equal("2|2", Convert.ToString(NavigateDatabase.Scalar("select a.[Order] || '|' || b.[Order] from T_Questionnaires a, T_QuestionnaireExtends b where b.MasterId = a.Id and a.Id = @p0", answer.ID)));
         }
     }
 }

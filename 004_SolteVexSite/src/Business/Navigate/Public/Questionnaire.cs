@@ -217,8 +217,8 @@ namespace SolteVex.Site.Business.Navigate.Public
                 return false;
             }
 
-            // Names and values are paired by position, as in the base Update. This override writes
-            // only the main row; it does not save device extension data.
+            // Names and values are paired by position, as in the base Update. TypeId and Order (the
+            // device edited) also go on the main row, as QuestionnaireCollection.Add writes them.
             FieldCollect fieldCollect = new FieldCollect(new string[] 
             {
                 "DateTime",
@@ -231,6 +231,8 @@ namespace SolteVex.Site.Business.Navigate.Public
 
                 "Name",
                 "Score",
+                "TypeId",
+                "Order",
 
                 "DeviceP",
                 "DeviceM",
@@ -251,6 +253,8 @@ namespace SolteVex.Site.Business.Navigate.Public
 
                 this.Name,
                 this.Score,
+                this.TypeId,
+                this.GetPropertyToInteger("Order"),
 
                 this.IsPc,
 
@@ -285,6 +289,13 @@ namespace SolteVex.Site.Business.Navigate.Public
             if (result < 1)
             {
                 //恢复事务
+                this.CloseFactory(true);
+                return false;
+            }
+
+            //保存扩展数据(PC/Mobile/Weixin/App)
+            if (this.SaveDeviceData(out erMsg) == false)
+            {
                 this.CloseFactory(true);
                 return false;
             }
