@@ -72,8 +72,8 @@ public partial class Admin_Edit_CommentList : AdminBasePage
                         Response.Write("<script type='text/javascript'>window.parent.JqueryDialog.SubmitCompleted ('当前新闻所在类别没有开启评论！', 'true', 'false');</script>");
                         return;
                     }
-                    // The label shows the Title of the first matching type record.
-                    lbTitle.Text = ((IData)newList[0]).GetPropertyToString("Title");
+                    // The label shows the article's title, as the product's name below.
+                    lbTitle.Text = news.Title;
                 }
                 else
                 {

@@ -33,6 +33,21 @@ namespace SolteVex.Tests.Ajax
             Assert.Equal("写得好", Assert.Single(list.commentData()).GetPropertyToString("Content"));
         }
 
+        private class CommentListPage : Admin_Edit_CommentList
+        {
+            public CommentListPage() { OneLineTip = new System.Web.UI.HtmlControls.HtmlGenericControl("div"); }
+        }
+
+        /// <summary>The article's 评论 dialog (CommentList.aspx with its Id) is headed with the article's title.</summary>
+        [Fact]
+        public void TheDialogIsHeadedWithTheArticlesTitle()
+        {
+            CommentListPage page = new CommentListPage();
+            SolteVex.Tests.Admin.AddUserGroupTests.Post(page, "Admin/Edit/CommentList.aspx", "option=" + (int)SitePublicEnum.Model.comment + "&nId=1&Id=1", new System.Collections.Specialized.NameValueCollection(), "Page_Load");
+
+            Assert.Equal(NavigateDatabase.Scalar("select Title from T_News where Id=1"), ((System.Web.UI.WebControls.Label)typeof(Admin_Edit_CommentList).GetField("lbTitle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page)).Text);
+        }
+
         /// <summary>
         /// The comment list's 批量删除 (DataField.commentToolCmd: DataList.DelMultiLines with its option) through
         /// DataList.Delete takes the two ticked comments away.
