@@ -57,7 +57,12 @@ namespace SolteVex.Tests.Admin
         /// <summary>Hands the page a POST of the markup's address as the web host does.</summary>
         public static void Open(Page page, string markup, string query)
         {
-            HttpContext context = SolteVex.Tests.Ajax.FakeRequest.Create(markup, query, "");
+            Open(page, SolteVex.Tests.Ajax.FakeRequest.Create(markup, query, ""));
+        }
+
+        /// <summary>Hands the page the request of the context as the web host does.</summary>
+        public static void Open(Page page, HttpContext context)
+        {
             context.ApplicationInstance = new HttpApplication();
             context.Handler = page;
             foreach (FieldInfo f in typeof(Page).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))

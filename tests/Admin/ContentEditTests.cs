@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Specialized;
-using System.Data.SQLite;
 using System.IO;
 using System.Net;
 using System.Reflection;
 using System.Text;
-using System.Text.RegularExpressions;
-using System.Web;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Public;
 using SolteVex.Tests.Navigate;
@@ -53,46 +50,29 @@ namespace SolteVex.Tests.Admin
             SolteVex.Tests.MessageClient.CloudFixture.Start();
             WebRootTests.Serve(8098, login =>
             {
-                string db = "Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "web", "App_Data", "site.db");
-                Func<string, object[], object> sql = (text, values) =>
-                {
-                    using (SQLiteConnection conn = new SQLiteConnection(db))
-                    using (SQLiteCommand cmd = new SQLiteCommand(text, conn))
-                    {
-                        conn.Open();
-                        for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                        return cmd.ExecuteScalar();
-                    }
-                };
+                string db = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "web", "App_Data", "site.db");
                 // a 虚拟数据 column (关连类型 产品) as AddNavigate stores it
-                long nId = (long)sql("insert into T_Navigates (TypeId, RelatedType, RelatedContent, ReleTypeId, ParentId, DeviceP) values (@p0, 72, 71, 1, -1, 1); select last_insert_rowid()", new object[] { 12 });
-                sql("insert into T_NavigateExtends (MasterId, DeviceType, Name) values (@p0, 1, @p1)", new object[] { nId, "点卡" });
+                long nId = (long)NavigateDatabase.ScalarOn(db, "insert into T_Navigates (TypeId, RelatedType, RelatedContent, ReleTypeId, ParentId, DeviceP) values (@p0, 72, 71, 1, -1, 1); select last_insert_rowid()", 12);
+                NavigateDatabase.ScalarOn(db, "insert into T_NavigateExtends (MasterId, DeviceType, Name) values (@p0, 1, @p1)", nId, "点卡");
                 try
                 {
                     using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
                     {
-                        string cookie = "loginid20001=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES("10001", SitePublicFunction.m_Key, "utf-8"));
                         string url = "http://127.0.0.1:8098/Admin/Edit/ContentEdit.aspx?option=17&nId=" + nId + "&dataType=1&Id=-1&op=2";
-                        client.Headers[HttpRequestHeader.Cookie] = cookie;
-                        NameValueCollection form = new NameValueCollection { { "okButton", "保存" } };
-                        foreach (Match input in Regex.Matches(client.DownloadString(url), "<input[^>]*type=\"(hidden|text)\"[^>]*>"))
-                        {
-                            form[Regex.Match(input.Value, "name=\"([^\"]+)\"").Groups[1].Value] = HttpUtility.HtmlDecode(Regex.Match(input.Value, "value=\"([^\"]*)\"").Groups[1].Value);
-                        }
+                        NameValueCollection form = WebRootTests.OwnersForm(client, url);
                         // 名称, 日期, 上级ID
                         form["TextBox0"] = "月卡";
                         form["TextBox1"] = "2026-12-14";
                         form["TextBox3"] = "0";
-                        client.Headers[HttpRequestHeader.Cookie] = cookie;
                         Assert.Contains("保存成功", Encoding.UTF8.GetString(client.UploadValues(url, form)));
                     }
                     // the name on the extension row and, for 结算 (VirtualAccount), on the category's own row
-                    Assert.Equal("月卡|月卡", sql("select a.Name || '|' || b.Name from T_VirtualTypes a, T_VirtualTypeExtends b where b.MasterId = a.Id and a.NavigateId = @p0", new object[] { nId }));
+                    Assert.Equal("月卡|月卡", NavigateDatabase.ScalarOn(db, "select a.Name || '|' || b.Name from T_VirtualTypes a, T_VirtualTypeExtends b where b.MasterId = a.Id and a.NavigateId = @p0", nId));
                 }
                 finally
                 {
-                    sql("delete from T_VirtualTypeExtends where MasterId in (select Id from T_VirtualTypes where NavigateId = @p0); delete from T_VirtualTypes where NavigateId = @p0;"
-                        + " delete from T_NavigateExtends where MasterId = @p0; delete from T_Navigates where Id = @p0", new object[] { nId });
+                    NavigateDatabase.ScalarOn(db, "delete from T_VirtualTypeExtends where MasterId in (select Id from T_VirtualTypes where NavigateId = @p0); delete from T_VirtualTypes where NavigateId = @p0;"
+                        + " delete from T_NavigateExtends where MasterId = @p0; delete from T_Navigates where Id = @p0", nId);
                 }
             });
         }

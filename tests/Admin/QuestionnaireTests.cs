@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using SolteVex.Site.Business;
@@ -75,18 +74,10 @@ namespace SolteVex.Tests.Admin
             string file = Path.Combine(_Private, "q.xls");
             Shove._Excel.NPOIExcelHelper.RenderToExcel(sheet, file);
 
-            // the page opened as AddUserGroupTests.Open does, on a POST that carries the sheet
+            // the page opened on a POST that carries the sheet
             ImportPage page = new ImportPage();
-            AddUserGroupTests.Open(page, "Admin/Others/QuestionaireInput.aspx", "nId=11");
-            HttpContext context = new HttpContext(new Upload(System.IO.File.ReadAllBytes(file))) { Handler = page, ApplicationInstance = new HttpApplication() };
-            HttpContext.Current = context;
-            foreach (FieldInfo f in typeof(Page).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-            {
-                if (f.FieldType == typeof(HttpContext)) f.SetValue(page, context);
-                else if (f.FieldType == typeof(HttpRequest)) f.SetValue(page, context.Request);
-                else if (f.FieldType == typeof(HttpResponse)) f.SetValue(page, context.Response);
-                else if (f.Name == "isPostBack") f.SetValue(page, true);
-            }
+            AddUserGroupTests.Open(page, SolteVex.Tests.Ajax.FakeRequest.Create(new Upload(System.IO.File.ReadAllBytes(file))));
+            typeof(Page).GetField("isPostBack", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, true);
             page.Import();
 
             Assert.Equal("价格是否合理", NavigateDatabase.Scalar("select Name from VT_QuestionnaireTypes_1 where NavigateId=11 and ParentId=1"));

@@ -59,15 +59,7 @@ namespace SolteVex.Tests.Ajax
         {
             NavigateDatabase.Execute("insert into T_VirtualTypes (Id, NavigateId, ParentId, Name, ContentCount, DeviceP) values (7, 11, -1, '月卡', 2, 1);"
                 + "insert into T_VirtualTypeExtends (DeviceType, MasterId, Name, IsShow) values (1, 7, '月卡', 1)");
-            string[] answers = new string[2];
-            string[] ids = { "11,12", "11" };
-            for (int i = 0; i < 2; i++)
-            {
-                System.Web.HttpContext context = FakeRequest.Create("Admin/PageAjax.ashx", "type=editajax&method=AddProcuts", "typeId=7&dataType=1&ids=" + ids[i]);
-                new SolteVex.Ajax.Admin.PageAjax.PageAjaxHandler().ProcessRequest(context);
-                context.Response.Flush();
-                answers[i] = ((FakeRequest)((IServiceProvider)context).GetService(typeof(System.Web.HttpWorkerRequest))).Output.ToString();
-            }
+            string[] answers = new[] { "11,12", "11" }.Select(ids => PageAjaxHandlerTests.Output(PageAjaxHandlerTests.Run("type=editajax&method=AddProcuts", "typeId=7&dataType=1&ids=" + ids))).ToArray();
 
             Assert.Equal(new[] { "true", "当前最多只能添加2件商品,还可以添加0" }, answers);
             Assert.Equal("11,12", NavigateDatabase.Scalar("select group_concat(ReleId) from (select ReleId from VT_Virtuals_1 where TypeId=7 order by ReleId)"));

@@ -31,10 +31,16 @@ namespace SolteVex.Tests.Ajax
 
         public static HttpContext Create(string page, string query, string form, string cookies = null)
         {
+            return Create(new FakeRequest(page, query, form, cookies, new StringWriter()));
+        }
+
+        /// <summary>The request as the current one of the web host's application.</summary>
+        public static HttpContext Create(FakeRequest request)
+        {
             // What the web host sets for its application: the virtual root and its folder.
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
-            HttpContext context = new HttpContext(new FakeRequest(page, query, form, cookies, new StringWriter()));
+            HttpContext context = new HttpContext(request);
             HttpContext.Current = context;
             return context;
         }

@@ -11,7 +11,7 @@ namespace SolteVex.Tests.Ajax
     /// </summary>
     public class PageAjaxHandlerTests
     {
-        private static HttpContext Run(string query, string form)
+        internal static HttpContext Run(string query, string form)
         {
             HttpContext context = FakeRequest.Create("Admin/PageAjax.ashx", query, form);
             new PageAjaxHandler().ProcessRequest(context);
@@ -19,7 +19,7 @@ namespace SolteVex.Tests.Ajax
             return context;
         }
 
-        private static string Output(HttpContext context)
+        internal static string Output(HttpContext context)
         {
             return ((FakeRequest)((IServiceProvider)context).GetService(typeof(HttpWorkerRequest))).Output.ToString();
         }

@@ -67,7 +67,13 @@ namespace SolteVex.Tests.Navigate
 
         public static object Scalar(string sql, params object[] values)
         {
-            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + File))
+            return ScalarOn(File, sql, values);
+        }
+
+        /// <summary>The first value that sql, with its parameters @p0, @p1, ..., answers on the database file.</summary>
+        public static object ScalarOn(string file, string sql, params object[] values)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + file))
             {
                 conn.Open();
                 using (SQLiteCommand cmd = conn.CreateCommand())

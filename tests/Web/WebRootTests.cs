@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
+using System.Web;
 using Xunit;
 
 namespace SolteVex.Tests.Web
@@ -53,6 +56,24 @@ namespace SolteVex.Tests.Web
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The form of the back-office page at url as the owner (10001) logged in to the web root's
+        /// site (web/Site.eims: 20001) opens it: its hidden and text inputs with their values, and
+        /// okButton (保存). The login cookie is set again for the client's next request, the post.
+        /// </summary>
+        public static NameValueCollection OwnersForm(WebClient client, string url)
+        {
+            string cookie = "loginid20001=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES("10001", SolteVex.Site.Business.SitePublicFunction.m_Key, "utf-8"));
+            client.Headers[HttpRequestHeader.Cookie] = cookie;
+            NameValueCollection form = new NameValueCollection { { "okButton", "保存" } };
+            foreach (Match input in Regex.Matches(client.DownloadString(url), "<input[^>]*type=\"(hidden|text)\"[^>]*>"))
+            {
+                form[Regex.Match(input.Value, "name=\"([^\"]+)\"").Groups[1].Value] = HttpUtility.HtmlDecode(Regex.Match(input.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+            }
+            client.Headers[HttpRequestHeader.Cookie] = cookie;
+            return form;
         }
 
         [Fact]
