@@ -486,6 +486,15 @@ DataList.ListOrderUpdate = function (box, colName) {
     box.title = box.value;
 };
 
+// A row's yes/no box (是否显示 and the other yes/no columns, with the row's BindId): DataListCommon.ListUpdateShow
+// stores the column, 1 ticked or 0, for the list's device; it answers "true" or "false,<reason>", and else the box is put back.
+DataList.ListCheckUpdate = function (box, field) {
+    var f = DataList.Fields;
+    var r = AdminAjax('DataListCommon', 'ListUpdateShow', { Option: f.Option, DataType: f.DataType, NavigateId: f.NavigateId,
+        UpdateId: box.getAttribute('BindId'), Field: field, Value: box.checked ? 1 : 0 });
+    if (r != 'true') { box.checked = !box.checked; alert(AdminRefusal(r, '操作失败')); }
+};
+
 // The WeChat follower list's group selects (DataField weixin -5): a row's 移动到 (kind 1) moves that
 // follower, the tool bar's 移动组 (2) the ticked ones, into the chosen group (WeixinAjax.ChangeOrderStatus
 // answers {result:1,msg:..} or the reason).
