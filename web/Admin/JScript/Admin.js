@@ -158,6 +158,9 @@ var DataList = {
         if (!DataList.Fields) { window.location.reload(); return; }
         AdminAjax('DataList', 'Get', DataList.Fields, function (html) {
             DataList.Container.innerHTML = html == null ? '读取数据失败' : html;
+            // A yes/no box's call comes as its bindevent: it runs on the box's click.
+            var boxes = DataList.Container.querySelectorAll('input[type=checkbox][bindevent]'), i;
+            for (i = 0; i < boxes.length; i++) boxes[i].setAttribute('onclick', boxes[i].getAttribute('bindevent'));
         });
     },
     MaxPage: function () {
