@@ -49,6 +49,22 @@ namespace SolteVex.Tests.Ajax
         }
 
         /// <summary>
+        /// The 评论 of a row of 产品中心's 内容管理 (DataField.contentCommands as DataList option content gives it the
+        /// column's data type) opens a dialog titled 产品评论.
+        /// </summary>
+        [Fact]
+        public void TheProductsCommentDialogIsTitled产品评论()
+        {
+            DataField field = DataField.Create(FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Get", null));
+            field.Option = SitePublicEnum.Model.content;
+            field.NavigateId = 10;
+            field.DataType = SitePublicEnum.DeviceDataType.PC数据;
+            field.NaviDataType = (SitePublicEnum.NavigateDataType)SolteVex.Site.Business.Navigate.Public.Navigate.Create(10).DataTypeId;
+
+            Assert.StartsWith("JqueryDialog.Open('产品评论',", field.contentCommands()[2].CommandHref);
+        }
+
+        /// <summary>
         /// The comment list's 批量删除 (DataField.commentToolCmd: DataList.DelMultiLines with its option) through
         /// DataList.Delete takes the two ticked comments away.
         /// </summary>

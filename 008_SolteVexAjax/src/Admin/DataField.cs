@@ -171,10 +171,9 @@ namespace SolteVex.Ajax.Admin
                 {
                     objBindCmds[2].CommandName = "评论";
                     objBindCmds[2].CommandText = "评论";
-                    // NaviDataType is turned into its enum name here to build the dialog title,
-                    // for example "Product评论".
+                    // The dialog title is the data type's Chinese name with 评论: 产品评论 or 新闻评论.
                     objBindCmds[2].CommandHref =
-                                    @"JqueryDialog.Open('" + NaviDataType + @"评论','/Admin/Edit/CommentList.aspx?option=" + (int)Model.comment + @"&$nId&$Id', 800, 450);";
+                                    @"JqueryDialog.Open('" + (NaviDataType == NavigateDataType.产品 ? nameof(NavigateDataType.产品) : nameof(NavigateDataType.新闻)) + @"评论','/Admin/Edit/CommentList.aspx?option=" + (int)Model.comment + @"&$nId&$Id', 800, 450);";
                     objBindCmds[2].HrefOpenType = @"ShowDialog";
                 }
             }
