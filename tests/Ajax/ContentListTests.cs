@@ -50,6 +50,27 @@ namespace SolteVex.Tests.Ajax
         }
 
         /// <summary>
+        /// 权限组管理 (option usergroups), 商品属性 (option auxiliary, nId 102) and the 栏目 list (option data) list a
+        /// sub-group, a sub-attribute and a sub-column right after their parent (they read only the rows of ParentId -1).
+        /// </summary>
+        [Fact]
+        public void SubGroupsAttributesAndColumnsAreListedUnderTheirParent()
+        {
+            NavigateDatabase.Execute("insert into T_UserGroup (Id, Name, ParentId) values (2, 'UGsubA', 1);"
+                + "insert into T_PropertyKeys (Id, ParentId, Name, Type) values (1, -1, '颜色', 2), (2, 1, '红色', 2);"
+                + "insert into T_Navigates (Id, ParentId, TypeId, RelatedContent, RelatedType, DeviceP, BackgroundShow) values (50, 1, 2, '10', '12', 1, '1');"
+                + "insert into T_NavigateExtends (DeviceType, MasterId, Name, IsShow, [Order]) values ('1', 50, '行业新闻', 1, 0);"
+                + "insert into T_TempImpowerUser (Id, name) values (10001, 'demo')");
+            FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Get", "",
+                "loginid" + SitePublicFunction.GetSiteId() + "=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES("10001", SitePublicFunction.m_Key, "utf-8")));
+
+            Assert.Equal(new[] { "普通会员", "UGsubA" }, new DataListData { Option = SitePublicEnum.Model.usergroups }.usergroupsData().Select(t => t.GetPropertyToString("Name")));
+            Assert.Equal(new[] { "颜色", "红色" }, new DataListData { Option = SitePublicEnum.Model.auxiliary, NavigateId = 102 }.auxiliaryData().Select(t => t.GetPropertyToString("Name")));
+            var columns = new DataListData { Option = SitePublicEnum.Model.data }.dataData().Select(t => t.GetPropertyToString("Name")).ToList();
+            Assert.Equal("行业新闻", columns[columns.IndexOf("新闻动态") + 1]);
+        }
+
+        /// <summary>
         /// A 虚拟数据 column's 增加 (VirtualAddConent: EditAjax.AddProcuts through the page Ajax handler) puts the two
         /// seeded products ticked into a category of 内容数量 2, where the column's list (its view VT_Virtuals_1) reads
         /// them; a third is refused with the category's room.

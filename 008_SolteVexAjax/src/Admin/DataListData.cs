@@ -1652,15 +1652,21 @@ namespace SolteVex.Ajax.Admin
                 }
                 else if (this.Option == Model.usergroups)
                 {
-                    item.SetProperty("__SubCount", ((UserGroup)item).Childrens.Count);
+                    //子权限组紧随其父权限组列出
+                    iList.InsertRange(iList.IndexOf(item) + 1, SitePublicFunction.ToBaseIService<UserGroup>(((UserGroup)item).Childrens));
+                    item.SetProperty("__SubCount", this.TraversalToLevel(iList, item, level + 1, strSerialLevel, indentation + "1", ref lineIndex, openedId, additionalCondition));
                 }
-                else if (this.Option == Model.navigate)
+                else if (this.Option == Model.data)
                 {
-                    item.SetProperty("__SubCount", ((Navigate)item).Childrens.Count);
+                    //子栏目紧随其父栏目列出（与 dataData 一样不列无权限的栏目）
+                    iList.InsertRange(iList.IndexOf(item) + 1, SitePublicFunction.ToBaseIService<Navigate>(((Navigate)item).Childrens.FindAll(sub => AdminUser.Current().HasNavigateRule(sub.ID) && !iList.Exists(row => row.ID == sub.ID))));
+                    item.SetProperty("__SubCount", this.TraversalToLevel(iList, item, level + 1, strSerialLevel, indentation + "1", ref lineIndex, openedId, additionalCondition));
                 }
-                else if (this.Option == Model.ProductPropertyKey)
+                else if (this.Option == Model.auxiliary)
                 {
-                    item.SetProperty("__SubCount", ((ProductPropertyKey)item).Childrens.Count);
+                    //子属性紧随其父属性列出
+                    iList.InsertRange(iList.IndexOf(item) + 1, SitePublicFunction.ToBaseIService<ProductPropertyKey>(((ProductPropertyKey)item).Childrens.FindAll(sub => !iList.Exists(row => row.ID == sub.ID))));
+                    item.SetProperty("__SubCount", this.TraversalToLevel(iList, item, level + 1, strSerialLevel, indentation + "1", ref lineIndex, openedId, additionalCondition));
                 }
                 else
                 {
