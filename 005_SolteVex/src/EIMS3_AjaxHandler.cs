@@ -8,7 +8,7 @@ using SolteVex.Ajax.Admin;
 
 /// <summary>
 /// 后台 Ajax 的请求分派：/Admin/AjaxMethod.ashx?class=EIMS3_AjaxMethod&amp;method=BackDBS，
-/// 以 new 类(HttpContext) 创建 EIMS3_AjaxMethod、DataList 或 EIMS3_PageRule，执行其同名的无参公共方法（方法自己读取请求字段并写出应答）。
+/// 以 new 类(HttpContext) 创建 EIMS3_AjaxMethod、DataList 或 EIMS3_PageRule（DataListCommon 以其 Create(HttpContext) 创建），执行其同名的无参公共方法（方法自己读取请求字段并写出应答）。
 /// </summary>
 public class EIMS3_AjaxHandler : IHttpHandler, IRequiresSessionState
 {
@@ -19,7 +19,8 @@ public class EIMS3_AjaxHandler : IHttpHandler, IRequiresSessionState
     {
         { "EIMS3_AjaxMethod", typeof(EIMS3_AjaxMethod) },
         { "DataList", typeof(DataList) },
-        { "EIMS3_PageRule", typeof(EIMS3_PageRule) }
+        { "EIMS3_PageRule", typeof(EIMS3_PageRule) },
+        { "DataListCommon", typeof(DataListCommon) }
     };
 
     public bool IsReusable
@@ -47,7 +48,7 @@ public class EIMS3_AjaxHandler : IHttpHandler, IRequiresSessionState
 
         try
         {
-            method.Invoke(Activator.CreateInstance(type, context), null);
+            method.Invoke(type == typeof(DataListCommon) ? DataListCommon.Create(context) : Activator.CreateInstance(type, context), null);
         }
         catch (TargetInvocationException ex)
         {
