@@ -33,6 +33,20 @@ namespace SolteVex.Tests.Ajax
         }
 
         /// <summary>
+        /// A row's 是否显示 box unticked in the news column's 内容管理 (DataList.ListCheckUpdate: DataListCommon.ListUpdateShow
+        /// through the Ajax handler, the list's option content) is saved on the article's PC row.
+        /// </summary>
+        [Fact]
+        public void AnUntickedShowBoxIsSavedForTheDevice()
+        {
+            HttpContext context = FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataListCommon&method=ListUpdateShow",
+                "Option=" + (int)SitePublicEnum.Model.content + "&DataType=1&NavigateId=1&UpdateId=1&Field=isShow&Value=0");
+            new EIMS3_AjaxHandler().ProcessRequest(context);
+
+            Assert.Equal(0L, Convert.ToInt64(NavigateDatabase.Scalar("select IsShow from T_NewExtends where DeviceType=1 and MasterId=1")));
+        }
+
+        /// <summary>
         /// 类别管理 (DataList option type) of the news column lists a category added under 公司新闻 (添加子类) right
         /// after it, by its name, for the owner logged in (the list read only the categories of ParentId -1).
         /// </summary>

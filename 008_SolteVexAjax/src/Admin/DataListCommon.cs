@@ -272,6 +272,10 @@ namespace SolteVex.Ajax.Admin
         public void ListUpdateShow()
         {
             SitePublicEnum.Model option = (SitePublicEnum.Model)_Convert.StrToInt(_context.Request["Option"], -1);
+            //栏目列表(data)、类别管理(type)、内容管理(content)的选项即下面的 WebSite、Information、TypeContent
+            if (option == SitePublicEnum.Model.data) option = SitePublicEnum.Model.WebSite;
+            else if (option == SitePublicEnum.Model.type) option = SitePublicEnum.Model.Information;
+            else if (option == SitePublicEnum.Model.content) option = SitePublicEnum.Model.TypeContent;
             SitePublicEnum.DeviceDataType isDataType = (SitePublicEnum.DeviceDataType)_Convert.StrToInt(_context.Request["DataType"], -1);
             long NavigateId = _Convert.StrToLong(_context.Request["NavigateId"], -1);
             int u_Id = _Convert.StrToInt(_context.Request["UpdateId"], -1);
