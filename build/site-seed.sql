@@ -1160,6 +1160,11 @@ INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [Colum
 -- Each category table's ParentIDList (as the upgrade scripts' row for a new category table, 72, has it): the 类别
 -- import (ImportProduct) converts each category's ParentIDList, which it builds itself, by this column's type.
 INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) SELECT [TypeTable], 'ParentIDList', '上级ID串:', 'NVARCHAR', 2000, NULL, '单行输入', 1, 0, 1, 1, 0 FROM [T_NavigateTypes] WHERE [TypeTable] <> '';
+-- The yes/no columns of the column list (FieldCustomer.dataFields: IsShow, isShow1, IsManage of T_Navigates, table 8; isShow1 and
+-- IsManage as the upgrade scripts add them): the list's box (DataListCommon.ListUpdateShow) converts its value by the column's type.
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (8, 'IsShow', '是否显示:', 'BOOLEAN', NULL, NULL, '是否字段', 1, 1, 0, 0, 900);
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (8, 'isShow1', '导航是否显示:', 'Boolean', NULL, NULL, '是否字段', 1, 1, 0, 0, 900);
+INSERT INTO [T_TableColumns] ([TableId], [ColumnName], [ColumnAliasName], [ColumnType], [ColumnLength], [ColumnInitValue], [ColumnEditType], [isSystem], [isShow], [IsMust], [IsReadOnly], [Order]) VALUES (8, 'IsManage', '是否要管理:', 'BOOLEAN', NULL, NULL, '是否字段', 1, 0, 0, 0, 900);
 -- The board's messages (EIMS_C_1, type 10) belong to the consultation column (3, 在线咨询) as a category of it (留言管理,
 -- the name the upgrade gives the board's category), and the sample news and product categories allow comments and
 -- replies, as the back office's category form writes them; the articles carry their category on T_News too, where the
