@@ -33,6 +33,20 @@ namespace SolteVex.Tests.Ajax
         }
 
         /// <summary>
+        /// A row's 是否显示 box unticked in the news column's 内容管理 (DataList.ListCheckUpdate: DataListCommon.ListUpdateShow
+        /// through the Ajax handler, the list's option content) is saved on the article's PC row.
+        /// </summary>
+        [Fact]
+        public void AnUntickedShowBoxIsSavedForTheDevice()
+        {
+            HttpContext context = FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataListCommon&method=ListUpdateShow",
+                "Option=" + (int)SitePublicEnum.Model.content + "&DataType=1&NavigateId=1&UpdateId=1&Field=isShow&Value=0");
+            new EIMS3_AjaxHandler().ProcessRequest(context);
+
+            Assert.Equal(0L, Convert.ToInt64(NavigateDatabase.Scalar("select IsShow from T_NewExtends where DeviceType=1 and MasterId=1")));
+        }
+
+        /// <summary>
         /// 类别管理 (DataList option type) of the news column lists a category added under 公司新闻 (添加子类) right
         /// after it, by its name, for the owner logged in (the list read only the categories of ParentId -1).
         /// </summary>
@@ -47,6 +61,27 @@ namespace SolteVex.Tests.Ajax
             DataListData list = new DataListData { Option = SitePublicEnum.Model.type, NavigateId = 1 };
 
             Assert.Equal(new[] { "公司新闻", "展会新闻" }, list.typeData().Select(t => t.GetPropertyToString("Name")));
+        }
+
+        /// <summary>
+        /// 权限组管理 (option usergroups), 商品属性 (option auxiliary, nId 102) and the 栏目 list (option data) list a
+        /// sub-group, a sub-attribute and a sub-column right after their parent (they read only the rows of ParentId -1).
+        /// </summary>
+        [Fact]
+        public void SubGroupsAttributesAndColumnsAreListedUnderTheirParent()
+        {
+            NavigateDatabase.Execute("insert into T_UserGroup (Id, Name, ParentId) values (2, 'UGsubA', 1);"
+                + "insert into T_PropertyKeys (Id, ParentId, Name, Type) values (1, -1, '颜色', 2), (2, 1, '红色', 2);"
+                + "insert into T_Navigates (Id, ParentId, TypeId, RelatedContent, RelatedType, DeviceP, BackgroundShow) values (50, 1, 2, '10', '12', 1, '1');"
+                + "insert into T_NavigateExtends (DeviceType, MasterId, Name, IsShow, [Order]) values ('1', 50, '行业新闻', 1, 0);"
+                + "insert into T_TempImpowerUser (Id, name) values (10001, 'demo')");
+            FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Get", "",
+                "loginid" + SitePublicFunction.GetSiteId() + "=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES("10001", SitePublicFunction.m_Key, "utf-8")));
+
+            Assert.Equal(new[] { "普通会员", "UGsubA" }, new DataListData { Option = SitePublicEnum.Model.usergroups }.usergroupsData().Select(t => t.GetPropertyToString("Name")));
+            Assert.Equal(new[] { "颜色", "红色" }, new DataListData { Option = SitePublicEnum.Model.auxiliary, NavigateId = 102 }.auxiliaryData().Select(t => t.GetPropertyToString("Name")));
+            var columns = new DataListData { Option = SitePublicEnum.Model.data }.dataData().Select(t => t.GetPropertyToString("Name")).ToList();
+            Assert.Equal("行业新闻", columns[columns.IndexOf("新闻动态") + 1]);
         }
 
         /// <summary>
