@@ -158,6 +158,9 @@ var DataList = {
         if (!DataList.Fields) { window.location.reload(); return; }
         AdminAjax('DataList', 'Get', DataList.Fields, function (html) {
             DataList.Container.innerHTML = html == null ? '读取数据失败' : html;
+            // A yes/no box's call comes as its bindevent: it runs on the box's click.
+            var boxes = DataList.Container.querySelectorAll('input[type=checkbox][bindevent]'), i;
+            for (i = 0; i < boxes.length; i++) boxes[i].setAttribute('onclick', boxes[i].getAttribute('bindevent'));
         });
     },
     MaxPage: function () {
@@ -484,6 +487,15 @@ DataList.ListOrderCheck = function (box) {
 // No server method takes a row's order: the new value stands as the box's shown value.
 DataList.ListOrderUpdate = function (box, colName) {
     box.title = box.value;
+};
+
+// A row's yes/no box (是否显示 and the other yes/no columns, with the row's BindId): DataListCommon.ListUpdateShow
+// stores the column, 1 ticked or 0, for the list's device; it answers "true" or "false,<reason>", and else the box is put back.
+DataList.ListCheckUpdate = function (box, field) {
+    var f = DataList.Fields;
+    var r = AdminAjax('DataListCommon', 'ListUpdateShow', { Option: f.Option, DataType: f.DataType, NavigateId: f.NavigateId,
+        UpdateId: box.getAttribute('BindId'), Field: field, Value: box.checked ? 1 : 0 });
+    if (r != 'true') { box.checked = !box.checked; alert(AdminRefusal(r, '操作失败')); }
 };
 
 // The WeChat follower list's group selects (DataField weixin -5): a row's 移动到 (kind 1) moves that
