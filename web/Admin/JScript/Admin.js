@@ -18,7 +18,7 @@ function AdminPageAjax(type, method, data, callback) {
     return AdminPost('/Admin/PageAjax.ashx?type=' + type + '&method=' + method, data, callback);
 }
 
-// A form POST of data to url (the Ajax handlers): its answer, or with a callback none (the callback gets it).
+// A form POST of data to url (the Ajax handlers): its answer (null when it failed), or with a callback none (the callback gets it).
 function AdminPost(url, data, callback) {
     var body = [], k;
     for (k in data || {}) {
@@ -28,7 +28,7 @@ function AdminPost(url, data, callback) {
     x.open('POST', url, async);
     x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded; charset=utf-8');
     if (async) x.onreadystatechange = function () { if (x.readyState == 4) callback(x.status == 200 ? x.responseText : null); };
-    x.send(body.join('&'));
+    try { x.send(body.join('&')); } catch (e) { return null; }
     return async ? null : (x.status == 200 ? x.responseText : null);
 }
 
