@@ -198,7 +198,7 @@ var DataList = {
             Option: option, DeleteId: el.getAttribute('BindId'),
             NavigateId: DataList.Fields ? DataList.Fields.NavigateId : -1,
             DataType: DataList.Fields ? DataList.Fields.DataType : 1
-        }, function () { DataList.Refresh(); });
+        }, function (r) { if (/^false/.test(r)) alert(AdminRefusal(r, '删除失败')); DataList.Refresh(); });
     },
     DelMultiLines: function (option) {
         var ids = AdminCheckedIds();
@@ -207,7 +207,7 @@ var DataList = {
             Option: option, DeleteId: ids.join(','),
             NavigateId: DataList.Fields ? DataList.Fields.NavigateId : -1,
             DataType: DataList.Fields ? DataList.Fields.DataType : 1
-        }, function () { DataList.Refresh(); });
+        }, function (r) { if (/^false/.test(r)) alert(AdminRefusal(r, '删除失败')); DataList.Refresh(); });
     }
 };
 
