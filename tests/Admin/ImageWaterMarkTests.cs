@@ -18,14 +18,6 @@ namespace SolteVex.Tests.Admin
     /// </summary>
     public class ImageWaterMarkTests : SiteDatabaseTests
     {
-        private readonly string _Private = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Private");
-
-        public override void Dispose()
-        {
-            base.Dispose();
-            if (Directory.Exists(_Private)) Directory.Delete(_Private, true);
-        }
-
         private static void Save(Color color, int size, string path)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(path));

@@ -21,14 +21,6 @@ namespace SolteVex.Tests.Admin
     /// </summary>
     public class QuestionnaireTests : SiteDatabaseTests
     {
-        private readonly string _Private = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Private");
-
-        public override void Dispose()
-        {
-            base.Dispose();
-            if (Directory.Exists(_Private)) Directory.Delete(_Private, true);
-        }
-
         /// <summary>The dialog's POST: its file box upfile carries the sheet.</summary>
         private class Upload : SolteVex.Tests.Ajax.FakeRequest
         {

@@ -191,6 +191,9 @@ namespace SolteVex.Tests.Site
     /// </summary>
     public abstract class SiteDatabaseTests : IDisposable
     {
+        /// <summary>The site's Private folder (beside the test assembly), where pages write their files; removed afterwards.</summary>
+        protected readonly string _Private = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Private");
+
         protected SiteDatabaseTests()
         {
             SiteSeedTests.CreateSiteDatabase();
@@ -204,6 +207,7 @@ namespace SolteVex.Tests.Site
             SolteVex.Site.Cache.CacheData.Clear();
             SQLiteConnection.ClearAllPools();
             File.Delete(NavigateDatabase.File);
+            if (Directory.Exists(_Private)) Directory.Delete(_Private, true);
         }
     }
 }
