@@ -1644,34 +1644,26 @@ namespace SolteVex.Ajax.Admin
                     item.SetProperty("__IsEnd", 0);
                 }
 
+                //子类别、子权限组、子栏目（与 dataData 一样不列无权限的栏目）、子属性紧随其父行列出，已读出的行不再列出
+                List<IService> subs = new List<IService>();
                 if (",type,selecttype,bdtype,".Contains("," + this.Option + ","))
                 {
-                    //子类别紧随其父类别列出
-                    iList.InsertRange(iList.IndexOf(item) + 1, SitePublicFunction.ToBaseIService<IDataType>(((IDataType)item).Childrens));
-                    item.SetProperty("__SubCount", this.TraversalToLevel(iList, item, level + 1, strSerialLevel, indentation + "1", ref lineIndex, openedId, additionalCondition));
+                    subs = SitePublicFunction.ToBaseIService<IDataType>(((IDataType)item).Childrens);
                 }
                 else if (this.Option == Model.usergroups)
                 {
-                    //子权限组紧随其父权限组列出
-                    iList.InsertRange(iList.IndexOf(item) + 1, SitePublicFunction.ToBaseIService<UserGroup>(((UserGroup)item).Childrens));
-                    item.SetProperty("__SubCount", this.TraversalToLevel(iList, item, level + 1, strSerialLevel, indentation + "1", ref lineIndex, openedId, additionalCondition));
+                    subs = SitePublicFunction.ToBaseIService<UserGroup>(((UserGroup)item).Childrens);
                 }
                 else if (this.Option == Model.data)
                 {
-                    //子栏目紧随其父栏目列出（与 dataData 一样不列无权限的栏目）
-                    iList.InsertRange(iList.IndexOf(item) + 1, SitePublicFunction.ToBaseIService<Navigate>(((Navigate)item).Childrens.FindAll(sub => AdminUser.Current().HasNavigateRule(sub.ID) && !iList.Exists(row => row.ID == sub.ID))));
-                    item.SetProperty("__SubCount", this.TraversalToLevel(iList, item, level + 1, strSerialLevel, indentation + "1", ref lineIndex, openedId, additionalCondition));
+                    subs = SitePublicFunction.ToBaseIService<Navigate>(((Navigate)item).Childrens.FindAll(sub => AdminUser.Current().HasNavigateRule(sub.ID)));
                 }
                 else if (this.Option == Model.auxiliary)
                 {
-                    //子属性紧随其父属性列出
-                    iList.InsertRange(iList.IndexOf(item) + 1, SitePublicFunction.ToBaseIService<ProductPropertyKey>(((ProductPropertyKey)item).Childrens.FindAll(sub => !iList.Exists(row => row.ID == sub.ID))));
-                    item.SetProperty("__SubCount", this.TraversalToLevel(iList, item, level + 1, strSerialLevel, indentation + "1", ref lineIndex, openedId, additionalCondition));
+                    subs = SitePublicFunction.ToBaseIService<ProductPropertyKey>(((ProductPropertyKey)item).Childrens);
                 }
-                else
-                {
-                    item.SetProperty("__SubCount", this.TraversalToLevel(iList, item, level + 1, strSerialLevel, indentation + "1", ref lineIndex, openedId, additionalCondition));
-                }
+                iList.InsertRange(iList.IndexOf(item) + 1, subs.FindAll(sub => !iList.Exists(row => row.ID == sub.ID)));
+                item.SetProperty("__SubCount", this.TraversalToLevel(iList, item, level + 1, strSerialLevel, indentation + "1", ref lineIndex, openedId, additionalCondition));
 
                 item.SetProperty("__HaveSub", item.GetPropertyToInteger("__SubCount") == 0 ? false : true);
 
