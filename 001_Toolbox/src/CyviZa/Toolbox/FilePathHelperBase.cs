@@ -570,6 +570,7 @@ namespace CyviZa.Toolbox
                 if (string.IsNullOrEmpty(value))
                 {
                     Log.WriteLog(AppConfig.LogToolBox, "value为空，设置页面内容失败(PageFileContents)", "路径：" + PageFilePath + "，当前区域：" + CurrentIdentity + "，Id：" + CurrentEditId);
+                    return;
                 }
                 string pattern = @".css\?d=[0-9]{1,}";
                 System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(pattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Compiled);
