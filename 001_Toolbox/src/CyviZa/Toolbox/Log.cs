@@ -10,6 +10,7 @@ namespace CyviZa.Toolbox
     /// </summary>
     public class Log
     {
+        private static readonly object writeLock = new object();
         /// <summary>
         /// 写入Log文件中
         /// </summary>
@@ -59,30 +60,33 @@ namespace CyviZa.Toolbox
             // There is one file per local calendar day, so all entries from the same day go into a
             // single file.
             string Path = Dir + @"\" + DateTime.Now.ToString("yyyy-MM-dd") + ".log";
-            FileStream fs = null;
-            if (!File.Exists(Path))
+            lock (writeLock)
             {
-                fs = File.Open(Path, FileMode.Create, FileAccess.Write);
+                FileStream fs = null;
+                if (!File.Exists(Path))
+                {
+                    fs = File.Open(Path, FileMode.Create, FileAccess.Write);
 
-            }
-            else
-            {
-                fs = File.Open(Path, FileMode.Append, FileAccess.Write);
-            }
-            StreamWriter sw = new StreamWriter(fs, Encoding.GetEncoding("UTF-8"));
-            try
-            {
-                sw.WriteLine(Message);
-            }
-            catch { }
-            finally
-            {
-                // The writer is closed before the stream so its buffered text is flushed into the
-                // file.
-                sw.Close();
-                sw.Dispose();
-                fs.Close();
-                fs.Dispose();
+                }
+                else
+                {
+                    fs = File.Open(Path, FileMode.Append, FileAccess.Write);
+                }
+                StreamWriter sw = new StreamWriter(fs, Encoding.GetEncoding("UTF-8"));
+                try
+                {
+                    sw.WriteLine(Message);
+                }
+                catch { }
+                finally
+                {
+                    // The writer is closed before the stream so its buffered text is flushed into the
+                    // file.
+                    sw.Close();
+                    sw.Dispose();
+                    fs.Close();
+                    fs.Dispose();
+                }
             }
         }
         /// <summary>
