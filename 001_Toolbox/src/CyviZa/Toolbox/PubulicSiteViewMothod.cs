@@ -51,7 +51,7 @@ namespace CyviZa.Toolbox
       }
       string pathTemp = strPagePath.StartsWith("/") ? strPagePath.Substring(1) : strPagePath;
       pathTemp = pathTemp.IndexOf("?") > -1 ? pathTemp.Substring(0, pathTemp.IndexOf("?")) : pathTemp;
-      if (System.IO.File.Exists(Path.Combine(AppConfig.SiteRoot, pathTemp)) == false)
+      if (System.IO.File.Exists(Path.Combine(AppConfig.SiteRoot, pathTemp)) == false || !IsPathUnderSiteRoot(Path.Combine(AppConfig.SiteRoot, pathTemp)))
       {
         strPagePath = "/index.aspx";
       }
@@ -721,7 +721,7 @@ namespace CyviZa.Toolbox
           string newpath = string.Empty;
           foreach (var item in bgTypeArr)
           {
-            if (item.Split('_').Length < 2)
+            if (item.Split('_').Length < 2 || item.Split('?').Length < 2)
               continue;
             //空，_eplusnew格式
             newpath = item.Split('?')[1];
