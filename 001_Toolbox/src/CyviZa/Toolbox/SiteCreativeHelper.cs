@@ -259,8 +259,8 @@ namespace CyviZa.Toolbox
         /// <summary>
         /// Applies the area to the pages in three groups. The current page and main pages run on
         /// the calling thread. Up to 18 other pages, and then the rest, run on two background
-        /// threads. All groups share the same ph. The method returns only after both threads have
-        /// ended.
+        /// threads one after the other, as all groups share the same ph. The method returns only
+        /// after both threads have ended.
         /// </summary>
         public void ChanggeElementContentsThread(string areaCode, ref FilePathHelperBase ph, List<string> list)
         {
@@ -303,6 +303,7 @@ namespace CyviZa.Toolbox
             Thread ath1 = new Thread(delegate(object param0) { ChanggeElementContentsThread(objParameter1); });
             ath1.IsBackground = true;
             ath1.Start();
+            ath1.Join();
             IList<object> objParameter3 = new List<object>();
             objParameter3.Add(areaCode);
             objParameter3.Add(ph);
@@ -908,6 +909,7 @@ namespace CyviZa.Toolbox
                     Log.WriteLog(AppConfig.LogToolBox, "UnZip 错误", "文件路径：" + zipFilePath + "，解压目录：" + siteRootDirectory);
                     return false;
                 }
+                bln = true;
                 ph.BesRootDirectory = siteRootDirectory;
             }
             if (ph.currentEditArea == SiteEnum.CurrentEditArea.Background) { return ChanggeBackgroundContents(besId, isAllPage, bln); }
@@ -1858,7 +1860,7 @@ namespace CyviZa.Toolbox
 
                 // Small blocks are handled only when their count equals the large frame count.
                 // Otherwise they are left as they are.
-                if (countScript == mc.Count)
+                if (mc != null && countScript == mc.Count)
                 {
                     string[] strHtmls = new string[countScript];
 
