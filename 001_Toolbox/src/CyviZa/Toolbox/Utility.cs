@@ -390,8 +390,7 @@ namespace CyviZa.Toolbox
 
             if (!isSuccess)
             {
-                if (!UnRAR(zipFileName, destFilePath))
-                    isSuccess = false;
+                isSuccess = UnRAR(zipFileName, destFilePath);
             }
 
             if (isDelete && File.Exists(zipFileName))
@@ -485,7 +484,7 @@ namespace CyviZa.Toolbox
             }
 
             // 验证文件格式
-            if (allowFileType.IndexOf(fileName.Substring(fileName.LastIndexOf('.'))) < 0)
+            if (fileName.LastIndexOf('.') < 0 || allowFileType.IndexOf(fileName.Substring(fileName.LastIndexOf('.'))) < 0)
             {
                 errorDescription = string.Format("文件格式不支持，目前平台只支持 {0}", allowFileType);
                 return result;
