@@ -32,7 +32,7 @@ public class DataTableToJson
                 jsonBuilder.Append("\"");
                 jsonBuilder.Append(dt.Columns[j].ColumnName);
                 jsonBuilder.Append("\":\"");
-                jsonBuilder.Append(dt.Rows[i][j].ToString());
+                jsonBuilder.Append(JsonEscape(dt.Rows[i][j].ToString()));
                 jsonBuilder.Append("\",");
             }
             // Drops the comma after the last column of the row.
@@ -58,14 +58,19 @@ public class DataTableToJson
     public static string Dataset2Json(DataSet ds)
     {
         StringBuilder json = new StringBuilder();
+        json.Append("{");
         foreach (DataTable dt in ds.Tables)
         {
-            json.Append("{\"");
+            if (json.Length > 1)
+            {
+                json.Append(",");
+            }
+            json.Append("\"");
             json.Append(dt.TableName);
             json.Append("\":");
             json.Append(DataTable2Json(dt));
-            json.Append("}");
         }
+        json.Append("}");
         return json.ToString();
 
     }
@@ -89,7 +94,7 @@ public class DataTableToJson
                 for (int j = 0; j < dt.Columns.Count; j++)
                 {
 
-                    Json.Append("\"" + dt.Columns[j].ColumnName.ToString() + "\":" + "\"" + dt.Rows[i][j].ToString() + "\"");
+                    Json.Append("\"" + JsonEscape(dt.Columns[j].ColumnName.ToString()) + "\":" + "\"" + JsonEscape(dt.Rows[i][j].ToString()) + "\"");
                     if (j < dt.Columns.Count - 1)
                     {
                         Json.Append(",");
@@ -104,5 +109,32 @@ public class DataTableToJson
         }
         Json.Append("]}");
         return Json.ToString();
+    }
+
+    private static string JsonEscape(string s)
+    {
+        StringBuilder sb = new StringBuilder(s.Length);
+        foreach (char c in s)
+        {
+            switch (c)
+            {
+                case '"': sb.Append("\\\""); break;
+                case '\\': sb.Append("\\\\"); break;
+                case '\n': sb.Append("\\n"); break;
+                case '\r': sb.Append("\\r"); break;
+                case '\t': sb.Append("\\t"); break;
+                default:
+                    if (c < ' ')
+                    {
+                        sb.Append("\\u" + ((int)c).ToString("x4"));
+                    }
+                    else
+                    {
+                        sb.Append(c);
+                    }
+                    break;
+            }
+        }
+        return sb.ToString();
     }
 }
