@@ -44,12 +44,24 @@ public class PostDataHandler
             objPost.Timeout = 10000;
             objPost.Method = "POST";
             objPost.AllowAutoRedirect = false;
-            objStream = objPost.GetRequestStream();
+            using (objStream = objPost.GetRequestStream())
+            {
             // ASCII gives one byte per character, so the buffer length matches the ContentLength
             // taken from the string length.
             buffer = System.Text.Encoding.ASCII.GetBytes(postData.ToString());
             objStream.Write(buffer, 0, buffer.Length);
             objStream.Close();
+            }
+            using (WebResponse objResponse = objPost.GetResponse())
+            {
+            }
+        }
+        catch (WebException ex)
+        {
+            if (ex.Response != null)
+            {
+                ex.Response.Close();
+            }
         }
         catch
         {
