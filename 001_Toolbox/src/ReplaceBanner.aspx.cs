@@ -54,9 +54,9 @@ public class SubPage_ReplaceBanner : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        VerifyCookie();
         if (!IsPostBack)
         {
-            VerifyCookie();
             string imagePath = Request["p"];
             if (string.IsNullOrEmpty(imagePath))
             {
@@ -330,9 +330,11 @@ public class SubPage_ReplaceBanner : System.Web.UI.Page
         {
             try
             {
-                System.Drawing.Image image = System.Drawing.Image.FromFile(fromPath);
-                width = image.Width;
-                height = image.Height;
+                using (System.Drawing.Image image = System.Drawing.Image.FromFile(fromPath))
+                {
+                    width = image.Width;
+                    height = image.Height;
+                }
             }
             catch
             {
@@ -356,8 +358,7 @@ public class SubPage_ReplaceBanner : System.Web.UI.Page
                 height = image.Height - top;
             }
             // Each dimension over its limit is set to that limit on its own, without keeping the
-            // aspect ratio: 2200x500 becomes 1100x400 and 900x600 becomes 900x400. The clamping
-            // above used the size before this resize.
+            // aspect ratio: 2200x500 becomes 1100x400 and 900x600 becomes 900x400.
             if (image.Width > 1100 || image.Height > 400)//先压缩到1100*400的大小
             {
                 int tempWidth = image.Width;
@@ -371,6 +372,11 @@ public class SubPage_ReplaceBanner : System.Web.UI.Page
                 {
                     tempHeight = 400;
                 }
+                // The crop rectangle is scaled into the resized image's coordinates.
+                left = left * tempWidth / image.Width;
+                width = Math.Max(1, width * tempWidth / image.Width);
+                top = top * tempHeight / image.Height;
+                height = Math.Max(1, height * tempHeight / image.Height);
                 try
                 {
                     // The resized image is written beside the source first. The source image is

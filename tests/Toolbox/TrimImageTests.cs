@@ -7,7 +7,7 @@ using Xunit;
 namespace SolteVex.Tests.Toolbox
 {
     /// <summary>
-    /// The crop step of the Toolbox's logo page, on an uploaded copy in the site's
+    /// The crop step of the Toolbox's logo and banner pages, on an uploaded copy in the site's
     /// Images folder as its button hands it on (a physical path under the web root).
     /// </summary>
     public class TrimImageTests
@@ -38,6 +38,26 @@ namespace SolteVex.Tests.Toolbox
             using (Image logo = Image.FromFile(_To))
             {
                 Assert.Equal(120, logo.Width);
+            }
+        }
+
+        [Fact]
+        public void TheBannerCutIsTakenFromTheSelectedPartOfALargePicture()
+        {
+            string from = Path.Combine(Path.GetDirectoryName(_From), "temp_banner.png");
+            using (Bitmap upload = new Bitmap(2200, 800))
+            using (Graphics g = Graphics.FromImage(upload))
+            {
+                g.Clear(Color.Red);
+                g.FillRectangle(Brushes.Blue, 1100, 0, 1100, 800);
+                upload.Save(from);
+            }
+            string erMsg;
+            Assert.True(new SubPage_ReplaceBanner().TrimImage(from, _To, 1100, 0, 1100, 800, out erMsg), erMsg);
+            using (Bitmap banner = new Bitmap(_To))
+            {
+                Assert.Equal(new Size(550, 400), banner.Size);
+                Assert.Equal(Color.Blue.ToArgb(), banner.GetPixel(275, 200).ToArgb());
             }
         }
     }
