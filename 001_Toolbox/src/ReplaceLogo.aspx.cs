@@ -147,7 +147,7 @@ public partial class SubPage_ReplaceLogo : System.Web.UI.Page
         if (fileoldpath.IndexOf('?') > -1)
             fileoldpath = fileoldpath.Substring(0, fileoldpath.IndexOf('?'));
 
-        if (!IsWithinSiteRoot(url) || !IsWithinSiteRoot(fileoldpath))
+        if (!IsKnownLogoPath(hidLogoPath.Value) || !IsWithinSiteRoot(url) || !IsWithinSiteRoot(fileoldpath))
         {
             JavaScript.Alert(this, "参数错误, 请重新尝试");
             return;
@@ -181,6 +181,11 @@ public partial class SubPage_ReplaceLogo : System.Web.UI.Page
     {
         c_before.Visible = true;
         c_later.Visible = false;
+    }
+
+    private static bool IsKnownLogoPath(string path)
+    {
+        return Array.IndexOf(new string[] { "/Images/logo.png", "/Images/m_logo.png", "/Images/w_logo.png", "/Images/a_logo.png" }, path) >= 0;
     }
 
     private static bool IsWithinSiteRoot(string path)
