@@ -195,6 +195,10 @@ public partial class Admin_StandardSite_SiteView : System.Web.UI.Page, System.We
             {
                 temStr = temStr.Remove(0, 7);
             }
+            else if (temStr.ToLower().StartsWith("https://"))
+            {
+                temStr = temStr.Remove(0, 8);
+            }
             if (temStr.IndexOf("/") > -1)
             {
                 temStr = temStr.Substring(0, temStr.IndexOf("/"));
@@ -298,7 +302,14 @@ public partial class Admin_StandardSite_SiteView : System.Web.UI.Page, System.We
                     {
                         Thread _backThread = new Thread(delegate()
                         {
-                            BackupAfterRelease(isReleased, siteId);
+                            try
+                            {
+                                BackupAfterRelease(isReleased, siteId);
+                            }
+                            catch (Exception exBack)
+                            {
+                                Log.WriteLog(AppConfig.LogDebug, "发布后初次备份失败", "Exception：" + exBack.ToString());
+                            }
                         });
                         _backThread.Start();
                     }
@@ -1025,8 +1036,9 @@ public partial class Admin_StandardSite_SiteView : System.Web.UI.Page, System.We
                             if (newImage != oldImage)
                             {
                                 //primary 修改背景图片，全部项目的图片。不能修改部分 
-                                newImage = Path.Combine(AppConfig.SiteRoot, newImage.StartsWith("/") ? newImage.Substring(1) : newImage);
-                                if (File.Exists(newImage))
+                                string siteRootFull = Path.GetFullPath(AppConfig.SiteRoot).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                                newImage = Path.GetFullPath(Path.Combine(AppConfig.SiteRoot, newImage.StartsWith("/") ? newImage.Substring(1) : newImage));
+                                if (newImage.StartsWith(siteRootFull, StringComparison.OrdinalIgnoreCase) && File.Exists(newImage))
                                 {
                                     string imageName = Path.GetFileName(oldImage);
 
