@@ -15,6 +15,10 @@ public partial class m_StandardSite_SubPage_UploadLogo : System.Web.UI.Page
             VerifyCookie();
             hfImg.Value = string.Format("{0}?t={1}", "/Images/m_logo.png", ((DateTime.Now)).ToString(("HHmmss")));
         }
+        else
+        {
+            VerifyCookie();
+        }
     }
     /// <summary>
     /// 验证cookie
@@ -165,15 +169,17 @@ public partial class m_StandardSite_SubPage_UploadLogo : System.Web.UI.Page
         {
             try
             {
-                System.Drawing.Image orginImage = System.Drawing.Image.FromFile(fromPath);
-                width = orginImage.Width;
-                height = orginImage.Height;
+                using (System.Drawing.Image orginImage = System.Drawing.Image.FromFile(fromPath))
+                {
+                    width = orginImage.Width;
+                    height = orginImage.Height;
+                }
             }
             catch
             {
                 erMsg = "裁剪大小错误";
+                return false;
             }
-            return false;
         }
         try
         {
@@ -201,6 +207,15 @@ public partial class m_StandardSite_SubPage_UploadLogo : System.Web.UI.Page
             height = (int)(height * maxhwscala);
             left = (int)(left * maxwscala);
             top = (int)(top * maxhwscala);
+            // Without a selection the size is already the whole picture's, so the scaled size is held to the picture.
+            if (width > (orginImage.Width - left))
+            {
+                width = orginImage.Width - left;
+            }
+            if (height > (orginImage.Height - top))
+            {
+                height = orginImage.Height - top;
+            }
 
 
             PixelFormat pixelFormat = orginImage.PixelFormat;

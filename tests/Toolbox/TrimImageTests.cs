@@ -42,6 +42,17 @@ namespace SolteVex.Tests.Toolbox
         }
 
         [Fact]
+        public void TheMobileLogoSavedWithoutASelectionIsTheWholePicture()
+        {
+            string erMsg;
+            Assert.True(new m_StandardSite_SubPage_UploadLogo().TrimImage("/Images/temp_trim.png", "/Images/trim.png", 0, 0, 0, 0, out erMsg), erMsg);
+            using (Image logo = Image.FromFile(_To))
+            {
+                Assert.Equal(new Size(200, 60), logo.Size);
+            }
+        }
+
+        [Fact]
         public void TheBannerCutIsTakenFromTheSelectedPartOfALargePicture()
         {
             string from = Path.Combine(Path.GetDirectoryName(_From), "temp_banner.png");
