@@ -251,7 +251,7 @@ namespace BrareLin
             {
                 if (!string.IsNullOrEmpty(strUrl))
                 {
-                    if (!strUrl.Trim().Contains("http://"))
+                    if (!strUrl.Trim().Contains("http://") && !strUrl.Trim().Contains("https://"))
                     {
                         strUrl = strUrl.TrimStart('/').Trim();
                         strUrl = "http://" + strUrl;
@@ -325,6 +325,10 @@ namespace BrareLin
                 {
                     Url = Url.Replace("http://", "");
                 }
+                else if (Url.StartsWith("https://"))
+                {
+                    Url = Url.Replace("https://", "");
+                }
                 if (Url.StartsWith("www."))
                 {
                     Url = Url.Replace("www.", "");
@@ -357,20 +361,24 @@ namespace BrareLin
                 {
                     Url = Url.Replace("http://", "");
                 }
+                else if (Url.StartsWith("https://"))
+                {
+                    Url = Url.Replace("https://", "");
+                }
                 if (Url.StartsWith("www."))
                 {
                     Url = Url.Replace("www.", "");
                 }
-                // The list is checked in order, and the first suffix found anywhere in the string
-                // wins. That is why ".com.cn" must come before ".com" and ".cn". Example:
+                // The list is checked in order, and the first suffix that ends the host wins.
+                // That is why ".com.cn" must come before ".com" and ".cn". Example:
                 // "shop.example.com.cn/a" gives strSuffix ".com.cn" and returns "example". The
                 // text before the suffix is kept, and then only its last dot-separated label.
+                string host = Url.Split('/', '?', '#')[0].Split(':')[0];
                 foreach (string str in url_suffix)
                 {
-                    if (Url.Contains(str))
+                    if (host.EndsWith(str))
                     {
-                        Url = Url.Replace(str, "、");
-                        Url = Url.Split('、')[0];
+                        Url = host.Substring(0, host.Length - str.Length);
                         strRealmName = str;
                         break;
                     }
