@@ -377,6 +377,9 @@ namespace BrareLin
                 Int32 intSize = 8192;
 
                 Byte[] inBuf = new byte[intSize];
+                // One decoder for the whole response keeps a multi-byte character that spans two reads intact.
+                System.Text.Decoder utf8Decoder = Encoding.GetEncoding("UTF-8").GetDecoder();
+                char[] inChars = new char[Encoding.GetEncoding("UTF-8").GetMaxCharCount(intSize)];
                 // Buff数组.
                 String tmpString = null;
                 StringBuilder sb = new StringBuilder();
@@ -392,7 +395,8 @@ namespace BrareLin
                         if (countBytes > 0) // 有效请求.
                         {
                             // 字节数组转换成字符串
-                            tmpString = Encoding.GetEncoding("UTF-8").GetString(inBuf, 0, countBytes);
+                            int countChars = utf8Decoder.GetChars(inBuf, 0, countBytes, inChars, 0);
+                            tmpString = new string(inChars, 0, countChars);
 
                             // 将获取的字符串添加到输出对象.
                             sb.Append(tmpString);
@@ -795,6 +799,11 @@ namespace BrareLin
                 if (Url.StartsWith("http://"))
                 {
                     Url = Url.Replace("http://", "");
+                }
+                //去除https://
+                if (Url.StartsWith("https://"))
+                {
+                    Url = Url.Replace("https://", "");
                 }
                 //去除www.
                 if (Url.StartsWith("www."))
@@ -1430,7 +1439,7 @@ namespace BrareLin
                                 catch
                                 {
                                 }
-                                if (strSTitle.Contains(dr["title"].ToString().Trim()) || strSTitle.Contains(str2) || strSTitle.Contains(str3) || strSTitle.Contains(str4) || strSTitle.Contains(str5))
+                                if (strSTitle.Contains(dr["title"].ToString().Trim()) || strSTitle.Contains(str2) || strSTitle.Contains(str3) || (!string.IsNullOrEmpty(str4) && strSTitle.Contains(str4)) || (!string.IsNullOrEmpty(str5) && strSTitle.Contains(str5)))
                                 {
                                     return true;
                                 }
@@ -1641,6 +1650,9 @@ namespace BrareLin
                 bis_null_baidu2 = false;
                 bis_null_baidu3 = false;
                 bis_null_baidu4 = false;
+                l_search_count.Clear();
+                iYear = DateTime.Now.Year;
+                iWeek = GetWeekOfYear(DateTime.Now);
                 //设置爬虫查找标记
                 if (!setElementLabel())
                 {
