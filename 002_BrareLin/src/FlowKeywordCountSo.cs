@@ -602,6 +602,8 @@ namespace BrareLin
                 Url = Url.ToLower();
                 if (Url.StartsWith("http://"))
                     Url = Url.Replace("http://", "");
+                else if (Url.StartsWith("https://"))
+                    Url = Url.Replace("https://", "");
                 if (Url.StartsWith("www."))
                     Url = Url.Replace("www.", "");
                 foreach (string str in url_suffix)
@@ -752,6 +754,10 @@ namespace BrareLin
                                                             if (strUrl.Contains("http://"))
                                                             {
                                                                 str_realm = strUrl.Split(new string[] { "http://" }, StringSplitOptions.RemoveEmptyEntries)[0].Trim();
+                                                            }
+                                                            else if (strUrl.Contains("https://"))
+                                                            {
+                                                                str_realm = strUrl.Split(new string[] { "https://" }, StringSplitOptions.RemoveEmptyEntries)[0].Trim();
                                                             }
                                                             str_realm = str_realm.Split('/')[0].Trim();
                                                             #endregion
@@ -1240,7 +1246,7 @@ namespace BrareLin
                                 {
                                 }
 
-                                if (strSTitle.Contains(drTest_n["title"].ToString().Trim()) || strSTitle.Contains(title_temp1) || strSTitle.Contains(title_temp2) || strSTitle.Contains(title_bj) || strSTitle.Contains(title_hx))
+                                if (strSTitle.Contains(drTest_n["title"].ToString().Trim()) || strSTitle.Contains(title_temp1) || strSTitle.Contains(title_temp2) || strSTitle.Contains(title_bj) || (!string.IsNullOrEmpty(title_hx) && strSTitle.Contains(title_hx)))
                                 {
                                     return true;
                                 }
@@ -1450,6 +1456,11 @@ namespace BrareLin
                 // Flags are reset before the worker thread starts, because get360Date only ever
                 // sets them to true.
                 bis_success_360 = false;
+                bis_null_360 = false;
+                l_search_count.Clear();
+                DateTime dtNow = DateTime.Now;
+                iYear = dtNow.Year;
+                iWeek = GetWeekOfYear(dtNow);
                 bis_null_3601 = false;
                 bis_null_3602 = false;
                 bis_null_3603 = false;
