@@ -449,6 +449,11 @@ namespace BrareLin
                     Url = Url.Replace("http://", "");
                 }
 
+                if (Url.StartsWith("https://"))
+                {
+                    Url = Url.Replace("https://", "");
+                }
+
                 if (Url.StartsWith("www."))
                 {
                     Url = Url.Replace("www.", "");
@@ -1312,6 +1317,9 @@ namespace BrareLin
                 // Flags are cleared before the worker starts, so a run does not inherit failures
                 // from a previous one.
                 bis_success_sogou = false;
+                l_search_count.Clear();
+                iYear = DateTime.Now.Year;
+                iWeek = GetWeekOfYear(DateTime.Now);
 
                 bis_null_sogou = false;
                 bis_null_sogou1 = false;
