@@ -77,9 +77,9 @@ namespace BrareLin
                         break;
                     }
 
-                    // Records are kept per keyword. Any records from an earlier keyword are
-                    // dropped here.
-                    l_search_count = new List<BrareLin.seldatroSwy.t_title_search_count>();
+                    // Records are gathered across all keywords. The list is started on the
+                    // first keyword.
+                    if (i == 0) l_search_count = new List<BrareLin.seldatroSwy.t_title_search_count>();
 
                     // ii runs 0, 1 and 2, which are sent as page numbers 1, 2 and 3 and stored as
                     // position.
@@ -176,9 +176,9 @@ namespace BrareLin
                                                     {
                                                         string strUrl = hnA.GetAttributeValue("href", "").ToString();
                                                         string strUrl2 = strUrl;
-                                                        if (strUrl.Contains("http://"))
+                                                        if (strUrl.Contains("http://") || strUrl.Contains("https://"))
                                                         {
-                                                            strUrl2 = strUrl.Split(new string[] { "http://" }, StringSplitOptions.RemoveEmptyEntries)[0].Trim();
+                                                            strUrl2 = strUrl.Split(new string[] { "http://", "https://" }, StringSplitOptions.RemoveEmptyEntries)[0].Trim();
                                                         }
 
                                                         strUrl2 = strUrl2.Split(new char[] { '/' })[0].Trim();
@@ -516,7 +516,7 @@ namespace BrareLin
 
         /// <summary>
         /// Sends all page records in one call. When no page had a match, RemoveSearchRelease is
-        /// called for StrId and IType instead. Errors from the service are swallowed.
+        /// called for StrId and IType instead. An error from the service marks the run as not successful.
         /// </summary>
         private void MakeToWeekTable()
         {
@@ -547,6 +547,7 @@ namespace BrareLin
             }
             catch
             {
+                isSuccess = false;
             }
             finally
             {
