@@ -133,7 +133,10 @@ namespace BrareLin
                         // finally block neither sets isSuccess nor uploads.
                         break;
                     }
-                    l_search_count = new List<t_title_search_count>();
+                    if (i == 0)
+                    {
+                        l_search_count = new List<t_title_search_count>();
+                    }
                     for (int cout = 0; cout <= 2; cout++)
                     {
                         try
@@ -231,6 +234,11 @@ namespace BrareLin
                                                         if (href.Contains("http://"))
                                                         {
                                                             domains01 = href.Split(new string[] { "http://" },
+                                                            StringSplitOptions.RemoveEmptyEntries)[0].Trim();
+                                                        }
+                                                        else if (href.Contains("https://"))
+                                                        {
+                                                            domains01 = href.Split(new string[] { "https://" },
                                                             StringSplitOptions.RemoveEmptyEntries)[0].Trim();
                                                         }
                                                         domains01 = domains01.Split('/')[0].Trim();
@@ -573,7 +581,7 @@ namespace BrareLin
 
         /// <summary>
         /// A non-empty list goes to SetRankingResult. An empty one makes the service remove the
-        /// search record for StrId and IType instead. Errors are swallowed.
+        /// search record for StrId and IType instead. An error clears isSuccess.
         /// </summary>
         private void MakeToWeekTable()
         {
@@ -605,6 +613,7 @@ namespace BrareLin
             }
             catch
             {
+                isSuccess = false;
             }
             finally
             {

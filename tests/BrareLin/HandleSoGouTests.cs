@@ -71,6 +71,22 @@ namespace SolteVex.Tests.BrareLin
         }
 
         [Fact]
+        public void AnHttpsLinkToTheClientsSiteIsRanked()
+        {
+            TestDisplay.Ensure();
+            using (SearchServiceStandIn service = new SearchServiceStandIn())
+            {
+                service.ResultPage = page => Page(page).Replace("http://www.client-shop", "https://www.client-shop");
+
+                new HandleSoGou().Initialize(new ManualResetEvent(false));
+
+                Assert.NotNull(service.RankingResult);
+                XElement row = service.RankingResult.Elements(Tempuri + "t_title_search_count").Single();
+                Assert.Equal("https://www.client-shop.example/product/1.html", (string)row.Element(Tempuri + "url"));
+            }
+        }
+
+        [Fact]
         public void WithoutAResultPathNoKeywordIsTaken()
         {
             using (SearchServiceStandIn service = new SearchServiceStandIn())
