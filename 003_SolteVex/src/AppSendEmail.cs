@@ -42,9 +42,14 @@ namespace SolteVex
                 object userState = msg;
                 try
                 {
+                    client.SendCompleted += (s, e) =>
+                    {
+                        if (e.Error != null)
+                            MessageBox.Show(e.Error.Message, "发送邮件出错");
+                        else
+                            MessageBox.Show("发送成功");
+                    };
                     client.SendAsync(msg, userState);
-
-                    MessageBox.Show("发送成功");
                 }
                 catch (System.Net.Mail.SmtpException se)
                 {
