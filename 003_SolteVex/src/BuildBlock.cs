@@ -354,6 +354,10 @@ namespace SolteVex
             string writeContent = GetInnerHtml(targetFileFullPath, System.Text.Encoding.UTF8);
             WebBrowser web2 = new WebBrowser();
             web2.Navigate("about:blank");
+            while (web2.ReadyState != WebBrowserReadyState.Complete)
+            {
+                Application.DoEvents();
+            }
             web2.ScriptErrorsSuppressed = true;
             web2.Document.Write(writeContent);
             string str2 = web2.DocumentText;
