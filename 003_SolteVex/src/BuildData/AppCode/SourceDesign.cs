@@ -222,8 +222,9 @@ namespace SolteVex.BuildData.AppCode
             string[] mArr = _DB.Split(new char[] { '|' });
             if (mArr.Length != 8 && mArr.Length != 11)
             {
-                // Only the flag is set here; parsing still continues below.
+                // The flag is set here; parsing still continues below when all eight fields exist.
                 IsError = true;
+                if (mArr.Length < 8) return;
             }
 
             // The number fields are URL-decoded, unlike the remote file name fields, which are
