@@ -1203,8 +1203,7 @@ namespace SolteVex.BuildData.AppCode
         /// Returns the cached copy when one exists and never refetches it. Otherwise it fetches
         /// from the server and keeps only the text before the "pageblockcontentstheend" sentinel.
         /// An empty reply, or one without the sentinel, returns "" and writes no file. If the fetch
-        /// throws, the content stays "" but an empty cache file is still written, and later calls
-        /// return that empty copy.
+        /// throws, it also returns "" and writes no file, so a later call fetches again.
         /// </summary>
         private static string MarkPcPageContent(string nSiteId, string nPageName, OsEnum nOsView)
         {
@@ -1243,6 +1242,7 @@ namespace SolteVex.BuildData.AppCode
             }
             catch
             {
+                return "";
             }
 
             if (!File.Exists(vMarkFile))
@@ -1292,7 +1292,7 @@ namespace SolteVex.BuildData.AppCode
         /// <summary>
         /// Maps each lowercased page file name to its cached path, fetching any page not yet
         /// cached. Pages with no usable content are left out. An invalid site id or an empty list
-        /// gives an empty map. Two entries with the same lowercased file name make Add throw.
+        /// gives an empty map. Two entries with the same lowercased file name share one map entry.
         /// </summary>
         public static Dictionary<string, string> MarkPcPageFileListInfo(long nSiteId, List<string> nSitePageList, OsEnum nOsView)
         {
@@ -1314,7 +1314,7 @@ namespace SolteVex.BuildData.AppCode
                     if (!string.IsNullOrEmpty(vMarkPageContent) && MarkPcPageExists(nSiteId + "", vPageFileName, nOsView))
                     {
                         string vMarkPageFullPath = MarkPcPageFileFullPath(nSiteId + "", vPageFileName, nOsView);
-                        vMarkPageFilePath.Add(vPageFileName, vMarkPageFullPath);
+                        vMarkPageFilePath[vPageFileName] = vMarkPageFullPath;
                     }
                 }
             }
