@@ -38,8 +38,10 @@ namespace SolteVex.BuildData.Windows
             string ViewWebUrl = AppConfig.SDUrlDownLoadViewDomain;
             string RequestWebUrl = AppConfig.SDUrlDownLoadDomain;
             webBrowser1.Navigate(ViewWebUrl);
+            this.FormClosed += new FormClosedEventHandler(DownLoad_FormClosed);
             using (WebClient web = new WebClient())
             {
+                downloadClient = web;
                 // The tick count makes each request URL distinct, so a cached response is not
                 // reused.
                 string url = RequestWebUrl + "?dt=" + System.DateTime.Now.Ticks.ToString()
@@ -49,6 +51,14 @@ namespace SolteVex.BuildData.Windows
                 web.DownloadProgressChanged += new DownloadProgressChangedEventHandler(web_DownloadProgressChanged);
                 web.DownloadFileAsync(uri, LocalFullPath);
             }
+        }
+        void DownLoad_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (downloadClient == null) return;
+            downloadClient.DownloadFileCompleted -= new System.ComponentModel.AsyncCompletedEventHandler(web_DownloadFileCompleted);
+            downloadClient.DownloadProgressChanged -= new DownloadProgressChangedEventHandler(web_DownloadProgressChanged);
+            downloadClient.CancelAsync();
+            downloadClient = null;
         }
         void webBrowser1_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
@@ -149,6 +159,7 @@ namespace SolteVex.BuildData.Windows
             set { _IsDownOver = value; }
         }
         private bool IsLoaded = false;
+        private WebClient downloadClient;
         #endregion
 
         #region JS调用
