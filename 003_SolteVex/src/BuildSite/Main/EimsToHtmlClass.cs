@@ -45,7 +45,7 @@ namespace SolteVex.BuildSite.Main
                     }
                 }
             }
-            return value.ToString();
+            return value == null ? null : value.ToString();
         }
  
     }
