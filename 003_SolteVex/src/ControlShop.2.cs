@@ -1059,7 +1059,7 @@ namespace SolteVex
                             {
                                 if (m_ForSeachCurrent_Result.Rows[i]["UnifyId"].ToString() == id.ToString())
                                 {
-                                    m_ForSeachCurrent_Result.Rows[i].Delete();
+                                    m_ForSeachCurrent_Result.Rows.RemoveAt(i);
                                     break;
                                 }
                             }
@@ -1067,8 +1067,10 @@ namespace SolteVex
                         set_web_addControl(m_ForSeachCurrent_Result);
                         return;
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.ToString());
+                        return;
                     }
                 }
                
