@@ -1025,7 +1025,7 @@ namespace SolteVex
                         {
                             if (m_ForSeachCurrent_Result.Rows[i]["UnifyId"].ToString() == cid.ToString())
                             {
-                                m_ForSeachCurrent_Result.Rows[i].Delete();
+                                m_ForSeachCurrent_Result.Rows.RemoveAt(i);
                                 // UnifyId is treated as unique, so only the first matching row is
                                 // removed from the current result.
                                 break;
@@ -1036,8 +1036,10 @@ namespace SolteVex
                     set_web_addControl(m_ForSeachCurrent_Result);
                     return;
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.ToString());
+                        return;
                     }
                     finally
                     {
