@@ -31,6 +31,10 @@ namespace SolteVex
             {
                 tbBackgroundcolor.Text = ht["background-color"].ToString();
             }
+            if (ht.ContainsKey("background-image"))
+            {
+                tbBackgroundimage.Text = ht["background-image"].ToString();
+            }
             if (ht.ContainsKey("background-repeat"))
             {
                 if (cbBackgroundrepeat.Items.Contains(ht["background-repeat"].ToString()))
@@ -71,7 +75,7 @@ namespace SolteVex
                         if (cbBackgroundpositionX.Items.Contains(value1))
                         {
                             // Selecting a list item raises SelectedIndexChanged, which enables
-                            // cbUnit1.
+                            // cbUnit1 only for numeric items.
                             cbBackgroundpositionX.SelectedItem = value1;
                         }
                         else
@@ -83,6 +87,7 @@ namespace SolteVex
                         if (cbUnit1.Items.Contains(value2))
                         {
                             cbUnit1.SelectedItem = value2;
+                            cbUnit1.Enabled = true;
                         }
 
                         value1 = ReplaceUnit(aBackgroundposition[1]);
@@ -98,6 +103,7 @@ namespace SolteVex
                         if (cbUnit2.Items.Contains(value2))
                         {
                             cbUnit2.SelectedItem = value2;
+                            cbUnit2.Enabled = true;
                         }
                     }
                     else if (aBackgroundposition.Length == 1)
@@ -115,6 +121,7 @@ namespace SolteVex
                         if (cbUnit1.Items.Contains(value2))
                         {
                             cbUnit1.SelectedItem = value2;
+                            cbUnit1.Enabled = true;
                         }
                     }
                 }
@@ -134,9 +141,11 @@ namespace SolteVex
         private void tbBackgroundcolor_MouseDown(object sender, MouseEventArgs e)
         {
             ColorDialog colorDialog = new ColorDialog();
-            colorDialog.ShowDialog();
-            // This converts the dialog colour to an HTML colour string.
-            tbBackgroundcolor.Text = ColorTranslator.ToHtml(colorDialog.Color);
+            if (colorDialog.ShowDialog() == DialogResult.OK)
+            {
+                // This converts the dialog colour to an HTML colour string.
+                tbBackgroundcolor.Text = ColorTranslator.ToHtml(colorDialog.Color);
+            }
         }
 
         private void tbBackgroundimage_MouseDown(object sender, MouseEventArgs e)
@@ -229,7 +238,7 @@ namespace SolteVex
 
             strCssValue = cbBackgroundpositionX.Text.Trim();
             // A unit is appended only when the value is non-empty and the unit list was enabled by
-            // a selection or a valid typed number.
+            // a numeric selection, a loaded unit or a valid typed number.
             if (!string.IsNullOrEmpty(strCssValue) && cbUnit1.Enabled)
             {
                 strUnit = cbUnit1.SelectedItem.ToString();
@@ -264,7 +273,8 @@ namespace SolteVex
 
         private void cbBackgroundpositionX_SelectedIndexChanged(object sender, EventArgs e)
         {
-            cbUnit1.Enabled = true;
+            int number;
+            cbUnit1.Enabled = cbBackgroundpositionX.SelectedIndex < 0 || int.TryParse(cbBackgroundpositionX.SelectedItem.ToString(), out number);
         }
 
         /// <summary>
@@ -294,7 +304,8 @@ namespace SolteVex
 
         private void cbBackgroundpositionY_SelectedIndexChanged(object sender, EventArgs e)
         {
-            cbUnit2.Enabled = true;
+            int number;
+            cbUnit2.Enabled = cbBackgroundpositionY.SelectedIndex < 0 || int.TryParse(cbBackgroundpositionY.SelectedItem.ToString(), out number);
         }
 
         private void cbBackgroundpositionY_TextUpdate(object sender, EventArgs e)
