@@ -143,9 +143,9 @@ namespace SolteVex
             // 
             this.cbBackgroundpositionY.FormattingEnabled = true;
             this.cbBackgroundpositionY.Items.AddRange(new object[] {
-            "left",
+            "top",
             "center",
-            "right"});
+            "bottom"});
             this.cbBackgroundpositionY.Location = new System.Drawing.Point(235, 218);
             this.cbBackgroundpositionY.Name = "cbBackgroundpositionY";
             this.cbBackgroundpositionY.Size = new System.Drawing.Size(65, 20);
