@@ -100,6 +100,7 @@ namespace SolteVex
                         if (cbUnit1.Items.Contains(value))
                         {
                             cbUnit1.SelectedItem = value;
+                            cbUnit1.Enabled = true;
                         }
 
                         unit = ReplaceUnit(values[1]);
@@ -117,6 +118,7 @@ namespace SolteVex
                         if (cbUnit2.Items.Contains(value))
                         {
                             cbUnit2.SelectedItem = value;
+                            cbUnit2.Enabled = true;
                         }
 
                     }
@@ -136,6 +138,7 @@ namespace SolteVex
                         if (cbUnit1.Items.Contains(value))
                         {
                             cbUnit1.SelectedItem = value;
+                            cbUnit1.Enabled = true;
                         }
 
                     }
@@ -261,9 +264,9 @@ namespace SolteVex
             text = cbBackgroundpositionX.Text.Trim();
             if (!string.IsNullOrEmpty(text))
             {
-                // The suffix is appended only while the unit list is enabled, so "10" with "px"
-                // gives "10px".
-                if (cbUnit1.Enabled)
+                // The suffix is appended only while the unit list is enabled and the text is not a
+                // list keyword, so "10" with "px" gives "10px".
+                if (cbUnit1.Enabled && !cbBackgroundpositionX.Items.Contains(text))
                 {
                     unit = cbUnit1.SelectedItem.ToString();
                 }
@@ -275,7 +278,7 @@ namespace SolteVex
             unit = "";
             if (!string.IsNullOrEmpty(text))
             {
-                if (cbUnit2.Enabled)
+                if (cbUnit2.Enabled && !cbBackgroundpositionY.Items.Contains(text))
                 {
                     unit = cbUnit2.SelectedItem.ToString();
                 }
@@ -312,7 +315,8 @@ namespace SolteVex
 
         /// <summary>
         /// Typed text that is not a list keyword must parse as an int: "-5" passes, while "1.5" or
-        /// an emptied box fails. On failure the box is cleared and the unit list disabled.
+        /// an emptied box fails. A lone "-" or the start of a list keyword is kept as typed with
+        /// the unit list disabled; any other failure clears the box and disables the unit list.
         /// </summary>
         private void cbBackgroundpositionX_TextUpdate(object sender, EventArgs e)
         {
@@ -324,6 +328,11 @@ namespace SolteVex
                 }
                 catch
                 {
+                    if (IsPartialPosition(cbBackgroundpositionX))
+                    {
+                        cbUnit1.Enabled = false;
+                        return;
+                    }
                     MessageBox.Show("请输入有效值!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     cbBackgroundpositionX.Text = "";
                     cbUnit1.Enabled = false;
@@ -336,6 +345,27 @@ namespace SolteVex
         private void cbBackgroundpositionY_SelectedIndexChanged(object sender, EventArgs e)
         {
             cbUnit2.Enabled = true;
+        }
+
+        private bool IsPartialPosition(ComboBox cb)
+        {
+            string text = cb.Text;
+            if (text.Length == 0)
+            {
+                return false;
+            }
+            if (text == "-")
+            {
+                return true;
+            }
+            foreach (object item in cb.Items)
+            {
+                if (item != null && item.ToString().StartsWith(text, StringComparison.OrdinalIgnoreCase))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
@@ -351,6 +381,11 @@ namespace SolteVex
                 }
                 catch
                 {
+                    if (IsPartialPosition(cbBackgroundpositionY))
+                    {
+                        cbUnit2.Enabled = false;
+                        return;
+                    }
                     MessageBox.Show("请输入有效值!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     cbBackgroundpositionY.Text = "";
                     cbUnit2.Enabled = false;
