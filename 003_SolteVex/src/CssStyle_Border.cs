@@ -185,9 +185,9 @@ namespace SolteVex
                     cbWTop.Text = Unit;
                 }
               
-                // The unit combo is selected and enabled only when the suffix is a listed unit.
-                // Otherwise it stays "px" and keeps its previous enabled state.
-                if (cbWTopUnit.Items.Contains(Size))
+                // The unit combo is selected and enabled only when the value is not a listed keyword
+                // and the suffix is a listed unit. Otherwise it stays "px" and keeps its previous enabled state.
+                if (!cbWTop.Items.Contains(ht["border-top-width"].ToString()) && cbWTopUnit.Items.Contains(Size))
                 {
                     cbWTopUnit.SelectedItem = Size;
                     cbWTopUnit.Enabled = true;
@@ -210,7 +210,7 @@ namespace SolteVex
                     cbWRight.Text = Unit;
                 }
                
-                if (cbWRightUnit.Items.Contains(Size))
+                if (!cbWRight.Items.Contains(ht["border-right-width"].ToString()) && cbWRightUnit.Items.Contains(Size))
                 {
                     cbWRightUnit.SelectedItem = Size;
                     cbWRightUnit.Enabled = true;
@@ -233,7 +233,7 @@ namespace SolteVex
                     cbWBottom.Text = Unit;
                 }
                
-                if (cbWBottomUnit.Items.Contains(Size))
+                if (!cbWBottom.Items.Contains(ht["border-bottom-width"].ToString()) && cbWBottomUnit.Items.Contains(Size))
                 {
                     cbWBottomUnit.SelectedItem = Size;
                     cbWBottomUnit.Enabled = true;
@@ -256,7 +256,7 @@ namespace SolteVex
                     cbWLeft.Text = Unit;
                 }
               
-                if (cbWLeftUnit.Items.Contains(Size))
+                if (!cbWLeft.Items.Contains(ht["border-left-width"].ToString()) && cbWLeftUnit.Items.Contains(Size))
                 {
                     cbWLeftUnit.SelectedItem = Size;
                     cbWLeftUnit.Enabled = true;
@@ -422,15 +422,19 @@ namespace SolteVex
                 {
                     topUnit = cbWBottomUnit.SelectedItem.ToString();
                 }
+                else if (!cbWidth.Checked)
+                {
+                    topUnit = "";
+                }
                 if (!string.IsNullOrEmpty(bottom))
                 {
                     if (htCss.ContainsKey("border-bottom-width"))
                     {
-                        htCss["border-bottom-width"] = bottom;
+                        htCss["border-bottom-width"] = bottom + topUnit;
                     }
                     else
                     {
-                        htCss.Add("border-bottom-width", bottom);
+                        htCss.Add("border-bottom-width", bottom + topUnit);
                     }
                 }
                 else
@@ -443,15 +447,19 @@ namespace SolteVex
                 {
                     topUnit = cbWRightUnit.SelectedItem.ToString();
                 }
+                else if (!cbWidth.Checked)
+                {
+                    topUnit = "";
+                }
                 if (!string.IsNullOrEmpty(right))
                 {
                     if (htCss.ContainsKey("border-right-width"))
                     {
-                        htCss["border-right-width"] = right;
+                        htCss["border-right-width"] = right + topUnit;
                     }
                     else
                     {
-                        htCss.Add("border-right-width", right);
+                        htCss.Add("border-right-width", right + topUnit);
                     }
                 }
                 else
@@ -464,15 +472,19 @@ namespace SolteVex
                 {
                     topUnit = cbWLeftUnit.SelectedItem.ToString();
                 }
+                else if (!cbWidth.Checked)
+                {
+                    topUnit = "";
+                }
                 if (!string.IsNullOrEmpty(left))
                 {
                     if (htCss.ContainsKey("border-left-width"))
                     {
-                        htCss["border-left-width"] = left;
+                        htCss["border-left-width"] = left + topUnit;
                     }
                     else
                     {
-                        htCss.Add("border-left-width", left);
+                        htCss.Add("border-left-width", left + topUnit);
                     }
                 }
                 else
@@ -640,7 +652,10 @@ namespace SolteVex
             {
                 try
                 {
-                    int.Parse(cbSTop.Text.Trim());
+                    if (!cbSTop.Items.Cast<object>().Any(i => i.ToString().StartsWith(cbSTop.Text.Trim(), StringComparison.OrdinalIgnoreCase)))
+                    {
+                        throw new FormatException();
+                    }
                 }
                 catch
                 {
@@ -651,11 +666,15 @@ namespace SolteVex
         }
 
         /// <summary>
-        /// Picking a keyword from the list raises this event, not TextUpdate, so the unit combo's
-        /// enabled state is not changed by it.
+        /// Picking a keyword from the list raises this event, not TextUpdate, so the unit combo is
+        /// disabled here.
         /// </summary>
         private void cbWTop_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (cbWTop.SelectedIndex >= 0)
+            {
+                cbWTopUnit.Enabled = false;
+            }
             if (cbWidth.Checked)
             {
                 cbWLeft.SelectedItem = cbWTop.SelectedItem;
@@ -731,7 +750,10 @@ namespace SolteVex
         private void tbCTop_MouseDown(object sender, MouseEventArgs e)
         {
             ColorDialog o = new ColorDialog();
-            o.ShowDialog();
+            if (o.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             tbCTop.Text = ColorTranslator.ToHtml(o.Color);
 
             if (cbColor.Checked)
