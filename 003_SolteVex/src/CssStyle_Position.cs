@@ -574,10 +574,10 @@ namespace SolteVex
                     _unit = cbCTopUnit.SelectedItem.ToString();
                 }
                 // Empty sides are written as "auto" so the list always has four entries. For
-                // example, a top of 10 px with the other boxes empty gives "10px,auto,auto,auto".
-                // No "rect(" wrapper is added, but BindSytle strips "rect" and the parentheses
+                // example, a top of 10 px with the other boxes empty gives
+                // "rect(10px,auto,auto,auto)". BindSytle strips "rect" and the parentheses
                 // when reading, so both forms load back here.
-                _value += (string.IsNullOrEmpty(_clipTop) ? "auto" : _clipTop) + _unit +",";
+                _value += "rect(" + (string.IsNullOrEmpty(_clipTop) ? "auto" : _clipTop) + _unit +",";
 
                 _unit = "";
                 //Right
@@ -601,7 +601,7 @@ namespace SolteVex
                 {
                     _unit = cbCLeftUnit.SelectedItem.ToString();
                 }
-                _value += (string.IsNullOrEmpty(_clicLeft) ? "auto" : _clicLeft) + _unit;
+                _value += (string.IsNullOrEmpty(_clicLeft) ? "auto" : _clicLeft) + _unit + ")";
 
                 if (htCss.ContainsKey("clip"))
                 {
