@@ -18,8 +18,8 @@ namespace SolteVex
             ht = _ht;
             // Controls must exist before the defaults and BindStyle below touch them.
             InitializeComponent();
-            // Unit boxes start disabled, so a value loaded by BindStyle is written back without a
-            // unit until a number is typed into its box.
+            // Unit boxes start disabled; BindStyle enables one when a loaded number carries a
+            // listed unit, otherwise it stays disabled until a number is typed into its box.
             cbwordSpacingUnit.Enabled = false;
             cbwordSpacingUnit.SelectedItem = "em";
             cbLetterspacingUnit.Enabled = false;
@@ -55,6 +55,7 @@ namespace SolteVex
                 else
                 {
                     cbWordspacing.Text = StyleName;
+                    cbwordSpacingUnit.Enabled = cbwordSpacingUnit.Items.Contains(StyleValue);
                 }
                 // A leftover that is not in the unit list, such as an empty string, leaves the
                 // default unit selected.
@@ -74,6 +75,7 @@ namespace SolteVex
                 else
                 {
                     cbLetterspacing.Text = StyleName;
+                    cbLetterspacingUnit.Enabled = cbLetterspacingUnit.Items.Contains(StyleValue);
                 }
                 if (cbLetterspacingUnit.Items.Contains(StyleValue))
                 {
@@ -91,6 +93,7 @@ namespace SolteVex
                 else
                 {
                     cbVerticalalign.Text = StyleName;
+                    cbVerticalalignUnit.Enabled = cbVerticalalignUnit.Items.Contains(StyleValue);
                 }
                 if (cbVerticalalignUnit.Items.Contains(StyleValue))
                 {
@@ -112,8 +115,8 @@ namespace SolteVex
             {
                 StyleName = ReplaceUnit(ht["text-indent"].ToString());
                 StyleValue = ht["text-indent"].ToString().Replace(StyleName, "");
-                // Setting Text raises TextChanged. A whole-number indent therefore enables the
-                // unit box during load, and any value int.Parse rejects is cleared with the
+                // Setting Text raises TextChanged. A numeric indent therefore enables the
+                // unit box during load, and any non-numeric value is cleared with the
                 // warning.
                 tbTextindent.Text = StyleName;
                 if (cbTextindentUnit.Items.Contains(StyleValue))
@@ -391,7 +394,7 @@ namespace SolteVex
             {
                 try
                 {
-                    int.Parse(tbTextindent.Text.Trim());
+                    decimal.Parse(tbTextindent.Text.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {
