@@ -68,6 +68,7 @@ namespace SolteVex
                 }
                 if (this.cbwordSpacingUnit.Items.Contains(unit))
                 {
+                    this.cbwordSpacingUnit.Enabled = true;
                     this.cbwordSpacingUnit.SelectedItem = unit;
                 }
             }
@@ -90,6 +91,7 @@ namespace SolteVex
                 }
                 if (this.cbLetterspacingUnit.Items.Contains(unit))
                 {
+                    this.cbLetterspacingUnit.Enabled = true;
                     this.cbLetterspacingUnit.SelectedItem = unit;
                 }
             }
@@ -112,6 +114,7 @@ namespace SolteVex
                 }
                 if (this.cbVerticalalignUnit.Items.Contains(unit))
                 {
+                    this.cbVerticalalignUnit.Enabled = true;
                     this.cbVerticalalignUnit.SelectedItem = unit;
                 }
             }
@@ -294,7 +297,7 @@ namespace SolteVex
             //text-indent
             value = tbTextindent.Text.Trim();
             unit = string.Empty;
-            if (this.cbTextindentUnit.Enabled)
+            if (this.cbTextindentUnit.Enabled && this.cbTextindentUnit.SelectedItem != null)
             {
                 unit = cbTextindentUnit.SelectedItem.ToString();
             }
