@@ -54,8 +54,10 @@ namespace SolteVex {
                 // numeric part is shown and the unit goes to cbUnit.
                 if( this.cbFontSize.Items.Contains( this.ht[ "font-size" ].ToString() ) )
                     this.cbFontSize.SelectedItem = this.ht[ "font-size" ].ToString();
-                else
+                else {
                     this.cbFontSize.Text = value;
+                    this.cbUnit.Enabled = this.cbUnit.Items.Contains( unit );
+                }
                 // An unlisted unit leaves the list at its current choice, "px" unless changed.
                 if( this.cbUnit.Items.Contains( unit ) )
                     this.cbUnit.SelectedItem = unit;
@@ -88,8 +90,10 @@ namespace SolteVex {
                 unit = this.ht[ "line-height" ].ToString().Replace( value, "" );
                 if( this.cbLineHeight.Items.Contains( this.ht[ "line-height" ].ToString() ) )
                     this.cbLineHeight.SelectedItem = this.ht[ "line-height" ].ToString();
-                else
+                else {
                     this.cbLineHeight.Text = value;
+                    this.cbUnit2.Enabled = this.cbUnit2.Items.Contains( unit );
+                }
                 if( this.cbUnit2.Items.Contains( unit ) )
                     this.cbUnit2.SelectedItem = unit;
             }
@@ -256,7 +260,8 @@ namespace SolteVex {
         /// </summary>
         private void tbColor_MouseDown( object sender, MouseEventArgs e ) {
             ColorDialog cd = new ColorDialog();
-            cd.ShowDialog();
+            if( cd.ShowDialog() != DialogResult.OK )
+                return;
             // The chosen colour is stored as HTML colour text. For example, pure red picked in the
             // dialog gives "#FF0000".
             this.tbColor.Text = ColorTranslator.ToHtml( cd.Color );
