@@ -65,6 +65,7 @@ namespace SolteVex
         private void cb_item_SelectedIndexChanged(object sender, EventArgs e)
         {
             int SelectedIndex = cb_item.SelectedIndex;
+            SaveCurrent();
             switch (SelectedIndex)
             {
                 //项目模板
@@ -134,6 +135,7 @@ namespace SolteVex
             FrmDesigner.mInitialize.OpenFile(st.TNode);
 
             ObviVia st2 = st;
+            webBrowser1_DocumentCompleted(this, null);
             st2.MyWebBrowser.ContextMenuStrip = cms;
             // Requires the design tab control to hold at least two pages.
             st2.TabDesign.TabPages.RemoveAt(1);
@@ -189,9 +191,9 @@ namespace SolteVex
             Point ptAtForm = new Point(ptAtScreen.X, Control.MousePosition.Y); 
             Point CURSOR = this.webBrowser1.PointToClient(ptAtForm);
             HtmlElement el = this.webBrowser1.Document.GetElementFromPoint(CURSOR);
-            // The element under the cursor is looked up again by its Id, so it must carry one. Its
+            // The element under the cursor is looked up again by its Id when it carries one. Its
             // inner HTML goes to the text dialog through a static property set before ShowDialog.
-            DataListEdit_Text.HTMLText = webBrowser1.Document.GetElementById(el.Id).InnerHtml;
+            DataListEdit_Text.HTMLText = string.IsNullOrEmpty(el.Id) ? el.InnerHtml : webBrowser1.Document.GetElementById(el.Id).InnerHtml;
             DataListEdit_Text d1 = new DataListEdit_Text();
             d1.ShowDialog();
         }
