@@ -879,7 +879,7 @@ namespace SolteVex
                     DataRow newRow = data.NewRow();
                     newRow["ColName"] = arrayStr[0].ToString();
                     newRow["HiddenName"] = arrayStr[0].ToString();
-                    newRow["ColAlias"] = GetAlias(arrayStr[0].ToString());
+                    newRow["ColAlias"] = GetAlias(tableName, arrayStr[0].ToString());
                     newRow["HiddenAlisName"] = newRow["ColAlias"].ToString();
                     newRow["isShow"]=GetIsShow(tableName,arrayStr[0].ToString())=="TRUE"?true:false;
                     if (("NVARCHAR,TEXT,INTEGER,FLOAT,TIMESTAMP,BOOLEAN").Contains(arrayStr[1].ToString().ToUpper()) && arrayStr[2].ToString() == "0")
@@ -926,11 +926,11 @@ namespace SolteVex
             }
         }
 
-        private string GetAlias(string alias)
+        private string GetAlias(string tableName, string alias)
         {
             string result="";
             string conn = Shove.Database.SQLite.BuildConnectString(this._sitePath);
-            DataTable dt = Shove.Database.SQLite.Select(conn, "select ColumnAliasName from T_Tables left join T_TableColumns on T_Tables.ID = T_TableColumns.TableId where T_Tables.Name = '"+ tv.SelectedNode.Text +"' and T_TableColumns.ColumnName = '"+ alias +"'");
+            DataTable dt = Shove.Database.SQLite.Select(conn, "select ColumnAliasName from T_Tables left join T_TableColumns on T_Tables.ID = T_TableColumns.TableId where T_Tables.Name = '"+ tableName +"' and T_TableColumns.ColumnName = '"+ alias +"'");
             if (dt != null && dt.Rows.Count == 1)
             {
                 result = dt.Rows[0]["ColumnAliasName"].ToString();
@@ -1178,13 +1178,14 @@ namespace SolteVex
                 }
                 string[] values = valuesSql.Replace(" values ( ", "").Replace(")", "").Split(',');
                 string[] keys = insertSql.Replace("insert into " + (tabControl1.SelectedTab as ShoveSQLiteTabPage).TableName + " ( ", "").Split(',');
-                if (dt.Rows.Count == 0)
+                dt = Shove.Database.SQLite.Select(Shove.Database.SQLite.BuildConnectString(this._sitePath), "select ID from " + (tabControl1.SelectedTab as ShoveSQLiteTabPage).TableName + " order by ID DESC");
+                if (dt == null || dt.Rows.Count == 0)
                 {
                     gv.Rows[e.RowIndex].Cells[0].Value = 1;
                 }
                 else
                 {
-                    gv.Rows[e.RowIndex].Cells[0].Value = Shove._Convert.StrToInt(dt.Rows[0]["ID"].ToString(), -1) + 1;
+                    gv.Rows[e.RowIndex].Cells[0].Value = Shove._Convert.StrToInt(dt.Rows[0]["ID"].ToString(), -1);
                 }
                 (tabControl1.SelectedTab as ShoveSQLiteTabPage).IsDirty = false;
             }
@@ -1362,7 +1363,11 @@ namespace SolteVex
                 strJoin = strJoin.Substring(0, strJoin.Length - 1);
                 insertSqlPrefix += "SELECT " + strJoin + " FROM " + currentPage.TableName + ";";
                 insertSql += " FROM t1_backup;";
-                ExeSqls(createBackupTbaleSql + insertSqlPrefix + dropSqlPrefix + createTable_2 + insertSql + dropBackupTabeExecSql);
+                if (ExeSqls(createBackupTbaleSql + insertSqlPrefix + dropSqlPrefix + createTable_2 + insertSql + dropBackupTabeExecSql) < 0)
+                {
+                    MessageBox.Show("保存失败", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return -1;
+                }
                 #endregion
                 #region 提交表相应列中的数据
                 string updateColumnSqls = "BEGIN TRANSACTION;";
@@ -1424,7 +1429,7 @@ namespace SolteVex
                         }
                         
                         insertColInfos += "insert into T_TableColumns(TableId,ColumnName,ColumnAliasName,isSystem) values(";
-                        insertColInfos += "{0},'" + dgvr.Cells[0].Value.ToString() + "','" + dgvr.Cells[1].Value.ToString() + "',0);";
+                        insertColInfos += "{0},'" + dgvr.Cells[0].Value.ToString() + "','" + String.Concat(dgvr.Cells[1].Value) + "',0);";
                         if (dgvr != dgv.Rows[0])
                         {
                             sqls += dgvr.Cells[0].Value.ToString().Trim() + " " + dgvr.Cells[2].Value.ToString() + ",";
@@ -1473,12 +1478,16 @@ namespace SolteVex
         private DataTable GetTableSystemColumns(string tableName)
         {
             string conn = Shove.Database.SQLite.BuildConnectString(this._sitePath);
-            DataTable dt = Shove.Database.SQLite.Select(conn, "select * from T_TableColumns where TableId = (select Id from T_Tables where [Name] = '" + tableName + "') and isSystem = 'false' ");
+            DataTable dt = Shove.Database.SQLite.Select(conn, "select * from T_TableColumns where TableId = (select Id from T_Tables where [Name] = '" + tableName + "')");
             return dt;
         }
 
         private void tabControl1_MouseDown(object sender, MouseEventArgs e)
         {
+            if (this.tabControl1.SelectedIndex < 0)
+            {
+                return;
+            }
             if (e.Button == MouseButtons.Right)
             {
                 int x = e.X;
@@ -1498,6 +1507,10 @@ namespace SolteVex
 
         private void tabControl1_MouseDoubleClick(object sender, MouseEventArgs e)
         {
+            if (this.tabControl1.SelectedIndex < 0)
+            {
+                return;
+            }
             if (e.Button == MouseButtons.Left)
             {
                 int x = e.X;
