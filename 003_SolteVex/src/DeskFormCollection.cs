@@ -127,6 +127,8 @@ namespace SolteVex
                     {
                         ControlsCollection.Remove(ControlsCollection[i]);
                         ControlsCollection.Add(value);
+                        Index = ControlsCollection.Count - 1;
+                        return true;
                     }
                     Index = i;
                     return true;
@@ -148,8 +150,9 @@ namespace SolteVex
             {
                 if (ControlsCollection != null && ControlsCollection.Contains(control))
                 {
+                    int pos = ControlsCollection.IndexOf(control);
                     ControlsCollection.Remove(control);
-                    Index--;
+                    if (pos <= Index) Index--;
                 }
                 return true;
             }
