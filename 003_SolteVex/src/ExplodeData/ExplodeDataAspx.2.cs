@@ -292,6 +292,15 @@ namespace SolteVex.ExplodeData
         }
 
         /// <summary>
+        /// Builds a pattern matching any one of the space-separated class names, taken literally.
+        /// </summary>
+        private static string ClassPattern(string className)
+        {
+            string[] names = className.Split(new char[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            return "(?:" + string.Join("|", Array.ConvertAll(names, n => Regex.Escape(n))) + ")";
+        }
+
+        /// <summary>
         /// Recurses up the parents; each width or height is taken only from the first source that
         /// sets it, looking at inline style first, then the class table, then matching stylesheet
         /// rules.
@@ -394,7 +403,7 @@ namespace SolteVex.ExplodeData
 
                 // Finds stylesheet rules for this class that set a pixel size; the bracket matches
                 // any run of those letters, not the words themselves.
-                string sizePattern = "\\." + className + "\\b[^\\{}]*\\s*\\{[^{}]*[width|height]+\\s*:\\s*\\d+px[^{}]*}";
+                string sizePattern = "\\." + ClassPattern(className) + "\\b[^\\{}]*\\s*\\{[^{}]*[width|height]+\\s*:\\s*\\d+px[^{}]*}";
                 Regex sizeRegex = new Regex(sizePattern, RegexOptions.IgnoreCase | RegexOptions.Multiline);
                 for (Match match = sizeRegex.Match(ExplodeDataColl.mStringCss); match.Success; match = match.NextMatch())
                 {
@@ -422,7 +431,7 @@ namespace SolteVex.ExplodeData
                 }
 
                 // Finds rules for this class that set display, read here as visibility.
-                string displayPattern = "\\." + className + "\\b[^\\{}]*\\s*\\{[^{}]*[display]+\\s*:\\s*\\w+[^{}]*}";
+                string displayPattern = "\\." + ClassPattern(className) + "\\b[^\\{}]*\\s*\\{[^{}]*[display]+\\s*:\\s*\\w+[^{}]*}";
                 Regex displayRegex = new Regex(displayPattern, RegexOptions.IgnoreCase | RegexOptions.Multiline);
                 for (Match match = displayRegex.Match(ExplodeDataColl.mStringCss); match.Success; match = match.NextMatch())
                 {
