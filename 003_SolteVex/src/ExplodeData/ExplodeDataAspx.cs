@@ -394,9 +394,9 @@ namespace SolteVex.ExplodeData
                 }
 
                 #region 类宽度和高度
-                // Finds rules whose selector starts with this class. \b keeps .box from matching
+                // Finds rules whose selector starts with one of this element's classes. \b keeps .box from matching
                 // .boxes. Every match is read, in order.
-                string nCssClassWidthRegex = @"\." + nValue + @"\b[^\{}]*\s*\{[^{}]*[width|height]+\s*:\s*\d+px[^{}]*}";
+                string nCssClassWidthRegex = @"\.(?:" + string.Join("|", Array.ConvertAll(nValue.Split((char[])null, StringSplitOptions.RemoveEmptyEntries), Regex.Escape)) + @")\b[^\{}]*\s*\{[^{}]*[width|height]+\s*:\s*\d+px[^{}]*}";
                 Regex regCWRegex = new Regex(nCssClassWidthRegex, RegexOptions.IgnoreCase | RegexOptions.Multiline);
                 Match mCWMatch = regCWRegex.Match(ExplodeDataColl.mStringCss);
 
