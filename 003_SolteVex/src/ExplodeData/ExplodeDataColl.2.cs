@@ -158,7 +158,7 @@ namespace SolteVex.ExplodeData
             }
 
             //CyteNex_Image
-            HtmlElementCollection coll3 = nHd.GetElementsByTagName("CyteNex_Image");
+            HtmlElementCollection coll3 = nHd.GetElementById(nAreaId).GetElementsByTagName("CyteNex_Image");
             if (coll3 != null && coll3.Count > 0)
             {
                 foreach (HtmlElement element in coll3)
@@ -319,9 +319,10 @@ namespace SolteVex.ExplodeData
             {
                 return null;
             }
-            // When a class appears in more than one rule, the first one parsed wins.
-            foreach (ImageClass m in ImageClassList)
+            // When a class appears in more than one rule, the last one parsed wins.
+            for (int i = ImageClassList.Count - 1; i >= 0; i--)
             {
+                ImageClass m = ImageClassList[i];
                 if (!string.IsNullOrEmpty(m.Name) && !string.IsNullOrEmpty(m.Name.Trim()) && m.Name.ToLower() == nClassName.Trim().ToLower())
                 {
                     return new HWClass(m.Width, m.Height);
