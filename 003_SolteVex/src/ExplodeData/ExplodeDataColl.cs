@@ -96,10 +96,10 @@ namespace SolteVex.ExplodeData
             string mFile = AppConfig.PathCombine(nSiteDirectory, nPageName);
             string mContent = SolteVex.BuildData.AppCode.DataItems.GetInnerHtml(mFile);
 
-            // Site.css is loaded only while the static css text is empty; the page's own css is
-            // then applied by the next call. The cache outlives this instance, so later instances
-            // start from the css already parsed.
-            if (string.IsNullOrEmpty(mStringCss) || string.IsNullOrEmpty(mStringCss.Trim()))
+            // Site.css is loaded only while the static css text is empty or came from another site
+            // directory; the page's own css is then applied by the next call. The cache outlives
+            // this instance, so later instances for the same site start from the css already parsed.
+            if (string.IsNullOrEmpty(mStringCss) || string.IsNullOrEmpty(mStringCss.Trim()) || mCssSiteDirectory != nSiteDirectory)
             {
                 ResetClass(nSiteDirectory);
             }
@@ -161,7 +161,7 @@ namespace SolteVex.ExplodeData
                 }
             }
             /*asp控件 数据集*/
-            HtmlElementCollection nAspWebCtrlList = nHd.GetElementsByTagName("CyteNex_Image");
+            HtmlElementCollection nAspWebCtrlList = nHd.GetElementById(nAreaId).GetElementsByTagName("CyteNex_Image");
             if (nAspWebCtrlList != null && nAspWebCtrlList.Count > 0)
             {
                 foreach (HtmlElement eItem in nAspWebCtrlList)
@@ -245,6 +245,11 @@ namespace SolteVex.ExplodeData
         /// </summary>
         private static bool IsDefaultCss = true;
 
+        /// <summary>
+        /// Site directory whose css is held in the caches.
+        /// </summary>
+        private static string mCssSiteDirectory = null;
+
 
         /// <summary>
         /// 解析css文件，并加载宽，高
@@ -275,7 +280,7 @@ namespace SolteVex.ExplodeData
             ExplodeDataStyle imlcss = new ExplodeDataStyle(nStringLine);
             ImageClass iclass = new ImageClass();
             // Names are not de-duplicated. Site.css comes before the page css, so a class defined
-            // in both is added twice and GetSizeValue returns the Site.css sizes.
+            // in both is added twice and GetSizeValue returns the page css sizes.
             ImageClassNameList.Add(imlcss.ClassName.ToLower());
             iclass.Name = imlcss.ClassName;
             iclass.Width = imlcss.StringWidth;
@@ -296,8 +301,9 @@ namespace SolteVex.ExplodeData
         {
             // Returns null when the class is unknown or the name is null or empty.
             if (!ImageClassExists(nClassName)) return null;
-            foreach (ImageClass item in ImageClassList)
+            for (int i = ImageClassList.Count - 1; i >= 0; i--)
             {
+                ImageClass item = ImageClassList[i];
                 if (string.IsNullOrEmpty(item.Name) || string.IsNullOrEmpty(item.Name.Trim()))
                     continue;
                 if (item.Name.ToLower() == nClassName.Trim().ToLower())
@@ -314,6 +320,7 @@ namespace SolteVex.ExplodeData
         {
             // Rebuilds the caches from Site.css alone and marks them as default.
             IsDefaultCss = true;
+            mCssSiteDirectory = nSiteDirectory;
             string cssfile = AppConfig.PathCombine(nSiteDirectory, "/Css/Site.css");
             mStringCss = SolteVex.BuildData.AppCode.DataItems.GetInnerHtml(cssfile);
             //重新解析css之前要清空缓存
@@ -334,6 +341,7 @@ namespace SolteVex.ExplodeData
                 if (!string.IsNullOrEmpty(cssContent) && !string.IsNullOrEmpty(cssContent.Trim()))
                 {
                     IsDefaultCss = false;
+                    mCssSiteDirectory = nSiteDirectory;
                     mStringCss = SolteVex.BuildData.AppCode.DataItems.GetInnerHtml(AppConfig.PathCombine(nSiteDirectory, "/Css/Site.css")) + "\r\n" + cssContent;
                     //重新解析css之前要清空缓存
                     ImageClassNameList.Clear();
