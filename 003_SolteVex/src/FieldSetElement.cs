@@ -8,7 +8,7 @@ namespace SolteVex
     /// <summary>
     /// The toolbox inserts this markup exactly as written, under the caption "GroupBox".
     /// </summary>
-    [ToolBoxHtmlAttribute("<fieldset><legend>Legend<legend></fieldset>", "GroupBox")]
+    [ToolBoxHtmlAttribute("<fieldset><legend>Legend</legend></fieldset>", "GroupBox")]
     public sealed class FieldSetElement : SelectableElement
     {
         internal FieldSetElement(i.IHTMLElement peer) : base(peer) { }
