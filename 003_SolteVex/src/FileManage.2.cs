@@ -85,7 +85,7 @@ namespace SolteVex
                 {
                     el = (XmlElement)list[k];
                     // A prefix match removes the directory entry and every entry beneath it.
-                    if (el.GetAttribute("path").Trim().ToLower().StartsWith(nodepath.Trim().ToLower()))
+                    if (el.GetAttribute("path").Trim().ToLower() == nodepath.Trim().ToLower() || el.GetAttribute("path").Trim().ToLower().StartsWith(nodepath.Trim().ToLower() + "\\"))
                     {
                         doc.DocumentElement.ChildNodes[0].RemoveChild(el);
                         i++;
@@ -136,15 +136,14 @@ namespace SolteVex
                     el = (XmlElement)list[i];
                     if (el.GetAttribute("path").Trim() == path)
                     {
-                        // Replace changes every occurrence of oldname in the path, not just the
-                        // last segment.
-                        el.SetAttribute("path", path.Replace(oldname, newname));
+                        // Only the last occurrence of oldname in the path is replaced.
+                        el.SetAttribute("path", ReplaceLast(path, oldname, newname));
                     }
-                    else if (el.GetAttribute("path").Trim().StartsWith(path))
+                    else if (el.GetAttribute("path").Trim().StartsWith(path + "\\"))
                     {
                         // Descendants keep their own tail and only have the old directory prefix
                         // rewritten.
-                        el.SetAttribute("path", el.GetAttribute("path").Replace(path, path.Replace(oldname, newname)));
+                        el.SetAttribute("path", el.GetAttribute("path").Replace(path, ReplaceLast(path, oldname, newname)));
                     }
                 }
             }
@@ -160,6 +159,14 @@ namespace SolteVex
                 }
             }
             doc.Save(xmlpath);
+        }
+
+        private static string ReplaceLast(string s, string oldname, string newname)
+        {
+            int idx = s.LastIndexOf(oldname);
+            if (idx < 0)
+                return s;
+            return s.Substring(0, idx) + newname + s.Substring(idx + oldname.Length);
         }
 
         /// <summary>
