@@ -99,21 +99,21 @@ namespace SolteVex
             //删除新节点
             if (isDir)
             {
-                // Removes every entry whose path starts with nodepath, case-insensitively,
-                // including the folder's own entry. After each removal the list is reread, the
+                // Removes every entry whose path equals nodepath or lies under it,
+                // case-insensitively, including the folder's own entry. After each removal the list is reread, the
                 // index is reset and count is refreshed, because the list shrinks.
                 for (int ij = 0; ij < count; ij++)
                 {
                     xmlelem = (XmlElement)nodelists[ij];
 
-                    if (xmlelem.GetAttribute("path").Trim().ToLower().StartsWith(nodepath.Trim().ToLower()))
+                    if (xmlelem.GetAttribute("path").Trim().ToLower() == nodepath.Trim().ToLower() || xmlelem.GetAttribute("path").Trim().ToLower().StartsWith(nodepath.Trim().ToLower() + "\\"))
                     {
 
                         xmldoc.DocumentElement.ChildNodes[0].RemoveChild(xmlelem);
 
                         delcount++;
                         nodelists = xmldoc.SelectSingleNode("Project").ChildNodes.Item(0).ChildNodes;
-                        ij = 0;
+                        ij = -1;
                     }
 
                     count = xmldoc.DocumentElement.ChildNodes[0].ChildNodes.Count;
@@ -150,12 +150,13 @@ namespace SolteVex
         public static void Rename(string xmlpath, string path, string oldname, string newname, bool isDir)
         {
             // path is the full stored path of the item being renamed. The new path is path with
-            // oldname replaced by newname. For example, ".\img\a.png" with "a.png" → "b.png" gives
+            // its last segment, oldname, replaced by newname. For example, ".\img\a.png" with "a.png" → "b.png" gives
             // ".\img\b.png".
             XmlDocument xmldoc = new XmlDocument();
             xmldoc.Load(xmlpath);
             XmlNodeList nodelists = xmldoc.SelectSingleNode("Project").ChildNodes.Item(0).ChildNodes;
             XmlElement xmlelem = null;
+            string newpath = path.Substring(0, path.LastIndexOf("\\") + 1) + newname;
 
             if (isDir)
             {
@@ -165,11 +166,11 @@ namespace SolteVex
 
                     if (xmlelem.GetAttribute("path").Trim() == path)
                     {
-                        xmlelem.SetAttribute("path", path.Replace(oldname, newname));
+                        xmlelem.SetAttribute("path", newpath);
                     }
-                    else if (xmlelem.GetAttribute("path").Trim().StartsWith(path))
+                    else if (xmlelem.GetAttribute("path").Trim().StartsWith(path + "\\"))
                     {
-                        xmlelem.SetAttribute("path", xmlelem.GetAttribute("path").Replace(path, path.Replace(oldname, newname)));
+                        xmlelem.SetAttribute("path", newpath + xmlelem.GetAttribute("path").Trim().Substring(path.Length));
                     }
                 }
             }
@@ -181,7 +182,7 @@ namespace SolteVex
 
                     if (xmlelem.GetAttribute("path").Trim() == path)
                     {
-                        xmlelem.SetAttribute("path", path.Replace(oldname, newname));
+                        xmlelem.SetAttribute("path", newpath);
                     }
                 }
             }
