@@ -38,6 +38,11 @@ namespace SolteVex
         /// <param name="nFileType"></param>
         private void ChangeExplodeItem(ShowExplode nInfo, string nContent, string nArea, mCodeType nFileType, OsEnum _OsView)
         {
+            if (nInfo == null)
+            {
+                return;
+            }
+
             try
             {
                 if (nInfo == null || string.IsNullOrEmpty(nArea))
@@ -655,7 +660,10 @@ namespace SolteVex
                 TempToolItem.Name = e.Node.Name;
                 TempToolItem.Click += new System.EventHandler(item_Click);
                 this.windowToolStripMenuItem.DropDownItems.Add(TempToolItem);
-                openWindowList.Add(e.Node.Name, TempToolItem);
+                if (openWindowList != null)
+                {
+                    openWindowList.Add(e.Node.Name, TempToolItem);
+                }
             }
 
             UpdateWindowItemMenu(e.Node.Name);
