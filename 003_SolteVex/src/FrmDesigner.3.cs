@@ -93,12 +93,15 @@ namespace SolteVex
             finally
             {
                 // The finally block runs even after the early return or a swallowed exception. So
-                // the copy, path reset and write steps happen on every call, with whatever
-                // nContent holds by then.
-                List<string> _ulrAttrList = SolteVex.ExplodeData.ShowExplode.GetFileList(nContent);
-                nInfo.CopyFile(_ulrAttrList, Path.GetDirectoryName(_sitePath), nInfo);//拷贝文件
-                ReSetStandardPath(ref nContent, _ulrAttrList);//重置标准文件路径
-                nInfo.WriteFile(nContent, nFileType, nArea);//创建文件
+                // the copy, path reset and write steps happen on every call with an info object,
+                // with whatever nContent holds by then.
+                if (nInfo != null)
+                {
+                    List<string> _ulrAttrList = SolteVex.ExplodeData.ShowExplode.GetFileList(nContent);
+                    nInfo.CopyFile(_ulrAttrList, Path.GetDirectoryName(_sitePath), nInfo);//拷贝文件
+                    ReSetStandardPath(ref nContent, _ulrAttrList);//重置标准文件路径
+                    nInfo.WriteFile(nContent, nFileType, nArea);//创建文件
+                }
             }
         }
 
