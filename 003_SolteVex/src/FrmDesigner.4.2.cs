@@ -157,7 +157,7 @@ namespace SolteVex
             if (!haveElement)
             {
                 ShoveMessageBox sf = new ShoveMessageBox("正在使用的EIMS建站系统，不具有创建网站的功能，是否需要升级到完整版本。", "创建网站失败!", MessageBoxButtons.YesNo);
-                if (sf.DialogResult == DialogResult.OK) //升级到完整版
+                if (sf.ShowDialog() == DialogResult.Yes) //升级到完整版
                 {
                     PublicValue.systemConfig.version_num = "3.2.12,47";
                     PublicValue.systemConfig.sp_filename = "";
@@ -176,7 +176,7 @@ namespace SolteVex
                 //创建网站
                 string createResultMessage = "";
                 Sites sf = new Sites();
-                sf.Guid = new System.Guid().ToString();
+                sf.Guid = System.Guid.NewGuid().ToString();
                 // Source is 2 for a data-block site and 0 otherwise.
                 sf.Source = (fw.IsDataBlockSite ? 2 : 0);
                 sf.CreateDate = DateTime.Now;
