@@ -273,11 +273,11 @@ namespace SolteVex
 
                 string sty = mr.Value;
 
-                // With no style block, the new rule is written in place of "</head>". Otherwise it
-                // goes in front of "</style>".
+                // With no style block, the new rule is written in a new style block in front of
+                // "</head>". Otherwise it goes in front of "</style>".
                 if (sty == "")
                 {
-                    ((ObviVia)tabContain.SelectedTab).SourceView.Text = ((ObviVia)tabContain.SelectedTab).SourceView.Text.Replace("</head>", "<style>\n" + cs.StyleName + "\n{\n\t" + cs.CurrStyle + "}\n</style>");
+                    ((ObviVia)tabContain.SelectedTab).SourceView.Text = ((ObviVia)tabContain.SelectedTab).SourceView.Text.Replace("</head>", "<style>\n" + cs.StyleName + "\n{\n\t" + cs.CurrStyle + "}\n</style>\n</head>");
                 }
                 else
                 {
@@ -862,17 +862,20 @@ namespace SolteVex
 
                 string sty = mr.Value;
 
-                // The selector text is used as a regex pattern. The match runs from its first
+                // The selector text is matched literally. The match runs from its first
                 // occurrence in the source to the next closing brace, which is the old rule that
                 // gets replaced.
-                r = new Regex(fcss.treeView1.SelectedNode.Text + "[^}]*}", RegexOptions.IgnoreCase);
+                r = new Regex(Regex.Escape(fcss.treeView1.SelectedNode.Text) + "[^}]*}", RegexOptions.IgnoreCase);
 
                 mr = r.Match(((ObviVia)tabContain.SelectedTab).SourceView.Text);
 
                 string sval = mr.Value;
 
 
-                ((ObviVia)tabContain.SelectedTab).SourceView.Text = ((ObviVia)tabContain.SelectedTab).SourceView.Text.Replace(sval, cs.StyleName + "\n{" + cs.CurrStyle + "\n}");
+                if (sval != "")
+                {
+                    ((ObviVia)tabContain.SelectedTab).SourceView.Text = ((ObviVia)tabContain.SelectedTab).SourceView.Text.Replace(sval, cs.StyleName + "\n{" + cs.CurrStyle + "\n}");
+                }
                 ((ObviVia)tabContain.SelectedTab).SourceView.Save(true);
 
                 InitStyleTree();
