@@ -653,7 +653,16 @@ namespace SolteVex
             // Layout is suspended so that clearing and filling the panel cause one layout pass.
             // Passing null just empties the panel.
             this.SuspendLayout();
+            Control[] old = new Control[this.panel_right.Controls.Count];
+            this.panel_right.Controls.CopyTo(old, 0);
             this.panel_right.Controls.Clear();
+            foreach (Control o in old)
+            {
+                if (o != c)
+                {
+                    o.Dispose();
+                }
+            }
             if (c != null)
             {
                 this.panel_right.Controls.Add(c);
