@@ -108,6 +108,7 @@ namespace SolteVex
         {
             long appTypeId=0;
             ListItem i = cmb_App_Type.SelectedItem as ListItem;
+            string keyword = "请输入关键词" == tb_search.Text ? string.Empty : tb_search.Text;
             if (i != null)
             {
                 // Any state other than 应用商店, including the publishing views, searches installed
@@ -115,11 +116,11 @@ namespace SolteVex
                 switch (CurrentIndex)
                 {
                     case CurrentItem.应用商店:
-                        UC_App_List item = new UC_App_List(this, Shove._Convert.StrToLong(i.Value, app_error_id), tb_search.Text);
+                        UC_App_List item = new UC_App_List(this, Shove._Convert.StrToLong(i.Value, app_error_id), keyword);
                         this.DisplayPanel(item);
                         break;
                      default:
-                        UC_App_Installed item1 = new UC_App_Installed(this, Shove._Convert.StrToLong(i.Value, app_error_id), tb_search.Text);
+                        UC_App_Installed item1 = new UC_App_Installed(this, Shove._Convert.StrToLong(i.Value, app_error_id), keyword);
                         this.DisplayPanel(item1);
                         break;
                  }
