@@ -348,7 +348,7 @@ namespace SolteVex
             string siteVersion = string.Empty,
                 tempVersion = string.Empty;
             UpgradeClass.GetVersionErrorByURL thisVersionStatus;
-            long siteId = long.Parse(PublicValue.nowSite.SiteId);
+            long siteId = _Convert.StrToLong(PublicValue.nowSite.SiteId, -1L);
             string tempString = UpgradeClass.GetSiteServerLastVersion(out tempVersion);
 
             string urlString = UpgradeClass.GetRemoteWebVersion(siteId, out thisVersionStatus);
