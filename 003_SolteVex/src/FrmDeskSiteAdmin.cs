@@ -320,6 +320,14 @@ namespace SolteVex
             try
             {
                 string strRet = " ";
+                Uri target;
+                if (!Uri.TryCreate(_requestUrl, UriKind.Absolute, out target)
+                    || (target.Scheme != Uri.UriSchemeHttp && target.Scheme != Uri.UriSchemeHttps)
+                    || wbadmin.Url == null
+                    || !string.Equals(target.Host, wbadmin.Url.Host, StringComparison.OrdinalIgnoreCase))
+                {
+                    return "";
+                }
                 System.Net.HttpWebRequest hwr = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(_requestUrl);
                 hwr.Method = "GET";
                 System.Net.WebResponse response = hwr.GetResponse();
