@@ -580,7 +580,7 @@ namespace SolteVex
                     }
                     else
                     {
-                        localPath = System.IO.Path.Combine(_Site.DirectoryPath,localPath.TrimStart(ftpRootDir.ToCharArray()).Replace("/", "\\"));
+                        localPath = System.IO.Path.Combine(_Site.DirectoryPath,(localPath.StartsWith(ftpRootDir, StringComparison.Ordinal) ? localPath.Substring(ftpRootDir.Length) : localPath).Replace("/", "\\"));
                     }
 
                     try
@@ -768,6 +768,8 @@ namespace SolteVex
                 strTitle = "上传";
             }
 
+            // Set once Web.Config.bak in the temp folder holds a copy of the server config made here.
+            bool configBackedUp = false;
             while(true)
             {
                 // On a download of the database, the cached local copy is deleted before anything
@@ -810,7 +812,7 @@ namespace SolteVex
                 // Inside the do-while(false), a break with failed still false skips the remaining
                 // steps and goes to restoring the remote config. A break with failed set takes the
                 // failure path instead. Both paths upload Web.Config.bak from the temp folder back
-                // over /Web.Config.
+                // over /Web.Config once that copy has been made here.
                 try
                 {
                     //处理过程中是否出错
@@ -878,7 +880,8 @@ namespace SolteVex
                         }
 
                         // 0 means the server has no database file. Nothing is merged, and control
-                        // goes straight to the config restore with failed still false.
+                        // goes straight to the config restore with failed still false; nothing is
+                        // uploaded unless the config was backed up here.
                         if (exists == 0)
                         {
                             //远程数据库不存在，只需要还原远程配置文件就可以了
@@ -904,13 +907,16 @@ namespace SolteVex
                                 File.Delete(Path.Combine(tempPath, "Web.Config.bak"));
                             }
                             // This local copy of the untouched config is what every restore path
-                            // uploads back to /Web.Config. A failed copy is only logged and does
-                            // not stop the merge.
+                            // uploads back to /Web.Config. A failed copy is logged and stops the
+                            // run before the server config is changed.
                             File.Copy(Path.Combine(tempPath, "Web.Config"), Path.Combine(tempPath, "Web.Config.bak"));
+                            configBackedUp = true;
                         }
                         catch (Exception e)
                         {
                             SystemForms.FtpClass.RecordError(Path.Combine(tempPath, "Web.Config.bak"), "备份下载的配置文件", false, e.ToString());
+                            failed = true;
+                            break;
                         }
                         try
                         {
@@ -1181,7 +1187,7 @@ namespace SolteVex
 
                     // Restoring the remote config is the last step of a successful run. If both
                     // uploads fail, the run becomes a failure.
-                    if (!failed)
+                    if (!failed && configBackedUp)
                     {
                         //还原远程配置文件
                         this._FTP.OpenConnect();
@@ -1238,7 +1244,7 @@ namespace SolteVex
                     this._FTP.OpenConnect();
                     // If the restore above was the step that failed, this is one more attempt at
                     // it.
-                    if (!this._FTP.ChokeUpLoadFile("/Web.Config", Path.Combine(tempPath, "Web.Config.bak")))
+                    if (configBackedUp && !this._FTP.ChokeUpLoadFile("/Web.Config", Path.Combine(tempPath, "Web.Config.bak")))
                     {
                         Thread.Sleep(100);
                         this._FTP.OpenConnect();
@@ -1282,9 +1288,9 @@ namespace SolteVex
                 {
                     //还原配置文件
                     this._FTP.OpenConnect();
-                    // An exception anywhere in the steps still restores the remote config before
-                    // the error is logged.
-                    if (!this._FTP.ChokeUpLoadFile("/Web.Config", Path.Combine(tempPath, "Web.Config.bak")))
+                    // An exception after the config was backed up still restores the remote config
+                    // before the error is logged.
+                    if (configBackedUp && !this._FTP.ChokeUpLoadFile("/Web.Config", Path.Combine(tempPath, "Web.Config.bak")))
                     {
                         Thread.Sleep(100);
                         this._FTP.OpenConnect();
@@ -1412,9 +1418,16 @@ namespace SolteVex
             }
             else
             {
-                // With no FTP client, the close request is ignored and the window stays open.
+                // With no FTP client the close request is ignored, unless the site was not found:
+                // then no client comes, so the window closes at once.
                 if (_FTP == null)
+                {
+                    if (_Site == null)
+                    {
+                        this.Close();
+                    }
                     return;
+                }
                 bool isClose = true;
                 // Closing with unfinished transfers or reported errors needs confirmation.
                 // Answering No keeps the window open.
