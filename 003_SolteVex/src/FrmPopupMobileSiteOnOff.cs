@@ -219,6 +219,10 @@ namespace SolteVex
         private void btnSubmit_Click(object sender, EventArgs e)
         {
             is_change_type = "";
+            if (this.cbStyles.SelectedItem == null)
+            {
+                return;
+            }
             this.m_style = short.Parse(((System.Web.UI.WebControls.ListItem)this.cbStyles.SelectedItem).Value);
             if (m_on == 1)
             {
@@ -242,6 +246,10 @@ namespace SolteVex
         /// </summary>
         private void bt_change_style_HandleClick(object sender, EventArgs e)
         {
+            if (this.cbStyles.SelectedItem == null)
+            {
+                return;
+            }
             is_change_type = ((System.Web.UI.WebControls.ListItem)this.cbStyles.SelectedItem).Text;
             this.m_style = short.Parse(((System.Web.UI.WebControls.ListItem)this.cbStyles.SelectedItem).Value);
             this.DialogResult = DialogResult.OK;
