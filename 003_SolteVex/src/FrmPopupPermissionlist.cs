@@ -234,6 +234,7 @@ namespace SolteVex
             }
             else
             {
+                lbUserList.Text = "";
                 foreach (DataRow dr in dtUsers.Rows)
                 {
                     // Each row's id is appended after a comma; no comma is written while the label
