@@ -22,6 +22,11 @@ namespace SolteVex
             this.InitializeComponent();
             m_site_option = site_option;
             m_sites = sites;
+            this.btnCancel.lklabMenu.Click += new EventHandler(this.btnCencel_Click);
+            this.btnCancel.pbImage.Click += new EventHandler(this.btnCencel_Click);
+            this.btnOpenWebDesign.lklabMenu.Click += new System.EventHandler(this.btnOpenWebDesign_Click);
+            this.btnBrowseFolder.lklabMenu.Click += new System.EventHandler(this.btnBrowseFolder_Click);
+            this.btnDownloadFileServer.lklabMenu.Click += new System.EventHandler(this.btnDownloadFileServer_Click);
         }
 
         public FrmPopupWebsiteDesign(string companyName)
