@@ -617,7 +617,7 @@ namespace SolteVex
                 {
                     ActiveMenu(label);
 
-                    plvisitedbd_trend.Tag = string.Empty;
+                    plvisited_area.Tag = string.Empty;
                     plvisited_content.Tag = string.Empty;
                     plvisited_device.Tag = string.Empty;
                     plvisited_customer.Tag = string.Empty;
@@ -627,13 +627,13 @@ namespace SolteVex
                     switch (label.Parent.Name)
                     {
                         case "plvisited_area":
-                            visitedbaidu_trend.Visible = true;
-                            visitedbaidu_trend.BackgroundImage = Resources.siteanalysis_seconed_aback1;
-                            plvisitedbd_trend.Tag = "actived";
+                            visitedsub3_area.Visible = true;
+                            visitedsub3_area.BackgroundImage = Resources.siteanalysis_seconed_aback1;
+                            plvisited_area.Tag = "actived";
                             break;
                         case "plvisited_device":
-                            visitedbaidu_from.Visible = true;
-                            visitedbaidu_from.BackgroundImage = Resources.siteanalysis_seconed_aback1;
+                            visitedsub3_device.Visible = true;
+                            visitedsub3_device.BackgroundImage = Resources.siteanalysis_seconed_aback1;
                             plvisited_device.Tag = "actived";
                             break;
                         case "plvisited_content":
