@@ -172,7 +172,7 @@ namespace SolteVex
 
             //列表点击就修改站点
 
-            if (dgv.Columns[e.ColumnIndex].HeaderText != "操作")
+            if (e.ColumnIndex < 0 || dgv.Columns[e.ColumnIndex].HeaderText != "操作")
             {
                 // On a real change of site, the analytics login state and menus are reset so
                 // nothing from the previous site is shown.
