@@ -81,8 +81,7 @@ namespace SolteVex
                 {
                     webLoading.Visible = true;
                     baidu_clickmenu method = new baidu_clickmenu(ActiveBaiduMenu);
-                    IAsyncResult iar = method.BeginInvoke((Label)sender, null, null);
-                    method.EndInvoke(iar);
+                    method((Label)sender);
 
                     visitedbaidu_trend.Visible = false;
                     visitedbaidu_from.Visible = false;
@@ -157,8 +156,7 @@ namespace SolteVex
                 ImageType = 3;
 
                 baidu_clickshowsites method1 = new baidu_clickshowsites(ShowSites);
-                IAsyncResult iar1 = method1.BeginInvoke(5, null, null);
-                method1.EndInvoke(iar1);
+                method1(5);
                 BaiduBrowerVisited(btn);
                 activeMenu = btn.Parent.Name;
                 wbNotifyManager.Left = -150;
@@ -342,10 +340,12 @@ namespace SolteVex
 
                     bd_userId = Shove._Convert.StrToInt(GetBaiduInfo(11131), 0);
 
-                    int index = wbNotifyManager.Url.ToString().IndexOf("siteId");
+                    int index = wbNotifyManager.Url.ToString().IndexOf("siteId=");
                     if (index > 0)
                     {
-                        bd_siteid = System.Convert.ToInt32(wbNotifyManager.Url.ToString().Substring(index + 7, 7));
+                        string siteIdText = wbNotifyManager.Url.ToString().Substring(index + 7);
+                        int siteIdEnd = siteIdText.IndexOf('&');
+                        bd_siteid = Shove._Convert.StrToInt(siteIdEnd >= 0 ? siteIdText.Substring(0, siteIdEnd) : siteIdText, Shove._Convert.StrToInt(GetBaiduInfo(11132), 0));
                     }
                     else
                     {
@@ -671,18 +671,36 @@ namespace SolteVex
 
                     if (!string.IsNullOrEmpty(this.site.Url))
                     {
+                        string notifyUrl = "http://" + this.site.Url + "/m/index.aspx?m_style=" + this.site.m_Style.ToString() + "&m_on=" + this.site.m_On.ToString();
+                        ThreadPool.QueueUserWorkItem(delegate
+                        {
                         HttpWebRequest request = null;
                         HttpWebResponse response = null;
                         try
                         {
-                            request = (HttpWebRequest)WebRequest.Create("http://" + this.site.Url + "/m/index.aspx?m_style=" + this.site.m_Style.ToString() + "&m_on=" + this.site.m_On.ToString());
+                            request = (HttpWebRequest)WebRequest.Create(notifyUrl);
                             request.UserAgent = "www.useragent.example";
                             request.Timeout = 3000000;
                             request.AllowAutoRedirect = false;
                             response = (HttpWebResponse)request.GetResponse();
                         }
+                        catch (WebException ex)
+                        {
+                            if (ex.Response != null)
+                            {
+                                ex.Response.Close();
+                            }
+                        }
                         catch
                         { }
+                        finally
+                        {
+                            if (response != null)
+                            {
+                                response.Close();
+                            }
+                        }
+                        });
                     }
                 }
                 else
