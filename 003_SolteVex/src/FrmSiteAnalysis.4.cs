@@ -101,8 +101,7 @@ namespace SolteVex
                 }
                 ImageType = 3;
                 baidu_clickshowsites methodsite = new baidu_clickshowsites(ShowSites);
-                IAsyncResult callsite = methodsite.BeginInvoke(5, null, null);
-                methodsite.EndInvoke(callsite);
+                this.Invoke(methodsite, 5);
                 BaiduBrowerVisited(btn);
                 activeMenu = btn.Parent.Name;
                 wbNotifyManager.Left = -150;
