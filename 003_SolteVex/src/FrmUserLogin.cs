@@ -484,25 +484,35 @@ namespace SolteVex
             btok.Enabled = true;
             btChange.Enabled = true;
         }
+        private void ShowLoginError(string text)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new Action<string>(ShowLoginError), text);
+                return;
+            }
+            ShoveMessageBox box = new ShoveMessageBox(text, "错误提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Error);
+            box.ShowDialog();
+        }
         private void DoLogin(object val)
         {
             ShoveMessageBox mb;
             // Fewer than two comma-separated parts counts as a failed login. LoaddingOver goes
             // through BeginInvoke because this method runs on the worker thread.
             if (val == null || val.ToString().Split(',').Length < 2)
-            { mb = new ShoveMessageBox("登录失败", "错误提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Error); mb.ShowDialog(); this.BeginInvoke(new Methoddelegate(LoaddingOver)); return; }
+            { ShowLoginError("登录失败"); this.BeginInvoke(new Methoddelegate(LoaddingOver)); return; }
             long _eimsid = _Convert.StrToLong(val.ToString().Split(',')[0], -1);
-            string pwd = val.ToString().Split(',')[1];
+            string pwd = val.ToString().Split(new char[] { ',' }, 2)[1];
             int login_count = PublicValue.messageLogics.login(_eimsid, pwd, -3, "", request_siteid_list, ref name, ref reality_name, ref is_actived, ref last_login_time, ref last_login_ip, ref register_time, ref default_identity, ref soft_type, ref soft_owner_id, ref soft_user_id, ref site_owner_id, ref company_name, ref email, ref email_verified, ref telephone, ref mobile, ref mobile_verified, ref id_card_number, ref address, ref postcode, ref ukey, ref AppConfig.PublicStrEimsAllUsersCount, ref xmlresult, ref error_description);
             // A negative count is the failure signal, and error_description then holds the message
             // to show.
             if (login_count < 0)
-            { mb = new ShoveMessageBox(error_description, "错误提示", MessageBoxButtons.OK, ShoveMessageBoxIcon.Error); mb.ShowDialog(); this.BeginInvoke(new Methoddelegate(LoaddingOver)); return; }
+            { ShowLoginError(error_description); this.BeginInvoke(new Methoddelegate(LoaddingOver)); return; }
             // From here on the server's soft_user_id replaces the typed number. Folders, the saved
             // last user and the history entry are all keyed by it, even when the typed number
             // differs (the box label allows a phone number).
             _eimsid = soft_user_id;
-            tbEIMSID.Text = _eimsid.ToString();
+            this.Invoke(new Methoddelegate(delegate { tbEIMSID.Text = _eimsid.ToString(); }));
 
             // The count is stored as the returned value plus one, e.g. 4 becomes 5.
             AppConfig.App_Login_Count_Server = Convert.ToInt32(login_count) + 1;
@@ -557,11 +567,13 @@ namespace SolteVex
             { }
 
             PublicValue.systemConfig.last_login_user = _eimsid.ToString();
-            PublicValue.systemConfig.is_record_password = cbRember.Checked ? Int16.Parse("1") : Int16.Parse("0");
-            // The password is stored encrypted on every successful login. is_record_password alone
-            // decides whether Check_Auto_Login and tbEIMSID_TextChanged decrypt and show it next
-            // time.
-            PublicValue.systemConfig.last_login_password = Security.EncryptSES(pwd, PublicFunction.m_Key);
+            bool remember = false;
+            this.Invoke(new Methoddelegate(delegate { remember = cbRember.Checked; }));
+            PublicValue.systemConfig.is_record_password = remember ? Int16.Parse("1") : Int16.Parse("0");
+            // The password is stored encrypted only when remember password is checked, and
+            // is_record_password decides whether Check_Auto_Login and tbEIMSID_TextChanged decrypt
+            // and show it next time.
+            PublicValue.systemConfig.last_login_password = remember ? Security.EncryptSES(pwd, PublicFunction.m_Key) : "";
             PublicValue.systemConfig.Save();
 
             // This must come before set_user_state and ClearSiteTable. Both read
@@ -577,10 +589,13 @@ namespace SolteVex
             PublicValue.messageLogics.set_user_state(PublicValue.currentLoginedUser.ID, 1, ref error);
             // On success LoaddingOver is never called, so the overlay stays up. Setting
             // DialogResult to OK is what closes the form when it is shown with ShowDialog.
-            this.DialogResult = DialogResult.OK;
-            // This runs after the state 1 report above, so a configured status of 2 or 3 replaces
-            // it.
-            Get_User_Login_State();
+            this.Invoke(new Methoddelegate(delegate
+            {
+                this.DialogResult = DialogResult.OK;
+                // This runs after the state 1 report above, so a configured status of 2 or 3 replaces
+                // it.
+                Get_User_Login_State();
+            }));
             ClearSiteTable(xmlresult);
             SolteVex.SystemForms.IsvHelper.MoveAppICO();
             SetHistory(_eimsid.ToString());
@@ -604,7 +619,8 @@ namespace SolteVex
 
             // btok and btChange stay disabled until a failure path in DoLogin calls LoaddingOver.
             Loadding();
-            string val = string.Format("{0},{1}", tbEIMSID.Text.Trim(), tbPwd.Text.Trim());
+            string pwdText = tbPwd.Text.Trim() == Transfer_Pwd_Static ? Transfer_Pwd : tbPwd.Text.Trim();
+            string val = string.Format("{0},{1}", tbEIMSID.Text.Trim(), pwdText);
             // Login runs on a background thread, and IsBackground lets the process exit without
             // waiting for it. The id and password travel as one "id,password" string that DoLogin
             // splits again.
