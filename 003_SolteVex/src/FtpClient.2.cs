@@ -77,7 +77,8 @@ namespace SolteVex
             bool result = true;
             // Opens a connection for this one transfer and closes it in finally.
             LumiSoft.Net.FTP.Client.FTP_Client client = new LumiSoft.Net.FTP.Client.FTP_Client();
-            if (this.Connect(ref client))
+            result = this.Connect(ref client);
+            if (result)
             {
                 try
                 {
@@ -165,7 +166,8 @@ namespace SolteVex
             bool result = true;
             // Opens a connection for this one download and closes it in finally.
             LumiSoft.Net.FTP.Client.FTP_Client client = new LumiSoft.Net.FTP.Client.FTP_Client();
-            if (this.Connect(ref client))
+            result = this.Connect(ref client);
+            if (result)
             {
                 try
                 {
