@@ -79,7 +79,8 @@ namespace SolteVex
         {
             bool flag = true;
             FTP_Client client = new FTP_Client();
-            if (Connect(ref client))
+            flag = Connect(ref client);
+            if (flag)
             {
                 try
                 {
@@ -163,7 +164,8 @@ namespace SolteVex
         {
             bool flag = true;
             FTP_Client client = new FTP_Client();
-            if (Connect(ref client))
+            flag = Connect(ref client);
+            if (flag)
             {
                 try
                 {
