@@ -446,6 +446,7 @@ namespace SolteVex
                     inputField.cbEnabled.Visible = false;
                     this.p.Controls.Add(inputField);
                     break;
+                case 4:
                 case 7:
                     inputField = new InputField();
                     inputField.lblSize.Visible = false;
@@ -679,6 +680,13 @@ namespace SolteVex
                         this.html += " checked";
                     }
                     break;
+                case 4:
+                    this.html += "type=\"image\"";
+                    if (inputField.cbEnabled.Checked)
+                    {
+                        this.html += " disabled";
+                    }
+                    break;
                 case 5:
                     this.html += "type=\"file\"";
                     if (inputField.cbEnabled.Checked)
@@ -747,7 +755,7 @@ namespace SolteVex
             }
             if (this.onDbClick != "")
             {
-                this.html = this.html + " onDbClick=\"" + this.onDbClick + "\"";
+                this.html = this.html + " onDblClick=\"" + this.onDbClick + "\"";
             }
             if (this.onFocus != "")
             {
