@@ -128,9 +128,9 @@ namespace SolteVex.ManageDataBlock.BuildData.AppCode
             {
                 foreach (string pageName in this.MSitePageList)
                 {
-                    // Only entries whose path is an existing directory are packed; the others are
+                    // Only entries whose path is an existing file are packed; the others are
                     // skipped silently.
-                    if (Directory.Exists(pageName))
+                    if (File.Exists(pageName))
                     {
                         // An exception abandons the remaining areas of this page only. Archives
                         // already listed stay, and later pages are still processed.
