@@ -49,7 +49,7 @@ namespace SolteVex.ManageDataBlock.Check
                 }
                 else if (result == -2)
                 {
-                    errorMsg = string.Format(errorMsg, tempTxtFile);
+                    errorMsg = errorMsg.Replace("{0}", tempTxtFile);
                     return false;
                 }
                 else if (result == -3)
