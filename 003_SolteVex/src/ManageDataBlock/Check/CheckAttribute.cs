@@ -116,7 +116,7 @@ namespace SolteVex.ManageDataBlock.Check
                     {
                         // Quotes and line breaks are removed from the echoed tag so the message
                         // stays on one line.
-                        errorMsg = "资源包内容的“c_attribute”节点属性配置错误，错误内容：" + tempStr.Replace("\"", "").Replace("\r", "").Replace("\n", "") + "，页面：{0}";
+                        errorMsg = "资源包内容的“c_attribute”节点属性配置错误，错误内容：" + tempStr.Replace("\"", "").Replace("\r", "").Replace("\n", "").Replace("{", "{{").Replace("}", "}}") + "，页面：{0}";
                         return -2;
                     }
                     else
