@@ -177,7 +177,7 @@ namespace SolteVex.ManageDataBlock.ExplodeData
             // The \b after the name stops a longer name from matching: for "ea_h", "<!-- end_ea_h
             // -->" matches but "<!--end_ea_hx-->" does not. Case is ignored.
             bool isExists = false;
-            string strPattern = "<!--\\s*end_" + blockName + @"\b[\s\S]*?-->";
+            string strPattern = "<!--\\s*end_" + Regex.Escape(blockName) + @"\b[\s\S]*?-->";
 
             Match m = Regex.Match(mFileContent, strPattern,
                              RegexOptions.IgnoreCase | RegexOptions.Multiline);
