@@ -146,7 +146,7 @@ namespace SolteVex.ManageDataBlock.ExplodeData
             bool rvalue = false;
             // The \b stops a longer marker from matching. For block "foo", "end_foobar" does not
             // match, while "end_foo-x" does.
-            string strReg = "<!--\\s*end_" + blockName + "\\b[\\s\\S]*?-->";
+            string strReg = "<!--\\s*end_" + Regex.Escape(blockName) + "\\b[\\s\\S]*?-->";
             Match mch = System.Text.RegularExpressions.Regex.Match(mFileContent, strReg, ((System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline)));
             if (mch != null && mch.Success)
             {
