@@ -55,6 +55,7 @@ namespace SolteVex.ManageDataBlock.QuicklyCreateResource
             if (nSite == null)
             {
                 Close();
+                return;
             }
 
             this.tbSelected.SelectedIndexChanged += new EventHandler(tbSelected_SelectedIndexChanged);
