@@ -213,7 +213,12 @@ namespace SolteVex.ManageDataBlock.QuicklyCreateResource
                 if (hr == "true" && !string.IsNullOrEmpty(iseditimage) && iseditimage.Trim()=="1") //皮肤创意和提案
                 {
                     hr = UpDateSkin(hr);
-                    hr = UpDateProject(hr);
+                    if (hr == "true")
+                    {
+                        string projectResult = UpDateProject(hr);
+                        if (!string.IsNullOrEmpty(projectResult))
+                            hr = projectResult;
+                    }
                 }
             }
             else
@@ -225,7 +230,7 @@ namespace SolteVex.ManageDataBlock.QuicklyCreateResource
                 if(hr=="true")
                    return "传输完成";
                 else
-                    return "传输完成";
+                    return (string.IsNullOrEmpty(hr) || hr == "false") ? "传输失败" : hr;
             }
             return msg;
         }
