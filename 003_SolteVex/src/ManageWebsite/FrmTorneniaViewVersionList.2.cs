@@ -72,9 +72,8 @@ namespace SolteVex.ManageWebsite
             version = UpgradeClass.GetRemoteWebVersion(out error);//新犀牛云会退版本号
             if(string.IsNullOrEmpty(version))
             {
-                // Throws if nowSite.SiteId is not a number, and that exception is not caught on
-                // this background thread.
-                var siteId = long.Parse(PublicValue.nowSite.SiteId);
+                // A SiteId that does not parse becomes -1 here instead of throwing.
+                var siteId = Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1);
                 UpgradeClass.GetVersionErrorByURL errorURL;
                 version = UpgradeClass.GetRemoteWebVersion(siteId, out errorURL);
                 if(string.IsNullOrEmpty(version))
