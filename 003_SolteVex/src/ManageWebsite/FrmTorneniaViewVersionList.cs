@@ -76,9 +76,12 @@ namespace SolteVex.ManageWebsite
             version = UpgradeClass.GetRemoteWebVersion(out errorMsg);
             if (string.IsNullOrEmpty(version))
             {
-                long siteId = long.Parse(PublicValue.nowSite.SiteId);
+                long siteId;
                 UpgradeClass.GetVersionErrorByURL urlError;
-                version = UpgradeClass.GetRemoteWebVersion(siteId, out urlError);
+                if (long.TryParse(PublicValue.nowSite.SiteId, out siteId))
+                {
+                    version = UpgradeClass.GetRemoteWebVersion(siteId, out urlError);
+                }
 
                 if (string.IsNullOrEmpty(version))
                 {
