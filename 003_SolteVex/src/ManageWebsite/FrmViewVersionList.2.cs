@@ -56,9 +56,12 @@ namespace SolteVex.ManageWebsite
             // The lookup by site id is tried only when the first lookup returns null or empty.
             if (string.IsNullOrEmpty(temp))
             {
-                long siteid = long.Parse(PublicValue.nowSite.SiteId);
-                SolteVex.PublicClass.UpgradeClass.GetVersionErrorByURL urlError;
-                temp = SolteVex.PublicClass.UpgradeClass.GetRemoteWebVersion(siteid, out urlError);
+                long siteid;
+                if (long.TryParse(PublicValue.nowSite.SiteId, out siteid))
+                {
+                    SolteVex.PublicClass.UpgradeClass.GetVersionErrorByURL urlError;
+                    temp = SolteVex.PublicClass.UpgradeClass.GetRemoteWebVersion(siteid, out urlError);
+                }
                 if (string.IsNullOrEmpty(temp))
                 {
                     temp = "获取失败";
