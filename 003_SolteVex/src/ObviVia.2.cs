@@ -163,10 +163,9 @@ namespace SolteVex
                 if (File.Exists(this.Path))
                 {
                     
-                    // FileMode.Create truncates the existing file. Anything that fails after this
-                    // point leaves the file empty or partly written, and the empty catch hides it.
-                    fs = new FileStream(this.Path, FileMode.Create, FileAccess.Write); //删除旧的创建新的
-                    sw = new StreamWriter(fs, Encoding.UTF8);
+                    // The text is built in memory first. The existing file is replaced only after
+                    // everything up to the write has succeeded.
+                    sw = new StreamWriter(new MemoryStream(), Encoding.UTF8);
 
                     if (sw != null)
                     {
@@ -183,10 +182,8 @@ namespace SolteVex
                                 Regex regPageScript = new Regex("<%@.*?%>");
                                 Match pageScriptMatch = regPageScript.Match(this.TextStoraty);
                                 
-                                // Without RegexOptions.Singleline, '.' does not cross newlines, so
-                                // only a script element that opens and closes on one line is
-                                // matched. The match is also case-sensitive.
-                                Regex regScriptSql = new Regex("<script.*?</script>");
+                                // The first script element is matched across lines, ignoring case.
+                                Regex regScriptSql = new Regex("<script.*?</script>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
                                 Match ScriptSqlMatch = regScriptSql.Match(this.TextStoraty);
 
                                 Regex regHead = new Regex("<head.*?</head>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -249,6 +246,7 @@ namespace SolteVex
                             sw.Write(str);
                         }
                         sw.Flush();
+                        File.WriteAllBytes(this.Path, ((MemoryStream)sw.BaseStream).ToArray()); //删除旧的创建新的
                     }
                 }
             }
