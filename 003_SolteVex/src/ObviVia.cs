@@ -154,17 +154,16 @@ namespace SolteVex
                 }
             }
 			FileStream fs = null;
-			StreamWriter sw = null;
+			TextWriter sw = null;
 			try
 			{
 				// Only an existing file is rewritten. FileMode.Create empties it first, and a
 				// missing file is never created.
 				if (System.IO.File.Exists(Path))
 				{
-					fs = new FileStream(Path, FileMode.Create, FileAccess.Write);
 					// Pages are read with Encoding.Default but written as UTF-8, so their encoding
-					// can change on save.
-					sw = new StreamWriter(fs, Encoding.UTF8);
+					// can change on save. The text is built in memory before the file is opened.
+					sw = new StringWriter();
 					if (sw != null)
 					{
 						// A user-control tab ("ascx" in the title) in any view except "代码" is
@@ -228,6 +227,10 @@ namespace SolteVex
 							sw.Write(contentHtml);
 						}
 						sw.Flush();
+						fs = new FileStream(Path, FileMode.Create, FileAccess.Write);
+						StreamWriter fileWriter = new StreamWriter(fs, Encoding.UTF8);
+						fileWriter.Write(sw.ToString());
+						fileWriter.Flush();
 					}
 				}
 			}

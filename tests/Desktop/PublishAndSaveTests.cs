@@ -73,6 +73,21 @@ namespace SolteVex.Tests.Desktop
         }
 
         [Fact]
+        public void SaveThatFailsLeavesThePageFileAsItWas()
+        {
+            AppConfig.DefaultSitePath = root;
+            File.WriteAllText(Path.Combine(root, "part.ascx"), "<div>kept</div>");
+            ObviVia page = new ObviVia(".\\part.ascx");
+            page.Text = "part.ascx";
+            page.SaveToStoraty();
+
+            // No design tab control is set, so the save of the control fails before it writes.
+            page.Save(true);
+
+            Assert.Equal("<div>kept</div>", File.ReadAllText(Path.Combine(root, "part.ascx")));
+        }
+
+        [Fact]
         public void TypedTextInTheCodeViewOutlivesAModalDialog()
         {
             AppConfig.DefaultSitePath = root;
