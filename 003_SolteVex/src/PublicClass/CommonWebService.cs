@@ -127,10 +127,19 @@ namespace SolteVex.PublicClass
             }
             else
             {
+                bool isSuccess;
                 try
                 {
                     this.Assembly(e.Result);
-                    this.AsyncOpenCall.Invoke(true, this);
+                    isSuccess = true;
+                }
+                catch
+                {
+                    isSuccess = false;
+                }
+                try
+                {
+                    this.AsyncOpenCall.Invoke(isSuccess, this);
                 }
                 catch { }
             }
