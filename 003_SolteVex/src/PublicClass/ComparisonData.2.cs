@@ -174,7 +174,7 @@ namespace SolteVex.PublicClass
             {
                 // Empty entries from leading, trailing or doubled commas are skipped.
                 string[] tables = _SynAllocateTables.Split(',');
-                iCount = tables.Length - 2;
+                iCount = tables.Length;
                 foreach (string tName in tables)
                 {
                     if (string.IsNullOrEmpty(tName))
@@ -182,7 +182,7 @@ namespace SolteVex.PublicClass
                         continue;
                     }
                     _ProgressS.message = "正在同步表内容\"" + tName + "\"";
-                    if (_SynAllocateTables.Contains("," + tName + ","))
+                    if (("," + _SynAllocateTables + ",").Contains("," + tName + ","))
                     {
                         if (!SynTableRow(sConn, tConn, tName, ref errorMsg)) goto rein;
                     }
@@ -326,10 +326,13 @@ namespace SolteVex.PublicClass
             if (drb.Length == 0)
             {
                 //目标无表定义表.直接新建
-                if (ExcuteNonQuery(tConn, "T_TableColumns", ref errorMsg) == -1)
+                if (ExcuteNonQuery(tConn, dra[0]["sql"].ToString(), ref errorMsg) == -1)
                 {
                     goto rein;
                 }
+                if (!SynTableRow(sConn, tConn, "T_TableColumns", ref errorMsg)) goto rein;
+                tctDt = ExecuteQuery(tConn, sqlC, ref errorMsg);
+                if (tctDt == null) goto rein;
             }
             else
             {
@@ -340,6 +343,7 @@ namespace SolteVex.PublicClass
             //2.同步其它表
             foreach (DataRow row in srcDt.Rows)
             {
+                if (row["name"].ToString().ToLower() == "sqlite_sequence") continue;
                 _ProgressS.message = "正在同步表字段\"" + row["name"].ToString() + "\"";
                 DataRow[] draTemp = tctDt.Select("name='" + row["name"].ToString() + "'");
                 if (draTemp.Length == 1)
@@ -712,7 +716,10 @@ namespace SolteVex.PublicClass
                 + ") SELECT " + newColumns_1 + " FROM [" + rename + "];\n\r";
             reNameSql += "PRAGMA foreign_keys = ON;\n\r";
             //更新定自增长位置
-            reNameSql = reNameSql + "UPDATE [sqlite_sequence] SET seq = 1 WHERE name = '" + tableName.Replace("'", "''") + "';\n\r";
+            DataTable seqDt = ExecuteQuery(tConn, "SELECT [name] FROM [sqlite_master] WHERE [type]='table' AND [name]='sqlite_sequence'", ref errorMsg);
+            if (seqDt == null) return false;
+            if (seqDt.Rows.Count > 0)
+                reNameSql = reNameSql + "UPDATE [sqlite_sequence] SET seq = 1 WHERE name = '" + tableName.Replace("'", "''") + "';\n\r";
             reNameSql += "DROP TABLE [" + rename + "];\n\r";
             #endregion
         // Nothing queued means nothing is executed and the call succeeds.
