@@ -349,7 +349,7 @@ namespace SolteVex.PublicClass
                 sortedDictionaryPostString.Add("site_id", sites.UnifyId.ToString());
                 // 加入用户传递的参数
                 sortedDictionaryPostString.Add("user_id", PublicValue.currentLoginedUser.ID.ToString());
-                sortedDictionaryPostString.Add("expire_time", DateTime.Now.ToString("yyyyMMddhhmmss"));
+                sortedDictionaryPostString.Add("expire_time", DateTime.Now.ToString("yyyyMMddHHmmss"));
                 string payUrl = AppConfig.SiteUpDateUrl;
                 if (string.IsNullOrEmpty(payUrl))
                 {
@@ -1046,7 +1046,7 @@ namespace SolteVex.PublicClass
                         {
                             Thread.Sleep(2000);
                         }
-                        else if (result == (long)ReturnCode.失败)
+                        else if (result != (long)ReturnCode.完成)
                         {
                             PublicFunction.Record("升级:", "调用远程接口失败.......");
                             isFinish = false;
@@ -1139,7 +1139,7 @@ namespace SolteVex.PublicClass
                 sortedDictionaryPostString.Add("site_id", sites.UnifyId.ToString());
                 // 加入用户传递的参数
                 sortedDictionaryPostString.Add("user_id", PublicValue.currentLoginedUser.ID.ToString());
-                sortedDictionaryPostString.Add("expire_time", DateTime.Now.ToString("yyyyMMddhhmmss"));
+                sortedDictionaryPostString.Add("expire_time", DateTime.Now.ToString("yyyyMMddHHmmss"));
                 sortedDictionaryPostString.Add("site_version", SiteVersion);
                 Record("远程方法调用", "", "401", false, "site_id:" + sites.UnifyId.ToString() +" ,user_id:" + PublicValue.currentLoginedUser.ID.ToString());
                 string payUrl = AppConfig.SiteUpDateUrl;
@@ -1279,7 +1279,7 @@ namespace SolteVex.PublicClass
 
                     ReNameDir(Path.Combine(oldpath, "#AdminBack"), Path.Combine(oldpath, "Admin"), true);
                     ReNameDir(Path.Combine(oldpath, "#BinBack"), Path.Combine(oldpath, "Bin"), true);
-                    ReNameDir(Path.Combine(oldpath, "/m/#StandardSiteBack"), Path.Combine(oldpath, "m/StandardSite"), true);
+                    ReNameDir(Path.Combine(oldpath, "m/#StandardSiteBack"), Path.Combine(oldpath, "m/StandardSite"), true);
                     ReNameDir(Path.Combine(oldpath, "#kindEditorBack"), Path.Combine(oldpath, "kindEditor"), true);
                     ReNameDir(Path.Combine(oldpath, "#OnlinePayBack"), Path.Combine(oldpath, "OnlinePay"), true);
                     ReNameDir(Path.Combine(oldpath, "#jBoxBack"), Path.Combine(oldpath, "jBox"), true);
@@ -1534,7 +1534,7 @@ namespace SolteVex.PublicClass
                 // Waits for all queued FTP transfers. On error it waits 20 seconds, retries, and
                 // waits 2 more seconds. resend counts retries and goes back to 0 whenever more
                 // tasks have finished than on the last pass. Past 12 retries the error text is
-                // recorded, but the loop continues. The only way out is a pass with no error.
+                // recorded and the method returns false. Otherwise the loop ends on a pass with no error.
                 while (true)
                 {
                     value = 0;
@@ -1569,6 +1569,8 @@ namespace SolteVex.PublicClass
                         {
                             _LastError = ftp.GetOneErrorMessage.Message;
                         }
+                        ftp.Dispose();
+                        return false;
                     }
                     Thread.Sleep(20 * 1000);
                     ftp.Retry();
@@ -1743,7 +1745,7 @@ namespace SolteVex.PublicClass
                     ftp.UploadFile("/Web.Config", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data\\Templates\\Sites\\System\\Empty\\Web.Config"));
                 }
                 // Same retry loop as in CommitOption(). Past 12 retries it records the error and
-                // keeps retrying.
+                // returns false.
                 while (true)
                 {
                     value = 0;
@@ -1778,6 +1780,8 @@ namespace SolteVex.PublicClass
                         {
                             _LastError = ftp.GetOneErrorMessage.Message;
                         }
+                        ftp.Dispose();
+                        return false;
                     }
                     Thread.Sleep(20 * 1000);
                     ftp.Retry();
@@ -2059,6 +2063,7 @@ namespace SolteVex.PublicClass
                 StreamReader reader = process.StandardOutput;
                 if (!waitExit) return true;
                 // 等待执行完毕
+                string output = reader.ReadToEnd();
                 process.WaitForExit();
 
                 string strLine;
