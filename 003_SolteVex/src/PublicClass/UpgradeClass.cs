@@ -992,11 +992,11 @@ namespace SolteVex.PublicClass
                 if (string.IsNullOrEmpty(postUrl))
                     postUrl = "http://site.updates.example/Service/GeteWay.aspx";
                 SendPost post = new SendPost();
-                // The request may run for three minutes. The loop below polls XmlDoc only 15
-                // times, 2 s apart (about 30 s), before treating the call as unanswered.
+                // The request may run for three minutes. The loop below polls XmlDoc 90
+                // times, 2 s apart (about three minutes), before treating the call as unanswered.
                 post.SendPostInfo(data, postUrl, SendPost.PayConfig_Key, 3 * 60 * 1000);
                 System.Xml.XmlDocument docPost = null;
-                int nWaitCount = 15;
+                int nWaitCount = 90;
                 while (docPost == null && nWaitCount-- > 0)
                 {
                     docPost = post.XmlDoc;
@@ -1087,7 +1087,7 @@ namespace SolteVex.PublicClass
                     // back. A backup that does not exist is only logged.
                     ReNameDir(System.IO.Path.Combine(localSitePath, @"#AdminBack"), System.IO.Path.Combine(localSitePath, @"Admin"), true);
                     ReNameDir(System.IO.Path.Combine(localSitePath, @"#BinBack"), System.IO.Path.Combine(localSitePath, @"Bin"), true);
-                    ReNameDir(System.IO.Path.Combine(localSitePath, @"/m/#StandardSiteBack"), System.IO.Path.Combine(localSitePath, @"m/StandardSite"), true);
+                    ReNameDir(System.IO.Path.Combine(localSitePath, @"m/#StandardSiteBack"), System.IO.Path.Combine(localSitePath, @"m/StandardSite"), true);
                     ReNameDir(System.IO.Path.Combine(localSitePath, @"#kindEditorBack"), System.IO.Path.Combine(localSitePath, @"kindEditor"), true);
                     ReNameDir(System.IO.Path.Combine(localSitePath, @"#OnlinePayBack"), System.IO.Path.Combine(localSitePath, @"OnlinePay"), true);
                     ReNameDir(System.IO.Path.Combine(localSitePath, @"#jBoxBack"), System.IO.Path.Combine(localSitePath, @"jBox"), true);
@@ -1108,13 +1108,14 @@ namespace SolteVex.PublicClass
                 site = Site.Business.Sites.GetSiteInformationByUnifyId(long.Parse(PublicValue.nowSite.SiteId), PublicValue.currentLoginedUser.ID);
                 if (site != null)
                 {
-                // Server restore steps run in order, each only if the previous one succeeded. On
-                // any failure the connection is closed and the whole pass starts again with a new
-                // connection. This repeats until every step succeeds.
+                // Server restore steps run in order, each tried whether or not an earlier one
+                // succeeded, so a backup that does not exist is skipped. When the connection could
+                // not be made, it is closed and the whole pass starts again with a new connection.
                 l1:
                     bool boolRet = true;
                     string clientTag = site.UnifyId.ToString() + "_" + SolteVex.MessageClient.Security.MD5(site.UnifyId.ToString() + site.FtpIp + site.FtpUser + site.FtpPass + site.FtpPort.ToString()).ToLower();
                     FtpClass remote = new FtpClass(clientTag, site.FtpIp, site.FtpPort, site.FtpRootDir, site.FtpUser, site.FtpPass, true);
+                    bool connected = remote.ConnectSucess;
                     string sPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Data\Templates\Sites\System\Empty\Js");
                     if (System.IO.Directory.Exists(sPath))
                     {
@@ -1124,8 +1125,7 @@ namespace SolteVex.PublicClass
                             System.IO.FileInfo fi = new System.IO.FileInfo(f);
                             string file = @"Js/#" + fi.Name.Substring(0, fi.Name.LastIndexOf(".")) + "Back" + fi.Extension;
                             string toFile = "Js/" + fi.Name;
-                            if (boolRet)
-                                boolRet = remote.ReNameFile(file, toFile);
+                            boolRet = remote.ReNameFile(file, toFile) && boolRet;
                         }
                     }
                     sPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Data\Templates\Sites\System\Empty\m\Js");
@@ -1137,27 +1137,26 @@ namespace SolteVex.PublicClass
                             System.IO.FileInfo fi = new System.IO.FileInfo(f);
                             string file = "m/Js/#" + fi.Name.Substring(0, fi.Name.LastIndexOf(".")) + "Back" + fi.Extension;
                             string toFile = "m/Js/" + fi.Name;
-                            if (boolRet)
-                                boolRet = remote.ReNameFile(file, toFile);
+                            boolRet = remote.ReNameFile(file, toFile) && boolRet;
                         }
                     }
-                    if (boolRet) boolRet = remote.ReNameDir("#AdminBack", @"Admin");
-                    if (boolRet) boolRet = remote.ReNameFile("#BuildImageBack.aspx", @"BuildImage.aspx");
-                    if (boolRet) boolRet = remote.ReNameFile("#SendMessageBack.aspx", @"SendMessage.aspx");
-                    if (boolRet) boolRet = remote.ReNameFile("/Css/#Control_SaleChatBack.css", @"/Css/Control_SaleChat.css");
-                    if (boolRet) boolRet = remote.ReNameFile("#GlobalBack.asax", @"Global.asax");
-                    if (boolRet) boolRet = remote.ReNameDir("#BinBack", @"Bin");
-                    if (boolRet) boolRet = remote.ReNameDir("#kindEditorBack", @"kindEditor");
-                    if (boolRet) boolRet = remote.ReNameDir("#OnlinePayBack", @"OnlinePay");
-                    if (boolRet) boolRet = remote.ReNameDir("#jBoxBack", @"jBox");
+                    boolRet = remote.ReNameDir("#AdminBack", @"Admin") && boolRet;
+                    boolRet = remote.ReNameFile("#BuildImageBack.aspx", @"BuildImage.aspx") && boolRet;
+                    boolRet = remote.ReNameFile("#SendMessageBack.aspx", @"SendMessage.aspx") && boolRet;
+                    boolRet = remote.ReNameFile("/Css/#Control_SaleChatBack.css", @"/Css/Control_SaleChat.css") && boolRet;
+                    boolRet = remote.ReNameFile("#GlobalBack.asax", @"Global.asax") && boolRet;
+                    boolRet = remote.ReNameDir("#BinBack", @"Bin") && boolRet;
+                    boolRet = remote.ReNameDir("#kindEditorBack", @"kindEditor") && boolRet;
+                    boolRet = remote.ReNameDir("#OnlinePayBack", @"OnlinePay") && boolRet;
+                    boolRet = remote.ReNameDir("#jBoxBack", @"jBox") && boolRet;
 
-                    if (boolRet) boolRet = remote.ReNameFile("#WebBack.Config", @"Web.Config");
+                    boolRet = remote.ReNameFile("#WebBack.Config", @"Web.Config") && boolRet;
 
-                    if (boolRet) boolRet = remote.ReNameDir(@"m/#StandardSiteBack", @"m/StandardSite"); 
+                    boolRet = remote.ReNameDir(@"m/#StandardSiteBack", @"m/StandardSite") && boolRet;
                     remote.CloseConnect();
                     remote.Dispose();
                     System.Threading.Thread.Sleep(100);
-                    if (!boolRet)
+                    if (!boolRet && !connected)
                         goto l1;
                 }
             }
@@ -1214,9 +1213,14 @@ namespace SolteVex.PublicClass
                         return false;
                     }
                     string erMsg = string.Empty;
-                    // The merge has to run before the next line deletes #WebBack.Config, because
-                    // that backup is its source.
-                    SyncWebConfig(System.IO.Path.Combine(localSitePath, @"#WebBack.Config"), System.IO.Path.Combine(localSitePath, @"Web.Config"), out erMsg);
+                    // The merge has to run before #WebBack.Config is deleted below, because
+                    // that backup is its source. A failed merge keeps the backup and ends the commit.
+                    if (!SyncWebConfig(System.IO.Path.Combine(localSitePath, @"#WebBack.Config"), System.IO.Path.Combine(localSitePath, @"Web.Config"), out erMsg)
+                        && System.IO.File.Exists(System.IO.Path.Combine(localSitePath, @"#WebBack.Config")))
+                    {
+                        Record(System.IO.Path.Combine(localSitePath, @"#WebBack.Config"), System.IO.Path.Combine(localSitePath, @"Web.Config"), "SyncWebConfig", false, erMsg);
+                        return false;
+                    }
                     DelFile(System.IO.Path.Combine(localSitePath, @"#WebBack.Config"));
                     DelFile(System.IO.Path.Combine(localSitePath, @"#GlobalBack.asax"));
                     DelFile(System.IO.Path.Combine(localSitePath, @"#SendMessageBack.aspx"));
@@ -1242,6 +1246,7 @@ namespace SolteVex.PublicClass
             {//先更新文件在提交数据库，避免网络原因文件未更新
                 infPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Temp");
                 bool isOldProj = false;
+                bool webConfigMerged = true;
                 // The project file in Temp is the one GetRemoteWebVersionByFtp downloaded. When
                 // neither form is there, it is downloaded again and the same two checks are
                 // repeated.
@@ -1267,6 +1272,10 @@ namespace SolteVex.PublicClass
                         infPath = PublicFunction.UpDateProj(System.IO.Path.Combine(infPath, site.Name + ".ienproj"));
                         isOldProj = true;
                     }
+                    else
+                    {
+                        return false;
+                    }
                 }
                 SiteUpdate.ChangeClientVersion(PublicValue.nowSite.SiteId, site.Name, System.IO.Path.GetDirectoryName(infPath) + "\\", PublicValue.currentLoginedUser.ID, PublicValue.systemConfig.version_num);
                 SiteUpdate.UpDateEmptyProject(site.Name, System.IO.Path.GetDirectoryName(infPath));
@@ -1288,7 +1297,9 @@ namespace SolteVex.PublicClass
                 if (CopyFile(System.IO.Path.Combine(programPath, @"Data\Templates\Sites\System\Empty\Web.Config"), System.IO.Path.Combine(programPath, @"Temp\Web" + site.Name + ".Config"), true))
                 {
                     string erMsg = string.Empty;
-                    SyncWebConfig(System.IO.Path.Combine(programPath, @"Temp\#Web" + site.Name + "Back.Config"), System.IO.Path.Combine(programPath, @"Temp\Web" + site.Name + ".Config"), out erMsg);
+                    webConfigMerged = SyncWebConfig(System.IO.Path.Combine(programPath, @"Temp\#Web" + site.Name + "Back.Config"), System.IO.Path.Combine(programPath, @"Temp\Web" + site.Name + ".Config"), out erMsg);
+                    if (!webConfigMerged)
+                        Record(System.IO.Path.Combine(programPath, @"Temp\#Web" + site.Name + "Back.Config"), System.IO.Path.Combine(programPath, @"Temp\Web" + site.Name + ".Config"), "SyncWebConfig", false, erMsg);
                     remote.UploadFile("/Web.Config", System.IO.Path.Combine(programPath, @"Temp\Web" + site.Name + ".Config"));
                 }
                 else
@@ -1299,7 +1310,7 @@ namespace SolteVex.PublicClass
                 // Same wait pattern as the upload loops in UpdateEServerWeb. It polls until
                 // transfers finish and leaves once there is no error. Otherwise it waits 20 s plus
                 // 2 s and retries, and s goes back to 0 whenever the number of uploaded tasks
-                // changes.
+                // changes. Past 12 retries it records the error and returns false.
                 while (true)
                 {
                     newCount = 0;
@@ -1330,6 +1341,8 @@ namespace SolteVex.PublicClass
                         {
                             _LastError = remote.GetOneErrorMessage.Message;
                         }
+                        remote.Dispose();
+                        return false;
                     }
                     System.Threading.Thread.Sleep(20000);
                     remote.Retry();
@@ -1370,7 +1383,8 @@ namespace SolteVex.PublicClass
                 remote.DeleteFile("#BuildImageBack.aspx");
                 remote.DeleteFile("#SendMessageBack.aspx");
                 remote.DeleteFile("Css/#Control_SaleChatBack.css");
-                remote.DeleteFile("#WebBack.Config");
+                if (webConfigMerged)
+                    remote.DeleteFile("#WebBack.Config");
                 remote.DeleteFile("#GlobalBack.asax");
                 remote.Dispose();
             }
@@ -1586,15 +1600,16 @@ namespace SolteVex.PublicClass
                 // Without waitExit the call returns as soon as the process starts.
                 if (!waitExit)
                     return true;
+                string output = ss.ReadToEnd();
                 p.WaitForExit();
                 try
                 {
-                    p.Close();
                     if (p.HasExited)
                     {
-                        string ret = ss.ReadToEnd();
+                        string ret = output;
                         result = ret;
                     }
+                    p.Close();
                 }
                 catch
                 {
