@@ -192,7 +192,7 @@ namespace SolteVex
             bool iskey = input.ToUpper().Contains("PRIMARY KEY");
             bool isnull = input.ToUpper().Contains(" NOT NULL");
 
-            string[] a = input.Split(' ');
+            string[] a = input.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (a == null || a.Length < 2)
             {
                 return "";
@@ -772,7 +772,11 @@ namespace SolteVex
             {
                 byte[] arr = Convert.FromBase64String(strbase64);
                 MemoryStream ms = new MemoryStream(arr);
-                Bitmap bmp = new Bitmap(ms);
+                Bitmap bmp;
+                using (Bitmap tmp = new Bitmap(ms))
+                {
+                    bmp = new Bitmap(tmp);
+                }
                 ms.Close();
                 return bmp;
             }
