@@ -55,11 +55,14 @@ namespace SolteVex
                 Stream myStream = HttpWRequest.GetRequestStream();
                 myStream.Write(bsf, 0, bsf.Length);
                 myStream.Close();
-                HttpWebResponse wr = (HttpWebResponse)HttpWRequest.GetResponse();
-                Stream stm = wr.GetResponseStream();
-                XmlTextReader reader = new XmlTextReader(stm);
-                reader.XmlResolver = null;
-                doc.Load(reader);
+                using (HttpWebResponse wr = (HttpWebResponse)HttpWRequest.GetResponse())
+                using (Stream stm = wr.GetResponseStream())
+                {
+                    XmlTextReader reader = new XmlTextReader(stm);
+                    reader.XmlResolver = null;
+                    doc.Load(reader);
+                    reader.Close();
+                }
             }
             catch (Exception ex)
             {
