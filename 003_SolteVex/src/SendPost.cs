@@ -45,18 +45,22 @@ namespace SolteVex
                 requestStream.Close();
 
                 //get response stream
-                HttpWebResponse webResp = (HttpWebResponse)webReq.GetResponse();
-                Stream respSteam = webResp.GetResponseStream();
-                XmlTextReader reader = new XmlTextReader(respSteam);
-                // With no resolver, DTDs or external entities named in the reply are never
-                // fetched.
-                reader.XmlResolver = null;
-                resultXmlDoc.Load(reader);
+                using (HttpWebResponse webResp = (HttpWebResponse)webReq.GetResponse())
+                using (Stream respSteam = webResp.GetResponseStream())
+                {
+                    XmlTextReader reader = new XmlTextReader(respSteam);
+                    // With no resolver, DTDs or external entities named in the reply are never
+                    // fetched.
+                    reader.XmlResolver = null;
+                    resultXmlDoc.Load(reader);
+                    reader.Close();
+                }
             }
             catch (Exception ex)
             {
-                string strError = "<error>" + ex.Message + "</error>";
+                string strError = "<error></error>";
                 resultXmlDoc.LoadXml(strError);
+                resultXmlDoc.DocumentElement.InnerText = ex.Message;
             }
             return resultXmlDoc;
         }
