@@ -58,7 +58,7 @@ namespace SolteVex
                 // matching the first case in WriteCode.
                 ri++;               
                 Point p = iter.Current;           
-                if (isMoveHover(mp, p))
+                if (isMoveHover(p, mp))
                 {
                     f = true;
                     break;
@@ -356,7 +356,7 @@ namespace SolteVex
             while (iter.MoveNext())
             {
                 Point p = iter.Current;
-                if (isMoveHover(mp, p))
+                if (isMoveHover(p, mp))
                 {
                     f = true;
                     break;
