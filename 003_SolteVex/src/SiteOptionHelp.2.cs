@@ -411,9 +411,9 @@ namespace SolteVex
                 {
                     up_version = _Convert.StrToInt(PublicValue.systemConfig.siteServer_version_num.Split(',')[1].ToString(), -1);
                 }
-                else if (PublicValue.systemConfig.version_num.Split(',').Length == 1)
+                else if (PublicValue.systemConfig.siteServer_version_num.Split(',').Length == 1)
                     up_version = _Convert.StrToInt(PublicValue.systemConfig.siteServer_version_num.Split(',')[0].ToString(), -1);
-                else if (PublicValue.systemConfig.version_num.Split(',').Length == 2)
+                else if (PublicValue.systemConfig.siteServer_version_num.Split(',').Length == 2)
                     up_version = _Convert.StrToInt(PublicValue.systemConfig.siteServer_version_num.Split(',')[1].ToString(), -1);
                 // The versions are compared only when both are at least 1, so an unknown version
                 // on either side lets the site open. A lower site version always returns false,
@@ -1262,6 +1262,11 @@ namespace SolteVex
                         case 11:
                             #region 删除FTP上除工程文件之外的所有文件
 
+                            if (new ShoveMessageBox("请确认是否，删除服务器上除工程文件之外的所有文件？", "犀牛云 5 系统提示！", MessageBoxButtons.YesNo).ShowDialog() != DialogResult.Yes)
+                            {
+                                FtpEndOrther();
+                                return;
+                            }
                             AppConfig.App_System_Ftp_Current_State = "正在获取FTP上站点的所有文件目录";
                             FtpStartOrther(AppConfig.App_System_Ftp_Current_State);
                             // Paths collected here are only deleted; they are never downloaded.
