@@ -495,7 +495,7 @@ namespace SolteVex
                 {
                     if (!string.IsNullOrEmpty(PublicValue.systemConfig.server_version_num))
                     {
-                        client_version_number = Shove._Convert.StrToInt(PublicValue.systemConfig.server_version_num.Split(',')[1], -1);
+                        client_version_number = GetVersion(PublicValue.systemConfig.server_version_num);
                     }
                 }
                 else
