@@ -26,6 +26,7 @@ namespace SolteVex.SystemForms
             // docked children.
             Padding = new Padding(8, 20, 8, 20);
             MouseEnter += (Desk_App_ICO_MouseEnter);
+            MouseLeave += (Desk_App_ICO_MouseLeave);
             m_frmApplicationDesk = frmDesk;
 
             temp_tp.Visible = false;
