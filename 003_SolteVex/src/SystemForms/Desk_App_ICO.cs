@@ -45,6 +45,7 @@ namespace SolteVex.SystemForms
         {
             this.Padding = new Padding(8, 20, 8, 20);
             this.MouseEnter += new EventHandler(Desk_App_ICO_MouseEnter);
+            this.MouseLeave += new EventHandler(Desk_App_ICO_MouseLeave);
             m_frmApplicationDesk = frmDesk;
             this.temp_tp.Visible = false;
             this.temp_tp.AutoSize = true;
@@ -139,7 +140,7 @@ namespace SolteVex.SystemForms
             int x = this.PointToClient(Control.MousePosition).X;
             int y = this.PointToClient(Control.MousePosition).Y;
 
-            if (x <= 0 || x == this.Width || y <= 0 || y == this.Height)
+            if (x <= 0 || x >= this.Width || y <= 0 || y >= this.Height)
             {
                 this.BackgroundImage = null;
             }
