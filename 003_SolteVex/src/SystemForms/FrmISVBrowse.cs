@@ -326,7 +326,7 @@ namespace SolteVex.SystemForms
 
         private void browseISV_ProgressChanged(object sender, WebBrowserProgressChangedEventArgs e)
         {
-            if (browseISV.ReadyState == WebBrowserReadyState.Complete)
+            if (browseISV.ReadyState == WebBrowserReadyState.Complete && this.frm != null)
             {
                 this.frm.shovegif1.Visible = false;
             }
@@ -334,12 +334,14 @@ namespace SolteVex.SystemForms
 
         private void browseISV_CanGoBackChanged(object sender, System.EventArgs e)
         {
-            this.frm.BackEnable = this.browseISV.CanGoBack;
+            if (this.frm != null)
+                this.frm.BackEnable = this.browseISV.CanGoBack;
         }
 
         private void browseISV_CanGoForwardChanged(object sender, System.EventArgs e)
         {
-            this.frm.GoEnable = this.browseISV.CanGoForward;
+            if (this.frm != null)
+                this.frm.GoEnable = this.browseISV.CanGoForward;
         }
 
         private void browseISV_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)//网页加载完成之后触发的事件  
