@@ -65,7 +65,10 @@ namespace SolteVex.SystemForms
         private void panel_fail_Click(object sender, EventArgs e)
         {
             UC_PayHelp u = new UC_PayHelp();
-            m_disp._frmDeskSystemSetting.DisplayPanel(u);
+            if (m_disp._frmDeskSystemSetting != null)
+                m_disp._frmDeskSystemSetting.DisplayPanel(u);
+            else if (m_disp._frmDeskUserSetting != null)
+                m_disp._frmDeskUserSetting.DisplayPanel(u);
             CloseWn();
 
         }
@@ -78,7 +81,10 @@ namespace SolteVex.SystemForms
         private void panel_success_Click(object sender, EventArgs e)
         {
             UC_Account u = new UC_Account();
-            m_disp._frmDeskSystemSetting.DisplayPanel(u);
+            if (m_disp._frmDeskSystemSetting != null)
+                m_disp._frmDeskSystemSetting.DisplayPanel(u);
+            else if (m_disp._frmDeskUserSetting != null)
+                m_disp._frmDeskUserSetting.DisplayPanel(u);
             CloseWn();
         }
 
