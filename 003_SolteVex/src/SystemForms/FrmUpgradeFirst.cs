@@ -202,14 +202,8 @@ namespace SolteVex.SystemForms
                         v = msg.ToString();
                     }
                 }
-                else
-                {
-                    if (msg == UpgradeClass.GetVersionErrorMsg.无可用信息
-                        || msg == UpgradeClass.GetVersionErrorMsg.连接失败)
-                    {
-                        v = "D" + v.Split(',')[0];
-                    }
-                }
+                // A second lookup that succeeds keeps the full "display,number" string in v;
+                // SetLabelText formats it.
 
             }
             setLabelText setText = SetLabelText;
@@ -241,8 +235,11 @@ namespace SolteVex.SystemForms
                 {//非自己的网站，则只能升级一次，之后无法再次升级
                     if (!PublicFunction.IsWebUpdate(site.Source, site.OwnerId))
                     {
-                        this.FCVersion.Text = this.FCVersion.Text + "(无权限升级)";
-                        this.FDVersion.Text = this.FDVersion.Text + "(无权限升级)";
+                        this.Invoke((MethodInvoker)delegate
+                        {
+                            this.FCVersion.Text = this.FCVersion.Text + "(无权限升级)";
+                            this.FDVersion.Text = this.FDVersion.Text + "(无权限升级)";
+                        });
                     }
                 }
             }
@@ -357,7 +354,7 @@ namespace SolteVex.SystemForms
 
             // The site system and the site files are compared against ESVersion.Tag, the server's
             // latest version.
-            if (DSVersion.Tag != null
+            if (DSVersion.Tag != null && ESVersion.Tag != null
                 && Shove._Convert.StrToInt(ESVersion.Tag.ToString().Split(',')[1], -1) > Shove._Convert.StrToInt(DSVersion.Tag.ToString().Split(',')[1], -1))
             {
                 msg2.BeUpdate = true;
@@ -368,7 +365,7 @@ namespace SolteVex.SystemForms
             }
             else
             {
-                if (DSVersion.Tag == null
+                if (DSVersion.Tag == null || ESVersion.Tag == null
                     || Shove._Convert.StrToInt(ESVersion.Tag.ToString().Split(',')[1], -1) != Shove._Convert.StrToInt(DSVersion.Tag.ToString().Split(',')[1], -1))
                 {
                     msg2.Message = DSVersion.Text;
@@ -383,7 +380,7 @@ namespace SolteVex.SystemForms
                 }
             }
 
-            if (FDVersion.Tag != null
+            if (FDVersion.Tag != null && ESVersion.Tag != null
                 && Shove._Convert.StrToInt(ESVersion.Tag.ToString().Split(',')[1], -1) > Shove._Convert.StrToInt(FDVersion.Tag.ToString().Split(',')[1], -1))
             {
                 msg3.BeUpdate = true;
@@ -394,7 +391,7 @@ namespace SolteVex.SystemForms
             }
             else
             {
-                if (FDVersion.Tag == null
+                if (FDVersion.Tag == null || ESVersion.Tag == null
                     || Shove._Convert.StrToInt(ESVersion.Tag.ToString().Split(',')[1], -1) != Shove._Convert.StrToInt(FDVersion.Tag.ToString().Split(',')[1], -1))
                 {
                     msg3.Message = FDVersion.Text;
