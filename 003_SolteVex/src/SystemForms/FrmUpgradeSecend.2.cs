@@ -768,8 +768,8 @@ namespace SolteVex.SystemForms
                     PublicValue.systemConfig.Save();
                 }
                 _UpgradePatherName = UpgradeClass.GetUpdatePacherName();
-                // With no patch name, neither the download nor the polling timer starts, and no
-                // later step is launched from here.
+                // With no patch name, neither the download nor the polling timer starts; the
+                // failure is shown and the window closes.
                 if (!String.IsNullOrEmpty(_UpgradePatherName))
                 {
                     threadUpdateETerrace = new ThreadUpdate();
@@ -780,6 +780,13 @@ namespace SolteVex.SystemForms
                     t.Tick += ReceiveProgress_Tick;
                     t.Start();
                     _UpgradeClass.UpdateClientTerrace(threadUpdateETerrace);
+                }
+                else
+                {
+                    ShowMsg("升级失败");
+                    new ShoveMessageBox("升级失败", "系统提示!", MessageBoxButtons.OK).ShowDialog();
+                    _CurrentStep = 0;
+                    Close();
                 }
             }
             else
@@ -863,10 +870,15 @@ namespace SolteVex.SystemForms
                 Sites nowSite = Sites.GetSiteInformationByUnifyId(Int64.Parse(PublicValue.nowSite.SiteId), PublicValue.currentLoginedUser.ID);
                 if (nowSite == null) return;
                 // A server-site upgrade needs an FTP address, user and password. If any of them is
-                // empty the step stops silently.
+                // empty the step shows a message and the flow moves on to the check.
                 if (String.IsNullOrEmpty(nowSite.FtpIp) || string.IsNullOrEmpty(nowSite.FtpUser)
                     ||string.IsNullOrEmpty(nowSite.FtpPass))
                 {
+                    _eSWebMsg.Message = "服务器FTP信息不完整";
+                    Invoke(showState, _eSWebMsg.Message);
+                    _CheckUpdated = new Thread(CheckUpdated);
+                    _CheckUpdated.Start();
+                    _CheckUpdated.IsBackground = true;
                     return;
                 }
                 PublicFunction.Record("升级:", "开始进入远程服务器.......");
