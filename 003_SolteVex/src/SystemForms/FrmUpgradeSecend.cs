@@ -309,7 +309,7 @@ namespace SolteVex.SystemForms
                 {
                     return;
                 }
-                // If any FTP field is empty, neither a success mark nor the check step follows.
+                // If any FTP field is empty, no success mark is set; a message is shown and the check step follows.
                 if (!String.IsNullOrEmpty(_site.FtpIp) && !String.IsNullOrEmpty(_site.FtpUser) && !String.IsNullOrEmpty(_site.FtpPass))
                 {
                     if (!this._UpgradeClass.UpdateEServerWeb())
@@ -317,6 +317,13 @@ namespace SolteVex.SystemForms
                         return;
                     }
                     this.Invoke(new UpdateSucess(UpgradeSurcess));
+                    this._CheckUpdated = new Thread(new ThreadStart(CheckUpdated));
+                    this._CheckUpdated.Start();
+                    this._CheckUpdated.IsBackground = true;
+                }
+                else
+                {
+                    this.Invoke(this.showState, "服务器网站FTP信息不完整，无法升级服务器网站");
                     this._CheckUpdated = new Thread(new ThreadStart(CheckUpdated));
                     this._CheckUpdated.Start();
                     this._CheckUpdated.IsBackground = true;
