@@ -1446,11 +1446,7 @@ namespace SolteVex.SystemForms
             {
                 // This is logged with result true, so failed folder deletes are also not written.
                 RecordError(dirName, "删除", true, erMsg);
-                //判断错误文件已经不存在
-                if (e.ToString().Contains("code=550"))
-                {
-                    return true;
-                }
+                //550时由调用方判断目录是否仍存在
                 erMsg = e.ToString();
 
                 return false;
