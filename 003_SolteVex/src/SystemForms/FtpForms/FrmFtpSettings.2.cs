@@ -23,6 +23,10 @@ namespace SolteVex.SystemForms.FtpForms
         /// 用户ID
         /// </summary>
         private long _UserId = 0;
+        /// <summary>
+        /// FTP站点信息未保存时保持窗口打开
+        /// </summary>
+        private bool _KeepOpen = false;
         public FrmFtpSettings(FtpClass ftp, long siteId, long userId)
         {
             // Both IDs are used in the lookup and save calls, so they are checked before any
@@ -200,10 +204,13 @@ namespace SolteVex.SystemForms.FtpForms
                     }
                 }
 
-                // The result of EditSiteFtp is ignored. When validation fails it shows a message
-                // and returns false, yet the transfer mode, thread and retry values below are
-                // still written and the dialog still closes.
-                EditSiteFtp(ftp_setting, ftp_path);
+                // When EditSiteFtp returns false, nothing else is written and the dialog stays
+                // open so the site FTP data can be corrected.
+                _KeepOpen = !EditSiteFtp(ftp_setting, ftp_path);
+                if (_KeepOpen)
+                {
+                    return;
+                }
                 PublicValue.systemConfig.IsFtpAllow = ftp_upDown.allwaysuseset.Checked;
                 if (ftp_upDown.action_continue.Checked)
                 {
@@ -217,16 +224,14 @@ namespace SolteVex.SystemForms.FtpForms
                 {
                     PublicValue.systemConfig.IsFtpAppend = 2;
                 }
-                PublicValue.systemConfig.Save();
-                // The first refresh runs after Save() but before the thread and retry limits are
-                // updated. Those two values are assigned after Save() is called and are not saved
-                // here; only the second refresh sees them.
-                FrmApplicationDesk.InitializeFtpInformation();
-
                 // A blank or non-numeric entry falls back to 1, so an unreadable field gives one
                 // try or one thread, not zero.
                 PublicValue.systemConfig.Max_Ftp_Try = _Convert.StrToInt(ftp_thread.domain_trycount.Text.ToString(), 1);
                 PublicValue.systemConfig.Max_Ftp_Thread = _Convert.StrToInt(ftp_thread.domain_maxthread.Text.ToString(), 1);
+                PublicValue.systemConfig.Save();
+                // The thread and retry limits are assigned before Save() and are saved with the
+                // other settings.
+                FrmApplicationDesk.InitializeFtpInformation();
                 // The task queue takes the new thread limit at once, without waiting for a
                 // restart.
                 PublicValue.FtpTask.MaxRuningTaskNumber = PublicValue.systemConfig.Max_Ftp_Thread;
@@ -316,9 +321,13 @@ namespace SolteVex.SystemForms.FtpForms
 
         private void weldeTix1_HandleClick(object sender, EventArgs e)
         {
-            // Save swallows its own errors, so the dialog closes even if saving failed.
+            // Save swallows its own errors; the dialog stays open only when the site FTP data
+            // was not stored.
             this.Save();
-            this.Close();
+            if (!_KeepOpen)
+            {
+                this.Close();
+            }
         }
 
         private void MiniCmd_HandleClick(object sender, EventArgs e)
