@@ -40,6 +40,11 @@ namespace SolteVex.SystemForms.FtpForms
         /// </summary>
         private long _UserId = 0;
 
+        /// <summary>
+        /// 网站的FTP信息是否已保存
+        /// </summary>
+        private bool _FtpSaved = false;
+
 
         private System.ComponentModel.IContainer components = null;
 
@@ -234,7 +239,11 @@ namespace SolteVex.SystemForms.FtpForms
                     }
                 }
 
-                this.EditSiteFtp(ftpSetting, ftpPath);
+                if (!this.EditSiteFtp(ftpSetting, ftpPath))
+                {
+                    return;
+                }
+                this._FtpSaved = true;
 
 
 
@@ -253,7 +262,6 @@ namespace SolteVex.SystemForms.FtpForms
                 {
                     PublicValue.systemConfig.IsFtpAppend = 2;
                 }
-                PublicValue.systemConfig.Save();
                 //用新的ftp配置替换原来的ftp配置
                 FrmApplicationDesk.InitializeFtpInformation();
 
@@ -261,6 +269,7 @@ namespace SolteVex.SystemForms.FtpForms
                 // thread count.
                 PublicValue.systemConfig.Max_Ftp_Try = Shove._Convert.StrToInt(ftpThread.domain_trycount.Text.ToString(), 1);
                 PublicValue.systemConfig.Max_Ftp_Thread = Shove._Convert.StrToInt(ftpThread.domain_maxthread.Text.ToString(), 1);
+                PublicValue.systemConfig.Save();
                 // The running task limit follows the new thread count at once.
                 PublicValue.FtpTask.MaxRuningTaskNumber = PublicValue.systemConfig.Max_Ftp_Thread;
 
@@ -320,6 +329,7 @@ namespace SolteVex.SystemForms.FtpForms
                 }
                 else
                 {
+                    new ShoveMessageBox("FTP 信息保存失败！", "系统提示", MessageBoxButtons.OK).ShowDialog();
                     return false;
                 }
             }
@@ -362,12 +372,15 @@ namespace SolteVex.SystemForms.FtpForms
  
 
         /// <summary>
-        /// The dialog closes after Save whether or not saving succeeded.
+        /// The dialog closes after Save only when the site's FTP information was saved.
         /// </summary>
         private void weldeTix1_HandleClick(object sender, EventArgs e)
         {
             this.Save();
-            this.Close();
+            if (this._FtpSaved)
+            {
+                this.Close();
+            }
         }
 
         private void MiniCmd_HandleClick(object sender, EventArgs e)
