@@ -184,7 +184,7 @@ namespace SolteVex.SystemForms
         {
             try
             {
-                string savePath = string.Format("{0}{1}.jpg", AppConfig.Isv_Application_Save_ICO_Directory, appId.ToString());
+                string savePath = string.Format("{0}{1}.png", AppConfig.Isv_Application_Save_ICO_Directory, appId.ToString());
                 if (!System.IO.File.Exists(savePath))
                 {
                     if (!Directory.Exists(Path.GetDirectoryName(savePath)))
