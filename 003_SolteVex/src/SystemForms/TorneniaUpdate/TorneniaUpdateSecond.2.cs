@@ -40,9 +40,13 @@ namespace SolteVex.SystemForms.TorneniaUpdate
         {
             InitializeComponent();
 
-            if (string.IsNullOrEmpty(siteVersion) || string.IsNullOrEmpty(siteVersion))
+            if (string.IsNullOrEmpty(siteVersion))
             {
                 siteVersion = "3.0.1,-100";
+            }
+            if (string.IsNullOrEmpty(siteDataVersion))
+            {
+                siteDataVersion = "3.0.1,-100";
             }
             this._CorporationName = corporationName;
             this._TerraceVersion = terraceVersion;
