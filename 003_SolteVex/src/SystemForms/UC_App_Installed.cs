@@ -327,14 +327,9 @@ namespace SolteVex.SystemForms
             // unchanged.
             if (frm.ShowDialog() == DialogResult.Yes)
             {
-                ThreadStart ts = new ThreadStart(() =>
-                {
-                    // BeginInvoke queues Do onto the UI thread, so Do runs only after the current
-                    // CellClick handler has returned. The refresh steps that follow DeleteItem in
-                    // that handler therefore run before Do.
-                    this.BeginInvoke(new MethodThread(Do), new object[] { -1 });
-                });
-                new Thread(ts) { IsBackground = true }.Start();
+                // Do runs on the UI thread before DeleteItem returns, so the refresh steps that
+                // follow DeleteItem in the CellClick handler see the result.
+                Do(-1);
             }
         }
 
