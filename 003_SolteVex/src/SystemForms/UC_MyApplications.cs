@@ -85,7 +85,7 @@ namespace SolteVex.SystemForms
         /// <param name="e"></param>
         void dgv_AllUserList_UserList_CellMouseMove(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText != "操作")
+            if (e.ColumnIndex < 0 || dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText != "操作")
                 return;
 
             // e.X is measured from the cell's left edge. Only the strip from 3 to 25 pixels gets
@@ -107,7 +107,7 @@ namespace SolteVex.SystemForms
         /// <param name="e"></param>
         void dgv_AllUserList_UserList_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText == "操作")
+            if (e.ColumnIndex >= 0 && dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText == "操作")
             {
                 if (e.X > 2 && e.X < 26)
                 {
