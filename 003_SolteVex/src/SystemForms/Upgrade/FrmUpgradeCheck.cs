@@ -95,7 +95,7 @@ namespace SolteVex.SystemForms.Upgrade
                 {
                     lbTipContant.Location = new Point(84, 124); 
                 }
-                lbTipContant.Text = Value ? string.Format("检测到新版本:V{0}", PublicValue.systemConfig.client_server_version_num.Split(new char[] { ',' })[0]): string.Format(contant + "V{0}", PublicValue.systemConfig.client_server_version_num.Split(new char[] { ',' })[0]);
+                lbTipContant.Text = Value ? string.Format("检测到新版本:V{0}", (PublicValue.systemConfig.client_server_version_num ?? string.Empty).Split(new char[] { ',' })[0]): string.Format(contant + "V{0}", (PublicValue.systemConfig.client_server_version_num ?? string.Empty).Split(new char[] { ',' })[0]);
             }
             labTitle.Text = Value ? "发现新版本" : "提示";
             pbLog.Image = Value ? Resources.client_system_find : Resources.client_system_warn;
@@ -115,10 +115,14 @@ namespace SolteVex.SystemForms.Upgrade
         void Show(String msg)
         {
             // BeginInvoke marshals the text onto the UI thread, and it needs a window handle.
-            // Messages sent before the handle exists are dropped.
+            // Messages sent before the handle exists are set directly on the label.
             if (this.IsHandleCreated)
             {
                 this.BeginInvoke(new MessageDelegate(ShowMessage), msg);
+            }
+            else
+            {
+                ShowMessage(msg);
             }
         }
         void ShowMessage(string message)
