@@ -207,7 +207,7 @@ namespace SolteVex
 
                         // PageCount comes from the item count and page size, e.g. 25 items at 10
                         // per page give 3.
-                        drag.PageCount = NumU / drag.PageItemCount == 0 ? NumU / drag.PageItemCount : NumU / drag.PageItemCount + 1;
+                        drag.PageCount = NumU % drag.PageItemCount == 0 ? NumU / drag.PageItemCount : NumU / drag.PageItemCount + 1;
                         // CurrentElement is the index of the first item on the current page: page
                         // 1 gives 0, and page 3 at 10 per page gives 20.
                         drag.CurrentElement = drag.CurrentPage == 1 ? 0 : (drag.CurrentPage - 1) * drag.PageItemCount;
@@ -284,6 +284,7 @@ namespace SolteVex
                     }
 
                     int n = 0;
+                    int skipped = 0;
                     // At most EndElement minus CurrentElement items of this tab's type are added,
                     // taken in file order. For example, EndElement 12 and CurrentElement 10 allow
                     // 2 items.
@@ -296,6 +297,10 @@ namespace SolteVex
                             // against each control's Type text.
                             if (tabPage.Tag.ToString() == (chirldAndChirldNode.GetElementsByTagName("Type").Item(0).InnerText))
                             {
+                                if (skipped++ < drag.CurrentElement)
+                                {
+                                    continue;
+                                }
                                 ZalreZo RawItem = new ZalreZo();
                                 RawItem.ImageIndex = 0;
                                 RawItem.Name = chirldAndChirldNode.GetElementsByTagName("Name").Item(0).InnerText;
@@ -368,7 +373,7 @@ namespace SolteVex
 
                         //加载控件
                         XmlNodeList xmlnodeList = node.ChildNodes;
-                        drag.PageCount = xmlnodeList.Count / drag.PageItemCount == 0 ? xmlnodeList.Count / drag.PageItemCount : xmlnodeList.Count / drag.PageItemCount + 1;
+                        drag.PageCount = xmlnodeList.Count % drag.PageItemCount == 0 ? xmlnodeList.Count / drag.PageItemCount : xmlnodeList.Count / drag.PageItemCount + 1;
 
                         // Only the initial build resets CurrentElement from the page; any other
                         // type keeps the view's existing position.
@@ -393,7 +398,7 @@ namespace SolteVex
                                 rawItem.ToolTipText = xmlSubNode.GetAttribute("name");
                                 // Tagg holds the control type name that GetDataObject resolves
                                 // with Type.GetType.
-                                rawItem.Tagg = xmlSubNode.GetAttribute("date");
+                                rawItem.Tagg = xmlSubNode.GetAttribute("data");
                                 rawItem.TagPrefix = xmlSubNode.GetAttribute("tagPrefix");
                                 rawItem.NameSpace = xmlSubNode.GetAttribute("nameSpace");
 
