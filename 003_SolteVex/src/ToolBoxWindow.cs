@@ -195,7 +195,7 @@ namespace SolteVex
 
                         }
                         // totalPage计算页数
-                        view.PageCount = count / view.PageItemCount == 0 ? count / view.PageItemCount : count / view.PageItemCount + 1;
+                        view.PageCount = count % view.PageItemCount == 0 ? count / view.PageItemCount : count / view.PageItemCount + 1;
                         // Zero-based index of the page's first item, e.g. page 3 with
                         // PageItemCount 8 gives 16.
                         view.CurrentElement = view.CurrentPage == 1 ? 0 : (view.CurrentPage - 1) * view.PageItemCount;
@@ -265,6 +265,7 @@ namespace SolteVex
                     ZalreZo item;
                     int count = 0;
                     int j = 0;
+                    int skipped = 0;
                     // Number of items to show, e.g. EndElement 10 and CurrentElement 4 give up to
                     // 6.
                     int sum = view.EndElement - view.CurrentElement;
@@ -274,7 +275,7 @@ namespace SolteVex
                     {
                         XmlElement xmlItem = (XmlElement)xmlnodeList[j];
                         // The tab's Tag holds the type id from ControlTypes, compared as text.
-                        if (xmlItem != null && tabPage.Tag.ToString() == xmlItem.GetElementsByTagName("Type").Item(0).InnerText)
+                        if (xmlItem != null && tabPage.Tag.ToString() == xmlItem.GetElementsByTagName("Type").Item(0).InnerText && skipped++ >= view.CurrentElement)
                         {
                             item = new ZalreZo();
                             item.ImageIndex = 0;
@@ -359,7 +360,7 @@ namespace SolteVex
                                 temp.ImageIndex = _Convert.StrToInt(item.GetAttribute("ico"), 0);
                                 temp.Name = item.GetAttribute("name");
                                 temp.ToolTipText = item.GetAttribute("name");
-                                temp.Tagg = item.GetAttribute("date");
+                                temp.Tagg = item.GetAttribute("data");
                                 temp.TagPrefix = item.GetAttribute("tagPrefix");
                                 temp.NameSpace = item.GetAttribute("nameSpace");
                                 view.Items.Add(temp);
