@@ -282,7 +282,7 @@ namespace SolteVex
         private void dgv_AllUserList_UserList_CellMouseMove(object sender, System.Windows.Forms.DataGridViewCellMouseEventArgs e)
         {
 
-            if (dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText != "操作")
+            if (e.ColumnIndex < 0 || dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText != "操作")
             {
                 return;
             }
@@ -299,7 +299,7 @@ namespace SolteVex
         private void dgv_AllUserList_UserList_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {          
             
-            if (dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText == "操作" && e.RowIndex > -1)
+            if (e.ColumnIndex > -1 && dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText == "操作" && e.RowIndex > -1)
             {
                 if (e.X > 2 && e.X < 26)
                 {
