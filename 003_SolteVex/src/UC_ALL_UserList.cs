@@ -345,7 +345,7 @@ namespace SolteVex
         {
             // The action column is found by its header text. The hand cursor covers only x 3 to 25
             // within the cell, the same zone the click handler accepts.
-            if (this.dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText == "操作")
+            if (e.ColumnIndex > -1 && this.dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText == "操作")
             {
                 if ((e.X > 2) && (e.X < 26))
                     this.Cursor = Cursors.Hand;
@@ -357,7 +357,7 @@ namespace SolteVex
         private void dgv_AllUserList_UserList_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e) //CellClick事件弹出窗体
         {
             // RowIndex -1 is the header row, so header clicks never open the dialog.
-            if (this.dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText == "操作" && e.RowIndex > -1)
+            if (e.ColumnIndex > -1 && this.dgv_AllUserList_UserList.Columns[e.ColumnIndex].HeaderText == "操作" && e.RowIndex > -1)
             {
                 if ((e.X > 2) && (e.X < 26))
                 {
