@@ -123,7 +123,8 @@ namespace SolteVex
             lb_baseInfo_UserLimit.Text = PublicFunction.GetUserIdentity((short)(Shove._Convert.StrToShort(r["default_identity"].ToString(), -1)));
             rbt_BaseInfo_boy.Checked = r["sex"].ToString() == "1" ? true : false;
 
-            PublicValue.currentLoginedUser.email = r["email"].ToString();
+            if (userId == PublicValue.currentLoginedUser.ID)
+                PublicValue.currentLoginedUser.email = r["email"].ToString();
             tb_baseInfo_CompanyName.Text = r["company_name"].ToString();//公司名
             Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1), PublicValue.currentLoginedUser.ID);
             label_eimssoftId.Text = r["creater_id"].ToString();//父账号
