@@ -145,7 +145,10 @@ namespace SolteVex
                 // A default_identity that cannot be parsed as a short is passed on as -1.
                 this.lb_baseInfo_UserLimit.Text = PublicFunction.GetUserIdentity(Shove._Convert.StrToShort(userRow["default_identity"].ToString(), -1));
                 this.rbt_BaseInfo_boy.Checked = userRow["sex"].ToString() == "1";
-                PublicValue.currentLoginedUser.email = userRow["email"].ToString();
+                if (userId == PublicValue.currentLoginedUser.ID)
+                {
+                    PublicValue.currentLoginedUser.email = userRow["email"].ToString();
+                }
                 this.tb_baseInfo_CompanyName.Text = userRow["company_name"].ToString();
                 Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(PublicValue.nowSite.SiteId, -1L), PublicValue.currentLoginedUser.ID);
                 // This shows the signed-in user's soft_owner_id, even when another user's profile
