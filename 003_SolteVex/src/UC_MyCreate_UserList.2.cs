@@ -368,7 +368,7 @@ namespace SolteVex
         /// <param name="e"></param>
         public void dgv_MyCreate_UserList_CellMouseMove(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (dgv_MyCreate_UserList.Columns[e.ColumnIndex].HeaderText != "操作")
+            if (e.ColumnIndex < 0 || dgv_MyCreate_UserList.Columns[e.ColumnIndex].HeaderText != "操作")
                 return;
             // These X ranges, in cell pixels, line up with the three words in the options text:
             // 2–26, 31–55 and 62–85. Changing the text or the font moves the words out of their
@@ -398,7 +398,7 @@ namespace SolteVex
         /// <param name="e"></param>
         public void dgv_MyCreate_UserList_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (dgv_MyCreate_UserList.Columns[e.ColumnIndex].HeaderText == "操作" && e.RowIndex > -1)
+            if (e.ColumnIndex >= 0 && dgv_MyCreate_UserList.Columns[e.ColumnIndex].HeaderText == "操作" && e.RowIndex > -1)
             {
                 // A cell value that cannot be parsed gives -1, which is then passed on as the user
                 // id.
