@@ -275,8 +275,8 @@ namespace SolteVex.UControl.Detail
             {
                 _SetButtonType = value;
 
-                // The cases write the backing fields, not the properties. The panels keep their
-                // current images until the next hover or leave.
+                // The cases write the backing fields, not the properties. The panels are
+                // refreshed once the switch has run.
                 switch (_SetButtonType)
                 {
                     case ButtonType.登录:
@@ -314,6 +314,8 @@ namespace SolteVex.UControl.Detail
 
                         break;
                 }
+
+                this.ButtonLeave();
             }
         }
 
