@@ -97,7 +97,7 @@ namespace SolteVex
         /// <returns></returns>
         protected internal static long GetFileSize(string ftpIp, string filename, string ftpUid, string ftpPwd, int ftpPort, ref bool isError, ref bool isExists)
         {
-            string tem_file = ftpIp + "\\" + filename.Replace("\\\\", "\\");
+            string tem_file = ftpIp + ":" + ftpPort + "\\" + filename.Replace("\\\\", "\\");
             tem_file = tem_file.Replace("#", "%23"); //#号特殊符号处理
             filename = tem_file;
             isExists = true;
@@ -251,6 +251,7 @@ namespace SolteVex
                 }
                 catch (Exception)
                 {
+                    isError = true;
                     if (client_io != null)
                     {
                         client_io.Close();
