@@ -89,7 +89,7 @@ namespace SolteVex
         /// <returns></returns>
         protected internal static long GetFileSize(string ftpIp, string filename, string ftpUid, string ftpPwd, int ftpPort, ref bool isError, ref bool isExists)
         {
-            string newFilename = ftpIp + "\\" + filename.Replace("\\\\", "\\");
+            string newFilename = ftpIp + ":" + ftpPort + "\\" + filename.Replace("\\\\", "\\");
             // '#' would start a URI fragment and cut the path short, so it is percent-encoded
             // before the Uri is built; e.g. "a#1.txt" becomes "a%231.txt".
             newFilename = newFilename.Replace("#", "%23");
@@ -232,6 +232,7 @@ namespace SolteVex
                         if (stopDown) break;
 
                         downLength += bytesRead;
+                        offPos += bytesRead;
 
                         writeFileStream.Write(buffer, 0, bytesRead);
                         bytesRead = readFileStream.Read(buffer, 0, 1024);
@@ -248,8 +249,9 @@ namespace SolteVex
                 }
                 catch (Exception)
                 {
-                    // Errors are swallowed here: both streams are closed and the partly written
+                    // Errors set isError here: both streams are closed and the partly written
                     // file is kept.
+                    isError = true;
                     if (writeFileStream != null)
                     {
                         writeFileStream.Close();

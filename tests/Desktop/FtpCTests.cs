@@ -95,5 +95,15 @@ namespace SolteVex.Tests.Desktop
 
             Assert.Equal(Content, File.ReadAllText(page, Encoding.UTF8));
         }
+
+        [Fact]
+        public void GetFileFromFtp_reports_a_download_that_fails_as_an_error()
+        {
+            bool isError = false, isExists = false;
+
+            _FtpC.GetFileFromFtp(server, "html\\gone.html", Path.Combine(local, "gone.html"), "anonymous", "", Content.Length, 0, ref isError, ref isExists);
+
+            Assert.True(isError);
+        }
     }
 }
