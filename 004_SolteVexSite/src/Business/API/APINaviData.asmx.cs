@@ -69,7 +69,7 @@ namespace SolteVex.Site.Business.API
             {
                 if(!cnd.ToLower().Contains(" typeid"))
                 {
-                    cnd = "TypeId in (" + Navigate.Create(navigateId).AllTypeIDS + ") and (" + (cnd) + ")";
+                    cnd = string.IsNullOrEmpty(cnd) ? ("TypeId in (" + Navigate.Create(navigateId).AllTypeIDS + ")") : ("TypeId in (" + Navigate.Create(navigateId).AllTypeIDS + ") and (" + (cnd) + ")");
                 }
             }
             else
@@ -86,7 +86,7 @@ namespace SolteVex.Site.Business.API
         {
             CachePage.CurrentVisitDevice = deviceType;
 
-            if(!",8,18,12,6,3,29,30,28,27,58,72,17,10,5,2,7,15,25,26,57,71,102,".Contains(tableId.ToString()))
+            if(!",8,18,12,6,3,29,30,28,27,58,72,17,10,5,2,7,15,25,26,57,71,102,".Contains("," + tableId.ToString() + ","))
             {
                 return APIMethod.BuildXMLMsg(-1007, "无效的参数");
             }
@@ -561,7 +561,7 @@ namespace SolteVex.Site.Business.API
         {
 
             CachePage.CurrentVisitDevice = deviceType;
-            if(",2,3,10,12,15,30,14,11,16,".Contains(tableId.ToString()) == false)
+            if(",2,3,10,12,15,30,14,11,16,".Contains("," + tableId.ToString() + ",") == false)
             {
                 return APIMethod.BuildXMLMsg(-1007, "无效的参数");
             }
@@ -613,7 +613,8 @@ namespace SolteVex.Site.Business.API
                 //反射设置每个字段的值
                 foreach(XmlNode xmlnode in xmlNodelist)
                 {
-                    if(xmlnode.Name.ToLower() == "datetime")
+                    string nodeName = xmlnode.Name.ToLower();
+                    if(nodeName == "datetime" || nodeName == "id" || nodeName == "isshow" || nodeName == "ispush" || nodeName == "dataversion" || nodeName == "ispc" || nodeName == "ismobile" || nodeName == "isweixin" || nodeName == "isapp")
                     {
                         continue;
                     }
