@@ -56,7 +56,7 @@ namespace SolteVex.Site.Business.API
             {
                 if (!cnd.ToLower().Contains(" typeid"))
                 {
-                    cnd = "TypeId in (" + Navigate.Create((long) navigateId).AllTypeIDS + ") and (" + cnd + ")";
+                    cnd = string.IsNullOrEmpty(cnd) ? ("TypeId in (" + Navigate.Create((long) navigateId).AllTypeIDS + ")") : ("TypeId in (" + Navigate.Create((long) navigateId).AllTypeIDS + ") and (" + cnd + ")");
                 }
             }
             else
@@ -202,7 +202,7 @@ namespace SolteVex.Site.Business.API
                 {
                     XmlElement element = (XmlElement) node;
                     string str2 = base.Server.MapPath(element.GetAttribute("FullPath"));
-                    if (File.Exists(str2))
+                    if (File.Exists(str2) && ",.jpg,.bmp,.gif,.jpeg,.tif,.png,.ico,".Contains("," + Path.GetExtension(str2).ToLowerInvariant() + ","))
                     {
                         FileInfo info3 = new FileInfo(str2);
                         if (time < info3.LastWriteTime)
