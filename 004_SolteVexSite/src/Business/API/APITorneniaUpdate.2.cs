@@ -286,10 +286,12 @@ namespace SolteVex.Site.Business.API
 
             DBFactory dbFactory = DBFactory.Create(false);
 
+            string condition = (alreadyIds ?? string.Empty).Trim().Length == 0 ? "1=1" : "Id not in (" + alreadyIds + ")";
+            condition += (navigateId ?? string.Empty).Trim().Length == 0 ? " and 1=0" : " and NavigateId in (" + navigateId + ")";
+
             try
             {
-                dtResult = dbFactory.Factory.Open(table.Name, null, "Id not in (" + alreadyIds +
-                    ") and NavigateId in (" + navigateId + ")", string.Empty, 0, 0);
+                dtResult = dbFactory.Factory.Open(table.Name, null, condition, string.Empty, 0, 0);
             }
             catch (Exception er)
             {
@@ -782,19 +784,22 @@ namespace SolteVex.Site.Business.API
                 return APIMethod.dtResult("-1011", "正在升级数据库中");
             }
 
-            //升级过程中
-            if (!_isUpdateFinish)
+            lock (_updateLock)
             {
-                return APIMethod.dtResult("2", "升级进行中");
+                //升级过程中
+                if (!_isUpdateFinish || (_updateThread != null && _updateThread.IsAlive))
+                {
+                    return APIMethod.dtResult("2", "升级进行中");
+                }
+
+                _ownerId = ownerId;
+                _updateToVersion = _Convert.StrToInt(updateToVersion.Split(',')[1], 0);
+
+                _isUpdateFinish = false;
+                _updateThread = new Thread(new ThreadStart(UpdateData));
+                _updateThread.IsBackground = true;
+                _updateThread.Start();
             }
-
-            _ownerId = ownerId;
-            _updateToVersion = _Convert.StrToInt(updateToVersion.Split(',')[1], 0);
-
-            _isUpdateFinish = false;
-            _updateThread = new Thread(new ThreadStart(UpdateData));
-            _updateThread.IsBackground = true;
-            _updateThread.Start();
 
             RuntimeLog.Write.Info("#Update -->UpdateDataVersion 已启动同步线程");
             return APIMethod.dtResult("1", "成功");
@@ -874,6 +879,7 @@ namespace SolteVex.Site.Business.API
         /// 当前守护线程进行
         /// </summary>
         private static Thread _updateThread = null;
+        private static readonly object _updateLock = new object();
         /// <summary>
         /// 升级进度
         /// </summary>
@@ -2152,6 +2158,7 @@ namespace SolteVex.Site.Business.API
 
             if (tableId == 17)//插入产品数据表数据(内部序列化ProductMaster表保存)
             {
+                List<DataRow> remappedMasterRows = new List<DataRow>();
                 foreach (DataColumn dc in orderTypeNewDt.Columns)
                 {
                     fieldName = dc.ColumnName.ToLower();
@@ -2196,7 +2203,12 @@ namespace SolteVex.Site.Business.API
                     DataRow[] drResult = masterNewDt.Select("MasterId=" + dr["Id"].ToString());
                     foreach (DataRow drs in drResult)
                     {
+                        if (remappedMasterRows.Contains(drs))
+                        {
+                            continue;
+                        }
                         drs["MasterId"] = result;
+                        remappedMasterRows.Add(drs);
                     }
 
                     #endregion 改变主表数据
@@ -2217,6 +2229,7 @@ namespace SolteVex.Site.Business.API
                 }
             }
 
+            List<DataRow> remappedExtendRows = new List<DataRow>();
             //插入新数据
             foreach (DataRow dr in masterNewDt.Rows)
             {
@@ -2272,7 +2285,12 @@ namespace SolteVex.Site.Business.API
 
                 foreach (DataRow drs in drResult)
                 {
+                    if (remappedExtendRows.Contains(drs))
+                    {
+                        continue;
+                    }
                     drs[extendInsertTypeIds] = result;
+                    remappedExtendRows.Add(drs);
                 }
                 #endregion 改变扩展表数据MasterId外键关系
 
@@ -2808,19 +2826,30 @@ namespace SolteVex.Site.Business.API
                 return false;
             }
 
-            byte[] buffer = new byte[1024];
-            int rsData = rs.Read(buffer, 0, buffer.Length);
-            while (rsData > 0)
+            try
             {
-                fs.Write(buffer, 0, rsData);
-                rsData = rs.Read(buffer, 0, buffer.Length);
+                byte[] buffer = new byte[1024];
+                int rsData = rs.Read(buffer, 0, buffer.Length);
+                while (rsData > 0)
+                {
+                    fs.Write(buffer, 0, rsData);
+                    rsData = rs.Read(buffer, 0, buffer.Length);
+                }
+                fs.Flush();
             }
-            fs.Flush();
-            fs.Close();
-            fs.Dispose();
-            rs.Close();
-            rs.Dispose();
-            res.Close();
+            catch (Exception er)
+            {
+                RuntimeLog.Write.Error("同步升级图片或文件,获取文件:" + _updateFromDomain + savePath + ",失败", er);
+                return false;
+            }
+            finally
+            {
+                fs.Close();
+                fs.Dispose();
+                rs.Close();
+                rs.Dispose();
+                res.Close();
+            }
             res = null;
             req = null;
 
