@@ -53,7 +53,7 @@ namespace SolteVex.Site.Business.API
                 return APIMethod.BuildXMLMsg(-1001, "签名错误");
             }
             string path = HttpContext.Current.Server.MapPath(htmlPath);
-            string hrefstr = "<a href='" + href + "' identityId='" + identityId + "'>" + linkName + "</a></body>";
+            string hrefstr = "<a href='" + HttpUtility.HtmlEncode(href) + "' identityId='" + identityId + "'>" + HttpUtility.HtmlEncode(linkName) + "</a></body>";
             if (!File.Exists(path))
             {
                 return APIMethod.BuildXMLMsg(-1100, "html文件不存在");
@@ -100,7 +100,7 @@ namespace SolteVex.Site.Business.API
                 return APIMethod.BuildXMLMsg(-1001, "签名错误");
             }
             string path = HttpContext.Current.Server.MapPath(htmlPath);
-            string hrefstr = "<a href='" + href + "' identityId='" + identityId + "'>" + linkName + "</a>";
+            string hrefstr = "<a href='" + HttpUtility.HtmlEncode(href) + "' identityId='" + identityId + "'>" + HttpUtility.HtmlEncode(linkName) + "</a>";
             if (!File.Exists(path))
             {
                 return APIMethod.BuildXMLMsg(-1100, "html文件不存在");
