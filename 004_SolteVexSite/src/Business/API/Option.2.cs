@@ -184,7 +184,7 @@ namespace SolteVex.Site.Business.API
                 foreach (DataRow row in dt.Rows)
                 {
                     xml.Append("<"+ row["Id"].ToString() +">");
-                    xml.Append(row["Value"].ToString());
+                    xml.Append(System.Security.SecurityElement.Escape(row["Value"].ToString()));
                     xml.Append("</"+ row["Id"].ToString() +">");
                 }
                 
@@ -353,6 +353,7 @@ namespace SolteVex.Site.Business.API
             // later comparison can detect a change. When nothing was stored, oldAppIdDecrypt stays
             // empty and any non-empty appId counts as a change.
             string oldAppId = Service.Option.GetString(11107);
+            string oldAppSecret = Service.Option.GetString(11108);
             string oldAppIdDecrypt = string.Empty;
             if (!string.IsNullOrEmpty(oldAppId))
             {
@@ -397,13 +398,13 @@ namespace SolteVex.Site.Business.API
                 w.SetCacheAccessToken();
 
                 // The new credentials are tried against WeChat. If no access token comes back,
-                // options 11107 and 11108 are blanked so failing credentials are not left stored.
+                // options 11107 and 11108 get their previous values back so failing credentials are not left stored.
                 // Option 11135 and the cleared cache are not rolled back.
                 string token = Utility.ResetAccessToken(appId, appSecret);
                 if (string.IsNullOrEmpty(token))
                 {
-                    Service.Option.Create(11107).ChangeValue(string.Empty);
-                    Service.Option.Create(11108).ChangeValue(string.Empty);
+                    Service.Option.Create(11107).ChangeValue(oldAppId ?? string.Empty);
+                    Service.Option.Create(11108).ChangeValue(oldAppSecret ?? string.Empty);
                     APIMethod.dtResult(ref dt, "-1100", "API设置有误,请检查重新输入！");
                     return dt;
                 }
