@@ -303,6 +303,7 @@ namespace SolteVex.Site.Business.API
             {
                 dtUrl = factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs(@"
                     select Id,[Name],[Sex],[Email],[QQ],[Telephone],[Mobile],[TypeId] as GroupId from T_Users where " + condition));
+                factory.Close();
             }
             catch (Exception e)
             {
@@ -358,6 +359,7 @@ namespace SolteVex.Site.Business.API
             try
             {
                 dtUrl = factory.Open("T_UserGroup", new Shove.DatabaseFactory.Factory.FieldCollect("Id", "Name", "Description", "Default"), "", "", 0, 0);
+                factory.Close();
             }
             catch (Exception e)
             {
