@@ -105,8 +105,8 @@ namespace SolteVex.Site.Business.APISync
                 XmlNode nodeDomain = doc.SelectSingleNode("/API/AppInfo/Domain");
                 if (nodeDomain == null)
                     return;
-                // An empty Domain node keeps the default, which is the host name of the request
-                // that first touched this class.
+                // An empty Domain node keeps the default, which is the host name of the current
+                // request.
                 __domain = string.IsNullOrEmpty(nodeDomain.InnerText) ? __domain : nodeDomain.InnerText;
             }
             catch
@@ -152,7 +152,7 @@ namespace SolteVex.Site.Business.APISync
                 // Row 0 column 0 equal to 1 means success; otherwise column 1 holds the message. A
                 // second table carrying the cookie data is expected.
                 if (_Convert.StrToInt(ds.Tables[0].Rows[0][0].ToString(), 0) != 1) { erMsg = ds.Tables[0].Rows[0][1].ToString(); return false; }
-                APIMethod.SaveCookie(ds.Tables[1], __domain);
+                APIMethod.SaveCookie(ds.Tables[1], GetCookieDomain());
                 return true;
             }
             catch (Exception ex)
@@ -191,7 +191,7 @@ namespace SolteVex.Site.Business.APISync
                 if (ds.Tables.Count < 1) return false;
                 if (ds.Tables[0] == null || ds.Tables[0].Rows.Count == 0) return false;
                 if (_Convert.StrToInt(ds.Tables[0].Rows[0][0].ToString(), 0) != 1) { erMsg = ds.Tables[0].Rows[0][1].ToString(); return false; }
-                APIMethod.SaveCookie(ds.Tables[1], __domain);
+                APIMethod.SaveCookie(ds.Tables[1], GetCookieDomain());
                 return true;
             }
             catch (Exception ex)
@@ -231,7 +231,7 @@ namespace SolteVex.Site.Business.APISync
                 if (ds.Tables.Count < 1) return false;
                 if (ds.Tables[0] == null || ds.Tables[0].Rows.Count == 0) return false;
                 if (_Convert.StrToInt(ds.Tables[0].Rows[0][0].ToString(), 0) != 1) { erMsg = ds.Tables[0].Rows[0][1].ToString(); return false; }
-                APIMethod.DelCookie(ds.Tables[1], __domain);
+                APIMethod.DelCookie(ds.Tables[1], GetCookieDomain());
                 return true;
             }
             catch (Exception ex)
@@ -272,7 +272,18 @@ namespace SolteVex.Site.Business.APISync
         /// <summary>
         /// 域
         /// </summary>
-        private static string __domain = System.Web.HttpContext.Current.Request.UserHostName;
+        private static string __domain = string.Empty;
+
+        /// <summary>
+        /// 取得Cookie域
+        /// </summary>
+        private static string GetCookieDomain()
+        {
+            if (!string.IsNullOrEmpty(__domain))
+                return __domain;
+            System.Web.HttpContext context = System.Web.HttpContext.Current;
+            return context == null ? string.Empty : context.Request.UserHostName;
+        }
 
         #endregion
 
