@@ -102,7 +102,7 @@ public partial class SubPage_ReplaceLogo : System.Web.UI.Page
         string _newPath = hidLogoPath.Value.Replace("logo.png", "temp_logo.png");
         string _newTempPath = fileoldpath.Replace("logo.png", "temp_logo.png");
 
-        if (!IsWithinSiteRoot(fileoldpath) || !IsWithinSiteRoot(_newTempPath))
+        if (!IsKnownLogoPath(hidLogoPath.Value) || !IsWithinSiteRoot(fileoldpath) || !IsWithinSiteRoot(_newTempPath))
         {
             JavaScript.Alert(this, "参数错误, 请重新尝试");
             return;
