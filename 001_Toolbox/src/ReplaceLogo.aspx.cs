@@ -265,6 +265,12 @@ public partial class SubPage_ReplaceLogo : System.Web.UI.Page
                 if (toImg.Height > 230)
                     _nH = 230;
 
+                // The crop rectangle is scaled into the resized image's coordinates.
+                left = left * _nW / toImg.Width;
+                width = Math.Max(1, width * _nW / toImg.Width);
+                top = top * _nH / toImg.Height;
+                height = Math.Max(1, height * _nH / toImg.Height);
+
                 try
                 {
                     string _tempPath = fromPath + ".bak";
