@@ -180,7 +180,7 @@ namespace SolteVex
 				string substringImgFullPath = this.openFileDialog1.FileName;
 				// This is a case-sensitive substring search in the joined list, so an upper-case
 				// extension such as .PNG is refused.
-				if (".jpg.jpeg.gif.bmp.png".Contains(substringImgFullPath.Substring(substringImgFullPath.LastIndexOf("."))))
+				if (substringImgFullPath.LastIndexOf(".") > -1 && ".jpg.jpeg.gif.bmp.png".Contains(substringImgFullPath.Substring(substringImgFullPath.LastIndexOf("."))))
 				{
 					this.tbSmallImage.Text = substringImgFullPath;
 					this.pbViewImage.Image = Image.FromFile(substringImgFullPath);
@@ -197,7 +197,7 @@ namespace SolteVex
 			if(this.openFileDialog2.ShowDialog()==DialogResult.OK)
 			{
 				string substringImgFullPath = this.openFileDialog2.FileName;
-				if (".jpg.jpeg.gif.bmp.png".Contains(substringImgFullPath.Substring(substringImgFullPath.LastIndexOf("."))))
+				if (substringImgFullPath.LastIndexOf(".") > -1 && ".jpg.jpeg.gif.bmp.png".Contains(substringImgFullPath.Substring(substringImgFullPath.LastIndexOf("."))))
 				{
 					this.tbBigImage.Text = substringImgFullPath;
 				}
