@@ -348,7 +348,7 @@ namespace BrareLin
                 if (!string.IsNullOrEmpty(strUrl))
                 {
 
-                    if (!strUrl.Trim().Contains("http://"))
+                    if (!strUrl.Trim().Contains("http://") && !strUrl.Trim().Contains("https://"))
                     {
                         strUrl = strUrl.TrimStart('/').Trim();
                         strUrl = "http://" + strUrl;
