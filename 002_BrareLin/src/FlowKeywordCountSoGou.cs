@@ -589,6 +589,10 @@ namespace BrareLin
                                                             {
                                                                 str_href_realm = str_href.Split(new string[] { "http://" }, StringSplitOptions.RemoveEmptyEntries)[0].Trim();
                                                             }
+                                                            else if (str_href.Contains("https://"))
+                                                            {
+                                                                str_href_realm = str_href.Split(new string[] { "https://" }, StringSplitOptions.RemoveEmptyEntries)[0].Trim();
+                                                            }
                                                             str_href_realm = str_href_realm.Split('/')[0].Trim();
                                                             // Blocks are analysed only when the link has an href
                                                             // and at least one of the release or platform tables
