@@ -264,6 +264,8 @@ namespace BrareLin
                 // again.
                 isSuccess = false;
                 isNull = false;
+                iYear = DateTime.Now.Year;
+                iWeek = new System.Globalization.GregorianCalendar().GetWeekOfYear(DateTime.Now, System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
                 ProessData((ManualResetEvent)o);
             }
             catch (Exception ex)
