@@ -360,7 +360,7 @@ namespace SolteVex.Site.Business.API
 
             try
             {
-                dtResult = dbFactory.Factory.Open(table.Name, null, "Id not in (" + alreadyIds + ")", string.Empty, 0, 0);
+                dtResult = dbFactory.Factory.Open(table.Name, null, (alreadyIds ?? string.Empty).Trim().Length == 0 ? "1=1" : "Id not in (" + alreadyIds + ")", string.Empty, 0, 0);
             }
             catch (Exception er)
             {

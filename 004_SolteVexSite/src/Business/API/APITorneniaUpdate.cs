@@ -195,7 +195,7 @@ namespace SolteVex.Site.Business.API
             DBFactory dbData = DBFactory.Create(false);
             try
             {
-                dtResult = dbData.Factory.Open(table.Name, null, "Id not in (" + alreadyIds + ") and NavigateId in (" + navigateId + ")", string.Empty, 0, 0);
+                dtResult = dbData.Factory.Open(table.Name, null, ((alreadyIds ?? string.Empty).Trim().Length == 0 ? "1=1" : "Id not in (" + alreadyIds + ")") + ((navigateId ?? string.Empty).Trim().Length == 0 ? " and 1=0" : " and NavigateId in (" + navigateId + ")"), string.Empty, 0, 0);
             }
             catch (Exception er)
             {
@@ -235,7 +235,7 @@ namespace SolteVex.Site.Business.API
             DBFactory dbData = DBFactory.Create(false);
             try
             {
-                dtResult = dbData.Factory.Open(table.Name, null, "Id not in (" + nIds + ")", string.Empty, 0, 0);
+                dtResult = dbData.Factory.Open(table.Name, null, (nIds ?? string.Empty).Trim().Length == 0 ? "1=1" : "Id not in (" + nIds + ")", string.Empty, 0, 0);
             }
             catch (Exception er)
             {
