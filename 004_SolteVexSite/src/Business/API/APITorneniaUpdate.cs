@@ -491,16 +491,19 @@ namespace SolteVex.Site.Business.API
             if (SitePublicValue.SiteUpdateStatus == -1)
                 return APIMethod.dtResult("-1012", "升级数据库失败");
 
-            if (!_isUpdateFinish)
-                return APIMethod.dtResult("2", "升级进行中");
+            lock (_updateLock)
+            {
+                if (!_isUpdateFinish || (_updateThread != null && _updateThread.IsAlive))
+                    return APIMethod.dtResult("2", "升级进行中");
 
-            #endregion
-            _ownerId = ownerId;
-            _updateToVersion = Shove._Convert.StrToInt(updateToVersion.Split(new char[] { ',' })[1], 0);
-            _isUpdateFinish = false;
-            _updateThread = new Thread(UpdateData);
-            _updateThread.IsBackground = true;
-            _updateThread.Start();
+                #endregion
+                _ownerId = ownerId;
+                _updateToVersion = Shove._Convert.StrToInt(updateToVersion.Split(new char[] { ',' })[1], 0);
+                _isUpdateFinish = false;
+                _updateThread = new Thread(UpdateData);
+                _updateThread.IsBackground = true;
+                _updateThread.Start();
+            }
             RuntimeLog.Write.Info("#Update -->UpdateDataVersion 已启动同步线程");
             return APIMethod.dtResult("1", "成功");
         }
@@ -560,6 +563,7 @@ namespace SolteVex.Site.Business.API
         }
         #region 更新数据
         private static Thread _updateThread = null;
+        private static readonly object _updateLock = new object();
         //更新进度:[0:等待开始,15:同步完成]
         private static int _updateProcess = 0;
         //更新是否完成
