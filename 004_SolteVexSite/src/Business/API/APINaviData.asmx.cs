@@ -847,7 +847,7 @@ namespace SolteVex.Site.Business.API
                 {
                     XmlElement xmlele = (XmlElement)xmlnode;
                     string path = Server.MapPath(xmlele.GetAttribute("FullPath"));
-                    if(System.IO.File.Exists(path))
+                    if(System.IO.File.Exists(path) && ",.jpg,.bmp,.gif,.jpeg,.tif,.png,.ico,".Contains("," + Path.GetExtension(path).ToLowerInvariant() + ","))
                     {
                         FileInfo fi = new System.IO.FileInfo(path);
                         if(dtLast < fi.LastWriteTime)
