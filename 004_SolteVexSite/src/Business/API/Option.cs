@@ -130,7 +130,7 @@ namespace SolteVex.Site.Business.API
                 // Each row becomes an element whose tag is the row's Id and whose text is its
                 // Value.
                 buildXML.Append("<" + row["Id"].ToString() + ">");
-                buildXML.Append(row["Value"].ToString());
+                buildXML.Append(System.Security.SecurityElement.Escape(row["Value"].ToString()));
                 buildXML.Append("</" + row["Id"].ToString() + ">");
             }
             buildXML.Append("</Result>");
@@ -253,6 +253,8 @@ namespace SolteVex.Site.Business.API
             // The old AppId must be read before it is overwritten below, because it decides
             // whether the account has changed.
             string oldAppId = SolteVex.Site.Service.Option.GetString(11107);
+            string oldAppIdStored = oldAppId;
+            string oldAppSecret = SolteVex.Site.Service.Option.GetString(11108);
             if(!string.IsNullOrEmpty(oldAppId))
             {
                 // The stored value is encrypted, so it is decrypted here to compare plain text
@@ -281,12 +283,12 @@ namespace SolteVex.Site.Business.API
             weixinFactory.SetCacheAccessToken();
             string pActionCode = Shove.Gateways.Weixin.Gongzhong.Utility.ResetAccessToken(appId, appSecret);
             // An empty code means the new credentials did not yield an access token. Both stored
-            // credentials are then cleared rather than kept.
+            // credentials then get their previous values back.
             if(string.IsNullOrEmpty(pActionCode))
             {
-                //如果授权失败清空保存的信息
-                SolteVex.Site.Service.Option.Create(11107).ChangeValue(string.Empty);
-                SolteVex.Site.Service.Option.Create(11108).ChangeValue(string.Empty);
+                //如果授权失败恢复原先保存的信息
+                SolteVex.Site.Service.Option.Create(11107).ChangeValue(oldAppIdStored ?? string.Empty);
+                SolteVex.Site.Service.Option.Create(11108).ChangeValue(oldAppSecret ?? string.Empty);
                 APIMethod.dtResult(ref dt, "-1100", "API设置有误,请检查重新输入！");
                 return dt;
             }
