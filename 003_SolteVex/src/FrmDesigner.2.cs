@@ -811,7 +811,8 @@ namespace SolteVex
 				// the first "}", so the first rule of that name is the one replaced.
 				regex = new Regex(Regex.Escape(fcss.treeView1.SelectedNode.Text) + "[^}]*}", RegexOptions.IgnoreCase);
 				String cur = regex.Match(((ObviVia)this.tabContain.SelectedTab).SourceView.Text).Value;
-				((ObviVia)this.tabContain.SelectedTab).SourceView.Text = ((ObviVia)this.tabContain.SelectedTab).SourceView.Text.Replace(cur, cs.StyleName + "\n{" + cs.CurrStyle + "\n}");
+				if (cur != "")
+					((ObviVia)this.tabContain.SelectedTab).SourceView.Text = ((ObviVia)this.tabContain.SelectedTab).SourceView.Text.Replace(cur, cs.StyleName + "\n{" + cs.CurrStyle + "\n}");
 				((ObviVia)this.tabContain.SelectedTab).SourceView.Save(true);
 				InitStyleTree();
 			}
