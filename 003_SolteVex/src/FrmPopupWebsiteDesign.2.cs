@@ -32,6 +32,11 @@ namespace SolteVex
 			InitializeComponent();
             m_site_option = site_option;
 	        m_sites = sites;
+		    btnCancel.lklabMenu.Click += btnCencel_Click;
+            btnCancel.pbImage.Click += btnCencel_Click;
+            btnOpenWebDesign.lklabMenu.Click += btnOpenWebDesign_Click;
+            btnBrowseFolder.lklabMenu.Click += btnBrowseFolder_Click;
+		    btnDownloadFileServer.lklabMenu.Click += btnDownloadFileServer_Click;
 		}
 	    /// <summary>
 	    /// 选项构造函数
