@@ -255,7 +255,7 @@ namespace SolteVex
                     drag.ListViewItemSorter = new ListViewIndexComparer();
                     XmlNodeList UserControlNodeList = chirldNode.ChildNodes;
 
-                    drag.PageCount = UserControlNodeList.Count / drag.PageItemCount == 0 ? UserControlNodeList.Count / drag.PageItemCount : UserControlNodeList.Count / drag.PageItemCount + 1;
+                    drag.PageCount = UserControlNodeList.Count % drag.PageItemCount == 0 ? UserControlNodeList.Count / drag.PageItemCount : UserControlNodeList.Count / drag.PageItemCount + 1;
 
                     // Element steps shift the window by one item and page steps by PageItemCount;
                     // ToolBoxPageType.None keeps the current position.
@@ -424,7 +424,7 @@ namespace SolteVex
                             drag.ListViewItemSorter = new ListViewIndexComparer();
                             //加载控件
                             XmlNodeList xmlnodeList = node.ChildNodes;
-                            drag.PageCount = xmlnodeList.Count / drag.PageItemCount == 0 ? xmlnodeList.Count / drag.PageItemCount : xmlnodeList.Count / drag.PageItemCount + 1;
+                            drag.PageCount = xmlnodeList.Count % drag.PageItemCount == 0 ? xmlnodeList.Count / drag.PageItemCount : xmlnodeList.Count / drag.PageItemCount + 1;
                             if (type == ToolBoxPageType.PreElement)
                             {
                                 drag.CurrentElement = drag.CurrentElement - 1;

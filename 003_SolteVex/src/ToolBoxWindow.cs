@@ -236,7 +236,7 @@ namespace SolteVex
 
                     // totalPage计算页数
                     XmlNodeList xmlnodeList = xmlCategory.ChildNodes;
-                    view.PageCount = xmlnodeList.Count / view.PageItemCount == 0 ? xmlnodeList.Count / view.PageItemCount : xmlnodeList.Count / view.PageItemCount + 1;
+                    view.PageCount = xmlnodeList.Count % view.PageItemCount == 0 ? xmlnodeList.Count / view.PageItemCount : xmlnodeList.Count / view.PageItemCount + 1;
                     if (type == ToolBoxPageType.PreElement)
                     {
                         // Element steps move the window by one item and leave CurrentPage
@@ -341,7 +341,7 @@ namespace SolteVex
                         // totalPage计算页数
                         XmlNodeList xmlnodeList = category.ChildNodes;
 
-                        view.PageCount = xmlnodeList.Count / view.PageItemCount == 0 ? xmlnodeList.Count / view.PageItemCount : xmlnodeList.Count / view.PageItemCount + 1;
+                        view.PageCount = xmlnodeList.Count % view.PageItemCount == 0 ? xmlnodeList.Count / view.PageItemCount : xmlnodeList.Count / view.PageItemCount + 1;
                         // Only the initial build sets CurrentElement; the rebuild branch moves it
                         // from its stored value.
                         if (type == ToolBoxPageType.None)
@@ -388,7 +388,7 @@ namespace SolteVex
                         // totalPage计算页数
                         XmlNodeList xmlnodeList = category.ChildNodes;
 
-                        view.PageCount = xmlnodeList.Count / view.PageItemCount == 0 ? xmlnodeList.Count / view.PageItemCount : xmlnodeList.Count / view.PageItemCount + 1;
+                        view.PageCount = xmlnodeList.Count % view.PageItemCount == 0 ? xmlnodeList.Count / view.PageItemCount : xmlnodeList.Count / view.PageItemCount + 1;
                         if (type == ToolBoxPageType.PreElement)
                         {
                             view.CurrentElement = view.CurrentElement - 1;
