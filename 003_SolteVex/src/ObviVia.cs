@@ -174,12 +174,12 @@ namespace SolteVex
 						{
 							if (TabDesign.SelectedTab.Name != "代码" && TextStoraty.ToLower().Contains("body"))
 							{
-								// No Singleline flag on these two patterns, so a directive or
-								// script block only matches if it sits on one line. Matching is
-								// also case-sensitive.
+								// No Singleline flag on the directive pattern, so a directive only
+								// matches if it sits on one line, case-sensitively. The first script
+								// block is matched across lines, ignoring case.
 								Regex regU = new Regex("<%@.*?%>");
 								Match matchU = regU.Match(TextStoraty);
-								Regex regScript = new Regex("<script.*?</script>");
+								Regex regScript = new Regex("<script.*?</script>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 								Match matchScript = regScript.Match(TextStoraty);
 								Regex regHead = new Regex("<head.*?</head>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
 								Match matchHead = regHead.Match(TextStoraty);
