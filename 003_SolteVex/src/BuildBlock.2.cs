@@ -529,8 +529,12 @@ namespace SolteVex
             string ihtml = GetInnerHtml(tfile, Encoding.UTF8);
 
             WebBrowser wb = new System.Windows.Forms.WebBrowser();
-            // Navigating first gives wb a document to Write into.
+            // Navigating first, and waiting until it completes, gives wb a document to Write into.
             wb.Navigate("about:blank");
+            while (wb.ReadyState != WebBrowserReadyState.Complete)
+            {
+                Application.DoEvents();
+            }
             wb.ScriptErrorsSuppressed = true;
             
             wb.Document.Write(ihtml);
