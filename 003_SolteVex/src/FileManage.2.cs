@@ -154,7 +154,7 @@ namespace SolteVex
                     el = (XmlElement)list[i];
                     if (el.GetAttribute("path").Trim() == path)
                     {
-                        el.SetAttribute("path", path.Replace(oldname, newname));
+                        el.SetAttribute("path", ReplaceLast(path, oldname, newname));
                     }
                 }
             }
