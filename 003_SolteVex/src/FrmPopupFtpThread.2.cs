@@ -1148,8 +1148,13 @@ namespace SolteVex
                 return;
             }
 
-            // Before the grid is built there is no client, so close requests are ignored.
-            if (_FTP == null) return;
+            // Before the grid is built there is no client, so close requests are ignored; when the
+            // site was not found no client comes, so the window closes at once.
+            if (_FTP == null)
+            {
+                if (_Site == null) Close();
+                return;
+            }
             bool canClose = true;
 
             if (!_FTP.AllComplete)
