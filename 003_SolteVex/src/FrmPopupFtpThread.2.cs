@@ -723,6 +723,7 @@ namespace SolteVex
                         {
                             SystemForms.FtpClass.RecordError(Path.Combine(tempDir, @"Web.Config.bak"), @"备份下载的配置文件", false,
                                      ex.ToString());
+                            failed = true;
                         }
                         try
                         {
