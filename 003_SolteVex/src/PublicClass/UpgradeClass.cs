@@ -107,7 +107,7 @@ namespace SolteVex.PublicClass
                  data.Add("action", "402");
                  data.Add("site_id", site.UnifyId.ToString());
                  data.Add("user_id", PublicValue.currentLoginedUser.ID.ToString());                
-                 data.Add("expire_time", DateTime.Now.ToString("yyyyMMddhhmmss"));
+                 data.Add("expire_time", DateTime.Now.ToString("yyyyMMddHHmmss"));
                  string postUrl = AppConfig.SiteUpDateUrl;
                  if (string.IsNullOrEmpty(postUrl))
                      postUrl = "http://site.updates.example/Service/GeteWay.aspx";
@@ -986,7 +986,7 @@ namespace SolteVex.PublicClass
                 data.Add("action", "401");
                 data.Add("site_id", site.UnifyId.ToString());
                 data.Add("user_id", PublicValue.currentLoginedUser.ID.ToString());                
-                data.Add("expire_time", DateTime.Now.ToString("yyyyMMddhhmmss"));
+                data.Add("expire_time", DateTime.Now.ToString("yyyyMMddHHmmss"));
                 Record("远程方法调用", "", "401", false, "site_id:" + data["site_id"] + " ,user_id:" + data["user_id"]);
                 string postUrl = AppConfig.SiteUpDateUrl;
                 if (string.IsNullOrEmpty(postUrl))
