@@ -1457,8 +1457,14 @@ namespace SolteVex.PublicClass
                 }
                 string nouse = string.Empty;
                 // The merge must run before "#WebBack.Config" is deleted on the next line. The
-                // merge copies this site's settings into the template Web.Config.
-                SyncWebConfig(Path.Combine(sites.DirectoryPath, "#WebBack.Config"),Path.Combine(sites.DirectoryPath, "Web.Config"),out nouse);
+                // merge copies this site's settings into the template Web.Config. A failed merge
+                // keeps the backup and ends the commit.
+                if (!SyncWebConfig(Path.Combine(sites.DirectoryPath, "#WebBack.Config"),Path.Combine(sites.DirectoryPath, "Web.Config"),out nouse)
+                    && File.Exists(Path.Combine(sites.DirectoryPath, "#WebBack.Config")))
+                {
+                    Record(Path.Combine(sites.DirectoryPath, "#WebBack.Config"), Path.Combine(sites.DirectoryPath, "Web.Config"), "SyncWebConfig", false, nouse);
+                    return false;
+                }
                 DelFile(Path.Combine(sites.DirectoryPath, "#WebBack.Config"));
                 DelFile(Path.Combine(sites.DirectoryPath, "#GlobalBack.asax"));
                 DelFile(Path.Combine(sites.DirectoryPath, "#SendMessageBack.aspx"));
@@ -1506,6 +1512,10 @@ namespace SolteVex.PublicClass
                         tempLog = PublicFunction.UpDateProj(Path.Combine(tempLog, sites.Name + ".ienproj"));
                         delOldProj = true;
                     }
+                    else
+                    {
+                        return false;
+                    }
                 }
                 SiteUpdate.ChangeClientVersion(PublicValue.nowSite.SiteId, sites.Name, Path.GetDirectoryName(tempLog) + "\\", PublicValue.currentLoginedUser.ID,PublicValue.systemConfig.version_num);
                 SiteUpdate.UpDateEmptyProject(sites.Name, Path.GetDirectoryName(tempLog));
@@ -1520,10 +1530,13 @@ namespace SolteVex.PublicClass
                 ftp.ReNameFile(sites.Name + ".eims", "#" + sites.Name + ".eims.back");
                 ftp.DeleteFile("Web.Config");
                 ftp.UploadFile("/" + sites.Name + ".eims", tempLog);
+                bool webConfigMerged = true;
                 if (CopyFile(Path.Combine(path, "Data\\Templates\\Sites\\System\\Empty\\Web.Config"), Path.Combine(path, "Temp\\Web" + sites.Name + ".Config"), true))
                 {
                     string nouse = string.Empty;
-                    SyncWebConfig(Path.Combine(path, "Temp\\#Web" + sites.Name + "Back.Config"), Path.Combine(path, "Temp\\Web" + sites.Name + ".Config"), out nouse);
+                    webConfigMerged = SyncWebConfig(Path.Combine(path, "Temp\\#Web" + sites.Name + "Back.Config"), Path.Combine(path, "Temp\\Web" + sites.Name + ".Config"), out nouse);
+                    if (!webConfigMerged)
+                        Record(Path.Combine(path, "Temp\\#Web" + sites.Name + "Back.Config"), Path.Combine(path, "Temp\\Web" + sites.Name + ".Config"), "SyncWebConfig", false, nouse);
 
                     ftp.UploadFile("/Web.Config", Path.Combine(path, "Temp\\Web" + sites.Name + ".Config"));
                 }
@@ -1612,7 +1625,8 @@ namespace SolteVex.PublicClass
                 ftp.DeleteFile("#BuildImageBack.aspx");
                 ftp.DeleteFile("#SendMessageBack.aspx");
                 ftp.DeleteFile("Css/#Control_SaleChatBack.css");
-                ftp.DeleteFile("#WebBack.Config");
+                if (webConfigMerged)
+                    ftp.DeleteFile("#WebBack.Config");
                 ftp.DeleteFile("#GlobalBack.asax");
                 ftp.Dispose();
             }
@@ -1674,8 +1688,14 @@ namespace SolteVex.PublicClass
                     return false;
                 }
                 string nouse = string.Empty;
-                // The merge must run before the "#WebBack.Config" backup is deleted.
-                SyncWebConfig(Path.Combine(sites.DirectoryPath, "#WebBack.Config"), Path.Combine(sites.DirectoryPath, "Web.Config"), out nouse);
+                // The merge must run before the "#WebBack.Config" backup is deleted. A failed
+                // merge keeps the backup and ends the commit.
+                if (!SyncWebConfig(Path.Combine(sites.DirectoryPath, "#WebBack.Config"), Path.Combine(sites.DirectoryPath, "Web.Config"), out nouse)
+                    && File.Exists(Path.Combine(sites.DirectoryPath, "#WebBack.Config")))
+                {
+                    Record(Path.Combine(sites.DirectoryPath, "#WebBack.Config"), Path.Combine(sites.DirectoryPath, "Web.Config"), "SyncWebConfig", false, nouse);
+                    return false;
+                }
                 DelFile(Path.Combine(sites.DirectoryPath, "#WebBack.Config"));
                 DelFile(Path.Combine(sites.DirectoryPath, "#GlobalBack.asax"));
                 DelFile(Path.Combine(sites.DirectoryPath, "#SendMessageBack.aspx"));
@@ -1721,6 +1741,10 @@ namespace SolteVex.PublicClass
                         tempLog = PublicFunction.UpDateProj(Path.Combine(tempLog, sites.Name + ".ienproj"));
                         delOldProj = true;
                     }
+                    else
+                    {
+                        return false;
+                    }
                 }
                 SiteUpdate.ChangeClientVersion(PublicValue.nowSite.SiteId, sites.Name, Path.GetDirectoryName(tempLog) + "\\", PublicValue.currentLoginedUser.ID, lastSiteVersion);
                 SiteUpdate.UpDateEmptyProject(sites.Name, Path.GetDirectoryName(tempLog));
@@ -1733,10 +1757,13 @@ namespace SolteVex.PublicClass
                 ftp.ReNameFile(sites.Name + ".eims", "#" + sites.Name + ".eims.back");
                 ftp.DeleteFile("Web.Config");
                 ftp.UploadFile("/" + sites.Name + ".eims", tempLog);
+                bool webConfigMerged = true;
                 if (CopyFile(Path.Combine(path, "Data\\Templates\\Sites\\System\\Empty\\Web.Config"), Path.Combine(path, "Temp\\Web" + sites.Name + ".Config"), true))
                 {
                     string nouse = string.Empty;
-                    SyncWebConfig(Path.Combine(path, "Temp\\#Web" + sites.Name + "Back.Config"), Path.Combine(path, "Temp\\Web" + sites.Name + ".Config"), out nouse);
+                    webConfigMerged = SyncWebConfig(Path.Combine(path, "Temp\\#Web" + sites.Name + "Back.Config"), Path.Combine(path, "Temp\\Web" + sites.Name + ".Config"), out nouse);
+                    if (!webConfigMerged)
+                        Record(Path.Combine(path, "Temp\\#Web" + sites.Name + "Back.Config"), Path.Combine(path, "Temp\\Web" + sites.Name + ".Config"), "SyncWebConfig", false, nouse);
 
                     ftp.UploadFile("/Web.Config", Path.Combine(path, "Temp\\Web" + sites.Name + ".Config"));
                 }
@@ -1822,7 +1849,8 @@ namespace SolteVex.PublicClass
                 ftp.DeleteFile("#BuildImageBack.aspx");
                 ftp.DeleteFile("#SendMessageBack.aspx");
                 ftp.DeleteFile("Css/#Control_SaleChatBack.css");
-                ftp.DeleteFile("#WebBack.Config");
+                if (webConfigMerged)
+                    ftp.DeleteFile("#WebBack.Config");
                 ftp.DeleteFile("#GlobalBack.asax");
                 ftp.Dispose();
             }
