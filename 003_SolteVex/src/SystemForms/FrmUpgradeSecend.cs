@@ -191,8 +191,8 @@ namespace SolteVex.SystemForms
 
                 //下载升级包失败，在获取本地路径的时候已弹出信息。
                 this._UpgradePatherName = UpgradeClass.GetUpdatePacherName();
-                // With an empty package path nothing else runs: no timer starts and no next step
-                // begins.
+                // With an empty package path no timer starts and no next step begins; the failure
+                // is shown and the window closes.
                 if (!string.IsNullOrEmpty(this._UpgradePatherName))
                 {
                     this.threadUpdateETerrace = new ThreadUpdate();
@@ -205,6 +205,13 @@ namespace SolteVex.SystemForms
                     // No next-step thread is started in this branch. When the download ends, the
                     // tick handler writes HoldOnWork.ini and runs SolteVex.Starter.exe instead.
                     this._UpgradeClass.UpdateClientTerrace(this.threadUpdateETerrace);
+                }
+                else
+                {
+                    this.ShowMsg("升级失败");
+                    new ShoveMessageBox("升级失败", "系统提示!", MessageBoxButtons.OK).ShowDialog();
+                    this._CurrentStep = 0;
+                    this.Close();
                 }
             }
             else//如果没有客户端平台文件
