@@ -1543,9 +1543,8 @@ namespace SolteVex.SystemForms
             catch (Exception ex)
             {
                 RecordError(dirName, "删除", true, erMsg);
-                // As in DeleteFile, a 550 reply counts as deleted.
-                if (ex.ToString().Contains("code=550"))
-                    return true;
+                // A 550 reply (missing, or not empty) is a failure here; the public DeleteDir
+                // then checks whether the folder is still there.
                 erMsg = ex.ToString();
                 return false;
             }
