@@ -66,8 +66,9 @@ namespace SolteVex
             }
             catch (Exception ex)
             {
-                string message = "<error>" + ex.Message + "</error>";
+                string message = "<error></error>";
                 doc.LoadXml(message);
+                doc.DocumentElement.InnerText = ex.Message;
             }
             return doc;
 
