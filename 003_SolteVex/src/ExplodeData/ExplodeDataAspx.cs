@@ -426,7 +426,7 @@ namespace SolteVex.ExplodeData
                 #region 是否显示
                 // A second scan reads display rules for the same class. A hidden result ends the
                 // walk once both sizes are known.
-                string nCssClassIsShowRegex = @"\." + nValue + @"\b[^\{}]*\s*\{[^{}]*[display]+\s*:\s*\w+[^{}]*}";
+                string nCssClassIsShowRegex = @"\.(?:" + string.Join("|", Array.ConvertAll(nValue.Split((char[])null, StringSplitOptions.RemoveEmptyEntries), Regex.Escape)) + @")\b[^\{}]*\s*\{[^{}]*[display]+\s*:\s*\w+[^{}]*}";
                 Regex nCISRegex = new Regex(nCssClassIsShowRegex, RegexOptions.IgnoreCase | RegexOptions.Multiline);
                 Match nCISMatch = nCISRegex.Match(ExplodeDataColl.mStringCss);
 
