@@ -24,8 +24,7 @@ namespace SolteVex
                 {
                     webLoading.Visible = true;
                     baidu_clickmenu clickmenu = new baidu_clickmenu(ActiveBaiduMenu);
-                    IAsyncResult call = clickmenu.BeginInvoke(btn, null, null);
-                    clickmenu.EndInvoke(call);
+                    this.Invoke(clickmenu, btn);
 
                     this.visitedbaidu_trend.Visible = false;
                     this.visitedbaidu_from.Visible = false;
