@@ -277,11 +277,13 @@ namespace SolteVex
                     userid = Shove._Convert.StrToInt(GetBaiduInfo(11131), 0);
           
 				    int Pos;
-					Pos = wbNotifyManager.Url.ToString().IndexOf("siteId");
+					Pos = wbNotifyManager.Url.ToString().IndexOf("siteId=");
 							
 					if(Pos > 0)
 					{
-						siteid = Convert.ToInt32(wbNotifyManager.Url.ToString().Substring(Pos+7,7));
+						string siteIdText = wbNotifyManager.Url.ToString().Substring(Pos + 7);
+						int siteIdEnd = siteIdText.IndexOf('&');
+						siteid = Shove._Convert.StrToInt(siteIdEnd >= 0 ? siteIdText.Substring(0, siteIdEnd) : siteIdText, Shove._Convert.StrToInt(GetBaiduInfo(11132), 0));
 					}
 					else
 					{
