@@ -587,18 +587,23 @@ namespace SolteVex
                     //所以同时更改域名下的menu.js和i_index.js。
                     if (!string.IsNullOrEmpty(site.Url))
                     {
+                        string notifyUrl = "http://" + site.Url + "/m/index.aspx?m_style=" + site.m_Style.ToString() + "&m_on=" + site.m_On.ToString() + "";
+                        System.Threading.ThreadPool.QueueUserWorkItem(delegate
+                        {
                         System.Net.HttpWebRequest cUrl = null;
                         try
                         {
                             //修改域名下i_index.js和menu.js
-                            cUrl = (System.Net.HttpWebRequest)System.Net.WebRequest.Create("http://" + site.Url + "/m/index.aspx?m_style=" + site.m_Style.ToString() + "&m_on=" + site.m_On.ToString() + "");
+                            cUrl = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(notifyUrl);
                             cUrl.UserAgent = "www.svnhost.cn";
                             cUrl.Timeout = 3000000;
                             cUrl.AllowAutoRedirect = false;
                             System.Net.HttpWebResponse cResponse = (System.Net.HttpWebResponse)cUrl.GetResponse();
+                            cResponse.Close();
                         }
                         catch (Exception ex)
                         {  }
+                        });
                     }
                 }
                 else
