@@ -310,7 +310,7 @@ namespace SolteVex
             PublicValue.nowSite.Company = site.Company;
 
             //刷新百度统计菜单
-            if (dgv.Columns[e.ColumnIndex].HeaderText != "操作")
+            if (e.ColumnIndex < 0 || dgv.Columns[e.ColumnIndex].HeaderText != "操作")
             {
                 // Only a change of site resets the statistics state. Login flag, cached info,
                 // menus and the notify browser are cleared, so the previous site's data is not
