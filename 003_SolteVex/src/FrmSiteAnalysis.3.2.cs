@@ -566,7 +566,7 @@ namespace SolteVex
 
                     // All tags are cleared first so exactly one panel is marked "actived" after
                     // the switch.
-                    plvisitedbd_trend.Tag = string.Empty;
+                    plvisited_area.Tag = string.Empty;
                     plvisited_content.Tag = string.Empty;
                     plvisited_device.Tag = string.Empty;
                     plvisited_customer.Tag = string.Empty;
@@ -575,13 +575,13 @@ namespace SolteVex
                     switch (menu.Parent.Name)
                     {
                         case "plvisited_area":
-                            visitedbaidu_trend.Visible = true;
-                            visitedbaidu_trend.BackgroundImage = global::SolteVex.Properties.Resources.siteanalysis_seconed_aback1;
-                            plvisitedbd_trend.Tag = "actived";
+                            visitedsub3_area.Visible = true;
+                            visitedsub3_area.BackgroundImage = global::SolteVex.Properties.Resources.siteanalysis_seconed_aback1;
+                            plvisited_area.Tag = "actived";
                             break;
                         case "plvisited_device":
-                            visitedbaidu_from.Visible = true;
-                            visitedbaidu_from.BackgroundImage = global::SolteVex.Properties.Resources.siteanalysis_seconed_aback1;
+                            flowLayoutPanel1.Visible = true;
+                            flowLayoutPanel1.BackgroundImage = global::SolteVex.Properties.Resources.siteanalysis_seconed_aback1;
                             plvisited_device.Tag = "actived";
                             break;
                         case "plvisited_content":
