@@ -1052,7 +1052,7 @@ namespace SolteVex
                     DataRow newDr = resultDt.NewRow();
                     newDr["ColName"] = strArr[0].ToString();
                     newDr["HiddenName"] = strArr[0].ToString();
-                    newDr["ColAlias"] = GetAlias(strArr[0].ToString());
+                    newDr["ColAlias"] = GetAlias(tableName, strArr[0].ToString());
                     newDr["HiddenAlisName"] = newDr["ColAlias"].ToString();
 
                     newDr["isShow"] = GetIsShow(tableName, strArr[0].ToString()) == "TRUE" ? true : false;
@@ -1107,13 +1107,13 @@ namespace SolteVex
                 return "FALSE";
         }
 
-        private string GetAlias(string alias)
+        private string GetAlias(string tableName, string alias)
         {
             string str = "";
             string ConnectString = SQLite.BuildConnectString(_sitePath);
             DataTable dt = SQLite.Select(ConnectString, "select ColumnAliasName from T_Tables left join T_TableColumns " +
                 "on T_Tables.ID = T_TableColumns.TableId " +
-                "where T_Tables.Name = '" + SqlText(tv.SelectedNode.Text) + "' and T_TableColumns.ColumnName = '" + SqlText(alias) + "'");
+                "where T_Tables.Name = '" + SqlText(tableName) + "' and T_TableColumns.ColumnName = '" + SqlText(alias) + "'");
             if (dt != null && dt.Rows.Count == 1)
             {
                 str = dt.Rows[0]["ColumnAliasName"].ToString();

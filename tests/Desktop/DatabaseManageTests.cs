@@ -115,6 +115,25 @@ namespace SolteVex.Tests.Desktop
         }
 
         [Fact]
+        public void TheEditorOpenedFromAColumnNodeShowsTheTablesStoredAliases()
+        {
+            using (DatabaseManage form = new DatabaseManage(project))
+            {
+                form.Show();
+                Application.DoEvents();
+                TreeView tv = Find<TreeView>(form);
+                TreeNode news = tv.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(t => t.Text == "T_News");
+                // 新建列 on T_News's column Title: the table's editor opens while the column's node is selected.
+                tv.SelectedNode = news.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Title");
+                Click(form, "CreateColumn_Click");
+                ShoveSQLiteTabPage page = Assert.IsType<ShoveSQLiteTabPage>(Find<TabControl>(form).SelectedTab);
+                Assert.Equal("表 - T_News", page.Text);
+                DataGridViewRow title = page.GvEditeTable.Rows.Cast<DataGridViewRow>().Single(r => "Title".Equals(r.Cells["ColName"].Value));
+                Assert.Equal("标题:", title.Cells["ColAlias"].Value);
+            }
+        }
+
+        [Fact]
         public void CreateTableSavesAColumnWithAnEmptyAliasFromAnEmptyCell()
         {
             using (DatabaseManage form = new DatabaseManage(project))
