@@ -1382,13 +1382,15 @@ namespace SolteVex
 
                         string[] colValue = sql.Replace("insert into " + ((ShoveSQLiteTabPage)tabControl1.SelectedTab).TableName + " ( ", "").Split(',');
 
-                        if (dt1.Rows.Count == 0)
+                        dt1 = SQLite.Select(SQLite.BuildConnectString(_sitePath), "select ID from "
+                            + ((ShoveSQLiteTabPage)tabControl1.SelectedTab).TableName + " order by ID DESC");
+                        if (dt1 == null || dt1.Rows.Count == 0)
                         {
                             gv.Rows[e.RowIndex].Cells[0].Value = 1;
                         }
                         else
                         {
-                            gv.Rows[e.RowIndex].Cells[0].Value = _Convert.StrToInt(dt1.Rows[0]["ID"].ToString(), -1) + 1;
+                            gv.Rows[e.RowIndex].Cells[0].Value = _Convert.StrToInt(dt1.Rows[0]["ID"].ToString(), -1);
                         }
                         ((ShoveSQLiteTabPage)tabControl1.SelectedTab).IsDirty = false;
                     }
