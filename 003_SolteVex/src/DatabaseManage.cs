@@ -1609,7 +1609,11 @@ namespace SolteVex
                 sql2 = sql2 + "SELECT " + sql3 + " FROM " + currentPage.TableName + ";";
                 sql6 = sql6 + " FROM t1_backup;";
 
-                ExeSqls(sql1 + sql2 + sql4 + sql5 + sql6 + sql7);
+                if (ExeSqls(sql1 + sql2 + sql4 + sql5 + sql6 + sql7) < 0)
+                {
+                    MessageBox.Show("保存失败", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return -1;
+                }
 
 
 
