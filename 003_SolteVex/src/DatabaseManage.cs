@@ -1751,7 +1751,7 @@ namespace SolteVex
             string ConnectString = SQLite.BuildConnectString(_sitePath);
 
             DataTable dt = SQLite.Select(ConnectString, "select * from T_TableColumns where TableId = " +
-                "(select Id from T_Tables where [Name] = '" + SqlText(tableName) + "') and isSystem = 'false' ");
+                "(select Id from T_Tables where [Name] = '" + SqlText(tableName) + "')");
             return dt;
         }
 
