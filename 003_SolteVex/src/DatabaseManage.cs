@@ -1758,6 +1758,10 @@ namespace SolteVex
         // 鼠标关闭当期TabPage
         private void tabControl1_MouseDown(object sender, MouseEventArgs e)
         {
+            if (tabControl1.SelectedIndex < 0)
+            {
+                return;
+            }
             if (e.Button == MouseButtons.Right)
             {
                 int X = e.X;
@@ -1779,6 +1783,10 @@ namespace SolteVex
         // 标签双击事件
         private void tabControl1_MouseDoubleClick(object sender, MouseEventArgs e)
         {
+            if (tabControl1.SelectedIndex < 0)
+            {
+                return;
+            }
             if (e.Button == MouseButtons.Left)
             {
                 int X = e.X;
