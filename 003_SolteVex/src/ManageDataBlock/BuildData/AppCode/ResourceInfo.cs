@@ -90,8 +90,8 @@ namespace SolteVex.ManageDataBlock.BuildData.AppCode
                 string tPath;
                 foreach (string nEimsSitePage in MSitePageList)
                 {
-                    // Pages whose path is not an existing directory are skipped.
-                    if (Directory.Exists(nEimsSitePage))
+                    // Pages whose path is not an existing file are skipped.
+                    if (File.Exists(nEimsSitePage))
                     {
                         // Seven area folders are each zipped at level 6 to "<folder>.zip" beside
                         // the folder. A zip left from an earlier run is still listed. An exception
