@@ -277,9 +277,14 @@ namespace SolteVex.ManageDataBlock.QuicklyCreateResource
                 if (returnResult == "true" && !string.IsNullOrEmpty(iseditimage) && iseditimage.Trim() == "1")
                 {
                     returnResult = this.UpDateSkin(returnResult);
-                    // UpDateProject does not look at UpDateSkin's outcome and overwrites
-                    // returnResult.
-                    returnResult = this.UpDateProject(returnResult);
+                    // UpDateProject runs only after a good skin upload, and its "" (nothing to
+                    // send) keeps that outcome.
+                    if (returnResult == "true")
+                    {
+                        string projectResult = this.UpDateProject(returnResult);
+                        if (!string.IsNullOrEmpty(projectResult))
+                            returnResult = projectResult;
+                    }
                 }
             }
             else
@@ -288,9 +293,9 @@ namespace SolteVex.ManageDataBlock.QuicklyCreateResource
             }
 
 
-            // The caller gets the completion text whenever errormsg is still empty, whatever
-            // returnResult is. Otherwise it gets the text the uploads left in errormsg, or "无任务！"
-            // when paralist holds no task.
+            // With errormsg still empty the caller gets the completion text, or "传输失败" or the
+            // upload's message when returnResult is not "true". Otherwise it gets the text the
+            // uploads left in errormsg, or "无任务！" when paralist holds no task.
             if (string.IsNullOrEmpty(errormsg) && string.IsNullOrEmpty(errormsg.Trim()))
             {
                 if (returnResult == "true")
@@ -299,7 +304,7 @@ namespace SolteVex.ManageDataBlock.QuicklyCreateResource
                 }
                 else
                 {
-                    return "传输完成";
+                    return (string.IsNullOrEmpty(returnResult) || returnResult == "false") ? "传输失败" : returnResult;
                 }
             }
             else
