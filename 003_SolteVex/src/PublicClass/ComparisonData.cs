@@ -199,8 +199,8 @@ namespace SolteVex.PublicClass
             {
                 string[] tArray = this._SynAllocateTables.Split(new char[] { ',' });
                 // Empty entries are skipped but still make up the array length. For example,
-                // ",A,B," splits into 5 items, two of them empty, so totall is 3.
-                totall = tArray.Length - 2;//双引号和逗号，空表
+                // ",A,B," splits into 4 items, two of them empty, so totall is 4.
+                totall = tArray.Length;
                 foreach (string tableItem in tArray)
                 {
                     if (string.IsNullOrEmpty(tableItem))
@@ -208,9 +208,9 @@ namespace SolteVex.PublicClass
                         continue;
                     }
                     this._ProgressS.message = "正在同步表内容\"" + tableItem + "\"";
-                    // A listed name that lacks a comma on either side is not synced, but it still
-                    // counts toward progress.
-                    if (this._SynAllocateTables.Contains(","+ tableItem + ","))
+                    // The list is read with a comma added at each end, so its first and last
+                    // names are synced too.
+                    if (("," + this._SynAllocateTables + ",").Contains(","+ tableItem + ","))
                     {
                         if (!this.SynTableRow(sConn,tConn, tableItem, ref errorMsg))
                         {
