@@ -400,6 +400,7 @@ namespace SolteVex.PublicClass
            
             foreach (DataRow dr1 in tableDT.Rows)
             {
+                if (dr1["name"].ToString().ToLower() == "sqlite_sequence") continue;
                 this._ProgressS.message = "正在同步表字段\"" + dr1["name"].ToString() + "\"";
                 DataRow[] rowF = tTableDT.Select("name='" + dr1["name"].ToString() + "'");
                 if (rowF.Length == 1)
