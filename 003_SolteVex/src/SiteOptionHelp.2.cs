@@ -406,10 +406,11 @@ namespace SolteVex
                     s.ShowDialog();
                     return false;
                 }
-                // Sites with Source 2 always take the second part of the server version string.
+                // Sites with Source 2 take the server version as GetVersion reads it: the second
+                // part of "a,b", or the single number.
                 if (site.Source == 2)
                 {
-                    up_version = _Convert.StrToInt(PublicValue.systemConfig.siteServer_version_num.Split(',')[1].ToString(), -1);
+                    up_version = GetVersion(PublicValue.systemConfig.siteServer_version_num);
                 }
                 else if (PublicValue.systemConfig.siteServer_version_num.Split(',').Length == 1)
                     up_version = _Convert.StrToInt(PublicValue.systemConfig.siteServer_version_num.Split(',')[0].ToString(), -1);
