@@ -446,6 +446,14 @@ namespace SolteVex
             try
             {
                 string htmlContent = " ";
+                Uri target;
+                if (!Uri.TryCreate(_requestUrl, UriKind.Absolute, out target)
+                    || (target.Scheme != Uri.UriSchemeHttp && target.Scheme != Uri.UriSchemeHttps)
+                    || wbadmin.Url == null
+                    || !string.Equals(target.Host, wbadmin.Url.Host, StringComparison.OrdinalIgnoreCase))
+                {
+                    return "";
+                }
                 System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(_requestUrl);
                 request.Method = "GET";
                 request.UserAgent = "Mozilla/5.0 (Windows NT 6.1; WOW64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/48.0.2564.97 Safari/537.36";
