@@ -377,7 +377,7 @@ namespace SolteVex
             }
 
             long _eimsid = Shove._Convert.StrToLong(val.ToString().Split(',')[0], -1);
-            string _password = val.ToString().Split(',')[1];
+            string _password = val.ToString().Split(new char[] { ',' }, 2)[1];
 
             PublicFunction.Record("登录", "调用ISV方法开始...");
             int re = PublicValue.messageLogics.login(_eimsid, _password, -3, "", request_siteid_list, ref name, ref reality_name, ref is_actived, ref last_login_time, ref last_login_ip, ref register_time, ref default_identity, ref soft_type, ref soft_owner_id, ref soft_user_id, ref site_owner_id, ref company_name, ref email, ref email_verified, ref telephone, ref mobile, ref mobile_verified, ref id_card_number, ref address, ref postcode, ref ukey, ref AppConfig.PublicStrEimsAllUsersCount, ref xmlresult, ref error_description);
@@ -472,10 +472,10 @@ namespace SolteVex
             }
 
             PublicValue.systemConfig.last_login_user = _eimsid.ToString();
-            // The password is stored encrypted whatever the checkbox says. Only is_record_password
-            // decides whether Check_Auto_Login and tbEIMSID_TextChanged read it back.
+            // The password is stored encrypted only when remember password is checked, and
+            // is_record_password decides whether Check_Auto_Login and tbEIMSID_TextChanged read it back.
             PublicValue.systemConfig.is_record_password = cbRember.Checked ? Int16.Parse("1") : Int16.Parse("0");
-            PublicValue.systemConfig.last_login_password = MessageClient.Security.EncryptSES(_password, PublicFunction.m_Key);
+            PublicValue.systemConfig.last_login_password = cbRember.Checked ? MessageClient.Security.EncryptSES(_password, PublicFunction.m_Key) : "";
             PublicValue.systemConfig.Save();
             PublicValue.currentLoginedUser.SetLoginedState(_eimsid, soft_owner_id, soft_user_id, site_owner_id,
                     name, reality_name, default_identity, soft_type, Shove._Convert.StrToDateTime(register_time, DateTime.Now.ToString()), Shove._Convert.StrToDateTime(last_login_time, DateTime.Now.ToString()), last_login_ip,
@@ -529,7 +529,8 @@ namespace SolteVex
 
             Loadding();
 
-            string val = string.Format("{0},{1}", tbEIMSID.Text.Trim(), tbPwd.Text.Trim());
+            string pwdText = tbPwd.Text.Trim() == Transfer_Pwd_Static ? Transfer_Pwd : tbPwd.Text.Trim();
+            string val = string.Format("{0},{1}", tbEIMSID.Text.Trim(), pwdText);
 
             // DoLogin runs on a background thread, so Login returns before the server answers.
             // Anything after a Login() call runs while the login is still in flight.
@@ -1041,7 +1042,7 @@ namespace SolteVex
 
             PublicValue.systemConfig.last_login_user = tbEIMSID.Text;
             PublicValue.systemConfig.is_record_password = cbRember.Checked ? Int16.Parse("1") : Int16.Parse("0");
-            PublicValue.systemConfig.last_login_password = MessageClient.Security.EncryptSES(Transfer_Pwd, PublicFunction.m_Key);
+            PublicValue.systemConfig.last_login_password = cbRember.Checked ? MessageClient.Security.EncryptSES(Transfer_Pwd, PublicFunction.m_Key) : "";
             PublicValue.systemConfig.Save();
 
             _eimsid = _Convert.StrToLong(tbEIMSID.Text.Trim(), -1);
