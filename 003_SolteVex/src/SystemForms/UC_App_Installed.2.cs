@@ -156,9 +156,8 @@ namespace SolteVex.SystemForms
 
                     if (!LocalAppIsAutoInstall(currentOptionAppInstallId) && !LocalAppIsSystem(currentOptionAppInstallId))
                     {
-                        // DeleteItem returns before Do has run. Its thread only posts Do back to
-                        // the UI thread, so the local refresh, desk replay and list reload below
-                        // run before the server has answered the unsubscribe request.
+                        // DeleteItem runs Do before it returns, so the local refresh, desk replay
+                        // and list reload below see the answer to the unsubscribe request.
                         DeleteItem();
 
                         //退订一个应用，仅仅是执行了Sql 删除服务器上的数据，
@@ -326,16 +325,9 @@ namespace SolteVex.SystemForms
 
             if (frmShoveMsgBox.ShowDialog() == DialogResult.Yes)
             {
-                // Do is queued with BeginInvoke, so the web request, the XML parsing and the
-                // message boxes in Do all run on the UI thread once this handler has returned.
-                ThreadStart s = () =>
-                {
-                    // The argument fills Do's parameter. Do itself reads the currentOption fields.
-                    BeginInvoke(new MethodThread(Do), new object[] { -1 });
-                };
-
-                var t = new Thread(s) { IsBackground = true };
-                t.Start();
+                // Do runs on the UI thread before DeleteItem returns, so the refresh steps that
+                // follow DeleteItem in the CellClick handler see the result.
+                Do(-1);
             }
         }
 
