@@ -265,7 +265,7 @@ namespace BrareLin
                 isSuccess = false;
                 isNull = false;
                 iYear = DateTime.Now.Year;
-                iWeek = new System.Globalization.GregorianCalendar().GetWeekOfYear(DateTime.Now, System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
+                iWeek = Common.GetWeekOfYear(DateTime.Now);
                 ProessData((ManualResetEvent)o);
             }
             catch (Exception ex)
