@@ -293,6 +293,14 @@ namespace SolteVex.ExplodeData
         }
 
         /// <summary>
+        /// Builds a pattern matching any one of the space-separated class names, taken literally.
+        /// </summary>
+        private static string ClassPattern(string className)
+        {
+            return "(?:" + string.Join("|", Array.ConvertAll(className.Split((char[])null, StringSplitOptions.RemoveEmptyEntries), Regex.Escape)) + ")";
+        }
+
+        /// <summary>
         /// Climbs from the element up through its ancestors. Each one is checked in this order:
         /// inline style, then cached class sizes, then matching rules in the shared CSS text. Every
         /// value is taken only once, from the nearest source that supplies it.
@@ -396,7 +404,7 @@ namespace SolteVex.ExplodeData
                 #region 类宽度和高度
                 // Finds rules whose selector starts with one of this element's classes. \b keeps .box from matching
                 // .boxes. Every match is read, in order.
-                string nCssClassWidthRegex = @"\.(?:" + string.Join("|", Array.ConvertAll(nValue.Split((char[])null, StringSplitOptions.RemoveEmptyEntries), Regex.Escape)) + @")\b[^\{}]*\s*\{[^{}]*[width|height]+\s*:\s*\d+px[^{}]*}";
+                string nCssClassWidthRegex = @"\." + ClassPattern(nValue) + @"\b[^\{}]*\s*\{[^{}]*[width|height]+\s*:\s*\d+px[^{}]*}";
                 Regex regCWRegex = new Regex(nCssClassWidthRegex, RegexOptions.IgnoreCase | RegexOptions.Multiline);
                 Match mCWMatch = regCWRegex.Match(ExplodeDataColl.mStringCss);
 
@@ -426,7 +434,7 @@ namespace SolteVex.ExplodeData
                 #region 是否显示
                 // A second scan reads display rules for the same class. A hidden result ends the
                 // walk once both sizes are known.
-                string nCssClassIsShowRegex = @"\.(?:" + string.Join("|", Array.ConvertAll(nValue.Split((char[])null, StringSplitOptions.RemoveEmptyEntries), Regex.Escape)) + @")\b[^\{}]*\s*\{[^{}]*[display]+\s*:\s*\w+[^{}]*}";
+                string nCssClassIsShowRegex = @"\." + ClassPattern(nValue) + @"\b[^\{}]*\s*\{[^{}]*[display]+\s*:\s*\w+[^{}]*}";
                 Regex nCISRegex = new Regex(nCssClassIsShowRegex, RegexOptions.IgnoreCase | RegexOptions.Multiline);
                 Match nCISMatch = nCISRegex.Match(ExplodeDataColl.mStringCss);
 
