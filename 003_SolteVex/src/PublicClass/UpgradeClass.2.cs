@@ -2091,7 +2091,7 @@ namespace SolteVex.PublicClass
                 StreamReader reader = process.StandardOutput;
                 if (!waitExit) return true;
                 // 等待执行完毕
-                string output = reader.ReadToEnd();
+                reader.ReadToEnd();
                 process.WaitForExit();
 
                 string strLine;
