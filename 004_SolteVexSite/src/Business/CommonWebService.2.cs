@@ -109,9 +109,9 @@ namespace SolteVex.Site.Business
         }
         private void OpenReadCompletedComplete(object obj, OpenReadCompletedEventArgs e) {
 
-            // After cancellation the callback gets false; a failed download or compile inside the
-            // try below gives no callback.
-            if (e.Cancelled)
+            // After cancellation or a failed download the callback gets false; a failed compile
+            // inside the try below gives no callback.
+            if (e.Cancelled || e.Error != null)
             {
                 try
                 { AsyncOpenCall.Invoke(false, this); }
