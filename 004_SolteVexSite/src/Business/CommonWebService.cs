@@ -171,15 +171,28 @@ namespace SolteVex.Site.Business
                 return;
             }
             // Reading e.Result throws when the download failed. That case, like a load or compile
-            // failure, returns without invoking the callback.
+            // failure, invokes the callback with false.
             try
             {
                 Assembly(e.Result);
+            }
+            catch
+            {
+                try
+                {
+                    AsyncOpenCall.Invoke(false, this);
+                }
+                catch
+                {
+                }
+                return;
+            }
+            try
+            {
                 AsyncOpenCall.Invoke(true, this);
             }
             catch
             {
-                return;
             }
         }
 
@@ -289,7 +302,7 @@ namespace SolteVex.Site.Business
 
         #region/********************************委托 (异步)********************************/
         /// <summary>
-        /// isSuccess is false only on cancellation.
+        /// isSuccess is false on cancellation or failure.
         /// </summary>
         public delegate void OpenCallBack(bool isSuccess, CommonWebService service);
         #endregion
