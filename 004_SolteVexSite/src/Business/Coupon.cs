@@ -174,7 +174,7 @@ namespace SolteVex.Site.Business
                     foreach (string str in strlvs)
                     {
                         string[] info = str.Split('_');
-                        if (info.Length < 3)
+                        if (info.Length < 4)
                         {
                             FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
 
