@@ -75,8 +75,8 @@ namespace SolteVex.Site.Business
             }
             if (isHaveSubTransaction)
             {
-                // Commit or rollback failures are swallowed, and the connection is closed either
-                // way.
+                // Rollback failures are swallowed and a failed commit returns false; the connection
+                // is closed either way.
                 try
                 {
                     if (isError)
@@ -90,6 +90,11 @@ namespace SolteVex.Site.Business
                 }
                 catch
                 {
+                    if (!isError)
+                    {
+                        factory.Close();
+                        return false;
+                    }
                 }
             }
             factory.Close();
