@@ -75,7 +75,14 @@ namespace SolteVex.Site.Business
                         factory.CommitTranscation();
                     }
                 }
-                catch { }
+                catch
+                {
+                    if (!isError)
+                    {
+                        factory.Close();
+                        return false;
+                    }
+                }
             }
             
             factory.Close();
