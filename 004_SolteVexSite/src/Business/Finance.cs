@@ -121,6 +121,11 @@ namespace SolteVex.Site.Business
                         drawMoney = _Convert.StrToDouble(values[index].ToString(), 0);
                     }
                 }
+                if (!(drawMoney > 0))
+                {
+                    erMsg = "提现金额必须大于0";
+                    return false;
+                }
 
                 Shove.DatabaseFactory.Factory factory = FactoryTranscation.OpenConnection(_factory, true);
                 long line = -1;
