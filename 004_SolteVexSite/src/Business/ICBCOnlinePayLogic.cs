@@ -456,7 +456,7 @@ namespace SolteVex.Site.Business
                 TranDatabuilder.Append("<installmentTimes>1</installmentTimes>");
                 TranDatabuilder.Append("<merAcct>" + icbc.MerAcct + "</merAcct>");
                 TranDatabuilder.Append("<goodsID></goodsID>");
-                TranDatabuilder.Append("<goodsName>" + icbc.GoodsName + "</goodsName>");
+                TranDatabuilder.Append("<goodsName>" + System.Security.SecurityElement.Escape(icbc.GoodsName) + "</goodsName>");
                 TranDatabuilder.Append("<goodsNum>" + icbc.GoodsNum + "</goodsNum>");
                 TranDatabuilder.Append("<carriageAmt>" + icbc.CarriageAmt + "</carriageAmt>");
                 TranDatabuilder.Append("</subOrderInfo>");
@@ -474,13 +474,13 @@ namespace SolteVex.Site.Business
                 TranDatabuilder.Append("<merCustomIp>" + icbc.MerCustomIp + "</merCustomIp>");
                 TranDatabuilder.Append("<goodsType>1</goodsType>");
                 TranDatabuilder.Append("<merCustomID></merCustomID>");
-                TranDatabuilder.Append("<merCustomPhone>" + icbc.MerCustomPhone + "</merCustomPhone>");
-                TranDatabuilder.Append("<goodsAddress>" + icbc.GoodsAddress + "</goodsAddress>");
+                TranDatabuilder.Append("<merCustomPhone>" + System.Security.SecurityElement.Escape(icbc.MerCustomPhone) + "</merCustomPhone>");
+                TranDatabuilder.Append("<goodsAddress>" + System.Security.SecurityElement.Escape(icbc.GoodsAddress) + "</goodsAddress>");
                 TranDatabuilder.Append("<merOrderRemark></merOrderRemark>");
                 TranDatabuilder.Append("<merHint></merHint>");
                 TranDatabuilder.Append("<remark1></remark1>");
                 TranDatabuilder.Append("<remark2></remark2>");
-                TranDatabuilder.Append("<merURL>" + icbc.MerURL + "</merURL>");
+                TranDatabuilder.Append("<merURL>" + System.Security.SecurityElement.Escape(icbc.MerURL) + "</merURL>");
                 TranDatabuilder.Append("<merVAR></merVAR>");
                 TranDatabuilder.Append("</message>");
                 TranDatabuilder.Append("</B2CReq>");
