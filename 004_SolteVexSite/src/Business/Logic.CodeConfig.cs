@@ -326,17 +326,40 @@ namespace SolteVex.Site.Business
                         DataTable dtGroup = data.Open("T_ProductTypes", new Factory.FieldCollect("GroupDisParentId"), "Id=" + typeId.ToString(), "", 0, 0);
                         if (dtGroup != null && dtGroup.Rows.Count > 0
                                 && !string.IsNullOrEmpty(dtGroup.Rows[0]["GroupDisParentId"].ToString())
+                                && _Convert.StrToInt(dtGroup.Rows[0]["GroupDisParentId"].ToString(), 0) > 0
                                 && _Convert.StrToInt(dtGroup.Rows[0]["GroupDisParentId"].ToString(), 0) != typeId)
                         {
-                            DataTable dtInfo = data.Open("F8_ProductDiscount", null, "Id=" + lineId.ToString(), "", 0, 0);
+                            DataTable dtInfo = data.Open("F8_ProductDiscount", null, "DiscountWay=" + ((int)disWay).ToString() + " and TypeId=" + dtGroup.Rows[0]["GroupDisParentId"].ToString(), "", 0, 0);
                             if (dtInfo == null || dtInfo.Rows.Count == 0)
                             {
                                 FactoryTranscation.CloseConnection(data, this._isOpenTransaction, true, true);
                                 erMsg = "无效的行";
                                 return false;
                             }
-                            lineId = data.Insert("F8_ProductDiscount", new Factory.FieldCollect("DiscountWay", "TypeId", "FromQuantity", "ToQuantity", "DiscountType", "Discount", "UserGroupId"),
-                                new Factory.FieldValueCollect((int)disWay, typeId, dtInfo.Rows[0]["FromQuantity"].ToString(), dtInfo.Rows[0]["ToQuantity"].ToString(), dtInfo.Rows[0]["DiscountType"].ToString(), dtInfo.Rows[0]["Discount"].ToString(), dtInfo.Rows[0]["UserGroupId"].ToString()));
+                            long newLineId = -1;
+                            foreach (DataRow dr in dtInfo.Rows)
+                            {
+                                long newId = data.Insert("F8_ProductDiscount", new Factory.FieldCollect("DiscountWay", "TypeId", "FromQuantity", "ToQuantity", "DiscountType", "Discount", "UserGroupId"),
+                                    new Factory.FieldValueCollect((int)disWay, typeId, dr["FromQuantity"].ToString(), dr["ToQuantity"].ToString(), dr["DiscountType"].ToString(), dr["Discount"].ToString(), dr["UserGroupId"].ToString()));
+                                if (_Convert.StrToLong(dr["Id"].ToString(), 0) == lineId)
+                                {
+                                    newLineId = newId;
+                                }
+                            }
+                            if (newLineId < 0)
+                            {
+                                FactoryTranscation.CloseConnection(data, this._isOpenTransaction, true, true);
+                                erMsg = "无效的行";
+                                return false;
+                            }
+                            lineId = newLineId;
+                            result = data.Update("T_ProductTypes", new Factory.FieldCollect("GroupDisParentId"), new Factory.FieldValueCollect(typeId), "Id=" + typeId.ToString());
+                            if (result < 0)
+                            {
+                                FactoryTranscation.CloseConnection(data, this._isOpenTransaction, true, true);
+                                erMsg = "更改操作失败";
+                                return false;
+                            }
                         }
                     }
                     result = data.Update("F8_ProductDiscount", fields, values, "Id=" + lineId.ToString());
@@ -461,7 +484,7 @@ namespace SolteVex.Site.Business
                 }
                 else
                 {
-                    dt = GetDiscountByCondition("TypeId=" + dt.Rows[0]["DiscountParentId"].ToString() + " and DiscountWay=" + ((int)disWay), out erMsg);
+                    dt = GetDiscountByCondition("TypeId=" + dt.Rows[0][disWay == SitePublicEnum.ProductDiscountWay.会员组折扣 ? "GroupDisParentId" : "DiscountParentId"].ToString() + " and DiscountWay=" + ((int)disWay), out erMsg);
                 }
                 return dt;
             }
