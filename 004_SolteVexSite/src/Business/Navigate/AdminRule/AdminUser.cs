@@ -166,7 +166,9 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
             DBFactory dbf = DBFactory.Create(false);
             try
             {
-                return dbf.Factory.GetRowCount(AdminUser.TableName, codition);
+                long count = dbf.Factory.GetRowCount(AdminUser.TableName, codition);
+                dbf.CloseFactory(false);
+                return count;
             }
             catch (System.Exception e1)
             {
