@@ -35,6 +35,7 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
             //获取用户组列表
             if (!GetRemoteTempData(out erMsg))
             {
+                this.ID = 0;
                 return;
             }
 
@@ -54,6 +55,7 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
                 CloseFactory(true);
                 SitePublicFunction.RecordError(ex);
 
+                this.ID = 0;
                 return;
             }
             CloseFactory(false);
@@ -133,7 +135,10 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
 
             info = new AdminUserGroup(id);
 
-            CacheData.Set("AdminUserGroup." + id, info);
+            if (info.ID != 0)
+            {
+                CacheData.Set("AdminUserGroup." + id, info);
+            }
 
             return info;
         }
