@@ -263,7 +263,9 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
             DBFactory dbf = DBFactory.Create(false);
             try
             {
-                return dbf.Factory.GetRowCount(TableName, codition);
+                long count = dbf.Factory.GetRowCount(TableName, codition);
+                dbf.CloseFactory(false);
+                return count;
             }
             catch (Exception exc)
             {
