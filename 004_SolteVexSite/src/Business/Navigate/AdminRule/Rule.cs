@@ -446,8 +446,8 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
         {
 
             // GetUsersId returns null when either remote temp table cannot be refreshed or the
-            // query fails. Both null and an empty table lead to the else branch, which deletes
-            // every record.
+            // query fails. Null ends the reset with false, and an empty table leads to the else
+            // branch, which deletes every record.
             DataTable dt = GetUsersId();
             DataTable dtPower = null;
             DBFactory dBFactory = DBFactory.Create(true);
@@ -560,6 +560,11 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
                 }
                 else
                 {
+                    if (dt == null)
+                    {
+                        dBFactory.CloseFactory(true);
+                        return false;
+                    }
 
                     dBFactory.Factory.ExecuteNonQuery("delete from " + Rule.TableName);
                 }
