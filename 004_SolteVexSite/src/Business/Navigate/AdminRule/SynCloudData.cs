@@ -125,7 +125,7 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
             {
                 dataTable = cloudTrans.Cloud_Get_User_ImpowerList(this.siteId, userId, out erMsg);
             }
-            if (dataTable == null && !string.IsNullOrEmpty(erMsg))
+            if (dataTable == null)
             {
                 SitePublicFunction.RecordMsg("获取远程数据错误:" + erMsg);
                 return false;
@@ -168,8 +168,8 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
                 appName = appTable.Rows[0]["appname"].ToString();
             }
 
-            // Every fetched user is stamped with the same product name; this loop would throw on a
-            // null table, which the check above lets through when erMsg is empty.
+            // Every fetched user is stamped with the same product name; the check above has
+            // already returned on a null table.
             foreach (DataRow dr in dataTable.Rows)
             {
                 dr["impowerproduct"] = appName;
@@ -359,7 +359,7 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
                     {
                         tableField += string.IsNullOrEmpty(tableField) ? fieldSplit + dc.ColumnName + fieldSplit2 + " int" : "," + fieldSplit + dc.ColumnName + fieldSplit2 + " int";
                     }
-                    else if (dataType == "double" || dataType == "decmail" || dataType == "float" || dataType == "single")
+                    else if (dataType == "double" || dataType == "decimal" || dataType == "float" || dataType == "single")
                     {
                         tableField += string.IsNullOrEmpty(tableField) ? fieldSplit + dc.ColumnName + fieldSplit2 + " float" : "," + fieldSplit + dc.ColumnName + fieldSplit2 + " float";
                     }
