@@ -116,6 +116,7 @@ namespace SolteVex.Site.Business.Navigate.Base
             idValues = idValues.Contains(",") ? " in (" + idValues + ")" : "=" + idValues;
 
             string extIdValues = string.Empty;
+            List<long> removedIds = new List<long>(list);
             // The connection is opened with true here, unlike the reads, so the deletes below run
             // as one unit and are rolled back by CloseFactory(true).
             if (!OpenFactory(true))
@@ -157,6 +158,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                         foreach (DataRow row in dt.Rows)
                         {
                             values.Append(",").Append(row["Id"].ToString());
+                            removedIds.Add(_Convert.StrToLong(row["Id"].ToString(), -1));
                         }
                         Factory.Delete(this.TableName, "MasterId" + extIdValues);
                         // An empty id list here would produce "in ()"; this depends on each master
@@ -213,7 +215,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
             CloseFactory(false);
 
-            foreach (long id in list)
+            foreach (long id in removedIds)
             {
                 // Per-object cache entries are cleared only after commit, so a rolled-back delete
                 // keeps its cached objects.
