@@ -128,6 +128,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
             string masterIds = string.Empty;
             string masterIn = string.Empty;
+            string productIds = string.Empty;
 
             if (!OpenFactory(true))
             {
@@ -163,6 +164,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     // extension table rows are matched against them by MasterId.
                     foreach (System.Data.DataRow row in dt.Rows)
                         sb.Append("," + row["Id"].ToString());
+                    productIds = sb.ToString().TrimStart(',');
                     
                     Factory.Delete(this.TableName, "MasterId" + masterIn);
                     Factory.Delete(tableName, "MasterId in (" + sb.ToString().TrimStart(',') + ")");
@@ -218,6 +220,13 @@ namespace SolteVex.Site.Business.Navigate.Base
                 // cleared too.
                 foreach (string mId in masterIds.Split(','))
                     CacheData.Remove("ProductSaleProperty.Master." + mId);
+
+                // Every product row deleted through its master has its own entry cleared as well.
+                foreach (string pId in productIds.Split(','))
+                {
+                    if (pId.Length > 0)
+                        CacheData.Remove(ct.Name + "." + pId);
+                }
             }
 
             // The table's query cache is updated last, after the per-object entries are gone.
