@@ -224,7 +224,8 @@ namespace SolteVex.Site.Business.Navigate.Base
                 {
                     foreach (string field in groupBy)
                     {
-                        info.SetProperty(field, row[field]);
+                        string name = field.TrimStart('[').TrimEnd(']');
+                        info.SetProperty(name, row[name]);
                     }
                 }
                 list.Add(info);
