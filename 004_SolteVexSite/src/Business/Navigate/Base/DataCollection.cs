@@ -267,7 +267,10 @@ namespace SolteVex.Site.Business.Navigate.Base
                     c.SetProperty(s, row[s]);
                 if (groupBy != null)
                     foreach (string g in groupBy)
-                        c.SetProperty(g, row[g]);
+                    {
+                        string name = g.TrimStart('[').TrimEnd(']');
+                        c.SetProperty(name, row[name]);
+                    }
 
                 list.Add(c);
             }
