@@ -268,7 +268,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
         /// <summary>
         /// Lookup order: a public property on the device's extension object, then a public property
-        /// on this record, then the cached OtherPropertys of this record, and finally a
+        /// on this record, then the cached OtherPropertys of the extension object and of this record, and finally a
         /// single-column query on the extension table.
         /// </summary>
         public override object GetProperty(SitePublicEnum.DeviceDataType deviceType, string fieldName)
@@ -357,6 +357,10 @@ namespace SolteVex.Site.Business.Navigate.Base
             // this cached object.
             lock (this.OtherPropertys)
             {
+                if (extendObject != null && extendObject.OtherPropertys.TryGetValue(fieldNameLower, out propertyValue))
+                {
+                    return propertyValue;
+                }
                 if (this.OtherPropertys.TryGetValue(fieldNameLower, out propertyValue))
                 {
                     return propertyValue;
