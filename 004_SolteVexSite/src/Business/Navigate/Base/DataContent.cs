@@ -381,12 +381,12 @@ namespace SolteVex.Site.Business.Navigate.Base
                 //Content擴充(該方法為了避免循環反復請求數據庫)
                 name = fieldName.ToLower();
 
-                // The lookup and the lock use this item's OtherPropertys. The database read
-                // happens inside the lock, so concurrent lookups on the same item wait for the
-                // query.
-                lock (OtherPropertys)
+                // The lookup and the lock use the device extension's OtherPropertys, where
+                // SetProperty stores custom fields. The database read happens inside the lock,
+                // so concurrent lookups on the same item wait for the query.
+                lock ((service ?? this).OtherPropertys)
                 {
-                    if (OtherPropertys.TryGetValue(name, out value))
+                    if ((service ?? this).OtherPropertys.TryGetValue(name, out value))
                     {
                         return value;
                     }
