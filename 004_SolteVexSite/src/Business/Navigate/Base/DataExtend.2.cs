@@ -115,9 +115,14 @@ namespace SolteVex.Site.Business.Navigate.Base
             MasterId = masterId;
             // ID values used throughout: -1 means no row exists yet (so AddOrUpdate adds), 0 means
             // loading failed (every Verify method rejects it), and above 0 is an existing row.
-            if (masterId < 1 || !OpenFactory(false))
+            if (masterId < 1)
             {
                 ID = -1;
+                return;
+            }
+            if (!OpenFactory(false))
+            {
+                ID = 0;
                 return;
             }
 
@@ -216,7 +221,7 @@ namespace SolteVex.Site.Business.Navigate.Base
         public int Order
         {
             get { return _Order; }
-            set { _Order = value; }
+            set { _Order = value; DataChanged = true; }
         }
 
         /// <summary>
