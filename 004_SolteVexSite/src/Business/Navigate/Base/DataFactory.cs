@@ -81,9 +81,8 @@ namespace SolteVex.Site.Business.Navigate.Base
         public IDataType CreateType(DataRow rowInfo)
         {
             Type type;
-            // Here the lookup key is the row's Id column, not NavigateTypeID; an unreadable Id
-            // becomes -1 and normally finds no class.
-            if (!DataClass.Types.TryGetValue(_Convert.StrToLong(rowInfo["Id"].ToString(), -1), out type))
+            // Here the lookup key is NavigateTypeID, as in the other overloads.
+            if (!DataClass.Types.TryGetValue(NavigateTypeID, out type))
                 return null;
             MethodInfo m = type.GetMethod("Create", BindingFlags.Static | BindingFlags.Public, null, new Type[] { typeof(DataRow) }, null);
             return m.Invoke(null, new object[] { rowInfo }) as IDataType;
@@ -123,7 +122,7 @@ namespace SolteVex.Site.Business.Navigate.Base
         public IDataContent CreateContent(DataRow rowInfo)
         {
             Type type;
-            if (!DataClass.Contents.TryGetValue(_Convert.StrToLong(rowInfo["Id"].ToString(), -1), out type))
+            if (!DataClass.Contents.TryGetValue(NavigateTypeID, out type))
                 return null;
             MethodInfo m = type.GetMethod("Create", BindingFlags.Static | BindingFlags.Public, null, new Type[] { typeof(DataRow) }, null);
             return m.Invoke(null, new object[] { rowInfo }) as IDataContent;
