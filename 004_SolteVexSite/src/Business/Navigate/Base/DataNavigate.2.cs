@@ -197,9 +197,10 @@ namespace SolteVex.Site.Business.Navigate.Base
 
             // The lock is held for the whole database read, so concurrent misses on the same
             // instance are serialised.
-            lock (OtherPropertys)
+            var props = obj != null ? obj.OtherPropertys : OtherPropertys;
+            lock (props)
             {
-                if (OtherPropertys.TryGetValue(lowerFieldName, out o))
+                if (props.TryGetValue(lowerFieldName, out o))
                     return o;
 
                 // 查找表字段
