@@ -222,6 +222,8 @@ namespace SolteVex.Site.Business.Navigate.Base
                     // one column happen one at a time.
                     lock (this.OtherPropertys)
                     {
+                        if (ss != null && ss.OtherPropertys.TryGetValue(lowerFieldName, out value))
+                            return value;
                         if (OtherPropertys.TryGetValue(lowerFieldName, out value))
                             return value;
 
@@ -594,7 +596,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                 return false;
             }
             //微信根栏目最多3个
-            if (CachePage.CurrentVisitDevice == 3)
+            if (CachePage.CurrentVisitDevice == 3 && ParentId < 1)
             {
                 List<Public.Navigate> rts = NavigateCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0);
                 if (rts.FindAll(item => item.ID != ID && item.GetPropertyToBool("IsShow")).Count >= 3)
@@ -628,7 +630,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                 return false;
             }
             //微信根栏目最多3个
-            if (CachePage.CurrentVisitDevice == 3)
+            if (CachePage.CurrentVisitDevice == 3 && ParentId < 1)
             {
                 List<Public.Navigate> rts = NavigateCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0);
                 if (rts.FindAll(item => item.ID != ID && item.GetPropertyToBool("IsShow")).Count >= 3)
