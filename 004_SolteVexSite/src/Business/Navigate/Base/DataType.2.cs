@@ -893,7 +893,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 			{
 				//上级栏目或审核设置更改
 				DataType dt;
-				IDataType[] dts = this.Childrens.ToArray();
+				IDataType[] dts = DataCollectionFactory.CreateByTable(this.TableName).CreateTypeCollection().ChildrensByObject("ParentId=" + this.ID, string.Empty).ToArray();
 				if (dts.Length > 0)
 				{
 					foreach (IDataType d in dts)
@@ -902,6 +902,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 						// The child's cached path and level are cleared so they are rebuilt from
 						// this category's new position before the child is saved.
 						dt.ResetParent();
+						dt.isChangedParentId |= this.isChangedParentId;
 						dt.IsOpenChecked = this.IsOpenChecked;
 						dt.AuditBrowsePage = this.AuditBrowsePage;
 						if (!dt.Update(out erMsg))
