@@ -434,15 +434,15 @@ namespace SolteVex.Site.Business.Navigate.Base
                 //去除前缀方便直接转换
                 if (fieldName.StartsWith("M_"))
                 {
-                    fieldName = fieldName.TrimStart(new char[] { 'M', '_' });
+                    fieldName = fieldName.Substring(2);
                 }
                 else if (fieldName.StartsWith("W_"))
                 {
-                    fieldName = fieldName.TrimStart(new char[] { 'W', '_' });
+                    fieldName = fieldName.Substring(2);
                 }
                 else if (fieldName.StartsWith("App_"))
                 {
-                    fieldName = fieldName.TrimStart(new char[] { 'A', 'p', 'p', '_' });
+                    fieldName = fieldName.Substring(4);
                 }
 
                 //如果是PC类型
@@ -620,15 +620,15 @@ namespace SolteVex.Site.Business.Navigate.Base
                 //去除前缀方便直接转换
                 if (fieldName.StartsWith("M_"))
                 {
-                    fieldName = fieldName.TrimStart(new char[] { 'M', '_' });
+                    fieldName = fieldName.Substring(2);
                 }
                 else if (fieldName.StartsWith("W_"))
                 {
-                    fieldName = fieldName.TrimStart(new char[] { 'W', '_' });
+                    fieldName = fieldName.Substring(2);
                 }
                 else if (fieldName.StartsWith("App_"))
                 {
-                    fieldName = fieldName.TrimStart(new char[] { 'A', 'p', 'p', '_' });
+                    fieldName = fieldName.Substring(4);
                 }
 
 
@@ -761,15 +761,15 @@ namespace SolteVex.Site.Business.Navigate.Base
             //去除前缀方便直接转换
             if (fieldName.StartsWith("M_"))
             {
-                fieldName = fieldName.TrimStart(new char[] { 'M', '_' });
+                fieldName = fieldName.Substring(2);
             }
             else if (fieldName.StartsWith("W_"))
             {
-                fieldName = fieldName.TrimStart(new char[] { 'W', '_' });
+                fieldName = fieldName.Substring(2);
             }
             else if (fieldName.StartsWith("App_"))
             {
-                fieldName = fieldName.TrimStart(new char[] { 'A', 'p', 'p', '_' });
+                fieldName = fieldName.Substring(4);
             }
 
             //如果是PC类型
