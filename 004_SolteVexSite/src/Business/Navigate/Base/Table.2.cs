@@ -13,10 +13,11 @@ namespace SolteVex.Site.Business.Navigate.Base
     {
 		#region Table对象容器
 		/// <summary>
-		/// A plain Dictionary with no locking. Concurrent writers can collide, which is why the
-		/// adds below swallow exceptions.
+		/// A plain Dictionary guarded by _TablesLock. The adds below swallow duplicate-key
+		/// exceptions.
 		/// </summary>
 		private static Dictionary<long,Table> _Tables = new Dictionary<long,Table>();
+		private static readonly object _TablesLock = new object();
 		#endregion
     	
     	#region Table静态方法
@@ -30,7 +31,7 @@ namespace SolteVex.Site.Business.Navigate.Base
     	    Table obj;
             // A cache hit returns the shared instance, so changes made through one caller are seen
             // by every later caller with the same ID.
-            if (_Tables.TryGetValue(id, out obj))
+            lock (_TablesLock) if (_Tables.TryGetValue(id, out obj))
             {
                 return obj;
             }
@@ -44,7 +45,7 @@ namespace SolteVex.Site.Business.Navigate.Base
         	{
         		// Another thread may have added the same ID since the TryGetValue check. The
         		// duplicate-key exception is ignored and this caller keeps its own instance.
-        		_Tables.Add(id, obj);
+        		lock (_TablesLock) _Tables.Add(id, obj);
         	}
         	catch
         	{}
@@ -78,7 +79,7 @@ namespace SolteVex.Site.Business.Navigate.Base
     	    Table obj;
             foreach( long id in ids )
             {
-                if (_Tables.TryGetValue(id, out obj))
+                lock (_TablesLock) if (_Tables.TryGetValue(id, out obj))
                 {
                     objs[i] = obj;
                 }
@@ -164,7 +165,7 @@ namespace SolteVex.Site.Business.Navigate.Base
     	{
             // Linear scan with a case-insensitive name match, so a name hit costs one pass over
             // the cache.
-            foreach (long id in _Tables.Keys)
+            lock (_TablesLock) foreach (long id in _Tables.Keys)
                 if (_Tables[id].Name.Equals(tableName, System.StringComparison.OrdinalIgnoreCase))
                     return _Tables[id];
             
@@ -173,7 +174,7 @@ namespace SolteVex.Site.Business.Navigate.Base
         	
         	try
         	{
-        		_Tables.Add(obj.ID, obj);
+        		lock (_TablesLock) _Tables.Add(obj.ID, obj);
         	}
         	catch
         	{}
@@ -194,7 +195,7 @@ namespace SolteVex.Site.Business.Navigate.Base
         	Table info = new Table(rowInfo);
 			// Unlike Create(long), a row always replaces the cached instance, so fresh database
 			// data wins.
-			if (_Tables.ContainsKey(id))
+			lock (_TablesLock) if (_Tables.ContainsKey(id))
 			{
 				_Tables[id] = info;
 			}
