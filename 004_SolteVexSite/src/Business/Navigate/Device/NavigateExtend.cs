@@ -245,7 +245,8 @@ namespace SolteVex.Site.Business.Navigate.Device
                 "isShow1",
                 "IsInvokeLink",
                 "Order",
-                "IsManage"
+                "IsManage",
+                "Description"
                 );
             FieldValueCollect fieldColV = new FieldValueCollect(
                 (int)DeviceType,
@@ -257,8 +258,10 @@ namespace SolteVex.Site.Business.Navigate.Device
                 IsShow1,
                 IsInvokeLink,
                 Order,
-                IsManage
+                IsManage,
+                Description
                 );
+            AddExtendFieldCollect(ref fieldCol, ref fieldColV);
           
             if (!OpenFactory(true))
             {
@@ -311,7 +314,8 @@ namespace SolteVex.Site.Business.Navigate.Device
                 "isShow1",
                 "IsInvokeLink",
                 "Order",
-                "IsManage"
+                "IsManage",
+                "Description"
                 );
             FieldValueCollect fieldColV = new FieldValueCollect(
                 (int)DeviceType,
@@ -323,7 +327,8 @@ namespace SolteVex.Site.Business.Navigate.Device
                 IsShow1,
                 IsInvokeLink,
                 Order,
-                IsManage
+                IsManage,
+                Description
                 );
 
 
@@ -378,7 +383,8 @@ namespace SolteVex.Site.Business.Navigate.Device
                 "isShow1",
                 "IsInvokeLink",
                 "Order",
-                "IsManage"
+                "IsManage",
+                "Description"
                 );
             FieldValueCollect fieldColV = new FieldValueCollect(
                 (int)dataType,
@@ -390,7 +396,8 @@ namespace SolteVex.Site.Business.Navigate.Device
                 IsShow1,
                 IsInvokeLink,
                 Order,
-                IsManage
+                IsManage,
+                Description
                 );
           
             if (!OpenFactory(true))
