@@ -353,7 +353,7 @@ namespace SolteVex.Site.Business.Navigate.Field
             {
                 return _Convert.StrToDouble(data, 0);
             }
-            else if (Regex.IsMatch(DataType, "int|integer", RegexOptions.IgnoreCase))
+            else if (Regex.IsMatch(DataType, "int|integer", RegexOptions.IgnoreCase) && !Regex.IsMatch(DataType, "bigint", RegexOptions.IgnoreCase))
             {
                 return _Convert.StrToInt(data, 0);
             }
