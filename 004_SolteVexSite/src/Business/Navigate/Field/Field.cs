@@ -465,8 +465,8 @@ namespace SolteVex.Site.Business.Navigate.Field
                 // ColumnName and the device storage names are not in the update list, so they keep
                 // their inserted values even though VerifyUpdate still requires them.
                 serviceFactory.Factory.Update("T_TableColumns",
-                    new FieldCollect(new string[] { "TableId", "ColumnAliasName", "ColumnType", "ColumnLength", "ColumnRadixPoint", "ColumnInitValue", "ColumnEditType", "isSystem", "isShow", "IsMust", "IsReadOnly", "DisplayOrder", "Order" }),
-                    new FieldValueCollect(new object[] { TableId, FiledsText, DataType, Length, Point, ColumnInitValue, EditType, IsSystem, IsShow, IsMust, IsReadonly, DisplayOrder, Order }),
+                    new FieldCollect(new string[] { "TableId", "ColumnAliasName", "ColumnType", "ColumnLength", "ColumnRadixPoint", "ColumnInitValue", "ColumnEditType", "isSystem", "isShow", "IsMust", "IsReadOnly", "DisplayOrder", "Order", "PromptText" }),
+                    new FieldValueCollect(new object[] { TableId, FiledsText, DataType, Length, Point, ColumnInitValue, EditType, IsSystem, IsShow, IsMust, IsReadonly, DisplayOrder, Order, PromptText }),
                     "Id=" + ID);
             }
             catch (Exception ex)
@@ -594,10 +594,10 @@ namespace SolteVex.Site.Business.Navigate.Field
             // match winning. Unparsable data becomes 0, false or the current time.
             if (System.Text.RegularExpressions.Regex.IsMatch(this.DataType, "float|double|decimal", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                 return Shove._Convert.StrToDouble(data, 0);
-            else if (System.Text.RegularExpressions.Regex.IsMatch(this.DataType, "int|integer", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
-                return Shove._Convert.StrToInt(data, 0);
             else if (System.Text.RegularExpressions.Regex.IsMatch(this.DataType, "long|bigint", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                 return Shove._Convert.StrToLong(data, 0);
+            else if (System.Text.RegularExpressions.Regex.IsMatch(this.DataType, "int|integer", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                return Shove._Convert.StrToInt(data, 0);
             else if (System.Text.RegularExpressions.Regex.IsMatch(this.DataType, "bool|boolean|bit", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                 return Shove._Convert.StrToBool(data, false);
             else if (System.Text.RegularExpressions.Regex.IsMatch(this.DataType, "datetime|timestamp", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
