@@ -204,6 +204,7 @@ namespace SolteVex.Site.Business.Navigate.Field
             this.NavigateId = _Convert.StrToLong(rowInfo["NavigateId"].ToString(), -1);
             this.TypeId = _Convert.StrToLong(rowInfo["TypeId"].ToString(), -1);
             this.ColumnId = _Convert.StrToLong(rowInfo["ColumnId"].ToString(), -1);
+            this.ColumnAliasName = rowInfo["ColumnAliasName"].ToString();
             this.Enabled = _Convert.StrToBool(rowInfo["Enabled"].ToString(), false);
             this.ShowInList = _Convert.StrToBool(rowInfo["ShowInList"].ToString(), false);
             this.DeviceType = (SitePublicEnum.DeviceDataType)_Convert.StrToInt(rowInfo["DataType"].ToString(), 0);
