@@ -1265,24 +1265,27 @@ namespace SolteVex.Site.Business.Navigate.Field
 
             // The keys are copied first because removing from the dictionary while enumerating its
             // keys would throw.
-            var keys = new string[_Fields.Keys.Count];
-
-            _Fields.Keys.CopyTo(keys, 0);
-
-            foreach (var key in keys)
+            lock (_Fields)
             {
-                if (key.StartsWith(preKey))
-                {
-                    _Fields.Remove(key);
+                var keys = new string[_Fields.Keys.Count];
 
-                    // A failure to remove a stored entry is ignored, so the memory entry is still
-                    // dropped.
-                    try
+                _Fields.Keys.CopyTo(keys, 0);
+
+                foreach (var key in keys)
+                {
+                    if (key.StartsWith(preKey))
                     {
-                        //cache主要用于列表，因为数据比较稳定
-                        CacheStatic.Remove(key);
+                        _Fields.Remove(key);
+
+                        // A failure to remove a stored entry is ignored, so the memory entry is still
+                        // dropped.
+                        try
+                        {
+                            //cache主要用于列表，因为数据比较稳定
+                            CacheStatic.Remove(key);
+                        }
+                        catch { }
                     }
-                    catch { }
                 }
             }
         }
@@ -1295,22 +1298,25 @@ namespace SolteVex.Site.Business.Navigate.Field
         {
             var preKey = string.Format("{0}_{1}_{2}_", Naviagate, (int)Option, (int)deviceType);
 
-            var keys = new string[_Fields.Keys.Count];
-
-            _Fields.Keys.CopyTo(keys, 0);
-
-            foreach (var key in keys)
+            lock (_Fields)
             {
-                if (key.StartsWith(preKey))
-                {
-                    _Fields.Remove(key);
+                var keys = new string[_Fields.Keys.Count];
 
-                    try
+                _Fields.Keys.CopyTo(keys, 0);
+
+                foreach (var key in keys)
+                {
+                    if (key.StartsWith(preKey))
                     {
-                        //cache主要用于列表，因为数据比较稳定
-                        CacheStatic.Remove(key);
+                        _Fields.Remove(key);
+
+                        try
+                        {
+                            //cache主要用于列表，因为数据比较稳定
+                            CacheStatic.Remove(key);
+                        }
+                        catch { }
                     }
-                    catch { }
                 }
             }
         }
@@ -1324,22 +1330,25 @@ namespace SolteVex.Site.Business.Navigate.Field
             // "5_2_", which matches every device type.
             var preKey = string.Format("{0}_{1}_", Naviagate, (int)Option);
 
-            var keys = new string[_Fields.Keys.Count];
-
-            _Fields.Keys.CopyTo(keys, 0);
-
-            foreach (var key in keys)
+            lock (_Fields)
             {
-                if (key.StartsWith(preKey))
-                {
-                    _Fields.Remove(key);
+                var keys = new string[_Fields.Keys.Count];
 
-                    try
+                _Fields.Keys.CopyTo(keys, 0);
+
+                foreach (var key in keys)
+                {
+                    if (key.StartsWith(preKey))
                     {
-                        //cache主要用于列表，因为数据比较稳定
-                        CacheStatic.Remove(key);
+                        _Fields.Remove(key);
+
+                        try
+                        {
+                            //cache主要用于列表，因为数据比较稳定
+                            CacheStatic.Remove(key);
+                        }
+                        catch { }
                     }
-                    catch { }
                 }
             }
         }
@@ -1351,7 +1360,10 @@ namespace SolteVex.Site.Business.Navigate.Field
         {
             // Only the memory level is cleared. The stored ID lists in CacheStatic remain, so the
             // next lookup rebuilds fields from them without querying the config tables.
-            _Fields.Clear();
+            lock (_Fields)
+            {
+                _Fields.Clear();
+            }
         }
         #endregion
         #endregion
