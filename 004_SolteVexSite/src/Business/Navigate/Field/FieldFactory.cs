@@ -1047,24 +1047,27 @@ namespace SolteVex.Site.Business.Navigate.Field
             // This removes every entry for this menu, option and device, whatever their typeId,
             // diffFieldTag and column type.
             string key = String.Format("{0}_{1}_{2}_", Naviagate, (int)Option, (int)deviceType);
-            string[] cacheKeys = new string[_Fields.Keys.Count];
-            // The keys are copied to an array first, because removing from a SortedDictionary
-            // while enumerating its Keys throws InvalidOperationException.
-            _Fields.Keys.CopyTo(cacheKeys, 0);
-            foreach (string cacheKey in cacheKeys)
+            lock (_Fields)
             {
-                if (cacheKey.StartsWith(key))
+                string[] cacheKeys = new string[_Fields.Keys.Count];
+                // The keys are copied to an array first, because removing from a SortedDictionary
+                // while enumerating its Keys throws InvalidOperationException.
+                _Fields.Keys.CopyTo(cacheKeys, 0);
+                foreach (string cacheKey in cacheKeys)
                 {
-                    _Fields.Remove(cacheKey);
+                    if (cacheKey.StartsWith(key))
+                    {
+                        _Fields.Remove(cacheKey);
 
-                    // A failing second-level removal is ignored so that the remaining matching
-                    // keys are still cleared.
-                    try
-                    {
-                        CacheStatic.Remove(cacheKey);
-                    }
-                    catch
-                    {
+                        // A failing second-level removal is ignored so that the remaining matching
+                        // keys are still cleared.
+                        try
+                        {
+                            CacheStatic.Remove(cacheKey);
+                        }
+                        catch
+                        {
+                        }
                     }
                 }
             }
@@ -1076,20 +1079,23 @@ namespace SolteVex.Site.Business.Navigate.Field
         public void RefreshCache(SitePublicEnum.DeviceDataType deviceType)
         {
             string key = String.Format("{0}_{1}_{2}_", Naviagate, (int)Option, (int)deviceType);
-            string[] cacheKeys = new string[_Fields.Keys.Count];
-            _Fields.Keys.CopyTo(cacheKeys, 0);
-            foreach (string cacheKey in cacheKeys)
+            lock (_Fields)
             {
-                if (cacheKey.StartsWith(key))
+                string[] cacheKeys = new string[_Fields.Keys.Count];
+                _Fields.Keys.CopyTo(cacheKeys, 0);
+                foreach (string cacheKey in cacheKeys)
                 {
-                    _Fields.Remove(cacheKey);
+                    if (cacheKey.StartsWith(key))
+                    {
+                        _Fields.Remove(cacheKey);
 
-                    try
-                    {
-                        CacheStatic.Remove(cacheKey);
-                    }
-                    catch
-                    {
+                        try
+                        {
+                            CacheStatic.Remove(cacheKey);
+                        }
+                        catch
+                        {
+                        }
                     }
                 }
             }
@@ -1104,20 +1110,23 @@ namespace SolteVex.Site.Business.Navigate.Field
             // but not "12_31_…". This overload clears every device, typeId, tag and column type of
             // the menu and option.
             string key = String.Format("{0}_{1}_", Naviagate, (int)Option);
-            string[] cacheKeys = new string[_Fields.Keys.Count];
-            _Fields.Keys.CopyTo(cacheKeys, 0);
-            foreach (string cacheKey in cacheKeys)
+            lock (_Fields)
             {
-                if (cacheKey.StartsWith(key))
+                string[] cacheKeys = new string[_Fields.Keys.Count];
+                _Fields.Keys.CopyTo(cacheKeys, 0);
+                foreach (string cacheKey in cacheKeys)
                 {
-                    _Fields.Remove(cacheKey);
+                    if (cacheKey.StartsWith(key))
+                    {
+                        _Fields.Remove(cacheKey);
 
-                    try
-                    {
-                        CacheStatic.Remove(cacheKey);
-                    }
-                    catch
-                    {
+                        try
+                        {
+                            CacheStatic.Remove(cacheKey);
+                        }
+                        catch
+                        {
+                        }
                     }
                 }
             }
@@ -1129,7 +1138,10 @@ namespace SolteVex.Site.Business.Navigate.Field
         {
             // Only the in-memory layer is cleared. The id lists in CacheStatic stay, so the next
             // GetColumns rebuilds fields from them without querying the database.
-            _Fields.Clear();
+            lock (_Fields)
+            {
+                _Fields.Clear();
+            }
         }
         #endregion
     }
