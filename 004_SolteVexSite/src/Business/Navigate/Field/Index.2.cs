@@ -109,9 +109,9 @@ namespace SolteVex.Site.Business.Navigate.Field
                TableFactory table = TableFactory.Create(tableId);
                DBFactory factory = DBFactory.Create(false);
 
-               // Both dictionaries are indexed directly, so a table id missing from either one
-               // throws KeyNotFoundException after its indexes were already cleared. Among ids
-               // that appear in DESCIndexs, only those listed there rebuild without throwing.
+               // ASCIndexs is indexed directly, so a table id missing from it throws
+               // KeyNotFoundException after its indexes were already cleared. A table with no
+               // DESCIndexs entry gets no descending index.
                foreach (string field in ASCIndexs[tableId])
                {
                     if (false == table.CreateIndex(false, field, false))
@@ -121,7 +121,7 @@ namespace SolteVex.Site.Business.Navigate.Field
                     }
                }
 
-               foreach (string field in DESCIndexs[tableId])
+               foreach (string field in DESCIndexs.ContainsKey(tableId) ? DESCIndexs[tableId] : new string[0])
                {
                     if (false == table.CreateIndex(false, field, true))
                     {
@@ -162,7 +162,7 @@ namespace SolteVex.Site.Business.Navigate.Field
                     }
                }
 
-               foreach (string tField in DESCIndexs[tableId])
+               foreach (string tField in DESCIndexs.ContainsKey(tableId) ? DESCIndexs[tableId] : new string[0])
                {
                     if (tField == field)
                     {
@@ -194,7 +194,7 @@ namespace SolteVex.Site.Business.Navigate.Field
                     }
                     else if (SitePublicValue.DataProvider == "mysql")
                     {
-                         dt = factory.Factory.ExecuteQuery("select table_name as tableName,index_name as indexName from information_schema.statistics where index_name!='PRIMARY'");
+                         dt = factory.Factory.ExecuteQuery("select table_name as tableName,index_name as indexName from information_schema.statistics where index_name!='PRIMARY' and table_schema=database()");
                     }
                     else if (SitePublicValue.DataProvider == "mssql")
                     {
