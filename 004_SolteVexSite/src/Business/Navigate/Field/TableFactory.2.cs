@@ -569,7 +569,7 @@ namespace SolteVex.Site.Business.Navigate.Field
 				StringBuilder fields = new StringBuilder();
 				StringBuilder fieldNames0 = new StringBuilder();
 				StringBuilder fieldNames1 = new StringBuilder();
-				string[] splits = oldTableCreateSql.Substring(oldTableCreateSql.IndexOf("(") + 1, oldTableCreateSql.Length - oldTableCreateSql.IndexOf("(") - 2).Replace("\n", "").Replace("\r", "").Split(',');
+				string[] splits = Regex.Split(oldTableCreateSql.Substring(oldTableCreateSql.IndexOf("(") + 1, oldTableCreateSql.Length - oldTableCreateSql.IndexOf("(") - 2).Replace("\n", "").Replace("\r", ""), @",(?![^()]*\))");
 				Regex oldRegex = new Regex("^[\"'\\[]*" + oldName.ToLower() + "[\"'\\]]*$");
 				foreach (string split in splits)
 				{
@@ -791,7 +791,7 @@ namespace SolteVex.Site.Business.Navigate.Field
 				}
 				StringBuilder fields = new StringBuilder();
 				StringBuilder fieldNames = new StringBuilder();
-				string[] splits = oldTableCreateSql.Substring(oldTableCreateSql.IndexOf("(") + 1, oldTableCreateSql.Length - oldTableCreateSql.IndexOf("(") - 2).Replace("\n", "").Replace("\r", "").Split(',');
+				string[] splits = Regex.Split(oldTableCreateSql.Substring(oldTableCreateSql.IndexOf("(") + 1, oldTableCreateSql.Length - oldTableCreateSql.IndexOf("(") - 2).Replace("\n", "").Replace("\r", ""), @",(?![^()]*\))");
 				Regex oldRegex = new Regex("^[\"'\\[]*" + name.ToLower() + "[\"'\\]]*$");
 				foreach (string split in splits)
 				{
@@ -806,7 +806,11 @@ namespace SolteVex.Site.Business.Navigate.Field
 						{
 							fields.Append(",").Append(split.ToString());
 						}
-						if (fieldNames.Length == 0)
+						if (currentName.ToLower() == "primary")
+						{
+							// 表级主键约束不是字段
+						}
+						else if (fieldNames.Length == 0)
 						{
 							fieldNames.Append("[").Append(currentName.Trim(new char[] { '\'' }).Trim(new char[] { '"' }).TrimStart(new char[] { '[' }).TrimEnd(new char[] { ']' })).Append("]");
 						}
