@@ -478,6 +478,7 @@ namespace SolteVex.Site.Business.Navigate.Field
         public bool ModifyColumn(string oldName, string newName, string newType, int newLength, int newPoint, string newDefaultValue)
         {
             string typeCase = newType.ToLower().Trim();
+            string baseType = newType;
             string df = string.Empty;
 
             if (typeCase == "long" && SitePublicValue.DataProvider != "sqlite")
@@ -596,7 +597,7 @@ namespace SolteVex.Site.Business.Navigate.Field
                 StringBuilder sbAllParam = new StringBuilder();
                 StringBuilder sbOldFieldsAlias = new StringBuilder();
                 StringBuilder sbAllFieldsAlias = new StringBuilder();
-                string[] fields = sqlSelect.Substring(sqlSelect.IndexOf("(") + 1, sqlSelect.Length - sqlSelect.IndexOf("(") - 2).Replace("\n", "").Replace("\r", "").Split(',');
+                string[] fields = SplitColumnDefines(sqlSelect.Substring(sqlSelect.IndexOf("(") + 1, sqlSelect.Length - sqlSelect.IndexOf("(") - 2).Replace("\n", "").Replace("\r", ""));
                 System.Text.RegularExpressions.Regex regOldName = new System.Text.RegularExpressions.Regex(@"^[\""'\[]*" + oldName.ToLower() + @"[\""'\]]*$");
 
                 foreach (string fieldDefine in fields)
@@ -734,7 +735,7 @@ namespace SolteVex.Site.Business.Navigate.Field
 
             if (!string.IsNullOrEmpty(newType))
             {
-                field.DataType = newType;
+                field.DataType = baseType;
                 field.Length = newLength;
                 field.Point = newPoint;
             }
@@ -835,7 +836,7 @@ namespace SolteVex.Site.Business.Navigate.Field
 
                 StringBuilder sbAllParam = new StringBuilder();
                 StringBuilder sbAllFieldsAlias = new StringBuilder();
-                string[] fields = sqlSelect.Substring(sqlSelect.IndexOf("(") + 1, sqlSelect.Length - sqlSelect.IndexOf("(") - 2).Replace("\n", "").Replace("\r", "").Split(',');
+                string[] fields = SplitColumnDefines(sqlSelect.Substring(sqlSelect.IndexOf("(") + 1, sqlSelect.Length - sqlSelect.IndexOf("(") - 2).Replace("\n", "").Replace("\r", ""));
                 System.Text.RegularExpressions.Regex regOldName = new System.Text.RegularExpressions.Regex(@"^[\""'\[]*" + name.ToLower() + @"[\""'\]]*$");
 
                 foreach (string fieldDefine in fields)
@@ -851,6 +852,11 @@ namespace SolteVex.Site.Business.Navigate.Field
                         else
                         {
                             sbAllParam.Append("," + fieldDefine.ToString());
+                        }
+
+                        if (curFieldname.ToLower() == "primary")
+                        {
+                            continue;
                         }
 
                         if (sbAllFieldsAlias.Length == 0)
@@ -1074,7 +1080,7 @@ namespace SolteVex.Site.Business.Navigate.Field
                 {
                     object obj = _dbFactory.Factory.ExecuteScalar("select count(1) as a from information_schema.statistics where table_name='" + tableName + "' and index_name='" + indexName + "' and COLUMN_NAME='" + indexField + "'");
 
-                    if (Shove._Convert.StrToInt(obj.ToString(), -1) < 0)
+                    if (Shove._Convert.StrToInt(obj.ToString(), -1) > 0)
                     {
                         strDropSql = "drop index " + indexName + " on " + tableName;
                     }
@@ -1083,7 +1089,7 @@ namespace SolteVex.Site.Business.Navigate.Field
                 {
                     object obj = _dbFactory.Factory.ExecuteScalar("select count(1) as a from sys.indexes where name='" + indexName + "'");
 
-                    if (Shove._Convert.StrToInt(obj.ToString(), -1) < 0)
+                    if (Shove._Convert.StrToInt(obj.ToString(), -1) > 0)
                     {
                         strDropSql = "drop index " + tableName + "." + indexName;
                     }
@@ -1367,6 +1373,34 @@ namespace SolteVex.Site.Business.Navigate.Field
             _dbFactory.CloseFactory(false);
 
             return true;
+        }
+
+        private static string[] SplitColumnDefines(string defines)
+        {
+            List<string> result = new List<string>();
+            int depth = 0;
+            int start = 0;
+
+            for (int i = 0; i < defines.Length; i++)
+            {
+                if (defines[i] == '(')
+                {
+                    depth++;
+                }
+                else if (defines[i] == ')')
+                {
+                    depth--;
+                }
+                else if (defines[i] == ',' && depth == 0)
+                {
+                    result.Add(defines.Substring(start, i - start));
+                    start = i + 1;
+                }
+            }
+
+            result.Add(defines.Substring(start));
+
+            return result.ToArray();
         }
     }
 }
