@@ -144,10 +144,11 @@ namespace SolteVex.Site.Business.Navigate.Others
 		{
 			string erMsg = string.Empty;
 			DBFactory db = DBFactory.Create(false);
+			long count = 0;
 			try
 			{
-				// On success the method returns here before CloseFactory(false) runs.
-				return db.Factory.GetRowCount("T_TempAppList", codition);
+				// On success the count is kept and returned after CloseFactory(false) runs.
+				count = db.Factory.GetRowCount("T_TempAppList", codition);
 			}
 			catch (Exception ex)
 			{
@@ -157,7 +158,7 @@ namespace SolteVex.Site.Business.Navigate.Others
 				SitePublicFunction.RecordError(ex);
 			}
 			db.CloseFactory(false);
-			return 0;
+			return count;
 		}
 
 		#region 函数处理
