@@ -283,7 +283,7 @@ namespace SolteVex.Site.Business.Navigate.Others
             erMsg = string.Empty;
             // VerifyUpdate requires ID >= 1, so an object whose load failed cannot overwrite a
             // row.
-            if (!VerifyUpdate(out erMsg))
+            if (!VerifyUpdate(out erMsg) || !OpenFactory(false))
             {
                 return false;
             }
