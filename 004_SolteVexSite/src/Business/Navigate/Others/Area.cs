@@ -170,9 +170,9 @@ namespace SolteVex.Site.Business.Navigate.Others
             DBFactory DBFactory = DBFactory.Create(false);
             try
             {
-                // Every row matching condition is read in a single query, then each row is turned
-                // into an Area through Create(DataRow).
-                dataSource = DBFactory.Factory.Open(Table.Create(Area.TableID).Name, new FieldCollect(Area.QueryFields), condition, string.Empty, 0, 0);
+                // The requested page of rows matching condition is read in a single query, then each
+                // row is turned into an Area through Create(DataRow).
+                dataSource = DBFactory.Factory.Open(Table.Create(Area.TableID).Name, new FieldCollect(Area.QueryFields), condition, order, beginIndex, pageSize);
             }
             catch (Exception ex) { DBFactory.CloseFactory(true); SitePublicFunction.RecordError(ex); return dataTypes; }
             DBFactory.CloseFactory(false);
