@@ -231,7 +231,7 @@ namespace SolteVex.Site.Business.Navigate.Others
             DBFactory db = DBFactory.Create(false);
             try
             {
-                dt = db.Factory.Open(Table.Create(TableID).Name, new Factory.FieldCollect(City.QueryFields), condition, string.Empty, 0, 0);
+                dt = db.Factory.Open(Table.Create(TableID).Name, new Factory.FieldCollect(City.QueryFields), condition, order, beginIndex, pageSize);
             }
             catch (Exception ex)
             {
