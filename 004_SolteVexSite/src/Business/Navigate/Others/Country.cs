@@ -188,7 +188,7 @@ namespace SolteVex.Site.Business.Navigate.Others
 
             try
             {
-                dt = d.Factory.Open(Table.Create(TableID).Name, new FieldCollect(Country.QueryFields), condition);
+                dt = d.Factory.Open(Table.Create(TableID).Name, new FieldCollect(Country.QueryFields), condition, order, beginIndex, pageSize);
             }
             catch (Exception ex)
             {
