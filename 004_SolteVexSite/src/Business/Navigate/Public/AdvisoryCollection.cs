@@ -79,6 +79,8 @@ namespace SolteVex.Site.Business.Navigate.Public
 
                 if (advisory.ID < 1)
                 {
+                    CloseFactory(true);
+
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
