@@ -87,6 +87,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 if (dataInfo.ID < 1)
                 {
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
+                    CloseFactory(true);
                     return null;
                 }
                 // Device data needs the new ID, so it is saved only after the insert. On failure
