@@ -46,7 +46,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             Shove.DatabaseFactory.Factory.FieldCollect typeFields = new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "NavigateId", "DeviceP", "DeviceM", "DeviceW", "DeviceApp", "LastDevStatus", "ParentId", "HasChild", "Hierarchy", "ParentIDList", "isOpenChecked", "AuditBrowsePage", "IsMust", "IsHide", "HtmlSaveDirectory", "HtmlFileName" });
             Shove.DatabaseFactory.Factory.FieldValueCollect typeValues = new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[] { _type.NavigateId, _type.IsPc, _type.IsMobile, _type.IsWeixin, _type.IsApp, _type.LastDevStatus, _type.ParentId, _type.HasChild, _type.Hierarchy, _type.ParentIDList, _type.IsOpenChecked, _type.AuditBrowsePage, _type.IsMust, _type.IsHide, _type.HtmlSaveDirectory, _type.HtmlFileName });
 
-            if (!OpenFactory(false))
+            if (!OpenFactory(true))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
