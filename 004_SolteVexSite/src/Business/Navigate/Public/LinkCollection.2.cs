@@ -48,10 +48,11 @@ namespace SolteVex.Site.Business.Navigate.Public
 			try
             {
 				link.ID = Factory.Insert(TableName, fieldCollect, fieldValueCollect);
-                // An insert that returns an id below 1 is treated as a failure. Note that the
-                // factory is not closed on this path.
+                // An insert that returns an id below 1 is treated as a failure, and the
+                // factory is closed on this path.
                 if(link.ID<1)
                 {
+                    CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(SolteVex.Site.Service.Base.Error.Exception);
                     return null;
                 }
