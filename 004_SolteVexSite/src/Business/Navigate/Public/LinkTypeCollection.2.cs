@@ -48,6 +48,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 linkType.ID = Factory.Insert(this.TableName, fieldCollect, fieldValueCollect);
                 if (linkType.ID < 1)
                 {
+                    this.CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
