@@ -91,6 +91,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 if (dataTypeInfo.ID < 1)
                 {
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
+                    CloseFactory(true);
                     return null;
                 }
                 // Device data needs the new ID, so it is saved only after the insert. On failure
