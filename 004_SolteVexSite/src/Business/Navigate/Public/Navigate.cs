@@ -533,13 +533,16 @@ namespace SolteVex.Site.Business.Navigate.Public
             #region 加入静态缓存
             // An existing entry is replaced, so holders of the earlier instance keep the old
             // values while new lookups get this one.
-            if (Navigate._Navigate.ContainsKey(id))
+            lock (_Navigate)
             {
-                Navigate._Navigate[id] = navigate;
-            }
-            else
-            {
-                Navigate._Navigate.Add(id, navigate);
+                if (Navigate._Navigate.ContainsKey(id))
+                {
+                    Navigate._Navigate[id] = navigate;
+                }
+                else
+                {
+                    Navigate._Navigate.Add(id, navigate);
+                }
             }
 
             #endregion
@@ -718,12 +721,12 @@ namespace SolteVex.Site.Business.Navigate.Public
 
             this.BackgroundShow = Shove._Convert.StrToBool(rowInfo["BackgroundShow"].ToString(), false);
 
-            if (this.TypeTableId > 1)
+            if (this.TypeTableId > 0)
             {
                 this.TypeTable = Base.Table.Create(this.TypeTableId).Name;
             }
 
-            if (this.ContentTableId > 1)
+            if (this.ContentTableId > 0)
             {
                 this.ContentTable = Base.Table.Create(this.ContentTableId).Name;
             }
@@ -916,6 +919,8 @@ namespace SolteVex.Site.Business.Navigate.Public
             }
             catch (Exception ex)
             {
+                this.CloseFactory(true);
+
                 SitePublicFunction.RecordError(ex);
 
                 return false;
