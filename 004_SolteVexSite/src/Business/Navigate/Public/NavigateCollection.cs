@@ -217,9 +217,11 @@ namespace SolteVex.Site.Business.Navigate.Public
 
             ldt.ForEach(item => { strIds.Append(",").Append(item.ID); });
 
-            // For example, ids 3 and 7 give "3,7". When nothing matches the list is empty and the
-            // delete runs as "Id in ()".
+            // For example, ids 3 and 7 give "3,7". When nothing matches the list is empty and
+            // there is nothing to delete.
             string listIds = strIds.ToString().TrimStart(',');
+            if (string.IsNullOrEmpty(listIds))
+                return true;
 
             if (!OpenFactory(true))
             {
