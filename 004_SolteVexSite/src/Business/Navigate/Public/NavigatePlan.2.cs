@@ -218,6 +218,8 @@ namespace SolteVex.Site.Business.Navigate.Public
             erMsg = string.Empty;
             if (!VerifyAdd(out erMsg))
                 return false;
+            if (!this.OpenFactory(false))
+                return false;
             try
             {
                 // The field list and the value array must stay in the same order, one value per
@@ -248,7 +250,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             erMsg = string.Empty;
             if (!VerifyUpdate(out erMsg))
                 return false;
-            // Update opens the factory explicitly, while Add does not.
+            // Update opens the factory explicitly, as Add does.
             if (!this.OpenFactory(false))
                 return false;
             try
