@@ -374,7 +374,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             NewsComment newsComment = new NewsComment();
             newsComment.ParentId = this.ID;
             newsComment.UserId = userId;
-            newsComment.Status = SitePublicEnum.CommentStatus.未通过;
+            newsComment.Status = SitePublicEnum.CommentStatus.未审核;
             newsComment.Content = content;
             newsComment.DateTime = DateTime.Now;
             // Add returns null on failure, and erMsg then carries its message.
