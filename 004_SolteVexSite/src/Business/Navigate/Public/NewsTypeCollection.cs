@@ -70,6 +70,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 if (inst.ID < 1)
                 {
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
+                    this.CloseFactory(true);
                     return null;
                 }
 
