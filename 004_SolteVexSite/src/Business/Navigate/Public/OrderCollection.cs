@@ -61,6 +61,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 order.ID = Factory.Insert(this.TableName, fc, fvc);
                 if (order.ID < 1)
                 {
+                    this.CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
