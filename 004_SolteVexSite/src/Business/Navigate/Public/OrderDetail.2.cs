@@ -423,7 +423,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 return 0;
             }
             f.CloseFactory(false);
-            if ((dt.Rows == null) || (dt.Rows.Count == 0))
+            if ((dt == null) || (dt.Rows == null) || (dt.Rows.Count == 0))
             {
                 return 0;
             }
