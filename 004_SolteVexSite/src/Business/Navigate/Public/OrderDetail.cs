@@ -523,11 +523,6 @@ namespace SolteVex.Site.Business.Navigate.Public
                 erMsg = "无效的操作";
                 return false;
             }
-            if (NavigateId > 0)
-            {
-                erMsg = "栏目ID不能为空！";
-                return false;
-            }
             return true;
         }
 
