@@ -244,6 +244,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 }
                 object obj2 = DetailTable.Compute("sum(SumScore)", "TypeId=" + typeIdNow);
                 newRow["SumScore"] = obj2.ToString();
+                newRow["Id"] = newRow["TypeId"];
                 newt.Rows.Add(newRow);
                 newt.AcceptChanges();
                 #endregion
@@ -286,12 +287,12 @@ namespace SolteVex.Site.Business.Navigate.Public
                 // The first questionnaire row serves as the sample for deciding whether NameType
                 // is filled, and that single decision applies to every row below.
                 DataTable test = factory.Factory.Open("T_Questionnaires", new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "TypeId" }), "", "", 0, 1);
-                if (test == null || test.Rows.Count == 0) { return null; }
+                if (test == null || test.Rows.Count == 0) { factory.CloseFactory(false); return null; }
 
                 // This reads the ParentId of the sample type's parent. If that is empty or -1, the
                 // parent is top level and NameType keeps its blank.
                 test = factory.Factory.Open("T_QuestionnaireTypes", new Shove.DatabaseFactory.Factory.FieldCollect(new string[] { "ParentId" }), "Id in (select ParentId from T_QuestionnaireTypes where Id=" + test.Rows[0]["TypeId"].ToString() + ")", string.Empty, 0, 0);
-                if (test == null || test.Rows.Count == 0) { return null; }
+                if (test == null || test.Rows.Count == 0) { factory.CloseFactory(false); return null; }
                 if (string.IsNullOrEmpty(test.Rows[0]["ParentId"].ToString())||test.Rows[0]["ParentId"].ToString()=="-1")
                 {
                     hasParent = false;
