@@ -55,6 +55,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 if (type.ID < 1)
                 {
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
+                    CloseFactory(true);
                     return null;
                 }
                 if (!type.SaveDeviceData(out erMsg))
