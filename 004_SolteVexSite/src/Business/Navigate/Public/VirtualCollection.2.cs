@@ -53,7 +53,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             FieldValueCollect fvc = new FieldValueCollect()
             {
                 SitePublicFunction.FormatDateTimeToString(d.DateTime),
-                d.UpdateHTML, d.HtmlSaveDirectory,  d.LastDevStatus, 
+                d.HtmlFileName, d.UpdateHTML, d.HtmlSaveDirectory,  d.LastDevStatus, 
                 d.IsPc, d.IsMobile, d.IsWeixin,d.IsApp,d.ReleId,
                 d.Price,d.ReferencePrice,d.Discount,d.DiscountType
             };
