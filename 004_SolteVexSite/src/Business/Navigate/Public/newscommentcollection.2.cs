@@ -65,7 +65,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             }
             try
             {
-                id = Factory.Insert("T_ProductComments", fields, values);
+                id = Factory.Insert("T_NewsComments", fields, values);
 
             }
             catch (Exception ex)
