@@ -137,6 +137,11 @@ namespace SolteVex.Site.Business.Navigate.Public
                     {
                         DataRow[] tmp1CatalogConvert = QuestionnaireTypes.Select("Id=" + curCatalogConvert[0]["ParentId"]);
                         string condition1 = curCatalogConvert[0]["ParentId"].ToString();
+                        if (tmp1CatalogConvert.Length == 0)
+                        {
+                            tmp1CatalogConvert = curCatalogConvert;
+                            condition1 = curCatalogConvert[0]["Id"].ToString();
+                        }
 
                         while (tmp1CatalogConvert[0]["ParentId"].ToString() != "-1")
                         {
@@ -255,11 +260,13 @@ namespace SolteVex.Site.Business.Navigate.Public
             {
                 dtFrom = dbFactory.Factory.Open("T_Questionnaires", new FieldCollect("TypeId"), "", "", 0, 1);
                 if(dtFrom==null||dtFrom.Rows.Count==0){
+                    dbFactory.CloseFactory(false);
                     return null;
                 }
                 dtFrom = dbFactory.Factory.Open("T_QuestionnaireTypes", new FieldCollect("ParentId"), "Id in (select ParentId from T_QuestionnaireTypes where Id=" + dtFrom.Rows[0]["TypeId"].ToString() + ")", "", 0, 0);
                 if (dtFrom == null || dtFrom.Rows.Count == 0)
                 {
+                    dbFactory.CloseFactory(false);
                     return null;
                 }
                 if ((string.IsNullOrEmpty(dtFrom.Rows[0]["ParentId"].ToString()) || dtFrom.Rows[0]["ParentId"].ToString() == "-1"))
@@ -332,7 +339,9 @@ namespace SolteVex.Site.Business.Navigate.Public
             catch (Exception exp)
             {
                 dbFactory.CloseFactory(true);
+                erMsg = exp.Message;
                 SitePublicFunction.RecordError(exp);
+                return null;
             }
             return dtInfo;
         }
