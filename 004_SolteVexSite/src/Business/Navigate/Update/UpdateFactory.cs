@@ -193,7 +193,7 @@ namespace SolteVex.Site.Business.Navigate.Update {
         /// '.' does not cross line breaks, so a tag and its .js or .css path must sit on one line
         /// to be stamped.
         /// </summary>
-        static Regex regex = new Regex(@"<(script|link)\s+.*(\.js.*?['""]|\.css.*?['""])", RegexOptions.IgnoreCase);
+        static Regex regex = new Regex(@"<(script|link)\s+[^>\n]*?(\.js.*?['""]|\.css.*?['""])", RegexOptions.IgnoreCase);
 
         /// <summary>
         /// 更新PAGE中的JS注册
