@@ -28,7 +28,11 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 Response.Redirect("/Login.aspx", true); return;
             }
 
-            Shove._Convert.StrToBool(op.GetEBOptionValueByKey("OnlinePay_Alipay_Status_ON", out message), false);
+            if (!Shove._Convert.StrToBool(op.GetEBOptionValueByKey("OnlinePay_Alipay_Status_ON", out message), false))
+            {
+                JavaScript.Alert(this.Page, "该支付方式暂未开通");
+                return;
+            }
 
             double payMoney = Shove._Convert.StrToDouble(Shove._Web.Utility.GetRequest("PayMoney"), 0.0);
             string bankpay = Shove._Web.Utility.GetRequest("bankPay");
