@@ -359,10 +359,9 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 url.Append(gateway);
                 for (j = 0; j < Sortedstr.Length; j++)
                 {
-                    // Only the first '=' marks the name. Split(...)[1] drops anything after a
-                    // second '=', so a value containing '=' is cut short in the URL but signed in
-                    // full.
-                    url.Append(Sortedstr[j].Split(split)[0] + "=" + HttpUtility.UrlEncode(Sortedstr[j].Split(split)[1]) + "&");
+                    // Only the first '=' marks the name. Everything after it, including any
+                    // further '=', is the value, so the URL carries the same value that is signed.
+                    url.Append(Sortedstr[j].Split(split, 2)[0] + "=" + HttpUtility.UrlEncode(Sortedstr[j].Split(split, 2)[1]) + "&");
                 }
                 url.Append("sign=" + sign + "&sign_type=" + sign_type);
                 return url.ToString();
@@ -419,7 +418,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 url.Append(gateway);
                 for (j = 0; j < Sortedstr.Length; j++)
                 {
-                    url.Append(Sortedstr[j].Split(split)[0] + "=" + HttpUtility.UrlEncode(Sortedstr[j].Split(split)[1]) + "&");
+                    url.Append(Sortedstr[j].Split(split, 2)[0] + "=" + HttpUtility.UrlEncode(Sortedstr[j].Split(split, 2)[1]) + "&");
                 }
                 url.Append("sign=" + sign + "&sign_type=" + sign_type);
                 return url.ToString();
@@ -501,7 +500,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 url.Append(gateway);
                 foreach (var val in ParamsArray)
                 {
-                    url.Append(val.Split(split)[0] + "=" + HttpUtility.UrlEncode(val.Split(split)[1]) + "&");
+                    url.Append(val.Split(split, 2)[0] + "=" + HttpUtility.UrlEncode(val.Split(split, 2)[1]) + "&");
                 }
                 url.Append("sign=" + sign + "&sign_type=" + sign_type);
 
@@ -554,7 +553,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 url.Append(gateway);
                 for (j = 0; j < Sortedstr.Length; j++)
                 {
-                    url.Append(Sortedstr[j].Split(split)[0] + "=" + HttpUtility.UrlEncode(Sortedstr[j].Split(split)[1]) + "&");
+                    url.Append(Sortedstr[j].Split(split, 2)[0] + "=" + HttpUtility.UrlEncode(Sortedstr[j].Split(split, 2)[1]) + "&");
                 }
                 url.Append("sign=" + sign + "&sign_type=" + sign_type);
                 return url.ToString();
@@ -1012,7 +1011,15 @@ namespace SolteVex.Site.Business.OnlinePayLogic
 
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.XmlResolver = null;
-                    xmlDoc.LoadXml(text);
+                    try
+                    {
+                        xmlDoc.LoadXml(text);
+                    }
+                    catch (XmlException)
+                    {
+                        erMsg = text;
+                        continue;
+                    }
 
                     var isSuccessNode = xmlDoc.SelectSingleNode("/alipay"); //XML结构可以参考文档
                     // The first child of <alipay> carries the T/F result. On failure the second
