@@ -38,7 +38,11 @@ namespace SolteVex.Site.Business.OnlinePayLogic
             }
 
             //在线支付开启状态
-            _Convert.StrToBool(op.GetEBOptionValueByKey("OnlinePay_Paypal_Status_ON", out erMsg), false);
+            if (!_Convert.StrToBool(op.GetEBOptionValueByKey("OnlinePay_Paypal_Status_ON", out erMsg), false))
+            {
+                Response.Write("该支付方式已关闭");
+                return;
+            }
 
             double money = _Convert.StrToDouble(Utility.GetRequest("PayMoney"), 0.00d);		//支付价格
             int OrderType = _Convert.StrToInt(Utility.GetRequest("OrderType"), -1);	//订单类型：订单,充值
