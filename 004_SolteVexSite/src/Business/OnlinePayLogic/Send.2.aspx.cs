@@ -31,7 +31,12 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 return;
             }
 
-            Shove._Convert.StrToBool(op.GetEBOptionValueByKey("OnlinePay_Paypal_Status_ON", out erMsg), false);
+            if (!Shove._Convert.StrToBool(op.GetEBOptionValueByKey("OnlinePay_Paypal_Status_ON", out erMsg), false))
+            {
+                Response.Write("该支付方式已停用");
+                Response.End();
+                return;
+            }
 
             double PayMoney = Shove._Convert.StrToDouble(Shove._Web.Utility.GetRequest("PayMoney"), 0);     //支付金额
             int OrderType = Shove._Convert.StrToInt(Shove._Web.Utility.GetRequest("OrderType"), -1);        //订单类型
