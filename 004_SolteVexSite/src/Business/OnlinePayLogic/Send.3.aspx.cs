@@ -87,7 +87,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 desc = "订单编号:" + dr["OrderNo"] + ", 商品名称:" + dr["ProductNames"];
                 subject = "商品名称:" + dr["ProductNames"];
                 total_fee = (long)Math.Round(money * 100);
-                orderTime = _Convert.StrToDateTime(dr["DateTime"].ToString(), DateTime.Now.ToString()).ToString("yyyyMMddhhmmss");
+                orderTime = _Convert.StrToDateTime(dr["DateTime"].ToString(), DateTime.Now.ToString()).ToString("yyyyMMddHHmmss");
                 custom = Encrypt.EncryptSES(payNumber + "," + UserId, SitePublicFunction.m_Key, "utf-8");
 
                 //构造跳转回来的URL
@@ -119,7 +119,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 sParaUrl.Add("service_version", "1.0");                  //版本号
                 sParaUrl.Add("input_charset", "utf-8");
                 sParaUrl.Add("sign_key_index", "1");                     //密钥序号
-                sParaUrl.Add("time_start", orderTime);                   //交易开始时间，格式为yyyyMMddhhmmss
+                sParaUrl.Add("time_start", orderTime);                   //交易开始时间，格式为yyyyMMddHHmmss
                 sParaUrl.Add("transport_fee", "0");                      //物流费用，单位分，默认0
                 sParaUrl.Add("trade_mode", "1");                         //交易模式(1即时到帐模式，2中介担保模式，3后台选择（卖家进入支付中心列表选择））
                 sParaUrl.Add("transport_desc", "");                      //物流说明
