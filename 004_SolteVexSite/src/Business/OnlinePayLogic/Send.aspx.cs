@@ -87,7 +87,7 @@ namespace SolteVex.Site.Business.OnlinePayLogic
                 out_trade_no = PayNumber.PadLeft(14, '0');
                 desc = "订单编号:" + oldItem["OrderNo"].ToString() + ", 商品名称:" + oldItem["ProductNames"].ToString();
                 subject = "商品名称:" + oldItem["ProductNames"].ToString();
-                total_fee = (long.Parse((money * 100).ToString()));
+                total_fee = (long)System.Math.Round(money * 100);
                 orderTime = Shove._Convert.StrToDateTime(oldItem["DateTime"].ToString(), DateTime.Now.ToString()).ToString("yyyyMMddHHmmss");
 
                 custom = Shove._Security.Encrypt.EncryptSES(PayNumber + "," + userId.ToString(), SitePublicFunction.m_Key, Encoding.UTF8.BodyName);
