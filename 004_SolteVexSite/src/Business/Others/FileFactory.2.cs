@@ -88,7 +88,7 @@ namespace SolteVex.Site.Business.Others
                                     catch (Exception exc)
                                     {
                                         Console.WriteLine(exc.Message);
-                                        break;
+                                        throw;
                                     }
                                 }
                                 streamWriter.Flush();
@@ -125,7 +125,7 @@ namespace SolteVex.Site.Business.Others
         /// <returns></returns>
         public static bool ZipFiles(string[] zipFiles, string targetFile)
         {
-            using (System.IO.FileStream baseFile = System.IO.File.Open(targetFile, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write))
+            using (System.IO.FileStream baseFile = System.IO.File.Open(targetFile, System.IO.FileMode.Create, System.IO.FileAccess.Write))
             {
                 using (ICSharpCode.SharpZipLib.Zip.ZipOutputStream zout = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(baseFile))
                 {
