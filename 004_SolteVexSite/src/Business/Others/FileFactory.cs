@@ -99,6 +99,7 @@ namespace SolteVex.Site.Business.Others
                                     catch(Exception ex)
                                     {
                                         Console.WriteLine(ex.Message);
+                                        throw;
                                     }
                                 }
 
