@@ -29,6 +29,8 @@ namespace SolteVex.Site.Business.Others
         /// </summary>
         public List<PageElement> Comments { get; set; }
 
+        private HashSet<string> _visitedStyles;
+
         /// <summary>
         /// 获取页面元素
         /// </summary>
@@ -502,11 +504,24 @@ namespace SolteVex.Site.Business.Others
                 }
             }
             List<string> cssList = GetStyleFile(contentString);
-            foreach (string _s in cssList)
+            bool isRoot = this._visitedStyles == null;
+            if (isRoot)
+                this._visitedStyles = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { path };
+            try
             {
-                // Recurses into each linked CSS file to collect its images as well. A stylesheet
-                // that links itself, directly or through others, would recurse without end.
-                this.GetHtmlImageUrlList(ref fileInfo, _s);
+                foreach (string _s in cssList)
+                {
+                    // Recurses into each linked CSS file to collect its images as well. Each
+                    // stylesheet is read only once per page, so linked cycles end.
+                    if (!this._visitedStyles.Add(_s))
+                        continue;
+                    this.GetHtmlImageUrlList(ref fileInfo, _s);
+                }
+            }
+            finally
+            {
+                if (isRoot)
+                    this._visitedStyles = null;
             }
         }
         /// <summary>
