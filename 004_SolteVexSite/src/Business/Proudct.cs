@@ -160,6 +160,10 @@ namespace SolteVex.Site.Business
                     return null;
                 }
                 FactoryTranscation.CloseConnection(factory, _isOpenTransaction, false, _isOpenTransaction);
+                if (returnValue == null)
+                {
+                    return null;
+                }
                 returnValue.AcceptChanges();
                 // Builds the chain from the product's own property row up to at most two
                 // ancestors. For Id 12 under 7, and 7 under 3, the result is "3,7,12".
@@ -191,6 +195,14 @@ namespace SolteVex.Site.Business
                     name = name.Substring(1, name.Length - 2);
                 }
                 return "[" + name.Replace("]", "]]") + "]";
+            }
+
+            /// <summary>
+            /// Escapes a value for use inside a double-quoted script string.
+            /// </summary>
+            private static string EscapeJsString(string value)
+            {
+                return value.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029");
             }
 
             /// <summary>
@@ -231,7 +243,7 @@ namespace SolteVex.Site.Business
             public virtual string PropertyTableToJson(DataTable dt, int nameTypeId, string[] buildFields)
             {
                 // The result is a list like [{Name: "x", sub: [...]}, ...]. Keys are written
-                // unquoted and values are written as raw text.
+                // unquoted and values are written as escaped string literals.
                 string returnValue = string.Empty;
                 if (dt == null || dt.Rows.Count == 0)
                 {
@@ -282,7 +294,7 @@ namespace SolteVex.Site.Business
                             // object.
                             try
                             {
-                                va = dr[field].ToString();
+                                va = EscapeJsString(dr[field].ToString());
                                 sbReturnValue.Append(field);
                                 sbReturnValue.Append(": \"");
                                 sbReturnValue.Append(va);
@@ -355,7 +367,7 @@ namespace SolteVex.Site.Business
                     {
                         try
                         {
-                            va = drProduct[field].ToString();
+                            va = EscapeJsString(drProduct[field].ToString());
                             sbReturnValue.Append(field);
                             sbReturnValue.Append(":\"");
                             sbReturnValue.Append(va);
