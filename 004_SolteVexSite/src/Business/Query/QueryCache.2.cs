@@ -332,9 +332,9 @@ namespace SolteVex.Site.Business.Query
 			String key = GetKey(deviceType, 1, tableID, null, condition, order, null, beginIndex, pageSize);
 			QueryCache queryCache = null;
 			
-			// _Caches is a shared static Dictionary without a lock; if another request adds the
-			// same key between TryGetValue and Add, Add throws and is ignored. This request then
-			// keeps its own instance, which is not the one in the dictionary.
+			// _Caches is a shared static Dictionary; lookup and add run under a lock on it, so
+			// concurrent requests for the same key get the instance stored in the dictionary.
+			lock(_Caches)
 			if(!_Caches.TryGetValue(key, out queryCache))
 			{
 				queryCache = new QueryCache(deviceType, key, tableID, condition, order, beginIndex, pageSize);
@@ -356,6 +356,7 @@ namespace SolteVex.Site.Business.Query
 			String key = GetKey(deviceType, 2, tableID, null, condition, String.Empty, groupby, 0, 0);
 			QueryCache queryCache = null;
 			
+			lock(_Caches)
 			if(!_Caches.TryGetValue(key, out queryCache))
 			{
 				queryCache = new QueryCache(deviceType, key, tableID, condition, groupby);
@@ -584,22 +585,22 @@ namespace SolteVex.Site.Business.Query
 		/// </summary>
 		private static String GetKey(SitePublicEnum.DeviceDataType deviceType, int type, long tableID, String[] sumFields, String condition, String order, String[] groupby, int beginIndex, int pageSize)
 		{
-			// The parts are joined without separators; for example, type 1 with table 12 gives the
-			// same prefix as type 11 with table 2.
+			// The parts are joined with '|' separators, so adjacent parts cannot run into each
+			// other.
 			StringBuilder feature = new StringBuilder()
-				.Append(type.ToString())
-				.Append(tableID.ToString())
-				.Append(condition.ToLower())
-				.Append(order.ToLower())
-				.Append(beginIndex.ToString())
-				.Append(pageSize.ToString())
-				.Append(((int)deviceType).ToString()) 
-				.Append(sumFields == null ? String.Empty : String.Join(",", sumFields))
+				.Append(type.ToString()).Append("|")
+				.Append(tableID.ToString()).Append("|")
+				.Append(condition.ToLower()).Append("|")
+				.Append(order.ToLower()).Append("|")
+				.Append(beginIndex.ToString()).Append("|")
+				.Append(pageSize.ToString()).Append("|")
+				.Append(((int)deviceType).ToString()).Append("|")
+				.Append(sumFields == null ? String.Empty : String.Join(",", sumFields)).Append("|")
 				.Append(groupby == null ? String.Empty : String.Join(",", groupby));
 			
-			// Square brackets and all whitespace are removed before hashing, so "[Name] desc" and
-			// "Namedesc" produce the same key.
-			return Encrypt.MD5(Regex.Replace(feature.ToString(), @"[\[\]\s]", ""));
+			// Square brackets are removed before hashing, so "[Name] desc" and
+			// "Name desc" produce the same key.
+			return Encrypt.MD5(Regex.Replace(feature.ToString(), @"[\[\]]", ""));
 		}
 		
 		/// <summary>
@@ -650,7 +651,8 @@ namespace SolteVex.Site.Business.Query
 					{
 						foreach(String item in GroupBy)
 						{
-							countStr.Append(item).Append(":").Append(rowCount.GetPropertyToString(item)).Append(",");
+							String name = item.TrimStart(new Char[]{'['}).TrimEnd(new Char[]{']'});
+							countStr.Append(name).Append(":").Append(rowCount.GetPropertyToString(name)).Append(",");
 						}
 					}
 					
@@ -785,7 +787,8 @@ namespace SolteVex.Site.Business.Query
 					{
 						foreach(String item in GroupBy)
 						{
-							countStr.Append(item).Append(":").Append(rowCount.GetPropertyToString(item)).Append(",");
+							String name = item.TrimStart(new Char[]{'['}).TrimEnd(new Char[]{']'});
+							countStr.Append(name).Append(":").Append(rowCount.GetPropertyToString(name)).Append(",");
 						}
 					}
 					
