@@ -365,10 +365,16 @@ namespace SolteVex.Site.Business.Query
             QueryCache cache = null;
             // Memory is checked first; only a miss reads the database. The entry is stored under
             // the Identify loaded from the row.
-            if (!_Caches.TryGetValue(identify, out cache))
+            lock (_Caches)
             {
-                cache = new QueryCache(identify);
-                _Caches.Add(cache.Identify, cache);
+                if (!_Caches.TryGetValue(identify, out cache))
+                {
+                    cache = new QueryCache(identify);
+                    if (cache.Identify != null)
+                    {
+                        _Caches.Add(cache.Identify, cache);
+                    }
+                }
             }
             return cache;
         }
@@ -382,13 +388,16 @@ namespace SolteVex.Site.Business.Query
             // A row from the database always replaces any in-memory entry with the same Identify.
             QueryCache cache = new QueryCache(rowInfo);
             string identify = rowInfo["Identify"].ToString();
-            if (_Caches.ContainsKey(identify))
+            lock (_Caches)
             {
-                _Caches[identify] = cache;
-            }
-            else
-            {
-                _Caches.Add(cache.Identify, cache);
+                if (_Caches.ContainsKey(identify))
+                {
+                    _Caches[identify] = cache;
+                }
+                else
+                {
+                    _Caches.Add(cache.Identify, cache);
+                }
             }
             return cache;
         }
@@ -757,9 +766,9 @@ namespace SolteVex.Site.Business.Query
         /// <returns></returns>
         public bool Update()
         {
-            if (ID > 0)
+            if (ID <= 0)
             {
-                return true;
+                return false;
             }
 
             StringBuilder queryInfo = new StringBuilder();
