@@ -183,8 +183,12 @@ namespace SolteVex.Site.Business.Query
             if (TableRelation.MasterToExtend.ContainsValue(tableID))
                 tableID = TableRelation.GetMasterTable(tableID);
 
-            QueryCache[] queryCaches = new QueryCache[QueryCache.SearchCache.Count];
-            QueryCache.SearchCache.Values.CopyTo(queryCaches, 0);
+            QueryCache[] queryCaches;
+            lock (QueryCache.SearchCache)
+            {
+                queryCaches = new QueryCache[QueryCache.SearchCache.Count];
+                QueryCache.SearchCache.Values.CopyTo(queryCaches, 0);
+            }
             for (int i = 0; i < queryCaches.Length; i++)
                 if (queryCaches[i].ContainTable(tableID))
                     queryCaches[i].State = 2;
