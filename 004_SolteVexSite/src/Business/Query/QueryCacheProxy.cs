@@ -513,7 +513,7 @@ namespace SolteVex.Site.Business.Query
             try
             {
                 // IDs are read before they are marked, so the same set can be matched in memory.
-                // The lookup below uses column 0, Id, as the dictionary key.
+                // The lookup below uses column 1, Identify, as the dictionary key.
                 dt = df.Factory.Open("T_SeachCache", new Shove.DatabaseFactory.Factory.FieldCollect("Id", "Identify"), condition, string.Empty, 0, 0);
                 df.Factory.Update("T_SeachCache", new Shove.DatabaseFactory.Factory.FieldCollect("State"), new Shove.DatabaseFactory.Factory.FieldValueCollect(1), condition);
             }
@@ -537,7 +537,7 @@ namespace SolteVex.Site.Business.Query
                     cache = null;
                     foreach (DataRow row in dt.Rows)
                     {
-                        if (QueryCache.SearchCache.TryGetValue(row[0].ToString(), out cache))
+                        if (QueryCache.SearchCache.TryGetValue(row[1].ToString(), out cache))
                         {
                             cache.State = 2;
                         }
