@@ -135,7 +135,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             for (int i = 0; i < sortedParamList.Length; i++)
             {
                 //等式=编码(值)拼接
-                result.Append(sortedParamList[i].Split(spliter)[0] + "=" + HttpUtility.UrlEncode(sortedParamList[i].Split(spliter)[1]) + "&");
+                result.Append(sortedParamList[i].Split(spliter, 2)[0] + "=" + HttpUtility.UrlEncode(sortedParamList[i].Split(spliter, 2)[1]) + "&");
             }
 
             result.Append("sign=" + mysign + "&sign_type=" + sign_type);
@@ -208,7 +208,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             for (int i = 0; i < sortedParamList.Length; i++)
             {
                 //等式=编码(值)拼接
-                result.Append(sortedParamList[i].Split(spliter)[0] + "=" + HttpUtility.UrlEncode(sortedParamList[i].Split(spliter)[1]) + "&");
+                result.Append(sortedParamList[i].Split(spliter, 2)[0] + "=" + HttpUtility.UrlEncode(sortedParamList[i].Split(spliter, 2)[1]) + "&");
             }
 
             result.Append("sign=" + mysign + "&sign_type=" + sign_type);
@@ -584,16 +584,18 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             {
                 HttpWebRequest myReq = (HttpWebRequest)HttpWebRequest.Create(a_strUrl);
                 myReq.Timeout = timeout;
-                HttpWebResponse HttpWResp = (HttpWebResponse)myReq.GetResponse();
-                Stream myStream = HttpWResp.GetResponseStream();
-                StreamReader sr = new StreamReader(myStream, Encoding.Default);
-                StringBuilder strBuilder = new StringBuilder();
-                while (-1 != sr.Peek())
+                using (HttpWebResponse HttpWResp = (HttpWebResponse)myReq.GetResponse())
+                using (Stream myStream = HttpWResp.GetResponseStream())
+                using (StreamReader sr = new StreamReader(myStream, Encoding.Default))
                 {
-                    strBuilder.Append(sr.ReadLine());
-                }
+                    StringBuilder strBuilder = new StringBuilder();
+                    while (-1 != sr.Peek())
+                    {
+                        strBuilder.Append(sr.ReadLine());
+                    }
 
-                strResult = strBuilder.ToString();
+                    strResult = strBuilder.ToString();
+                }
             }
             catch (Exception exp)
             {
@@ -741,7 +743,15 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 string responseTxt = Get_Http(url + "?" + prestr.ToString(),120000);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
-                xmlDoc.LoadXml(responseTxt);
+                try
+                {
+                    xmlDoc.LoadXml(responseTxt);
+                }
+                catch (XmlException)
+                {
+                    erMsg = responseTxt;
+                    continue;
+                }
 
                 // 获取root节点  
                 XmlNode root = xmlDoc.SelectSingleNode("/alipay");
