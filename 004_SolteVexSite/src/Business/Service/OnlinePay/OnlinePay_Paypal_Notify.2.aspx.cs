@@ -96,7 +96,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 
                 // 系统设置之兑换比率
                 //
-                double exchangeRate = SolteVex.Site.Service.Option.GetInt((long)SitePublicEnum.Option.在线支付汇率);
+                double exchangeRate = _Convert.StrToDouble(SolteVex.Site.Service.Option.GetString((long)SitePublicEnum.Option.在线支付汇率), 0);
 
                 #region 处理订单结果
 
