@@ -34,7 +34,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 
             string Params = Request.Form["custom"].ToString().Trim();
             string PaymentGross = Request.Form["mc_gross"].ToString().Trim();
-            string PaymentFee = Request.Form["mc_fee"].ToString().Trim();
+            string PaymentFee = Request.Form["mc_fee"] == null ? string.Empty : Request.Form["mc_fee"].ToString().Trim();
             string[] parameters = _Security.Encrypt.DecryptSES(Params
                 , SitePublicFunction.m_Key, "utf-8").Split(',');
 
