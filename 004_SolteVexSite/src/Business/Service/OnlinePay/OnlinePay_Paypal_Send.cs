@@ -56,6 +56,11 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                     double num7 = System.Convert.ToDouble(payMoney.ToString());
                     this.total_fee = num7.ToString();
                     UserPayDetail.GetNewPayNumber(userId, num3, "Paypal", num7, num6, num2, source, out this.out_trade_no, out str);
+                    if (this.out_trade_no <= 0L)
+                    {
+                        base.Response.Write(HttpUtility.HtmlEncode(str));
+                        return;
+                    }
                     decimal num8 = System.Convert.ToDecimal(this.total_fee);
                     string str4 = Shove._Security.Encrypt.EncryptString("YOUR_ENCRYPTION_KEY", source + "|" + this.out_trade_no + "," + userId.ToString());
                     this.return_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/Paypal/Receive.aspx?Params=" + HttpUtility.UrlEncode(str4);
@@ -75,7 +80,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                     str7 = str7 + "&currency_code=" + str6;
                     str7 = str7 + "&lc=CN&undefined_quantity=0";
                     str7 = str7 + "&rm=2&charset=" + currentEncoding;
-                    str7 = str7 + "&custom=" + Shove._Security.Encrypt.EncryptSES(this.out_trade_no + "," + userId.ToString(), SitePublicFunction.m_Key, "utf-8");
+                    str7 = str7 + "&custom=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(this.out_trade_no + "," + userId.ToString(), SitePublicFunction.m_Key, "utf-8"));
                     str7 = str7 + "&return=" + this.return_url;
                     str7 = str7 + "&notify_url=" + this.notify_url;
                     base.Response.Redirect(str7);
