@@ -89,7 +89,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                     {
                     }
 
-                    if (string.IsNullOrEmpty(LastURL))
+                    if (!string.IsNullOrEmpty(param) && string.IsNullOrEmpty(LastURL))
                     {
                         Response.Write("fail");
                         return;
