@@ -135,7 +135,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                             builder2.AppendLine("<form id=\"pay_form\" name=\"pay_form\" action=\"" + this.paygateurl + "\" method=\"POST\">");
                             foreach (string str5 in parameters.Keys)
                             {
-                                builder2.AppendLine("<input type='hidden' name='" + str5 + "' id='" + str5 + "' value='" + parameters[str5] + "' />");
+                                builder2.AppendLine("<input type='hidden' name='" + str5 + "' id='" + str5 + "' value='" + HttpUtility.HtmlAttributeEncode(parameters[str5]).Replace("'", "&#39;") + "' />");
                             }
                             builder2.AppendLine("<input type=\"submit\" style=\"display:none;\" />");
                             builder2.AppendLine("</form>");
