@@ -162,7 +162,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             sbHtml.AppendLine("<form id=\"pay_form\" name=\"pay_form\" action=\"" + paygateurl + "\" method=\"POST\">");
             foreach (string key in paraTemp.Keys)
             {
-                sbHtml.AppendLine("<input type='hidden' name='" + key + "' id='" + key + "' value='" + paraTemp[key] + "' />");
+                sbHtml.AppendLine("<input type='hidden' name='" + key + "' id='" + key + "' value='" + HttpUtility.HtmlAttributeEncode(paraTemp[key]) + "' />");
             }
             //submit按钮控件请不要含有name属性
             sbHtml.AppendLine("<input type=\"submit\" style=\"display:none;\" />");
