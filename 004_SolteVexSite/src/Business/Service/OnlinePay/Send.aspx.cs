@@ -124,7 +124,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 
                 //商品价格（包含运费），以分为单位
                 double money1 = money*100;
-                total_fee = long.Parse(money1.ToString());
+                total_fee = (long)Math.Round(money1, MidpointRounding.AwayFromZero);
 
                 custom = Shove._Security.Encrypt.EncryptSES(PayId + "," + loginUserId, SitePublicFunction.m_Key);
                 custom = HttpUtility.UrlEncode(custom);
