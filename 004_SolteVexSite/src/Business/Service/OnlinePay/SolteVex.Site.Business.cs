@@ -117,6 +117,11 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 			// origQid is the new pay record's id. It feeds orderNo for top-ups and the callback
 			// token.
 			UserPayDetail.GetNewPayNumber(userId, orderId, "UPOP", money, extraMoney, orderType, returnpath, out origQid, out erMsg);
+			if (origQid < 1)
+			{
+				SitePublicFunction.SysError(new Exception(erMsg));
+				return;
+			}
 			if (orderNo == "")
 			{
 				orderNo = origQid.ToString();
