@@ -29,7 +29,8 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 
             WapTenpay.ClientResponseHandler resHandler = new WapTenpay.ClientResponseHandler();
 
-            sp_billno = System.DateTime.Now.ToString("HHmmss") + TenpayUtil.BuildRandomStr(4);//系统时间HHmmss + 4位随机数
+            if (string.IsNullOrEmpty(sp_billno))
+                sp_billno = System.DateTime.Now.ToString("HHmmss") + TenpayUtil.BuildRandomStr(4);//系统时间HHmmss + 4位随机数
 
             //init
             reqHandler.init();
