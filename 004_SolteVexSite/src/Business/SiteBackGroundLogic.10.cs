@@ -79,11 +79,14 @@ namespace SolteVex.Site.Business
                         Regex r = new Regex(".*(default\\s*\\(.*?\\))", RegexOptions.IgnoreCase);
                         string value = string.Empty;
                         if (r.IsMatch(newFeildConfig))
-                            value = r.Replace(newFeildConfig, "$1");
+                        {
+                            value = r.Match(newFeildConfig).Groups[1].Value;
+                            defaultStr = value;
+                        }
                         else
                         {
                             r = new Regex(".*(default\\s*[^\\s]+\\s*)", RegexOptions.IgnoreCase);
-                            value = r.Replace(newFeildConfig, "$1");
+                            value = r.Match(newFeildConfig).Groups[1].Value;
                             string[] values = value.Split(' ');
                             defaultStr = values[0] + "(" + values[1] + ")";
                         }
@@ -436,15 +439,15 @@ namespace SolteVex.Site.Business
                 {
                     if (SitePublicValue.DataProvider == "sqlite")
                     {
-                        if (Shove._Convert.StrToInt(factory.ExecuteScalar("select count(1) as a from sqlite_master where [name]='" + indexName.Replace("'", "''") + "' and tbl_name='" + tableName.Replace("'", "''") + "'").ToString(), -1) < 0)
+                        if (Shove._Convert.StrToInt(factory.ExecuteScalar("select count(1) as a from sqlite_master where [name]='" + indexName.Replace("'", "''") + "' and tbl_name='" + tableName.Replace("'", "''") + "'").ToString(), -1) > 0)
                             sql = "drop index " + indexName;
                     }
                     else if (SitePublicValue.DataProvider == "mysql")
                     {
-                        if (Shove._Convert.StrToInt(factory.ExecuteScalar("select count(1) as a from information_schema.statistics where table_name='" + tableName.Replace("'", "''") + "' and index_name='" + indexName.Replace("'", "''") + "' and COLUMN_NAME='" + indexField.Replace("'", "''") + "'").ToString(), -1) < 0)
+                        if (Shove._Convert.StrToInt(factory.ExecuteScalar("select count(1) as a from information_schema.statistics where table_name='" + tableName.Replace("'", "''") + "' and index_name='" + indexName.Replace("'", "''") + "' and COLUMN_NAME='" + indexField.Replace("'", "''") + "'").ToString(), -1) > 0)
                             sql = "drop index " + indexName + " on " + tableName;
                     }
-                    else if (SitePublicValue.DataProvider == "mssql" && Shove._Convert.StrToInt(factory.ExecuteScalar("select count(1) as a from sys.indexes where name='" + indexName.Replace("'", "''") + "'").ToString(), -1) < 0)
+                    else if (SitePublicValue.DataProvider == "mssql" && Shove._Convert.StrToInt(factory.ExecuteScalar("select count(1) as a from sys.indexes where name='" + indexName.Replace("'", "''") + "'").ToString(), -1) > 0)
                         sql = "drop index " + tableName + "." + indexName;
 
                     if (!string.IsNullOrEmpty(sql))
@@ -488,7 +491,7 @@ namespace SolteVex.Site.Business
                     sql = sql.Replace("[", sign1);
                     sql = sql.Replace("]", sign2);
                     sql = Regex.Replace(sql, "AUTOINCREMENT", "AUTO_INCREMENT", RegexOptions.IgnoreCase);
-                    sql = Regex.Replace(sql, "LONG", "bigint", RegexOptions.IgnoreCase);
+                    sql = Regex.Replace(sql, "\\bLONG\\b", "bigint", RegexOptions.IgnoreCase);
                     sql = Regex.Replace(sql, "BOOLEAN", "bit", RegexOptions.IgnoreCase);
 
                 }
