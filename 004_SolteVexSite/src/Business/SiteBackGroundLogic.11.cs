@@ -111,7 +111,7 @@ namespace SolteVex.Site.Business
 
                         cnt = fty.Delete(contentId, "DeviceM=1 and DeviceP=0 and DeviceW=0 and TypeId in (select Id from " + typeId + " where NavigateId =" + navigateId.ToString() + ")");
 
-                        if (cnt < 0)
+                        if (cnt >= 0)
                             fty.Update(contentId, new Factory.FieldCollect("DeviceM", "M_IsShow"), new Factory.FieldValueCollect(false, false), "TypeId in (select Id from " + typeId + " where NavigateId =" + navigateId.ToString() + ") and DeviceP=1");
 
                         //根据手机版类别
@@ -130,7 +130,7 @@ namespace SolteVex.Site.Business
 
                         cnt = fty.Delete(contentId, "DeviceM=0 and DeviceP=0 and DeviceW=1 and TypeId in (select Id from " + typeId + " where NavigateId =" + navigateId.ToString() + ")");
 
-                        if (cnt < 0)
+                        if (cnt >= 0)
                             fty.Update(contentId, new Factory.FieldCollect("DeviceW", "W_IsShow"), new Factory.FieldValueCollect(false, false), "TypeId in (select Id from " + typeId + " where NavigateId =" + navigateId.ToString() + ") and DeviceP=1");
 
                         fty.Delete(typeId, "DeviceW=1 and NavigateId =" + navigateId.ToString());
@@ -314,7 +314,7 @@ namespace SolteVex.Site.Business
                     }
 
                     //如果属性登陆用户为管理者，则不需要进行权限过滤
-                    condition = !string.IsNullOrEmpty(condition) && loginedId != ownerInfo.Split(',')[0] ? "(" + condition + ") and TypeId not in (select PowerId from T_BPower where UserId=" + Shove._Convert.StrToLong(loginedId, -1).ToString() + " and [Type]='navigate' and [ParentId]=" + navigateId.ToString() + ")" : condition;
+                    condition = loginedId != ownerInfo.Split(',')[0] ? (string.IsNullOrEmpty(condition) ? "" : "(" + condition + ") and ") + "TypeId not in (select PowerId from T_BPower where UserId=" + Shove._Convert.StrToLong(loginedId, -1).ToString() + " and [Type]='navigate' and [ParentId]=" + navigateId.ToString() + ")" : condition;
 
                     string sTable = string.Empty;
                     string deviceW = string.Empty;
@@ -384,14 +384,14 @@ namespace SolteVex.Site.Business
                             str = str.TrimEnd(',');
                             DataTable commentCount = null;
                             DataTable sumCount = null;
-                            if (dataType == 1)
+                            if ("T_Products" == contentTable)
                             {
                                 commentCount = fty.ExecuteQuery("select count(Id) AS commentCount,ProductID AS Id from T_ProductComments WHERE (Status=1 OR Status IS NULL) and (ParentId IS NULL OR ParentId=-1) GROUP BY (ProductID)");
 
                                 sumCount = fty.ExecuteQuery("select count(Id) AS sumCount,ProductID AS Id from T_ProductComments WHERE ParentId IS NULL OR ParentId=-1 GROUP BY (ProductID)");
 
                             }
-                            else if (dataType == 2)
+                            else if ("T_News" == contentTable)
                             {
                                 commentCount = fty.ExecuteQuery("select count(Id) AS commentCount,NewsId AS Id from T_NewsComments WHERE (Status=1 OR Status IS NULL) and (ParentId IS NULL OR ParentId=-1) GROUP BY (NewsId)");
 
@@ -401,7 +401,7 @@ namespace SolteVex.Site.Business
                             dt.Columns.Add(new DataColumn("sumCount", typeof(Int64)));
                             foreach (DataRow drw in dt.Rows)
                             {
-                                DataRow[] commentCountSelect = commentCount.Select("Id=" + drw["Id"]);
+                                DataRow[] commentCountSelect = commentCount == null ? null : commentCount.Select("Id=" + drw["Id"]);
                                 if (commentCountSelect != null && commentCountSelect.Length > 0)
                                 {
                                     drw["commentCount"] = commentCountSelect[0]["commentCount"];
@@ -410,7 +410,7 @@ namespace SolteVex.Site.Business
                                 {
                                     drw["commentCount"] = "0";
                                 }
-                                DataRow[] sumCountSelect = sumCount.Select("Id=" + drw["Id"]);
+                                DataRow[] sumCountSelect = sumCount == null ? null : sumCount.Select("Id=" + drw["Id"]);
                                 if (sumCountSelect != null && sumCountSelect.Length > 0)
                                 {
                                     drw["sumCount"] = sumCountSelect[0]["sumCount"];
@@ -547,7 +547,7 @@ namespace SolteVex.Site.Business
                     }
 
                     //如果属性登陆用户为管理者，则不需要进行权限过滤
-                    condition = !string.IsNullOrEmpty(condition) && loginedId != ownerInfo.Split(',')[0] ? "(" + condition + ") and TypeId not in (select PowerId from T_BPower where UserId=" + Shove._Convert.StrToLong(loginedId, -1).ToString() + " and [Type]='navigate' and [ParentId]=" + navigateId.ToString() + ")" : condition;
+                    condition = loginedId != ownerInfo.Split(',')[0] ? (string.IsNullOrEmpty(condition) ? "" : "(" + condition + ") and ") + "TypeId not in (select PowerId from T_BPower where UserId=" + Shove._Convert.StrToLong(loginedId, -1).ToString() + " and [Type]='navigate' and [ParentId]=" + navigateId.ToString() + ")" : condition;
 
                     string sTable = string.Empty;
                     string deviceW = string.Empty;
