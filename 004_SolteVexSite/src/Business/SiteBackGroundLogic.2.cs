@@ -231,21 +231,21 @@ namespace SolteVex.Site.Business
             {
                 erMsg = string.Empty;
 
-                Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
+                Factory factory = FactoryTranscation.OpenConnection(_factory, true);
 
                 try
                 {
                     DataTable orderTable = factory.Open("F8_ReturnOrder", null, "Id=" + lineId, "", 0, 0);
                     if (orderTable == null || orderTable.Rows.Count == 0)
                     {
-                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, _isOpenTransaction);
+                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
                         erMsg = "未知的退货数据";
                         return false;
                     }
 
                     if (Shove._Convert.StrToInt(orderTable.Rows[0]["ReturnToType"].ToString(), 0) != 1)
                     {
-                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, _isOpenTransaction);
+                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
                         erMsg = "不符合的退款类型";
                         return false;
                     }
@@ -254,14 +254,14 @@ namespace SolteVex.Site.Business
 
                     if (factory.Update("T_Users", new Factory.FieldCollect("Balance"), new Factory.FieldValueCollect(new Factory.FieldValueCalculate("Balance", "case when Balance is null then " + orderToUserMoney + " else Balance + " + orderToUserMoney + " end")), "Id=" + orderTable.Rows[0]["UserId"].ToString()) <= 0)
                     {
-                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, _isOpenTransaction);
+                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
                         erMsg = "退款到会员账户失败";
                         return false;
                     }
 
                     if (factory.Insert("F8_UserDetails", new Factory.FieldCollect("UserId", "DateTime", "OperType", "Money", "OrderId", "Description"), new Factory.FieldValueCollect(orderTable.Rows[0]["UserId"].ToString(), SitePublicFunction.FormatDateTimeToString(DateTime.Now), (int)SitePublicEnum.SiteBackGroundMemberOperateType.订单退款, orderToUserMoney, Shove._Convert.StrToLong(orderTable.Rows[0]["OrderId"].ToString(), 0), "退货退款")) <= 0)
                     {
-                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, _isOpenTransaction);
+                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
                         erMsg = "退款到会员账户失败";
                         return false;
                     }
@@ -269,12 +269,12 @@ namespace SolteVex.Site.Business
                 }
                 catch (Exception e)
                 {
-                    FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, _isOpenTransaction);
+                    FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
                     SitePublicFunction.RecordError(e);
                     return false;
                 }
 
-                FactoryTranscation.CloseConnection(factory, _isOpenTransaction, false, _isOpenTransaction);
+                FactoryTranscation.CloseConnection(factory, _isOpenTransaction, false, true);
                 return true;
             }
         }
@@ -639,14 +639,14 @@ namespace SolteVex.Site.Business
             {
                 erMsg = string.Empty;
 
-                Factory factory = FactoryTranscation.OpenConnection(_factory, _isOpenTransaction);
+                Factory factory = FactoryTranscation.OpenConnection(_factory, true);
 
                 try
                 {
                     DataTable orderTable = factory.Open("F8_ExChangeOrder", null, "Id=" + lineId, "", 0, 0);
                     if (orderTable == null || orderTable.Rows.Count == 0)
                     {
-                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, _isOpenTransaction);
+                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
                         erMsg = "未知的换货数据";
                         return false;
                     }
@@ -656,7 +656,7 @@ namespace SolteVex.Site.Business
                     orderToUserMoney += Shove._Convert.StrToDouble(orderTable.Rows[0]["DiffMoney2"].ToString(), 0);
                     if (orderToUserMoney > 0)
                     {
-                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, _isOpenTransaction);
+                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
                         erMsg = "数据错误";
                         return false;
                     }
@@ -664,14 +664,14 @@ namespace SolteVex.Site.Business
                     orderToUserMoney = Math.Abs(orderToUserMoney);
                     if (factory.Update("T_Users", new Factory.FieldCollect("Balance"), new Factory.FieldValueCollect(new Factory.FieldValueCalculate("Balance", "case when Balance is null then " + orderToUserMoney + " else Balance + " + orderToUserMoney + " end")), "Id=" + orderTable.Rows[0]["UserId"].ToString()) <= 0)
                     {
-                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, _isOpenTransaction);
+                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
                         erMsg = "退款到会员账户失败";
                         return false;
                     }
 
                     if (factory.Insert("F8_UserDetails", new Factory.FieldCollect("UserId", "DateTime", "OperType", "Money", "OrderId", "Description"), new Factory.FieldValueCollect(orderTable.Rows[0]["UserId"].ToString(), SitePublicFunction.FormatDateTimeToString(DateTime.Now), (int)SitePublicEnum.SiteBackGroundMemberOperateType.换货退款, orderToUserMoney, Shove._Convert.StrToLong(orderTable.Rows[0]["OrderId"].ToString(), 0), "换货退款")) <= 0)
                     {
-                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, _isOpenTransaction);
+                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
                         erMsg = "退款到会员账户失败";
                         return false;
                     }
@@ -679,12 +679,12 @@ namespace SolteVex.Site.Business
                 }
                 catch (Exception e)
                 {
-                    FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, _isOpenTransaction);
+                    FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
                     SitePublicFunction.RecordError(e);
                     return false;
                 }
 
-                FactoryTranscation.CloseConnection(factory, _isOpenTransaction, false, _isOpenTransaction);
+                FactoryTranscation.CloseConnection(factory, _isOpenTransaction, false, true);
                 return true;
             }
         }
