@@ -52,7 +52,7 @@ namespace SolteVex.Site.Business
                     erMsg = "更新运输方式失败";
                     return false;
                 }
-                FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, false);
+                FactoryTranscation.CloseConnection(factory, _isOpenTransaction, false, false);
                 return true;
             }
 
@@ -210,7 +210,6 @@ namespace SolteVex.Site.Business
                     SitePublicFunction.RecordError(e);
                     return false;
                 }
-                factory.Close();
                 if (opResult <= 0)
                 {
                     FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, false);
@@ -445,7 +444,7 @@ namespace SolteVex.Site.Business
                     SitePublicFunction.RecordError(e);
                     return null;
                 }
-                FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, false);
+                FactoryTranscation.CloseConnection(factory, _isOpenTransaction, false, false);
                 if (null != result)
                 {
                     // A cost that applies to the whole country has no province name in the view.
