@@ -313,7 +313,10 @@ namespace SolteVex.Site.Business
                     return false;
                 }
 
-                factory.Close();
+                if (_factory == null)
+                {
+                    factory.Close();
+                }
 
                 if (rows < 0)
                 {
@@ -744,6 +747,7 @@ namespace SolteVex.Site.Business
 
                     object obj = dt.Compute("sum(SumScore)", "TypeId=" + type);
                     row["SumScore"] = obj.ToString();
+                    row["Id"] = row["TypeId"];
                     newTable.Rows.Add(row);
                     newTable.AcceptChanges();
 
@@ -775,7 +779,7 @@ namespace SolteVex.Site.Business
             {
                 erMsg = string.Empty;
 
-                DataTable dt = GetQuestionnaireByCondition("Id=" + lineId, 0, 1, out erMsg);
+                DataTable dt = GetQuestionnaireByCondition("TypeId=" + lineId, 0, 0, out erMsg);
                 if (dt == null || dt.Rows.Count == 0)
                 {
                     return null;
