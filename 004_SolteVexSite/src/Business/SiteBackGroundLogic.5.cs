@@ -94,7 +94,7 @@ namespace SolteVex.Site.Business
                     row["TotalMoneySum"] = Math.Round(Shove._Convert.StrToDouble(row["TotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
                     row["ActualTotalMoneySum"] = Math.Round(Shove._Convert.StrToDouble(row["ActualTotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
 
-                    DataTable dtTemp = Data.Open("VF8_Orders", new Factory.FieldCollect(new string[] { "[PayType] as PayType", "sum(ActualTotalMoney) as ActualTotalMoney" }), dateCase + "='" + row["DateTime"].ToString().Substring(0, 10) + "' and [Status]>1 group by PayType", "", 0, 0);
+                    DataTable dtTemp = Data.Open("VF8_Orders", new Factory.FieldCollect(new string[] { "[PayType] as PayType", "sum(ActualTotalMoney) as ActualTotalMoney" }), dateCase + "='" + (row["DateTime"] is DateTime ? ((DateTime)row["DateTime"]).ToString("yyyy-MM-dd") : row["DateTime"].ToString().Substring(0, 10)) + "' and [Status]>1 group by PayType", "", 0, 0);
 
                     DataRow[] drsTemp = dtTemp.Select("PayType=1");
                     if (drsTemp.Length > 0)
@@ -426,7 +426,7 @@ namespace SolteVex.Site.Business
 
                     string dateTime = SitePublicFunction.FormatDateTimeToString(DateTime.Now);
 
-                    if (Data.Update("F8_DrawMoney", new Factory.FieldCollect(new string[] { "Status", "VerifyTime", "VerifyOperId" }), new Factory.FieldValueCollect(new object[] { (int)SitePublicEnum.DrawMoneyStatus.已处理, dateTime, operId }), "Id=" + drawMoneyId) <= 0)
+                    if (Data.Update("F8_DrawMoney", new Factory.FieldCollect(new string[] { "Status", "VerifyTime", "VerifyOperId" }), new Factory.FieldValueCollect(new object[] { (int)SitePublicEnum.DrawMoneyStatus.已处理, dateTime, operId }), "Id=" + drawMoneyId + " and VerifyTime is null") <= 0)
                     {
                         FactoryTranscation.CloseConnection(Data, true);
                         erMsg = "审核失败";
@@ -487,7 +487,7 @@ namespace SolteVex.Site.Business
                         cost = Shove._Convert.StrToDouble(SitePublicFunction.FixedPoint((drawMoney * costPercent)), 0);
                     }
 
-                    if (Data.Update("F8_DrawMoney", new Factory.FieldCollect(new string[] { "CostType", "CostPercent", "CostMoney", "Status", "PayTime", "PayOperId" }), new Factory.FieldValueCollect(new object[] { costType, costPercent, cost, (int)SitePublicEnum.DrawMoneyStatus.成功, dateTime, operId }), "Id=" + drawMoneyId) <= 0)
+                    if (Data.Update("F8_DrawMoney", new Factory.FieldCollect(new string[] { "CostType", "CostPercent", "CostMoney", "Status", "PayTime", "PayOperId" }), new Factory.FieldValueCollect(new object[] { costType, costPercent, cost, (int)SitePublicEnum.DrawMoneyStatus.成功, dateTime, operId }), "Id=" + drawMoneyId + " and PayTime is null") <= 0)
                     {
                         Data.RollbackTranscation();
                         Data.Close();
@@ -708,7 +708,7 @@ namespace SolteVex.Site.Business
                 DataTable daOrders = null;
                 try
                 {
-                    condition += string.IsNullOrEmpty(condition) ? "[Status]>1" : " and [Status]>1";
+                    condition += string.IsNullOrEmpty(condition) ? "[Status]>0" : " and [Status]>0";
 
                     string provider = SitePublicFunction.GetDataProvider(out erMsg);
                     string dateCase = string.Empty;
@@ -845,12 +845,12 @@ namespace SolteVex.Site.Business
                                             sum(a.Quantity) as SumOrderNum,sum(a.ActualPrice) as SumActualPrice,sum(a.StockQty) as StockQty,b.ParentIDList," + dateCase + @" as DateTime
 		                                from VF8_OrderDetails as a,T_ProductTypes as b
 		                                where a.ProductTypeId=b.Id and " + condition + @"
-		                                group by [ProductTypeId]," + dateCase + @"
+		                                group by [ProductTypeId],b.ParentIDList," + dateCase + @"
 	                                    ) as a,
                                         T_ProductTypes as b
 	                                    where " + leftJoin + " and b.ParentId in (" + ids + @")
                                 ) as x
-                            group by GroupType,[DateTime]) as x";
+                            group by GroupType,GroupName,[DateTime]) as x";
 
 
                     daOrders = Data.Open(strSource, null, "", "ProductTypeId,[DateTime] desc", beginIndex, pageSize);
