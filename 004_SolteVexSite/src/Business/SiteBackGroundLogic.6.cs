@@ -167,7 +167,7 @@ namespace SolteVex.Site.Business
                             {
                                 ProductTypeId = drs[0]["ParentId"].ToString();
                                 typepath = drs[0]["Name"].ToString() + "," + typepath;
-                                drs = _dt.Select("Id=" + ProductTypeId);
+                                drs = string.IsNullOrEmpty(ProductTypeId) ? new DataRow[0] : _dt.Select("Id=" + ProductTypeId);
                                 if (i > level) break;
                                 i++;
                             }
@@ -260,7 +260,7 @@ namespace SolteVex.Site.Business
 
                     //交易用户数
                     int TransactionUserNum = 0;
-                    dt = f.Open("F8_Orders", new Factory.FieldCollect("count(1) as [RowCount]"), condition + " and Status >0 group by UserId", "", 0, 0);
+                    dt = f.Open("F8_Orders", new Factory.FieldCollect("count(distinct UserId) as [RowCount]"), condition + " and Status >0", "", 0, 0);
                     if (dt != null && dt.Rows.Count > 0)
                     {
                         TransactionUserNum = _Convert.StrToInt(dt.Rows[0]["RowCount"].ToString(), 0);
@@ -338,8 +338,13 @@ namespace SolteVex.Site.Business
                 }
                 catch (Exception ex)
                 {
-                    f.Close();
+                    erMsg = ex.ToString();
                     SitePublicFunction.RecordError(ex);
+                    return null;
+                }
+                finally
+                {
+                    f.Close();
                 }
                 _dt.Rows.Add(dr);
                 _dt.AcceptChanges();
@@ -505,11 +510,12 @@ namespace SolteVex.Site.Business
                 DataTable dt = null;
                 Shove.DatabaseFactory.Factory f = new Shove.DatabaseFactory.FactoryManager().factory;
 
-                condition = string.IsNullOrEmpty(condition) ? "[Status] > 1" : "(" + condition + ") and [Status] > 1";
-                condition += "  group by UserId,UserName";
+                string totring = ((!string.IsNullOrEmpty(condition) && condition.Contains("ProductType=")) || SitePublicValue.SiteInfo.Industry == 6) ? " group by UserId,UserName,ProductType" : " group by UserId,UserName,OrderType";
+                condition = string.IsNullOrEmpty(condition) ? "[Status] > 0" : "(" + condition + ") and [Status] > 0";
+                condition += totring;
                 try
                 {
-                    dt = f.Open("VF8_Orders", new Factory.FieldCollect("count(1) as [RowCount]"), condition, "", 0, 0);
+                    dt = f.Open("(select UserId from VF8_Orders where " + condition + ") as a", new Factory.FieldCollect("count(1) as [RowCount]"), "", "", 0, 0);
                 }
                 catch (Exception ex)
                 {
@@ -689,7 +695,7 @@ namespace SolteVex.Site.Business
                     {
                         if (condition.Contains("Name="))
                         {
-                            condition = "WHERE UserId IN (SELECT Id FROM T_Users WHERE " + condition;
+                            condition = "WHERE UserId IN (SELECT Id FROM T_Users WHERE " + condition + ")";
                         }
                         else
                         {
@@ -699,7 +705,7 @@ namespace SolteVex.Site.Business
                     dt = factory.Open(@"(SELECT BusinessId AS Id," + table + @",sum(Quantity) AS SumSalesQuantity,
                                         sum(RebateMoney) AS SumRebateMoney 
                                         FROM VF8_OrderDetails " + condition + @"
-                                        GROUP BY BusinessId) AS a", null, "", "", beginIndex, pageSize); ;
+                                        GROUP BY BusinessId," + table.Replace(" as DateTime", "") + @") AS a", null, "", "", beginIndex, pageSize); ;
                     if (dt == null || dt.Rows.Count == 0)
                     {
                         return null;
@@ -766,7 +772,7 @@ namespace SolteVex.Site.Business
                 {
                     if (condition.Contains("Name="))
                     {
-                        condition = "WHERE UserId IN (SELECT Id FROM T_Users WHERE " + condition;
+                        condition = "WHERE UserId IN (SELECT Id FROM T_Users WHERE " + condition + ")";
                     }
                     else
                     {
@@ -781,7 +787,7 @@ namespace SolteVex.Site.Business
                     dt = f.Open(@"(SELECT BusinessId AS Id," + table + @",sum(Quantity) AS SumSalesQuantity,
                                         sum(RebateMoney) AS SumRebateMoney 
                                         FROM VF8_OrderDetails " + condition + @"
-                                        GROUP BY BusinessId) AS a", new Factory.FieldCollect("count(1) as [RowCount]"), "", "", 0, 0);
+                                        GROUP BY BusinessId," + table.Replace(" as DateTime", "") + @") AS a", new Factory.FieldCollect("count(1) as [RowCount]"), "", "", 0, 0);
                 }
                 catch (Exception ex)
                 {
