@@ -447,8 +447,15 @@ namespace SolteVex.Site.Business
 
                 try
                 {
+                    long aliasTypeId = typeId;
+                    if (aliasTypeId == 0 && !string.IsNullOrEmpty(name))
+                    {
+                        DataRow cur = product.GetProductByLineId(lineId, out erMsg);
+                        if (cur != null)
+                            aliasTypeId = _Convert.StrToLong(cur["TypeId"].ToString(), 0);
+                    }
                     //检查类型是否超出层级
-                    DataTable dtr = factory.Open("T_ProductTypes", new Factory.FieldCollect(new string[] { "count(1) as count" }), "ParentId=" + typeId.ToString(), "", 0, 0);
+                    DataTable dtr = typeId > 0 ? factory.Open("T_ProductTypes", new Factory.FieldCollect(new string[] { "count(1) as count" }), "ParentId=" + typeId.ToString(), "", 0, 0) : null;
                     if (dtr != null && dtr.Rows.Count > 0 && _Convert.StrToInt(dtr.Rows[0]["count"].ToString(), 0) > 0)
                     {
                         FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
@@ -460,7 +467,7 @@ namespace SolteVex.Site.Business
                     string realTypeId = string.Empty;
                     string propertyTypeIds = string.Empty;
 
-                    string aliaName = product.GetProductAliaName(typeId, out realTypeId, out nameTypeId, out propertyTypeIds, out erMsg);
+                    string aliaName = aliasTypeId > 0 ? product.GetProductAliaName(aliasTypeId, out realTypeId, out nameTypeId, out propertyTypeIds, out erMsg) : string.Empty;
                     // Unlike AddProduct, any erMsg from the alias lookup aborts the update.
                     if (!string.IsNullOrEmpty(erMsg))
                     {
@@ -473,7 +480,7 @@ namespace SolteVex.Site.Business
                     else
                         aliaName = aliaName + " " + name;
 
-                    if (!string.IsNullOrEmpty(aliaName))
+                    if (aliasTypeId > 0 && !string.IsNullOrEmpty(aliaName))
                     {
                         fields.Add("AliaName");
                         values.Add(aliaName);
