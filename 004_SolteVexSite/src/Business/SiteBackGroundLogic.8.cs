@@ -38,9 +38,9 @@ namespace SolteVex.Site.Business
 
                     foreach (System.Data.DataRow dr in dt.Rows)
                     {
-                        // Keeps the row with the longest ParentIDList, which is the deepest
-                        // category in the subtree. On equal lengths the first row read wins.
-                        if (hastLine.Length < dr["ParentIDList"].ToString().Length)
+                        // Keeps the row with the most entries in ParentIDList, which is the deepest
+                        // category in the subtree. On equal depths the first row read wins.
+                        if (hastLine.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length <= dr["ParentIDList"].ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length)
                         {
                             // Builds a path that starts at the deepest node and then lists its
                             // ancestors, e.g. Id 9 with ParentIDList ",1,4," gives "9,1,4". The
@@ -380,10 +380,9 @@ namespace SolteVex.Site.Business
 
                 if (string.IsNullOrEmpty(orderNumber))
                 {
-                    // The seed is the hour plus millisecond plus second, a range of only 0 to
-                    // 1081. Orders made on the same day can therefore share a seed, and so get the
-                    // same number.
-                    Random rd = new Random(DateTime.Now.Hour + DateTime.Now.Millisecond + DateTime.Now.Second);
+                    // The seed is taken from a new Guid, so orders made on the same day get
+                    // independent seeds.
+                    Random rd = new Random(Guid.NewGuid().GetHashCode());
                     // The order number is the date plus a non-negative int of up to 10 digits,
                     // e.g. "20XXMMDD" + "1234567890". It is only added when the caller gives none.
                     orderNumber = DateTime.Now.ToString("yyyyMMdd") + rd.Next().ToString();
