@@ -715,7 +715,7 @@ namespace SolteVex.Site.Business
                     {
                         FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);//一旦出现异常事务回滚
                         erMsg = "更新关联表数据失败";
-                        return result;
+                        return -1;
                     }
                 }
                 catch (Exception ex)
@@ -723,7 +723,7 @@ namespace SolteVex.Site.Business
                     FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, false);
                     erMsg = ex.ToString();
                     SitePublicFunction.RecordError(ex);
-                    return result;
+                    return -1;
                 }
 
                 if (result < 0)
