@@ -99,7 +99,7 @@ namespace SolteVex.Site.Business
                 }
                 double communicateOptionMoney = Shove._Convert.StrToDouble(rowEBOp["Value"].ToString(), 0);
                 table.Columns.Add(new DataColumn("CpsTotallDay", System.Type.GetType("System.Int16")));//推广员拥有天数
-                table.Columns.Add(new DataColumn("CpsEarning", System.Type.GetType("System.Int16")));//推广预计收益
+                table.Columns.Add(new DataColumn("CpsEarning", System.Type.GetType("System.Double")));//推广预计收益
                 table.AcceptChanges();
                 foreach (DataRow row in table.Rows)
                 {
