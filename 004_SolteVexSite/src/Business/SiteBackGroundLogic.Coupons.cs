@@ -310,6 +310,7 @@ namespace SolteVex.Site.Business
                     FactoryTranscation.CloseConnection(factory, true, true);
                     erMsg = exp.ToString();
                     SitePublicFunction.RecordError(exp);
+                    return false;
                 }
                 #endregion
                 FactoryTranscation.CloseConnection(factory, false, true);//关闭事务
