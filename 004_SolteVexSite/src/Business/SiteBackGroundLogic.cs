@@ -102,7 +102,7 @@ namespace SolteVex.Site.Business
                 {
                     // Counts come from VF8_Orders while rows come from F8_Orders, so a condition
                     // must be valid against both sources.
-                    dt = isheng.Open("VF8_Orders", new Factory.FieldCollect(new string[] { "count(1) as [RowCount]" }), condition, "[DateTime] desc", 0, 0);
+                    dt = isheng.Open("VF8_Orders", new Factory.FieldCollect(new string[] { "count(1) as [RowCount]" }), condition, "", 0, 0);
                 }
                 catch (Exception ex)
                 {
@@ -522,11 +522,11 @@ namespace SolteVex.Site.Business
                                         if (upperDt != null && upperDt.Rows.Count > 0)
                                         {
                                             upperUserId = Shove._Convert.StrToInt(upperDt.Rows[0]["UserId"].ToString(), -1);
-                                            if (upperUserId > 0)
+                                            if (isError && upperUserId > 0)
                                             {
-                                                // When the referrer bonus is written, its result
-                                                // replaces the buyer's result in isError, so only
-                                                // the later call decides the check below.
+                                                // The referrer bonus is written only when the
+                                                // buyer's points succeeded, and its result then
+                                                // decides the check below.
                                                 isError = sfbli.AddIntegral(new Factory.FieldCollect(new string[] { "UserId", "OrderType", "OrderId", "DateTime", "OperType", "Integral", "Description" }), new Factory.FieldValueCollect(new object[] { upperUserId, od["OrderType"].ToString(), lineId, SitePublicFunction.FormatDateTimeToString(DateTime.Now), (int)SitePublicEnum.IntegralType.推广返还积分, reIntegral, "推广成功会员消费获取积分,关联订单号" + od["OrderNo"].ToString() }), out erMsg);
                                             }
                                         }
@@ -673,6 +673,12 @@ namespace SolteVex.Site.Business
                                 // This branch covers every target other than 5, -1 and -2, which
                                 // in practice means the forward moves to 1 through 4.
                                 reVal = isheng.Update("F8_Orders", new Factory.FieldCollect(new string[] { "LastStatus", "Status" }), new Factory.FieldValueCollect(new object[] { new Shove.DatabaseFactory.Factory.FieldValueCalculate("LastStatus", "Status"), status }), "Id=" + lineId.ToString());
+                                if (reVal <= 0)
+                                {
+                                    FactoryTranscation.CloseConnection(isheng, _isOpenTransaction, true, true);
+                                    erMsg = "更改订单状态失败";
+                                    return false;
+                                }
                                 reVal = isheng.Insert("F8_OrdersLog", new Factory.FieldCollect(new string[] { "OptionId", "ReleationId", "Status", "DateTime", "OptionContent" }), new Factory.FieldValueCollect(new object[] { uId, lineId, status, SitePublicFunction.FormatDateTimeToString(DateTime.Now), "更改订单状态" }));
                                 if (reVal <= 0)
                                 {
