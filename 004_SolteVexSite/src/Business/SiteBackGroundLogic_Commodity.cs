@@ -153,7 +153,7 @@ namespace SolteVex.Site.Business
                             SitePublicFunction.ConvertSqlForDbs(@"
                                 select MoneyId 
                                 from F8_Coupons 
-                                where [Batch]='"+batch+"' group by [Batch]"));
+                                where [Batch]='"+batch+"' group by MoneyId"));
                         if (dtaTemp == null || dtaTemp.Rows.Count == 0)
                         {
                             dr["MoneyTypeCount"] = 0;
@@ -585,7 +585,8 @@ namespace SolteVex.Site.Business
                     }
                     else if (_Convert.StrToInt(dtaRes.Rows[0]["DiscountType"].ToString(), 0) == (int)SiteGlobals.CouponDiscountType.Proportion)
                     {
-                        discount = shoppingMoney * curDiscount;
+                        curDiscount = shoppingMoney * _Convert.StrToDouble(dtaRes.Rows[0]["DiscountValue"].ToString(), 0);
+                        discount = curDiscount;
                     }
                     else
                     {
