@@ -618,6 +618,7 @@ namespace SolteVex.Site.Business
                     {
                         FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
                         erMsg = "删除订单失败";
+                        return false;
                     }
                     // This overwrites iResult, so only the detail delete result decides the final
                     // check below.
@@ -714,8 +715,14 @@ namespace SolteVex.Site.Business
                 }
                 FactoryTranscation.CloseConnection(factory, false, false);
 
-                // This reads the first row without checking that one exists. An unknown pay number
-                // fails here rather than returning an error code.
+                // An unknown pay number returns 0 with a warning logged before the first row is
+                // read.
+                if (payData == null || payData.Rows.Count == 0)
+                {
+                    log.Warning("OnlinePayedLogic,02:无效的订单");
+                    erMsg = "无效的订单";
+                    return 0;
+                }
                 long orderId = _Convert.StrToLong(payData.Rows[0]["OrderId"].ToString(), -1);
                 int orderType =_Convert.StrToInt(payData.Rows[0]["OrderType"].ToString(),-1);
                 // Only OrderType 1 is handled here. Other payment types return 0 with a warning
