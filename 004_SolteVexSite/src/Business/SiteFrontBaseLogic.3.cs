@@ -165,7 +165,7 @@ namespace SolteVex.Site.Business
                 try
                 {
                     //状态
-                    if (factory.Update("F8_Orders", new Factory.FieldCollect("Status"), new Factory.FieldValueCollect((int)SitePublicEnum.OrderStatus.已付款), "Id = " + orderId.ToString()) <= 0L)
+                    if (factory.Update("F8_Orders", new Factory.FieldCollect("Status"), new Factory.FieldValueCollect((int)SitePublicEnum.OrderStatus.已付款), "Id = " + orderId.ToString() + " and Status = " + ((int)SitePublicEnum.OrderStatus.等待付款).ToString()) <= 0L)
                     {
                         FactoryTranscation.CloseConnection(factory, true, true);
                         erMsg = "订单状态更新失败";
