@@ -321,7 +321,7 @@ namespace SolteVex.Site.Business
 				else
 				{
 					// 存在折扣 判断是否符合类型
-					DataRow[] drArray = dtDiscount.Select(quantity.ToString() + ">FromQuantity and " + quantity + "<ToQuantity");
+					DataRow[] drArray = dtDiscount.Select(quantity.ToString() + " >= FromQuantity and " + quantity + " <= ToQuantity");
 					if (drArray.Length > 0)
 					{
 						// 存在折扣
