@@ -95,7 +95,7 @@ namespace SolteVex.Site.Business
             erMsg = SitePublicFunction.BuildReturnMsg(80006);
             return null;
           }
-          urlPage += urlPage.Contains(@"?") ? (@"check=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(result.ToString(), SitePublicFunction.m_Key, @"utf-8")))
+          urlPage += urlPage.Contains(@"?") ? (@"&check=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(result.ToString(), SitePublicFunction.m_Key, @"utf-8")))
             : (@"?check=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(result.ToString(), SitePublicFunction.m_Key, @"utf-8")));
           urlPage = urlPage + @"&type=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(type.ToString(), SitePublicFunction.m_Key, @"utf-8"));
           result_ = myTransaction.Update(@"F8_CPSUrl", new Database.Factory.FieldCollect(@"Url"), new Database.Factory.FieldValueCollect(urlPage), @"Id=" + result.ToString());
@@ -181,9 +181,9 @@ namespace SolteVex.Site.Business
             result = _Convert.StrToLong(dt.Rows[0][@"Id"].ToString(), -1);
           }
 
-          urlPage += urlPage.Contains(@"?") ? (@"check=" + HttpUtility.UrlDecode(Shove._Security.Encrypt.EncryptSES(result.ToString(), SitePublicFunction.m_Key, @"utf-8")))
-            : (@"?check=" + HttpUtility.UrlDecode(Shove._Security.Encrypt.EncryptSES(result.ToString(), SitePublicFunction.m_Key, @"utf-8")));
-          urlPage = urlPage + @"&type=" + HttpUtility.UrlDecode(Shove._Security.Encrypt.EncryptSES(type.ToString(), SitePublicFunction.m_Key, @"utf-8"));
+          urlPage += urlPage.Contains(@"?") ? (@"&check=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(result.ToString(), SitePublicFunction.m_Key, @"utf-8")))
+            : (@"?check=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(result.ToString(), SitePublicFunction.m_Key, @"utf-8")));
+          urlPage = urlPage + @"&type=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(type.ToString(), SitePublicFunction.m_Key, @"utf-8"));
           urlPage = SitePublicFunction.GetDomain() + @"/" + urlPage.TrimStart(new char[] { '/' });
           result_ = myTransaction.Update(@"F8_CPSUrl", new Database.Factory.FieldCollect(@"Url"), new Database.Factory.FieldValueCollect(urlPage), @"Id=" + result.ToString());
         }
@@ -443,7 +443,7 @@ namespace SolteVex.Site.Business
             var shove_user = new User(myTransaction, true);
 
             if (shove_user.UpdateByUserId(new Database.Factory.FieldCollect(@"Balance"), new Database.Factory.FieldValueCollect(
-              new Database.Factory.FieldValueCalculate(@"Balance", @"case when Balance is null then " + money.ToString() + @" else Balance+" + money.ToString() + @" end")), userId, out erMsg) == false)
+              new Database.Factory.FieldValueCalculate(@"Balance", @"case when Balance is null then " + money.ToString() + @" else Balance+" + money.ToString() + @" end")), _Convert.StrToLong(dt.Rows[0][@"UserId"].ToString(), -1), out erMsg) == false)
             {
               FactoryTranscation.CloseConnection(myTransaction, _isOpenTransaction, true, true);
               return false;
@@ -495,7 +495,7 @@ namespace SolteVex.Site.Business
             return false;
           }
 
-          if (dt.Rows[0]["Status"].ToString() == "2")
+          if (dt.Rows[0]["Status"].ToString() == "2" || dt.Rows[0]["Status"].ToString() == "-1")
           {
             result = myTransaction.Update(@"F8_CPSUrl", new Database.Factory.FieldCollect(@"Status"), new Database.Factory.FieldValueCollect(-1), @"Id=" + lineId.ToString());
           }
