@@ -511,6 +511,7 @@ namespace SolteVex.Site.Business
                     SitePublicFunction.RecordError(e);
                     return -1;
                 }
+                FactoryTranscation.CloseConnection(contextFactory, _isOpenTransaction, line <= 0, _isOpenTransaction);
                 if (line > 0)
                 {
                     string[] values2 = new string[4];
