@@ -162,7 +162,7 @@ namespace SolteVex.Site.Business
                     }
                     else if (Shove._Convert.StrToInt(coupondiscount.Rows[0]["DiscountType"].ToString(), 0) == 2)
                     {
-                        discount = money * discountValue;
+                        discountValue = money * Shove._Convert.StrToDouble(coupondiscount.Rows[0]["DiscountValue"].ToString(), 0);
                     }
                     else
                     {
