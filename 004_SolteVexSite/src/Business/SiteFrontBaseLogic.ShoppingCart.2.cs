@@ -564,7 +564,12 @@ namespace SolteVex.Site.Business
                             #region 增加积分
                             if (useIntegral > 0)
                             {
-                                integralModel.AddIntegral(new Factory.FieldCollect("UserId", "OrderType", "OrderId", "DateTime", "OperType", "Integral", "Description"), new Factory.FieldValueCollect(userId, orderType, orderId, SitePublicFunction.FormatDateTimeToString(DateTime.Now), 101, useIntegral * -1, "使用积分,关联订单号" + strOrderNo), out strErrorInfo);
+                                if (!integralModel.AddIntegral(new Factory.FieldCollect("UserId", "OrderType", "OrderId", "DateTime", "OperType", "Integral", "Description"), new Factory.FieldValueCollect(userId, orderType, orderId, SitePublicFunction.FormatDateTimeToString(DateTime.Now), 101, useIntegral * -1, "使用积分,关联订单号" + strOrderNo), out strErrorInfo))
+                                {
+                                    FactoryTranscation.CloseConnection(factory, true, true);
+                                    log.Warning("25:积分明细写入失败,原因:" + strErrorInfo);
+                                    return "-25,0," + SitePublicFunction.BuildReturnMsg(20030);
+                                }
                             }
                             #endregion
 
