@@ -113,7 +113,7 @@ namespace SolteVex.Site.Business {
 					customizedMoney = _Convert.StrToDouble(detailRow["CustomizedMoney"].ToString(), 0);
 				}
 
-				subTotalMoney = (unitPrice + customizedMoney) * quantity;
+				subTotalMoney = unitPrice * quantity + customizedMoney;
 				
 				productRow = product.GetProductByLineId(productId, out erMsg);
 				if (priceTakeType == 2 || isVip) {
@@ -145,7 +145,7 @@ namespace SolteVex.Site.Business {
 				}
 
 				//单商品总重量
-				orderTotalWeight += _Convert.StrToDouble(detailRow["Weight"].ToString(), 0) * _Convert.StrToInt(detailRow["Quantity"].ToString(), 0);
+				orderTotalWeight += _Convert.StrToDouble(detailRow["Weight"].ToString(), 0);
 				//换购总积分
 				swapTotallIntegral += detailSwapTotalIntegral;
 				//赠送总积分
