@@ -344,14 +344,24 @@ namespace SolteVex.Site.Business
                 long ret = -1;
 
                 // When the edited or new address is to become the default, the member's existing
-                // default is cleared first. This step sits outside the try block below.
+                // default is cleared first. This step has its own try block.
                 if (IsDefault == 1)
                 {
+                    try
+                    {
                     ret = factory.Update("F8_DeliveryAddress"
                          , new Factory.FieldCollect("IsDefault")
                          , new Factory.FieldValueCollect(new object[] { 0 })
                          , "IsDefault = 1" + " and UserId = " + UserId.ToString()
                         );
+                    }
+                    catch (Exception ex)
+                    {
+                        FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
+                        erMsg = ex.ToString();
+                        log.Warning("01:" + ex.Message);
+                        return this.GetDeliveryAddress(-1, UserId, out erMsg);
+                    }
                     if (ret < 0)
                     {
                         FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
@@ -397,12 +407,22 @@ namespace SolteVex.Site.Business
                     return this.GetDeliveryAddress(-1, UserId, out erMsg);
                 }
 
-                // This insert sits outside any try block, so an exception here is not caught by
-                // this method.
+                // An exception from this insert rolls back the transaction and closes the
+                // connection.
+                try
+                {
                 ret = factory.Insert("F8_DeliveryAddress"
                         , new Factory.FieldCollect("UserId,Contacter,Telephone,Mobile,PostCode,Address,CountryId,ProvinceId,CityId,AreaId,IsDefault")
                         , new Factory.FieldValueCollect(new object[] { UserId, Contacter, Telephone, Mobile, PostCode, Address, CountryId, ProvinceId, CityId, AreaId, IsDefault })
                         );
+                }
+                catch (Exception ex)
+                {
+                    FactoryTranscation.CloseConnection(factory, _isOpenTransaction, true, true);
+                    erMsg = ex.ToString();
+                    log.Warning("04:" + ex.Message);
+                    return this.GetDeliveryAddress(-1, UserId, out erMsg);
+                }
                 // An insert reporting zero is treated as a failure and rolls back, including the
                 // clearing of the old default above.
                 if (ret <= 0)
