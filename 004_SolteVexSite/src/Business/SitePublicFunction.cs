@@ -230,7 +230,7 @@ namespace SolteVex.Site.Business
             string siteId = GetSiteId().ToString();
             name += siteId;
             HttpCookie cookie = HttpContext.Current.Request.Cookies[name];
-            if (HttpContext.Current.Response.Cookies[name] != null)
+            if (Array.IndexOf(HttpContext.Current.Response.Cookies.AllKeys, name) >= 0)
             {
                 cookie = HttpContext.Current.Response.Cookies[name];
             }
@@ -440,12 +440,16 @@ namespace SolteVex.Site.Business
             byte[] requestBytes = Encoding.GetEncoding("gb2312").GetBytes(RequestString);
             try
             {
-                Stream reqStream = httpWebRequest.GetRequestStream();
-                reqStream.Write(requestBytes, 0, requestBytes.Length);
-                reqStream.Close();
-                HttpWebResponse httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-                StreamReader streamReader = new StreamReader(httpResponse.GetResponseStream(), Encoding.GetEncoding("gb2312"));
-                return streamReader.ReadToEnd();
+                using (Stream reqStream = httpWebRequest.GetRequestStream())
+                {
+                    reqStream.Write(requestBytes, 0, requestBytes.Length);
+                    reqStream.Close();
+                }
+                using (HttpWebResponse httpResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+                using (StreamReader streamReader = new StreamReader(httpResponse.GetResponseStream(), Encoding.GetEncoding("gb2312")))
+                {
+                    return streamReader.ReadToEnd();
+                }
             }
             catch (Exception ex)
             {
@@ -496,6 +500,17 @@ namespace SolteVex.Site.Business
                 //记录异常
                 RuntimeLog.Write.Error("获取URL内容时出现异常,URL" + url, ex);
                 return string.Empty;
+            }
+            finally
+            {
+                if (streamReader != null)
+                {
+                    streamReader.Close();
+                }
+                if (httpWebResponse != null)
+                {
+                    httpWebResponse.Close();
+                }
             }
             return string.Empty;
         }
@@ -1133,7 +1148,7 @@ namespace SolteVex.Site.Business
                         sbField.Append("\"");
                         sbField.Append(field);
                         sbField.Append("\":\"");
-                        sbField.Append(dr[field].ToString());
+                        sbField.Append(HttpUtility.JavaScriptStringEncode(dr[field].ToString()));
                         sbField.Append("\"");
                     }
                     else
@@ -1141,7 +1156,7 @@ namespace SolteVex.Site.Business
                         sbField.Append(",\"");
                         sbField.Append(field);
                         sbField.Append("\":\"");
-                        sbField.Append(dr[field].ToString());
+                        sbField.Append(HttpUtility.JavaScriptStringEncode(dr[field].ToString()));
                         sbField.Append("\"");
                     }
                 }
