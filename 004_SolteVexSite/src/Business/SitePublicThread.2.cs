@@ -66,15 +66,21 @@ namespace SolteVex.Site.Business
             ThreadInfo myThreadInfo = new ThreadInfo { AddTime = DateTime.Now, CommandType = commandType, CommandName = commandName, Parameters = parameters, Description = description, Identify = Guid.NewGuid().ToString() };
 
             //【加载指令 到 线程执行队列中】
-            if (_ThreadList.ContainsKey(myThreadInfo.Identify))
+            lock (_ThreadList)
             {
-                myThreadInfo.Identify = Guid.NewGuid().ToString();
+                if (_ThreadList.ContainsKey(myThreadInfo.Identify))
+                {
+                    myThreadInfo.Identify = Guid.NewGuid().ToString();
+                }
             }
             // A job joins the in-memory list only after it is stored. The method returns true even
             // when storing fails.
             if (myThreadInfo.Add())
             {
-                _ThreadList.Add(myThreadInfo.Identify, myThreadInfo);
+                lock (_ThreadList)
+                {
+                    _ThreadList.Add(myThreadInfo.Identify, myThreadInfo);
+                }
             }
             return true;
         }
@@ -136,21 +142,40 @@ namespace SolteVex.Site.Business
                 //---每20秒 检查一次订单
                 if (20 == I)
                 {
-                    OrderMethod();
+                    try
+                    {
+                        OrderMethod();
+                    }
+                    catch (Exception ex)
+                    {
+                        RuntimeLog.Write.Error("订单检查异常", ex);
+                    }
                     I = 0;
                 }
 
                 // The keys are copied first because the handlers remove entries from _ThreadList.
                 // Enumerating the dictionary directly would throw after a removal.
-                keys = new string[_ThreadList.Count];
-                _ThreadList.Keys.CopyTo(keys, 0);
+                lock (_ThreadList)
+                {
+                    keys = new string[_ThreadList.Count];
+                    _ThreadList.Keys.CopyTo(keys, 0);
+                }
                 foreach (string key in keys)
                 {
                     if (_Stop)
                     {
                         break;
                     }
-                    ThreadInfo threadInfo = _ThreadList[key];
+                    ThreadInfo threadInfo;
+                    lock (_ThreadList)
+                    {
+                        if (!_ThreadList.TryGetValue(key, out threadInfo))
+                        {
+                            continue;
+                        }
+                    }
+                    try
+                    {
                     switch (threadInfo.CommandType)
                     {
                         case CommandType.发送短信:     //命令类型=''发送短信''时，执行发送短信
@@ -260,6 +285,11 @@ namespace SolteVex.Site.Business
                         case CommandType.写入缓存: //写入页面缓存文件
                             SavePageCache(threadInfo);
                             break;
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        RuntimeLog.Write.Error("线程任务执行异常", ex);
                     }
                 }
             }
@@ -643,7 +673,10 @@ namespace SolteVex.Site.Business
                 }
             }
             //执行完成后删除记录
-            _ThreadList.Remove(thread.Identify);
+            lock (_ThreadList)
+            {
+                _ThreadList.Remove(thread.Identify);
+            }
             thread.Delete();
             return true;
         }
@@ -965,7 +998,12 @@ namespace SolteVex.Site.Business
         public static bool DelThread(string identify, bool isSuccess)
         {
             ThreadInfo myThreadInfo;
-            if (_ThreadList.TryGetValue(identify, out myThreadInfo))
+            bool found;
+            lock (_ThreadList)
+            {
+                found = _ThreadList.TryGetValue(identify, out myThreadInfo);
+            }
+            if (found)
             {
                 return DelThread(myThreadInfo, isSuccess);
             }
