@@ -87,6 +87,10 @@ namespace SolteVex.Site.Business
         /// </summary>
         private static List<ThreadInfo> _ThreadList = new List<ThreadInfo>();
         /// <summary>
+        /// Guards every read and change of _ThreadList.
+        /// </summary>
+        private static readonly object _ThreadListLock = new object();
+        /// <summary>
         /// 操作线程
         /// </summary>
         private static Thread _MonitorThread = null;
@@ -118,7 +122,10 @@ namespace SolteVex.Site.Business
             // row that the next startup would not reload.
             if (mThreadInfo.Add())
             {
-                _ThreadList.Add(mThreadInfo);
+                lock (_ThreadListLock)
+                {
+                    _ThreadList.Add(mThreadInfo);
+                }
             }
 
             // Callers always get true, even when the save fails and the job is not queued.
@@ -167,13 +174,11 @@ namespace SolteVex.Site.Business
                     mCount = 0;
                 }
 
-                // The snapshot is rebuilt only when the job count changes. A deleted job is still
-                // visited until the count differs, and DelThread tolerates a second removal of the
-                // same job.
-                if (mExecu.Length != _ThreadList.Count)
+                // The snapshot is rebuilt on every tick, so jobs added or deleted since the last
+                // tick are seen.
+                lock (_ThreadListLock)
                 {
-                    mExecu = new ThreadInfo[_ThreadList.Count];
-                    _ThreadList.CopyTo(mExecu, 0);
+                    mExecu = _ThreadList.ToArray();
                 }
 
                 foreach (ThreadInfo mThead in mExecu)
@@ -998,7 +1003,10 @@ namespace SolteVex.Site.Business
                 // The database row is deleted before the in-memory entry. If the delete throws,
                 // the job stays in the list and is dispatched again.
                 thread.Delete();
-                _ThreadList.Remove(thread);
+                lock (_ThreadListLock)
+                {
+                    _ThreadList.Remove(thread);
+                }
             }
             catch (Exception e)
             {
@@ -1354,11 +1362,14 @@ namespace SolteVex.Site.Business
         {
             // Only the first job with a matching Identify is removed. An identify with no queued
             // job still returns true.
-            foreach (ThreadInfo mInfo in _ThreadList)
+            lock (_ThreadListLock)
             {
-                if (mInfo.Identify == identify)
+                foreach (ThreadInfo mInfo in _ThreadList)
                 {
-                    return DelThread(mInfo, isSuccess);
+                    if (mInfo.Identify == identify)
+                    {
+                        return DelThread(mInfo, isSuccess);
+                    }
                 }
             }
 
