@@ -375,10 +375,15 @@ namespace SolteVex.Site.Business
             {
                 _Refreshing = true;
 
-                _SiteValues.RefreshService();
-
-                // If RefreshService throws, the flag stays true and later refreshes are skipped.
-                _Refreshing = false;
+                try
+                {
+                    _SiteValues.RefreshService();
+                }
+                finally
+                {
+                    // The flag is cleared even if RefreshService throws.
+                    _Refreshing = false;
+                }
             }
 
         }
