@@ -358,7 +358,10 @@ namespace SolteVex.Site.Business
                     if (view != null)
                         if (siteVersion <= currentSiteVersion)
                             if (!view.Refresh(db.Factory, true, out erMsg))
+                            {
+                                db.CloseFactory(true);
                                 return false;
+                            }
             }
             catch (Exception ex)
             {
@@ -369,8 +372,8 @@ namespace SolteVex.Site.Business
                 SolteVex.Site.Log.RuntimeLog.Write.Error("刷新视图失败", ex);
                 return false;
             }
-            // Every view uses the same db.Factory, and the factory is closed only after the whole
-            // list has been processed.
+            // Every view uses the same db.Factory, and the factory is closed after the whole
+            // list has been processed or as soon as one refresh fails.
             db.CloseFactory(false);
             return true;
         }
