@@ -95,6 +95,7 @@ namespace SolteVex.Site.Business
             StringBuilder sbt = new StringBuilder();
             if (!this.OpenFactory(true))
             {
+                SitePublicThread.Resum();
                 erMsg = "打开数据库连接失败";
                 return false;
             }
@@ -392,6 +393,8 @@ namespace SolteVex.Site.Business
                 tc.Columns.Add("c_fields", Type.GetType("System.String"));
                 tc.AcceptChanges();
 
+                try
+                {
                 foreach (DataRow dr in config.Rows)
                 {
                     DataRow[] drs = tc.Select("nid=" + dr["nid"].ToString());
@@ -411,6 +414,14 @@ namespace SolteVex.Site.Business
 
                         drs[0]["c_fields"] = drs[0]["c_fields"].ToString() + "^" + dr["c_fields"].ToString();
                     }
+                }
+                }
+                catch (Exception ex)
+                {
+                    SitePublicThread.Resum();
+                    erMsg = ex.Message;
+                    RuntimeLog.Write.Info("TorneniaConfigNavigateData 配置表处理失败", ex);
+                    return false;
                 }
                 tc.AcceptChanges();
                 config = tc;
@@ -541,7 +552,7 @@ namespace SolteVex.Site.Business
                     "T_Navigates",
                     new Shove.DatabaseFactory.Factory.FieldCollect("BackgroundShow"),
                     new Shove.DatabaseFactory.Factory.FieldValueCollect(false),
-                    "Id not in (" + arrHave.ToString().TrimStart(',') + ")");
+                    "Id not in (" + (arrHave.Length == 0 ? "-1" : arrHave.ToString().TrimStart(',')) + ")");
 
                 RuntimeLog.Write.Info("#配置数据 更新:T_Navigates -->字段:BackgroundShow --> 执行时间" + DateTime.Now.Subtract(time1).Duration().TotalMilliseconds + " 毫秒\r\n");
                 time1 = DateTime.Now;
@@ -604,10 +615,10 @@ namespace SolteVex.Site.Business
                             if (nav.GetPropertyToBool(isDataColumnName[i]) && ((IDataExtend)nav.GetProperty(dataColumnName[i])).ID > 0)
                             {
                                 if (!((IDataExtend)nav.GetProperty(dataColumnName[i])).SaveTo(sddt, out erMsg)) goto e;
+                                nav.SetProperty(otherDataColumnName, null);
+                                nav.SetProperty(isColumnName, true);
+                                break;
                             }
-                            nav.SetProperty(otherDataColumnName, null);
-                            nav.SetProperty(isColumnName, true);
-                            break;
                         }
                         // A section that still has no data for this device is skipped entirely: no
                         // flags, categories or fields are set for it.
@@ -1869,8 +1880,10 @@ namespace SolteVex.Site.Business
                 long topNid = nav.GetPropertyToLong(sddt, "ParentId");
                 // Shows each ancestor for WeChat but leaves it unmanaged. topNid is advanced
                 // before the continue, so ancestors that are already shown are still walked past.
-                while ((topNav = Navigate.Public.Navigate.Create(topNid)) != null && topNav.ID > 1)
+                List<long> walkedNids = new List<long>();
+                while ((topNav = Navigate.Public.Navigate.Create(topNid)) != null && topNav.ID > 0 && !walkedNids.Contains(topNav.ID))
                 {
+                    walkedNids.Add(topNav.ID);
                     topNid = topNav.GetPropertyToLong(sddt, "ParentId");
                     if (topNav.BackgroundShow && topNav.IsWeixin) continue;
 
