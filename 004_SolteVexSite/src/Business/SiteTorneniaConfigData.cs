@@ -175,7 +175,7 @@ namespace SolteVex.Site.Business
                 Factory.Update("T_Navigates", new Shove.DatabaseFactory.Factory.FieldCollect(strColumnName), new Shove.DatabaseFactory.Factory.FieldValueCollect(false), strColumnName);
                 Factory.Update("T_NavigateExtends", new Shove.DatabaseFactory.Factory.FieldCollect("IsManage"), new Shove.DatabaseFactory.Factory.FieldValueCollect(false), "DeviceType=" + deviceType);
 
-                Factory.Update("T_Navigates", new Shove.DatabaseFactory.Factory.FieldCollect("BackgroundShow"), new Shove.DatabaseFactory.Factory.FieldValueCollect(false), "Id not in (" + navIdList.ToString().TrimStart(new char[] { ',' }) + ")");
+                Factory.Update("T_Navigates", new Shove.DatabaseFactory.Factory.FieldCollect("BackgroundShow"), new Shove.DatabaseFactory.Factory.FieldValueCollect(false), "Id not in (-1" + navIdList.ToString() + ")");
 
                 foreach (Navigate.Public.Navigate item in navs)
                 {
@@ -737,6 +737,7 @@ namespace SolteVex.Site.Business
             {
                 CloseFactory(true);
                 SitePublicFunction.RecordError(ero);
+                return false;
             }
             CloseFactory(false);
             return true;
@@ -1041,7 +1042,7 @@ namespace SolteVex.Site.Business
                         }
                     }
                     List<IDataContent> contents = nav.ContentCollection.ChildrensAll();
-                    string str = sb.ToString();
+                    string str = sb.Append(",").ToString();
                     foreach (IDataContent it in contents)
                     {
                         // A content is enabled when its WeChat TypeId is in the list built above,
