@@ -498,7 +498,7 @@ namespace SolteVex.Site.Business.WeiXin
                     bool isDelThumbFile = true;
                     string tmpMsg = string.Empty;
 
-                    if (!WXThumbnail.Create(mat.ThumbnailId).Delete(out erMsg))
+                    if (!WXThumbnail.Create(mat.ThumbnailId).Delete(out tmpMsg))
                     {
                         SolteVex.Site.Log.RuntimeLog.Write.Error("删除本地缩略数据失败,缩略图ID:" + mat.ThumbnailId);
                     }
