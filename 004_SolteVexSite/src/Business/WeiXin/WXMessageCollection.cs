@@ -215,11 +215,7 @@ namespace SolteVex.Site.Business.WeiXin
             {
                 foreach (WXMessage t in tList)
                 {
-                    if (!Remove(t, out erMsg))
-                    {
-                        CloseFactory(true);
-                        return false;
-                    }
+                    Factory.Delete("T_WXMessage", "Id=" + t.ID);
                 }
             }
             catch (Exception ex)
@@ -359,6 +355,8 @@ namespace SolteVex.Site.Business.WeiXin
 
                 if (contentType == (int)SitePublicEnum.ReplyContentType.图文消息)
                 {
+                    isReply = true;
+
                     for (int i = 0; i < products.Count; i++)
                     {
                         product = products[i];
@@ -492,6 +490,7 @@ namespace SolteVex.Site.Business.WeiXin
                         return null;
                     }
 
+                    wxmessages.Clear();
                 }
             }
             #endregion
@@ -513,6 +512,8 @@ namespace SolteVex.Site.Business.WeiXin
 
                 if (contentType == (int)SitePublicEnum.ReplyContentType.图文消息)
                 {
+                    isReply = true;
+
                     for (int i = 0; i < news.Count && messages.Count <= 8; i++)
                     {
                         newsData = news[i];
@@ -672,7 +673,10 @@ namespace SolteVex.Site.Business.WeiXin
                 dtMessage = factory.Factory.Open("\r\n                            (SELECT  \r\n\t                            VT_WXUsers.*,\r\n\t                            a.[DateTime] as MessageTime,\r\n\t                            count(*) as MessageCount\r\n                            FROM T_WXMessage as a\r\n                            LEFT JOIN VT_WXUsers ON a.WXUserId =VT_WXUsers.Id" + cond + "\r\n                            GROUP BY a.WXUserId \r\n                            ORDER BY MessageTime DESC) as X\r\n                        ", null, string.Empty, string.Empty, beginIndex, pageSize);
 
                 if (dtMessage == null || dtMessage.Rows.Count == 0)
+                {
+                    factory.CloseFactory(false);
                     return null;
+                }
 
                 dtMessage.Columns.Add("WXUserMessageCount", typeof(string));
                 foreach (DataRow row in dtMessage.Rows)
