@@ -552,16 +552,12 @@ namespace SolteVex.Site.Business.WeiXin
                     else
                     {
                         erMsg = "不支持的功能";
-
-                        return false;
                     }
                 }
                 catch (Exception e)
                 {
                     erMsg = "调用微信接口创建二维码失败";
                     RuntimeLog.Write.Error(erMsg, e);
-
-                    return false;
                 }
 
                 if (created)
