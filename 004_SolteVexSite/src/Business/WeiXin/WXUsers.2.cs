@@ -44,8 +44,8 @@ namespace SolteVex.Site.Business.WeiXin
             get { return _GroupId; }
             set
             {
-                // Loading a row through Init while ID is still unset does not mark a group change;
-                // once an ID exists, reloading through Init can.
+                // Loading a row through Init never leaves a group change marked; Init clears the
+                // flag after setting the stored group.
                 if (ID > 0 && this._GroupId != value)
                 {
                     isChangedGroup = true;
@@ -350,9 +350,10 @@ namespace SolteVex.Site.Business.WeiXin
             ID = _Convert.StrToLong(rowInfo["Id"].ToString(), 0);
             Name = rowInfo["Name"].ToString();
             OpenId = rowInfo["OpenId"].ToString();
-            // Goes through the GroupId setter, so it is read before other fields and may flag a
-            // change when ID was already positive.
+            // Goes through the GroupId setter; the stored group is not a change, so the flag is
+            // cleared afterwards.
             GroupId = _Convert.StrToInt(rowInfo["GroupId"].ToString(), 0);
+            isChangedGroup = false;
             DateTime = _Convert.StrToDateTime(rowInfo["DateTime"].ToString(), System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             Sex = _Convert.StrToInt(rowInfo["Sex"].ToString(), 0);
             CountryId = _Convert.StrToInt(rowInfo["CountryId"].ToString(), 0);
