@@ -326,7 +326,8 @@ namespace SolteVex.Site.Business.WeiXin
             OpenId = rowInfo["OpenId"].ToString();
             // Numeric columns that do not parse become 0. A missing DateTime falls back to the
             // current time.
-            GroupId = Shove._Convert.StrToInt(rowInfo["GroupId"].ToString(), 0);
+            _GroupId = Shove._Convert.StrToInt(rowInfo["GroupId"].ToString(), 0);
+            isChangedGroup = false;
             DateTime = Shove._Convert.StrToDateTime(rowInfo["DateTime"].ToString(), System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             Sex = Shove._Convert.StrToInt(rowInfo["Sex"].ToString(), 0);
             CountryId = Shove._Convert.StrToInt(rowInfo["CountryId"].ToString(), 0);
