@@ -377,8 +377,8 @@ public class WeiXinFactory
         DBFactory factory = DBFactory.Create(true);
         foreach (WXMaterial message in messages)
         {
-            mainMessage.WXIdentify = wxIdentify;
-            if (!mainMessage.Update(out erMsg))
+            message.WXIdentify = wxIdentify;
+            if (!message.Update(out erMsg))
             {
                 factory.CloseFactory(true);
                 return false;
