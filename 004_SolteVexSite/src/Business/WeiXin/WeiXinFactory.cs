@@ -296,6 +296,7 @@ namespace SolteVex.Site.Business.WeiXin
                     item.WXIdentify = wxIdentify;
                     if (!item.Update(out erMsg))
                     {
+                        dbFactory.CloseFactory(true);
                         return false;
                     }
                 }
