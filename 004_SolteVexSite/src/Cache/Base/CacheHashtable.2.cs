@@ -80,10 +80,13 @@ namespace SolteVex.Site.Cache.Base
         /// <param name="value">值</param>
         public override void Set(string key, object value)
         {
-            // Replacing an existing key is done without taking the lock.
+            // Replacing an existing key is done under the same lock as adding.
             if (_CacheInfo.ContainsKey(key))
             {
-                _CacheInfo[key] = value;
+                lock (_CacheInfo)
+                {
+                    _CacheInfo[key] = value;
+                }
             }
             else
             {
