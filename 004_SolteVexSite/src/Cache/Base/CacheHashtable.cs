@@ -61,7 +61,7 @@ namespace SolteVex.Site.Cache.Base
             {
                 // Hashtable ignores a missing key. A null key throws, and that exception is
                 // swallowed here.
-                _CacheInfo.Remove(key);
+                lock (_CacheInfo) _CacheInfo.Remove(key);
             }
             catch
             { }
@@ -89,7 +89,7 @@ namespace SolteVex.Site.Cache.Base
         {
             if (_CacheInfo.ContainsKey(key))
             {
-                _CacheInfo[key] = value;
+                lock (_CacheInfo) _CacheInfo[key] = value;
                 return;
             }
             else
