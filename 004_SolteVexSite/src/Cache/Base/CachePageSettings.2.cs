@@ -68,7 +68,7 @@ namespace SolteVex.Site.Cache.Base
                 // A CacheTime that is not numeric becomes 0.
                 cacheTime = Shove._Convert.StrToInt(item_xml.Attributes["CacheTime"].Value, 0);
                 seoName =(item_xml.Attributes["SEOParamsName"] == null)?string.Empty: item_xml.Attributes["SEOParamsName"].Value;
-                seoNamePage = (item_xml.Attributes["SEOParamsName"] == null) ? -100 : Shove._Convert.StrToInt(item_xml.Attributes["SEOParamsName"].Value, -100);
+                seoNamePage = (item_xml.Attributes["SEOParamsType"] == null) ? -100 : Shove._Convert.StrToInt(item_xml.Attributes["SEOParamsType"].Value, -100);
                 if (item_xml.Attributes["Params"] == null || string.IsNullOrEmpty(item_xml.Attributes["Params"].Value))
                 {
                     identities = new string[] {  };
