@@ -435,7 +435,7 @@ namespace SolteVex.Site.Service
             foreach (string str in couponConfigs)
             {
                 couponConfig = str.Split('_');
-                if (couponConfig.Length < 3)
+                if (couponConfig.Length < 4)
                 {
                     erMsg = "无效配置项";
                     return false;
