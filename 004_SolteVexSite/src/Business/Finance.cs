@@ -171,7 +171,11 @@ namespace SolteVex.Site.Business
                     return false;
                 }
 
-                FactoryTranscation.CloseConnection(factory, _isOpenTransaction, false, true);
+                if (!FactoryTranscation.CloseConnection(factory, _isOpenTransaction, false, true) && !_isOpenTransaction)
+                {
+                    erMsg = "提现保存失败";
+                    return false;
+                }
                 return true;
             }
         }
