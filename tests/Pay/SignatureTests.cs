@@ -50,6 +50,40 @@ namespace SolteVex.Tests.Pay
         }
 
         [Fact]
+        public void AlipayPayUrlCarriesAValueWithAnEqualsSignAsSigned()
+        {
+            string returnUrl = "http://127.0.0.1/OnlinePay/Alipay/Receive.aspx?OrderID=5";
+            string url = new SolteVex.Site.Business.OnlinePayLogic.PayLogic.Alipay().Createurl("https://www.alipay.com/cooperate/gateway.do?", "create_direct_pay_by_user", "2088", "md5key", "MD5", "utf-8",
+                "return_url", returnUrl, "total_fee", "100.00");
+
+            Assert.Contains("return_url=" + HttpUtility.UrlEncode(returnUrl) + "&", url);
+        }
+
+        [Fact]
+        public void IcbcPayRequestKeepsAGoodsNameWithAnAmpersand()
+        {
+            string cert = Path.GetTempFileName();
+            string key = Path.GetTempFileName();
+            HttpContext old = HttpContext.Current;
+            HttpContext.Current = new HttpContext(new SimpleWorkerRequest("/", Path.GetTempPath(), "send.aspx", "", new StringWriter()));
+            try
+            {
+                SolteVex.Site.Business.ICBCOnlinePayLogic.ICBC icbc = new SolteVex.Site.Business.ICBCOnlinePayLogic.ICBC().GetTransData("5", "10000", "Tom & Jerry", "1", "0", "13800000000", "Road 1",
+                    "http://127.0.0.1/OnlinePay/ICBC/Receive.aspx", "5", new System.DateTime(2020, 1, 1), "1001", "777290058110097", cert, cert, key, "k");
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+                doc.LoadXml(System.Text.Encoding.Default.GetString(System.Convert.FromBase64String(icbc.TranData)));
+
+                Assert.Equal("Tom & Jerry", doc.SelectSingleNode("//goodsName").InnerText);
+            }
+            finally
+            {
+                HttpContext.Current = old;
+                File.Delete(cert);
+                File.Delete(key);
+            }
+        }
+
+        [Fact]
         public void TenpayWapStartGivesNoPayUrlWhenTheGatewayAnswersNothing()
         {
             HttpContext old = HttpContext.Current;
