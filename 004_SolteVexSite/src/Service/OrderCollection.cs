@@ -1030,7 +1030,7 @@ namespace SolteVex.Site.Service
                     row["Day"] = dt3.Day;
                     row["TotalMoneySum"] = Math.Round(_Convert.StrToDouble(row["TotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
                     row["ActualTotalMoneySum"] = Math.Round(_Convert.StrToDouble(row["ActualTotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
-                    DataTable sumByPayType = spFactory.Factory.Open("F8_Orders", new FieldCollect("[PayType] as PayType", "sum(ActualTotalMoney) as ActualTotalMoney"), strSelectDate + "='" + row["DateTime"].ToString().Substring(0, 10) + "' and [Status]>1 group by PayType", "", 0, 0);
+                    DataTable sumByPayType = spFactory.Factory.Open("F8_Orders", new FieldCollect("[PayType] as PayType", "sum(ActualTotalMoney) as ActualTotalMoney"), strSelectDate + "='" + (row["DateTime"] is DateTime ? ((DateTime)row["DateTime"]).ToString("yyyy-MM-dd") : row["DateTime"].ToString().Substring(0, 10)) + "' and [Status]>1 group by PayType", "", 0, 0);
 
                     DataRow[] drs = sumByPayType.Select("PayType=1");
                     if (drs.Length > 0)
