@@ -229,7 +229,12 @@ namespace SolteVex.Site.Business
                     SiteFrontBaseLogic.Integral itegral = new SiteFrontBaseLogic.Integral(factory, true);
                     if (orderUsedIntegral > 0)
                     {
-                        itegral.AddIntegral(new Factory.FieldCollect("UserId", "OrderType", "OrderId", "DateTime", "OperType", "Integral", "Description"), new Factory.FieldValueCollect(userId, orderType, orderId, SitePublicFunction.FormatDateTimeToString(DateTime.Now), (int)SitePublicEnum.UserOperType.订单, orderUsedIntegral * -1, "使用积分,关联订单号" + orderNo), out erMsg);
+                        if (!itegral.AddIntegral(new Factory.FieldCollect("UserId", "OrderType", "OrderId", "DateTime", "OperType", "Integral", "Description"), new Factory.FieldValueCollect(userId, orderType, orderId, SitePublicFunction.FormatDateTimeToString(DateTime.Now), (int)SitePublicEnum.UserOperType.订单, orderUsedIntegral * -1, "使用积分,关联订单号" + orderNo), out erMsg))
+                        {
+                            FactoryTranscation.CloseConnection(factory, true, true);
+                            log.Warning("OnlinePayedLogic,28:积分明细写入失败,原因:" + erMsg);
+                            return false;
+                        }
                     }
 
                     if (temMoney > 0)
