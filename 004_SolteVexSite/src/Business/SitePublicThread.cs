@@ -170,7 +170,14 @@ namespace SolteVex.Site.Business
                 // confirmed. Then the counter restarts.
                 if (mCount == 20)
                 {
-                    OrderMethod();
+                    try
+                    {
+                        OrderMethod();
+                    }
+                    catch (Exception ex)
+                    {
+                        SitePublicFunction.RecordError(ex);
+                    }
                     mCount = 0;
                 }
 
@@ -183,6 +190,8 @@ namespace SolteVex.Site.Business
 
                 foreach (ThreadInfo mThead in mExecu)
                 {
+                    try
+                    {
                     // Jobs with no timing check here run on every tick. That covers 微信数据同步,
                     // App消息推送 and 升级获取图片, so each of them may be called once per second.
                     switch (mThead.CommandType)
@@ -335,6 +344,12 @@ namespace SolteVex.Site.Business
                             break;
                         default:
                             break;
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        // A job that throws is logged and the loop goes on with the next one.
+                        SitePublicFunction.RecordError(ex);
                     }
                 }
             }
