@@ -200,15 +200,14 @@ namespace SolteVex.Site.Business
                         //栏目的外部扩展字段
                         if (((IDataExtend)nav.GetProperty(strColumnName_ColumnsConfig)).ID < 1)
                         {
-                            // When there is no extension record for this device, only the first
-                            // device index other than this one is tried (1, or 2 when this device
-                            // is PC). Its record is copied across if that device is enabled for
-                            // the navigation and has one.
+                            // When there is no extension record for this device, the other devices
+                            // are tried in index order. The record of the first one that is enabled
+                            // for the navigation and has one is copied across.
                             for (int i = 1; i < 5; i++)
                             {
-                                if (dataType != (SitePublicEnum.DeviceDataType)i)
+                                if (dataType != (SitePublicEnum.DeviceDataType)i && nav.GetPropertyToBool(arrColumnName_hm[i]) && ((IDataExtend)nav.GetProperty(arrColumnName[i])).ID > 0)
                                 {
-                                    if (nav.GetPropertyToBool(arrColumnName_hm[i]) && ((IDataExtend)nav.GetProperty(arrColumnName[i])).ID > 0 && !((IDataExtend)nav.GetProperty(arrColumnName[i])).SaveTo(dataType, out erMsg))
+                                    if (!((IDataExtend)nav.GetProperty(arrColumnName[i])).SaveTo(dataType, out erMsg))
                                     {
                                         goto end;
                                     }
@@ -373,9 +372,9 @@ namespace SolteVex.Site.Business
                             {
                                 for (int i = 1; i < 5; i++)
                                 {
-                                    if (dataType != (SitePublicEnum.DeviceDataType)i)
+                                    if (dataType != (SitePublicEnum.DeviceDataType)i && temp.GetPropertyToBool(arrColumnName_hm[i]) && ((IDataExtend)temp.GetProperty(arrColumnName[i])).ID > 0)
                                     {
-                                        if (temp.GetPropertyToBool(arrColumnName_hm[i]) && ((IDataExtend)temp.GetProperty(arrColumnName[i])).ID > 0 && !((IDataExtend)temp.GetProperty(arrColumnName[i])).SaveTo(dataType, out erMsg))
+                                        if (!((IDataExtend)temp.GetProperty(arrColumnName[i])).SaveTo(dataType, out erMsg))
                                         {
                                             goto end;
                                         }
@@ -998,9 +997,8 @@ namespace SolteVex.Site.Business
                 {
                     Navigate.Public.Navigate nav = Navigate.Public.Navigate.Create(Shove._Convert.StrToLong(item["nid"].ToString(), -1L));
                     Navigate.Public.Navigate nav1;
-                    // This walk stops at ID 1 or below, so an ancestor with ID 1 is left as it is.
                     // Each ancestor is forced visible with the PC flag set.
-                    for (nav1 = nav.Parent; nav1 != null && nav1.ID > 1; nav1 = nav1.Parent)
+                    for (nav1 = nav.Parent; nav1 != null && nav1.ID > 0; nav1 = nav1.Parent)
                     {
                         if (!nav1.BackgroundShow || !nav1.IsPc)
                         {
