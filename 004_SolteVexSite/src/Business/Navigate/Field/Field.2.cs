@@ -244,7 +244,7 @@ namespace SolteVex.Site.Business.Navigate.Field
             try
             {
                 //注意字段不能设置显示名称
-                _df.Factory.Update("T_TableColumns", new Factory.FieldCollect("TableId", "ColumnAliasName", "ColumnType", "ColumnLength", "ColumnRadixPoint", "ColumnInitValue", "ColumnEditType", "isSystem", "isShow", "IsMust", "IsReadOnly", "DisplayOrder", "Order"), new Factory.FieldValueCollect(this.TableId, this.FiledsText, this.DataType, this.Length, this.Point, this.ColumnInitValue, this.EditType, this.IsSystem, this.IsShow, this.IsMust, this.IsReadonly, this.DisplayOrder, this.Order), "Id=" + this.ID);
+                _df.Factory.Update("T_TableColumns", new Factory.FieldCollect("TableId", "ColumnAliasName", "ColumnType", "ColumnLength", "ColumnRadixPoint", "ColumnInitValue", "ColumnEditType", "isSystem", "isShow", "IsMust", "IsReadOnly", "DisplayOrder", "Order", "PromptText"), new Factory.FieldValueCollect(this.TableId, this.FiledsText, this.DataType, this.Length, this.Point, this.ColumnInitValue, this.EditType, this.IsSystem, this.IsShow, this.IsMust, this.IsReadonly, this.DisplayOrder, this.Order, this.PromptText), "Id=" + this.ID);
             }
             catch (Exception e)
             {
