@@ -462,6 +462,7 @@ namespace SolteVex.Site.Business.Navigate.Field
 		public bool ModifyColumn(string oldName, string newName, string newType, int newLength, int newPoint, string newDefaultValue)
 		{
 			string lowerFiledTypeStr = newType.ToLower().Trim();
+			string baseType = newType;
 			string orderStr = string.Empty;
 			if (lowerFiledTypeStr == "long" && SitePublicValue.DataProvider != "sqlite")
 			{
@@ -703,7 +704,7 @@ namespace SolteVex.Site.Business.Navigate.Field
 			}
 			if (!string.IsNullOrEmpty(newType))
 			{
-				theF.DataType = newType;
+				theF.DataType = baseType;
 				theF.Length = newLength;
 				theF.Point = newPoint;
 			}
