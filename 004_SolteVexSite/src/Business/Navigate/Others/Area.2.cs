@@ -137,8 +137,8 @@ namespace SolteVex.Site.Business.Navigate.Others
         }
 
         /// <summary>
-        /// Reads all matching rows; order, beginIndex and pageSize are ignored. The table name is
-        /// looked up through TableID.
+        /// Reads the requested page of matching rows in the given order. The table name is looked
+        /// up through TableID.
         /// </summary>
         public static List<Area> ChildrensByObject(string condition, string order, int beginIndex, int pageSize)
         {
@@ -148,7 +148,7 @@ namespace SolteVex.Site.Business.Navigate.Others
             SolteVex.Site.Business.Navigate.Base.Table t = SolteVex.Site.Business.Navigate.Base.Table.Create(TableID);
             try
             {
-                dt = f.Factory.Open(t.Name, new Shove.DatabaseFactory.Factory.FieldCollect(Area.QueryFields), condition, string.Empty, 0, 0);
+                dt = f.Factory.Open(t.Name, new Shove.DatabaseFactory.Factory.FieldCollect(Area.QueryFields), condition, order, beginIndex, pageSize);
             }
             catch (Exception e)
             {
