@@ -309,14 +309,8 @@ namespace SolteVex.Site.Business.WeiXin
 
             try
             {
-                // The first failure stops the loop and closes with true, so later messages in the
-                // list are not attempted.
                 foreach (WXMessage t in list)
-                    if (!this.Remove(t, out erMsg))
-                    {
-                        this.CloseFactory(true);
-                        return false;
-                    }
+                    this.Factory.Delete("T_WXMessage", "Id=" + t.ID);
             }
             catch (Exception ex)
             {
@@ -482,6 +476,7 @@ namespace SolteVex.Site.Business.WeiXin
                 {
                     case (int)SitePublicEnum.WXContentType.图文:
                         {
+                            iSaveMessage = true;
                             for (int i = 0; i < proData.Count; i++)
                             {
                                 content = proData[i];
@@ -586,6 +581,7 @@ namespace SolteVex.Site.Business.WeiXin
                         RuntimeLog.Write.Error("微信自动回复,保存回复消息失败,原因：" + erMsg);
                         return null;
                     }
+                    MsgList.Clear();
                 }
             }
             #endregion
@@ -602,6 +598,7 @@ namespace SolteVex.Site.Business.WeiXin
                 {
                     case (int)SitePublicEnum.WXContentType.图文:
                         {
+                            iSaveMessage = true;
                             // Stops once msgLis already holds 9 items. The product replies count
                             // toward this limit.
                             for (int i = 0; i < NewsData.Count && msgLis.Count <= 8; i++)
@@ -698,8 +695,6 @@ namespace SolteVex.Site.Business.WeiXin
 
                 if (iSaveMessage)
                 {
-                    // Messages queued by the product section are still in MsgList, so they are
-                    // passed to this call together with the news messages.
                     if (!GetSaveMessage(nWXUsers, MsgList, out erMsg))
                     {
                         RuntimeLog.Write.Error("微信自动回复,保存回复消息失败,原因：" + erMsg);
@@ -753,7 +748,10 @@ namespace SolteVex.Site.Business.WeiXin
                 );
                 // No rows gives null, the same result as a failure.
                 if (dataTable == null || dataTable.Rows.Count == 0)
+                {
+                    factory.CloseFactory(false);
                     return null;
+                }
 
                 dataTable.Columns.Add("WXUserMessageCount", typeof(string));
                 foreach (DataRow row in dataTable.Rows)
