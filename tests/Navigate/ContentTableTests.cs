@@ -48,6 +48,30 @@ namespace SolteVex.Tests.Navigate
         }
 
         [Fact]
+        public void ModifyColumnRegistersTheTypeWithoutItsLength()
+        {
+            TableFactory table = TableFactory.Create(2);
+            Assert.True(table.AddColumn("Remark", "备注", "varchar", "text", 50, 0, string.Empty, false, false, string.Empty, true, false, false));
+
+            Assert.True(table.ModifyColumn("Remark", "Remark", "varchar", 100, 0, string.Empty));
+
+            Assert.Equal("varchar", NavigateDatabase.Scalar("select ColumnType from T_TableColumns where ColumnName='Remark'"));
+        }
+
+        [Fact]
+        public void DeleteColumnKeepsTheRowsOfATableWithADecimalColumn()
+        {
+            NavigateDatabase.Execute("alter table T_Advisorys add Price decimal(10,2); alter table T_Advisorys add Remark varchar(50);"
+                + " insert into T_Advisorys (Title, Price, Remark) values ('咨询', 1.5, 'x');");
+            TableFactory table = TableFactory.Create(2);
+
+            Assert.True(table.DeleteColumn("Remark"));
+
+            Assert.False(table.ExistColumn("Remark"));
+            Assert.Equal("咨询", NavigateDatabase.Scalar("select Title from T_Advisorys"));
+        }
+
+        [Fact]
         public void UpgradeBatchAddsTheColumnAndSkipsTheRepeat()
         {
             string batch = "ALTER TABLE [T_Links] ADD [Keyword] varchar(50);go;ALTER TABLE [T_Links] ADD [Keyword] varchar(50);go;";
