@@ -116,6 +116,24 @@ namespace SolteVex.Tests.Admin
         }
 
         /// <summary>
+        /// a stored follower whose read counts change is saved without asking WeChat to move it to
+        /// another group: its group did not change (no WeChat stand-in runs here).
+        /// </summary>
+        [Fact]
+        public void AFollowerSavedInItsOwnGroupIsStored()
+        {
+            AddUserGroupTests.SchemaTables("T_WXUsers", "T_WXUserGroup");
+            NavigateDatabase.Execute("insert into T_WXUsers (Name, OpenId, GroupId, DateTime, Status, NoReadMessage, ReadMessage) values ('fan', 'oFan5', 0, '2024-01-02 03:04:05', 1, 2, 0)");
+            WXUsers user = WXUsers.Create("oFan5");
+            user.NoReadMessage = 0;
+            string erMsg;
+
+            Assert.True(user.Update(out erMsg), erMsg);
+
+            Assert.Equal(0L, Convert.ToInt64(NavigateDatabase.Scalar("select NoReadMessage from T_WXUsers where OpenId = 'oFan5'")));
+        }
+
+        /// <summary>
         /// a subscribe by scanning a QR code, in WeChat's form (EventKey qrscene_ and the code's scene, which
         /// is its row Id; Ticket the code's ticket), is logged against that code and answered with the welcome.
         /// </summary>
