@@ -441,12 +441,17 @@ namespace SolteVex.Site.Business.Query
             factory.CloseFactory(false);
 
             //查询缓存对象更新
-            QueryCache[] objs = new QueryCache[QueryCache.SearchCache.Count];
-            // Marks a snapshot of the values rather than iterating the live dictionary.
-            QueryCache.SearchCache.Values.CopyTo(objs, 0);
+            QueryCache[] objs;
+            // Marks a snapshot of the values rather than iterating the live dictionary. The copy
+            // is taken under the lock that QueryCache's creators hold while they add entries.
+            lock (QueryCache.SearchCache)
+            {
+                objs = new QueryCache[QueryCache.SearchCache.Count];
+                QueryCache.SearchCache.Values.CopyTo(objs, 0);
+            }
             for (int i = 0; i < objs.Length; i++)
             {
-                if (objs[i].ContainTable(tableID))
+                if (objs[i] != null && objs[i].ContainTable(tableID))
                 {
                     // State 2 makes the entry re-query on next use, because any query touching the
                     // table may now be out of date.
