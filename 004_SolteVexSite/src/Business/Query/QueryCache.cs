@@ -608,19 +608,19 @@ namespace SolteVex.Site.Business.Query
         /// <returns></returns>
         private static string GetKey(SitePublicEnum.DeviceDataType deviceType, int type, long tableID, string[] sumFields, string condition, string order, string[] groupby, int beginIndex, int pageSize)
         {
-            // Parts are joined without separators. Condition and order are lowercased, so letter
-            // case in them does not change the key. Condition and order must not be null, because
-            // ToLower is called on them.
-            StringBuilder key = new StringBuilder().Append(type.ToString()).Append(tableID)
-                .Append(condition.ToLower()).Append(order.ToLower())
-                .Append(beginIndex).Append(pageSize).Append((int)deviceType)
-                .Append(sumFields == null ? string.Empty : string.Join(",", sumFields))
+            // Parts are joined with '|' separators, so adjacent parts cannot run into each other.
+            // Condition and order are lowercased, so letter case in them does not change the key.
+            // Condition and order must not be null, because ToLower is called on them.
+            StringBuilder key = new StringBuilder().Append(type.ToString()).Append("|").Append(tableID).Append("|")
+                .Append(condition.ToLower()).Append("|").Append(order.ToLower()).Append("|")
+                .Append(beginIndex).Append("|").Append(pageSize).Append("|").Append((int)deviceType).Append("|")
+                .Append(sumFields == null ? string.Empty : string.Join(",", sumFields)).Append("|")
                 .Append(groupby == null ? string.Empty : string.Join(",", groupby));
 
-            // Brackets and whitespace are removed before hashing. Example: type 1, table 7,
-            // condition "[A] = 1", empty order, begin 0, size 20, device 2 builds "17[a] = 10202",
-            // which hashes as "17a=10202".
-            return _Security.Encrypt.MD5(Regex.Replace(key.ToString(), @"[\[\]\s]", ""));
+            // Brackets are removed before hashing. Example: type 1, table 7, condition "[A] = 1",
+            // empty order, begin 0, size 20, device 2 builds "1|7|[a] = 1||0|20|2||", which hashes
+            // as "1|7|a = 1||0|20|2||".
+            return _Security.Encrypt.MD5(Regex.Replace(key.ToString(), @"[\[\]]", ""));
         }
 
         /// <summary>
@@ -663,7 +663,9 @@ namespace SolteVex.Site.Business.Query
                     {
                         foreach (string r in GroupBy)
                         {
-                            groupbyInfo.Append(r).Append(":").Append(row.GetPropertyToString(r)).Append(",");
+                            // Count brackets GroupBy in place, but the rows hold the bare names.
+                            string name = r.TrimStart('[').TrimEnd(']');
+                            groupbyInfo.Append(name).Append(":").Append(row.GetPropertyToString(name)).Append(",");
                         }
                     }
                     groupbyInfo.Append("Count").Append(":").Append(row.GetPropertyToString("Count")).Append(",");
@@ -797,7 +799,9 @@ namespace SolteVex.Site.Business.Query
                     {
                         foreach (string r in GroupBy)
                         {
-                            groupbyInfo.Append(r).Append(":").Append(row.GetPropertyToString(r)).Append(",");
+                            // Count brackets GroupBy in place, but the rows hold the bare names.
+                            string name = r.TrimStart('[').TrimEnd(']');
+                            groupbyInfo.Append(name).Append(":").Append(row.GetPropertyToString(name)).Append(",");
                         }
                     }
                     groupbyInfo.Append("Count").Append(":").Append(row.GetPropertyToString("Count")).Append(",");
