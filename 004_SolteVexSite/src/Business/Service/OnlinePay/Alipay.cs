@@ -290,7 +290,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             for (int i = 0; i < arrParam1.Length; i++)
             {
                 //等式=编码（值）拼接
-                result.Append(arrParam1[i].Split(spliter)[0] + "=" + HttpUtility.UrlEncode(arrParam1[i].Split(spliter)[1]) + "&");
+                result.Append(arrParam1[i].Split(spliter, 2)[0] + "=" + HttpUtility.UrlEncode(arrParam1[i].Split(spliter, 2)[1]) + "&");
             }
 
             result.Append("sign=" + mysign + "&sign_type=" + sign_type);
@@ -350,7 +350,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             for (int i = 0; i < sortedParamList.Length; i++)
             {
                 //等式=编码(值)拼接
-                result.Append(sortedParamList[i].Split(spliter)[0] + "=" + HttpUtility.UrlEncode(sortedParamList[i].Split(spliter)[1]) + "&");
+                result.Append(sortedParamList[i].Split(spliter, 2)[0] + "=" + HttpUtility.UrlEncode(sortedParamList[i].Split(spliter, 2)[1]) + "&");
             }
 
             result.Append("sign=" + mysign + "&sign_type=" + sign_type);
