@@ -194,7 +194,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             parameter.Append(gateway);
             for (i = 0; i < Sortedstemp.Length; i++)
             {
-                string[] temp2 = Sortedstemp[i].Split(split);
+                string[] temp2 = Sortedstemp[i].Split(split, 2);
                 parameter.Append(temp2[0] + "=" + HttpUtility.UrlEncode(temp2[1]) + "&");
             }
             parameter.Append("sign=" + sign + "&sign_type=" + sign_type);
@@ -270,7 +270,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             parameter.Append(gateway);
             for (int i = 0; i < sortedList.Length; i++)
             {
-                string[] temp2 = sortedList[i].Split(split);
+                string[] temp2 = sortedList[i].Split(split, 2);
                 parameter.Append(temp2[0] + "=" + System.Web.HttpUtility.UrlEncode(temp2[1]) + "&");
             }
             parameter.Append("sign=" + sign + "&sign_type=" + sign_type);
@@ -338,7 +338,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             parameter.Append(gateway);
             for (i = 0; i < Sortedstemp.Length; i++)
             {
-                string[] temp2 = Sortedstemp[i].Split(split);
+                string[] temp2 = Sortedstemp[i].Split(split, 2);
                 parameter.Append(temp2[0] + "=" + System.Web.HttpUtility.UrlEncode(temp2[1]) + "&");
             }
             parameter.Append("sign=" + sign + "&sign_type=" + sign_type);
