@@ -89,7 +89,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 
 
                 //获取兑换率
-                double rate = Option.GetInt(10018L)*1.0;
+                double rate = Option.GetDouble(10018L);
 
                 //回检
 
