@@ -47,8 +47,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 if (!base.IsPostBack)
                 {
                     string currentEncoding = "utf-8";
-                    int num4 = Option.GetInt(10018);
-                    double num5 = Shove._Convert.StrToDouble(num4.ToString(), 0.0) / 100.0;
+                    double num5 = Option.GetDouble(10018) / 100.0;
                     double num6 = Math.Round((double) (payMoney * num5), 2);
                     payMoney += num6;
                     this.gateway = SitePublicValue.IsRunInBeta ? "https://www.sandbox.paypal.com/cgi-bin/webscr" : "https://www.paypal.com/cgi-bin/webscr";
