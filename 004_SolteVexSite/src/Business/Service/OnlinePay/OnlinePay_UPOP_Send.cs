@@ -74,7 +74,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                                 this.orderTime = DateTime.Now.ToString("yyyyMMddHHmmss");
                                 break;
                         }
-                        this.total_fee = long.Parse(((this.money * 100.0)).ToString());
+                        this.total_fee = (long) Math.Round((double) (this.money * 100.0), MidpointRounding.AwayFromZero);
                         this.bargainor_name = Option.GetString(11117);
                         this.bargainor_id = Option.GetString(11118);
                         this.key = Option.GetString(11119);
@@ -83,6 +83,11 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                         double num5 = Math.Round((double) (this.money * num4), 2);
                         this.money += num5;
                         UserPayDetail.GetNewPayNumber(userId, num3, "UPOP", this.money, num5, num2, request, out this.origQid, out str);
+                        if (this.origQid < 1L)
+                        {
+                            SitePublicFunction.SysError(new Exception(str));
+                            return;
+                        }
                         if (this.orderNo == "")
                         {
                             this.orderNo = this.origQid.ToString();
