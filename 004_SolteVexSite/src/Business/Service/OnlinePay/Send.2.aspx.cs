@@ -86,7 +86,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 this.orderTime = DateTime.Now.ToString("yyyyMMddHHmmss");
             }
 
-            this.total_fee = long.Parse((this.money * 100).ToString());//支付金额
+            this.total_fee = (long)Math.Round(this.money * 100, MidpointRounding.AwayFromZero);//支付金额
             this.bargainor_name = Option.GetString(11117L);//商户名字
             this.bargainor_id = Option.GetString(11118L);//商户号
             this.key = Option.GetString(11119L);//支付密钥
@@ -96,6 +96,11 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             Double sum = Math.Round(this.money * iPounds, 2);
             this.money += sum;
             UserPayDetail.GetNewPayNumber(userId, orderId, "UPOP", this.money, sum, orderType, out origQid, out msg);
+            if (origQid < 1)
+            {
+                SitePublicFunction.SysError(new Exception(msg));
+                return;
+            }
             if (this.orderNo == "")
             {
                 this.orderNo = origQid.ToString();
