@@ -132,7 +132,7 @@ namespace OnlineWapUnio
                 double returnPoint = Math.Round(money * returnRatio, 2);
                 money = money + returnPoint;
 
-                Service.UserPayDetail.GetNewPayNumber(userId, orderId, "UPOP", money, returnPoint, orderType, out origQid, out erMsg);
+                if (!Service.UserPayDetail.GetNewPayNumber(userId, orderId, "UPOP", money, returnPoint, orderType, out origQid, out erMsg)) { return; }
                 this.orderNo = drOrderInfo["OrderNo"].ToString();  //取商家订单编号同paypal保持统一，方便退款时相应退款
                 this.commodityName = drOrderInfo["ProductNames"].ToString().Replace("\u3000", " ");
 
