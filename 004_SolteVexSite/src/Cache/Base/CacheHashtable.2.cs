@@ -55,7 +55,7 @@ namespace SolteVex.Site.Cache.Base
             // Errors are swallowed, so removing a missing key is a no-op.
             try
             {
-                _CacheInfo.Remove(key);
+                lock (_CacheInfo) _CacheInfo.Remove(key);
             }
             catch
             {
@@ -134,7 +134,7 @@ namespace SolteVex.Site.Cache.Base
         }
         public override bool Clear()
         {
-            _CacheInfo.Clear();
+            lock (_CacheInfo) _CacheInfo.Clear();
             return true;
         }
     }
