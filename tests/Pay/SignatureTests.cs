@@ -28,6 +28,18 @@ namespace SolteVex.Tests.Pay
         }
 
         [Fact]
+        public void AlipayPayUrlCarriesAReturnAddressWithItsQueryStringWhole()
+        {
+            const string returnUrl = "http://127.0.0.1/OnlinePay1/Alipay/Receive.aspx?OrderID=5";
+            string url = new Alipay().CreatUrl("https://mapi.alipay.com/gateway.do?", "create_direct_pay_by_user", "2088", "MD5", "5", "order 5", "order 5", "1", "100.00",
+                "http://127.0.0.1/product.aspx?id=3", "seller@example.com", "md5key", returnUrl, "utf-8", "http://127.0.0.1/OnlinePay1/Alipay/Notify.aspx", "", "");
+
+            var query = HttpUtility.ParseQueryString(url.Substring(url.IndexOf('?') + 1));
+            Assert.Equal(returnUrl, query["return_url"]);
+            Assert.Equal("http://127.0.0.1/product.aspx?id=3", query["show_url"]);
+        }
+
+        [Fact]
         public void UnionPaySignCoversTheFieldsButNotSignatureOrCustom()
         {
             UPOP upop = new UPOP();
