@@ -53,6 +53,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 type.ID = Factory.Insert(TableName, fields, fieldValues);
                 if (type.ID < 1)
                 {
+                    CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
