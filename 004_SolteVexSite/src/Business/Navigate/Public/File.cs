@@ -400,6 +400,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 objAdvisory.ID = Factory.Insert(TableName, fieldCollect, fieldValueCollect);
                 if (objAdvisory.ID < 1)
                 {
+                    CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
