@@ -65,7 +65,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             try
             {
                 _obj.ID = Factory.Insert(TableName, _fClc, _fVclc);
-                if (_obj.ID < 1) { erMsg = SitePublicFunction.BuildReturnMsg(1); return null; }
+                if (_obj.ID < 1) { CloseFactory(true); erMsg = SitePublicFunction.BuildReturnMsg(1); return null; }
             }
             catch (Exception e)
             {
