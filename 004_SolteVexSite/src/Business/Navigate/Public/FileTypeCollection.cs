@@ -57,6 +57,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 type.ID = Factory.Insert("T_FileTypes", field, value);
                 if (type.ID < 1)
                 {
+                    CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
