@@ -54,7 +54,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             try
             {
                 _type.ID = Factory.Insert(TableName, typeFields, typeValues);
-                if (_type.ID < 1) { erMsg = SitePublicFunction.BuildReturnMsg(1); return null; }
+                if (_type.ID < 1) { CloseFactory(true); erMsg = SitePublicFunction.BuildReturnMsg(1); return null; }
 
                 // Device rows need the new ID, so they are written after the insert. On failure
                 // the ID goes back to 0.
