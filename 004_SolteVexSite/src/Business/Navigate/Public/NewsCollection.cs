@@ -52,9 +52,10 @@ namespace SolteVex.Site.Business.Navigate.Public
             {
                 info.ID = Factory.Insert("T_News", fields, values);
 
-                // An id below 1 means the insert failed; the factory is left open on this path.
+                // An id below 1 means the insert failed; the factory is closed with true on this path.
                 if (info.ID < 1)
                 {
+                    CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
