@@ -397,8 +397,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 manageType.ID = Factory.Insert("T_NewsTypes", fieldCollect, fieldValueCollect);
                 if (manageType.ID < 1)
                 {
-                    // This return leaves the factory open, unlike the other failure paths, which
-                    // close it with true.
+                    this.CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1, new string[0]);
                     return null;
                 }
