@@ -60,7 +60,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             {
                 // Insert returns the new row ID; a value below 1 counts as a failed insert.
                 contentNew.ID = Factory.Insert(TableName, typeFields, typeValues);
-                if (contentNew.ID < 1) { erMsg = SitePublicFunction.BuildReturnMsg(1); return null; }
+                if (contentNew.ID < 1) { CloseFactory(true); erMsg = SitePublicFunction.BuildReturnMsg(1); return null; }
                 // Device rows need the new ID, so they are saved only after the insert. On failure
                 // the ID goes back to 0 so the caller holds no ID for an add that did not
                 // complete.
