@@ -70,6 +70,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                     uObj.ID = Factory.Insert(TableName, field, value);
                     if (uObj.ID < 1)
                     {
+                        CloseFactory(true);
                         erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ReturnAttribute.DataBaseCannotConnect);
                         return null;
                     }
