@@ -70,6 +70,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 inst.ID = Factory.Insert(this.TableName, fieldNames, fieldValues);
                 if (inst.ID < 1)
                 {
+                    this.CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
