@@ -56,6 +56,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 objVal.ID = Factory.Insert(this.TableName, fieldCollect, fieldValueCollect);
                 if (objVal.ID < 1)
                 {
+                    this.CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
