@@ -69,6 +69,7 @@ namespace SolteVex.Site.Business.Navigate.Public
 
                 if (d.ID < 1)
                 {
+                    CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
