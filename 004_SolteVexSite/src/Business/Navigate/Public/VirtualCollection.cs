@@ -71,6 +71,7 @@ namespace SolteVex.Site.Business.Navigate.Public
 
                 if (t.ID < 1)
                 {
+                    CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
