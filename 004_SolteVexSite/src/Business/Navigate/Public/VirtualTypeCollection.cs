@@ -96,6 +96,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 type.ID = Factory.Insert(TableName, fieldCol, fieldColV);
                 if (type.ID < 1)
                 {
+                    CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return null;
                 }
