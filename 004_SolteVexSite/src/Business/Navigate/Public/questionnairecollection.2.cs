@@ -60,6 +60,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 content.ID = Factory.Insert(TableName, fields, values);
                 if (content.ID < 1)
                 {
+                    CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ReturnType.ServerError);
                     return null;
                 }
