@@ -120,6 +120,7 @@ namespace SolteVex.Site.Service
                 t.ID = Factory.Insert(TableName, fields, values);
                 if (t.ID < 1)
                 {
+                    CloseFactory(true);
                     erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.Error.FactoryOpenerFail);
                     return null;
                 }
