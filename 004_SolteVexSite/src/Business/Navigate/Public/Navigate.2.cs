@@ -305,10 +305,10 @@ namespace SolteVex.Site.Business.Navigate.Public
             RelUserGroup = rowInfo["RelUserGroup"].ToString();
             LastDevStatus = rowInfo["LastDevStatus"].ToString();
             BackgroundShow = _Convert.StrToBool(rowInfo["BackgroundShow"].ToString(), false);
-            // Only ids greater than 1 are resolved to a table name; 0, 1 and the -1 fallback leave
+            // Only ids of 1 or more are resolved to a table name; 0 and the -1 fallback leave
             // TypeTable and ContentTable unset.
-            if (TypeTableId > 1) TypeTable = Table.Create((long)TypeTableId).Name;
-            if (ContentTableId > 1) ContentTable = Table.Create((long)ContentTableId).Name;
+            if (TypeTableId > 0) TypeTable = Table.Create((long)TypeTableId).Name;
+            if (ContentTableId > 0) ContentTable = Table.Create((long)ContentTableId).Name;
         }
         #endregion
 
