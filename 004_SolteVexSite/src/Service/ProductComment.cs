@@ -277,7 +277,7 @@ namespace SolteVex.Site.Service
             ProductComment pc = new ProductComment();
             pc.ParentId = this.ID;
             pc.UserId = userId;
-            pc.Status = SitePublicEnum.CommentStatus.未通过;
+            pc.Status = SitePublicEnum.CommentStatus.未审核;
             pc.Content = content;
             pc.DateTime = DateTime.Now;
 
