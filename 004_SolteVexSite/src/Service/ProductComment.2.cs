@@ -385,7 +385,7 @@ namespace SolteVex.Site.Service
             ProductComment aModel = new ProductComment();
             aModel.ParentId = this.ID;
             aModel.UserId = userId;
-            aModel.Status = SitePublicEnum.CommentStatus.未通过;
+            aModel.Status = SitePublicEnum.CommentStatus.未审核;
             aModel.Content = content;
             aModel.DateTime = System.DateTime.Now;
             // A user reply is stored as a separate comment row. Its ParentId points at this
