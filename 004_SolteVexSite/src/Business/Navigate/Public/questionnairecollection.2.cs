@@ -223,6 +223,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 }
                 object row1 = QuestionnaireDetail.Compute("sum(SumScore)", "TypeId=" + conStr);
                 dtemp["SumScore"] = row1.ToString();
+                dtemp["Id"] = dtemp["TypeId"];
                 newDt.Rows.Add(dtemp);
                 newDt.AcceptChanges();
 
