@@ -77,8 +77,9 @@ namespace SolteVex.Site.Business.Navigate.Public
                 t_item.HtmlFileName 
             });
 
-            // The factory is opened with false here, while Resume.Update opens it with true.
-            if (!OpenFactory(false))
+            // Opened in a transaction, so a failed device data save or parent sync also rolls
+            // back the inserted row.
+            if (!OpenFactory(true))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
