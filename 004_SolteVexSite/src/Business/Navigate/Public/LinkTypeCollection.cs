@@ -77,7 +77,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                                                                            dataTypeInfo.HtmlFileName
                                                                       };
 
-            if (!this.OpenFactory(false))
+            if (!this.OpenFactory(true))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
