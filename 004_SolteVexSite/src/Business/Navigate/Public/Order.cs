@@ -385,7 +385,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             FieldCollect fieldCollect = new FieldCollect("NavigateId", "DeviceP", "DeviceM", "DeviceW", "DeviceApp", "LastDevStatus", "ParentId", "HasChild", "Hierarchy", "ParentIDList", "isOpenChecked", "AuditBrowsePage", "IsMust", "IsHide", "HtmlSaveDirectory", "HtmlFileName", "IsAllowAdvisory", "IsAllowReplyAdvisory", "IsAllowComments", "IsAllowReplyComments");
             FieldValueCollect fieldValueCollect = new FieldValueCollect(manageType.NavigateId, manageType.IsPc, manageType.IsMobile, manageType.IsWeixin, manageType.IsApp, manageType.LastDevStatus, manageType.ParentId, manageType.HasChild, manageType.Hierarchy, manageType.ParentIDList, manageType.IsOpenChecked, manageType.AuditBrowsePage, manageType.IsMust, manageType.IsHide, manageType.HtmlSaveDirectory, manageType.HtmlFileName, manageType.IsAllowAdvisory, manageType.IsAllowReplyAdvisory, manageType.IsAllowComments, manageType.IsAllowReplyComments);
 
-            if (!this.OpenFactory(false))
+            if (!this.OpenFactory(true))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
