@@ -45,7 +45,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             if (objVal.IsApp) objVal.LastDevStatus = objVal.LastDevStatus + "1"; else objVal.LastDevStatus = objVal.LastDevStatus + "0";
             Shove.DatabaseFactory.Factory.FieldCollect fieldCollect = new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"NavigateId","DeviceP","DeviceM","DeviceW","DeviceApp","LastDevStatus","ParentId","HasChild","Hierarchy","ParentIDList","isOpenChecked","AuditBrowsePage","IsMust","IsHide","HtmlSaveDirectory","HtmlFileName"});
             Shove.DatabaseFactory.Factory.FieldValueCollect fieldValueCollect = new Shove.DatabaseFactory.Factory.FieldValueCollect(new object[]{objVal.NavigateId,objVal.IsPc,objVal.IsMobile,objVal.IsWeixin,objVal.IsApp,objVal.LastDevStatus,objVal.ParentId,objVal.HasChild,objVal.Hierarchy,objVal.ParentIDList,objVal.IsOpenChecked,objVal.AuditBrowsePage,objVal.IsMust,objVal.IsHide,objVal.HtmlSaveDirectory,objVal.HtmlFileName});
-            if (!this.OpenFactory(false))
+            if (!this.OpenFactory(true))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
