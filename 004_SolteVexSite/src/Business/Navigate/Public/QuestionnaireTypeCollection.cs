@@ -59,7 +59,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             #endregion
 
             #region 入库
-            if (!this.OpenFactory(false))
+            if (!this.OpenFactory(true))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
