@@ -42,7 +42,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 type.NavigateId, type.IsPc, type.IsMobile, type.IsWeixin, type.IsApp, type.LastDevStatus, type.ParentId, type.HasChild, type.Hierarchy, type.ParentIDList,
                 type.IsOpenChecked, type.AuditBrowsePage, type.IsMust, type.IsHide, type.HtmlSaveDirectory, type.HtmlFileName);
 
-            if (!OpenFactory(false))
+            if (!OpenFactory(true))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
