@@ -85,7 +85,7 @@ namespace SolteVex.Site.Business.Navigate.Public
                 type.HtmlFileName,
                 type.GetPropertyToString("Name")
                 );
-           if (!OpenFactory(false))
+           if (!OpenFactory(true))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return null;
