@@ -110,7 +110,7 @@ namespace SolteVex.Site.Service
                 { t.HtmlSaveDirectory}
       
             };
-            if (!OpenFactory(false))
+            if (!OpenFactory(true))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.Error.FactoryOpenerFail);
                 return null;
