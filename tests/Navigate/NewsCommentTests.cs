@@ -39,6 +39,20 @@ namespace SolteVex.Tests.Navigate
         }
 
         [Fact]
+        public void MemberReplyAwaitsReview()
+        {
+            NewsComment comment = NewsComment.Create();
+            comment.NewsID = 5;
+            comment.Content = "First.";
+            string erMsg;
+            NewsComment added = NewsCommentCollection.Create().Add(comment, out erMsg);
+
+            Assert.True(added.ReplyByUser(7, "Agreed.", out erMsg), erMsg);
+
+            Assert.Equal((long)SitePublicEnum.CommentStatus.未审核, NavigateDatabase.Scalar("select Status from T_NewsComments where ParentId = @p0", added.ID));
+        }
+
+        [Fact]
         public void UnreadableDateFallsBackToNow()
         {
             NavigateDatabase.Execute("insert into T_NewsComments (DateTime, NewsId, Content) values ('not a date', 5, 'x');");
