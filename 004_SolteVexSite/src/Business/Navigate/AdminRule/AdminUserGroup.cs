@@ -211,7 +211,10 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
                 return item;
             }
             item = new AdminUserGroup(id);
-            CacheData.Set("AdminUserGroup." + id, item);
+            if (item.ID != 0)
+            {
+                CacheData.Set("AdminUserGroup." + id, item);
+            }
 
             return item;
 
