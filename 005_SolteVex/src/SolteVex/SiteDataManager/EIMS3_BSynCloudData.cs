@@ -129,7 +129,7 @@ namespace SolteVex.SiteDataManager
             {
                 dt = bll.Cloud_Get_User_ImpowerList(_siteId, userId, out erMsg);
             }
-            if (dt == null && !string.IsNullOrEmpty(erMsg))
+            if (dt == null)
             {
                 SitePublicFunction.RecordMsg("获取远程数据错误:" + erMsg);
                 return false;
@@ -428,7 +428,7 @@ namespace SolteVex.SiteDataManager
                                 colsNew += i == 0 ? quotedName + " int" : "," + quotedName + " int";
 
                             }
-                            else if (dbColumnType == "double" || dbColumnType == "decmail" || dbColumnType == "float" || dbColumnType == "single")
+                            else if (dbColumnType == "double" || dbColumnType == "decimal" || dbColumnType == "float" || dbColumnType == "single")
                             {
                                 colsNew += i == 0 ? quotedName + " float" : "," + quotedName + " float";
 
