@@ -59,10 +59,16 @@ namespace SolteVex.Site.Business.Navigate.Base
             TableID = tableID;
             DeviceType = deviceType;
             MasterId = masterId;
-            // An invalid master ID or a failed open is marked -1, the same as "no row".
-            if (masterId < 1 || !OpenFactory(false))
+            // An invalid master ID is marked -1, the same as "no row"; a failed open is marked 0,
+            // like a failed query.
+            if (masterId < 1)
             {
                 ID = -1;
+                return;
+            }
+            if (!OpenFactory(false))
+            {
+                ID = 0;
                 return;
             }
             DataTable table = null;
