@@ -551,10 +551,10 @@ namespace SolteVex.Site.Business.Navigate.Base
                 return false;
             }
 
-            // This limit applies only when the request comes from Weixin. The update is rejected
+            // This limit applies only to a root column saved from Weixin. The update is rejected
             // once three other columns with IsShow set already exist, whatever this column's own
             // IsShow value is.
-            if (CachePage.CurrentVisitDevice == DevicePublicEnum.Weixin)
+            if (CachePage.CurrentVisitDevice == DevicePublicEnum.Weixin && ParentId < 1)
             {
                 var list = NavigateCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0);
                 if (list.FindAll(item => item.ID != this.ID && item.GetPropertyToBool("IsShow")).Count >= 3)
@@ -596,7 +596,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                 return false;
             }
 
-            if (CachePage.CurrentVisitDevice == DevicePublicEnum.Weixin)
+            if (CachePage.CurrentVisitDevice == DevicePublicEnum.Weixin && ParentId < 1)
             {
                 var list = NavigateCollection.Create().ChildrensByObject(string.Empty, string.Empty, 0, 0);
                 // This is the same three-shown-columns rule as for updates. A new column has no ID
