@@ -968,14 +968,16 @@ namespace SolteVex.Site.Business.Navigate.Base
                 if (isChangedAudit || isChangedParentId)
                 {
                     //下级同步
-                    if (Childrens.Count > 0)
-                        foreach (IDataType item in Childrens)
+                    List<IDataType> childrens = DataCollectionFactory.CreateByTable(TableName).CreateTypeCollection().ChildrensByObject("ParentId=" + this.ID, string.Empty);
+                    if (childrens.Count > 0)
+                        foreach (IDataType item in childrens)
                         {
                             // Each child drops its cached chain and depth before saving, so it
                             // writes a ParentIDList and Hierarchy rebuilt from this category's
-                            // current chain.
+                            // current chain, and passes a moved chain on to its own children.
                             DataType type = item as DataType;
                             type.ResetParent();                           
+                            type.isChangedParentId |= isChangedParentId;
                             type.IsOpenChecked = this.IsOpenChecked;
                             type.AuditBrowsePage = this.AuditBrowsePage;
 
