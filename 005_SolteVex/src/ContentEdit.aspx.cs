@@ -852,21 +852,21 @@ public partial class ContentEdit : AdminBasePage
 
     private void SetValue(Model option, DeviceDataType dataType, int naviDataTypeId, bool isPc, bool isMobile, bool isWeixin, bool isApp, SolteVex.Site.Service.Base.IService idata, string[] bindField, object[] bindValue)
     {
-        // Posted names may carry a device prefix (M_, W_, App_). The leading prefix characters are
-        // trimmed to get the PC column name, which is used to find the field definition.
+        // Posted names may carry a device prefix (M_, W_, App_). The prefix is cut off to get the
+        // PC column name, which is used to find the field definition.
         string oldPCFieldName = bindField[0];
 
         if (oldPCFieldName.StartsWith("M_"))
         {
-            oldPCFieldName = oldPCFieldName.TrimStart(new char[] { 'M', '_' });
+            oldPCFieldName = oldPCFieldName.Substring(2);
         }
         else if (oldPCFieldName.StartsWith("W_"))
         {
-            oldPCFieldName = oldPCFieldName.TrimStart(new char[] { 'W', '_' });
+            oldPCFieldName = oldPCFieldName.Substring(2);
         }
         else if (oldPCFieldName.StartsWith("App_"))
         {
-            oldPCFieldName = oldPCFieldName.TrimStart(new char[] { 'A', 'p', 'p', '_' });
+            oldPCFieldName = oldPCFieldName.Substring(4);
         }
 
         // ProductProperty and EditProperty are never written through this method.
