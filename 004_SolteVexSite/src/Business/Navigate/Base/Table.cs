@@ -186,7 +186,7 @@ namespace SolteVex.Site.Business.Navigate.Base {
             foreach ( long id in ids ) {
                 // Cached tables go into the result first and loaded ones follow in query order, so
                 // the result does not keep the order of ids.
-                if ( _Tables.ContainsKey(id) ) {
+                lock (_Tables) if ( _Tables.ContainsKey(id) ) {
                     tables.Add ( _Tables[id] );
                     continue;
                 }
@@ -225,7 +225,7 @@ namespace SolteVex.Site.Business.Navigate.Base {
                 objTable = new Table(dr);
 
                 tables.Add ( objTable );
-                _Tables.Add ( tableId, objTable );
+                lock (_Tables) _Tables[tableId] = objTable;
             }
 
             tabletables.Dispose();
@@ -241,7 +241,7 @@ namespace SolteVex.Site.Business.Navigate.Base {
 
             // Linear scan matching names case-insensitively. A null or empty name matches nothing
             // here and the constructor skips the database.
-            foreach (long key in _Tables.Keys) {
+            lock (_Tables) foreach (long key in _Tables.Keys) {
                 if (_Tables[key].Name.Equals(tableName, StringComparison.OrdinalIgnoreCase)) {
                     return _Tables[key];
                 }
@@ -253,7 +253,7 @@ namespace SolteVex.Site.Business.Navigate.Base {
                 return objTable;
 
             // Cached under the loaded ID, so a later Create(id) finds the same instance.
-            _Tables.Add(objTable.ID, objTable);
+            lock (_Tables) _Tables[objTable.ID] = objTable;
 
             return objTable;
         }
