@@ -267,10 +267,10 @@ namespace SolteVex.Site.Business.Navigate.Update
         /// </summary>
         private static string _t = DateTime.Now.Ticks.ToString();
         /// <summary>
-        /// The greedy ".*" runs to the last .js or .css reference on a line, so only that one is
-        /// stamped when a line has several.
+        /// The lazy part stops at the tag's first .js or .css reference and cannot leave the tag,
+        /// so each tag on a line is stamped on its own.
         /// </summary>
-        private static Regex regex = new Regex("<(script|link)\\s+.*(\\.js.*?['\"]|\\.css.*?['\"])", RegexOptions.IgnoreCase);
+        private static Regex regex = new Regex("<(script|link)\\s+[^>\n]*?(\\.js.*?['\"]|\\.css.*?['\"])", RegexOptions.IgnoreCase);
         public static void RefreshPageRegisteJS()
         {
             DirectoryInfo parent = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "Admin");
