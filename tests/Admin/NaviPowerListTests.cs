@@ -67,5 +67,18 @@ namespace SolteVex.Tests.Admin
             Assert.Equal("示例产品", category.Text);
             Assert.False(category.Selected);
         }
+
+        [Fact]
+        public void SavedRightsStayWhenTheUserListCannotBeFetched()
+        {
+            // BackGPower's save ends in ResetUserRule; here the site's user list is not there yet
+            // and the cloud that fills it does not answer.
+            NavigateDatabase.Execute("insert into T_BPower (UserId, PowerId, [Type], IdType, ParentId) values (1, 10, 'navigate', 'G', 10)");
+            NavigateDatabase.Execute("drop table T_TempImpowerUser");
+
+            Assert.False(Rule.ResetUserRule());
+
+            Assert.Equal(1L, System.Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_BPower where UserId=1 and PowerId=10")));
+        }
     }
 }
