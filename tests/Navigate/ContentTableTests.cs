@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using SolteVex.Site.Business.Navigate.Field;
 using SolteVex.Site.Business.Navigate.Update;
 using Xunit;
@@ -7,7 +8,8 @@ namespace SolteVex.Tests.Navigate
 {
     /// <summary>
     /// The content system's table work on the site's SQLite file: a content table copied and given
-    /// a column through TableFactory, and a database upgrade batch run through UpdateFactory.
+    /// a column through TableFactory, and a database upgrade batch run through UpdateFactory, which
+    /// also stamps the script and style links of the back office pages after an upgrade.
     /// </summary>
     public class ContentTableTests
     {
@@ -85,6 +87,25 @@ namespace SolteVex.Tests.Navigate
         public void UpgradeBatchStopsAtAFailingStatement()
         {
             Assert.False(UpdateFactory.ExcuteUpdateSQL("UPDATE [T_NoSuchTable] SET [Name]='x';go;"));
+        }
+
+        [Fact]
+        public void PageStampKeepsEveryTagOfALine()
+        {
+            string admin = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Admin");
+            string page = Path.Combine(admin, "Stamp.aspx");
+            Directory.CreateDirectory(admin);
+            File.WriteAllText(page, "<script src=\"a.js?v=1\"></script><link href=\"b.css?v=2\" rel=\"stylesheet\" />");
+            try
+            {
+                UpdateFactory.RefreshPageRegisteJS();
+
+                Assert.Matches("^<script src=\"a\\.js\\?d=\\d+\"></script><link href=\"b\\.css\\?d=\\d+\" rel=\"stylesheet\" />$", File.ReadAllText(page));
+            }
+            finally
+            {
+                Directory.Delete(admin, true);
+            }
         }
     }
 }
