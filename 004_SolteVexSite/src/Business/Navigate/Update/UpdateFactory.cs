@@ -26,7 +26,7 @@ namespace SolteVex.Site.Business.Navigate.Update {
                 sql = sql.Replace("[", l);
                 sql = sql.Replace("]", r);
                 sql = Regex.Replace(sql, "AUTOINCREMENT", "AUTO_INCREMENT", RegexOptions.IgnoreCase);
-                sql = Regex.Replace(sql, "LONG", "bigint", RegexOptions.IgnoreCase);
+                sql = Regex.Replace(sql, "\\bLONG\\b", "bigint", RegexOptions.IgnoreCase);
                 sql = Regex.Replace(sql, "BOOLEAN", "bit", RegexOptions.IgnoreCase);
             }
             else if (providerName == "mssql") {
