@@ -36,9 +36,7 @@ namespace SolteVex.Site.Business.Navigate.Update
                 sql = sql.Replace("[", keyWord1);
                 sql = sql.Replace("]", keyWord2);
                 sql = Regex.Replace(sql, "AUTOINCREMENT", "AUTO_INCREMENT", RegexOptions.IgnoreCase);
-                // The pattern has no word boundary, so "LONG" inside a longer word such as
-                // LONGTEXT is rewritten too.
-                sql = Regex.Replace(sql, "LONG", "bigint", RegexOptions.IgnoreCase);
+                sql = Regex.Replace(sql, "\\bLONG\\b", "bigint", RegexOptions.IgnoreCase);
                 sql = Regex.Replace(sql, "BOOLEAN", "bit", RegexOptions.IgnoreCase);
             }
             else if (dataProvider == "mssql")
