@@ -100,7 +100,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 
                     desc = "订单编号:" + order.OrderNo + ", 商品名称:" + order.ProductNames;
                     subject = "商品名称:" + order.ProductNames;
-                    orderTime = order.DateTime.ToString("yyyyMMddhhmmss");
+                    orderTime = order.DateTime.ToString("yyyyMMddHHmmss");
                 }
                 else if (orderType == 2)
                 {
