@@ -1261,8 +1261,30 @@ namespace SolteVex.Site.Business.Navigate.Field
             // The trailing underscore stops navigation 5 from also matching keys of navigation 51.
             // Only the first three key parts are matched, so every category and type under this
             // device is cleared, and the typeId parameter plays no part.
-            var preKey = string.Format("{0}_{1}_{2}_", Naviagate, (int)Option, (int)deviceType);
+            RefreshCache(deviceType);
+        }
 
+        /// <summary>
+        /// This clears every category and list type for one device type of this navigation and
+        /// option.
+        /// </summary>
+        public void RefreshCache(SitePublicEnum.DeviceDataType deviceType)
+        {
+            RemoveCacheKeys(string.Format("{0}_{1}_{2}_", Naviagate, (int)Option, (int)deviceType));
+        }
+
+        /// <summary>
+        /// This clears all device types, categories and list types for this navigation and option.
+        /// </summary>
+        public void RefreshCache()
+        {
+            // This prefix stops after the option part. For example, navigation 5 and option 2 give
+            // "5_2_", which matches every device type.
+            RemoveCacheKeys(string.Format("{0}_{1}_", Naviagate, (int)Option));
+        }
+
+        private static void RemoveCacheKeys(string preKey)
+        {
             // The keys are copied first because removing from the dictionary while enumerating its
             // keys would throw.
             lock (_Fields)
@@ -1279,69 +1301,6 @@ namespace SolteVex.Site.Business.Navigate.Field
 
                         // A failure to remove a stored entry is ignored, so the memory entry is still
                         // dropped.
-                        try
-                        {
-                            //cache主要用于列表，因为数据比较稳定
-                            CacheStatic.Remove(key);
-                        }
-                        catch { }
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// This clears every category and list type for one device type of this navigation and
-        /// option.
-        /// </summary>
-        public void RefreshCache(SitePublicEnum.DeviceDataType deviceType)
-        {
-            var preKey = string.Format("{0}_{1}_{2}_", Naviagate, (int)Option, (int)deviceType);
-
-            lock (_Fields)
-            {
-                var keys = new string[_Fields.Keys.Count];
-
-                _Fields.Keys.CopyTo(keys, 0);
-
-                foreach (var key in keys)
-                {
-                    if (key.StartsWith(preKey))
-                    {
-                        _Fields.Remove(key);
-
-                        try
-                        {
-                            //cache主要用于列表，因为数据比较稳定
-                            CacheStatic.Remove(key);
-                        }
-                        catch { }
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// This clears all device types, categories and list types for this navigation and option.
-        /// </summary>
-        public void RefreshCache()
-        {
-            // This prefix stops after the option part. For example, navigation 5 and option 2 give
-            // "5_2_", which matches every device type.
-            var preKey = string.Format("{0}_{1}_", Naviagate, (int)Option);
-
-            lock (_Fields)
-            {
-                var keys = new string[_Fields.Keys.Count];
-
-                _Fields.Keys.CopyTo(keys, 0);
-
-                foreach (var key in keys)
-                {
-                    if (key.StartsWith(preKey))
-                    {
-                        _Fields.Remove(key);
-
                         try
                         {
                             //cache主要用于列表，因为数据比较稳定

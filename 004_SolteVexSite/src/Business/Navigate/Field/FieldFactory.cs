@@ -1046,7 +1046,30 @@ namespace SolteVex.Site.Business.Navigate.Field
         {
             // This removes every entry for this menu, option and device, whatever their typeId,
             // diffFieldTag and column type.
-            string key = String.Format("{0}_{1}_{2}_", Naviagate, (int)Option, (int)deviceType);
+            RefreshCache(deviceType);
+        }
+        /// <summary>
+        /// 刷新缓存数据
+        /// </summary>
+        /// <param name="deviceType">设备类型</param>
+        public void RefreshCache(SitePublicEnum.DeviceDataType deviceType)
+        {
+            RemoveCacheKeys(String.Format("{0}_{1}_{2}_", Naviagate, (int)Option, (int)deviceType));
+        }
+
+        /// <summary>
+        /// 刷新缓存数据
+        /// </summary>
+        public void RefreshCache()
+        {
+            // The trailing underscore keeps the prefix exact. "12_3_" matches option 3 of menu 12
+            // but not "12_31_…". This overload clears every device, typeId, tag and column type of
+            // the menu and option.
+            RemoveCacheKeys(String.Format("{0}_{1}_", Naviagate, (int)Option));
+        }
+
+        private static void RemoveCacheKeys(string key)
+        {
             lock (_Fields)
             {
                 string[] cacheKeys = new string[_Fields.Keys.Count];
@@ -1061,65 +1084,6 @@ namespace SolteVex.Site.Business.Navigate.Field
 
                         // A failing second-level removal is ignored so that the remaining matching
                         // keys are still cleared.
-                        try
-                        {
-                            CacheStatic.Remove(cacheKey);
-                        }
-                        catch
-                        {
-                        }
-                    }
-                }
-            }
-        }
-        /// <summary>
-        /// 刷新缓存数据
-        /// </summary>
-        /// <param name="deviceType">设备类型</param>
-        public void RefreshCache(SitePublicEnum.DeviceDataType deviceType)
-        {
-            string key = String.Format("{0}_{1}_{2}_", Naviagate, (int)Option, (int)deviceType);
-            lock (_Fields)
-            {
-                string[] cacheKeys = new string[_Fields.Keys.Count];
-                _Fields.Keys.CopyTo(cacheKeys, 0);
-                foreach (string cacheKey in cacheKeys)
-                {
-                    if (cacheKey.StartsWith(key))
-                    {
-                        _Fields.Remove(cacheKey);
-
-                        try
-                        {
-                            CacheStatic.Remove(cacheKey);
-                        }
-                        catch
-                        {
-                        }
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// 刷新缓存数据
-        /// </summary>
-        public void RefreshCache()
-        {
-            // The trailing underscore keeps the prefix exact. "12_3_" matches option 3 of menu 12
-            // but not "12_31_…". This overload clears every device, typeId, tag and column type of
-            // the menu and option.
-            string key = String.Format("{0}_{1}_", Naviagate, (int)Option);
-            lock (_Fields)
-            {
-                string[] cacheKeys = new string[_Fields.Keys.Count];
-                _Fields.Keys.CopyTo(cacheKeys, 0);
-                foreach (string cacheKey in cacheKeys)
-                {
-                    if (cacheKey.StartsWith(key))
-                    {
-                        _Fields.Remove(cacheKey);
-
                         try
                         {
                             CacheStatic.Remove(cacheKey);
