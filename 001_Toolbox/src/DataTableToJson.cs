@@ -1,5 +1,6 @@
 using System.Data;
 using System.Text;
+using System.Web;
 
 /// <summary>
 ///DataTableToJson 的摘要说明
@@ -32,7 +33,7 @@ public class DataTableToJson
                 jsonBuilder.Append("\"");
                 jsonBuilder.Append(dt.Columns[j].ColumnName);
                 jsonBuilder.Append("\":\"");
-                jsonBuilder.Append(JsonEscape(dt.Rows[i][j].ToString()));
+                jsonBuilder.Append(HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()));
                 jsonBuilder.Append("\",");
             }
             // Drops the comma after the last column of the row.
@@ -94,7 +95,7 @@ public class DataTableToJson
                 for (int j = 0; j < dt.Columns.Count; j++)
                 {
 
-                    Json.Append("\"" + JsonEscape(dt.Columns[j].ColumnName.ToString()) + "\":" + "\"" + JsonEscape(dt.Rows[i][j].ToString()) + "\"");
+                    Json.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Columns[j].ColumnName.ToString()) + "\":" + "\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\"");
                     if (j < dt.Columns.Count - 1)
                     {
                         Json.Append(",");
@@ -109,32 +110,5 @@ public class DataTableToJson
         }
         Json.Append("]}");
         return Json.ToString();
-    }
-
-    private static string JsonEscape(string s)
-    {
-        StringBuilder sb = new StringBuilder(s.Length);
-        foreach (char c in s)
-        {
-            switch (c)
-            {
-                case '"': sb.Append("\\\""); break;
-                case '\\': sb.Append("\\\\"); break;
-                case '\n': sb.Append("\\n"); break;
-                case '\r': sb.Append("\\r"); break;
-                case '\t': sb.Append("\\t"); break;
-                default:
-                    if (c < ' ')
-                    {
-                        sb.Append("\\u" + ((int)c).ToString("x4"));
-                    }
-                    else
-                    {
-                        sb.Append(c);
-                    }
-                    break;
-            }
-        }
-        return sb.ToString();
     }
 }
