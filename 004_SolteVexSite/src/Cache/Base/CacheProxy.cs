@@ -99,10 +99,10 @@ namespace SolteVex.Site.Cache.Base
                 return;
             }
 
-            // StoreMode.Replace writes only over a key that already exists in memcached, so a new
-            // key is not added. Expiry is an absolute UTC time: cacheTime 60 expires one minute
+            // StoreMode.Set adds a new key or writes over one that already exists in memcached.
+            // Expiry is an absolute UTC time: cacheTime 60 expires one minute
             // from now.
-            mc.Store(Enyim.Caching.Memcached.StoreMode.Replace, key, value, DateTime.UtcNow.AddSeconds(cacheTime));
+            mc.Store(Enyim.Caching.Memcached.StoreMode.Set, key, value, DateTime.UtcNow.AddSeconds(cacheTime));
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace SolteVex.Site.Cache.Base
             }
 
             // "Static" entries still expire, 365 days after they are stored.
-            mc.Store(Enyim.Caching.Memcached.StoreMode.Replace, key, value, DateTime.UtcNow.AddDays(365));
+            mc.Store(Enyim.Caching.Memcached.StoreMode.Set, key, value, DateTime.UtcNow.AddDays(365));
         }
     }
 
