@@ -522,9 +522,12 @@ namespace SolteVex.Site.Cache
         {
             // Related entries are removed, but the relation table itself keeps its keys.
             lastRefreshTime = DateTime.Now;
-            foreach (string cachekey in _CacheRelation.Keys)
+            lock (_CacheRelation)
             {
-                m_CacheHashtable.Remove(cachekey);
+                foreach (string cachekey in _CacheRelation.Keys)
+                {
+                    m_CacheHashtable.Remove(cachekey);
+                }
             }
             try
             {
@@ -564,12 +567,15 @@ namespace SolteVex.Site.Cache
         {
             // The keys are copied first, so the dictionary can be changed inside the loop.
             // lastRefreshTime is not touched here.
-            string[] pages = new string[m_CachePageNames.Count];
-            m_CachePageNames.Keys.CopyTo(pages, 0);
-            foreach (string page in pages)
+            lock (m_CachePageNames)
             {
-                m_CacheHashtable.Remove(m_CachePageNames[page]);
-                m_CachePageNames.Remove(page);
+                string[] pages = new string[m_CachePageNames.Count];
+                m_CachePageNames.Keys.CopyTo(pages, 0);
+                foreach (string page in pages)
+                {
+                    m_CacheHashtable.Remove(m_CachePageNames[page]);
+                    m_CachePageNames.Remove(page);
+                }
             }
         }
         /// <summary>
