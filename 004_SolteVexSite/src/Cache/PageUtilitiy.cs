@@ -488,8 +488,7 @@ namespace SolteVex.Site.Cache
             }
 
             // For gzip and deflate the bytes come from CompressFile, which keeps them in memory
-            // under the path alone. Gzip and deflate requests for the same file therefore share
-            // one entry, and the first kind stored is sent to both.
+            // with a separate entry for each compression type.
             _gzipBytes = CompressFile(path, _Compress);
 
             // A null result means the file could not be read. The caller then goes on to its
@@ -646,7 +645,14 @@ namespace SolteVex.Site.Cache
 
                 _Content = new StringBuilder();
 
-                _Content.Append(File.ReadAllText(path, Encoding.UTF8));
+                try
+                {
+                    _Content.Append(File.ReadAllText(path, Encoding.UTF8));
+                }
+                catch
+                {
+                    return null;
+                }
 
                 _Content.Append(";;;;;;" + "\n");
 
@@ -670,8 +676,10 @@ namespace SolteVex.Site.Cache
                 return _Res;
             }
 
-            // Compressed bytes are keyed by the path alone, whatever the compression type.
-            _Res1 = CachePage.Get<byte[]>(path);
+            // Gzip bytes are keyed by the path alone; other compression types add their name.
+            string _CacheKey = type == SitePublicEnum.CompressTypeEnum.gzip ? path : path + "_" + type.ToString();
+
+            _Res1 = CachePage.Get<byte[]>(_CacheKey);
 
             if (_Res1 != null && _Res1.Length > 0)
             {
@@ -692,7 +700,7 @@ namespace SolteVex.Site.Cache
             {
                 _Res1 = File.ReadAllBytes(path);
 
-                CachePage.Set(path, _Res1, SitePublicEnum.TableType.其他);
+                CachePage.Set(_CacheKey, _Res1, SitePublicEnum.TableType.其他);
 
                 return _Res1;
             }
@@ -729,7 +737,7 @@ namespace SolteVex.Site.Cache
                 return _Res1;
             }
 
-            CachePage.Set(path, _Res1, SitePublicEnum.TableType.其他);
+            CachePage.Set(_CacheKey, _Res1, SitePublicEnum.TableType.其他);
 
             return _Res1;
         }
