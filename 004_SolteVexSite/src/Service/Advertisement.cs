@@ -410,11 +410,11 @@ namespace SolteVex.Site.Service
                     return false;
                 }
 
-                string str = System.Text.RegularExpressions.Regex.Replace(mat[0].Value, "group\\s*=\\s\\\".*?\\\"", "group=\"" + title + "\"");
-                str = System.Text.RegularExpressions.Regex.Replace(mat[0].Value, "indentity\\s*=\\s\\\".*?\\\"", "indentity=\"" + indentity + "\"");
-                str = System.Text.RegularExpressions.Regex.Replace(mat[0].Value, "title\\s*=\\s\\\".*?\\\"", "title=\"" + title + "\"");
-                str = System.Text.RegularExpressions.Regex.Replace(mat[0].Value, "src\\s*=\\s\\\".*?\\\"", "src=\"" + title + "\"");
-                str = System.Text.RegularExpressions.Regex.Replace(mat[0].Value, "href\\s*=\\s\\\".*?\\\"", "href=\"" + title + "\"");
+                string str = System.Text.RegularExpressions.Regex.Replace(mat[0].Value, "group\\s*=\\s\\\".*?\\\"", "group=\"" + group + "\"");
+                str = System.Text.RegularExpressions.Regex.Replace(str, "indentity\\s*=\\s\\\".*?\\\"", "indentity=\"" + indentity + "\"");
+                str = System.Text.RegularExpressions.Regex.Replace(str, "title\\s*=\\s\\\".*?\\\"", "title=\"" + title + "\"");
+                str = System.Text.RegularExpressions.Regex.Replace(str, "src\\s*=\\s\\\".*?\\\"", "src=\"" + src + "\"");
+                str = System.Text.RegularExpressions.Regex.Replace(str, "href\\s*=\\s\\\".*?\\\"", "href=\"" + href + "\"");
             }
             catch (Exception e)
             {
