@@ -336,7 +336,7 @@ namespace SolteVex.Site.Service.Base
             if (openCount == 0)
             {
                 DBFactoryInfo.DBFactoryCaches.Remove("I." + Thread.CurrentThread.GetHashCode());
-                ClearKeys = "T." + Thread.CurrentThread.GetHashCode();
+                ClearKeys = "T." + Thread.CurrentThread.GetHashCode() + ".";
 
             }
             else
