@@ -107,8 +107,11 @@ namespace SolteVex.Site.Service.Base
                     try
                     {
                         // Recorded in a list shared by all threads, and a failure to record is
-                        // ignored. The same key is added again on every set.
-                        m_OpendKes.Add(key);
+                        // ignored. A key already recorded is not added again.
+                        if (!m_OpendKes.Contains(key))
+                        {
+                            m_OpendKes.Add(key);
+                        }
                     }
                     catch { }
                 }
@@ -147,7 +150,10 @@ namespace SolteVex.Site.Service.Base
                 {
                     try
                     {
-                        m_OpendKes.Add(key);
+                        if (!m_OpendKes.Contains(key))
+                        {
+                            m_OpendKes.Add(key);
+                        }
                     }
                     catch { }
                 }
@@ -163,18 +169,21 @@ namespace SolteVex.Site.Service.Base
         {
             get
             {
-                return GetCache<int>("DBFactory.OpendCount" + this._HashCode);
+                return GetCache<int>("DBFactory.OpendCount" + this._HashCode + "R" + this.RequestHashCode);
             }
             set
             {
-                string key = "DBFactory.OpendCount" + this._HashCode;
+                string key = "DBFactory.OpendCount" + this._HashCode + "R" + this.RequestHashCode;
 
                 //如果是非web运行,讲此键记录下,方便下次请求清除
                 if (HttpContext.Current == null)
                 {
                     try
                     {
-                        m_OpendKes.Add(key);
+                        if (!m_OpendKes.Contains(key))
+                        {
+                            m_OpendKes.Add(key);
+                        }
                     }
                     catch { }
                 }
@@ -459,7 +468,7 @@ namespace SolteVex.Site.Service.Base
             {
                 if (k.EndsWith(key))
                 {
-                    m_CacheHashtable.Remove(k);
+                    m_CacheHashtable.Remove(k + Thread.CurrentThread.GetHashCode());
                     m_OpendKes.Remove(k);
                 }
             }
