@@ -447,7 +447,7 @@ namespace SolteVex.Site.Service.Base
                 }
                 else if (obj is Enum)
                 {
-                    return (long)obj;
+                    return Convert.ToInt64(obj);
                 }
                 else
                 {
@@ -637,7 +637,7 @@ namespace SolteVex.Site.Service.Base
                 }
                 else if (obj is Enum)
                 {
-                    return (float)obj;
+                    return Convert.ToSingle(obj);
                 }
                 else
                 {
@@ -695,7 +695,7 @@ namespace SolteVex.Site.Service.Base
                 }
                 else if (obj is Enum)
                 {
-                    return (double)obj;
+                    return Convert.ToDouble(obj);
                 }
                 else
                 {
