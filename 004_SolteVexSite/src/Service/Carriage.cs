@@ -303,7 +303,7 @@ namespace SolteVex.Site.Service
                 erMsg = SitePublicFunction.BuildReturnMsg(100001);
                 return null;
             }
-            Carriage _Carriage = new Carriage(this.ID);
+            Carriage _Carriage = new Carriage(this.ParentId);
             this.CloseFactory(false);
             return _Carriage;
         }
