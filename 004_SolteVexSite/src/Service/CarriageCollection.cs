@@ -227,8 +227,12 @@ namespace SolteVex.Site.Service
                     CarriageCompanyCollection.Create(c).Remove(string.Empty, out erMsg);
                 }
 
-                // The methods are deleted with the caller's condition as given. The ParentId
-                // filter is applied only to the lookup, not to this delete.
+                // The methods are deleted with the caller's condition, limited by ParentId to the
+                // parent's children in the same way as the lookup.
+                if (m_Carriage != null)
+                {
+                    condition += string.IsNullOrEmpty(condition) ? "ParentId=" + m_Carriage.ID : " and ParentId=" + m_Carriage.ID;
+                }
                 Factory.Delete("F8_CarriageWay", condition);
             }
             catch (Exception exc)
