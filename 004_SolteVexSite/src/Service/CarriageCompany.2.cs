@@ -339,8 +339,8 @@ namespace SolteVex.Site.Service
 			catch (System.Exception ex)
 			{
 				CloseFactory(true);
-				// The cached entry under "CarriageCompany.<id>" is dropped only when the update
-				// fails.
+				// The cached entry under "CarriageCompany.<id>" is dropped whether or not the
+				// update succeeds.
 				Cache.CacheData.Remove("CarriageCompany." + ID);
 
 				erMsg = ex.Message;
@@ -350,6 +350,7 @@ namespace SolteVex.Site.Service
 			}
 			
 			CloseFactory(false);
+			Cache.CacheData.Remove("CarriageCompany." + ID);
 			return true;
 		}
 
@@ -445,23 +446,23 @@ namespace SolteVex.Site.Service
             }
 
             StringBuilder sb = new StringBuilder();
-            // Keys are unquoted and string values use single quotes without escaping, so the
+            // Keys are unquoted and string values use escaped single-quoted text, so the
             // output is a JavaScript object literal rather than strict JSON.
             sb.Append("{Id:").Append(ID);
-            sb.Append(",Name:'").Append(_Name).Append("'");
-            sb.Append(",Mobile:'").Append(Mobile).Append("'");
-            sb.Append(",Telephone:'").Append(Telephone).Append("'");
+            sb.Append(",Name:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(_Name)).Append("'");
+            sb.Append(",Mobile:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Mobile)).Append("'");
+            sb.Append(",Telephone:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Telephone)).Append("'");
 
-            sb.Append(",Email:'").Append(Email).Append("'");
-            sb.Append(",Description:'").Append(Description).Append("'");
-            sb.Append(",Contacter:'").Append(Contacter).Append("'");
+            sb.Append(",Email:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Email)).Append("'");
+            sb.Append(",Description:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Description)).Append("'");
+            sb.Append(",Contacter:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Contacter)).Append("'");
 
-            sb.Append(",CompanyUrl:'").Append(CompanyUrl).Append("'");
-            sb.Append(",Address:'").Append(Address).Append("'");
+            sb.Append(",CompanyUrl:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(CompanyUrl)).Append("'");
+            sb.Append(",Address:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Address)).Append("'");
             sb.Append(",CarriageWayId:").Append(CarriageWayId);
 
             sb.Append(",CostType:").Append(CostType);
-			sb.Append(",FoundUrl:'").Append(FoundUrl).Append("'");
+			sb.Append(",FoundUrl:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(FoundUrl)).Append("'");
 			// Booleans are written as quoted text such as 'True', not as JSON true/false.
 			sb.Append(",IsDefault:'").Append(IsDefault).Append("'");
 
