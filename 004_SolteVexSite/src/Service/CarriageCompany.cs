@@ -351,6 +351,7 @@ namespace SolteVex.Site.Service
 			// the negative codes.
 			if (ID < 1)
 			{
+				CloseFactory(false);
 				return 0;
 			}
 
@@ -443,17 +444,17 @@ namespace SolteVex.Site.Service
 			// The output uses unquoted keys and single-quoted values. The bool fields come out as
 			// 'True' or 'False' from bool.ToString.
 			stringBuilder.Append("{Id:").Append(ID);
-			stringBuilder.Append(",Name:'").Append(_Name).Append("'");
-			stringBuilder.Append(",Mobile:'").Append(Mobile).Append("'");
-			stringBuilder.Append(",Telephone:'").Append(Telephone).Append("'");
-			stringBuilder.Append(",Email:'").Append(Email).Append("'");
-			stringBuilder.Append(",Description:'").Append(Description).Append("'");
-			stringBuilder.Append(",Contacter:'").Append(Contacter).Append("'");
-			stringBuilder.Append(",CompanyUrl:'").Append(CompanyUrl).Append("'");
-			stringBuilder.Append(",Address:'").Append(Address).Append("'");
+			stringBuilder.Append(",Name:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(_Name)).Append("'");
+			stringBuilder.Append(",Mobile:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Mobile)).Append("'");
+			stringBuilder.Append(",Telephone:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Telephone)).Append("'");
+			stringBuilder.Append(",Email:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Email)).Append("'");
+			stringBuilder.Append(",Description:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Description)).Append("'");
+			stringBuilder.Append(",Contacter:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Contacter)).Append("'");
+			stringBuilder.Append(",CompanyUrl:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(CompanyUrl)).Append("'");
+			stringBuilder.Append(",Address:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Address)).Append("'");
 			stringBuilder.Append(",CarriageWayId:").Append(CarriageWayId);
 			stringBuilder.Append(",CostType:").Append(CostType);
-			stringBuilder.Append(",FoundUrl:'").Append(FoundUrl).Append("'");
+			stringBuilder.Append(",FoundUrl:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(FoundUrl)).Append("'");
 			stringBuilder.Append(",IsDefault:'").Append(IsDefault).Append("'");
 			stringBuilder.Append(",IsLogisticsInsured:'").Append(IsLogisticsInsured).Append("'");
 			stringBuilder.Append(",isUsed:'").Append(isUsed).Append("'");
