@@ -241,7 +241,7 @@ namespace SolteVex.Site.Service
                 sb.Append("{");
                 sb.Append("Id:").Append(cc.ID).Append(",");
                 sb.Append("CarriageWayId:").Append(cc.CarriageWayId).Append(",");
-                sb.Append("Name:\"").Append(cc.Name).Append("\",");
+                sb.Append("Name:\"").Append(System.Web.HttpUtility.JavaScriptStringEncode(cc.Name)).Append("\",");
                 sb.Append("IsDefault:").Append(cc.IsDefault ? "true" : "false");
                 sb.Append("}");
             }
