@@ -592,8 +592,8 @@ namespace SolteVex.Site.Service
 
             string couponTitle = string.Empty;
             string couponMoney = string.Empty;
-            string couponNo = string.Empty;
-            string couponExpired = string.Empty;
+            string couponNo = this.CouponNo;
+            string couponExpired = this.EndTime.ToString("yyyy-MM-dd HH:mm:ss");
 
             string productNames = string.Empty;
             string shopNames = string.Empty;
