@@ -149,6 +149,7 @@ namespace SolteVex.Site.Service
                 return false;
             }
             this.CloseFactory(false);
+            CacheData.Remove("CouponMoney." + this.ID);
             return true;
         }
 
