@@ -107,9 +107,9 @@ namespace SolteVex.Site.Service
 		{
 			erMsg = string.Empty;
 
-			// IsDelete=1 is always appended, joined with "and" when a condition is given, e.g.
-			// "Money>10" becomes "Money>10 and IsDelete=1".
-			condition += string.IsNullOrEmpty(condition) ? "IsDelete=1" : " and IsDelete=1";
+			// IsDelete=0 is always appended, joined with "and" when a condition is given, e.g.
+			// "Money>10" becomes "Money>10 and IsDelete=0".
+			condition += string.IsNullOrEmpty(condition) ? "IsDelete=0" : " and IsDelete=0";
 			
 			DataTable dtResult = null;
 			if (!this.OpenFactory(false))
@@ -151,7 +151,7 @@ namespace SolteVex.Site.Service
 		}
 
 		/// <summary>
-		/// Unlike ChildrensByObject, no IsDelete filter is added and the order argument is not
+		/// Unlike ChildrensByObject, no IsDelete filter is added; the order argument is
 		/// passed on. Failure returns null rather than an empty list.
 		/// </summary>
 		public DataTable ChildrensByTable(string condition, string order, int beginIndex, int pageSize, out string erMsg)
@@ -166,7 +166,7 @@ namespace SolteVex.Site.Service
 
 			try
 			{
-				dtReturn = Factory.Open("F8_CouponMoney", new FieldCollect(CouponMoney.QueryFields), condition, string.Empty, beginIndex, pageSize);
+				dtReturn = Factory.Open("F8_CouponMoney", new FieldCollect(CouponMoney.QueryFields), condition, order, beginIndex, pageSize);
 			}
 			catch (Exception ex)
 			{
