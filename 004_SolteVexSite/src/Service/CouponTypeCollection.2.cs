@@ -67,7 +67,7 @@ namespace SolteVex.Site.Service
             try
             {
                 // Only ids are read here; CouponType.Create builds the full objects from them.
-                dt = Factory.Open("F8_CouponTypes", new FieldCollect("Id"), condition, string.Empty, beginIndex, pageSize);
+                dt = Factory.Open("F8_CouponTypes", new FieldCollect("Id"), condition, order, beginIndex, pageSize);
             }
             catch (Exception ex)
             {
