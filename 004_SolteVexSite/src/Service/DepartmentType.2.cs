@@ -261,14 +261,15 @@ namespace SolteVex.Site.Service
             catch (Exception ex)
             {
                 CloseFactory(true);
-                // The cache entry for this category is removed only when the update throws; a
-                // successful update leaves it in place.
+                // The cache entry for this category is removed whether or not the update
+                // succeeds.
                 CacheData.Remove(string.Concat("DepartmentType.", this.ID));
                 erMsg = ex.Message;
                 SitePublicFunction.RecordError(ex);
                 return false;
             }
             CloseFactory(false);
+            CacheData.Remove(string.Concat("DepartmentType.", this.ID));
             return true;
         }
     }
