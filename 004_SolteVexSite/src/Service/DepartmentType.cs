@@ -268,6 +268,7 @@ namespace SolteVex.Site.Service
                 return false;
             }
             this.CloseFactory(false);
+            Cache.CacheData.Remove("DepartmentType." + this.ID.ToString());
 
             return true;
         }
