@@ -137,7 +137,7 @@ namespace SolteVex.Site.Service
             }           
             try
             {
-                dt = Factory.Open("F8_Favorites", new Factory.FieldCollect(Favorite.QueryFields), condition+ " and ProductId in (select Id from T_Products )", order, beginIndex, pageSize);
+                dt = Factory.Open("F8_Favorites", new Factory.FieldCollect(Favorite.QueryFields), (string.IsNullOrEmpty(condition) ? string.Empty : condition + " and ") + "ProductId in (select Id from T_Products )", order, beginIndex, pageSize);
             }
             catch (Exception ex)
             {
@@ -180,7 +180,7 @@ namespace SolteVex.Site.Service
             }
             try
             {
-                dt = Factory.Open("F8_Favorites", new Factory.FieldCollect(Favorite.QueryFields), condition, string.Empty, beginIndex, pageSize);
+                dt = Factory.Open("F8_Favorites", new Factory.FieldCollect(Favorite.QueryFields), condition, order, beginIndex, pageSize);
             }
             catch (Exception ex)
             {
@@ -257,7 +257,7 @@ namespace SolteVex.Site.Service
             erMsg = string.Empty;
             if (m_User != null)
             {
-                condition += string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : " and UserId=" + m_User.ID;
+                condition = string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : "(" + condition + ") and UserId=" + m_User.ID;
             }
             if (!OpenFactory(false))
             {
