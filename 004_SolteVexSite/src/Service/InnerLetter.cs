@@ -445,6 +445,10 @@ namespace SolteVex.Site.Service
             innerLetterDetail.TitleId = ID;
             innerLetterDetail.ReplyContent = replyContent;
             innerLetterDetail.Status = SitePublicEnum.InnerLetter.已回复;
+            if (m_User != null)
+            {
+                innerLetterDetail.UserId = m_User.ID;
+            }
             // With no bound user on this collection, Add accepts the detail only if it carries a
             // positive UserId.
             InnerLetterDetailCollection col = InnerLetterDetailCollection.Create();
@@ -484,13 +488,13 @@ namespace SolteVex.Site.Service
             StringBuilder sb = new StringBuilder();
             sb.Append("{Id:").Append(ID);
             sb.Append(",Title:'").Append(JsEncode(Title)).Append("'");
-            sb.Append(",CreateTime:'").Append(CreateTime.ToString("yyyy-MM-dd hh:mm:ss")).Append("'");
+            sb.Append(",CreateTime:'").Append(CreateTime.ToString("yyyy-MM-dd HH:mm:ss")).Append("'");
             sb.Append(",Content:'").Append(JsEncode(Content)).Append("'");
             sb.Append(",From:'").Append(this.From).Append("'");
             sb.Append(",FromName:'").Append(JsEncode(this.FromName)).Append("'");
             sb.Append(",To:'").Append(JsEncode(this.To)).Append("'");
             // Only the first loaded reply is written out.
-            if (ReplyDetail.Count > 0)
+            if (ReplyDetail != null && ReplyDetail.Count > 0)
             {
                 sb.Append(",ReplyTime:'").Append(ReplyDetail[0].DateTime).Append("'");
                 sb.Append(",ReplyContent:'").Append(JsEncode(ReplyDetail[0].ReplyContent)).Append("'");
