@@ -124,7 +124,7 @@ namespace SolteVex.Site.Service
                 groupIds = null;
                 values.Add(groupNames.TrimStart(new char[] { ',' }));
             }
-            else if (t.From == m_User.ID  || t.ToType == 3)
+            else if (m_User != null && (t.From == m_User.ID  || t.ToType == 3))
             {
                 fields.Add("IsSystem");
                 fields.Add("ReceiveUserIds");
@@ -349,9 +349,9 @@ namespace SolteVex.Site.Service
                         return false;
                     }
                     // Any other message is deleted outright, along with the acting user's detail
-                    // record for it.
+                    // record for it, or all of its detail records when there is no acting user.
                     Factory.Delete("F8_InnerLetter", "Id=" + letter.ID);
-                    if (!detailList.Remove("TitleId=" + letter.ID + " and UserId=" + m_User.ID, out erMsg))
+                    if (!detailList.Remove("TitleId=" + letter.ID + (m_User != null ? " and UserId=" + m_User.ID : string.Empty), out erMsg))
                     {
                         CloseFactory(true);
                         return false;
@@ -397,9 +397,9 @@ namespace SolteVex.Site.Service
             }
             // No row gives 0. Open and query failures also give 0, so a result of 0 does not tell
             // failure apart from an empty match.
-            if (dt.Rows == null || dt.Rows.Count <= 0)
+            if (dt == null || dt.Rows == null || dt.Rows.Count <= 0)
             {
-                dt.Dispose();
+                if (dt != null) dt.Dispose();
                 CloseFactory(false);
                 return 0;
             }
