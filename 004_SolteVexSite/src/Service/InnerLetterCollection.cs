@@ -156,7 +156,7 @@ namespace SolteVex.Site.Service
 
                 values.Add(receiveGroupName.TrimStart(new char[] { ',' }));
             }
-            else if (t.From == this.m_User.ID || t.ToType == (int)SolteVex.Site.Business.SitePublicEnum.InnerLetterTo.系统信息)
+            else if (this.m_User != null && (t.From == this.m_User.ID || t.ToType == (int)SolteVex.Site.Business.SitePublicEnum.InnerLetterTo.系统信息))
             {
                 fields.Add("IsSystem");
                 fields.Add("ReceiveUserIds");
@@ -400,7 +400,7 @@ namespace SolteVex.Site.Service
                 {
                     // A system letter with an operator keeps its shared row. A detail row with
                     // status 已删除 is added for this user only. Any other letter row is deleted,
-                    // together with this user's detail rows.
+                    // together with this user's detail rows, or all of its detail rows without an operator.
                     if (letter.IsSystem && m_User != null && m_User.ID > 0)
                     {
                         InnerLetterDetail detail = InnerLetterDetail.Create();
@@ -420,7 +420,7 @@ namespace SolteVex.Site.Service
                     {
                         this.Factory.Delete("F8_InnerLetter", "Id=" + letter.ID);
 
-                        if (!detailMng.Remove("TitleId=" + letter.ID + " and UserId=" + this.m_User.ID, out erMsg))
+                        if (!detailMng.Remove("TitleId=" + letter.ID + (this.m_User != null ? " and UserId=" + this.m_User.ID : string.Empty), out erMsg))
                         {
                             this.CloseFactory(true);
                             return false;
