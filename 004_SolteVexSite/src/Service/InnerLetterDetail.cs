@@ -242,7 +242,10 @@ namespace SolteVex.Site.Service
                                             }
                                                 );
             FieldValueCollect value = new FieldValueCollect(new object[]{   
-                                                DateTime,ReplyContent,Status,TitleId,UserId
+                                                DateTime,ReplyContent,TitleId,UserId,
+                                                Status != SitePublicEnum.InnerLetter.未阅读,
+                                                Status == SitePublicEnum.InnerLetter.已回复,
+                                                Status == SitePublicEnum.InnerLetter.已删除
                                             }
                                                 );
             AddExtendFieldCollect(ref field, ref value);
