@@ -288,7 +288,7 @@ namespace SolteVex.Site.Service
                     erMsg = SitePublicFunction.BuildReturnMsg(10001);
                     return false;
                 }
-                condition += string.IsNullOrEmpty(condition) ? ("UserId=" + this.m_User.ID) : (" and UserId=" + this.m_User.ID);
+                condition = string.IsNullOrEmpty(condition) ? ("UserId=" + this.m_User.ID) : ("(" + condition + ") and UserId=" + this.m_User.ID);
             }
 
             if (!OpenFactory(false))
