@@ -269,6 +269,7 @@ namespace SolteVex.Site.Service
         public static string GetString(long id)
         {
             Option option = Option.Create(id);
+            if (option == null) return null;
             return option._Value;
         }
 
@@ -281,6 +282,7 @@ namespace SolteVex.Site.Service
         {
             Option option = Option.Create(id);
             // Any stored value StrToBool cannot parse reads as false.
+            if (option == null) return false;
             return _Convert.StrToBool(option._Value, false);
         }
 
@@ -293,6 +295,7 @@ namespace SolteVex.Site.Service
         {
             Option option = Option.Create(id);
             // A value that does not parse gives 0, which cannot be told apart from a stored 0.
+            if (option == null) return 0;
             return _Convert.StrToDouble(option._Value, 0);
         }
 
@@ -305,6 +308,7 @@ namespace SolteVex.Site.Service
         {
             Option option = Option.Create(id);
             // A value that is not an int, e.g. "12.5", gives -1, the same as a stored -1.
+            if (option == null) return -1;
             return _Convert.StrToInt(option._Value, -1);
         }
 
@@ -316,6 +320,7 @@ namespace SolteVex.Site.Service
         public static long GetLong(long id)
         {
             Option option = Option.Create(id);
+            if (option == null) return -1;
             return _Convert.StrToLong(option._Value, -1);
         }
 
@@ -328,6 +333,7 @@ namespace SolteVex.Site.Service
         {
             Option option = Option.Create(id);
             // The fallback is the current time, formatted and parsed with the current culture.
+            if (option == null) return DateTime.Now;
             return _Convert.StrToDateTime(option._Value, DateTime.Now.ToString());
         }
 
@@ -379,6 +385,7 @@ namespace SolteVex.Site.Service
                 return false;
             }
             this.CloseFactory(false);
+            Cache.CacheData.Remove("Option." + this.ID);
 
             return true;
         }
@@ -413,7 +420,7 @@ namespace SolteVex.Site.Service
                 erMsg = "无效的操作";
                 return false;
             }
-            return false;
+            return true;
         }
 
         /// <summary>
