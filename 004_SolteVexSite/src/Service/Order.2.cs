@@ -647,9 +647,8 @@ namespace SolteVex.Site.Service
                 {
                     this.ReceiveTime = DateTime.Now;
                 }
-                // If Update fails, no log is written and the method still falls through to return
-                // true with erMsg set by Update; callers that rely on the boolean alone will not
-                // see that failure.
+                // If Update fails, no log is written, the factory is rolled back and false is
+                // returned with erMsg set by Update.
                 if (this.Update(out erMsg))
                 {
                     //插入订单日志记录
@@ -669,6 +668,11 @@ namespace SolteVex.Site.Service
                         SitePublicFunction.RecordMsg("OnlinePayedLogic,29:订单日志记录写入失败");
                         return false;
                     }
+                }
+                else
+                {
+                    this.CloseFactory(true);
+                    return false;
                 }
             }
             catch (Exception e)
@@ -695,14 +699,16 @@ namespace SolteVex.Site.Service
                 erMsg = SitePublicFunction.BuildReturnMsg(20008);
                 return false;
             }
-            // The state is switched to -2 before points and coupons are returned, and ChangeState
-            // commits on its own, so a failure in any later step leaves the order voided while
-            // points or coupons stay unreturned.
-            if (!this.ChangeState(-2, out erMsg))
-                return false;
+            // The state is switched to -2 inside the same factory as the return of points and
+            // coupons, so a failure in any later step rolls the whole cancel back.
             if (!this.OpenFactory(true))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);
+                return false;
+            }
+            if (!this.ChangeState(-2, out erMsg))
+            {
+                this.CloseFactory(true);
                 return false;
             }
             //退还该订单使用的积分
@@ -762,7 +768,7 @@ namespace SolteVex.Site.Service
                             // On a failed product update the in-memory values of this line and
                             // every earlier line are reversed; the earlier lines were already
                             // written by their own Update calls, so only the objects are reverted,
-                            // and the loop then continues with the next line.
+                            // and the cancel then stops and reports failure.
                             for (int idx2 = idx; idx2 >= 0; idx2--)
                             {
                                 orderDetailList[idx2].Product.Quantity -= orderDetailList[idx2].Quantity;
@@ -770,6 +776,7 @@ namespace SolteVex.Site.Service
                             }
                             SolteVex.Site.Cache.CacheData.Remove("Product." + orderDetailList[idx].ID);
                             this.CloseFactory(true);
+                            return false;
                         }
                         // The cached order entry is dropped after each line so later reads reload
                         // it from the table.
