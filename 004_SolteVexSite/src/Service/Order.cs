@@ -645,6 +645,11 @@ namespace SolteVex.Site.Service
                         return false;
                     }
                 }
+                else
+                {
+                    CloseFactory(true);
+                    return false;
+                }
             }
             catch (Exception ex)
             {
@@ -668,18 +673,19 @@ namespace SolteVex.Site.Service
                 erMsg = SitePublicFunction.BuildReturnMsg(20008);
                 return false;
             }
-            // ChangeState runs first, so the -2 status and its log entry are written before points
-            // and coupons are returned.
-            if (!ChangeState(-2, out erMsg))
-            {
-                return false;
-            }
-            // Points go back to the user only when UsedIntegral is above zero.
+            // ChangeState runs inside the same factory as the return of points and coupons, so a
+            // failure in any later step rolls the -2 status and its log entry back.
             if (!OpenFactory(true))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);
                 return false;
             }
+            if (!ChangeState(-2, out erMsg))
+            {
+                CloseFactory(true);
+                return false;
+            }
+            // Points go back to the user only when UsedIntegral is above zero.
             //退积分
             if (UsedIntegral > 0 && !User.ChangeIntegral(UsedIntegral, this, SitePublicEnum.OperType.取消订单, "取消订单退还使用的积分", out erMsg))
             {
@@ -759,6 +765,7 @@ namespace SolteVex.Site.Service
             if (ChangeState(4, out erMsg))
             {
                 SendOrderStatusMsg(4, out erMsg);
+                return true;
             }
             return false;
         }
@@ -771,8 +778,9 @@ namespace SolteVex.Site.Service
             if (ChangeState(5, out erMsg))
             {
                 SendOrderStatusMsg(5, out erMsg);
+                return true;
             }
-            return true;
+            return false;
         }
         /// <summary>
         /// 订单作废
@@ -783,6 +791,7 @@ namespace SolteVex.Site.Service
             if (ChangeState(-2, out erMsg))
             {
                 SendOrderStatusMsg(-2, out erMsg);
+                return true;
             }
             return false;
         }
@@ -1281,14 +1290,14 @@ namespace SolteVex.Site.Service
             tempBuilder.Append(",CouponIDs:'").Append(CouponIDs).Append("'");
             tempBuilder.Append(",CouponToMoney:").Append(CouponToMoney);
             tempBuilder.Append(",GiftCouponIDs:'").Append(GiftCouponIDs).Append("'");
-            tempBuilder.Append(",InvoiceTitle:'").Append(InvoiceTitle).Append("'");
-            tempBuilder.Append(",Address:'").Append(Address).Append("'");
-            tempBuilder.Append(",Receiver:'").Append(Receiver).Append("'");
-            tempBuilder.Append(",Mobile:'").Append(Mobile).Append("'");
-            tempBuilder.Append(",Telephone:'").Append(Telephone).Append("'");
-            tempBuilder.Append(",PostCode:'").Append(PostCode).Append("'");
-            tempBuilder.Append(",InvoiceTitle:'").Append(InvoiceTitle).Append("'");
-            tempBuilder.Append(",Description:'").Append(Description).Append("'");
+            tempBuilder.Append(",InvoiceTitle:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(InvoiceTitle)).Append("'");
+            tempBuilder.Append(",Address:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Address)).Append("'");
+            tempBuilder.Append(",Receiver:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Receiver)).Append("'");
+            tempBuilder.Append(",Mobile:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Mobile)).Append("'");
+            tempBuilder.Append(",Telephone:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Telephone)).Append("'");
+            tempBuilder.Append(",PostCode:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(PostCode)).Append("'");
+            tempBuilder.Append(",InvoiceTitle:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(InvoiceTitle)).Append("'");
+            tempBuilder.Append(",Description:'").Append(System.Web.HttpUtility.JavaScriptStringEncode(Description)).Append("'");
             tempBuilder.Append(",AllProducts:").Append(AllProducts);
             tempBuilder.Append(" }");
             return tempBuilder.ToString();
