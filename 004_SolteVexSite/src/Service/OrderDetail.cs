@@ -297,14 +297,14 @@ namespace SolteVex.Site.Service
             this.PrepaidAmount = _Convert.StrToDouble(rowInfo["PrepaidAmount"].ToString(), 0);
             this.RebateMoney = _Convert.StrToDouble(rowInfo["RebateMoney"].ToString(), 0);
             this.Quantity = _Convert.StrToInt(rowInfo["Quantity"].ToString(), 0);
-            // Weight is a double but is parsed through StrToInt.
-            this.Weight = _Convert.StrToInt(rowInfo["Weight"].ToString(), 0);
+            // Weight is a double and is parsed through StrToDouble.
+            this.Weight = _Convert.StrToDouble(rowInfo["Weight"].ToString(), 0);
             this.ActualPrice = _Convert.StrToDouble(rowInfo["ActualPrice"].ToString(), 0);
             this.BindProducts = rowInfo["BindProducts"].ToString();
             this.SwapIntegral = _Convert.StrToInt(rowInfo["SwapIntegral"].ToString(), 0);
             this.Integral = _Convert.StrToInt(rowInfo["Integral"].ToString(), 0);
-            // Discount is a double but is parsed through StrToInt.
-            this.Discount = _Convert.StrToInt(rowInfo["Discount"].ToString(), 0);
+            // Discount is a double and is parsed through StrToDouble.
+            this.Discount = _Convert.StrToDouble(rowInfo["Discount"].ToString(), 0);
             this.CustomizedDesc = rowInfo["CustomizedDesc"].ToString();
             this.CustomizedMoney = _Convert.StrToDouble(rowInfo["CustomizedMoney"].ToString(), 0);
             this.DepartmentTypeId = _Convert.StrToInt(rowInfo["DepartmentTypeId"].ToString(), 0);
