@@ -158,7 +158,7 @@ namespace SolteVex.Site.Service
 
             try
             {
-                dt = this.Factory.Open("F8_OrderDetails", new FieldCollect(OrderDetail.QueryFields), condition, string.Empty, beginIndex, pageSize);
+                dt = this.Factory.Open("F8_OrderDetails", new FieldCollect(OrderDetail.QueryFields), condition, order, beginIndex, pageSize);
             }
             catch (Exception e)
             {
@@ -213,7 +213,7 @@ namespace SolteVex.Site.Service
 
             try
             {
-                dt = this.Factory.Open("F8_OrderDetails", new FieldCollect(OrderDetail.QueryFields), condition, string.Empty, beginIndex, pageSize);
+                dt = this.Factory.Open("F8_OrderDetails", new FieldCollect(OrderDetail.QueryFields), condition, order, beginIndex, pageSize);
             }
             catch (Exception e)
             {
@@ -500,7 +500,7 @@ namespace SolteVex.Site.Service
                 string dataProvider = SitePublicFunction.GetDataProvider(out erMsg);
 
                 //查出符合条件的所有项
-                ll = Sum(new string[] { "Quantity", "ActualPrice", "OrderId" }, "  OrderId in (select Id from F8_Orders where [Status]>1)", new string[] { "ProductId" });
+                ll = SumReportSale(new string[] { "Quantity", "ActualPrice" }, "OrderId", "  OrderId in (select Id from F8_Orders where [Status]>1)", new string[] { "ProductId" });
                 if (ll.Count == 0)
                 {
                     CloseFactory();
@@ -638,7 +638,7 @@ namespace SolteVex.Site.Service
                 fields[i] = fields[i].TrimStart('[').TrimEnd(']');
                 fieldss.Add("sum([" + fields[i] + "]) as [" + fields[i] + "]");
             }
-            fieldss.Add(filed);
+            fieldss.Add("max([" + filed + "]) as [" + filed + "]");
 
             if (groupBy != null)
             {
