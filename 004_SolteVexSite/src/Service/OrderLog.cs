@@ -153,7 +153,7 @@ namespace SolteVex.Site.Service
                 "Status"});
             Factory.FieldValueCollect values = new Factory.FieldValueCollect(new object[]
             {
-                SitePublicFunction.FormatDateTimeToString(_DateTime),
+                SitePublicFunction.FormatDateTimeToString(this.DateTime),
                 OptionId,
                 OptionContent,
                 ReleationId,
