@@ -106,9 +106,9 @@ namespace SolteVex.Site.Service
 
                 if (m_Order != null)
                 {
-                    // The filter is on the log's own Id column, not ReleationId, and it is
+                    // The filter is on the ReleationId column, and it is
                     // appended as given. An OR in the caller's condition therefore binds loosely.
-                    condition += String.IsNullOrEmpty(condition) ? "Id=" + m_Order.ID : " and ID=" + m_Order.ID;
+                    condition += String.IsNullOrEmpty(condition) ? "ReleationId=" + m_Order.ID : " and ReleationId=" + m_Order.ID;
                 }
                 if (!OpenFactory())
                 {
@@ -220,7 +220,7 @@ namespace SolteVex.Site.Service
                         erMsg = SitePublicFunction.BuildReturnMsg(20040);
                         return false;
                     }
-                    condition += String.IsNullOrEmpty(condition) ? "Id=" + m_Order.ID : " and Id=" + m_Order.ID;
+                    condition += String.IsNullOrEmpty(condition) ? "ReleationId=" + m_Order.ID : " and ReleationId=" + m_Order.ID;
                 }
 
                 if (!OpenFactory())
