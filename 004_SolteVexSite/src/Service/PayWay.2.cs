@@ -14,7 +14,7 @@ namespace SolteVex.Site.Service
     public class PayWay : Base.Service, IDisposable
     {
         public static string TableName = "F8_Banks";
-        public new static string[] QueryFields = new string[] { "Id", "Name", "LogoAddr", "Status", "Type" };
+        public new static string[] QueryFields = new string[] { "Id", "Name", "LogoAddr", "Status", "Type", "Sort" };
 
         public string Name { get; set; }
         public string LogoAddr { get; set; }
@@ -159,6 +159,7 @@ namespace SolteVex.Site.Service
             this.Status = _Convert.StrToBool(rowInfo["Status"].ToString(), false) ? 1 : 0;
             this.LogoAddr = rowInfo["LogoAddr"].ToString();
             this.Type = _Convert.StrToInt(rowInfo["Type"].ToString(),0);
+            this.Sort = _Convert.StrToInt(rowInfo["Sort"].ToString(), 0);
         }
         #endregion
 
