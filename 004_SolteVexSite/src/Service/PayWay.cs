@@ -152,7 +152,8 @@ namespace SolteVex.Site.Service
         /// <returns></returns>
         public static string ToJSONString()
         {
-            string jsonString = Cache.CacheData.Get<string>("PayWay.ToJSONString");
+            string cacheKey = Cache.CachePage.FromDevice == 2 ? "PayWay.ToJSONString.2" : "PayWay.ToJSONString";
+            string jsonString = Cache.CacheData.Get<string>(cacheKey);
             if (!string.IsNullOrEmpty(jsonString)) return jsonString;
             string condition = "Type = 0 and Status = 1";
             if (Cache.CachePage.FromDevice == 2)
@@ -180,7 +181,7 @@ namespace SolteVex.Site.Service
             json.Append("]");
             string format = json.ToString();
             json = null;
-            Cache.CacheData.Set("PayWay.ToJSONString", format, 3000);
+            Cache.CacheData.Set(cacheKey, format, 3000);
             return format;
         }
 
