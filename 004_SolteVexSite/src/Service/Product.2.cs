@@ -180,7 +180,7 @@ namespace SolteVex.Site.Service
                 if(_FavoriteCount<0)
                 {
                     FavoriteCollection FavoriteCollect = FavoriteCollection.Create();
-                    _FavoriteCount = FavoriteCollect.Count(string.Empty);
+                    _FavoriteCount = FavoriteCollect.Count("ProductId=" + this.ID);
                 }
                 return _FavoriteCount;
             }
