@@ -273,12 +273,12 @@ namespace SolteVex.Site.Service
         {
             get
             {
-                // -1 marks the count as not yet loaded. The first read counts with an empty filter
-                // and keeps the result.
+                // -1 marks the count as not yet loaded. The first read counts this product's
+                // favourites and keeps the result.
                 if (_FavoriteCount < 0)
                 {
                     FavoriteCollection favorites = FavoriteCollection.Create();
-                    _FavoriteCount = favorites.Count(string.Empty);
+                    _FavoriteCount = favorites.Count("ProductId=" + ID);
                 }
                 return _FavoriteCount;
             }
@@ -345,7 +345,8 @@ namespace SolteVex.Site.Service
                     // after SalesProperty:.
                     return "\"\"";
                 }
-                if (!string.IsNullOrEmpty(_SalesProperty))
+                string userKey = PriceUserKey();
+                if (!string.IsNullOrEmpty(_SalesProperty) && _SalesPropertyUserKey == userKey)
                 {
                     return _SalesProperty;
                 }
@@ -359,8 +360,9 @@ namespace SolteVex.Site.Service
                 string errMsg = string.Empty;
                 // From here on, every early return leaves this placeholder cached. Because it is
                 // non-empty, later reads return it without querying again until the setter clears
-                // it.
+                // it or the pricing group changes.
                 _SalesProperty = "\"\"";
+                _SalesPropertyUserKey = userKey;
                 string[] productFields = new string[] { "Unit", "RelatedImages", "Price", "MemberPrice", "MarketPrice", "ProductCode", "AliaName", "Integral", "SwapIntegral", "CouponMoney", "IsLowerPrices", "LowerPricesStartTime", "LowerPricesEndTime", "Quantity" };
                 System.Text.StringBuilder values = new System.Text.StringBuilder();
                 foreach (string field in productFields)
@@ -522,8 +524,8 @@ namespace SolteVex.Site.Service
                         values.Append(openPro);
                         values.Append("\"}");
                         table.Dispose();
-                        // The cached string carries prices worked out for whichever user was
-                        // current on the first read.
+                        // The cached string carries prices worked out for the pricing group of the
+                        // user current when it was built, and is rebuilt for another group.
                         _SalesProperty = values.ToString();
                         values = null;
                         return _SalesProperty;
@@ -540,7 +542,14 @@ namespace SolteVex.Site.Service
         }
 
         string _SalesProperty;
+        string _SalesPropertyUserKey;
         ProductDiscountCollection m_ProductDiscountCollection;
+
+        private static string PriceUserKey()
+        {
+            User user = User.Current();
+            return (user == null || user.ID <= 0) ? "guest" : "group" + user.GroupId;
+        }
 
         /// <summary>
         /// 搜索属性
@@ -1067,7 +1076,7 @@ namespace SolteVex.Site.Service
                 return null;
             }
             //加载缓存
-            string cacheStr = CacheData.Get<string>("Product.GetFavoritesByCurrentPro" + this.ID);
+            string cacheStr = CacheData.Get<string>("Product.GetFavoritesByCurrentPro" + this.ID + "." + PriceUserKey());
             // Any non-empty cached string is returned as is, including the "[]" stored for an
             // empty result. Within the cache period a repeat call therefore gets "[]" rather than
             // null.
@@ -1099,7 +1108,7 @@ namespace SolteVex.Site.Service
             if (ds == null || ds.Rows.Count == 0)
             {
                 erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ReturnCode.没有设定站推荐收藏商品, new string[] { });
-                CacheData.Set("Product.GetFavoritesByCurrentPro" + this.ID, "[]", 300);
+                CacheData.Set("Product.GetFavoritesByCurrentPro" + this.ID + "." + PriceUserKey(), "[]", 300);
                 return null;
             }
             int index = 0;
@@ -1146,9 +1155,9 @@ namespace SolteVex.Site.Service
             string favoriteStr = favorite.ToString();
             favorite = null;
             ds.Dispose();
-            // The key carries only the product id, so the prices inside are those of the user who
-            // was current when the entry was built.
-            CacheData.Set("Product.GetFavoritesByCurrentPro" + this.ID, favoriteStr, 300);
+            // The key carries the product id and the pricing group, so the prices inside match
+            // the group of the user reading them.
+            CacheData.Set("Product.GetFavoritesByCurrentPro" + this.ID + "." + PriceUserKey(), favoriteStr, 300);
             return favoriteStr;
         }
 
