@@ -188,6 +188,10 @@ namespace SolteVex.Site.Service
             else
             {
                 System.Collections.Generic.List<ProductBrowseRecord> records = QueryByObject(user, "[DateTime] desc", pageSize, out erMsg);
+                if (records == null)
+                {
+                    return info;
+                }
                 foreach (ProductBrowseRecord record in records)
                 {
                     info.Add(Product.Create(record.ProductId));
@@ -259,9 +263,8 @@ namespace SolteVex.Site.Service
 				// and they are skipped from the front. With 30 cookie ids and 5 stored rows, cur =
 				// 15 and old = 5, so overflow = 10 and ids 10..29 are merged.
 				overflow = (cur + old) < historyIds.Length ? (historyIds.Length - cur - old) : 0;
-				// Inserts run only when the user already has stored rows. With no rows, nothing is
-				// added, and old is already 0.
-				if (dRecord != null && dRecord.Rows.Count>0 && cur > 0)
+				// Inserts run whenever free slots remain. With no stored rows, old is already 0.
+				if (cur > 0)
 				{
 					for (int i = 0; i < cur; i++)
 					{
@@ -304,15 +307,16 @@ namespace SolteVex.Site.Service
 
 				for (int i = 0; i < old; i++)
 				{
-					// j starts at cur. If the re-read list is shorter, record.ID keeps its
+					// j starts at 0. If the re-read list is shorter, record.ID keeps its
 					// previous value and that row is updated again.
-					int j = i + cur;
+					int j = i;
 					if (dRecord.Rows.Count > j)
 					{
 						record.ID = Shove._Convert.StrToLong(dRecord.Rows[j]["Id"].ToString(), -1);
 					}
 
 					record.ProductId = Shove._Convert.StrToLong(historyIds[i + cur + overflow], -1);
+					record.UserId = user.ID;
 					record.DateTime = System.DateTime.Now;
 					if(!record.Update(out erMsg))
 					{
@@ -498,7 +502,7 @@ namespace SolteVex.Site.Service
 				DataTable info = Factory.Open(
 					"F8_ProductBrowseRecord",
 					new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Id"}),
-					"UserId = " + UserId,
+					"UserId = " + m_User.ID,
 					"[DateTime]",
 					0,
 					0);
@@ -508,6 +512,7 @@ namespace SolteVex.Site.Service
 				if (info != null && info.Rows.Count >= 20)
 				{
 					ID = Shove._Convert.StrToLong(info.Rows[0]["Id"].ToString(), -1);
+					UserId = m_User.ID;
 					DateTime = System.DateTime.Now;
 					info.Dispose();
 					
