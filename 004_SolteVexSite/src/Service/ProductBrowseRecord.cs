@@ -246,7 +246,7 @@ namespace SolteVex.Site.Service
                 //如果cookie记录量大于20，前面
                 initPos = (update + add) < cookieParam.Length ? cookieParam.Length - update - add : 0;
 
-                if (rowData != null && rowData.Rows.Count > 0 && update > 0)
+                if (update > 0)
                 {
                     for (int i = 0; i < update; i++)
                     {
@@ -274,11 +274,16 @@ namespace SolteVex.Site.Service
                 }
                 for (int i = 0; i < add; i++)
                 {
-                    int index = i + update;
+                    int index = i;
                     if (rowData.Rows.Count > index)
                     {
                         _pbr.ID = _Convert.StrToLong(rowData.Rows[index]["Id"].ToString(), -1);
                     }
+                    else
+                    {
+                        break;
+                    }
+                    _pbr.UserId = user.ID;
                     _pbr.ProductId = _Convert.StrToLong(cookieParam[i + update + initPos], -1);
                     _pbr.DateTime = System.DateTime.Now;
                     if (!_pbr.Update(out erMsg))
@@ -350,6 +355,7 @@ namespace SolteVex.Site.Service
                         CloseFactory(true);
                         return -1;
                     }
+                    CloseFactory(false);
                     return ID;
                 }
 
@@ -478,11 +484,12 @@ namespace SolteVex.Site.Service
                     return true;
                 }
 
-                DataTable rowData = Factory.Open("F8_ProductBrowseRecord", new Shove.DatabaseFactory.Factory.FieldCollect("Id"), "UserId = " + this.UserId, "[DateTime]",0,0);
+                DataTable rowData = Factory.Open("F8_ProductBrowseRecord", new Shove.DatabaseFactory.Factory.FieldCollect("Id"), "UserId = " + m_User.ID, "[DateTime]",0,0);
 
                 if (rowData != null && rowData.Rows.Count >= 20)
                 {
                     ID = _Convert.StrToLong(rowData.Rows[0]["Id"].ToString(), -1);
+                    UserId = m_User.ID;
                     DateTime = System.DateTime.Now;
                     rowData.Dispose();
                     if (!Update(out erMsg))
