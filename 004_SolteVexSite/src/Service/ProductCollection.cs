@@ -113,6 +113,7 @@ namespace SolteVex.Site.Service
                 if (t.ID < 1L)
                 {
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
+                    base.CloseFactory(true);
                     return null;
                 }
                 if (!t.SaveDeviceData(out erMsg))
@@ -239,7 +240,7 @@ namespace SolteVex.Site.Service
                 string _from = "(\r\n" +
                                    " SELECT sum(A.Quantity) as SumOrderNum,sum(A.ActualPrice) as SumActualPrice, \r\n" +
                                  " sum(B.Quantity) as StockQty ,E.Name as InTypePath,D.Id as ProductTypeId,\r\n" +
-                                " D.Id as Id,B.MasterId as MasterId, " + str3 + " as DateTime,E.Name as GroupName\r\n" +
+                                " D.Id as Id,max(B.MasterId) as MasterId, " + str3 + " as DateTime,E.Name as GroupName\r\n" +
                                 " from F8_OrderDetails as A\r\n" +
                                 " LEFT JOIN T_Products AS B ON A.ProductId=B.Id\r\n" +
                                 " LEFT JOIN T_ProductExtends as C on B.Id=C.MasterId\r\n" +
@@ -247,7 +248,7 @@ namespace SolteVex.Site.Service
                                 " left join T_ProductTypeExtends AS E ON D.Id=E.MasterId and E.DeviceType=C.DeviceType\r\n" +
                                 " INNER JOIN F8_Orders AS F ON A.OrderId=F.Id\r\n" +
                                 " where  " + condition + "\r\n" +
-                                " group by D.Id,date(F.[DateTime])) as A";
+                                " group by D.Id,E.Name," + str3 + ") as A";
 
                 table = base.Factory.Open(_from, null, "", "[DateTime] desc,ProductTypeId", beginIndex, pageSize);
             }
@@ -640,7 +641,7 @@ namespace SolteVex.Site.Service
                 }
                 if ((strArray3.Length > 0) && (strArray4.Length > 0))
                 {
-                commandText = "select count(1) from (select MasterId from T_Products where " + builder6.ToString() + " ) pro1 inner join (select MasterId from T_Products where " + builder7.ToString() + " group by MasterId) pro2 on pro1.MasterId = pro2.MasterId";
+                commandText = "select pro1.MasterId from (select MasterId from T_Products where " + builder6.ToString() + " ) pro1 inner join (select MasterId from T_Products where " + builder7.ToString() + " group by MasterId) pro2 on pro1.MasterId = pro2.MasterId";
                 }
                 else
                 {
@@ -652,7 +653,8 @@ namespace SolteVex.Site.Service
                 count = table.Rows.Count;
                 if (count <= 0)
                 {
-                    return null;
+                    base.CloseFactory(false);
+                    return new List<Product>();
                 }
                 try
                 {
