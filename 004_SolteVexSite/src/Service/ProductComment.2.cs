@@ -384,6 +384,7 @@ namespace SolteVex.Site.Service
             erMsg = string.Empty;
             ProductComment aModel = new ProductComment();
             aModel.ParentId = this.ID;
+            aModel.ProductID = this.ProductID;
             aModel.UserId = userId;
             aModel.Status = SitePublicEnum.CommentStatus.未审核;
             aModel.Content = content;
