@@ -132,7 +132,7 @@ namespace SolteVex.Site.Service
 			{
 				CloseFactory(true);
 				Business.SitePublicFunction.RecordError(ex);
-				return true;
+				return false;
 			}
 			CloseFactory(false);
 			return true;
@@ -166,7 +166,7 @@ namespace SolteVex.Site.Service
 			{
 				CloseFactory(true);
 				Business.SitePublicFunction.RecordError(ex);
-				return true;
+				return false;
 			}
 			CloseFactory(false);
 			return true;
@@ -193,7 +193,7 @@ namespace SolteVex.Site.Service
 			{
 				CloseFactory(true);
 				Business.SitePublicFunction.RecordError(ex);
-				return true;
+				return false;
 			}
 			CloseFactory(false);
 			return true;
