@@ -160,9 +160,9 @@ namespace SolteVex.Site.Service
             // An unparsable Discount and an unparsable DiscountType both default to 1.
             Discount = Shove._Convert.StrToDouble(rowInfo["Discount"].ToString(), 1);
             DiscountType = (SitePublicEnum.DiscountType)Shove._Convert.StrToInt(rowInfo["DisCountType"].ToString(), 1);
-            // Requires ReleId of 1 or more, since Product is null otherwise. If the product is not
+            // Product is null when ReleId is below 1. If there is no product or it is not
             // found, OrigPrice and DiscountPrice stay 0.
-            if (this.Product.ID > 0)
+            if (this.Product != null && this.Product.ID > 0)
             {
                 OrigPrice = this.Product.MemberPrice;
                 // For 定额定价, Discount is the final price itself; otherwise it is a multiplier on
