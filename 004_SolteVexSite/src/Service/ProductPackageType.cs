@@ -349,10 +349,10 @@ namespace SolteVex.Site.Service
                 .Append(",DiscountType:").Append((int)pp.DiscountType)
                 .Append(",OrigPrice:").Append(pp.OrigPrice)
                 .Append(",DiscountPrice:").Append(pp.DiscountPrice)
-                .Append(",SmallImageUrl:\"").Append(pp.Product.SmallImageUrl).Append("\"")
+                .Append(",SmallImageUrl:\"").Append(System.Web.HttpUtility.JavaScriptStringEncode(pp.Product.SmallImageUrl)).Append("\"")
                 .Append(",Weight:").Append(pp.Product.Weight)
-                .Append(",Name:\"").Append(pp.Product.Name).Append("\"")
-                .Append(",AliaName:\"").Append(pp.Product.AliaName).Append("\"")
+                .Append(",Name:\"").Append(System.Web.HttpUtility.JavaScriptStringEncode(pp.Product.Name)).Append("\"")
+                .Append(",AliaName:\"").Append(System.Web.HttpUtility.JavaScriptStringEncode(pp.Product.AliaName)).Append("\"")
                 .Append("}");
                 i++;
             }
