@@ -363,7 +363,7 @@ namespace SolteVex.Site.Service
             erMsg = string.Empty;
             // Only top-level keys, with ParentId below 1, are blocked from deletion while they
             // have children.
-            if (this.ParentId < 1 && this.Childrens.Count > 0)
+            if (this.ParentId < 1 && this.Childrens != null && this.Childrens.Count > 0)
             {
                 erMsg = "属性'" + this.Name + "'存在子属性";
                 return false;
