@@ -400,6 +400,10 @@ namespace SolteVex.Site.Service
                     {
                         // The parent is looked up by record ID within the same master's list.
                         ppty = list.Find(item => item.ID == dr.ParentId);
+                        if (ppty == null)
+                        {
+                            continue;
+                        }
                         parentIds = ppty.PropertyId + ",";
                         tmpImg = ppty.PropertyImage;
                     }
