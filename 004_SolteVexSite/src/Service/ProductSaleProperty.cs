@@ -382,8 +382,11 @@ namespace SolteVex.Site.Service
                     ids.Append(",").Append(info["ProductId"].ToString());
                 }
                 //删除相关联商品及商品扩展
-                dbFactory.Factory.Delete("T_Products", "Id not in (SELECT SPId FROM T_ProductMaster) and Id in (" + ids.ToString().TrimStart(',') + ")");
-                dbFactory.Factory.Delete("T_ProductExtends", "MasterId in (" + ids.ToString().TrimStart(',') + ") and MasterId not in (SELECT SPId FROM T_ProductMaster)");
+                if (ids.Length > 0)
+                {
+                    dbFactory.Factory.Delete("T_Products", "Id not in (SELECT SPId FROM T_ProductMaster) and Id in (" + ids.ToString().TrimStart(',') + ")");
+                    dbFactory.Factory.Delete("T_ProductExtends", "MasterId in (" + ids.ToString().TrimStart(',') + ") and MasterId not in (SELECT SPId FROM T_ProductMaster)");
+                }
                 //主商品
                 foreach (Product item in items)
                 {
