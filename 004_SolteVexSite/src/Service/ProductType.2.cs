@@ -857,10 +857,13 @@ namespace SolteVex.Site.Service
                         childIDS[childIDSIndex] = _childs.ID.ToString();
                         childIDSIndex++;
                     }
+                }
 
                     // Builds the TypeId filter from the ids of the direct children only. Deeper
                     // levels are handled by the recursive child updates.
                     string condition = "TypeId in (" + string.Join(",", childIDS) + ")";
+                    // Product filter: this category plus its direct children.
+                    string productCondition = "TypeId in (" + ID + (childIDSIndex > 0 ? "," + string.Join(",", childIDS, 0, childIDSIndex) : string.Empty) + ")";
                     //商品优惠
                     if (isChangedDiscount)
                     {
@@ -870,7 +873,7 @@ namespace SolteVex.Site.Service
                         if (CoverContentDis)
                         {
                             //修改商品优惠类别
-                            List<Product> Products = ProductCollection.Create().ChildrensByObject(condition, string.Empty, 0, 0, out erMsg);
+                            List<Product> Products = ProductCollection.Create().ChildrensByObject(productCondition, string.Empty, 0, 0, out erMsg);
                             foreach (Product _product in Products)
                             {
                                 _product.DiscountTypeId = ID;//修改使之覆盖
@@ -883,14 +886,14 @@ namespace SolteVex.Site.Service
 
                             // A nested select limits the removal to discount rows that belong to
                             // products in the affected child categories.
-                            if (!ProductDiscountCollection.Create().Remove("ProductId in (select Id from T_Products where " + condition + ")", out erMsg))
+                            if (!ProductDiscountCollection.Create().Remove("ProductId in (select Id from T_Products where " + productCondition + ")", out erMsg))
                             {
                                 CloseFactory(true);
                                 return false;
                             }
 
                         }
-                        if (!ProductDiscountCollection.Create().Remove(condition, out erMsg))
+                        if (childIDSIndex > 0 && !ProductDiscountCollection.Create().Remove(condition, out erMsg))
                         {
                             CloseFactory(true);
                             return false;
@@ -902,7 +905,7 @@ namespace SolteVex.Site.Service
                     {
                         // Never reached through the setters shown, because nothing sets
                         // isChangedGroupDiscount to true.
-                        if (!UserGroupDiscountCollection.Create().Remove(condition, out erMsg))
+                        if (childIDSIndex > 0 && !UserGroupDiscountCollection.Create().Remove(condition, out erMsg))
                         {
                             CloseFactory(true);
                             return false;
@@ -917,7 +920,7 @@ namespace SolteVex.Site.Service
                         if (IsCoverContentIntegral)
                         {
                             //修改金额
-                            List<Product> _products = ProductCollection.Create().ChildrensByObject(condition, string.Empty, 0, 0, out erMsg);
+                            List<Product> _products = ProductCollection.Create().ChildrensByObject(productCondition, string.Empty, 0, 0, out erMsg);
                             foreach (Product _product in _products)
                             {
                                 _product.MaxIntegralToMoney = MaxIntegralToMoney;
@@ -929,7 +932,6 @@ namespace SolteVex.Site.Service
                             }
                         }
                     }
-                }
             }
 
             // The factory is closed before the cache is cleared, and the dirty flags are not
