@@ -72,7 +72,7 @@ namespace SolteVex.Site.Service
             {
                 if (_GroupDisParentId != value)
                 {
-                    this.isChangedIntegralToMoney = true;
+                    this.isChangedGroupDiscount = true;
                 }
                 _GroupDisParentId = value;
             }
@@ -506,10 +506,12 @@ namespace SolteVex.Site.Service
                 this._GroupDisParentId = Shove._Convert.StrToLong(rowInfo["GroupDisParentId"].ToString(), -1);
                 
                 this._isOpenDiscount = Shove._Convert.StrToBool(rowInfo["isOpenDiscount"].ToString(), false);
-                // Setters are used here, so a non-empty stored value raises the property flag and
-                // clears the cached property list.
-                this.SalePropertyIDS = rowInfo["PropertyKeys"].ToString();
-                this.SearchPropertyIDS = rowInfo["ScreeningKeys"].ToString();
+                // Backing fields are written directly, so loading does not raise the property
+                // flags; the cached property lists are cleared.
+                this._SalePropertyIDS = rowInfo["PropertyKeys"].ToString();
+                this._SalePropertys = null;
+                this._SearchPropertyIDS = rowInfo["ScreeningKeys"].ToString();
+                this._SearchPropertys = null;
 
                 this.IsOpenRemark = Shove._Convert.StrToBool(rowInfo["IsOpenRemark"].ToString(), false);
                 this._MaxIntegralToMoney = Shove._Convert.StrToInt(rowInfo["MaxIntegralToMoney"].ToString(), 0);
@@ -519,16 +521,14 @@ namespace SolteVex.Site.Service
                 this.PayInstalment = rowInfo["PayInstalment"].ToString();
 
 
-                // These go through the setters, so a stored true differs from the false default
-                // and raises the flag. The encryption and advisory lines below behave the same
-                // way. A freshly loaded category with any of these enabled cascades to its
-                // children on its next Update.
-                this.IsAllowComments = Shove._Convert.StrToBool(rowInfo["IsAllowComments"].ToString(), false);
-                this.IsAllowReplyComments = Shove._Convert.StrToBool(rowInfo["IsAllowReplyComments"].ToString(), false);
-                this.IsEncryption = Shove._Convert.StrToBool(rowInfo["IsEncryption"].ToString(), false);
-                this.SetEncryption = rowInfo["SetEncryption"].ToString();
-                this.IsAllowAdvisory = Shove._Convert.StrToBool(rowInfo["IsAllowAdvisory"].ToString(), false);
-                this.IsAllowReplyAdvisory = Shove._Convert.StrToBool(rowInfo["IsAllowReplyAdvisory"].ToString(), false);
+                // These write the backing fields directly, so loading does not raise the
+                // comments, encryption or advisory flags.
+                this._IsAllowComments = Shove._Convert.StrToBool(rowInfo["IsAllowComments"].ToString(), false);
+                this._IsAllowReplyComments = Shove._Convert.StrToBool(rowInfo["IsAllowReplyComments"].ToString(), false);
+                this._IsEncryption = Shove._Convert.StrToBool(rowInfo["IsEncryption"].ToString(), false);
+                this._SetEncryption = rowInfo["SetEncryption"].ToString();
+                this._IsAllowAdvisory = Shove._Convert.StrToBool(rowInfo["IsAllowAdvisory"].ToString(), false);
+                this._IsAllowReplyAdvisory = Shove._Convert.StrToBool(rowInfo["IsAllowReplyAdvisory"].ToString(), false);
             }
             else
             {
