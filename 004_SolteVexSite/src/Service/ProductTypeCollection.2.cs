@@ -167,8 +167,8 @@ namespace SolteVex.Site.Service
                 }
                 sb.Append("{Id:").Append(obj.ID.ToString())
                     .Append(",Hierarchy:").Append(obj.Hierarchy.ToString())
-                    .Append(",Name:\"").Append(obj.Name).Append("\"")
-                    .Append(",ImageUrl:\"").Append(obj.ImageUrl).Append("\"")
+                    .Append(",Name:\"").Append(System.Web.HttpUtility.JavaScriptStringEncode(obj.Name)).Append("\"")
+                    .Append(",ImageUrl:\"").Append(System.Web.HttpUtility.JavaScriptStringEncode(obj.ImageUrl)).Append("\"")
                     .Append(",ParentId:").Append(obj.ParentId.ToString());
                 Children = obj.Childrens;
                 if (Children != null && list.Count > 0)
