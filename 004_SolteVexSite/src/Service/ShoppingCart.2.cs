@@ -110,7 +110,7 @@ namespace SolteVex.Site.Service
                         {
                             ID = _Convert.StrToLong(tmp.ToString(), -1);
                             IsUsed = true;
-                            Factory.Update("F8_ShoppingCart", new Factory.FieldCollect("IsUsed", "DateTime"), new Factory.FieldValueCollect(true, SitePublicFunction.FormatDateTimeToString(DateTime.Now)), "Id=" + tmp);
+                            Factory.Update("F8_ShoppingCart", new Factory.FieldCollect("UserId", "IsUsed", "DateTime"), new Factory.FieldValueCollect(UserId, true, SitePublicFunction.FormatDateTimeToString(DateTime.Now)), "Id=" + tmp);
                             Factory.Delete("F8_ShoppingCartDetail", "ShoppingCartId = " + tmp);
                         }
                         else
@@ -231,7 +231,7 @@ namespace SolteVex.Site.Service
                     {
                         try
                         {
-                            i = Factory.Update("F8_ShoppingCartDetail", new Factory.FieldCollect("ShoppingCartId"), new Factory.FieldValueCollect(ID), "ShoppingCartId=" + tmpCartId);
+                            i = Factory.Update("F8_ShoppingCartDetail", new Factory.FieldCollect("ShoppingCartId"), new Factory.FieldValueCollect(ID), "Id=" + dr["Id"].ToString());
                         }
                         catch (Exception err)
                         {
@@ -875,23 +875,6 @@ namespace SolteVex.Site.Service
                 bool isUseStock = Option.GetBoolean(11003);
                 int freeCarriageFlag = Option.GetInt(11035);
 
-                bool isStockEnough = false;
-                if (isUseStock)
-                {
-                    for (int i = 0; i < carts.Count; i++)
-                    {
-                        if (carts[i].Product.Quantity < carts[i].Quantity)
-                        {//库存不足
-                            erMsg += SitePublicFunction.BuildReturnMsg(SitePublicFunction.SystemReturnCode.产品数量不足以满足_XXXX_的订单_, carts[i].Product.AliaName);
-                            isStockEnough = true;
-                        }
-                    }
-                    if (isStockEnough)
-                    {
-                        return null;
-                    }
-                }
-
                 string cartDetailIds = string.Empty;
                 if (ids != "-1")
                 {
@@ -919,6 +902,23 @@ namespace SolteVex.Site.Service
                     carts = newCarts;
                     newCarts = null;
                     ids = cartDetailIds;
+                }
+
+                bool isStockEnough = false;
+                if (isUseStock)
+                {
+                    for (int i = 0; i < carts.Count; i++)
+                    {
+                        if (carts[i].Product.Quantity < carts[i].Quantity)
+                        {//库存不足
+                            erMsg += SitePublicFunction.BuildReturnMsg(SitePublicFunction.SystemReturnCode.产品数量不足以满足_XXXX_的订单_, carts[i].Product.AliaName);
+                            isStockEnough = true;
+                        }
+                    }
+                    if (isStockEnough)
+                    {
+                        return null;
+                    }
                 }
 
                 OrderDetail detail = null;
@@ -1007,6 +1007,11 @@ namespace SolteVex.Site.Service
                     {
                         coupon = Coupon.Create(_Convert.StrToLong(tmpCouponIds[m], -1));
                         if (coupon.ID < 1)
+                        {
+                            erMsg = SitePublicFunction.BuildReturnMsg(SitePublicFunction.SystemReturnCode.订单优惠券无效);
+                            return null;
+                        }
+                        if (couponsForUser.Exists(c => c.ID == coupon.ID))
                         {
                             erMsg = SitePublicFunction.BuildReturnMsg(SitePublicFunction.SystemReturnCode.订单优惠券无效);
                             return null;
@@ -1280,7 +1285,7 @@ namespace SolteVex.Site.Service
                             for (int k = i; k >= 0; k--)
                             { carts[k].Product.Quantity += carts[k].Quantity; carts[k].Product.SaleCount -= carts[k].Quantity; }
                             CacheData.Remove("Order." + this.ID);
-                            CloseFactory(true);
+                            m_User.CloseFactory(true);
                             return null;
                         }
                     }
@@ -1298,7 +1303,7 @@ namespace SolteVex.Site.Service
                 {
                     if (!order.Pay(out erMsg))
                     {
-                        return null;
+                        SitePublicFunction.RecordMsg("订单支付失败：" + erMsg);
                     }
                 }
                 else if (payWay == 3)
