@@ -110,7 +110,7 @@ namespace SolteVex.Site.Service
                         {
                             this.ID = _Convert.StrToLong(obj.ToString(), -1);
                             this.IsUsed = true;
-                            this.Factory.Update("F8_ShoppingCart", new Factory.FieldCollect("IsUsed", "DateTime"), new Factory.FieldValueCollect(true, SitePublicFunction.FormatDateTimeToString(DateTime.Now)), "Id=" + obj);
+                            this.Factory.Update("F8_ShoppingCart", new Factory.FieldCollect("UserId", "IsUsed", "DateTime"), new Factory.FieldValueCollect(UserId, true, SitePublicFunction.FormatDateTimeToString(DateTime.Now)), "Id=" + obj);
                             this.Factory.Delete("F8_ShoppingCartDetail", "ShoppingCartId = " + obj);
                         }
                         else
@@ -886,6 +886,11 @@ namespace SolteVex.Site.Service
                         erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.ReturnMsgType.无效的优惠券);
                         return null;
                     }
+                    if (lscon.Exists(c => c.ID == con.ID))
+                    {
+                        erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.ReturnMsgType.无效的优惠券);
+                        return null;
+                    }
                     if (!con.CheckIsValid(lsod, SitePublicEnum.CouponType.优惠券, -1, out money1, out erMsg))
                     { return null; }
                    
@@ -939,7 +944,7 @@ namespace SolteVex.Site.Service
                 double productMaxIntegralToMoney = 0;
                 for (int i = 0; i < lsod.Count; i++)
                 {
-                    productMaxIntegralToMoney += (lsod[i].Product.MaxIntegralToMoney * lsod[i].ActualPrice) / 100;
+                    productMaxIntegralToMoney += ((lsod[i].Product.MaxIntegralToMoney > 0 ? lsod[i].Product.MaxIntegralToMoney : lsod[i].Product.Type.MaxIntegralToMoney) * lsod[i].ActualPrice) / 100;
                 }
                 if (useintegralmoney > productMaxIntegralToMoney)
                 {
