@@ -228,6 +228,7 @@ namespace SolteVex.Site.Service
                 return false;
             }
             CloseFactory(false);
+            Site.Cache.CacheData.Remove("ShoppingCart.ToJSONString" + ShoppingCartId);
             return true;
         }
         /// <summary>
