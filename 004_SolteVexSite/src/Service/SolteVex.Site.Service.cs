@@ -148,9 +148,9 @@ namespace SolteVex.Site.Service
 		public bool Clear(out string erMsg)
 		{
 			erMsg = string.Empty;
-			// An empty condition skips the DiscountWay filter in Remove, so Delete gets no
-			// condition at all.
-			return Remove(string.Empty, out erMsg);
+			// A non-empty condition makes Remove add the DiscountWay filter, so only user group
+			// discounts are deleted.
+			return Remove("1=1", out erMsg);
 		}
 
 		public bool Remove(UserGroupDiscount obj, out string erMsg)
