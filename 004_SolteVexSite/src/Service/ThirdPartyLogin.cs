@@ -101,11 +101,11 @@ namespace SolteVex.Site.Service
             }
             if (HttpContext.Current.Request.QueryString["from"] != null)
             {
-                scripts.Append("&from=").Append(HttpContext.Current.Request.QueryString["from"]);
+                scripts.Append("&from=").Append(HttpUtility.UrlEncode(HttpContext.Current.Request.QueryString["from"]));
             }
             if (HttpContext.Current.Request.QueryString["returnUrl"] != null)
             {
-                scripts.Append("&returnUrl=").Append(HttpContext.Current.Request.QueryString["returnUrl"]);
+                scripts.Append("&returnUrl=").Append(HttpUtility.UrlEncode(HttpContext.Current.Request.QueryString["returnUrl"]));
             }
 
             scripts.Append("\" charset=\"utf-8\" ></script> ")
@@ -186,7 +186,7 @@ namespace SolteVex.Site.Service
                             "                            id:'").Append(tag).Append("_Sina', type:'").Append(sinaSize).Append("', \r\n" +
                             "                        callback:{\r\n" +
                             "                            login:function(o){ //登陆后的回调函数\r\n" +
-                            "                                $('#").Append(tag).Append("_Sina').css({'display':'block'}); var url=MergeUrlParas('").Append(callBackUrl).Append("',false,['sinaNo','type','nickname','from','accessKey'],[o.id,'3',o.screen_name,'").Append(HttpContext.Current.Request.QueryString["from"]).Append("','").Append(GetAccessKey()).Append("']);")
+                            "                                $('#").Append(tag).Append("_Sina').css({'display':'block'}); var url=MergeUrlParas('").Append(callBackUrl).Append("',false,['sinaNo','type','nickname','from','accessKey'],[o.id,'3',o.screen_name,'").Append(HttpUtility.JavaScriptStringEncode(HttpContext.Current.Request.QueryString["from"])).Append("','").Append(GetAccessKey()).Append("']);")
                             .Append(user.IsLogin ? innerScript : "window.location.href=url;")
                             .Append("},\r\n" +
                             "                                    logout:function(){ //退出后的回调函数\r\n" +
