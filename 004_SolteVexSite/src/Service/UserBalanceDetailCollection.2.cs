@@ -127,8 +127,8 @@ namespace SolteVex.Site.Service
             if (this.m_User != null)
             {
                 // Appends the user filter. For example, "OperType=1" for user 42 becomes
-                // "OperType=1 and UserId=42", and an empty condition becomes "UserId=42".
-                condition += string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : " and UserId=" + this.m_User.ID;
+                // "(OperType=1) and UserId=42", and an empty condition becomes "UserId=42".
+                condition = string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : "(" + condition + ") and UserId=" + this.m_User.ID;
             }
 
             if (OpenFactory(false) == false)
@@ -189,7 +189,7 @@ namespace SolteVex.Site.Service
 
             if (this.m_User != null)
             {
-                condition += string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : " and UserId=" + this.m_User.ID;
+                condition = string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : "(" + condition + ") and UserId=" + this.m_User.ID;
             }
 
             if (OpenFactory(false) == false)
@@ -205,7 +205,7 @@ namespace SolteVex.Site.Service
                             "F8_UserDetails",
                             new FieldCollect(UserBalanceDetail.QueryFields),
                             condition,
-                            string.Empty,
+                            order,
                             beginIndex,
                             pageSize);
             }
@@ -231,7 +231,7 @@ namespace SolteVex.Site.Service
 
             if (this.m_User != null)
             {
-                condition += string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : " and UserId=" + this.m_User.ID;
+                condition = string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : "(" + condition + ") and UserId=" + this.m_User.ID;
             }
 
             if (OpenFactory(true) == false)
@@ -294,7 +294,7 @@ namespace SolteVex.Site.Service
                     return false;
                 }
 
-                condition += string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : " and UserId=" + this.m_User.ID;
+                condition = string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : "(" + condition + ") and UserId=" + this.m_User.ID;
             }
 
             if (OpenFactory(true) == false)
@@ -328,7 +328,7 @@ namespace SolteVex.Site.Service
         {
             if (this.m_User != null)
             {
-                condition += string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : " and UserId=" + this.m_User.ID;
+                condition = string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : "(" + condition + ") and UserId=" + this.m_User.ID;
             }
 
             DataTable temp = null;
