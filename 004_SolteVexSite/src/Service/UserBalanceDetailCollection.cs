@@ -165,7 +165,7 @@ namespace SolteVex.Site.Service
             }
             try
             {
-                Factory.Update("T_Users", fields, values, condition);
+                Factory.Update("F8_UserDetails", fields, values, condition);
             }
             catch (Exception ex)
             {
