@@ -187,7 +187,7 @@ namespace SolteVex.Site.Service
 
             try
             {
-                dt = this.Factory.Open("T_Users", new FieldCollect(User.QueryFields), condition, string.Empty, beginIndex, pageSize);
+                dt = this.Factory.Open("T_Users", new FieldCollect(User.QueryFields), condition, order, beginIndex, pageSize);
             }
             catch (Exception ex)
             {
@@ -396,7 +396,7 @@ namespace SolteVex.Site.Service
                 "sum(ProduceIntegral) AS ProduceIntegral"
                 );
 
-            string orderby = " group by UserId,OrderType";
+            string orderby = " group by UserId";
             condition = string.IsNullOrEmpty(condition) ? "[Status] > 1" : "(" + condition + ") and [Status] > 1";
 
 
@@ -434,7 +434,7 @@ namespace SolteVex.Site.Service
                         "sum(ActualTotalMoney) AS TempMoney",
                         "DeviceType as DeviceType"
                         ), condition +
-                        " and UserId =" + row["Id"] + " GROUP BY DeviceType", "", beginIndex, pageSize);
+                        " and UserId =" + row["Id"] + " GROUP BY DeviceType", "", 0, 0);
 
                     row["ConsumeMoneyRatioPC"] = "0%";
                     row["ConsumeMoneyRatioAPP"] = "0%";
@@ -483,7 +483,12 @@ namespace SolteVex.Site.Service
         {
             erMsg = string.Empty;
             rowCount = 0;
-            string condition = string.Empty;
+            string condition = "[DateTime] BETWEEN '" + Business.SitePublicFunction.FormatDateTimeToString(begin)
+                                   + "' AND '" + Business.SitePublicFunction.FormatDateTimeToString(end) + "'";
+            if (!string.IsNullOrEmpty(userName))
+            {
+                condition += " AND UserId IN (SELECT Id FROM T_Users WHERE [Name]='" + userName.Replace("'", "''") + "')";
+            }
 
             DataTable dt = null;
 
@@ -515,6 +520,7 @@ namespace SolteVex.Site.Service
                     date = "[DateTime]";
                 }
 
+                string dateGroup = date;
                 date += string.IsNullOrEmpty(date) ? "" : " as DateTime";
 
                 if (!string.IsNullOrEmpty(condition))
@@ -532,7 +538,7 @@ namespace SolteVex.Site.Service
                 dt = Factory.Open("(SELECT BusinessId AS Id," + date + ",sum(Quantity) AS SumSalesQuantity,\r\n" +
                                         "sum(RebateMoney) AS SumRebateMoney \r\n" +
                                         "FROM VF8_OrderDetails " + condition + "\r\n" +
-                                        "GROUP BY BusinessId) AS a", null, string.Empty, string.Empty, beginIndex, pageSize);
+                                        "GROUP BY BusinessId," + dateGroup + ") AS a", null, string.Empty, string.Empty, beginIndex, pageSize);
 
                 if (dt == null || dt.Rows.Count == 0)
                 {
@@ -726,7 +732,9 @@ namespace SolteVex.Site.Service
             catch (Exception ex)
             {
                 CloseFactory(true);
+                erMsg = ex.Message;
                 Business.SitePublicFunction.RecordError(ex);
+                return null;
             }
             CloseFactory(false);
 
@@ -836,14 +844,14 @@ namespace SolteVex.Site.Service
 
                 condition_T = "[DateTime] BETWEEN '" + dt_NowDateTime.AddDays(-(days - 1)).ToString("yyyy-MM-ddT00:00:00") +
                                                   "' AND '" + Business.SitePublicFunction.FormatDateTimeToString(dt_NowDateTime) + "'";
-                condition_Y = "[DateTime] BETWEEN '" + dt_NowDateTime.AddMonths(-1).AddDays(-(days - 1)).ToString("yyyy-MM-ddT00:00:00") +
+                condition_Y = "[DateTime] BETWEEN '" + dt_NowDateTime.AddDays(-(days - 1)).AddMonths(-1).ToString("yyyy-MM-ddT00:00:00") +
                                                "' AND '" + dt_NowDateTime.AddDays(-days).ToString("yyyy-MM-ddT23:59:59") + "'";
-                condition_F = "[DateTime] BETWEEN '" + dt_NowDateTime.AddMonths(-2).AddDays(-(days - 1)).ToString("yyyy-MM-ddT00:00:00") +
-                                               "' AND '" + dt_NowDateTime.AddMonths(-1).AddDays(-days).ToString("yyyy-MM-ddT23:59:59") + "'";
+                condition_F = "[DateTime] BETWEEN '" + dt_NowDateTime.AddDays(-(days - 1)).AddMonths(-2).ToString("yyyy-MM-ddT00:00:00") +
+                                               "' AND '" + dt_NowDateTime.AddDays(-(days - 1)).AddMonths(-1).AddDays(-1).ToString("yyyy-MM-ddT23:59:59") + "'";
 
                 condition_TF = "[DateTime] < '" + dt_NowDateTime.AddDays(-(days - 1)).ToString("yyyy-MM-ddT00:00:00") + "'";
-                condition_YF = "[DateTime] < '" + dt_NowDateTime.AddMonths(-1).AddDays(-(days - 1)).ToString("yyyy-MM-ddT00:00:00") + "'";
-                condition_FF = "[DateTime]< '" + dt_NowDateTime.AddMonths(-2).AddDays(-(days - 1)).ToString("yyyy-MM-ddT00:00:00") + "'";
+                condition_YF = "[DateTime] < '" + dt_NowDateTime.AddDays(-(days - 1)).AddMonths(-1).ToString("yyyy-MM-ddT00:00:00") + "'";
+                condition_FF = "[DateTime]< '" + dt_NowDateTime.AddDays(-(days - 1)).AddMonths(-2).ToString("yyyy-MM-ddT00:00:00") + "'";
 
                 tag_T = "本月";
                 tag_Y = "上月";
@@ -901,8 +909,8 @@ namespace SolteVex.Site.Service
                         t_Condition2 = condition_FF;
                     }
                     //统计数据
-                    dtUse = Factory.Open("T_UsersLog", new FieldCollect("count(*) as sumNumber"),
-                        t_Condition + " GROUP BY UserId", string.Empty, 0, 0);
+                    dtUse = Factory.Open("(SELECT UserId FROM T_UsersLog WHERE " + t_Condition + " GROUP BY UserId) AS A", new FieldCollect("count(*) as sumNumber"),
+                        string.Empty, string.Empty, 0, 0);
                     if (dtUse != null && dtUse.Rows.Count > 0)
                     {
                         row["UsersOnlineMax"] = dtUse.Rows[0]["sumNumber"].ToString();
@@ -1036,15 +1044,12 @@ namespace SolteVex.Site.Service
                         break;
                 }
 
-                condition_T = "[Year]>=" + dt_NowDateTime.AddDays(1 - IndexNum).Year + " and [Year]<=" + dt_NowDateTime.Year + " and [Month]>=" + dt_NowDateTime.AddDays(1 - IndexNum).Month
-                                    + " and [Month]<=" + dt_NowDateTime.Month + " and [Day]>=" + dt_NowDateTime.AddDays(1 - IndexNum).Day
-                                    + " and [Day]<=" + dt_NowDateTime.Day;
-                condition_Y = "[Year]>=" + dt_NowDateTime.AddDays(1 - IndexNum - 7).Year + " and [Year]<=" + dt_NowDateTime.AddDays(-IndexNum).Year + " and [Month]>=" + dt_NowDateTime.AddDays(1 - IndexNum - 7).Month
-                                    + " and [Month]<=" + dt_NowDateTime.AddDays(-IndexNum).Month + " and [Day]>=" + dt_NowDateTime.AddDays(1 - IndexNum - 7).Day
-                                    + " and [Day]<=" + dt_NowDateTime.AddDays(-IndexNum).Day;
-                condition_F = "[Year]>=" + dt_NowDateTime.AddDays(1 - IndexNum - 14).Year + " and [Year]<=" + dt_NowDateTime.AddDays(-IndexNum - 7).Year + " and [Month]>=" + dt_NowDateTime.AddDays(1 - IndexNum - 14).Month
-                                    + " and [Month]<=" + dt_NowDateTime.AddDays(-IndexNum - 7).Month + " and [Day]>=" + dt_NowDateTime.AddDays(1 - IndexNum - 14).Day
-                                    + " and [Day]<=" + dt_NowDateTime.AddDays(-IndexNum - 7).Day;
+                condition_T = "([Year]*10000+[Month]*100+[Day]) BETWEEN " + dt_NowDateTime.AddDays(1 - IndexNum).ToString("yyyyMMdd")
+                                    + " AND " + dt_NowDateTime.ToString("yyyyMMdd");
+                condition_Y = "([Year]*10000+[Month]*100+[Day]) BETWEEN " + dt_NowDateTime.AddDays(1 - IndexNum - 7).ToString("yyyyMMdd")
+                                    + " AND " + dt_NowDateTime.AddDays(-IndexNum).ToString("yyyyMMdd");
+                condition_F = "([Year]*10000+[Month]*100+[Day]) BETWEEN " + dt_NowDateTime.AddDays(1 - IndexNum - 14).ToString("yyyyMMdd")
+                                    + " AND " + dt_NowDateTime.AddDays(-IndexNum - 7).ToString("yyyyMMdd");
 
                 condition_TF = "[DateTime] BETWEEN '" + dt_NowDateTime.AddDays(1 - IndexNum).ToString("yyyy-MM-ddT00:00:00") +
                                       "' AND '" + Business.SitePublicFunction.FormatDateTimeToString(dt_NowDateTime) + "'";
@@ -1064,19 +1069,19 @@ namespace SolteVex.Site.Service
                 condition_T = "[Year]>=" + dt_NowDateTime.AddDays(1 - days).Year + " and [Year]<=" + dt_NowDateTime.Year + " and [Month]>=" + dt_NowDateTime.AddDays(1 - days).Month
                                     + " and [Month]<=" + dt_NowDateTime.Month + " and [Day]>=" + dt_NowDateTime.AddDays(1 - days).Day
                                     + " and [Day]<=" + dt_NowDateTime.Day;
-                condition_Y = "[Year]>=" + dt_NowDateTime.AddMonths(-1).AddDays(1 - days).Year + " and [Year]<=" + dt_NowDateTime.AddDays(-days).Year + " and [Month]>=" + dt_NowDateTime.AddMonths(-1).AddDays(1 - days).Month
-                                    + " and [Month]<=" + dt_NowDateTime.AddDays(-days).Month + " and [Day]>=" + dt_NowDateTime.AddMonths(-1).AddDays(1 - days).Day
+                condition_Y = "[Year]>=" + dt_NowDateTime.AddDays(1 - days).AddMonths(-1).Year + " and [Year]<=" + dt_NowDateTime.AddDays(-days).Year + " and [Month]>=" + dt_NowDateTime.AddDays(1 - days).AddMonths(-1).Month
+                                    + " and [Month]<=" + dt_NowDateTime.AddDays(-days).Month + " and [Day]>=" + dt_NowDateTime.AddDays(1 - days).AddMonths(-1).Day
                                     + " and [Day]<=" + dt_NowDateTime.AddDays(-days).Day;
-                condition_F = "[Year]>=" + dt_NowDateTime.AddMonths(-2).AddDays(1 - days).Year + " and [Year]<=" + dt_NowDateTime.AddMonths(-1).AddDays(-days).Year + " and [Month]>=" + dt_NowDateTime.AddMonths(-2).AddDays(1 - days).Month
-                                    + " and [Month]<=" + dt_NowDateTime.AddMonths(-1).AddDays(-days).Month + " and [Day]>=" + dt_NowDateTime.AddMonths(-2).AddDays(1 - days).Day
-                                    + " and [Day]<=" + dt_NowDateTime.AddMonths(-1).AddDays(-days).Day;
+                condition_F = "[Year]>=" + dt_NowDateTime.AddDays(1 - days).AddMonths(-2).Year + " and [Year]<=" + dt_NowDateTime.AddDays(1 - days).AddMonths(-1).AddDays(-1).Year + " and [Month]>=" + dt_NowDateTime.AddDays(1 - days).AddMonths(-2).Month
+                                    + " and [Month]<=" + dt_NowDateTime.AddDays(1 - days).AddMonths(-1).AddDays(-1).Month + " and [Day]>=" + dt_NowDateTime.AddDays(1 - days).AddMonths(-2).Day
+                                    + " and [Day]<=" + dt_NowDateTime.AddDays(1 - days).AddMonths(-1).AddDays(-1).Day;
 
                 condition_TF = "[DateTime] BETWEEN '" + dt_NowDateTime.AddDays(1 - days).ToString("yyyy-MM-ddT00:00:00") +
                                                   "' AND '" + Business.SitePublicFunction.FormatDateTimeToString(dt_NowDateTime) + "'";
-                condition_YF = "[DateTime] BETWEEN '" + dt_NowDateTime.AddMonths(-1).AddDays(1 - days).ToString("yyyy-MM-ddT00:00:00") +
+                condition_YF = "[DateTime] BETWEEN '" + dt_NowDateTime.AddDays(1 - days).AddMonths(-1).ToString("yyyy-MM-ddT00:00:00") +
                                                "' AND '" + dt_NowDateTime.AddDays(-days).ToString("yyyy-MM-ddT23:59:59") + "'";
-                condition_FF = "[DateTime] BETWEEN '" + dt_NowDateTime.AddMonths(-2).AddDays(1 - days).ToString("yyyy-MM-ddT00:00:00") +
-                                               "' AND '" + dt_NowDateTime.AddMonths(-1).AddDays(-days).ToString("yyyy-MM-ddT23:59:59") + "'";
+                condition_FF = "[DateTime] BETWEEN '" + dt_NowDateTime.AddDays(1 - days).AddMonths(-2).ToString("yyyy-MM-ddT00:00:00") +
+                                               "' AND '" + dt_NowDateTime.AddDays(1 - days).AddMonths(-1).AddDays(-1).ToString("yyyy-MM-ddT23:59:59") + "'";
 
                 tag_T = "本月";
                 tag_Y = "上月";
