@@ -118,9 +118,8 @@ namespace SolteVex.Site.Service
                 {
                     if (i > 0) sb.Append(",");
                     field = UserDeliveryAddress.QueryFields[i];
-                    // Values are written raw between quotes and field names are unquoted, so a
-                    // quote or backslash in a value ends up unescaped in the output.
-                    sb.Append(field).Append(":\"").Append(r[field]).Append("\"");
+                    // Field names are quoted and values are escaped before being written.
+                    sb.Append("\"").Append(field).Append("\":\"").Append(System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(r[field]))).Append("\"");
                 }
                 sb.Append("}");
             }
@@ -198,8 +197,7 @@ namespace SolteVex.Site.Service
         public bool SetDefault(long id, out string erMsg)
         {
             erMsg = string.Empty;
-            // A null user passes this check and then throws on m_User.ID in the next line.
-            if (m_User != null && m_User.ID < 1L) { erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErrorCode.无效的用户ID, new string[] { }); return false; }
+            if (m_User == null || m_User.ID < 1L) { erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErrorCode.无效的用户ID, new string[] { }); return false; }
             List<UserDeliveryAddress> uddL = ChildrensByObject("UserId = " + m_User.ID, string.Empty, 0, 0, out erMsg);
             if (uddL.Count == 0) return false;
             // Clears every current default and sets the chosen one, one update per row with no
