@@ -84,7 +84,7 @@ namespace SolteVex.Site.Service
             Integral = Shove._Convert.StrToInt(rowInfo["Integral"].ToString(), 0);
             Order = Shove._Convert.StrToInt(rowInfo["Order"].ToString(), 1);
             Discount = Shove._Convert.StrToDouble(rowInfo["Discount"].ToString(), 0);
-            BackUGroupId = Shove._Convert.StrToLong(rowInfo["BackUGroupId"].ToString(), 0);
+            _BackUGroupId = Shove._Convert.StrToLong(rowInfo["BackUGroupId"].ToString(), 0);
             Default = Shove._Convert.StrToBool(rowInfo["Default"].ToString(), false);
             DetailPage = rowInfo["DetailPage"].ToString();
             ShoppingMoney = Shove._Convert.StrToInt(rowInfo["ShoppingMoney"].ToString(), 0);
@@ -491,7 +491,7 @@ namespace SolteVex.Site.Service
                         return this.m_Next[0];
                 }
                 string erMsg = string.Empty;
-                this.m_Next = UserGroupCollection.Create().ChildrensByObject("ShoppingMoney > " + _ShoppingMoney + " and Integral > " + _Integral + " and Id != " + ID, "ShoppingMoney desc,Integral desc", 0, 1, out erMsg);
+                this.m_Next = UserGroupCollection.Create().ChildrensByObject("ShoppingMoney > " + _ShoppingMoney + " and Integral > " + _Integral + " and Id != " + ID, "ShoppingMoney asc,Integral asc", 0, 1, out erMsg);
                 if (this.m_Next.Count == 0)
                 {
                     return null;
