@@ -256,11 +256,11 @@ namespace SolteVex.Site.Service
                 return obj;
             }
 
-            // The result is read as a list, so this depends on ChildrensByObject returning a list
-            // here. With several defaults, the first row returned wins.
+            // The result is read as a list, and a null result (no connection) is treated as no
+            // match. With several defaults, the first row returned wins.
             List<UserGroup> items = ChildrensByObject("[Default]=1", string.Empty, 0, 0, out erMsg);
 
-            if (items.Count == 0)
+            if (items == null || items.Count == 0)
             {
                 return null;
             }
@@ -375,7 +375,7 @@ namespace SolteVex.Site.Service
             try
             {
                 count = this.Factory.ExecuteScalar(
-                                "select count(1) from T_UserGroup");
+                                "select count(1) from T_UserGroup" + (string.IsNullOrEmpty(condition) ? string.Empty : " where " + condition));
             }
             catch (Exception e)
             {
