@@ -99,7 +99,7 @@ namespace SolteVex.Site.Service
         public User GetUser(out string erMsg)
         {
             erMsg = string.Empty;
-            User user = User.Create(this.ID);
+            User user = User.Create(this.UserId);
             if (this.ID <= 0L)
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(0x2711, new string[0]);
