@@ -83,12 +83,12 @@ namespace SolteVex.Site.Service
             DataTable dt = null;
             List<UserIntegralDetail> result = new List<UserIntegralDetail>();
             // Appends the user filter so a bound collection never reads other users' rows; for
-            // example "OperType=1" becomes "OperType=1 and UserId=5".
-            if(m_User != null) condition += (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : (" and UserId=" + m_User.ID));
+            // example "OperType=1" becomes "(OperType=1) and UserId=5".
+            if(m_User != null) condition = (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : ("(" + condition + ") and UserId=" + m_User.ID));
             if (!OpenFactory(false)) { erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErrorCode.数据库连接失败, new string[] { }); return result; }
-            // The order argument is not passed on, so rows come back in the database's default
+            // The order argument is passed on, so rows come back in the requested
             // order.
-            try { dt = Factory.Open("F8_UserIntegral", new FieldCollect(UserIntegralDetail.QueryFields), condition, string.Empty, beginIndex, pageSize); }
+            try { dt = Factory.Open("F8_UserIntegral", new FieldCollect(UserIntegralDetail.QueryFields), condition, order, beginIndex, pageSize); }
             catch (Exception e) { CloseFactory(true); erMsg = e.Message;SitePublicFunction.RecordError(e); return result; }
             CloseFactory(false);
             if (dt == null) return result;
@@ -110,9 +110,9 @@ namespace SolteVex.Site.Service
         {
             erMsg = string.Empty;
             DataTable dt = null;
-            if (m_User != null) condition += (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : (" and UserId=" + m_User.ID));
+            if (m_User != null) condition = (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : ("(" + condition + ") and UserId=" + m_User.ID));
             if (!OpenFactory(false)) { erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErrorCode.数据库连接失败, new string[] { }); return null; }
-            try { dt = Factory.Open("F8_UserIntegral", new FieldCollect(UserIntegralDetail.QueryFields), condition, string.Empty, beginIndex, pageSize); }
+            try { dt = Factory.Open("F8_UserIntegral", new FieldCollect(UserIntegralDetail.QueryFields), condition, order, beginIndex, pageSize); }
             catch (Exception e) { CloseFactory(true); erMsg = e.Message; SitePublicFunction.RecordError(e); return null; }
             CloseFactory(false);
             return dt;
@@ -129,7 +129,7 @@ namespace SolteVex.Site.Service
         public bool Update(FieldCollect fields, FieldValueCollect values, string condition, out string erMsg)
         {
             erMsg = string.Empty;
-            if (m_User != null) condition += (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : (" and UserId=" + m_User.ID));
+            if (m_User != null) condition = (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : ("(" + condition + ") and UserId=" + m_User.ID));
             // Opens with true here, unlike the other methods, which open with false.
             if (!OpenFactory(true)) { erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErrorCode.数据库连接失败, new string[] { }); return false; }
             try { Factory.Update("F8_UserIntegral", fields, values, condition); }
@@ -177,7 +177,7 @@ namespace SolteVex.Site.Service
                 // A bound user with an invalid ID is refused before deleting, otherwise "UserId=0"
                 // would silently match nothing.
                 if (m_User.ID <= 0L) { erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErrorCode.无效的用户ID, new string[] { }); return false; }
-                condition += (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : (" and UserId=" + m_User.ID));
+                condition = (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : ("(" + condition + ") and UserId=" + m_User.ID));
             }
             if (!OpenFactory(false)) { erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErrorCode.数据库连接失败, new string[] { }); return false; }
             try { Factory.Delete("F8_UserIntegral", condition); }
@@ -193,7 +193,7 @@ namespace SolteVex.Site.Service
         /// <returns>返回汇总结果</returns>
         public int Count(string condition)
         {
-            if (m_User != null) condition += (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : (" and UserId=" + m_User.ID));
+            if (m_User != null) condition = (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : ("(" + condition + ") and UserId=" + m_User.ID));
             DataTable dt = null;
             if (!OpenFactory(false)) { return 0; }
             // Reads count(1) as a one-cell table; any failure or empty result counts as 0, so 0
