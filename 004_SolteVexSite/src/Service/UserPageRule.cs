@@ -23,6 +23,8 @@ namespace SolteVex.Site.Service
 
         private static Dictionary<long, List<UserPageRule>> _UserPageRule;
 
+        private static readonly object _CacheLock = new object();
+
         /// <summary>
         /// 组Id
         /// </summary>
@@ -94,6 +96,8 @@ namespace SolteVex.Site.Service
         /// </summary>
         private static List<UserPageRule> GetCache(long groupId)
         {
+            lock (_CacheLock)
+            {
             if (_UserPageRule != null && _UserPageRule.ContainsKey(groupId)) return _UserPageRule[groupId];
             DBFactory dbFactory = DBFactory.Create(false);
             DataTable table = null;
@@ -128,6 +132,7 @@ namespace SolteVex.Site.Service
                 userPageRules.Add(new UserPageRule(dr));
             }
             return userPageRules;
+            }
         }
 
         #endregion
