@@ -820,7 +820,7 @@ namespace SolteVex.Site.Service
             erMsg = string.Empty;
             if (!this.VerifyUpdate(out erMsg)) return false;
             Factory.FieldCollect updateFields = new Factory.FieldCollect("DateTime", "Content", "TitleId", "UserId", "IsRead", "IsReplay", "IsDelete");
-            Factory.FieldValueCollect updateValues = new Factory.FieldValueCollect(DateTime, ReplyContent, Status, TitleId, UserId);
+            Factory.FieldValueCollect updateValues = new Factory.FieldValueCollect(DateTime, ReplyContent, TitleId, UserId, Status != SitePublicEnum.InnerLetter.未阅读, Status == SitePublicEnum.InnerLetter.已回复, Status == SitePublicEnum.InnerLetter.已删除);
             AddExtendFieldCollect(ref updateFields, ref updateValues);
             //打开数据库连接
             if (!base.OpenFactory(false))
