@@ -177,9 +177,9 @@ using Factory = Shove.DatabaseFactory.Factory;
                                 , new Factory.FieldValueCollect(new object[] {countDateTime.Year,countDateTime.Month,countDateTime.Day
                                     ,row["Page"].ToString(),Shove._Convert.StrToInt(row["c"].ToString(),0)
                                 }));
-                        // Deletes T_VisitCounts rows using the [DateTime] range condition. This
-                        // runs after the inserts for the same day.
-                        dbFact.Factory.Delete("T_VisitCounts", cdn.ToString());
+                        // Deletes the counted T_Visits rows using the [DateTime] range condition.
+                        // This runs after the inserts for the same day.
+                        dbFact.Factory.Delete("T_Visits", cdn.ToString());
                     }
                 }
                 catch (Exception exc)
