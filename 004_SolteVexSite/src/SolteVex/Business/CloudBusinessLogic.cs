@@ -431,14 +431,18 @@ namespace SolteVex.Business
                     dt.AcceptChanges();
                 }
 
-                // The owner is always listed. If the service did not return the owner, a row is
-                // built from the owner's own user record.
+                // The owner is listed whenever the owner's record can be read. If the service did
+                // not return the owner, a row is built from the owner's own user record.
                 DataRow[] drs = dt.Select("Id=" + ownerId);
                 if (drs.Length == 0)
                 {
-                    // If the owner lookup fails, _drInfo is null and the next line throws; erMsg
+                    // If the owner lookup fails, the table is returned without the owner; erMsg
                     // is overwritten by this lookup.
                     DataRow _drInfo = Cloud_Get_User_UserInformation(ownerId, out erMsg);
+                    if (_drInfo == null)
+                    {
+                        return dt;
+                    }
 
                     DataRow dr = dt.NewRow();
                     dr["id"] = ownerId;
