@@ -76,7 +76,7 @@ public partial class AddAppNavigates : AdminBasePage
         }
         List<Navigate> xmlNavList = NavigateCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.PC数据, musql, string.Empty, 0, 0);
 
-        if (xmlNavList != null || xmlNavList.Count > 0)
+        if (xmlNavList != null && xmlNavList.Count > 0)
         {
             ddlPCNavigates.Items.Clear();
 
