@@ -196,7 +196,7 @@ public partial class AdminOrderDetail1 : AdminBasePage
         this.lbTotalMoney.Text = _Convert.StrToDouble(order.TotalMoney.ToString(), 0).ToString("F2") + "元";
         this.lbCarriageCost.Text = _Convert.StrToDouble(order.CarriageCost.ToString(), 0).ToString("F2") + "元";
         this.lbActualTotalMoney.Text = _Convert.StrToDouble(order.ActualTotalMoney.ToString(), 0).ToString("F2");
-        this.lbInvoiceTitle.Text = order.InvoiceTitle.ToString();
+        this.lbInvoiceTitle.Text = HttpUtility.HtmlEncode(order.InvoiceTitle.ToString());
         this.lbFavourableSumMoney.Text = (_Convert.StrToDouble(order.TotalMoney.ToString(), 0) - _Convert.StrToDouble(order.ActualTotalMoney.ToString(), 0)).ToString("F2");
         this.lbNotPayMoney.Text = (_Convert.StrToDouble(order.ActualTotalMoney.ToString(), 0) - _Convert.StrToDouble(order.TotalPrepaidAmount.ToString(), 0)).ToString("F2");
         string payment = PaymentWay;
@@ -223,7 +223,7 @@ public partial class AdminOrderDetail1 : AdminBasePage
             int carriageCompanyID = Convert.ToInt32(order.CarriageCompanyId);
             string carriageCompanyName = CarriageCompany.Create(carriageCompanyID).Name;
             this.carriageWay.InnerHtml = "<span>" + carriageCompanyName + "</span><span style=\"margin-left:10px;\">运费：" + _Convert.StrToDouble(order.CarriageCost.ToString(), 0).ToString("F2") + "元</span>";
-            if (_Convert.StrToInt(order.CarriageCost.ToString(), 0) <= 0)
+            if (_Convert.StrToDouble(order.CarriageCost.ToString(), 0) <= 0)
             {
                 divSendWay.Visible = false;
                 carriageWay.Visible = false;
@@ -308,25 +308,25 @@ public partial class AdminOrderDetail1 : AdminBasePage
                         return;
                     }
                     //公司名称
-                    this.lbUnitName.Text = tab.Rows[0]["UnitName"].ToString();
+                    this.lbUnitName.Text = HttpUtility.HtmlEncode(tab.Rows[0]["UnitName"].ToString());
                     //纳税人识别号
-                    this.lbTaxpayerNumber.Text = tab.Rows[0]["TaxpayerNumber"].ToString();
+                    this.lbTaxpayerNumber.Text = HttpUtility.HtmlEncode(tab.Rows[0]["TaxpayerNumber"].ToString());
                     //注册地址
-                    this.lbRegisterAddress.Text = tab.Rows[0]["RegisterAddress"].ToString();
+                    this.lbRegisterAddress.Text = HttpUtility.HtmlEncode(tab.Rows[0]["RegisterAddress"].ToString());
                     //注册电话
-                    this.lbRegisterPhone.Text = tab.Rows[0]["RegisterPhone"].ToString();
+                    this.lbRegisterPhone.Text = HttpUtility.HtmlEncode(tab.Rows[0]["RegisterPhone"].ToString());
                     //开户银行
-                    this.lbBankName.Text = tab.Rows[0]["BankName"].ToString();
+                    this.lbBankName.Text = HttpUtility.HtmlEncode(tab.Rows[0]["BankName"].ToString());
                     //银行帐户
-                    this.lbBankAccount.Text = tab.Rows[0]["BankAccount"].ToString();
+                    this.lbBankAccount.Text = HttpUtility.HtmlEncode(tab.Rows[0]["BankAccount"].ToString());
                     //收票人姓名
-                    this.lbTakerName.Text = tab.Rows[0]["TakerName"].ToString();
+                    this.lbTakerName.Text = HttpUtility.HtmlEncode(tab.Rows[0]["TakerName"].ToString());
                     //收票人联系方式
-                    this.lbTakerPhone.Text = tab.Rows[0]["TakerPhone"].ToString();
+                    this.lbTakerPhone.Text = HttpUtility.HtmlEncode(tab.Rows[0]["TakerPhone"].ToString());
                     //收票省市县
                     this.lbTakerProvinceCityCounty.Text = tab.Rows[0]["ProvincesName"].ToString() + "&nbsp;&nbsp;&nbsp;&nbsp;" + tab.Rows[0]["CityName"].ToString() + "&nbsp;&nbsp;&nbsp;&nbsp;" + tab.Rows[0]["AreaName"].ToString();
                     //收票人详细地址
-                    this.lbTakerAddress.Text = tab.Rows[0]["TakerAddress"].ToString();
+                    this.lbTakerAddress.Text = HttpUtility.HtmlEncode(tab.Rows[0]["TakerAddress"].ToString());
 
                     //营业执照
                     this.imgBusinessLicense.Src = "~/Images/Upload/" + tab.Rows[0]["BusinessLicense"].ToString();
@@ -337,7 +337,7 @@ public partial class AdminOrderDetail1 : AdminBasePage
                     //一般纳税人资格证明
                     this.imgTaxpayerCertif.Src = "~/Images/Upload/" + tab.Rows[0]["TaxpayerCertif"].ToString();
                     //开票内容
-                    this.lbInvoiceContent.Text = tab.Rows[0]["InvoiceContent"].ToString();
+                    this.lbInvoiceContent.Text = HttpUtility.HtmlEncode(tab.Rows[0]["InvoiceContent"].ToString());
 
                     this.aBusinessLicense.Attributes.Add("href", "../Others/DownLoadFile.aspx?file=~/Images/Upload/" + tab.Rows[0]["BusinessLicense"].ToString());
                     this.aTaxRegistration.Attributes.Add("href", "../Others/DownLoadFile.aspx?file=~/Images/Upload/" + tab.Rows[0]["TaxRegistration"].ToString());
