@@ -136,23 +136,29 @@ public partial class SynchronousData : AdminBasePage
 
         string syncFields = string.Empty;
 
+        string taskId = null;
+
         while (true)
         {
             System.Threading.Thread.Sleep(200);//线程基本间隔0.2s
             try
             {
+                taskId = null;
                 factory = new DatabaseFactory.FactoryManager().factory;
 
                 dt = factory.Open("T_SyncIndustryTask", new DatabaseFactory.Factory.FieldCollect(new string[] { "*" }), "Status=0", "", 0, 0);
 
                 if (dt == null || dt.Rows.Count == 0)
                 {
+                    factory.Close();
                     break;
                 }
 
 
                 foreach (DataRow dr in dt.Rows)
                 {
+                    taskId = dr["Id"].ToString();
+                    result = null;
                     if (!string.IsNullOrEmpty(dr["SyncFields"].ToString()))
                     {
                         syncFields = dr["SyncFields"].ToString();
@@ -275,9 +281,20 @@ public partial class SynchronousData : AdminBasePage
                         }
                     }
                 }
+                factory.Close();
             }
             catch (Exception ex)
             {
+                if (taskId != null)
+                {
+                    try
+                    {
+                        factory.Update("T_SyncIndustryTask", new DatabaseFactory.Factory.FieldCollect(new string[] { "Status", "Message" }), new DatabaseFactory.Factory.FieldValueCollect(new object[] { (int)SyncIndustry.Failure, "同步数据异常" }), "Id=" + taskId);
+                    }
+                    catch
+                    {
+                    }
+                }
                 factory.Close();
                 SitePublicFunction.RecordError(ex);
             }
