@@ -56,10 +56,10 @@ public partial class Controls_EIMS_AttributeEdit : UserControl, IUserControl
 
         try
         {
-            if (masterId != -1)
+            if (masterId != -1 && !IsPostBack)
             {
-                // The stored combinations are serialised into hidData for the client script. A new
-                // product (id -1) leaves hidData as posted.
+                // On first load the stored combinations are serialised into hidData for the client
+                // script. A postback or a new product (id -1) leaves hidData as posted.
                 hidData.Value = SolteVex.Site.Service.ProductSaleProperty.GetPropertyToXML(tempProduct.MasterId);
             }
             for (int i = 0; i < propertys.Count; i++)
