@@ -472,7 +472,7 @@ public class BackGPower : AdminBasePage, System.Web.SessionState.IRequiresSessio
             OnClickEvent = "ChangePower(this,true)";
         }
 
-        List<RuleSystem> list = ruleSysList.FindAll((RuleSystem item) => { return item.ID == 4; });
+        List<RuleSystem> list = ruleSysList.FindAll((RuleSystem item) => { return item.Type == 4; });
         foreach (var item in list)
         {
             CheckBox chkInput = new CheckBox();       //选择标记
@@ -550,6 +550,12 @@ public class BackGPower : AdminBasePage, System.Web.SessionState.IRequiresSessio
     /// <param name="e"></param>
     protected void confirm_Click(object sender, EventArgs e)
     {
+        if (!AdminUser.Current().IsOwer)
+        {
+            EIMS3_BPublicFunction.Alert(Page, "对不起，此功能只能网站所有者才能操作");
+            return;
+        }
+
         string possessIdStr = idList.Value;
 
         string[] idType = possessIdStr.Split('|');  //系统权限 快捷工具栏权限 栏目权限
