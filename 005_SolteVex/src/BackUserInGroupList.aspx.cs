@@ -49,7 +49,7 @@ public partial class BackUserInGroupList : AdminBasePage
              return;
          }
          dbf.CloseFactory(false);
-        if (dt == null)
+        if (dt == null || dt.Rows.Count == 0)
             return;
 
         groupName.InnerText = dt.Rows[0]["name"].ToString();
