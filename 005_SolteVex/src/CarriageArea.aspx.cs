@@ -153,7 +153,7 @@ public partial class Admin_BusinessManger_CarriageArea : AdminBasePage
         count = 0;
         if (chinaEverwhere.Checked)
         {
-            values[count] = new Shove.DatabaseFactory.Factory.FieldValueCollect(id, 1, -1, -1, -1);
+            values[count++] = new Shove.DatabaseFactory.Factory.FieldValueCollect(id, 1, -1, -1, -1);
         }
         else if (chinaArea.Checked)
         {
