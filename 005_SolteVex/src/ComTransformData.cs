@@ -289,7 +289,7 @@ public class ComTransformData : System.Web.Services.WebService
             DataTable tTemp = factory.ExecuteQuery(string.Format("SELECT * from {0} where navigateid={1} and parentId=-1", nav.TypeTable, _navId));
             foreach (DataRow rs in tTemp.Rows)
             {
-                xml.Append(string.Format("<items name='{0}' typeId='{1}' url='{2}' navId='{3}'/>", EIMS3_BPublicFunction.htmlEncode(rs["Name"].ToString()), EIMS3_BPublicFunction.htmlEncode(rs["id"].ToString()), rs["linkUrl"].ToString(), rs["navigateId"]));
+                xml.Append(string.Format("<items name='{0}' typeId='{1}' url='{2}' navId='{3}'/>", EIMS3_BPublicFunction.htmlEncode(rs["Name"].ToString()), EIMS3_BPublicFunction.htmlEncode(rs["id"].ToString()), EIMS3_BPublicFunction.htmlEncode(rs["linkUrl"].ToString()), EIMS3_BPublicFunction.htmlEncode(rs["navigateId"].ToString())));
             }
 
             xml.Append("</type>");
