@@ -147,7 +147,7 @@ public partial class ContentOrder : AdminBasePage
         DataTable dt = null;
         // Request lookups are case-insensitive, so this reads the same value as "id" in Page_Load.
         long id = _Convert.StrToLong(Request["Id"], -1);
-        bool IsAdd = _Convert.StrToLong(Request["Id"], -1) == 2;
+        bool IsAdd = _Convert.StrToLong(Request["Id"], -1) == -1;
         SolteVex.Site.Business.SitePublicEnum.DeviceDataType dataType = (SolteVex.Site.Business.SitePublicEnum.DeviceDataType)_Convert.StrToInt(Request["dataType"], 1);
         string Name = string.Empty;
         Field[] fields = null;
