@@ -124,6 +124,7 @@ public class ContentOrderPrint : AdminBasePage, System.Web.SessionState.IRequire
         tbAddress.Text = order.Address;
         tbDeliverytime.Text = order.DeliveryTime.ToString();
         tbTelephone.Text = order.Telephone;
+        tbMobile.Text = order.GetPropertyToString("Mobile");
         tbFax.Text = order.Fax;
         tbPostCode.Text = order.PostCode;
         tbEmail.Text = order.Email;
