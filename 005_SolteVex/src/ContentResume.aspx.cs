@@ -69,10 +69,10 @@ public partial class ContentResume : AdminBasePage
         this.lbEducation.Text = r.Education;
         this.lbProfessional.Text = r.Professional;
         this.lbGradution.Text = r.Gradution;
-        this.lbEduEx.InnerHtml = r.GetPropertyToString("EduEx");
-        this.lbWorkEx.InnerHtml = r.GetPropertyToString("WorkEx");
-        this.lbSelfEvaluation.InnerHtml = r.GetPropertyToString("SelfEvaluation");
-        this.lbWorkIntention.InnerHtml = r.GetPropertyToString("WorkIntention");
+        this.lbEduEx.InnerHtml = HttpUtility.HtmlEncode(r.GetPropertyToString("EduEx"));
+        this.lbWorkEx.InnerHtml = HttpUtility.HtmlEncode(r.GetPropertyToString("WorkEx"));
+        this.lbSelfEvaluation.InnerHtml = HttpUtility.HtmlEncode(r.GetPropertyToString("SelfEvaluation"));
+        this.lbWorkIntention.InnerHtml = HttpUtility.HtmlEncode(r.GetPropertyToString("WorkIntention"));
         pictureUrl = r.PictureUrl;
         this.lbPresentSalary.Text = r.PresentSalary;
         this.lbExpectedSalary.Text = r.ExpectedSalary;
