@@ -75,7 +75,7 @@ public class CouponList1 : AdminBasePage
         int dataType = Shove._Convert.StrToInt(Request["dataType"], 1);//产品属性字段用（1：商品基本信息  2：商品扩展信息）
         string option = Request["option"].ToString().ToLower();
         int nId = Shove._Convert.StrToInt(Request["nId"].ToString(), -1);
-        string sUrl = "../Edit/ChangeColDisplay.aspx?option=" + option + "&nId=" + nId + "&dataType=" + dataType;
+        string sUrl = "../Edit/ChangeColDisplay.aspx?option=" + HttpUtility.UrlEncode(option).Replace("'", "%27") + "&nId=" + nId + "&dataType=" + dataType;
         string couponType = nId == (int)SitePublicEnum.CouponID.CouponID ? ((int)SitePublicEnum.CouponType.优惠券).ToString() : nId == (int)SitePublicEnum.CouponID.CommissionCardID ? ((int)SitePublicEnum.CouponType.礼品卡).ToString() : "-1";
         this.editChangeColDisplay.Attributes.Add("onclick", "JqueryDialog.Open('编辑表显示字段', '" + sUrl + "', 800, 450)");
 
