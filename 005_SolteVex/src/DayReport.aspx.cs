@@ -32,6 +32,6 @@ public partial class Admin_BusinessManger_DayReport : AdminBasePage
         string option = System.Web.HttpContext.Current.Request["option"].ToString().ToLower();
         string nid = System.Web.HttpContext.Current.Request["nId"].ToString();
         string strurl = "../Edit/ChangeColDisplay.aspx?option=" + option + "&nId=" + nid + "&dataType=" + dataType;
-        editChangeColDisplay.Attributes.Add("onclick", "JqueryDialog.Open('编辑表显示字段', '" + strurl + "', 800, 450)");
+        editChangeColDisplay.Attributes.Add("onclick", "JqueryDialog.Open('编辑表显示字段', '" + HttpUtility.JavaScriptStringEncode(strurl) + "', 800, 450)");
     }
 }
