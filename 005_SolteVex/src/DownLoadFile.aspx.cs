@@ -95,7 +95,7 @@ public partial class Admin_Others_DownLoadFile : AdminBasePage
             info = new FileInfo(Server.MapPath(filePath));
             if (info.Exists)
             {
-                string ext = "," + info.Extension.TrimStart(new char[] { '.' }) + ",";
+                string ext = "," + info.Extension.TrimStart(new char[] { '.' }).ToLowerInvariant() + ",";
                 if (",dll,aspx,asmx,cs,eims,config,asax,ashx,".Contains(ext))
                 {
                     SitePublicFunction.SysError(new Exception("非法访问"));
@@ -105,10 +105,6 @@ public partial class Admin_Others_DownLoadFile : AdminBasePage
             else
             {
                 return;
-            }
-            if (info.Exists && !string.IsNullOrEmpty(saveAsFileName))
-            {
-                info = info.CopyTo(saveAsFileName, true);
             }
         }
         Response.Clear();
