@@ -200,7 +200,7 @@ public class EIMS3_AjaxRelData
         GetSQL();
         string whereStr = contentCondition;
         if (!string.IsNullOrEmpty(name))
-            whereStr += " and " + bindDisplay + " like '%" + name + "%'";
+            whereStr += (string.IsNullOrEmpty(whereStr) ? string.Empty : " and ") + bindDisplay + " like '%" + name + "%'";
         // The device filter is added only for the article and picture modes. Other modes rely on
         // contentCondition alone.
         if (mode == SitePublicEnum.Model.TableNavigate_PD || mode == SitePublicEnum.Model.TableNavigate_Article)
@@ -501,7 +501,7 @@ public class EIMS3_AjaxRelData
         GetSQL();
         string whereStr = contentCondition;
         if (!string.IsNullOrEmpty(name))
-            whereStr += " and " + bindDisplay + " like '%" + name + "%'";
+            whereStr += (string.IsNullOrEmpty(whereStr) ? string.Empty : " and ") + bindDisplay + " like '%" + name + "%'";
         if (option == SitePublicEnum.Model.TableNavigate_PD || option == SitePublicEnum.Model.TableNavigate_Article)
             whereStr += " and " + (dataType == 4 ? "DeviceApp=1" : (dataType == 3 ? "DeviceW=1" : (dataType == 2 ? "DeviceM=1" : "DeviceP=1")));
         List<IService> itemList = DataCollectionFactory.CreateByTable(contentTableName).CreateGeneral().ChildrensByObject(whereStr, oderby, beginIndex, pageSize);
