@@ -178,7 +178,10 @@ public static class EIMS3_BApp
                 factory.Close();
                 dr["SumTotall"] = SumTotall;
                 dr["SumActiveUsers"] = SumActiveUsers;
-                dt.Rows.InsertAt(dr, 0);
+                if (DateTime.Now.Year == Shove._Convert.StrToInt(condition, 0))
+                {
+                    dt.Rows.InsertAt(dr, 0);
+                }
                 dt.AcceptChanges();
                 return dt;
             }
@@ -207,7 +210,10 @@ public static class EIMS3_BApp
         dr["SumActiveUsers"] = SumActiveUsers;
         // Index 0 puts the live row ahead of the stored months, which are sorted by YearMonth
         // descending.
-        dt.Rows.InsertAt(dr, 0);
+        if (DateTime.Now.Year == Shove._Convert.StrToInt(condition, 0))
+        {
+            dt.Rows.InsertAt(dr, 0);
+        }
         dt.AcceptChanges();
         factory.Close();
         return dt;
