@@ -53,6 +53,11 @@ public class EIMS3_BBackupData
             return string.Empty;
         }
 
+        if (string.IsNullOrEmpty(fullPath))
+        {
+            return string.Empty;
+        }
+
         DateTime dtBackup = DateTime.Now;
 
 
