@@ -30,7 +30,7 @@ public class EIMS3_BTrimImage
 
         FileInfo fromFile = new FileInfo(fromPath);
 
-        if (!".jpg.gif.bmp.png".Contains(fromFile.Extension))
+        if (Array.IndexOf(new string[] { ".jpg", ".gif", ".bmp", ".png" }, fromFile.Extension.ToLowerInvariant()) < 0)
         {
             erMsg = "截图功能不支持当前文件格式";
             return false;
