@@ -50,9 +50,9 @@ public static partial class EIMS3_BUpdateTableSql
                 ALTER TABLE T_Products ADD [W_SmallImageUrl] NVARCHAR(50);
                 ALTER TABLE T_Products ADD [W_BigImageUrl] NVARCHAR(50);
                 ALTER TABLE T_Products ADD [W_Introduce] Text;
-                ALTER TABLE T_Products ADD [W_Video] NVARCHAR(25);
-                ALTER TABLE T_Products ADD [W_Voice] NVARCHAR(25);
-                ALTER TABLE T_Products ADD [W_ImageUrl] NVARCHAR(25);
+                ALTER TABLE T_Products ADD [W_Video] NVARCHAR(50);
+                ALTER TABLE T_Products ADD [W_Voice] NVARCHAR(50);
+                ALTER TABLE T_Products ADD [W_ImageUrl] NVARCHAR(50);
 
                 ALTER TABLE T_Products ADD [W_Keywords] NVARCHAR(50);
                 ALTER TABLE T_Products ADD [W_ContentType] INTEGER default 5;
@@ -63,8 +63,8 @@ public static partial class EIMS3_BUpdateTableSql
 
                 ALTER TABLE T_News ADD [W_SmallImageUrl] NVARCHAR(25);
                 ALTER TABLE T_News ADD [W_BigImageUrl] NVARCHAR(25);
-                ALTER TABLE T_News ADD [W_Video] NVARCHAR(25);
-                ALTER TABLE T_News ADD [W_Voice] NVARCHAR(25);
+                ALTER TABLE T_News ADD [W_Video] NVARCHAR(50);
+                ALTER TABLE T_News ADD [W_Voice] NVARCHAR(50);
                 ALTER TABLE T_News ADD [W_Content] Text;
                 ALTER TABLE T_News ADD [W_ImageUrl] NVARCHAR(50);
                 
