@@ -32,6 +32,7 @@ public class EIMS3_HTML
 
             if (string.IsNullOrEmpty(isCheck))
             {
+                dbf.CloseFactory(true);
                 _context.Response.Write(2);
                 return;
             }
@@ -111,6 +112,7 @@ public class EIMS3_HTML
         {
             if (string.IsNullOrEmpty(sleepMills))
             {
+                dbf.CloseFactory(true);
                 _context.Response.Write(0);
                 return;
             }
