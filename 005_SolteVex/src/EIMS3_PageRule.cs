@@ -253,7 +253,7 @@ public class EIMS3_PageRule
         {
             dbFactory.Factory.ExecuteNonQuery(sql);
             DataTable dtPages = dbFactory.Factory.ExecuteQuery("SELECT Id as Id,ParentId as ParentId from VT_Navigates ");
-            dbFactory.CloseFactory(true);
+            dbFactory.CloseFactory(false);
             string parentid = "0";
             string id = nMoveNvgId.ToString();
             string returnMsg = "";
