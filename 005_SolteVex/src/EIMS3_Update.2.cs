@@ -167,6 +167,7 @@ public partial class EIMS3_Update
                 // block below.
                 if (!UpdateFactory.ExcuteUpdateSQL(EIMS3_BUpdateTableSql.RecordsOfT_TableColumns33318))
                 {
+                    dbf.CloseFactory(true);
                     RuntimeLog.Write.Warning("升级到 " + new_version + " 失败,失败在RecordsOfT_TableColumns33318");
                     update_error = true;
                     return;
@@ -174,6 +175,7 @@ public partial class EIMS3_Update
                 dbf.Factory.ExecuteNonQuery(EIMS3_BUpdateTableSql.RecordsOfT_TableColumns333181);
                 if (!UpdateFactory.ExcuteUpdateSQL(EIMS3_BUpdateTableSql.RecordsOfT_TableColumns334000))
                 {
+                    dbf.CloseFactory(true);
                     RuntimeLog.Write.Warning("升级到 " + new_version + " 失败,失败在RecordsOfT_TableColumns334000");
                     update_error = true;
                     return;
