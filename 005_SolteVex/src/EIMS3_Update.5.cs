@@ -21,7 +21,7 @@ public partial class EIMS3_Update
 
         string error = string.Empty;
 
-        string version_description = "3.5.9,99";
+        string version_description = "3.5.8,98";
 
         try
         {
