@@ -82,13 +82,6 @@ public partial class EIMS3_Update
 
         dbFactory.CloseFactory(false);
 
-        if (UpdateFactory.ExcuteUpdateSQL(EIMS3_BUpdateTableSql.RecordsOfT_TableColumns400010_1) == false)
-        {
-            RuntimeLog.Write.Warning("升级到 " + version_new_str + " 失败,失败在RecordsOfT_TableColumns400010_1");
-            update_error = true;
-            return;
-        }
-
 
 
         try
@@ -107,6 +100,7 @@ public partial class EIMS3_Update
             // An exception from splitting tables records the error and returns before the version
             // is written.
             SitePublicFunction.RecordError(x);
+            update_error = true;
             return;
         }
 
