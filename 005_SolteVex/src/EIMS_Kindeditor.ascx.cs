@@ -17,7 +17,7 @@ public partial class EIMS_Kindeditor : System.Web.UI.UserControl, IUserControl
     private int _MaxLength = 50;
     private string[] _BindField = new string[1] { string.Empty };
     private string[] _BindValue;
-    private bool _AllowFileManager = false;
+    private bool _AllowFileManager = true;
     private int _Width = 785;
     private int _Height = -1;
     private string _InitValue = string.Empty;
@@ -148,7 +148,7 @@ public partial class EIMS_Kindeditor : System.Web.UI.UserControl, IUserControl
         strJS.Append(" cssPath : '" + (Request.ApplicationPath == "/" ? "" : Request.ApplicationPath) + "/kindEditor/plugins/code/prettify.css',");
         strJS.Append("  uploadJson: '" + (Request.ApplicationPath == "/" ? "" : Request.ApplicationPath) + "/kindEditor/upload_json.ashx',");
         strJS.Append("  fileManagerJson: '" + (Request.ApplicationPath == "/" ? "" : Request.ApplicationPath) + "/kindEditor/file_manager_json.ashx',");
-        strJS.Append("  allowFileManager: true,");
+        strJS.Append("  allowFileManager: " + (this.AllowFileManager ? "true" : "false") + ",");
         if (!this.IsShowTools)
         {
             strJS.Append("  items : {},");
