@@ -104,11 +104,11 @@ public partial class EIMS_NaviagateInfo : System.Web.UI.UserControl,SolteVex.Aja
         }
 
         long total = 0;
-        // Without a type table, type rows are counted by NavigateId. Otherwise content rows are
+        // Without a type table, content rows are counted by NavigateId. Otherwise content rows are
         // counted over all type ids; for example "3,5,8" gives "TypeId in (3,5,8)".
         if (string.IsNullOrEmpty(biz.TypeTable))
         {
-            total = biz.TypeCollection.Count(DataType, "NavigateId=" + biz.ID);
+            total = biz.ContentCollection.Count(DataType, "NavigateId=" + biz.ID);
         }
         else
         {
