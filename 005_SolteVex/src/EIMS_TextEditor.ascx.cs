@@ -84,8 +84,11 @@ public partial class EIMS_TextEditor : System.Web.UI.UserControl, SolteVex.Ajax.
             }
             else
             {
-                this.pcEditor.Value = this.BindValue[0];
-                this.dfEditorValue.Value = this.BindValue[0];
+                if (!this.IsPostBack)
+                {
+                    this.pcEditor.Value = this.BindValue[0];
+                    this.dfEditorValue.Value = this.BindValue[0];
+                }
             }
         }
 
@@ -100,8 +103,11 @@ public partial class EIMS_TextEditor : System.Web.UI.UserControl, SolteVex.Ajax.
                 
                 // BindValue needs at least as many entries as BindField. When it is unset, its
                 // getter returns that many empty strings.
-                this.mEditor.Value = this.BindValue[1];
-                this.dfMobileValue.Value = this.BindValue[1];
+                if (!this.IsPostBack)
+                {
+                    this.mEditor.Value = this.BindValue[1];
+                    this.dfMobileValue.Value = this.BindValue[1];
+                }
             }
             else
             {
@@ -124,8 +130,11 @@ public partial class EIMS_TextEditor : System.Web.UI.UserControl, SolteVex.Ajax.
                 this.Literal_KindEditor3.Text = GetJSCode(this.tabEditor3.ClientID, this.wxEditor.ClientID, this.dfWXValue.ClientID, isReadonly);
                 tabEditor3.Attributes.Add("editorId", wxEditor.ClientID);
 
-                this.wxEditor.Value = this.BindValue[2];
-                this.dfWXValue.Value = this.BindValue[2];
+                if (!this.IsPostBack)
+                {
+                    this.wxEditor.Value = this.BindValue[2];
+                    this.dfWXValue.Value = this.BindValue[2];
+                }
             }
             else
             {
@@ -148,8 +157,11 @@ public partial class EIMS_TextEditor : System.Web.UI.UserControl, SolteVex.Ajax.
                 this.Literal_KindEditor4.Text = GetJSCode(this.tabEditor4.ClientID, this.appEditor.ClientID, this.dfAppValue.ClientID, isReadonly);
                 tabEditor4.Attributes.Add("editorId", appEditor.ClientID);
 
-                this.appEditor.Value = this.BindValue[3];
-                this.dfAppValue.Value = this.BindValue[3];
+                if (!this.IsPostBack)
+                {
+                    this.appEditor.Value = this.BindValue[3];
+                    this.dfAppValue.Value = this.BindValue[3];
+                }
             }
             else
             {
