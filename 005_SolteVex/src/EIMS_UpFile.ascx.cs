@@ -38,7 +38,7 @@ public partial class Admin_Controls_EIMS_UpFile : System.Web.UI.UserControl, IUs
     private int _MaxLength = 50;
 
     /// <summary>
-    /// Falls back to Private\ProductImg\Other\ and creates the folder under the site root on each
+    /// Falls back to Private\ProductImg\Other\ and creates the folder under the application root on each
     /// read. A creation failure is only logged and the folder is still returned.
     /// </summary>
     public string SaveFolder
@@ -55,11 +55,11 @@ public partial class Admin_Controls_EIMS_UpFile : System.Web.UI.UserControl, IUs
                 folder = "Private\\ProductImg\\Other\\";
             }
 
-            if (!Directory.Exists(Path.Combine(HttpContext.Current.Server.MapPath("/"), folder)))
+            if (!Directory.Exists(Path.Combine(HttpContext.Current.Server.MapPath("~/"), folder)))
             {
                 try
                 {
-                    Directory.CreateDirectory(Path.Combine(HttpContext.Current.Server.MapPath("/"), folder));
+                    Directory.CreateDirectory(Path.Combine(HttpContext.Current.Server.MapPath("~/"), folder));
                 }
                 catch (Exception ex)
                 {
@@ -142,7 +142,7 @@ public partial class Admin_Controls_EIMS_UpFile : System.Web.UI.UserControl, IUs
                 {
                     // When the EquelData control reports this device as "over", the slot takes
                     // slot 0's value, uploaded or not.
-                    if (string.IsNullOrEmpty(fileName) || equelData.IsOverDevice(dataType))//没有上传或设备关闭则取之前的值
+                    if (string.IsNullOrEmpty(fileName) || (equelData != null && equelData.IsOverDevice(dataType)))//没有上传或设备关闭则取之前的值
                     {
                         value[1] = equelData != null && equelData.IsOverDevice(dataType) ? value[0] : BindValue[1];
                     }
@@ -177,7 +177,7 @@ public partial class Admin_Controls_EIMS_UpFile : System.Web.UI.UserControl, IUs
                 }
                 if (result == 1)
                 {
-                    if (string.IsNullOrEmpty(fileName) || equelData.IsOverDevice(dataType))
+                    if (string.IsNullOrEmpty(fileName) || (equelData != null && equelData.IsOverDevice(dataType)))
                     {
                         value[2] = equelData != null && equelData.IsOverDevice(dataType) ? value[0] : BindValue[2];
                     }
@@ -212,7 +212,7 @@ public partial class Admin_Controls_EIMS_UpFile : System.Web.UI.UserControl, IUs
                 }
                 if (result == 1)
                 {
-                    if (string.IsNullOrEmpty(fileName) || equelData.IsOverDevice(dataType))
+                    if (string.IsNullOrEmpty(fileName) || (equelData != null && equelData.IsOverDevice(dataType)))
                     {
                         value[3] = equelData != null && equelData.IsOverDevice(dataType) ? value[0] : BindValue[3];
                     }
