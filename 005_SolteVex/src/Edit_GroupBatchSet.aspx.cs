@@ -97,6 +97,7 @@ public partial class Admin_Edit_GroupBatchSet : AdminBasePage
                 return;
             }
         }
+        df.CloseFactory(false);
         EIMS3_BPublicFunction.CloseDialog("保存成功", true);
     
     }
