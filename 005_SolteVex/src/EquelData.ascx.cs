@@ -507,21 +507,22 @@ public partial class Admin_Controls_EIMS_EquelData : System.Web.UI.UserControl, 
         {
             return true;
         }
+        bool hasDevice = initialDevice != null && initialDevice.Length >= 4;
         if (dataType == 1)
         {
-            return this.equelPc.Checked || _Convert.StrToBool(initialDevice[0], false);
+            return this.equelPc.Checked || (hasDevice && _Convert.StrToBool(initialDevice[0], false));
         }
         else if (dataType == 2)
         {
-            return this.equelMobile.Checked || _Convert.StrToBool(initialDevice[1], false);
+            return this.equelMobile.Checked || (hasDevice && _Convert.StrToBool(initialDevice[1], false));
         }
         else if (dataType == 3)
         {
-            return this.equelWeixin.Checked || _Convert.StrToBool(initialDevice[2], false);
+            return this.equelWeixin.Checked || (hasDevice && _Convert.StrToBool(initialDevice[2], false));
         }
         else if (dataType == 4)
         {
-            return this.equelApp.Checked || _Convert.StrToBool(initialDevice[3], false);
+            return this.equelApp.Checked || (hasDevice && _Convert.StrToBool(initialDevice[3], false));
         }
         else
         {
