@@ -16,6 +16,10 @@ public partial class Admin_VisitSatistics_FlowStatisticsCode : System.Web.UI.Pag
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (!IsPostBack)
+        {
+            BindData();
+        }
     }
 
     private void BindData()
@@ -33,11 +37,13 @@ public partial class Admin_VisitSatistics_FlowStatisticsCode : System.Web.UI.Pag
         string bdName=String.Empty;
         string bdPassWord=String.Empty;
         string bdStatisticsCode = txtCode.Text.ToString();
+        bool hasBaiduInfo = false;
         if (Request.QueryString["bdUserID"]!=null && Shove._Convert.StrToInt(Request.QueryString["bdUserID"],-1)>0 
             && Request.QueryString["bdSiteID"]!=null && Shove._Convert.StrToInt(Request.QueryString["bdSiteID"],-1)>0
             && Request.QueryString["bdName"]!=null && Request.QueryString["bdName"]!="" 
             && Request.QueryString["bdPassWord"]!=null && Request.QueryString["bdPassWord"]!="")
         {
+            hasBaiduInfo = true;
             email=Request.QueryString["bdEmail"];
             bdUserId=Shove._Convert.StrToInt(Request.QueryString["bdUserID"],-1);
             bdSiteId=Shove._Convert.StrToInt(Request.QueryString["bdSiteID"],-1);
@@ -60,6 +66,10 @@ public partial class Admin_VisitSatistics_FlowStatisticsCode : System.Web.UI.Pag
         options[4].value = bdSiteId.ToString();
         options[5].key = "Baidu_Visit_Script";
         options[5].value = bdStatisticsCode.ToString();
+        if (!hasBaiduInfo)
+        {
+            options = new EBOption.Option[] { options[5] };
+        }
         if (!ebOption.UpdateValueByKey(options,out info))
         {
             info="保存失败！";
