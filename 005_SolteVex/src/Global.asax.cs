@@ -67,6 +67,7 @@ public class Global : System.Web.HttpApplication
         if (EIMS3_Update.update_error)
         {
             SitePublicValue.SiteUpdateStatus = -1;
+            return;
         }
         CacheInit.Load();
 
