@@ -125,7 +125,7 @@ public class GridViewItemTemplate : ITemplate
                                 {
                                     dropdown.Items.Add(new ListItem(command[i].DropDownDefaultText, String.Empty));
                                     foreach (IService item in command[i].DataSource)
-                                        dropdown.Items.Add(new ListItem(item.GetPropertyToString("Text"), item.GetPropertyToString("Value")));
+                                        dropdown.Items.Add(new ListItem(item.GetPropertyToString(command[i].DataTextField), item.GetPropertyToString(command[i].DataValueField)));
                                 }
                                 if (colEnabled && !string.IsNullOrEmpty(command[i].CommandHref))
                                 {
@@ -253,7 +253,7 @@ public class GridViewItemTemplate : ITemplate
                 IService iservice = (IService)(row.DataItem);
                 if (colName != null && !string.IsNullOrEmpty(colName))
                 {
-                    box.Text = iservice.GetProperty1ToString(colName);
+                    box.Checked = iservice.GetProperty1ToBool(colName);
                 }
                 #region//----传递行标识
                 BindLineIdentify(box, row);
