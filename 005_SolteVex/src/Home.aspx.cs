@@ -80,11 +80,6 @@ public partial class Home : AdminBasePage
         {
 
             this.navisList.Visible = false;
-
-            this.divM.Visible = false;
-            this.divAPP.Visible = false;
-            this.divWX.Visible = false;
-            return;
         }
 
         if (SitePublicFunction.IsEnabled(SitePublicEnum.BaseData.PCTypeId))
