@@ -156,6 +156,7 @@ public partial class Admin_ImageWaterMark : System.Web.UI.Page
                     fromImage = bigPath + item.GetPropertyToString("SmallImageUrl");
                     if (!this.WaterMark(config, fromImage, fromImage, waterImg))
                     {
+                        baseDBFactory.CloseFactory(true);
                         if (waterImg != null)
                         {
                             waterImg.Dispose();
@@ -172,6 +173,7 @@ public partial class Admin_ImageWaterMark : System.Web.UI.Page
                     fromImage = bigPath + item.GetPropertyToString("BigImageUrl");
                     if (!this.WaterMark(config, fromImage, fromImage, waterImg))
                     {
+                        baseDBFactory.CloseFactory(true);
                         if (waterImg != null)
                         {
                             waterImg.Dispose();
@@ -186,6 +188,7 @@ public partial class Admin_ImageWaterMark : System.Web.UI.Page
                         fromImage = smallPath_2 + item.GetPropertyToString("SmallImageUrl"); ;
                         if (!this.WaterMark(config, fromImage, fromImage, waterImg))
                         {
+                            baseDBFactory.CloseFactory(true);
                             if (waterImg != null)
                             {
                                 waterImg.Dispose();
@@ -198,6 +201,7 @@ public partial class Admin_ImageWaterMark : System.Web.UI.Page
                         fromImage = bigPath_2 + item.GetPropertyToString("BigImageUrl");
                         if (!this.WaterMark(config, fromImage, fromImage, waterImg))
                         {
+                            baseDBFactory.CloseFactory(true);
                             if (waterImg != null)
                             {
                                 waterImg.Dispose();
@@ -214,6 +218,7 @@ public partial class Admin_ImageWaterMark : System.Web.UI.Page
                         fromImage = bigPath + relateImage;
                         if (!this.WaterMark(config, fromImage, fromImage, waterImg))
                         {
+                            baseDBFactory.CloseFactory(true);
                             if (waterImg != null)
                             {
                                 waterImg.Dispose();
@@ -320,6 +325,8 @@ public partial class Admin_ImageWaterMark : System.Web.UI.Page
         catch (Exception ex)
         {
             SitePublicFunction.RecordError(ex);
+            img.Dispose();
+            return false;
         }
         //释放输出绘图图像对象
         img.Dispose();
