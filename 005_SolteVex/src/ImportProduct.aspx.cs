@@ -234,9 +234,8 @@ public partial class SubManagers_ImportProduct : AdminBasePage, System.Web.Sessi
                 EIMS3_BPublicFunction.Alert(this.Page, "当前栏目没有内容数据");
                 return;
             }
-            // colunmslist holds bracketed names, so both spellings are checked. The test is
-            // case-sensitive.
-            if (!colunmslist.Contains("DateTime") && !colunmslist.Contains("[DateTime]"))
+            // The test is the same one the row loop uses when it appends the DateTime value.
+            if (!string.Concat(",", columnList, ",").Contains(",datetime,"))
             {
                 colunmslist.Add("DateTime");
             }
@@ -255,7 +254,7 @@ public partial class SubManagers_ImportProduct : AdminBasePage, System.Web.Sessi
                 return;
             }
             columns = FieldFactory.Create(SitePublicEnum.Model.type, navigateId).GetColumns(2, -1, datatype);
-            if (!colunmslist.Contains("ParentId") && !colunmslist.Contains("[ParentId]"))
+            if (!string.Concat(",", columnList, ",").Contains(",parentid,"))
             {
                 colunmslist.Add("ParentId");
             }
