@@ -38,8 +38,12 @@ public class Admin_Edit_IndustryEdit : AdminBasePage, System.Web.SessionState.IR
         Industry.DataTextField = "Name";
         Industry.DataBind();
         // Setting SelectedValue after DataBind to a value that is not among the bound items
-        // throws, so the site's current industry must be one of the listed rows.
-        Industry.SelectedValue = SitePublicValue.SiteInfo.Industry.ToString();
+        // throws, so it is set only when the site's current industry is one of the listed rows.
+        string strIndustry = SitePublicValue.SiteInfo.Industry.ToString();
+        if (Industry.Items.FindByValue(strIndustry) != null)
+        {
+            Industry.SelectedValue = strIndustry;
+        }
     }
 
     protected void config_Click(object sender, EventArgs e)
