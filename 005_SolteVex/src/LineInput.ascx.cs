@@ -54,7 +54,7 @@ public class Admin_Controls_EIMS_LineInput : System.Web.UI.UserControl, IUserCon
     }
     #endregion
     /// <summary>
-    /// Runs on every request, postbacks included, and writes BindValue into the inputs each time.
+    /// Runs on every request, postbacks included, and writes BindValue into the inputs on the first load.
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -326,7 +326,7 @@ public class Admin_Controls_EIMS_LineInput : System.Web.UI.UserControl, IUserCon
         if (IsOpened(dataType))
         {
             tabName1.InnerHtml = "<a><img src=\"../Images/eque" + GetDataImage(dataType) + ".png\" />" + tabName + "</a>";
-            input1.Text = BindValue[0];
+            if (!IsPostBack) input1.Text = BindValue[0];
             input1.ReadOnly = isReadonly;
             input1.MaxLength = MaxLength;
             // Width is MaxLength × 2.5, clamped to 300–450 px. For example, 50 gives 300, 150
@@ -339,7 +339,7 @@ public class Admin_Controls_EIMS_LineInput : System.Web.UI.UserControl, IUserCon
             if (IsOpened(dataType))
             {
                 tabName2.InnerHtml = "<a><img src=\"../Images/eque" + GetDataImage(dataType) + ".png\" />" + tabName + "</a>";
-                input2.Text = BindValue[1];
+                if (!IsPostBack) input2.Text = BindValue[1];
                 input2.ReadOnly = isReadonly;
                 input2.MaxLength = MaxLength;
                 input2.Style.Add("width", Math.Min(Math.Max((MaxLength * 2.5), 300), 450) + "px");
@@ -364,7 +364,7 @@ public class Admin_Controls_EIMS_LineInput : System.Web.UI.UserControl, IUserCon
             if (IsOpened(dataType))
             {
                 tabName3.InnerHtml = "<a><img src=\"../Images/eque" + GetDataImage(dataType) + ".png\" />" + tabName + "</a>";
-                input3.Text = BindValue[2];
+                if (!IsPostBack) input3.Text = BindValue[2];
                 input3.ReadOnly = isReadonly;
                 input3.MaxLength = MaxLength;
                 // Inputs 3 and 4 use a 250 px minimum instead of 300, so MaxLength 100 gives 250
@@ -391,7 +391,7 @@ public class Admin_Controls_EIMS_LineInput : System.Web.UI.UserControl, IUserCon
             if (IsOpened(dataType))
             {
                 tabName4.InnerHtml = "<a><img src=\"../Images/eque" + GetDataImage(dataType) + ".png\" />" + tabName + "</a>";
-                input4.Text = BindValue[3];
+                if (!IsPostBack) input4.Text = BindValue[3];
                 input4.ReadOnly = isReadonly;
                 input4.MaxLength = MaxLength;
                 input4.Style.Add("width", Math.Min(Math.Max((MaxLength * 2.5), 250), 450) + "px");
