@@ -155,6 +155,7 @@ public partial class AdminLogin : System.Web.UI.Page
         try
         {
             sysCode = Session["MyValidateCode"].ToString();
+            Session.Remove("MyValidateCode");
         }
         catch
         {
