@@ -57,7 +57,7 @@ public partial class Admin_ManagerCheckBind : System.Web.UI.Page
         if (type == "email")
         {
             
-            bbindcontent.Text = number;
+            bbindcontent.Text = HttpUtility.HtmlEncode(number);
             ainmobile.Text = number;
             // change falls back to false when absent or unparsable, so the bound view stays and
             // the binding form is hidden.
@@ -77,7 +77,7 @@ public partial class Admin_ManagerCheckBind : System.Web.UI.Page
         }
         else if (type == "mobile")
         {
-            bbindcontent.Text = number;
+            bbindcontent.Text = HttpUtility.HtmlEncode(number);
             ainmobile.Text = number;
             if (!change) //没有更换，所以应该显示是否绑定的内容
             {
