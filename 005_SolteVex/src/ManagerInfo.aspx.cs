@@ -54,7 +54,7 @@ public partial class SubManagers_ManagerInfo : AdminBasePage
         }
         if (string.IsNullOrEmpty(dr["id"].ToString()) || string.IsNullOrEmpty(dr["mobile"].ToString()) || string.IsNullOrEmpty(dr["name"].ToString()) ||string.IsNullOrEmpty(dr["email"].ToString())||string.IsNullOrEmpty(dr["office_telephone"].ToString()))
         {
-            EIMS3_BPublicFunction.IsCompleteOwnerInfo = true;
+            EIMS3_BPublicFunction.IsCompleteOwnerInfo = false;
         }
         else
         {
