@@ -119,7 +119,7 @@ public class Admin_Individuation_OrderDetailAttach_ : System.Web.UI.Page
             return;
         }
 
-        this.orderNo.Text = orderNo;
+        this.orderNo.Text = HttpUtility.HtmlEncode(orderNo);
 
         // 2：加载附件数据，将URL数据转换成目标数据
 
@@ -230,6 +230,10 @@ public class Admin_Individuation_OrderDetailAttach_ : System.Web.UI.Page
         foreach (DataRow row in copyData.Rows)
         {
             string color = row["Color"].ToString();
+            if (!color.Contains(","))
+            {
+                continue;
+            }
             string rgb = color.Substring(0, color.IndexOf(",")).Split(':')[1].Substring(2).PadLeft(6, '0');
             row["RGB"] = "#" + rgb;
             string[] cs = color.Substring(color.IndexOf(",") + 1).Split(',');
