@@ -58,7 +58,10 @@ public partial class Admin_BusinessManger_OrderExportSetup : System.Web.UI.Page
         GridView.DataSource = dt;
         GridView.DataBind();
 
-        displayAll.Attributes.Add("data", dt.Rows[0]["OptCondition"].ToString());
+        if (dt.Rows.Count > 0)
+        {
+            displayAll.Attributes.Add("data", dt.Rows[0]["OptCondition"].ToString());
+        }
     }
 
     protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
