@@ -32,7 +32,7 @@ public partial class OrderManger1 : AdminBasePage
                     this.fieldList.Items.Add(new ListItem(tables[i].FiledsText.TrimEnd(':').TrimEnd('：'), tables[i].FieldsName));
                 }
 
-                else if (EIMS3_BPublicFunction.IsEquelField(tables[i].DataType))//在该语句中，程序会自己为该集合添加等值模糊等属性
+                if (!tables[i].FieldsName.Contains(".") && EIMS3_BPublicFunction.IsEquelField(tables[i].DataType))//在该语句中，程序会自己为该集合添加等值模糊等属性
                 {
                     this.fieldList.Items[this.fieldList.Items.Count - 1].Attributes.Add("IsEquel", "1");
                 }
