@@ -220,6 +220,12 @@ public partial class Admin_BusinessManger_PayWaySet : AdminBasePage
                 return;
             }
 
+            if (IsServerScriptFile(icbcPublicCert.FileName) || IsServerScriptFile(icbcPrivateCert.FileName) || IsServerScriptFile(icbcFileKey.FileName))
+            {
+                SitePublicFunction.Alert(this.Page, "证书文件类型无效");
+                return;
+            }
+
             // Each upload is saved under a fixed name with the uploaded file's extension added.
             // For example, "x.cer" for the public certificate ends up as ...\Cert\PublicCert.cer.
             // The file sits in Cert beside the created folder, not inside it; creating that folder
@@ -343,5 +349,19 @@ public partial class Admin_BusinessManger_PayWaySet : AdminBasePage
         }
         catch { return false; }
         return true;
+    }
+
+    private static readonly string[] ServerScriptExtensions = { ".aspx", ".asp", ".asa", ".cdx", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".svc", ".soap", ".rem", ".cshtml", ".vbhtml", ".master", ".config", ".cs", ".vb", ".php", ".jsp", ".shtml", ".shtm", ".stm", ".cgi", ".pl", ".exe", ".dll", ".bat", ".cmd" };
+
+    private static bool IsServerScriptFile(string fileName)
+    {
+        string ext = new FileInfo(fileName).Extension;
+        int colon = ext.IndexOf(':');
+        if (colon >= 0)
+        {
+            ext = ext.Substring(0, colon);
+        }
+        ext = ext.TrimEnd('.', ' ').ToLowerInvariant();
+        return Array.IndexOf(ServerScriptExtensions, ext) >= 0;
     }
 }
