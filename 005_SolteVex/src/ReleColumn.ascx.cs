@@ -518,7 +518,7 @@ public class Admin_Controls_EIMS_ReleColumn : System.Web.UI.UserControl, IUserCo
             }
             else if (SitePublicValue.DataProvider == "mssql")
             {
-                strOrder = "replace('," + string.Join(",", values) + ",',','+Id+',','0') desc";
+                strOrder = "replace('," + string.Join(",", values) + ",',','+cast(Id as varchar(20))+',','0') desc";
             }
             // With no ids left, no query runs and the list stays empty.
             if (values.Length > 0)
