@@ -47,9 +47,10 @@ public partial class Admin_Others_ReplaceLogo : System.Web.UI.Page
 
         string path_logo = hidLogoPath.Value;
       
-        string path_templogo = string.Format("{0}?t={1}", hidLogoPath.Value, System.DateTime.Now.ToString("HHmmss")).Replace("logo.png", "temp_logo.png");
+        string path_templogo = hidLogoPath.Value.Replace("logo.png", "temp_logo.png");
+        string path_templogo_file = Server.MapPath(path_templogo);
 
-        if (!FileUpLoad(fileUpload, path_templogo, ref errorDescription))
+        if (!FileUpLoad(fileUpload, path_templogo_file, ref errorDescription))
         {
             JavaScript.Alert(this.Page, errorDescription);
             return;
@@ -57,7 +58,7 @@ public partial class Admin_Others_ReplaceLogo : System.Web.UI.Page
 
         c_upload_time.InnerHtml = "上传时间：" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm");
 
-        using (System.Drawing.Image pic = System.Drawing.Image.FromFile(path_logo))
+        using (System.Drawing.Image pic = System.Drawing.Image.FromFile(path_templogo_file))
         {
             hidImg_Up_H.Value = pic.Height.ToString();
             hidImg_Up_W.Value = pic.Width.ToString();
@@ -68,7 +69,7 @@ public partial class Admin_Others_ReplaceLogo : System.Web.UI.Page
 
         hidIsUpload.Value = "1";
 
-        image_logo.ImageUrl = path_templogo;
+        image_logo.ImageUrl = string.Format("{0}?t={1}", path_templogo, System.DateTime.Now.ToString("HHmmss"));
 
     }
 
@@ -84,7 +85,7 @@ public partial class Admin_Others_ReplaceLogo : System.Web.UI.Page
         string strImgSrc = image_logo.ImageUrl;
         string strIsUpload = this.hidIsUpload.Value;
         string errorDescription = "";
-        if (!TrimImage(strImgSrc, strIsUpload, left, top, width, height, out errorDescription))
+        if (!TrimImage(strImgSrc, hidLogoPath.Value, left, top, width, height, out errorDescription))
         {
             JavaScript.Alert(this.Page, errorDescription);
             return;
@@ -188,6 +189,7 @@ public partial class Admin_Others_ReplaceLogo : System.Web.UI.Page
         {
             return true;
         }
+        fromPath = fromPath.Split('?')[0];
         FileInfo fileInfo = new FileInfo(fromPath);
         if (!".jpg.gif.bmp.png".Contains(fileInfo.Extension))
         {
@@ -238,11 +240,11 @@ public partial class Admin_Others_ReplaceLogo : System.Web.UI.Page
             float ration_H = 0;
             if (image.Width > 500)
             {
-                ration_W = image.Width / 500;
+                ration_W = image.Width / 500f;
             }
             if (image.Height > 230)
             {
-                ration_H = image.Height / 230;
+                ration_H = image.Height / 230f;
             }
             ration_W = ration_W < 1 ? 1 : ration_W;
             ration_H = ration_H < 1 ? 1 : ration_H;
