@@ -99,9 +99,9 @@ public partial class SEOManager : System.Web.UI.Page
         if (RadSetupAllPage.Checked)
         {
             type = 2;
-            // On a file error ResetAllAspx alerts and stops walking, but the options below are
-            // still written.
-            ResetAllAspx(new DirectoryInfo(Server.MapPath("/")), title, keywords, desc);
+            // On a file error ResetAllAspx alerts and stops walking, and the options below are
+            // not written.
+            if (!ResetAllAspx(new DirectoryInfo(Server.MapPath("/")), title, keywords, desc)) return;
         }
         else
         {
