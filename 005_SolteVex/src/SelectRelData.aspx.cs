@@ -147,7 +147,7 @@ public partial class SelectRelData : AdminBasePage
                 case "2":
                     {
                         fromTable = "内容表";
-                        this.rowsCount = int.Parse(GetReleSetting(arr[1], "ContentList"));
+                        this.rowsCount = _Convert.StrToInt(GetReleSetting(arr[1], "ContentList"), 0);
                         this.bindDisplay = EIMS3_BPublicFunction.GetContentDataNameCol(this.navigateId.ToString());
                         this.oderby = "[DateTime] desc";
                         break;
