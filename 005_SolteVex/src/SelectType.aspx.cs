@@ -29,7 +29,7 @@ public class Admin_Edit_SelectType : AdminBasePage, System.Web.SessionState.IReq
 
         foreach (SolteVex.Site.Business.Navigate.Public.Navigate navigate in list)
         {
-            this.naviList.Items.Add(new ListItem(navigate.ID.ToString(), navigate.Name));
+            this.naviList.Items.Add(new ListItem(navigate.Name, navigate.ID.ToString()));
         }
         if (list.Count > 0)
         {
