@@ -144,7 +144,7 @@ namespace SiteDataManager.Content
             SitePublicEnum.DeviceDataType dataType = (SitePublicEnum.DeviceDataType)
                 Shove._Convert.StrToInt(Request["dataType"], 1);
             Field[] columns = null;
-            Navigate navigate = Navigate.Create(columnValue);
+            Navigate navigate = Navigate.Create(nId);
             IDataContent dataContent = navigate.CreateContent();
             columns = FieldFactory
                 .Create(option, nId)
