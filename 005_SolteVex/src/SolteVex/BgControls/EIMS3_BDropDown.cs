@@ -232,17 +232,20 @@ namespace SolteVex.BgControls
             }
             // The format is "text,value|text,value", such as "Yes,1|No,0". Empty pieces between
             // separators are skipped.
-            string[] items = itemsStr.Split('|');
-            foreach (string s in items)
+            if (!Page.IsPostBack || !IsViewStateEnabled)
             {
-                if (!string.IsNullOrEmpty(s))
+                string[] items = itemsStr.Split('|');
+                foreach (string s in items)
                 {
-                    string[] tmpVal = s.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                    Items.Add(new ListItem(tmpVal[0], tmpVal[1]));
+                    if (!string.IsNullOrEmpty(s))
+                    {
+                        string[] tmpVal = s.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                        Items.Add(new ListItem(tmpVal[0], tmpVal[1]));
+                    }
                 }
+                // Inserted after parsing, so the placeholder is always the first item.
+                Items.Insert(0, new ListItem("请选择", PealseSelectValue));
             }
-            // Inserted after parsing, so the placeholder is always the first item.
-            Items.Insert(0, new ListItem("请选择", PealseSelectValue));
             if (!string.IsNullOrEmpty(OnChangeEvent))
             {
                 this.Attributes.Add("onchange", OnChangeEvent);
