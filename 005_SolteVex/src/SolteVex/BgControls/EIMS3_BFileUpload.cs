@@ -270,6 +270,10 @@ namespace SolteVex.BgControls
             if (IsHaveFileUrl() && ((DataNavigate)SolteVex.Site.Business.Navigate.Public.Navigate.Create(Shove._Convert.StrToLong(Page.Request["nId"], -1))).DataTypeId == 3)
             {
                 bool isExit = false;
+                while (BindValue.Length < BindField.Length)
+                {
+                    BindValue = MergerArray(BindValue, string.Empty);
+                }
                 for (int i = 0; i < BindField.Length; i++)
                 {
                     if (BindField[i] == "SourceFileUrl")
