@@ -149,6 +149,10 @@ namespace SolteVex.BgControls
         /// <param name="e"></param>
         protected override void OnLoad(EventArgs e)
         {
+            //回发时保留提交的选中值
+            string postedValue = (Page != null && Page.IsPostBack) ? Page.Request.Form[this.UniqueID] : null;
+            string selValue = postedValue ?? SelectValue;
+
             //先清空items
             this.Items.Clear();
 
@@ -174,7 +178,7 @@ namespace SolteVex.BgControls
                 this.Items[this.Items.Count - 1].Attributes.Add("style", "margin-right:8px");
 
                 //设置选中
-                if (SelectValue == radios[i])
+                if (selValue == radios[i])
                 {
                     this.Items[this.Items.Count - 1].Selected = true;
                     bHadSel = true;
