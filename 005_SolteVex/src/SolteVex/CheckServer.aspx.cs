@@ -413,7 +413,7 @@ public partial class CheckServer : System.Web.UI.Page
                 string content = Encoding.UTF8.GetString(Encoding.Convert(
 			        Encoding.GetEncoding("gb2312"), //源编码格式
 			        Encoding.UTF8,                  //目标编码格式
-			        Encoding.GetEncoding("gb2312").GetBytes(dr["Content"].ToString()))).Replace("?" , "&nbsp; ");//源字符串
+			        Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["Content"].ToString())));//源字符串
                 string mContent = Encoding.UTF8.GetString(Encoding.Convert(
 			        Encoding.GetEncoding("gb2312"),
 			        Encoding.UTF8,
