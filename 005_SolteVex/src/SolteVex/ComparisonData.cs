@@ -215,7 +215,7 @@ namespace SolteVex
                     if (_MergeRowOption == eMergeRowOption.AllocateTables)
                     {
                         string[] tables = _SynAllocateTables.Split(',');
-                        tableCount = tables.Length-2;
+                        tableCount = tables.Length;
                         foreach (string it in tables)
                         {
                             if (String.IsNullOrEmpty(it))
@@ -224,7 +224,7 @@ namespace SolteVex
                             
 
                             //只有在允许同步表中才进行行比对
-                            if (_SynAllocateTables.Contains("," + it + ",") && !SynTableRow(sConn, tConn, it,ref errorMsg))
+                            if (("," + _SynAllocateTables + ",").Contains("," + it + ",") && !SynTableRow(sConn, tConn, it,ref errorMsg))
                             {
                                 
                                 goto errorReturn;
@@ -369,15 +369,20 @@ namespace SolteVex
                     {
                         // DBNull prints as an empty string, so both DBNull and an empty text value
                         // are written as NULL.
-                        if (String.IsNullOrEmpty(dr[dc].ToString()))
+                        if (dr[dc] is byte[])
+                        {
+                            String hex = "X'" + BitConverter.ToString((byte[])dr[dc]).Replace("-", "") + "'";
+                            temValue += temValue == "" ? hex : "," + hex;
+                        }
+                        else if (String.IsNullOrEmpty(dr[dc].ToString()))
                         {
                             temValue += temValue == "" ? "NULL" : ",NULL";
                         }
-                        else if (dr[dc].ToString() == "True")
+                        else if (dr[dc] is bool && (bool)dr[dc])
                         {
                             temValue += temValue == "" ? "1" : ",1";
                         }
-                        else if (dr[dc].ToString() == "False")
+                        else if (dr[dc] is bool)
                         {
                             temValue += temValue == "" ? "0" : ",0";
                         }
@@ -451,6 +456,11 @@ namespace SolteVex
                             {
                                 goto errorReturn;
                             }
+                            dtT = ExecuteQuery(tConn, ssqlString, ref errorMsg);
+                            if (dtT == null)
+                            {
+                                goto errorReturn;
+                            }
                         }
                         else
                         {
@@ -469,6 +479,8 @@ namespace SolteVex
                     #region 处理其他表字段
                     foreach (DataRow drS in dtS.Rows)
                     {
+                        if (drS["name"].ToString().ToLower() == "sqlite_sequence")
+                        { continue; }
                         _ProgressS.message = "正在同步表字段\"" + drS["name"].ToString() + "\"";
 
                         DataRow[] drTs = dtT.Select("name='" + drS["name"].ToString() + "'");
