@@ -191,7 +191,7 @@ public partial class Admin_BusinessManger_CarriageCostList : AdminBasePage
 	  for (int i = 0; i < costitem.Count; i++)
 	  {
 		arrivedNoData[i] = _Convert.StrToLong(costitem[i].ID.ToString(), -1);
-		values[i] = new FieldValueCollect(new object[] { onpricemoney.Text , 0, _Convert.StrToBool(costitem[i].IsCashOnDelivery.ToString(), false) });
+		values[i] = new FieldValueCollect(new object[] { onpricemoney.Text , 0, (costitem[i].CountryId == 1 && costitem[i].ProvinceId == -1 && costitem[i].CityId == -1 && costitem[i].AreaId == -1) ? chkSupport : _Convert.StrToBool(costitem[i].IsCashOnDelivery.ToString(), false) });
 	  }
 	}
 	else
