@@ -315,6 +315,19 @@ namespace SolteVex.Site.Service
             {
                 condition += string.IsNullOrEmpty(condition) ? "ReleaseUserId=" + m_User.ID : " and ReleaseUserId=" + m_User.ID;
             }
+            condition += (string.IsNullOrEmpty(condition) ? string.Empty : " and ") + "TypeId in (select Id from F8_CouponTypes where CouponType=" + (int)m_CouponType + ")";
+            if (CachePage.RequestDevice == 1)
+            {
+                condition += " and DeviceP=1";
+            }
+            else if (CachePage.RequestDevice == 2)
+            {
+                condition += " and DeviceM=1";
+            }
+            else if (CachePage.RequestDevice == 3)
+            {
+                condition += " and DeviceApp=1";
+            }
 
             try
             {
