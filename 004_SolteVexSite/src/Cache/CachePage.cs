@@ -484,12 +484,15 @@ namespace SolteVex.Site.Cache
         {
             try
             {
-                foreach (string cachekey in _CacheRelation.Keys)
+                lock (_CacheRelation)
                 {
-                    if (((SitePublicEnum.TableType)_CacheRelation[cachekey]) == tableType)
+                    foreach (string cachekey in _CacheRelation.Keys)
                     {
-                        m_CacheHashtable.Remove(cachekey);
-                        _CacheRelation.Remove(tableType);
+                        if (((SitePublicEnum.TableType)_CacheRelation[cachekey]) == tableType)
+                        {
+                            m_CacheHashtable.Remove(cachekey);
+                            _CacheRelation.Remove(tableType);
+                        }
                     }
                 }
             }
@@ -552,11 +555,14 @@ namespace SolteVex.Site.Cache
             m_CachePageNames.Values.CopyTo(templateCacheKeys, 0);
             // Only related keys with no underscore, and not registered through SetCachePageName,
             // are dropped. Keys containing "_" are kept.
-            foreach (string cachekey in _CacheRelation.Keys)
+            lock (_CacheRelation)
             {
-                if (!cachekey.Contains("_") && !m_CachePageNames.ContainsValue(cachekey))
+                foreach (string cachekey in _CacheRelation.Keys)
                 {
-                    m_CacheHashtable.Remove(cachekey);
+                    if (!cachekey.Contains("_") && !m_CachePageNames.ContainsValue(cachekey))
+                    {
+                        m_CacheHashtable.Remove(cachekey);
+                    }
                 }
             }
         }
@@ -843,8 +849,8 @@ namespace SolteVex.Site.Cache
         {
             byte[] rbuf;
             StringBuilder sb = null;
-            // Uncompressed bytes are cached under path + "_resouce" and compressed bytes under the
-            // bare path, so the plain and compressed copies of one file use separate keys.
+            // Uncompressed bytes are cached under path + "_resouce", gzip bytes under the bare path
+            // and deflate bytes under path + "_deflate", so each copy of one file has its own key.
             if (type == CompressTypeEnum.none)
             {
                 //从缓存中获取
@@ -852,6 +858,10 @@ namespace SolteVex.Site.Cache
                 if (rbuf != null && rbuf.Length > 0)
                 {
                     return rbuf;
+                }
+                if (!File.Exists(path))
+                {
+                    return null;
                 }
                 sb = new StringBuilder();
                 sb.Append(File.ReadAllText(path, Encoding.UTF8));
@@ -866,7 +876,8 @@ namespace SolteVex.Site.Cache
             else
             {
                 //从缓存中获取
-                rbuf = Get<byte[]>(path);
+                string cacheKey = type == CompressTypeEnum.gzip ? path : path + "_" + type.ToString();
+                rbuf = Get<byte[]>(cacheKey);
                 if (rbuf != null && rbuf.Length > 0)
                 {
                     return rbuf;
@@ -881,7 +892,7 @@ namespace SolteVex.Site.Cache
                 if (CompressFileInfo.Exists && CompressFileInfo.LastWriteTime > fi.LastWriteTime)
                 {
                     rbuf = File.ReadAllBytes(path);
-                    Set(path, rbuf, SitePublicEnum.TableType.其他);
+                    Set(cacheKey, rbuf, SitePublicEnum.TableType.其他);
                 }
                 else
                 {
@@ -899,7 +910,7 @@ namespace SolteVex.Site.Cache
                         File.WriteAllBytes(fi.FullName + ".gzip", rbuf);
                     }
                     catch { }
-                    Set(path, rbuf, SitePublicEnum.TableType.其他);
+                    Set(cacheKey, rbuf, SitePublicEnum.TableType.其他);
                 }
             }
             return rbuf;
