@@ -476,7 +476,7 @@ namespace SolteVex.Site.Service.Base
                 }
                 else if (obj is Enum)
                 {
-                    return (long)obj;
+                    return Convert.ToInt64(obj);
                 }
                 else
                 {
@@ -666,7 +666,7 @@ namespace SolteVex.Site.Service.Base
                 }
                 else if (obj is Enum)
                 {
-                    return (float)obj;
+                    return Convert.ToSingle(obj);
                 }
                 else
                 {
@@ -724,7 +724,7 @@ namespace SolteVex.Site.Service.Base
                 }
                 else if (obj is Enum)
                 {
-                    return (double)obj;
+                    return Convert.ToDouble(obj);
                 }
                 else
                 {
