@@ -313,14 +313,15 @@ namespace SolteVex.Site.Service
 			catch (Exception ex)
 			{
 				CloseFactory(true);
-				// Only a failed update removes the cached entry under "CarriageCompany." plus the
-				// Id.
+				// The cached entry under "CarriageCompany." plus the Id is removed whether or not
+				// the update succeeds.
 				CacheData.Remove("CarriageCompany." + ID);
 				erMsg = ex.Message;
 				SitePublicFunction.RecordError(ex);
                 return false;
 			}
 			CloseFactory(false);
+			CacheData.Remove("CarriageCompany." + ID);
 
 			return true;
 		}
