@@ -161,6 +161,7 @@ namespace SolteVex.Site.Service
             }
 
             CloseFactory(false);
+            CacheData.Remove("CouponMoney." + ID);
 
             return true;
         }
