@@ -250,12 +250,12 @@ namespace SolteVex.Site.Service
                     sb.Append(",");
                 }
                 sb.Append("{");
-                // Keys are written without quotes. Names are inserted as they are, so a quote
-                // inside a name would end the string early.
+                // Keys are written without quotes. Names are escaped, so a quote inside a name
+                // stays in the string.
                 sb.Append("Id:").Append(dr["Id"]).Append(",");
                 // A ParentId that cannot be parsed is written as -1.
                 sb.Append("ParentId:").Append(_Convert.StrToInt(dr["ParentId"].ToString(), -1)).Append(",");
-                sb.Append("Name:\"").Append(dr["Name"]).Append("\",");
+                sb.Append("Name:\"").Append(System.Web.HttpUtility.JavaScriptStringEncode(dr["Name"].ToString())).Append("\",");
                 // IsDefault is written as a number.
                 sb.Append("IsDefault:").Append(_Convert.StrToInt(dr["IsDefault"].ToString(), 0));
                 sb.Append("}");
