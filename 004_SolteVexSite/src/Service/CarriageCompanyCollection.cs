@@ -196,7 +196,7 @@ namespace SolteVex.Site.Service
                 builder.Append("{");
                 builder.Append("Id:").Append(company.ID).Append(",");
                 builder.Append("CarriageWayId:").Append(company.CarriageWayId).Append(",");
-                builder.Append("Name:\"").Append(company.Name).Append("\",");
+                builder.Append("Name:\"").Append(System.Web.HttpUtility.JavaScriptStringEncode(company.Name)).Append("\",");
                 builder.Append("IsDefault:").Append(company.IsDefault ? "true" : "false");
                 builder.Append("}");
             }
