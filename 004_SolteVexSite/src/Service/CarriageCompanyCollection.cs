@@ -145,7 +145,7 @@ namespace SolteVex.Site.Service
 
             try
             {
-                dtData = Factory.Open("F8_CarriageCompany", new FieldCollect(new string[] { "Id" }), condition, string.Empty, beginIndex, pageSize);
+                dtData = Factory.Open("F8_CarriageCompany", new FieldCollect(new string[] { "Id" }), condition, order, beginIndex, pageSize);
             }
             catch (Exception ex)
             {
