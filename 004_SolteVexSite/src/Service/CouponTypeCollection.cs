@@ -44,7 +44,7 @@ namespace SolteVex.Site.Service
             }
             try
             {
-                rtnDt = Factory.Open("F8_CouponTypes", new Shove.DatabaseFactory.Factory.FieldCollect("Id"), condition, string.Empty, beginIndex, pageSize);
+                rtnDt = Factory.Open("F8_CouponTypes", new Shove.DatabaseFactory.Factory.FieldCollect("Id"), condition, order, beginIndex, pageSize);
             }
             catch (Exception ex)
             {
