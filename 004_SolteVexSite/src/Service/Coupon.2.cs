@@ -490,15 +490,14 @@ namespace SolteVex.Site.Service
             string sShopMobile = string.Empty;//门店手机
             string sShopAddress = string.Empty;//门店地址
             string sCouponTypeName = string.Empty;
-            string sCouponNo = string.Empty;
+            string sCouponNo = this.CouponNo;
             string sMoneyInfo = string.Empty;
-            string sValidDate = string.Empty;
+            string sValidDate = this.EndTime.ToString("yyyy-MM-dd HH:mm:ss");
             string sCommentContent = string.Empty;//评论内容
             string sReserveAmount = string.Empty;
             string sNotPayAmount = string.Empty;
-            // The shop name, shop mobile, shop e-mail, coupon number and validity fields are never
-            // filled here, so their placeholders are replaced with empty text and both shop
-            // notices are skipped.
+            // The shop name, shop mobile and shop e-mail fields are never filled here, so their
+            // placeholders are replaced with empty text and both shop notices are skipped.
             if (type == 3)//订单
             {
                 if (order == null || order.ID <= 0)
