@@ -86,5 +86,19 @@ namespace SolteVex.Tests.Web
                 Assert.Contains("CheckCode.aspx", html);
             });
         }
+
+        [Fact]
+        public void AScriptIsSentAndAMissingOneIsNotFound()
+        {
+            Serve(8099, html =>
+            {
+                using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
+                {
+                    Assert.Contains("function", client.DownloadString("http://127.0.0.1:8099/Js/Control.js"));
+                    WebException missing = Assert.Throws<WebException>(() => client.DownloadString("http://127.0.0.1:8099/Js/Missing.js"));
+                    Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)missing.Response).StatusCode);
+                }
+            });
+        }
     }
 }
