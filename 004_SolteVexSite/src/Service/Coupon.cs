@@ -388,6 +388,7 @@ namespace SolteVex.Site.Service
             }
 
             CloseFactory(false);
+            CacheData.Remove("Coupon." + ID);
 
             return true;
 		}
