@@ -137,14 +137,15 @@ namespace SolteVex.Site.Service
             catch (Exception ee)
             {
                 CloseFactory(true);
-                // The cached "CouponType.<ID>" entry is removed only when the update throws. A
-                // successful update leaves any cached copy in place.
+                // The cached "CouponType.<ID>" entry is removed whether or not the update
+                // succeeds.
                 Cache.CacheData.Remove("CouponType." + ID);
                 erMsg = ee.Message;
                 SitePublicFunction.RecordError(ee);
                 return false;
             }
             CloseFactory();
+            Cache.CacheData.Remove("CouponType." + ID);
             return true;
         }
         #endregion
