@@ -1218,6 +1218,7 @@ namespace SolteVex.Site.Service
             }
 
             CloseFactory(false);
+            CacheData.Remove("Order." + ID);
             return true;
         }
         /// <summary>
