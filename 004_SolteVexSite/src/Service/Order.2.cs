@@ -1187,14 +1187,14 @@ namespace SolteVex.Site.Service
             catch (Exception e)
             {
                 this.CloseFactory(true);
-                // Only the failure path clears the cached order here; a successful update leaves
-                // any cached copy as it was.
+                // The cached order is cleared whether or not the update succeeds.
                 SolteVex.Site.Cache.CacheData.Remove("Order." + this.ID);
                 erMsg = e.Message;
                 SitePublicFunction.RecordError(e);
                 return false;
             }
             this.CloseFactory(false);
+            SolteVex.Site.Cache.CacheData.Remove("Order." + this.ID);
 
             return true;
         }
