@@ -127,7 +127,7 @@ namespace SolteVex.Site.Service
 
             if (this.m_Order != null)
             {
-                condition += string.IsNullOrEmpty(condition) ? "Id=" + m_Order.ID : " and ID=" + m_Order.ID;
+                condition += string.IsNullOrEmpty(condition) ? "ReleationId=" + m_Order.ID : " and ReleationId=" + m_Order.ID;
             }
 
             if (!OpenFactory(false))
@@ -183,7 +183,7 @@ namespace SolteVex.Site.Service
 
             if (this.m_Order != null)
             {
-                condition += string.IsNullOrEmpty(condition) ? "Id=" + this.m_Order.ID : " and Id=" + this.m_Order.ID;
+                condition += string.IsNullOrEmpty(condition) ? "ReleationId=" + this.m_Order.ID : " and ReleationId=" + this.m_Order.ID;
             }
 
             if (!OpenFactory(false))
@@ -267,7 +267,7 @@ namespace SolteVex.Site.Service
                     return false;
                 }
 
-                condition += string.IsNullOrEmpty(condition) ? "Id=" + m_Order.ID : " and Id=" + m_Order.ID;
+                condition += string.IsNullOrEmpty(condition) ? "ReleationId=" + m_Order.ID : " and ReleationId=" + m_Order.ID;
             }
 
             if (!OpenFactory(false))
