@@ -149,7 +149,7 @@ namespace SolteVex.Site.Service
 
                 if (m_Order != null)
                 {
-                    condition += String.IsNullOrEmpty(condition) ? "Id=" + m_Order.ID : " and Id=" + m_Order.ID;
+                    condition += String.IsNullOrEmpty(condition) ? "ReleationId=" + m_Order.ID : " and ReleationId=" + m_Order.ID;
                 }
                 if (!OpenFactory())
                 {
