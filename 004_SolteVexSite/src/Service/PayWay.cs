@@ -8,7 +8,7 @@ namespace SolteVex.Site.Service
     public class PayWay : Base.Service, IDisposable
     {
         public static string TableName = "F8_Banks";
-        public static string[] QueryFields = new string[] { "Id", "Name", "LogoAddr", "Status", "Type" };
+        public static string[] QueryFields = new string[] { "Id", "Name", "LogoAddr", "Status", "Type", "Sort" };
         private bool isDispose = false;
 
         public string Name { get; set; }
@@ -114,6 +114,7 @@ namespace SolteVex.Site.Service
             this.Status = Shove._Convert.StrToBool(rowInfo["Status"].ToString(), false) ? 1 : 0;
             this.LogoAddr = rowInfo["LogoAddr"].ToString();
             this.Type = Shove._Convert.StrToInt(rowInfo["Type"].ToString(), 0);
+            this.Sort = Shove._Convert.StrToInt(rowInfo["Sort"].ToString(), 0);
         }
 
         /// <summary>
