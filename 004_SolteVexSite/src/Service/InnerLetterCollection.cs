@@ -476,9 +476,9 @@ namespace SolteVex.Site.Service
                 return 0;
             }
 
-            if (data.Rows == null || data.Rows.Count <= 0)
+            if (data == null || data.Rows == null || data.Rows.Count <= 0)
             {
-                data.Dispose();
+                if (data != null) data.Dispose();
                 this.CloseFactory(false);
                 return 0;
             }
