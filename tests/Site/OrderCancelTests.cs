@@ -23,5 +23,19 @@ namespace SolteVex.Tests.Site
             Assert.True(SolteVex.Site.Service.Order.Create(5).CancelOrder(out erMsg), erMsg);
             Assert.Equal("1", Convert.ToString(NavigateDatabase.Scalar("select Status from F8_Coupons where Id = 7")));
         }
+
+        [Fact]
+        public void ACancelThatCannotGiveBackItsCouponLeavesTheOrderOpen()
+        {
+            AddUserGroupTests.SchemaTables("F8_Orders", "F8_Coupons", "F8_OrdersLog", "F8_OrderStatus");
+            NavigateDatabase.Execute("insert into F8_OrderStatus (OrderStatus, FontStatus, Identify) values ('已取消', '已取消', '-2');"
+                + "insert into F8_Orders (Id, UserId, OrderNo, PayType, Status, OrderType, CouponIDs, GiftCouponIDs, UsedIntegral)"
+                + " values (6, 1, 'NO6', 1, 1, 1, '8', '', 0);");
+            string erMsg;
+            // Coupon 8 is no longer there, so the cancel fails and the order stays open to cancel again
+            Assert.False(SolteVex.Site.Service.Order.Create(6).CancelOrder(out erMsg));
+            Assert.Equal("1", Convert.ToString(NavigateDatabase.Scalar("select Status from F8_Orders where Id = 6")));
+            Assert.Equal("0", Convert.ToString(NavigateDatabase.Scalar("select count(*) from F8_OrdersLog")));
+        }
     }
 }
