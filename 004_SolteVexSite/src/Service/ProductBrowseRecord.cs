@@ -194,6 +194,10 @@ namespace SolteVex.Site.Service
                 return _lst;
             }
             List<ProductBrowseRecord> _records = QueryByObject(user, "[DateTime] desc", pageSize, out erMsg);
+            if (_records == null)
+            {
+                return _lst;
+            }
             foreach (ProductBrowseRecord row in _records)
             {
                 _lst.Add(Product.Create(row.ProductId));
