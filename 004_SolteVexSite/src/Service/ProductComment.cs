@@ -276,6 +276,7 @@ namespace SolteVex.Site.Service
             erMsg =String.Empty;
             ProductComment pc = new ProductComment();
             pc.ParentId = this.ID;
+            pc.ProductID = this.ProductID;
             pc.UserId = userId;
             pc.Status = SitePublicEnum.CommentStatus.未审核;
             pc.Content = content;
