@@ -310,9 +310,9 @@ namespace SolteVex.Site.Service
             erMsg = string.Empty;
 
             // A key with no parent is blocked while it has live children. A key with ParentId of 1
-            // or more passes even if it has children. This needs ID > 0, because Childrens is null
-            // otherwise.
-            if (ParentId < 1 && Childrens.Count > 0)
+            // or more passes even if it has children, and so does one with ID 0 or less, whose
+            // Childrens is null.
+            if (ParentId < 1 && Childrens != null && Childrens.Count > 0)
             {
                 erMsg = "属性'" + Name + "'存在子属性";
                 return false;
