@@ -305,6 +305,10 @@ namespace SolteVex.Site.Service
                 if (item.ParentId > 0)
                 {
                     var parentProperty = items.Find(prop => prop.ID == item.ParentId);
+                    if (parentProperty == null)
+                    {
+                        continue;
+                    }
                     parentIds = parentProperty.PropertyId + ",";
                     image = parentProperty.PropertyImage;
                 }
