@@ -815,20 +815,24 @@ namespace SolteVex.Site.Service
                             ids[i] = _productType.ID.ToString();
                             i++;
                         }
+                    }
                         // 修改所有下级类别中的内容 商品折扣/限制积分/会员折扣
                         #region 修改所有下级类别中的内容 商品折扣/限制积分/会员折扣
                         string condition = "TypeId in (" + string.Join(",", ids) + ")";
                         // Example: children 3 and 7 give "TypeId in (3,7)". Only direct children
-                        // are matched; grandchildren are handled by the children's own Update. The
-                        // block only runs when children exist, so the list is never empty.
+                        // are matched; grandchildren are handled by the children's own Update.
+                        // Without children the list is empty, so the category-level removals below
+                        // are skipped. Products are matched in this category and its direct
+                        // children.
+                        string productCondition = "TypeId in (" + this.ID + (i > 0 ? "," + string.Join(",", ids, 0, i) : string.Empty) + ")";
                         if (this.isChangedDiscount)
                         {
-                            // With CoverContentDis set, products in the child categories take
-                            // their discount from this category, and their per-product discount
-                            // rows are deleted.
+                            // With CoverContentDis set, products in this and the child categories
+                            // take their discount from this category, and their per-product
+                            // discount rows are deleted.
                             if (CoverContentDis)
                             {
-                                List<Product> list = ProductCollection.Create().ChildrensByObject(condition, string.Empty, 0, 0, out erMsg);
+                                List<Product> list = ProductCollection.Create().ChildrensByObject(productCondition, string.Empty, 0, 0, out erMsg);
                                 foreach (Product pArticle in list)
                                 {
                                     pArticle.DiscountTypeId = this.ID;
@@ -838,9 +842,9 @@ namespace SolteVex.Site.Service
                                         return false;
                                     }
                                 }
-                                // Deletes discount rows for every product whose TypeId is one of
-                                // the child categories.
-                                if (!ProductDiscountCollection.Create().Remove("ProductId in (select Id from T_Products where " + condition + ")", out erMsg))
+                                // Deletes discount rows for every product whose TypeId is this or
+                                // one of the child categories.
+                                if (!ProductDiscountCollection.Create().Remove("ProductId in (select Id from T_Products where " + productCondition + ")", out erMsg))
                                 {
                                     this.CloseFactory(true);
                                     return false;
@@ -849,7 +853,7 @@ namespace SolteVex.Site.Service
 
                             // Category-level discount rows of the children are removed whether or
                             // not products were overridden.
-                            if (!ProductDiscountCollection.Create().Remove(condition, out erMsg))
+                            if (i > 0 && !ProductDiscountCollection.Create().Remove(condition, out erMsg))
                             {
                                 this.CloseFactory(true);
                                 return false;
@@ -858,7 +862,7 @@ namespace SolteVex.Site.Service
 
                         if (this.isChangedGroupDiscount)
                         {
-                            if (!UserGroupDiscountCollection.Create().Remove(condition, out erMsg))
+                            if (i > 0 && !UserGroupDiscountCollection.Create().Remove(condition, out erMsg))
                             {
                                 this.CloseFactory(true);
                                 return false;
@@ -868,7 +872,7 @@ namespace SolteVex.Site.Service
                         // overwritten only when the points limit changed and this is true.
                         if (isChangedIntegralToMoney && IsCoverContentIntegral)
                         {
-                            List<Product> list = ProductCollection.Create().ChildrensByObject(condition, string.Empty, 0, 0, out erMsg);
+                            List<Product> list = ProductCollection.Create().ChildrensByObject(productCondition, string.Empty, 0, 0, out erMsg);
                             foreach (Product pArticle in list)
                             {
                                 pArticle.MaxIntegralToMoney = this.MaxIntegralToMoney;
@@ -881,7 +885,6 @@ namespace SolteVex.Site.Service
                         }
 
                         #endregion
-                    }
                 }
             }
             catch (Exception efException)
