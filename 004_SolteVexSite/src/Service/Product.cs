@@ -1032,15 +1032,15 @@ namespace SolteVex.Site.Service
             StringBuilder values = new System.Text.StringBuilder();
             values.Append("{Id:").Append(ID)
                 .Append(",TypeId:").Append(TypeId)
-                .Append(",Name:\"").Append(Name).Append("\"")
-                .Append(",AliaName:\"").Append(AliaName).Append("\"")
+                .Append(",Name:\"").Append(HttpUtility.JavaScriptStringEncode(Name)).Append("\"")
+                .Append(",AliaName:\"").Append(HttpUtility.JavaScriptStringEncode(AliaName)).Append("\"")
                 .Append(",ProductCode:\"").Append(ProductCode).Append("\"")
                 .Append(",Price:").Append(Price)
                 .Append(",MarketPrice:").Append(MarketPrice)
                 .Append(",Quantity:").Append(Quantity)
                 .Append(",Weight:").Append(Weight)
                 .Append(",RelatedImages:\"").Append(RelatedImages).Append("\"")
-                .Append(",SmallImageUrl:\"").Append(SmallImageUrl).Append("\"")
+                .Append(",SmallImageUrl:\"").Append(HttpUtility.JavaScriptStringEncode(SmallImageUrl)).Append("\"")
                 .Append(",IsLowerPrices:\"").Append(IsLowerPrices).Append("\"")
                 .Append(",MonthRecommend:\"").Append(MonthRecommend).Append("\"")
                 .Append(",SaleCount:").Append(SaleCount)
@@ -1140,12 +1140,12 @@ namespace SolteVex.Site.Service
                 price = pro.GetGeneralPriceByUser(User.Current(), 1, out groupPrice, out discount, out discountPrice, out erMsg);
                 favorite.Append("Id:").Append(pro.ID);
                 favorite.Append(",TypeId:").Append(pro.TypeId);
-                favorite.Append(",Name:\"").Append(pro.Name).Append("\"");
-                favorite.Append(",AliaName:\"").Append(pro.AliaName).Append("\"");
+                favorite.Append(",Name:\"").Append(HttpUtility.JavaScriptStringEncode(pro.Name)).Append("\"");
+                favorite.Append(",AliaName:\"").Append(HttpUtility.JavaScriptStringEncode(pro.AliaName)).Append("\"");
                 favorite.Append(",Price:").Append(pro.Price);
                 favorite.Append(",MarketPrice:").Append(pro.MarketPrice);
                 favorite.Append(",MemberPrice:").Append(pro.MemberPrice);
-                favorite.Append(",SmallImageUrl:\"").Append(pro.SmallImageUrl).Append("\"");
+                favorite.Append(",SmallImageUrl:\"").Append(HttpUtility.JavaScriptStringEncode(pro.SmallImageUrl)).Append("\"");
                 favorite.Append(",BuyPrice:").Append(price);
                 favorite.Append(",GroupPrice:").Append(groupPrice);
                 favorite.Append(",DiscountPrice:").Append(discountPrice);
