@@ -87,9 +87,9 @@ namespace SolteVex.Site.Service
 
             if (m_User != null)
             {
-                // The user filter is joined with "and", so a condition containing "or" should be
-                // wrapped in parentheses to stay limited to this user.
-                condition += string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : " and UserId=" + m_User.ID;
+                // The condition is wrapped in parentheses before the user filter is joined with "and",
+                // so a condition containing "or" stays limited to this user.
+                condition = string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : "(" + condition + ") and UserId=" + m_User.ID;
             }
             if (!OpenFactory(false))
             {
@@ -127,7 +127,7 @@ namespace SolteVex.Site.Service
             DataTable dt = null;
             if (m_User != null)
             {
-                condition += string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : " and UserId=" + m_User.ID;
+                condition = string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : "(" + condition + ") and UserId=" + m_User.ID;
             }
             if (!OpenFactory(false))
             {
@@ -156,7 +156,7 @@ namespace SolteVex.Site.Service
             erMsg = string.Empty;
             if (m_User != null)
             {
-                condition += string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : " and UserId=" + m_User.ID;
+                condition = string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : "(" + condition + ") and UserId=" + m_User.ID;
             }
             if (!OpenFactory(true))
             {
@@ -202,7 +202,7 @@ namespace SolteVex.Site.Service
                     erMsg = SitePublicFunction.BuildReturnMsg(10001);
                     return false;
                 }
-                condition += string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : " and UserId=" + m_User.ID;
+                condition = string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : "(" + condition + ") and UserId=" + m_User.ID;
             }
             if (!OpenFactory(true))
             {
@@ -231,7 +231,7 @@ namespace SolteVex.Site.Service
         {
             if (m_User != null)
             {
-                condition += string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : " and UserId=" + m_User.ID;
+                condition = string.IsNullOrEmpty(condition) ? "UserId=" + m_User.ID : "(" + condition + ") and UserId=" + m_User.ID;
             }
             DataTable dt = null;
             if (!OpenFactory(false))
