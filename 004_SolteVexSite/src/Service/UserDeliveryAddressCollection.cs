@@ -94,7 +94,7 @@ namespace SolteVex.Site.Service
             erMsg = string.Empty;
             DataTable dt = null;
             if (m_User == null || m_User.ID < 1L) { erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErrorCode.无效的用户ID, new string[] { }); return null; }
-            condition += (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : (" and UserId=" + m_User.ID));
+            condition = (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : ("(" + condition + ") and UserId=" + m_User.ID));
             if (!OpenFactory(false)) { erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErrorCode.数据库连接失败, new string[] { }); return null; }
             try { dt = Factory.Open("F8_DeliveryAddress", new FieldCollect(UserDeliveryAddress.QueryFields), condition, order, beginIndex, pageSize); }
             catch (Exception e) { CloseFactory(true); erMsg = e.Message; SitePublicFunction.RecordError(e); return null; }
@@ -183,7 +183,7 @@ namespace SolteVex.Site.Service
             erMsg = string.Empty;
             if (m_User == null || m_User.ID < 1L) { erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErrorCode.无效的用户ID, new string[] { }); return false; }
             // Always narrowed to the bound user, so Clear deletes only this user's addresses.
-            condition += (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : (" and UserId=" + m_User.ID));
+            condition = (string.IsNullOrEmpty(condition) ? ("UserId=" + m_User.ID) : ("(" + condition + ") and UserId=" + m_User.ID));
             long result = -1L;
             if (!OpenFactory(false)) { erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ErrorCode.数据库连接失败, new string[] { }); return false; }
             try { result = Factory.Delete("F8_DeliveryAddress", condition); }
