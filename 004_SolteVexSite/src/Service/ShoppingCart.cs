@@ -1147,7 +1147,7 @@ namespace SolteVex.Site.Service
             if (payWay == 1 || (payWay == 4 && isUseBanlance != false))//账户支付
             {
                 if (!anom.Pay(out erMsg))
-                { return null; }
+                { SitePublicFunction.RecordMsg("订单支付失败：" + erMsg); }
             }
             else if (payWay == 3)//货到付款
             {
