@@ -1,0 +1,26 @@
+using System;
+using SolteVex.Site.Service;
+using SolteVex.Tests.Navigate;
+using Xunit;
+
+namespace SolteVex.Tests.Site
+{
+    /// <summary>
+    /// The cart of a logged-in member (ShoppingCart.Create, as User.ShoppingCart reaches it) on the
+    /// seeded site database.
+    /// </summary>
+    public class ShoppingCartTests : SiteDatabaseTests
+    {
+        [Fact]
+        public void AMemberWithoutACartKeepsTheUnusedCartHeIsGiven()
+        {
+            NavigateDatabase.Execute("insert into F8_ShoppingCart (Id, UserId, IsUsed, [DateTime]) values (@p0, -1, 0, @p1);", 40, "2024-05-01 10:00:00");
+            SolteVex.Tests.Ajax.FakeRequest.Create("index.aspx", "", null);
+            User member = User.Create(1);
+            member.IsLogin = true;
+
+            Assert.Equal(40L, ShoppingCart.Create(member).ID);
+            Assert.Equal(40L, ShoppingCart.Create(member).ID);
+        }
+    }
+}
