@@ -643,7 +643,9 @@ namespace SolteVex.Site.Service
                 //获取全部用户
                 long u = Create().Count(string.Empty);
 
-                int tun = OrderCollection.Create().Count(condition + " and Status >1 group by UserId");
+                DataTable dtTun = Factory.Open("(SELECT UserId FROM F8_Orders WHERE " + condition + " and Status >1 GROUP BY UserId) AS A", new FieldCollect("count(*) as sumNumber"),
+                    string.Empty, string.Empty, 0, 0);
+                int tun = (dtTun != null && dtTun.Rows.Count > 0) ? Shove._Convert.StrToInt(dtTun.Rows[0]["sumNumber"].ToString(), 0) : 0;
 
                 //获取有交易的用户名
                 row["TransactionUsersNum"] = tun;
