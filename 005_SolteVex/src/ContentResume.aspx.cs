@@ -46,7 +46,7 @@ public partial class ContentResume : AdminBasePage
         if (string.IsNullOrEmpty(this.hfId.Value)) { return; }
         string pictureUrl = "";
         SolteVex.Site.Business.Navigate.Public.Resume r = SolteVex.Site.Business.Navigate.Public.Resume.Create(Shove._Convert.StrToLong(this.hfId.Value, -1));
-        this.lbName.Text = r.Name;
+        this.lbName.Text = HttpUtility.HtmlEncode(r.Name);
         this.lbSex.Text = (r.Sex == "1" || r.Sex.ToLower() == "true" ? "男" : (r.Sex == "0" || r.Sex.ToLower() == "false" ? "女" : r.Sex));
         this.lbAge.Text = r.Age.ToString();
         this.lbHeight.Text = r.Height.ToString();
@@ -58,24 +58,24 @@ public partial class ContentResume : AdminBasePage
         {
             this.lbIsMarry.Text = "未婚";
         }
-        this.lbTelephone.Text = r.Telephone;
-        this.lbMobile.Text = r.Mobile;
-        this.lbEmail.Text = r.Email;
-        this.lbAddress.Text = r.Address;
-        this.lbPostCode.Text = r.PostCode;
-        this.lbSchool.Text = r.School;
-        this.lbNativePlace.Text = r.NativePlace;
-        this.lbArea.Text = r.Area;
-        this.lbEducation.Text = r.Education;
-        this.lbProfessional.Text = r.Professional;
-        this.lbGradution.Text = r.Gradution;
+        this.lbTelephone.Text = HttpUtility.HtmlEncode(r.Telephone);
+        this.lbMobile.Text = HttpUtility.HtmlEncode(r.Mobile);
+        this.lbEmail.Text = HttpUtility.HtmlEncode(r.Email);
+        this.lbAddress.Text = HttpUtility.HtmlEncode(r.Address);
+        this.lbPostCode.Text = HttpUtility.HtmlEncode(r.PostCode);
+        this.lbSchool.Text = HttpUtility.HtmlEncode(r.School);
+        this.lbNativePlace.Text = HttpUtility.HtmlEncode(r.NativePlace);
+        this.lbArea.Text = HttpUtility.HtmlEncode(r.Area);
+        this.lbEducation.Text = HttpUtility.HtmlEncode(r.Education);
+        this.lbProfessional.Text = HttpUtility.HtmlEncode(r.Professional);
+        this.lbGradution.Text = HttpUtility.HtmlEncode(r.Gradution);
         this.lbEduEx.InnerHtml = HttpUtility.HtmlEncode(r.GetPropertyToString("EduEx"));
         this.lbWorkEx.InnerHtml = HttpUtility.HtmlEncode(r.GetPropertyToString("WorkEx"));
         this.lbSelfEvaluation.InnerHtml = HttpUtility.HtmlEncode(r.GetPropertyToString("SelfEvaluation"));
         this.lbWorkIntention.InnerHtml = HttpUtility.HtmlEncode(r.GetPropertyToString("WorkIntention"));
         pictureUrl = r.PictureUrl;
-        this.lbPresentSalary.Text = r.PresentSalary;
-        this.lbExpectedSalary.Text = r.ExpectedSalary;
+        this.lbPresentSalary.Text = HttpUtility.HtmlEncode(r.PresentSalary);
+        this.lbExpectedSalary.Text = HttpUtility.HtmlEncode(r.ExpectedSalary);
         if (pictureUrl != "")
         {
             this.photo.Style.Remove("display");
