@@ -41,6 +41,7 @@ public partial class EIMS3_Update
                 {
                     if (UpdateFactory.ExcuteUpdateSQL(EIMS3_BUpdateTableSql.RecordsOfT_TableColumns400010) == false)
                     {
+                        dbFactory.CloseFactory(true);
                         RuntimeLog.Write.Warning("升级到 " + version_new_str + " 失败,失败在RecordsOfT_TableColumns400010");
                         update_error = true;
                         return;
@@ -66,6 +67,7 @@ public partial class EIMS3_Update
             {
                 if (UpdateFactory.ExcuteUpdateSQL(EIMS3_BUpdateTableSql.RecordsOfT_TableColumns400010_1) == false)
                 {
+                    dbFactory.CloseFactory(true);
                     RuntimeLog.Write.Warning("升级到 " + version_new_str + " 失败,失败在RecordsOfT_TableColumns400010_1");
                     update_error = true;
                     return;
