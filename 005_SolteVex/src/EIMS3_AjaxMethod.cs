@@ -624,6 +624,7 @@ public class EIMS3_AjaxMethod
         {
             if (db.Factory.Update("T_Options", fc, fv, string.Empty) < 0)
             {
+                db.CloseFactory(true);
                 _context.Response.Write("false");
                 return;
             }
