@@ -118,14 +118,14 @@ public static partial class EIMS3_BUpdateTableSql
             get
             {
                 // The order inside this script matters. The ALTER TABLE must come before the
-                // T_TableColumns row that describes the new Status column (TableId 100, values 0
+                // T_TableColumns row that describes the new Status column (TableId 99, values 0
                 // normal and 1 deleted). Its default of 0 gives existing rows the normal status.
                 // The SleepMillisecond update changes only rows still at 0 and keeps any other
                 // value. The edit-type update also matches the DateTime row inserted just above
                 // it, which already uses the new text.
                 return SolteVex.Site.Business.Navigate.Update.UpdateFactory.ConvertToOtherSQL(@"
                 ALTER TABLE T_PropertyKeys ADD [Status] INTEGER default 0;
-                INSERT INTO T_TableColumns(TableId,ColumnName,ColumnAliasName,ColumnType,ColumnLength,ColumnRadixPoint,ColumnInitValue,ColumnEditType,isSystem,isShow,IsMust,IsReadOnly,DisplayOrder,Description,[Order],MColumnName,AppColumnName,WeixinColumnName) VALUES (100, 'Status', '状态:', 'INTEGER', NULL, NULL, NULL, '单行输入', 1, 0, 0, 1, NULL, '0正常,1删除', 900,'Status','Status','Status');
+                INSERT INTO T_TableColumns(TableId,ColumnName,ColumnAliasName,ColumnType,ColumnLength,ColumnRadixPoint,ColumnInitValue,ColumnEditType,isSystem,isShow,IsMust,IsReadOnly,DisplayOrder,Description,[Order],MColumnName,AppColumnName,WeixinColumnName) VALUES (99, 'Status', '状态:', 'INTEGER', NULL, NULL, NULL, '单行输入', 1, 0, 0, 1, NULL, '0正常,1删除', 900,'Status','Status','Status');
 
                 INSERT INTO F8_Options (Id,[Group],[Name],[Key],[Value],IsCanEdit,IsPassword,[Remark]) values (11204,'系统变量', '数据库最后备份时间', 'SysValue_LastBackDataTime', NULL, 1, 0, '系统变量');
 
