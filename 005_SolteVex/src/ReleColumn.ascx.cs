@@ -333,9 +333,9 @@ public class Admin_Controls_EIMS_ReleColumn : System.Web.UI.UserControl, IUserCo
                             break;
                         case "2":
                             this.FromTable = "内容表";
-                            // Option 2 shows a fixed number of the latest contents. ContentList
-                            // must hold an integer.
-                            this.RowCount = int.Parse(GetReleSetting(configs[1], "ContentList"));
+                            // Option 2 shows a fixed number of the latest contents. A missing or
+                            // non-numeric ContentList counts as 0.
+                            this.RowCount = _Convert.StrToInt(GetReleSetting(configs[1], "ContentList"), 0);
                             this.BindDisplay = EIMS3_BPublicFunction.GetContentDataNameCol(this.NavigateId.ToString());
                             this.Oderby = "[DateTime] desc";
                             break;
