@@ -338,7 +338,7 @@ public class Admin_Edit_Productconfig : AdminBasePage
                 // ||.
                 orderby = " replace(',"
                          + string.Join(",", parentList)
-                         + ",',','+Id+',','0')";
+                         + ",',','+cast(Id as varchar(20))+',','0')";
             }
 
             List<IDataType> typeList = navifunc.TypeCollection.ChildrensByObject("Id in (" + string.Join(",", parentList) + ")", orderby, 0, 0);
