@@ -417,7 +417,7 @@ public partial class CheckServer : System.Web.UI.Page
                 string mContent = Encoding.UTF8.GetString(Encoding.Convert(
 			        Encoding.GetEncoding("gb2312"),
 			        Encoding.UTF8,
-			        Encoding.GetEncoding("gb2312").GetBytes(dr["M_Content"].ToString()))).Replace("?" , "&nbsp; ");
+			        Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["M_Content"].ToString())));
 
                 factory.Update("T_News"
                     , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Content", "M_Content"})
@@ -431,11 +431,11 @@ public partial class CheckServer : System.Web.UI.Page
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["Introduce"].ToString())));
                 string mIntroduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["M_Introduce"].ToString())));
 
                 factory.Update("T_NewsTypes"
                     , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
@@ -450,11 +450,11 @@ public partial class CheckServer : System.Web.UI.Page
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["Introduce"].ToString())));
                 string mIntroduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["M_Introduce"].ToString())));
 
                 factory.Update("T_Products"
                     , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
@@ -468,11 +468,11 @@ public partial class CheckServer : System.Web.UI.Page
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["Introduce"].ToString())));
                 string mIntroduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["M_Introduce"].ToString())));
 
                 factory.Update("T_ProductTypes"
                     , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
@@ -486,7 +486,7 @@ public partial class CheckServer : System.Web.UI.Page
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["Introduce"].ToString())));
 
                 factory.Update("T_JobTypes"
                     , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce"})
@@ -500,7 +500,7 @@ public partial class CheckServer : System.Web.UI.Page
                 string content = Encoding.UTF8.GetString(Encoding.Convert(
 			        Encoding.GetEncoding("gb2312"), //源编码格式
 			        Encoding.UTF8,                  //目标编码格式
-			        Encoding.GetEncoding("gb2312").GetBytes(dr["Description"].ToString()))).Replace("?" , "&nbsp; ");
+			        Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["Description"].ToString())));
 
                 factory.Update("T_Jobs"
                     , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Description"})
@@ -515,7 +515,7 @@ public partial class CheckServer : System.Web.UI.Page
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["Introduce"].ToString())));
 
                 factory.Update("T_JobTypes"
                     , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce"})
@@ -530,11 +530,11 @@ public partial class CheckServer : System.Web.UI.Page
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["Introduce"].ToString())));
                 string mIntroduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["M_Introduce"].ToString())));
 
                 factory.Update("T_Files"
                     , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
@@ -548,11 +548,11 @@ public partial class CheckServer : System.Web.UI.Page
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["Introduce"].ToString())));
                 string mIntroduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["M_Introduce"].ToString())));
 
                 factory.Update("T_FileTypes"
                     , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
@@ -566,11 +566,11 @@ public partial class CheckServer : System.Web.UI.Page
                 string introduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["Introduce"].ToString())));
                 string mIntroduce = Encoding.UTF8.GetString(Encoding.Convert(
                     Encoding.GetEncoding("gb2312"), 
                     Encoding.UTF8,
-                    Encoding.GetEncoding("gb2312").GetBytes(dr["M_Introduce"].ToString()))).Replace("?" , "&nbsp; ");
+                    Encoding.GetEncoding("gb2312", new EncoderReplacementFallback("&nbsp; "), DecoderFallback.ReplacementFallback).GetBytes(dr["M_Introduce"].ToString())));
 
                 factory.Update("T_LinkTypes"
                     , new Shove.DatabaseFactory.Factory.FieldCollect(new string[]{"Introduce", "M_Introduce"})
