@@ -97,7 +97,7 @@ public partial class Managers_SysManager : AdminBasePage
             ddlIndustry.Items.Add(new ListItem("请选择行业", "-1"));
             ddlIndustry.SelectedIndex = 0;
         }
-        else
+        else if (ddlIndustry.Items.FindByValue(industyId) != null)
         {
             ddlIndustry.SelectedValue = industyId;
         }
