@@ -54,7 +54,6 @@ public partial class CheckCode : System.Web.UI.Page
             HttpContext.Current.Session.Remove("MyValidateCode");
         }
         HttpContext.Current.Session["MyValidateCode"] = code;
-        SolteVex.Site.Business.SitePublicFunction.SaveCookieParas("MyValidateCode", code);
         g.Dispose();
         bitImg.Dispose();
     }

@@ -253,7 +253,7 @@ namespace SolteVex.Site.Control
                 int isYzm = PublicFunction.ParseToInt((string.IsNullOrEmpty(_HtmlParent.Attributes["check"]) ? "0" : _HtmlParent.Attributes["check"].ToString()), 0);
                 TextBox _Code = _Page.Form.FindControl(_NameTag + "_CheckCodeTxt") as TextBox;
 
-                string _CheckCode = SitePublicFunction.GetCookieParas("MyValidateCode");
+                string _CheckCode = Convert.ToString(_Page.Session["MyValidateCode"]);
 
                 if (isYzm == 1 && _Code.Text.Trim() != _CheckCode.Replace(" ", ""))
                 {

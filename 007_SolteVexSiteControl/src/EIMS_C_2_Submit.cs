@@ -301,7 +301,7 @@ namespace SolteVex.Site.Control
 			{
 				int check = Shove._Convert.StrToInt(_HtmlTableCHK.Attributes["check"].ToString(),0);
 				TextBox _CheckCode_TextBox = (TextBox)_Page.Form.FindControl(this._NameTag + "_CheckCodeTxt");
-				string _CheckCode = SitePublicFunction.GetCookieParas("MyValidateCode");
+				string _CheckCode = Convert.ToString(_Page.Session["MyValidateCode"]);
 				
 				if (check == 1)
 				{
