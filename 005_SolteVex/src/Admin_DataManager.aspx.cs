@@ -57,7 +57,7 @@ public partial class Managers_DataManager : AdminBasePage
         }
         else
         {
-            if (dt.Rows[0]["DataManagerPws"].ToString() == SitePublicFunction.GetCookieParas("DbsLogined"))
+            if (dt.Rows[0]["DataManagerPws"].ToString() == Convert.ToString(Session["DbsLogined"]))
             {
                 firstSet.Visible = false;
                 logindiv.Visible = false;
@@ -94,7 +94,7 @@ public partial class Managers_DataManager : AdminBasePage
 
         if (_Security.Encrypt.MD5(inPws.Text + SitePublicFunction.PublicKey) == dt.Rows[0]["DataManagerPws"].ToString())
         {
-            SitePublicFunction.SaveCookieParas("DbsLogined", _Security.Encrypt.MD5(inPws.Text + SitePublicFunction.PublicKey));
+            Session["DbsLogined"] = dt.Rows[0]["DataManagerPws"].ToString();
             firstSet.Visible = false;
             logindiv.Visible = false;
             detail.Visible = true;

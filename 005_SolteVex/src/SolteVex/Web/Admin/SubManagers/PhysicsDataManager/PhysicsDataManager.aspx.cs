@@ -76,7 +76,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
                 return;
             }
 
-            if (dt.Rows[0]["DataManagerPws"].ToString() != SitePublicFunction.GetCookieParas("DbsLogined"))
+            if (dt.Rows[0]["DataManagerPws"].ToString() != Convert.ToString(Session["DbsLogined"]))
             {
                 Response.Redirect("/Admin/Managers/DataManager.aspx?option=" + 16 + "&nId=" + 1);
                 return;
