@@ -319,18 +319,23 @@ namespace SolteVex.PublicClass
                     string valStr = "";
                     foreach (DataColumn column in sTable.Columns)
                     {
-                        // Null and empty strings both become SQL NULL. "True" and "False" become 1
-                        // and 0. Any other value is written as quoted text with ' doubled, so
-                        // O'Brien becomes 'O''Brien'.
-                        if (string.IsNullOrEmpty(dr[column].ToString()))
+                        // Blobs are written as hex literals. Null and empty strings both become SQL
+                        // NULL. Booleans become 1 and 0. Any other value is written as quoted text
+                        // with ' doubled, so O'Brien becomes 'O''Brien'.
+                        if (dr[column] is byte[])
+                        {
+                            string hex = "X'" + BitConverter.ToString((byte[])dr[column]).Replace("-", "") + "'";
+                            valStr += string.IsNullOrEmpty(valStr) ? hex : "," + hex;
+                        }
+                        else if (string.IsNullOrEmpty(dr[column].ToString()))
                         {
                             valStr += string.IsNullOrEmpty(valStr) ? "NULL" : ",NULL";
                         }
-                        else if (dr[column].ToString() == "True")
+                        else if (dr[column] is bool && (bool)dr[column])
                         {
                             valStr += string.IsNullOrEmpty(valStr) ? "1" : ",1";
                         }
-                        else if (dr[column].ToString() == "False")
+                        else if (dr[column] is bool)
                         {
                             valStr += string.IsNullOrEmpty(valStr) ? "0" : ",0";
                         }
@@ -383,8 +388,17 @@ namespace SolteVex.PublicClass
             DataRow[] rTCol = tTableDT.Select("name='T_TableColumns'");
             if (rTCol.Length == 0)
             {
-                int flag = this.ExcuteNonQuery(tConn,"T_TableColumns", ref errorMsg);
+                int flag = this.ExcuteNonQuery(tConn, rowCol[0]["sql"].ToString(), ref errorMsg);
                 if (flag == -1)
+                {
+                    goto L2;
+                }
+                if (!this.SynTableRow(sConn, tConn, "T_TableColumns", ref errorMsg))
+                {
+                    goto L2;
+                }
+                tTableDT = this.ExecuteQuery(tConn, sSql, ref errorMsg);
+                if (tTableDT == null)
                 {
                     goto L2;
                 }
