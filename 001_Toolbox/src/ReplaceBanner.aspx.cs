@@ -305,9 +305,9 @@ public class SubPage_ReplaceBanner : System.Web.UI.Page
 
         FileInfo fileInfo = new FileInfo(fromPath);
 
-        // The extension keeps its dot and is matched case-sensitively against this list, so ".JPG"
-        // is rejected.
-        if (!".jpg.gif.bmp.png".Contains(fileInfo.Extension))
+        // The extension keeps its dot and is matched against this list in any case, so ".JPG"
+        // is accepted.
+        if (Array.IndexOf(new string[] { ".jpg", ".gif", ".bmp", ".png" }, fileInfo.Extension.ToLowerInvariant()) < 0)
         {
             erMsg = "截图功能不支持当前文件格式";
             return false;
