@@ -87,6 +87,22 @@ namespace SolteVex.Tests.Desktop
         }
 
         [Fact]
+        public void ATableTheTargetLacksIsCopiedWithItsTextAndBinaryValuesAsTheyAre()
+        {
+            Run(source,
+                "create table [T_Settings] ([ID] INTEGER PRIMARY KEY AUTOINCREMENT, [Value] NVARCHAR(50), [Shown] BIT, [Data] BLOB)",
+                "insert into [T_Settings] ([Value], [Shown], [Data]) values ('True', 1, X'0001FF')");
+
+            string error = "";
+            Assert.True(OnlyAddNoRows(source, target).SynTable(ref error), error);
+
+            DataRow row = Select(target, "select * from [T_Settings]").Rows[0];
+            Assert.Equal("True", row["Value"]);
+            Assert.Equal(true, row["Shown"]);
+            Assert.Equal(new byte[] { 0, 1, 255 }, (byte[])row["Data"]);
+        }
+
+        [Fact]
         public void SourceWithoutTheColumnListFailsAndLeavesTheTargetAsItWas()
         {
             string bare = Path.Combine(root, "bare.s3db");
