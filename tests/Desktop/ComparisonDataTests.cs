@@ -103,6 +103,22 @@ namespace SolteVex.Tests.Desktop
         }
 
         [Fact]
+        public void ATargetWithoutTheColumnListGainsItWithItsRows()
+        {
+            string old = Path.Combine(root, "old.s3db");
+            Run(old,
+                "create table [T_News] ([ID] INTEGER PRIMARY KEY AUTOINCREMENT, [Title] NVARCHAR(50))",
+                "insert into [T_News] ([Title]) values ('old news')");
+            Run(source, "insert into [T_TableColumns] ([TableId], [ColumnName]) values (1, 'Title')");
+
+            string error = "";
+            Assert.True(OnlyAddNoRows(source, old).SynTable(ref error), error);
+
+            Assert.Equal("Title", Select(old, "select [ColumnName] from [T_TableColumns]").Rows[0]["ColumnName"]);
+            Assert.True(Select(old, "select * from [T_News]").Columns.Contains("Summary"));
+        }
+
+        [Fact]
         public void SourceWithoutTheColumnListFailsAndLeavesTheTargetAsItWas()
         {
             string bare = Path.Combine(root, "bare.s3db");
