@@ -2467,19 +2467,24 @@ public class EIMS3_AjaxMethod
         DataTable synResult = null;
         string data = string.Empty;
         string field = string.Empty;
+        string taskId = null;
         while (true)
         {
             Thread.Sleep(200);
             try
             {
+                taskId = null;
                 factory = (new FactoryManager()).factory;
                 dt = factory.Open("T_SyncIndustryTask", new FieldCollect("*"), "Status=0", "", 0, 0);
                 if (dt == null || dt.Rows.Count == 0)
                 {
+                    factory.Close();
                     break;
                 }
                 foreach (DataRow temp in dt.Rows)
                 {
+                    taskId = temp["Id"].ToString();
+                    synResult = null;
                     if (!string.IsNullOrEmpty(temp["SyncFields"].ToString()))
                     {
                         field = temp["SyncFields"].ToString();
@@ -2603,9 +2608,24 @@ public class EIMS3_AjaxMethod
                         }
                     }
                 }
+                factory.Close();
             }
             catch (Exception ex)
             {
+                if (taskId != null)
+                {
+                    try
+                    {
+                        factory.Update(
+                            "T_SyncIndustryTask",
+                            new FieldCollect("Status", "Message"),
+                            new FieldValueCollect(2, "同步数据异常"), "Id=" + taskId
+                        );
+                    }
+                    catch
+                    {
+                    }
+                }
                 factory.Close();
                 SitePublicFunction.RecordError(ex);
             }
