@@ -436,7 +436,7 @@ public class EIMS3_AjaxMethod
             sb.Append("[");
             foreach (CarriageCompany item in list)
             {
-                sb.Append("{'Id':" + item.ID + ",'Name':'" + item.Name + "'},");
+                sb.Append("{'Id':" + item.ID + ",'Name':'" + HttpUtility.JavaScriptStringEncode(item.Name) + "'},");
             }
             sb = sb.Remove(sb.Length - 1, 1);
             sb.Append("]");
