@@ -34,7 +34,7 @@ public partial class Admin_BusinessManger_UserCzRecord : AdminBasePage
             "&nId=",
             nId
         });
-        this.editChangeColDisplay.Attributes.Add("onclick", "JqueryDialog.Open('编辑表显示字段', '" + str + "', 800, 450)");
+        this.editChangeColDisplay.Attributes.Add("onclick", "JqueryDialog.Open('编辑表显示字段', '" + System.Web.HttpUtility.JavaScriptStringEncode(str) + "', 800, 450)");
         Factory factory = new FactoryManager().factory;
         try
         {
