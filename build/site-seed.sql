@@ -133,7 +133,7 @@ INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [i
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (110, 'T_IOSPushDevices', 'IOS推送设备表', 'IOS推送设备表', 1, 0);
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (112, 'T_AppSendRecord', '记录推送消息设备表', '记录推送消息设备表', 1, 0);
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (113, 'F8_ShoppingCart', '购物车主表', '购物车主表', 1, 0);
-INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (114, 'F8_ShoppingCart', '购物车明细表', '购物车明细', 1, 0);
+INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (114, 'F8_ShoppingCartDetail', '购物车明细表', '购物车明细', 1, 0);
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (115, 'T_UsersLog', '会员日志表', '会员日志', 1, 0);
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (116, 'F8_ProductBrowseRecord', '商品浏览记录表', '商品浏览记录', 1, 0);
 INSERT INTO [T_Tables] ([Id], [Name], [AliasName], [Description], [isSystem], [isDataBind]) VALUES (117, 'T_SearchPropertys', '商品属性表', '商品属性', 1, 0);
