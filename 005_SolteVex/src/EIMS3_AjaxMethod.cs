@@ -403,11 +403,11 @@ public class EIMS3_AjaxMethod
         {
             if (sb.ToString() == "[")
             {
-                sb.Append("{'Id':").Append(dataUnit.ID).Append(",'Name':'").Append(dataUnit.GetPropertyToString("Name")).Append("'").Append(",'ParentId':").Append(dataUnit.ParentId).Append("}");
+                sb.Append("{'Id':").Append(dataUnit.ID).Append(",'Name':'").Append(HttpUtility.JavaScriptStringEncode(dataUnit.GetPropertyToString("Name"))).Append("'").Append(",'ParentId':").Append(dataUnit.ParentId).Append("}");
             }
             else
             {
-                sb.Append(",{'Id':").Append(dataUnit.ID).Append(",'Name':'").Append(dataUnit.GetPropertyToString("Name")).Append("'").Append(",'ParentId':").Append(dataUnit.ParentId).Append("}");
+                sb.Append(",{'Id':").Append(dataUnit.ID).Append(",'Name':'").Append(HttpUtility.JavaScriptStringEncode(dataUnit.GetPropertyToString("Name"))).Append("'").Append(",'ParentId':").Append(dataUnit.ParentId).Append("}");
             }
         }
         sb.Append("]");
