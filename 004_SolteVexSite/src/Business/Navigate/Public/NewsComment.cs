@@ -373,6 +373,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             erMsg = string.Empty;
             NewsComment newsComment = new NewsComment();
             newsComment.ParentId = this.ID;
+            newsComment.NewsID = this.NewsID;
             newsComment.UserId = userId;
             newsComment.Status = SitePublicEnum.CommentStatus.未审核;
             newsComment.Content = content;
