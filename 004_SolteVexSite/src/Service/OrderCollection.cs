@@ -222,7 +222,7 @@ namespace SolteVex.Site.Service
         {
             erMsg = string.Empty;
             DataTable dt = null;
-            if (this.m_User != null) condition += string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : " and UserId=" + this.m_User.ID;
+            if (this.m_User != null) condition = string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : "(" + condition + ") and UserId=" + this.m_User.ID;
 
             if (!this.OpenFactory(false))
             {
@@ -272,7 +272,7 @@ namespace SolteVex.Site.Service
         public DataTable ChildrensByTable(string condition, string order, int beginIndex, int pageSize, out string erMsg)
         {
             erMsg = string.Empty;
-            if (this.m_User != null) condition += string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : " and UserId=" + this.m_User.ID;
+            if (this.m_User != null) condition = string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : "(" + condition + ") and UserId=" + this.m_User.ID;
 
             DataTable dt = null;
             if (!this.OpenFactory(false))
@@ -362,7 +362,7 @@ namespace SolteVex.Site.Service
         public bool Remove(string condition, out string erMsg)
         {
             erMsg = string.Empty;
-            if (this.m_User != null) condition += string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : " and UserId=" + this.m_User.ID;
+            if (this.m_User != null) condition = string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : "(" + condition + ") and UserId=" + this.m_User.ID;
 
             if (!this.OpenFactory(false))
             {
@@ -715,7 +715,7 @@ namespace SolteVex.Site.Service
         /// <returns>成功返回数量，失败返回：0</returns>
         public int Count(string condition)
         {
-            if (this.m_User != null) condition += string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : " and UserId=" + this.m_User.ID;
+            if (this.m_User != null) condition = string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : "(" + condition + ") and UserId=" + this.m_User.ID;
             DataTable dt = null;
 
             if (!this.OpenFactory(false))
@@ -740,7 +740,7 @@ namespace SolteVex.Site.Service
 
         public int BCount(string condition)
         {
-            if (this.m_User != null) condition += string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : " and UserId=" + this.m_User.ID;
+            if (this.m_User != null) condition = string.IsNullOrEmpty(condition) ? "UserId=" + this.m_User.ID : "(" + condition + ") and UserId=" + this.m_User.ID;
             DataTable dt = null;
 
             if (!this.OpenFactory(false))
