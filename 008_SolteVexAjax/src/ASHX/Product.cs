@@ -53,7 +53,7 @@ namespace SolteVex.Ajax.ASHX
             }
             else
             {
-                string[] paras = HttpUtility.UrlDecode(SitePublicFunction.GetCookieParas("_hostorykey")).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] paras = HttpUtility.UrlDecode(SitePublicFunction.GetCookieParas("_historykey", false)).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
                 foreach (string para in paras)
                 {
@@ -78,10 +78,10 @@ namespace SolteVex.Ajax.ASHX
                 pageSize = paras.Length + 1 > 20 ? 20 : paras.Length + 1;
                 string nameValue = HttpUtility.UrlEncode(string.Join(",", newParas, 0, pageSize));
 
-                SitePublicFunction.SaveCookieParas("_hostorykey", nameValue);
+                SitePublicFunction.SaveCookieParas("_historykey", nameValue, false);
                 if (paras.Length == 0)
                 {
-                    SitePublicFunction.SetCookieExpires("_hostorykey", 525600);
+                    SitePublicFunction.SetCookieExpires("_historykey", 525600);
                 }
                 //写回执信息
                 _context.Response.Write(AjaxMethod.BuildReturnMsg((int)RequestStateConstant.SUCCESS, "Success"));
