@@ -1076,7 +1076,8 @@ namespace SolteVex.Site.Service
                 return null;
             }
             //加载缓存
-            string cacheStr = CacheData.Get<string>("Product.GetFavoritesByCurrentPro" + this.ID + "." + PriceUserKey());
+            string cacheKey = "Product.GetFavoritesByCurrentPro" + this.ID + "." + PriceUserKey();
+            string cacheStr = CacheData.Get<string>(cacheKey);
             // Any non-empty cached string is returned as is, including the "[]" stored for an
             // empty result. Within the cache period a repeat call therefore gets "[]" rather than
             // null.
@@ -1108,7 +1109,7 @@ namespace SolteVex.Site.Service
             if (ds == null || ds.Rows.Count == 0)
             {
                 erMsg = SitePublicFunction.BuildReturnMsg((int)SitePublicEnum.ReturnCode.没有设定站推荐收藏商品, new string[] { });
-                CacheData.Set("Product.GetFavoritesByCurrentPro" + this.ID + "." + PriceUserKey(), "[]", 300);
+                CacheData.Set(cacheKey, "[]", 300);
                 return null;
             }
             int index = 0;
@@ -1157,7 +1158,7 @@ namespace SolteVex.Site.Service
             ds.Dispose();
             // The key carries the product id and the pricing group, so the prices inside match
             // the group of the user reading them.
-            CacheData.Set("Product.GetFavoritesByCurrentPro" + this.ID + "." + PriceUserKey(), favoriteStr, 300);
+            CacheData.Set(cacheKey, favoriteStr, 300);
             return favoriteStr;
         }
 
