@@ -80,11 +80,10 @@ namespace SolteVex.Site.Service.Base
             // 如果缓存中未全部命中，查询数据库
             if( !isAllCache )
             {
+                // Create opens the factory; the one CloseFactory below matches it. If the database
+                // cannot be opened, Factory is null and the query below fails, so the whole batch
+                // comes back empty, including ids that were already found in the cache.
                 DBFactory dbFactory = DBFactory.Create( false );
-                // If the database cannot be opened, the whole batch comes back empty, including
-                // ids that were already found in the cache.
-                if( !dbFactory.OpenFactory( false ) )
-                    return new List<Target>();
 
                 DateTime startTime = DateTime.Now;
 
