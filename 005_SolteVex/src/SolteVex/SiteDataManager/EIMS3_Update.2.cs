@@ -229,10 +229,14 @@ using System.Data;
             // removed.
             foreach (DataRow item in tbColumn.Rows)
             {
+                if (item["TableId"] == DBNull.Value)
+                {
+                    continue;
+                }
                 try
                 {
-                    // A config row survives only if T_TableColumns still has a column with this Id
-                    // under the resolved TableId. Otherwise the row is deleted.
+                    // A config row with a resolved TableId survives only if T_TableColumns still has a
+                    // column with this Id under that TableId. Otherwise the row is deleted.
                     tbColumnConfig = factory.Open("T_TableColumns", null, "TableId=" + item["TableId"].ToString() + " and Id=" + item["ColumnId"].ToString(), "", 0, 0);
                 }
                 catch
