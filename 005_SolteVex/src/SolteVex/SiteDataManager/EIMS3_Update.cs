@@ -595,8 +595,7 @@ using SolteVex.Site.Business;
         {
             // As in Update39_40, these columns are added outside the transaction and stay in place
             // after a later rollback.
-            if (!AddFields("T_NewsComments", "ReplyContent", " NVARCHAR(1000)")
-||  !AddFields("T_NewsComments", "ReplyDateTime", " TIMESTAMP")
+            if (!AddFields("T_NewsComments", "ReplyDateTime", " TIMESTAMP")
 || !AddFields("T_ProductComments", "ReplyContent", " NVARCHAR(1000)")
 || !AddFields("T_ProductComments", "ReplyDateTime", " TIMESTAMP")
 || !AddFields("T_NewsTypes", "isAllowComments", " BOOLEAN")
@@ -616,7 +615,7 @@ using SolteVex.Site.Business;
                 var back = new BackLogic(dal, true);
                 string exec_sql = string.Empty;
                 // A non-empty exec_sql from the check is treated as failure. insertOrUpdate46 runs
-                // only when the check reports ReplyContent as absent.
+                // only when the check reports ReplyContent as absent; it adds that column itself.
                 bool exist = back.ExistsTableColumn("T_NewsComments", "ReplyContent", out exec_sql);
                 if (!string.IsNullOrEmpty(exec_sql))
                 {
