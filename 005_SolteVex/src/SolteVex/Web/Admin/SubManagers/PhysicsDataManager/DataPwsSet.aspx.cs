@@ -94,6 +94,11 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
         protected void checkBtn_Click(object sender, EventArgs e)
         {
             #region 验证
+            if (AdminUser.Current().ID != SitePublicValue.SiteInfo.OwnerId)
+            {
+                SitePublicFunction.SysError(new Exception("对不起,您没有权限操作此功能"));
+                return;
+            }
             if (string.IsNullOrEmpty(this.reciveCode.Text.Trim()))
             {
                 SitePublicFunction.Alert(this.Page, "请输入验证码");
