@@ -40,10 +40,7 @@ namespace SolteVex.Web.Admin.SubManagers.PhysicsDataManager
         
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!this.IsPostBack)
-            {
-                this.BindData();
-            }
+            this.BindData();
         }
 
         private void BindData()
