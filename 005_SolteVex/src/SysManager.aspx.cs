@@ -217,7 +217,7 @@ public partial class Managers_SysManager : AdminBasePage
             // Unparseable owner, site or region ids are sent as -1 rather than throwing.
             if (!cloudBLL.Colud_Save_SiteInformation(Shove._Convert.StrToLong(SitePublicValue.SiteInfo.OwnerId.ToString(), -1),
                 Shove._Convert.StrToLong(SitePublicValue.SiteId.ToString(), -1), siteName, company, shortcompany, siteUrl,
-                mobileSiteUrl, telephone, fax, postCode, icpNumber, address, SitePublicValue.SiteInfo.Industry,
+                mobileSiteUrl, telephone, fax, postCode, icpNumber, address, Shove._Convert.StrToInt(ddlIndustry.SelectedValue, SitePublicValue.SiteInfo.Industry),
                 Shove._Convert.StrToInt(provinceId, -1), Shove._Convert.StrToInt(cityId, -1), Shove._Convert.StrToInt(areaId, -1)
                 , out errMessage))
             {
