@@ -67,7 +67,7 @@ public class UploadFile : System.Web.UI.Page
             byte[] bytes = new byte[s.Length];
             s.Read(bytes, 0, bytes.Length);
 
-            System.IO.FileStream fs = new System.IO.FileStream(savePath + username + ".jpg", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream fs = new System.IO.FileStream(savePath + username + ".jpg", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             fs.Write(bytes, 0, bytes.Length);
             fs.Flush();
             fs.Close();
