@@ -147,7 +147,8 @@ public partial class Admin_Others_UserUpdateImage : System.Web.UI.Page
                 catch (Exception ex)
                 {
                     db.Close();
-                    return ex.ToString();
+                    SitePublicFunction.RecordMsg("error" + ex.ToString());
+                    return "false";
                 }
 
 
