@@ -93,11 +93,13 @@ public class Admin_Controls_EIMS_Mark : System.Web.UI.UserControl, IUserControl,
     {
         get
         {
-            return _IsMarked;
+            object marked = ViewState["IsMarked"];
+            return marked != null ? (bool)marked : _IsMarked;
         }
         set
         {
             _IsMarked = value;
+            ViewState["IsMarked"] = value;
         }
     }
 
@@ -326,11 +328,13 @@ public class Admin_Controls_EIMS_Mark : System.Web.UI.UserControl, IUserControl,
     {
         get
         {
-            return _WaterImage;
+            string stored = ViewState["WaterImage"] as string;
+            return stored != null ? stored : _WaterImage;
         }
         set
         {
             this._WaterImage = value;
+            ViewState["WaterImage"] = value;
         }
     }
 
@@ -682,6 +686,10 @@ public class Admin_Controls_EIMS_Mark : System.Web.UI.UserControl, IUserControl,
                 {
                     try
                     {
+                        if (fuMarkImgPath.FileContent.CanSeek)
+                        {
+                            fuMarkImgPath.FileContent.Position = 0;
+                        }
                         waterImage = System.Drawing.Image.FromStream(fuMarkImgPath.FileContent);
                     }
                     catch
