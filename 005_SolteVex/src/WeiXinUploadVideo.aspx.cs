@@ -14,7 +14,7 @@ public partial class WeiXinUploadVideo : AdminBasePage
     protected void submit_Click(object sender, EventArgs e)
     {
         string strInfo = string.Empty;
-        if (!this.fileUploadVideo.HasFile && !this.fileUploadThumb.HasFile)
+        if (!this.fileUploadVideo.HasFile || !this.fileUploadThumb.HasFile)
         {
             SolteVex.Site.Business.SitePublicFunction.Alert(this.Page, "无效的文件！");
             return;
@@ -39,7 +39,7 @@ public partial class WeiXinUploadVideo : AdminBasePage
         string videoUploadPath = AppDomain.CurrentDomain.BaseDirectory + videoPath + fvname;
         string thumbUploadPath = AppDomain.CurrentDomain.BaseDirectory + thumbPath + ftname;
         //重复不允许
-        if (File.Exists(videoUploadPath) && File.Exists(thumbUploadPath))
+        if (File.Exists(videoUploadPath) || File.Exists(thumbUploadPath))
         {
             SolteVex.Site.Business.SitePublicFunction.Alert(this.Page, "此文件已存在！");
             return;
