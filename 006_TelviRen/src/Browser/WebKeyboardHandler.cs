@@ -32,11 +32,11 @@ namespace TelviRen.Browser
             // and not again for its char or key-up events.
             if (keyEvent.EventType == CefKeyEventType.RawKeyDown)
             {
-                // Each modifier flag is tested by equality, so a combination such as Ctrl+Shift
-                // reports all three as false.
-                webBrowser.OnPreviewKeyDown(keyEvent.Modifiers == CefEventFlags.AltDown,
-                                            keyEvent.Modifiers == CefEventFlags.ControlDown,
-                                            keyEvent.Modifiers == CefEventFlags.ShiftDown,
+                // Each modifier flag is tested on its own, so a combination such as Ctrl+Shift
+                // reports each pressed modifier as true.
+                webBrowser.OnPreviewKeyDown((keyEvent.Modifiers & CefEventFlags.AltDown) != 0,
+                                            (keyEvent.Modifiers & CefEventFlags.ControlDown) != 0,
+                                            (keyEvent.Modifiers & CefEventFlags.ShiftDown) != 0,
                                             keyEvent.FocusOnEditableField,
                                             keyEvent.WindowsKeyCode,
                                             keyEvent.Character);
