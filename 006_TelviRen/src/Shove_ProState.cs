@@ -119,6 +119,9 @@ namespace TelviRen
             {
                 p2.Width = value;
 
+                if (this.Width == 0)
+                    return;
+
                 int real_value = p2.Width * 100 / this.Width;
 
                 // Text at 0% puts the label back in p3, visible and black, and clears Is_Ok.
