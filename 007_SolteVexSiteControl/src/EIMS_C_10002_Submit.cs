@@ -126,7 +126,7 @@ namespace SolteVex.Site.Control
                 SitePublicFunction.Alert(this._Page, "留言提交失败,请检查提交到数据表对应字段设置！");
                 return;
             }
-            bindFields.Add(typeIdField,typeId.ToString());
+            bindFields[typeIdField] = typeId.ToString();
             foreach (string key in bindFields.Keys)
             {
                 advisory.SetProperty(key, Field.Create(2, key).ConvertData(bindFields[key]));
