@@ -490,6 +490,7 @@ namespace SolteVex.Site.Control
                                     }
                                 }
                                 uTypeId = typeId_tm;
+                                tArr = uTypeId.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                             }
                         }
                         catch (Exception ex)
@@ -571,6 +572,7 @@ namespace SolteVex.Site.Control
                                     dt.Rows[i].Delete();
                                 }
                             }
+                            dt.AcceptChanges();
 
                             List<IService> ilist = new List<IService>();
                             foreach (DataRow row in dt.Rows)
@@ -627,6 +629,10 @@ namespace SolteVex.Site.Control
             {
                 SitePublicFunction.RecordError(ex);
             }
+            finally
+            {
+                factory.Close();
+            }
         }
         #region 自定义方法
         /// <summary>
@@ -656,7 +662,7 @@ namespace SolteVex.Site.Control
             {
                 endIndex = PageSize * PageIndex;
             }
-            startIndex = RowIndex;
+            startIndex = PageSize * (PageIndex - 1);
             for (int i = startIndex; i < endIndex; i++)
             {
 
@@ -857,6 +863,7 @@ namespace SolteVex.Site.Control
                 SitePublicFunction.RecordError(ex);
                 SitePublicFunction.SysError(ex);
             }
+            factory.Close();
             return typeList;
         }
 
@@ -1082,9 +1089,9 @@ namespace SolteVex.Site.Control
                 }
                 else
                 {
-                    if (f.ToLower() == "title" || f.ToLower() == "aliaName" || f.ToLower() == "name")
+                    if (f.ToLower() == "title" || f.ToLower() == "alianame" || f.ToLower() == "name")
                     {
-                        queryField = queryField + " or b.[" + f + "] like '%" + key + "%'";
+                        queryField = queryField + " or a.[" + f + "] like '%" + key + "%'";
                     }
                     else
                     {
