@@ -124,7 +124,7 @@ namespace SolteVex.Site.Control
                 SolteVex.Site.Business.SitePublicFunction.RecordError(err);
 
             }
-            if (recordList == null && recordList.Count == 0)
+            if (recordList == null || recordList.Count == 0)
             {
                 return;
             }
