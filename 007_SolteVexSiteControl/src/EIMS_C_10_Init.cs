@@ -39,7 +39,7 @@ namespace SolteVex.Site.Control
 		/// </summary>
 		public void Run()
 		{
-			int id = 42;
+			int id = -1;
 			//分类
 			if (this._Page.Request["TypeId"] != null) { int typeId = int.Parse(this._Page.Request["TypeId"].ToString()); }
 			//颜色分类
@@ -122,8 +122,8 @@ namespace SolteVex.Site.Control
 			int sAutoRollTime = Shove._Convert.StrToInt(AutoRollTime.Value.ToString(), 3);
 
 			List<IDataContent> bindOptions = null;
-			// id stays 42 unless the request carries the bind column, so the product lookup is
-			// skipped only when the request passes -1.
+			// id stays -1 unless the request carries the bind column, so the product lookup is
+			// skipped when the bind column is absent or passes -1.
 			if (id != -1)
 			{
 				// While a product is bound, BigImageCol is always sent as "false" in the settings
