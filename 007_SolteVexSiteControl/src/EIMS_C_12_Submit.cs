@@ -88,7 +88,7 @@ namespace SolteVex.Site.Control
             SolteVex.Web.UI.WebControls.AttributeItem allowLoginGroup = (SolteVex.Web.UI.WebControls.AttributeItem)attrControl[10];
 
             this.ridrectUrl = ridrectUrlAttribute.Value == null ? "" : ridrectUrlAttribute.Value.ToString();
-            this.ridrectUrl = this._Page.Request["ReturnURL"] == null ? this.ridrectUrl : this._Page.Request["ReturnURL"].ToString();
+            this.ridrectUrl = (this._Page.Request["ReturnURL"] == null || !this.IsLocalUrl(this._Page.Request["ReturnURL"].ToString())) ? this.ridrectUrl : this._Page.Request["ReturnURL"].ToString();
             if (string.IsNullOrEmpty(this.ridrectUrl))
             {
                 this.ridrectUrl = SitePublicFunction.GetReferrerUrl();
@@ -122,8 +122,8 @@ namespace SolteVex.Site.Control
                 }
                 else
                 {
-                    HttpCookie Cookie = new HttpCookie("LoginUser", "");
-                    Cookie.Expires = DateTime.Now.AddMinutes(30 * 24 * 60).AddSeconds(1);
+                    HttpCookie Cookie = new HttpCookie("LoginUser" + SitePublicFunction.GetSiteId().ToString(), "");
+                    Cookie.Expires = DateTime.Now.AddDays(-1);
                     _Page.Response.Cookies.Add(Cookie);//删除Cookie
                 }
             }
@@ -184,6 +184,26 @@ namespace SolteVex.Site.Control
                 _Page.Response.Redirect(this.ridrectUrl);
             }
 
+        }
+
+        private bool IsLocalUrl(string url)
+        {
+            if (string.IsNullOrEmpty(url))
+            {
+                return false;
+            }
+            url = url.Trim();
+            if (url.StartsWith("//") || url.StartsWith("/\\") || url.StartsWith("\\"))
+            {
+                return false;
+            }
+            Uri absolute;
+            if (!url.StartsWith("/") && Uri.TryCreate(url, UriKind.Absolute, out absolute))
+            {
+                return (absolute.Scheme == Uri.UriSchemeHttp || absolute.Scheme == Uri.UriSchemeHttps)
+                    && string.Equals(absolute.Host, this._Page.Request.Url.Host, StringComparison.OrdinalIgnoreCase);
+            }
+            return true;
         }
 
         private bool SearchCheckBox(string checkBoxID)
