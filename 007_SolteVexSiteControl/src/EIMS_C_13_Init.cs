@@ -86,14 +86,13 @@ this._NameTag = nameTag;
             }
             if (this.IsInCheckCode == "false")
             {
-                // Returning here also skips the user-group setup and the signed-in alert.
-                if (this._Page.Form.FindControl(this._NameTag + "_DIV_CheckCode") == null)
+                // A missing check-code block is simply not hidden; the rest of the setup still runs.
+                if (this._Page.Form.FindControl(this._NameTag + "_DIV_CheckCode") != null)
                 {
-                    return;
-                }
-                HtmlGenericControl checkcode = (HtmlGenericControl)this._Page.Form.FindControl(this._NameTag + "_DIV_CheckCode");
+                    HtmlGenericControl checkcode = (HtmlGenericControl)this._Page.Form.FindControl(this._NameTag + "_DIV_CheckCode");
 
-                checkcode.Style.Add("display", "none");
+                    checkcode.Style.Add("display", "none");
+                }
             }
             if (this.IsOpenUserGroup == "true")
             {
