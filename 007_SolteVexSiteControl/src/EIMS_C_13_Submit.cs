@@ -84,6 +84,8 @@ namespace SolteVex.Site.Control
             string Message = string.Empty;
             User user = User.Create();
             InsertField(_Page, ref user);//组装字段
+            if (user == null)
+                return;
 
             user = user.Register(string.Empty, out Message); //保存会员信息
 
@@ -293,6 +295,7 @@ namespace SolteVex.Site.Control
                     if (TypeId == -1)
                     {
                         JavaScript.Alert(page, "请选择要注册的会员类型");
+                        user = null;
                         return;
                     }
                 }
