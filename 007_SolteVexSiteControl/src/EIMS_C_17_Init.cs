@@ -61,14 +61,14 @@ namespace SolteVex.Site.Control
 									"</div>\n");
 
                 sls_float.Append(	"<div id=\"" + _NameTag + "_btn\">" +
-										"<a href=\"#\" onclick=\"javascript:document.getElementById('EIMS_C_17_FloatAdvertismentBox').style.visibility = 'hidden';\">\n");
+										"<a href=\"#\" onclick=\"javascript:document.getElementById('" + _NameTag + "_FloatAdvertismentBox').style.visibility = 'hidden';\">\n");
                 sls_float.Append(	"<img src=\"images/control/EIMS_CI_17_del.gif\" border=\"0\" class=\"" + _NameTag + "_btn_img\" /></a>" +
 									"</div>\n");
             }
             else
             {
                 sls_float.Append(	"<div id=\"" + _NameTag + "_btn\">" +
-										"<a href=\"#\" onclick=\"javascript:document.getElementById('EIMS_C_17_FloatAdvertismentBox').style.visibility = 'hidden';\">\n");
+										"<a href=\"#\" onclick=\"javascript:document.getElementById('" + _NameTag + "_FloatAdvertismentBox').style.visibility = 'hidden';\">\n");
                 sls_float.Append(	"<img src=\"images/control/EIMS_CI_17_del.gif\" border=\"0\" class=\"" + _NameTag + "_btn_img\" />" +
 									"</a>" +
 								"</div>\n");
