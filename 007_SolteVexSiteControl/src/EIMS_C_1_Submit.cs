@@ -89,6 +89,7 @@ namespace SolteVex.Site.Control
             int typeId = -1;//业务类型
             string goToUrl = "";//成功跳转url
             string strAlert = "";
+            string failAlert = "";
             string loginAlert = "";
             int reSumeNId = -1;
             string errUrl = "#";
@@ -104,6 +105,7 @@ namespace SolteVex.Site.Control
             AttributeItem attribute3 = (AttributeItem)allAttributeList[3];
             AttributeItem attribute4 = (AttributeItem)allAttributeList[4];
             AttributeItem attribute5 = (AttributeItem)allAttributeList[5];
+            AttributeItem attribute6 = (AttributeItem)allAttributeList[6];
             AttributeItem attribute7 = (AttributeItem)allAttributeList[7];
             AttributeItem attribute8 = (AttributeItem)allAttributeList[8];
             AttributeItem attribute9 = (AttributeItem)allAttributeList[9];
@@ -144,13 +146,17 @@ namespace SolteVex.Site.Control
             {
                 isShow = false;
             }
-            if (adminattribute.Value.ToString().Trim() == "true" || adminattribute.Value.ToString().Trim() == "false")
+            if (adminattribute.Value != null && (adminattribute.Value.ToString().Trim() == "true" || adminattribute.Value.ToString().Trim() == "false"))
             {
                 openLogin = adminattribute.Value.ToString().Trim();
             }
             if (attribute5.Value != null)
             {
                 strAlert = attribute5.Value.ToString().Trim();
+            }
+            if (attribute6.Value != null)
+            {
+                failAlert = attribute6.Value.ToString().Trim();
             }
             if (attribute7.Value != null)
             {
@@ -176,8 +182,8 @@ namespace SolteVex.Site.Control
             {
                 hgcValistr.Visible = false;
                 bool IsValiCode = false;
-                hgcValistr.Attributes.Add("iptime", "0");
-                hgcValistr.Attributes.Add("usertime", "0");
+                if (hgcValistr.Attributes["iptime"] == null) hgcValistr.Attributes.Add("iptime", "0");
+                if (hgcValistr.Attributes["usertime"] == null) hgcValistr.Attributes.Add("usertime", "0");
                 try
                 {
                     List<AdvisoryReceiveList> alist = AdvisoryReceiveList.Create(reSumeNId, typeId);
@@ -277,7 +283,7 @@ namespace SolteVex.Site.Control
                             }
                         }
                         labelTab.Add(SNode.BindField, cbValue);
-                        sendMailStr += SNode.DisplayName + "：" + cbValue + "<br/>";
+                        sendMailStr += SNode.DisplayName + "：" + HttpUtility.HtmlEncode(cbValue) + "<br/>";
                     }
                     continue;
                 }
@@ -296,7 +302,7 @@ namespace SolteVex.Site.Control
                         else
                         {
                             labelTab.Add(STextBox.BindField, STextBox.Text);
-                            sendMailStr += STextBox.DisplayName + "：" + STextBox.Text + "<br/>";
+                            sendMailStr += STextBox.DisplayName + "：" + HttpUtility.HtmlEncode(STextBox.Text) + "<br/>";
                         }
                     }
                     continue;
@@ -337,7 +343,7 @@ namespace SolteVex.Site.Control
                             labelTab.Add(SDropDownList.BindField, SDropDownList.SelectedValue);
                         }
 
-                        sendMailStr += SDropDownList.DisplayName + "：" + SDropDownList.SelectedItem.Text + "<br/>";
+                        sendMailStr += SDropDownList.DisplayName + "：" + HttpUtility.HtmlEncode(SDropDownList.SelectedItem.Text) + "<br/>";
                     }
                     continue;
                 }
@@ -360,7 +366,7 @@ namespace SolteVex.Site.Control
                             labelTab.Add(SRadioList.BindField, SRadioList.SelectedValue);
                         }
 
-                        sendMailStr += SRadioList.DisplayName + "：" + SRadioList.SelectedValue + "<br/>";
+                        sendMailStr += SRadioList.DisplayName + "：" + HttpUtility.HtmlEncode(SRadioList.SelectedValue) + "<br/>";
                     }
                     continue;
                 }
@@ -373,7 +379,7 @@ namespace SolteVex.Site.Control
             if (hdaddress != null)
             {
                 labelTab.Add("Address", hdaddress.Value);
-                sendMailStr += testAddressStr + ":" + hdaddress.Value + "<br/>";
+                sendMailStr += testAddressStr + ":" + HttpUtility.HtmlEncode(hdaddress.Value) + "<br/>";
             }
 
 
@@ -403,8 +409,8 @@ namespace SolteVex.Site.Control
             }
             catch (Exception exp)
             {
-                _Page.Response.Write(sendMailStr);
-                _Page.Response.Write(exp.ToString());
+                SitePublicFunction.RecordError(exp);
+                SitePublicFunction.Alert(_Page, failAlert);
                 return;
             }
 
@@ -429,6 +435,11 @@ namespace SolteVex.Site.Control
                 {
                     SitePublicFunction.Alert(_Page, strAlert, goToUrl);
                 }
+            }
+            else
+            {
+                SitePublicFunction.RecordMsg(errMsg);
+                SitePublicFunction.Alert(_Page, failAlert);
             }
         }
 
