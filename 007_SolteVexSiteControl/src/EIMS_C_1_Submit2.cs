@@ -114,7 +114,7 @@ namespace SolteVex.Site.Control
                     isShow = false;
                 }
                 // Any value other than exactly "true" or "false" leaves IsSyncUser as "false".
-                if (item1.Value.ToString().Trim() == "true" || item1.Value.ToString().Trim() == "false")
+                if (item1.Value != null && (item1.Value.ToString().Trim() == "true" || item1.Value.ToString().Trim() == "false"))
                 {
                     IsSyncUser = item1.Value.ToString().Trim();
                 }
@@ -152,8 +152,8 @@ namespace SolteVex.Site.Control
                 {
                     _chk.Visible = false;
                     bool chk = false;
-                    _chk.Attributes.Add("iptime", "0");
-                    _chk.Attributes.Add("usertime", "0");
+                    if (_chk.Attributes["iptime"] == null) _chk.Attributes.Add("iptime", "0");
+                    if (_chk.Attributes["usertime"] == null) _chk.Attributes.Add("usertime", "0");
                     try
                     {
                         // Whether a wrong code blocks the submit comes from the first receive-list
