@@ -639,11 +639,11 @@ namespace SolteVex.Site.Control
                             }
                             if (string.IsNullOrEmpty(cmdText))
                             {
-                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP4;
+                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + NewFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP4;
                             }
                             else
                             {
-                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP4;
+                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + NewFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP4;
                             }
                             #endregion
                             break;
@@ -664,11 +664,11 @@ namespace SolteVex.Site.Control
 
                             if (string.IsNullOrEmpty(cmdText))
                             {
-                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP5;
+                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + FileFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP5;
                             }
                             else
                             {
-                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP5;
+                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + FileFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP5;
                             }
                             #endregion
                             break;
@@ -1007,7 +1007,7 @@ namespace SolteVex.Site.Control
             //搜索参数
             //条件
             //搜索页面的公共参数
-            string strWhere = string.IsNullOrEmpty(key) ? string.Empty : "key=" + key;
+            string strWhere = string.IsNullOrEmpty(key) ? string.Empty : "key=" + System.Web.HttpUtility.UrlEncode(key);
             if (HttpContext.Current.Request["cnd"] != null)
             {
                 strWhere += string.IsNullOrEmpty(strWhere) ? "cnd=" + System.Web.HttpUtility.UrlEncode(HttpContext.Current.Request["cnd"].ToString()) : "&cnd=" + System.Web.HttpUtility.UrlEncode(HttpContext.Current.Request["cnd"].ToString());
@@ -1106,7 +1106,7 @@ namespace SolteVex.Site.Control
             //搜索参数
             //条件
             //搜索页面的公共参数
-            string strWhere = string.IsNullOrEmpty(key) ? string.Empty : "key=" + key;
+            string strWhere = string.IsNullOrEmpty(key) ? string.Empty : "key=" + System.Web.HttpUtility.UrlEncode(key);
             if (HttpContext.Current.Request["cnd"] != null)
             {
                 strWhere += string.IsNullOrEmpty(strWhere) ? "cnd=" + System.Web.HttpUtility.UrlEncode(HttpContext.Current.Request["cnd"].ToString()) : "&cnd=" + System.Web.HttpUtility.UrlEncode(HttpContext.Current.Request["cnd"].ToString());
@@ -1223,7 +1223,7 @@ namespace SolteVex.Site.Control
         {
             System.Text.RegularExpressions.Regex regex1 = new System.Text.RegularExpressions.Regex(@"<script[\s\S]+</script *>", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             System.Text.RegularExpressions.Regex regex2 = new System.Text.RegularExpressions.Regex(@" href *= *[\s\S]*script *:", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            System.Text.RegularExpressions.Regex regex3 = new System.Text.RegularExpressions.Regex(@" no[\s\S]*=", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            System.Text.RegularExpressions.Regex regex3 = new System.Text.RegularExpressions.Regex(@" on[a-z]+ *=", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             System.Text.RegularExpressions.Regex regex4 = new System.Text.RegularExpressions.Regex(@"<iframe[\s\S]+</iframe *>", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             System.Text.RegularExpressions.Regex regex5 = new System.Text.RegularExpressions.Regex(@"<frameset[\s\S]+</frameset *>", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             System.Text.RegularExpressions.Regex regex6 = new System.Text.RegularExpressions.Regex(@"\<img[^\>]+\>", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
