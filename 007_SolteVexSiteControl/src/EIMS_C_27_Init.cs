@@ -96,7 +96,7 @@ namespace SolteVex.Site.Control
             {
                 //作业类型
                 Navigate navigate = Navigate.Create(navigateId);
-                List<IDataContent> data = navigate.ContentCollection.ChildrensByObject("Navigate=" + navigate.ID + "and ParentId=-1 or ParentId is null","[Order]");
+                List<IDataContent> data = navigate.ContentCollection.ChildrensByObject("Navigate=" + navigate.ID + " and (ParentId=-1 or ParentId is null)","[Order]");
                 //装载数据
                 taskLevel.DataSource = data;
                 taskLevel.DataTextField = "Name";
