@@ -128,7 +128,7 @@ namespace SolteVex.Site.Control
             if (_Page.Form.FindControl(_NameTag + "_Sex") != null)
             {
                 RadioButtonList ctrSex = _Page.Form.FindControl(_NameTag + "_Sex") as RadioButtonList;
-                _Sex=ctrSex.SelectedItem.Text.Trim();
+                _Sex = ctrSex.SelectedItem != null ? ctrSex.SelectedItem.Text.Trim() : "";
             }
             if (_Page.Form.FindControl(_NameTag + "_Age") != null)
             {
@@ -290,7 +290,8 @@ namespace SolteVex.Site.Control
                 if (ctrType!=null)
                 {
                     string[] _temp = ctrType.Value.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                    _SendType = PublicFunction.ParseToInt(_temp[_temp.Length - 1], -1);                    
+                    if (_temp.Length > 0)
+                        _SendType = PublicFunction.ParseToInt(_temp[_temp.Length - 1], -1);                    
                 }
             }
             #endregion
@@ -350,11 +351,14 @@ namespace SolteVex.Site.Control
                 if (_content == null)
                 {
                     PublicFunction.Alert(_Page, _Message, _linkUrl);
+                    return;
                 }
             }
             catch (Exception ex)
             {
                 SitePublicFunction.RecordError(ex);
+                PublicFunction.Alert(_Page, "提交失败，请稍后再试！", _linkUrl);
+                return;
             }
             #endregion
 
@@ -363,26 +367,26 @@ namespace SolteVex.Site.Control
             {
                 //提醒功能
                 string strEmailTitle = "您好，用户简历信息已发送，请查收！";
-                string strEmailBody = "应聘职位：" + _JobName + "<br/>"
-                    + "姓名：" + _UserName + "<br/>";
+                string strEmailBody = "应聘职位：" + _Page.Server.HtmlEncode(_JobName) + "<br/>"
+                    + "姓名：" + _Page.Server.HtmlEncode(_UserName) + "<br/>";
                 if (_Sex != "")
                 {
-                    strEmailBody += "性别：" + _Sex + "<br/>";
+                    strEmailBody += "性别：" + _Page.Server.HtmlEncode(_Sex) + "<br/>";
                 }
-                strEmailBody += "毕业院校：" + _School + "<br/>"
-                    + "所学专业：" + _Professtional + "<br/>"
-                    + "最高学历：" + _Education + "<br/>";
+                strEmailBody += "毕业院校：" + _Page.Server.HtmlEncode(_School) + "<br/>"
+                    + "所学专业：" + _Page.Server.HtmlEncode(_Professtional) + "<br/>"
+                    + "最高学历：" + _Page.Server.HtmlEncode(_Education) + "<br/>";
                 if (_Work != "")
                 {
-                    strEmailBody += "工作经历：" + _Work + "<br/>";
+                    strEmailBody += "工作经历：" + _Page.Server.HtmlEncode(_Work) + "<br/>";
                 }
                 if (_MySelf != "")
                 {
-                    strEmailBody += "自我介绍：" + _MySelf + "<br/>";
+                    strEmailBody += "自我介绍：" + _Page.Server.HtmlEncode(_MySelf) + "<br/>";
                 }
-                strEmailBody += "联系地址：" + _Address + "<br/>"
-                    + "联系电话：" + _Tel + "<br/>"
-                    + "邮件地址：" + _Email + "<br/>";
+                strEmailBody += "联系地址：" + _Page.Server.HtmlEncode(_Address) + "<br/>"
+                    + "联系电话：" + _Page.Server.HtmlEncode(_Tel) + "<br/>"
+                    + "邮件地址：" + _Page.Server.HtmlEncode(_Email) + "<br/>";
                    
                 string reMsg = string.Empty;
                 #region 发送邮件
