@@ -57,7 +57,7 @@ namespace SolteVex.Site.Control
                     hfFile.PostedFile.SaveAs(path1 + FileUrl);
                     //---------删除原文件，写入新文件
                     HtmlInputHidden hfFileName = (HtmlInputHidden)_Page.Form.FindControl(_NameTag + "_hfFileUrl");
-                    if (hfFileName.Value != "" && File.Exists(path1 + hfFileName.Value))
+                    if (hfFileName.Value != "" && Path.GetFileName(hfFileName.Value) == hfFileName.Value && File.Exists(path1 + hfFileName.Value))
                     {
                         File.Delete(path1 + hfFileName.Value);
                     }
