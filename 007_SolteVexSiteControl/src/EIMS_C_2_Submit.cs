@@ -462,6 +462,12 @@ namespace SolteVex.Site.Control
 						PublicFunction.Alert(_Page, "订单提交失败，产品不存在");
                         return;
                     }
+                    if (Shove._Convert.StrToDouble(strProCountArray[i].ToString(), 0) < 0)
+                    {
+						_DBFactory.CloseFactory(true);
+						PublicFunction.Alert(_Page, "订单提交失败，商品数目格式不正确，请核对");
+                        return;
+                    }
                     _OrderDetail = OrderDetail.Create(-1);
                     _OrderDetail.SetProperty("OrderNumber", _OrderNumber);
                     _OrderDetail.SetProperty("ProductId", Shove._Convert.StrToInt(strProIdSplit[i].ToString(), 0));
