@@ -107,7 +107,8 @@ namespace SolteVex.Site.Control
             {
                 sqlContentTable = "Title";
             }
-            string m_Filter1 = "TypeId in (" + this.GetTypeGroup(int.Parse(m_Navigate), m_Filter.Replace("，?", ",").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) + ")";
+            string m_TypeGroup = this.GetTypeGroup(int.Parse(m_Navigate), m_Filter.Replace("，?", ",").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+            string m_Filter1 = m_TypeGroup == "" ? "1=0" : "TypeId in (" + m_TypeGroup + ")";
             string p_Id = "0";
             string n_Id = "0";
             if (m_Order == "")
