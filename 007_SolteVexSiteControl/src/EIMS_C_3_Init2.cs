@@ -188,7 +188,11 @@ namespace SolteVex.Site.Control
                 sWhere += Type == "-1" ? String.Empty : " TypeId=" + Shove._Convert.StrToLong(Type.Trim(), -1).ToString();
             }
             else
-                sWhere += " TypeId in (" + GetTypeGroup(naviTable, Type.Replace("，", ",").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) + ")";
+            {
+                string[] typeList = Type.Replace("，", ",").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                if (typeList.Length == 0) typeList = new string[] { "-1" };
+                sWhere += " TypeId in (" + GetTypeGroup(naviTable, typeList) + ")";
+            }
 
             try
             {
@@ -272,9 +276,11 @@ namespace SolteVex.Site.Control
             else
             {
                 upAText.Visible = false;
-                if (_Page.FindControl(_NameTag + "_Upli") == null) return;
-                HtmlGenericControl upli = (HtmlGenericControl)_Page.FindControl(_NameTag + "_Upli");
-                upli.InnerHtml = topUpMsg;
+                if (_Page.FindControl(_NameTag + "_Upli") != null)
+                {
+                    HtmlGenericControl upli = (HtmlGenericControl)_Page.FindControl(_NameTag + "_Upli");
+                    upli.InnerHtml = topUpMsg;
+                }
             }
 
             if (infoDown != null)
