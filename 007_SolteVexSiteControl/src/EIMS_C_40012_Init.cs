@@ -123,11 +123,11 @@ namespace SolteVex.Site.Control
             {
                 if (sbWhere.Length > 0)
                 {
-                    sbWhere.Append(" and [id]");
+                    sbWhere.Append(" and [id] is not null");
                 }
                 else
                 {
-                    sbWhere.Append(" id");
+                    sbWhere.Append(" id is not null");
                 }
             }
             else if (status > 0 || status == -2)
