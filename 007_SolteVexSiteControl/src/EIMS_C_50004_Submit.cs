@@ -71,7 +71,7 @@ namespace SolteVex.Site.Control
                 return;
             }
             DateTime dt1=Shove._Convert.StrToDateTime(arrstr2[2].ToString(),DateTime.Now.ToString());
-            if (DateTime.Now.Subtract(dt1).TotalMinutes > 5) {
+            if (DateTime.Now.Subtract(dt1).TotalMinutes > 20) {
                 Business.SitePublicFunction.SysError(new Exception("对不起你的找回密码链接已经失效！如需找回请再次申请!"));
                 return;
             }
