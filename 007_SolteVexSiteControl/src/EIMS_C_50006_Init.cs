@@ -179,7 +179,6 @@ namespace SolteVex.Site.Control
                     }
                 }
             }
-            else if (beginPrice < endPrice) return;
             #region 产品属性相关
             if (filter.Length > 0)
             {
