@@ -50,7 +50,7 @@ namespace SolteVex.Ajax.ASHX
                 return;
             }
             string strWhere = " OrderId in (select Id from F8_Orders where UserId=" + user.ID + " and Status=5)";
-            List<OrderDetail> lists = OrderDetailCollection.Create().ChildrensByObject(strWhere, "OrderId desc", 0, 0, out strErr);
+            List<OrderDetail> lists = OrderDetailCollection.Create().ChildrensByObject(strWhere, "OrderId desc", (pageIndex - 1) * pageSize, pageSize, out strErr);
             if (lists.Count == 0)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(1, "!"));
@@ -510,6 +510,11 @@ namespace SolteVex.Ajax.ASHX
             bool isOpenCOD = false;
             string err = string.Empty;
             CarriageCompany comp = order.CarriageCompany;
+            if (comp == null)
+            {
+                _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(20048)));
+                return;
+            }
             double freight = comp.GetFreight(order.CountryId, order.ProvinceId, order.CityId, order.AreaId, 0, out isOpenCOD, out err);
             if (freight < 0)
             {
