@@ -32,6 +32,12 @@ namespace SolteVex.Ajax.ASHX
                 {
                     //文件后缀
                     string fileExe = Path.GetExtension(file.FileName);
+                    if (IsServerScriptExtension(fileExe))
+                    {
+                        erMsg = "{\"status\": 0, \"msg\": \"不允许上传该类型的文件！\"}";
+                        _context.Response.Write(erMsg);
+                        return;
+                    }
                     //文件长度类型int
                     int size = file.ContentLength;
                     //文件名
@@ -62,6 +68,13 @@ namespace SolteVex.Ajax.ASHX
                 erMsg = "{\"status\": 0, \"msg\": \"请选择要上传文件！\"}";
             }
             _context.Response.Write(erMsg);
+        }
+
+        private static bool IsServerScriptExtension(string ext)
+        {
+            string[] blocked = { ".aspx", ".asp", ".asa", ".cer", ".cdx", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".config", ".cshtml", ".vbhtml", ".svc", ".master", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".php", ".jsp", ".cs", ".vb" };
+            string e = (ext ?? "").Split(':')[0].Trim().TrimEnd('.', ' ');
+            return Array.Exists(blocked, b => string.Equals(b, e, StringComparison.OrdinalIgnoreCase));
         }
 
         public void SaveFilesData() { 
