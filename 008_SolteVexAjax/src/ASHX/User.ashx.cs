@@ -696,7 +696,8 @@ namespace SolteVex.Ajax.ASHX
 				if (!(string.IsNullOrEmpty(oldPhotoPath)))
 				{
 					string saveFile = _context.Server.MapPath(oldPhotoPath);
-					if (File.Exists(saveFile))
+					string photoDir = _context.Server.MapPath("/Private/User/").TrimEnd('\\', '/');
+					if (string.Equals(Path.GetDirectoryName(saveFile), photoDir, StringComparison.OrdinalIgnoreCase) && File.Exists(saveFile))
 					{
 						File.Delete(saveFile);
 					}
