@@ -1062,7 +1062,7 @@ namespace SolteVex.Ajax.Admin
             string openedId = string.Empty;
             bindTable = "T_WXUser";
             condition = this.Condition;
-            condition.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            (condition ?? string.Empty).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             openedId = "";
             if ((this.NavigateId == -1L) || (this.NavigateId == -2L))
             {
