@@ -222,7 +222,7 @@ namespace SolteVex.Ajax.Admin
             sb.Append("<td><span bindid=\"" + item.ID + "\">");
             sb.Append("<input type=\"checkbox\">");
             sb.Append("</span></td>");
-            sb.Append("<td><div style=\"max-width:300px;\" class=\"dataList_Cells\">" + index + "." + order + "</div></td>");
+            sb.Append("<td><div style=\"max-width:300px;\" class=\"dataList_Cells\">" + HttpUtility.HtmlEncode(index) + "." + order + "</div></td>");
             foreach (Field fieldInfo in fields)
             {
                 if (!string.IsNullOrEmpty(fieldInfo.FieldsName) && fieldInfo.IsShow)
