@@ -89,6 +89,8 @@ namespace SolteVex.Ajax.Admin
 
         private static bool IsNumberList(string value)
         {
+            if (value.Contains("--"))
+                return false;
             foreach (char c in value)
             {
                 if (!char.IsDigit(c) && c != ',' && c != '-' && c != '.' && c != ' ')
