@@ -230,6 +230,11 @@ namespace SolteVex.Ajax.Admin.PageAjax
                         #region 根据子ID获得父ID，使子排序可以按父顺序排
                         DataRow[] parendrs = itdt.Select("Id=" + drs[0]["ParentId"].ToString());
                         string parentId = drs[0]["ParentId"].ToString();
+                        if (parendrs.Length == 0)
+                        {
+                            parendrs = drs;
+                            parentId = drs[0]["Id"].ToString();
+                        }
                         while (parendrs[0]["ParentId"].ToString() != "-1")
                         {
                             parentId = parendrs[0]["ParentId"].ToString();
