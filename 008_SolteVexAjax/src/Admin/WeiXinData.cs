@@ -108,6 +108,7 @@ namespace SolteVex.Ajax.Admin
                         ", null, "", "", beginIndex, pageSize);
                 if (dataTable == null || dataTable.Rows.Count == 0)
                 {
+                    Base.CloseFactory(false);
                     return null;
                 }
 
@@ -222,6 +223,7 @@ namespace SolteVex.Ajax.Admin
 
                 if(table ==null || table.Rows.Count == 0)
                 {
+                    Base.CloseFactory(false);
                     return null;
                 }
 
@@ -517,6 +519,7 @@ namespace SolteVex.Ajax.Admin
                                 null, "", "", beginIndex, pageSize);
                 if (dataTable == null || dataTable.Rows.Count == 0)
                 {
+                    Base.CloseFactory(false);
                     return null;
                 }
 
@@ -612,7 +615,7 @@ namespace SolteVex.Ajax.Admin
             {
                 dataTable = Base.Factory.Open(@"(SELECT Id
                                         FROM T_WXMessage 
-                                " + condition+ @" and IsDeleted ="+ (int)SitePublicEnum.WXMsgIsDeleted.Negative + @") as X ",
+                                " + condition+ @") as X ",
                                 new FieldCollect("count(*) as [RowCount]"), "", "", 0, 0);
             }
             catch (Exception e)
@@ -672,6 +675,7 @@ namespace SolteVex.Ajax.Admin
                 dataTable = Base.Factory.Open(@"T_WXMessage", new FieldCollect( "Id",convert + @" as [DateTime]","count(*) as MesCount"), condition, "", beginIndex, pageSize);
                 if (dataTable == null || dataTable.Rows.Count == 0)
                 {
+                    Base.CloseFactory(false);
                     return null;
                 }
 
