@@ -1616,6 +1616,7 @@ namespace SolteVex.Ajax
             long userId = user.IsLogined();
             if (userId <= 0)
             {
+                FactoryTranscation.CloseConnection(factory, true, true);
                 return -30;
             }
             string pTypeCond = buyType == 2 ? " and PayType=2" : " and PayType<>2";
@@ -2095,7 +2096,7 @@ namespace SolteVex.Ajax
                 {
                     condition += " and [StatusName]<>'已回复' ";
                 }
-                condition += " and ReceiveUser is null or ReceiveUser='' or ReceiveUser like '%," + safeUserName + ",%'";
+                condition += " and (ReceiveUser is null or ReceiveUser='' or ReceiveUser like '%," + safeUserName + ",%')";
                 SiteFrontBaseLogic.InnerLetter letter = new SolteVex.Site.Business.SiteFrontBaseLogic.InnerLetter();
                 dtProduct = letter.GetInnerLetterDetailByCondition(condition, username, beginIndex, pageSize, out error);
             }
@@ -2445,7 +2446,7 @@ namespace SolteVex.Ajax
         public void SaveCookice(string name, string value)
         {
             //Ajax攻击防御 因SaveCookice为客户端Cookice存储方式 故此处作过滤处理
-            if (",checkedid,expiresminutes,repeatlogin,loginid,ownerInfo,".Contains("," + name.ToLower() + ","))
+            if (",checkedid,expiresminutes,repeatlogin,loginid,ownerinfo,".Contains("," + name.ToLower() + ","))
             {
                 return;
             }
@@ -2459,7 +2460,7 @@ namespace SolteVex.Ajax
         public void DelCookie(string name)
         {
             //Ajax攻击防御 因SaveCookice为客户端Cookice存储方式 故此处作过滤处理
-            if (",checkedid,expiresminutes,repeatlogin,loginid,ownerInfo,".Contains("," + name.ToLower() + ","))
+            if (",checkedid,expiresminutes,repeatlogin,loginid,ownerinfo,".Contains("," + name.ToLower() + ","))
             {
                 return;
             }
@@ -2473,7 +2474,7 @@ namespace SolteVex.Ajax
         public string GetCookice(string name)
         {
             //Ajax攻击防御 因SaveCookice为客户端Cookice存储方式 故此处作过滤处理
-            if (",checkedid,expiresminutes,repeatlogin,loginid,ownerInfo,".Contains("," + name.ToLower() + ","))
+            if (",checkedid,expiresminutes,repeatlogin,loginid,ownerinfo,".Contains("," + name.ToLower() + ","))
             {
                 return string.Empty;
             }
