@@ -547,23 +547,28 @@ namespace SolteVex.Ajax
             }
         }
 
+        private static readonly object _addUrlLock = new object();
+
         /// <summary>
         /// Returns the index of the first free slot that was filled, or -1 when every slot is busy.
-        /// The lists are not locked, so concurrent callers can claim the same slot.
+        /// Callers are serialised by a lock, so each free slot is claimed by one caller only.
         /// </summary>
         public static int AddUrlInThreads(string urlStr, long id)
         {
             try
             {
                 int retInt = -1;
-                for (int i = 0; i < MthreadRuningAddressDbId.Count; i++)
+                lock (_addUrlLock)
                 {
-                    if (MthreadRuningAddressDbId[i] == -2)
+                    for (int i = 0; i < MthreadRuningAddressDbId.Count; i++)
                     {
-                        retInt = i;
-                        MthreadRuningAddress[i] = urlStr; 
-                        MthreadRuningAddressDbId[i] = id;
-                        break;
+                        if (MthreadRuningAddressDbId[i] == -2)
+                        {
+                            retInt = i;
+                            MthreadRuningAddress[i] = urlStr; 
+                            MthreadRuningAddressDbId[i] = id;
+                            break;
+                        }
                     }
                 }
 
