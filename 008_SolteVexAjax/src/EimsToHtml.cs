@@ -171,13 +171,16 @@ namespace SolteVex.Ajax
 			// the replaced text is discarded.
 			string strResult = Regex.Replace(strHtml, strPattern, regNavigate, RegexOptions.IgnoreCase| RegexOptions.Singleline);
 
-			try
+			lock (pathc)
 			{
-				// Add throws on a key that is already present; the empty catch keeps the first
-				// cached value for that path.
-				pathc.Add(pageFullPath,m_NavigateId);
+				try
+				{
+					// Add throws on a key that is already present; the empty catch keeps the first
+					// cached value for that path.
+					pathc.Add(pageFullPath,m_NavigateId);
+				}
+				catch{}
 			}
-			catch{}
 
 			// A page whose form names a default html page becomes the shared index page.
 			if( !string.IsNullOrEmpty(m_IsDefaultPage) )
@@ -218,6 +221,7 @@ namespace SolteVex.Ajax
 			string strRet = m.Value;
 
 			string[] arr = strRet.Split(new string[]{" "},StringSplitOptions.RemoveEmptyEntries);
+			strRet = "";
 
 			if (arr != null)
 			{
@@ -272,17 +276,20 @@ namespace SolteVex.Ajax
 		}
 		private long IsPageExists(string pageFullPath)
 		{
-			foreach(KeyValuePair<string,long> kv in pathc)
-			{				
-				if(pageFullPath == kv.Key)
-				{
-					// A cache hit on the index page also restores its default html path, which is
-					// not cached per path.
-					if (!string.IsNullOrEmpty(IndexPageFullPath) && !string.IsNullOrEmpty(IndexPageHtmlPath) && pageFullPath == IndexPageFullPath)
+			lock (pathc)
+			{
+				foreach(KeyValuePair<string,long> kv in pathc)
+				{				
+					if(pageFullPath == kv.Key)
 					{
-						m_IsDefaultPage = IndexPageHtmlPath;
+						// A cache hit on the index page also restores its default html path, which is
+						// not cached per path.
+						if (!string.IsNullOrEmpty(IndexPageFullPath) && !string.IsNullOrEmpty(IndexPageHtmlPath) && pageFullPath == IndexPageFullPath)
+						{
+							m_IsDefaultPage = IndexPageHtmlPath;
+						}
+						return kv.Value;
 					}
-					return kv.Value;
 				}
 			}
 
