@@ -351,7 +351,7 @@ namespace SolteVex.Ajax
 				{
 					return false;
 				}
-				return System.IO.File.Exists(this.AbsoluteAspx);
+				return System.IO.File.Exists(this.AbsoluteAspx.Split('?')[0]);
 			}
 		}
 		/// <summary>
