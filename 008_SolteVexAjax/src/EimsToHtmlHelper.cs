@@ -833,6 +833,12 @@ namespace SolteVex.Ajax
                 isInitializeError = !SetInnerHtml(m_Ehm.AbsoluteEimsHtmlo, Result, AppConfig.encod);
 
 
+                if (isInitializeError || !File.Exists(m_Ehm.AbsoluteEimsHtmlo))
+                {
+                    isInitializeError = true;
+                    return isInitializeError;
+                }
+
                 int xx = 0;
                 // The old target is deleted first, because File.Move throws when the destination
                 // already exists. There are up to 10 immediate attempts with no wait between them.
@@ -845,11 +851,13 @@ namespace SolteVex.Ajax
                 }
 
                 //写入新文件
+                isInitializeError = true;
                 for (int i = 0; i < 10; i++)
                 {
                     try
                     {
                         File.Move(m_Ehm.AbsoluteEimsHtmlo, m_Ehm.AbsoluteEimsHtml);
+                        isInitializeError = false;
                         break;
                     }
                     catch (Exception eefs95)
@@ -1192,6 +1200,8 @@ namespace SolteVex.Ajax
         public bool RefAspxToHtmlContent(long navId, long typeId, long contentId, string doMain, Shove.DatabaseFactory.Factory factory, string tableName)
         {
             tableName = FilterTableName(tableName);
+            Shove.DatabaseFactory.Factory ownFactory = null;
+            bool inTransaction = false;
             try
             {
                 // When no record exists for this content in the section, or the factory is null
@@ -1200,7 +1210,7 @@ namespace SolteVex.Ajax
                 // only that content and the index page are flagged.
                 if (this.HtmlWaitCreateContent(navId, contentId, factory) <= 0)
                 {
-                    factory = new FactoryManager().factory;
+                    factory = ownFactory = new FactoryManager().factory;
 
                     DataTable dtTemp = null;//存放信息
                     DataRow drTemp = null;//查询到的信息
@@ -1324,6 +1334,7 @@ namespace SolteVex.Ajax
                     if (dtTemp != null && dtTemp.Rows.Count > 0)
                     {
                         factory.BeginTransaction();
+                        inTransaction = true;
                         foreach (DataRow row in dtTemp.Rows)
                         {
                             long conId = Shove._Convert.StrToLong(row["Id"].ToString(), -1);
@@ -1333,6 +1344,7 @@ namespace SolteVex.Ajax
                             factory.ExecuteQuery(tempUpdate);
                         }
                         factory.CommitTranscation();
+                        inTransaction = false;
                     }
                     if (m_IsAutoCreateHtml)
                     {
@@ -1362,9 +1374,17 @@ namespace SolteVex.Ajax
             catch (Exception er)
             {
                 AppConfig.WriteErrLog("RefAspxToHtmlContent error", er);
+                if (ownFactory != null && inTransaction)
+                {
+                    ownFactory.RollbackTranscation();
+                }
             }
             finally
             {
+                if (ownFactory != null)
+                {
+                    ownFactory.Close();
+                }
                 doSEOWork();
             }
             return false;
@@ -2304,7 +2324,6 @@ namespace SolteVex.Ajax
             catch
             {
                 AfxAppConfig.ThreadMainIsRuning = false;
-                doSEOWork();
                 AppConfig.WriteErrLog("if (!AfxAppConfig.ThreadMainIsRuning)", "总线程失败一次");
             }
         }
