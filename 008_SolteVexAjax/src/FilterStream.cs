@@ -168,17 +168,29 @@ namespace SolteVex.Ajax
 		public override void Close()
 		{
 			base.Close();
-			if (!m_Ehm.IsCreateHtmlError)
+			bool isCreateError = m_Ehm.IsCreateHtmlError;
+			if (!isCreateError)
 			{
-				eimsToHtml.InitializeHtmlPage(m_Ehm);
+				isCreateError = eimsToHtml.InitializeHtmlPage(m_Ehm);
 			}
 			else
 			{
 				AppConfig.WriteErrLog(" public override void Close()", " if (!m_Ehm.IsCreateHtmlError)");
 			}
+			if (isCreateError)
+			{
+				return;
+			}
 			HttpContext context = HttpContext.Current;
-			context.Response.Status = "301 Moved Permanently";
-			context.Response.AddHeader("Location", m_Ehm.relativelyEimsHtml);
+			try
+			{
+				context.Response.Status = "301 Moved Permanently";
+				context.Response.AddHeader("Location", m_Ehm.relativelyEimsHtml);
+			}
+			catch (HttpException exc)
+			{
+				AppConfig.WriteErrLog(" public override void Close()", exc.ToString());
+			}
 
 		}
 		protected override void Dispose(bool Disposing)
