@@ -91,7 +91,7 @@ namespace SolteVex.Ajax
                                             con = reader.ReadToEnd();
                                         }
                                         resp.Write(con);
-                                        break;
+                                        return;
                                     }
                                     catch
                                     {
