@@ -35,7 +35,6 @@ namespace SolteVex.Ajax
             string OldOEM = string.Empty, ProjectOEM = string.Empty;
             long cookieLoginid = -1;
 
-            SitePublicFunction.SaveCookieParas("loginid", "32106");
             if (Request["t"] != null && Request["t2"] != null && Request["t3"] != null && Request["t4"] != null && Request["t6"] != null && Request["t7"] != null)
             {
                 if (!string.IsNullOrEmpty(SitePublicFunction.ProjectFileName))
