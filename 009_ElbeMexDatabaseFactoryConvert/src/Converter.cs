@@ -204,11 +204,11 @@ namespace ElbeMex.DatabaseFactory.Convert
             if (m.Success)
             {
                 string keyPart = m.Groups["L0"].Value;
-                // The name must be followed by a quote or whitespace to match. If nothing matches,
-                // pri stays empty.
+                // The name must be followed by a quote or whitespace to match; a space is appended
+                // so that an unquoted name at the end of the list matches too.
                 r = new Regex("[\"]*?(?<L0>[^\"\\s\\t\\r\\n\\v\\f]+?)[\"\\s\\t\\r\\n\\v\\f]",
                     RegexOptions.IgnoreCase | RegexOptions.Compiled);
-                m = r.Match(keyPart);
+                m = r.Match(keyPart + " ");
                 if (m.Success)
                 {
                     pri = m.Groups["L0"].Value;
@@ -725,7 +725,7 @@ namespace ElbeMex.DatabaseFactory.Convert
                 case "TEXT":
                     return "NVARCHAR(MAX)";
                 case "BLOB":
-                    return "BINARY";
+                    return "VARBINARY(MAX)";
                 default:
                     // Any type not listed becomes NVARCHAR(MAX).
                     return "NVARCHAR(MAX)";
@@ -1038,9 +1038,9 @@ namespace ElbeMex.DatabaseFactory.Convert
             {
                 string view_name = db.Views[i].Name;
                 string cmdText = "DROP VIEW IF EXISTS `" + view_name + "`;\r\n"; //=========20130722追加：修复MySQL的问题（MySQL创建视图时不会自动覆盖已存在的视图）===
-                // Bracketed names become backticks, and "||" is replaced as in the SQL Server
-                // path. The drop and the create go in one command text here.
-                cmdText += db.Views[i].Sql.Replace("[", "`").Replace("]", "`").Replace("||", "+");
+                // Bracketed names become backticks. "||" is kept and read as concatenation under
+                // PIPES_AS_CONCAT. The drop and the create go in one command text here.
+                cmdText += "SET SESSION sql_mode = CONCAT_WS(',', NULLIF(@@sql_mode, ''), 'PIPES_AS_CONCAT');\r\n" + db.Views[i].Sql.Replace("[", "`").Replace("]", "`");
                 MySqlCommand cmd = new MySqlCommand(cmdText, mysqlConnection);
                 try
                 {
@@ -1055,7 +1055,7 @@ namespace ElbeMex.DatabaseFactory.Convert
             {
                 string view_name = err_Views[i].Name;
                 string cmdText = "DROP VIEW IF EXISTS `" + view_name + "`;\r\n"; //=========20130722追加：修复MySQL的问题（MySQL创建视图时不会自动覆盖已存在的视图）===
-                cmdText += err_Views[i].Sql.Replace("[", "`").Replace("]", "`").Replace("||", "+");
+                cmdText += err_Views[i].Sql.Replace("[", "`").Replace("]", "`");
                 MySqlCommand cmd = new MySqlCommand(cmdText, mysqlConnection);
                 try
                 {
@@ -1070,7 +1070,7 @@ namespace ElbeMex.DatabaseFactory.Convert
             {
                 string view_name = err_Views2[i].Name;
                 string cmdText = "DROP VIEW IF EXISTS `" + view_name + "`;\r\n"; //=========20130722追加：修复MySQL的问题（MySQL创建视图时不会自动覆盖已存在的视图）===
-                cmdText += err_Views2[i].Sql.Replace("[", "`").Replace("]", "`").Replace("||", "+");
+                cmdText += err_Views2[i].Sql.Replace("[", "`").Replace("]", "`");
                 MySqlCommand cmd = new MySqlCommand(cmdText, mysqlConnection);
                 try
                 {
