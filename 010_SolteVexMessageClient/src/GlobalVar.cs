@@ -788,7 +788,7 @@ namespace SolteVex.MessageClient
                 last_login_password.Trim() +
                 is_auto_login.ToString() +
                 is_record_password.ToString() +
-                m_Key.Trim();
+                (m_Key ?? string.Empty).Trim();
             return Shove._Security.Encrypt.MD5(
                 input, MessageClientFunction.encode_Server);
         }
