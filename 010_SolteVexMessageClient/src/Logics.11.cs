@@ -469,7 +469,7 @@ namespace SolteVex.MessageClient
                                                         "<marketing>" + msgChl.GetReplyArg(path + GetPath("marketing")) + "</marketing>" +
                                                         "<marketing_url>" + msgChl.GetReplyArg(path + GetPath("marketing_url")) + "</marketing_url>" +
                                                         "<background>" + msgChl.GetReplyArg(path + GetPath("background")) + "</background>" +
-                                                        "<background_url>" + GetTimeStamp(msgChl.GetReplyArg(path + GetPath("background_url"))) + "</background_url></page>";
+                                                        "<background_url>" + msgChl.GetReplyArg(path + GetPath("background_url")) + "</background_url></page>";
                 }
 
                 // The creatives block is appended once after the page loop, so it appears even
