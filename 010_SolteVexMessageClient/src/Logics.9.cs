@@ -202,7 +202,7 @@ namespace SolteVex.MessageClient
                                            "<id>" + msgChl.GetReplyArg(provinces_path + GetPath("id")) + "</id>" +
                                            "<city_id>" + msgChl.GetReplyArg(provinces_path + GetPath("city_id")) + "</city_id>" +
                                            "<name>" + msgChl.GetReplyArg(provinces_path + GetPath("name")) + "</name>" +
-                                           "<data_ver>" + msgChl.GetReplyArg(provinces_path + GetPath("data_ver")) + "</data_ver>" +
+                                           "<data_version>" + GetTimeStamp(msgChl.GetReplyArg(provinces_path + GetPath("data_ver"))) + "</data_version>" +
                                        "</t_areas>";
                     }
 
