@@ -614,8 +614,8 @@ namespace SolteVex.MessageClient
                 {
                     strSubPath = GetPath("message", "data", "user_msg")
                         + "s/" + GetPath("user_msg") + i.ToString() + "/";
-                    // Values are inserted as they are, without escaping, so reply text containing
-                    // markup changes the packet's structure.
+                    // Values are inserted as GetReplyArg returns them, already escaped, so reply
+                    // text cannot change the packet's structure.
                     xml_result = xml_result
                          + "<t_messages><id>"
                          + msgChl.GetReplyArg(strSubPath + GetPath("id"))
@@ -701,11 +701,13 @@ namespace SolteVex.MessageClient
         }
 
         /// <summary>
-        /// Unlike the other requests, this one runs outside lockObj.
+        /// Like the other requests, this one runs inside lockObj.
         /// </summary>
         public int get_serverInformation(ref string serverInformation, ref string error_description)
         {
             new Log("Debug").Write(System.Reflection.MethodBase.GetCurrentMethod().Name + " called!");
+            lock (lockObj)
+            {
             if (!KeepConnectOK(out error_description)) return -3;
 
             msgChl.ReloadRequest("812", "0", "1");
@@ -715,6 +717,7 @@ namespace SolteVex.MessageClient
             // Returns 0 even when svr_info is absent from the reply. Whatever GetReplyArg yields
             // is passed through.
             serverInformation = msgChl.GetReplyArg(GetPath("message", "data", "svr_info"));
+            }
             return 0;
         }
 
