@@ -168,7 +168,7 @@ namespace SolteVex.MessageClient
         private static int ExecuteScalar(string sql, SQLiteConnection conn)
         {
             // Returns -1 if the connection failed, the query failed, the result was null, or the
-            // value does not fit a 16-bit integer. A genuine result of -1 looks the same as a
+            // value does not fit a 32-bit integer. A genuine result of -1 looks the same as a
             // failure.
             if (conn == null) { return -1; }
             SQLiteCommand com = new SQLiteCommand(sql, conn);
@@ -176,9 +176,9 @@ namespace SolteVex.MessageClient
             int iret = 0;
             try
             {
-                // The first column of the first row is converted through its string form to Int16.
-                // "42" gives 42, while "40000" overflows and therefore returns -1.
-                iret = Convert.ToInt16(com.ExecuteScalar().ToString());
+                // The first column of the first row is converted through its string form to Int32.
+                // "42" gives 42, while "3000000000" overflows and therefore returns -1.
+                iret = Convert.ToInt32(com.ExecuteScalar().ToString());
             }
             catch
             {
