@@ -59,21 +59,33 @@ namespace SolteVex.MessageClient
                         if (mcMessageChannel.localCache.LoadControler() == false)
                         {
                             new Shove._IO.Log("Error").Write(mcMessageChannel.localCache.errReason);
-                            return;
+                            HasError = true;
+                            Tcp_ErrorDescription = mcMessageChannel.localCache.errReason;
+                            goto End;
                         }
 
                         // 服务器地址刷新
                         if (mcMessageChannel.localCache.LoadServerInfo() == false)
                         {
                             new Shove._IO.Log("Error").Write("服务器列表获取失败！");
-                            return;
+                            HasError = true;
+                            Tcp_ErrorDescription = "服务器列表获取失败！";
+                            goto End;
                         }
                     }
 
                     // 遍历服务器清单，寻找一个可用的
                     foreach (mcServerInfo svr in mcMessageChannel.localCache.svrList)
                     {
-                        tcpClient.Connect(svr.sIP, svr.sPort);
+                        try
+                        {
+                            tcpClient.Connect(svr.sIP, svr.sPort);
+                        }
+                        catch (Exception e)
+                        {
+                            _IOLog.Write(e.Message);
+                            continue;
+                        }
 
                         if (tcpClient.IsConnected)
                             break;
