@@ -270,9 +270,9 @@ namespace SolteVex.MessageClient
                 switch (Content_Copy[CurPos_Byte])
                 {
                     case 1:
-                        if (!InRange(Content_Copy, ItemPos, 1))
+                        if (!InRange(Content_Copy, ItemPos, 2))
                             return null;
-                        objArray.Add((char)Content_Copy[ItemPos]);
+                        objArray.Add(BitConverter.ToChar(Content_Copy, ItemPos));
                         break;
                     case 2:
                         if (!InRange(Content_Copy, ItemPos, 1))
