@@ -226,7 +226,8 @@ namespace SolteVex.MessageClient
                     return false;
                 }
                 //第一次登陆，本地没有缓存时，从控制器读取
-                GetServerInfoFromControler();
+                if (!GetServerInfoFromControler())
+                    return false;
             }
             else
             {
