@@ -222,8 +222,8 @@ namespace SolteVex.MessageClient
                 return false;
             }
 
-            // The generated public key is later overwritten by GetTalkElements with the key
-            // received from the server.
+            // The generated public key is sent to the server by GetTalkElements on each key
+            // exchange.
             bRet = msgSec.mcGenerateKey(eccEncrySize, out _eccPubKey, out _eccPubKeyLen, out _eccPriKey, out _eccPriKeyLen);
             if (!bRet)
             {
@@ -601,12 +601,12 @@ namespace SolteVex.MessageClient
 
             byte[] clientIDBytes = new byte[12];
             byte[] encryptKeyDes = new byte[24];
-            _eccPubKey = new byte[recvBytes.Length - 36];
+            byte[] svrPubKey = new byte[recvBytes.Length - 36];
             try
             {
                 Array.Copy(recvBytes, 0, clientIDBytes, 0, 12);
                 Array.Copy(recvBytes, 12, encryptKeyDes, 0, 24);
-                Array.Copy(recvBytes, 36, _eccPubKey, 0, recvBytes.Length - 36);
+                Array.Copy(recvBytes, 36, svrPubKey, 0, recvBytes.Length - 36);
             }
             catch (Exception err)
             {
@@ -623,7 +623,7 @@ namespace SolteVex.MessageClient
             byte[] decryKeyDes = new byte[24];
             // Decrypts the session key with the server public key just received and this client's
             // private key; _eccPubKeyLen still holds the locally generated length.
-            msgSec.mcEccDecrypt(_eccPubKey, _eccPubKeyLen, _eccPriKey, _eccPriKeyLen, out decryKeyDes, encryptKeyDes);
+            msgSec.mcEccDecrypt(svrPubKey, _eccPubKeyLen, _eccPriKey, _eccPriKeyLen, out decryKeyDes, encryptKeyDes);
             if (decryKeyDes == null || decryKeyDes.Length == 0)
             {
                 _errorReason = "系统错误，请重试或重新登陆！";
