@@ -109,6 +109,11 @@ namespace SolteVex.MessageClient
                 {
                     // Writing at offset count keeps each chunk after the bytes already received.
                     receiveLength = tcp.Client.Receive(rev, count, len - count, SocketFlags.None);
+                    if (receiveLength == 0)
+                    {
+                        new Shove._IO.Log("Error").Write("接收数据失败，连接已关闭");
+                        return null;
+                    }
                     count = count + receiveLength;
                 }
                 catch (Exception ex)
