@@ -304,7 +304,10 @@ namespace SolteVex.Web.UI.WebControls
 
             // Clicking hides the div by referring to its id as a global script name. The ad stays
             // hidden until the page reloads. The row height comes from CloseRowHeight.
-            sb.AppendLine("<tr><td align=\"right\" height=" + this.CloseRowHeight.ToString() + "><img src=\"" + PublicFunction.FilterImageUrl(this.CloseImage) + "\" border=\"0\" style=\"cursor: hand;\" onclick=\"javascript:div_" + this.ClientID + ".style.display='none';\" /></td></tr>");
+            if (this.IsShowColseBtn)
+            {
+                sb.AppendLine("<tr><td align=\"right\" height=" + this.CloseRowHeight.ToString() + "><img src=\"" + PublicFunction.FilterImageUrl(this.CloseImage) + "\" border=\"0\" style=\"cursor: hand;\" onclick=\"javascript:div_" + this.ClientID + ".style.display='none';\" /></td></tr>");
+            }
 
             // Without the script the div keeps its initial absolute position and does not follow
             // scrolling. TopPadding, ScroolHeight, ShowPosition and LRPadding are only used here.
