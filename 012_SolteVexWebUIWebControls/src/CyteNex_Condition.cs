@@ -262,7 +262,7 @@ namespace SolteVex.Web.UI.WebControls
             {
                 this.HideDiv(this.UC.LogoutShowDiv + "," + this.UC.Group1Div + "," + this.UC.OtherDiv);
             }
-            else if (!string.IsNullOrEmpty(this.UC.OtherDiv))
+            else
             {
                 this.HideDiv(this.UC.LogoutShowDiv + "," + this.UC.Group1Div + "," + this.UC.Group2Div);
             }
