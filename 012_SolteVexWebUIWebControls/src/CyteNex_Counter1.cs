@@ -166,11 +166,11 @@ namespace SolteVex.Web.UI.WebControls
             }
 
 
-            if (this.CounterItemList.Count >= sumLen.ToString().Length)
+            if (this.CounterItemList.Count >= 10)
             {
                 for (int i = 0; i < sumLen.ToString().Length; i++)
                 {
-                    sb.Append("<img src='" + PublicFunction.FilterImageUrl((((CounterItem)CounterItemList[i]).ImageUrl))
+                    sb.Append("<img src='" + PublicFunction.FilterImageUrl((((CounterItem)CounterItemList[sumLen.ToString()[i] - '0']).ImageUrl))
                          + "' alt='' />");
                 }
             }
