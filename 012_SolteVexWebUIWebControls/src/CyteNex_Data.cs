@@ -1215,7 +1215,7 @@ namespace SolteVex.Web.UI.WebControls
             orders = string.Empty;
             foreach (string order in orderArray)
             {
-                string tempOrder = order;
+                string tempOrder = order.Trim();
                 if (tempOrder.Contains(" "))
                 {
                     if (!order.Contains("["))
@@ -1223,7 +1223,8 @@ namespace SolteVex.Web.UI.WebControls
                         // A term with a space is wrapped as its column name plus the second token,
                         // so "Title desc" becomes "[Title] desc". Any tokens after the second are
                         // dropped. Terms that already contain "[" are kept unchanged.
-                        tempOrder = "[" + order.Split(' ')[0] + "] " + order.Split(' ')[1];
+                        string[] orderParts = tempOrder.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        tempOrder = "[" + orderParts[0] + "] " + orderParts[1];
                     }
                 }
                 else
@@ -1441,7 +1442,7 @@ namespace SolteVex.Web.UI.WebControls
             // When this returns true with beginIndex 0 and pageSize 0, callers fetch every
             // matching row unpaged. They then take _RowsCount from the fetched list instead of
             // from a Count query.
-            if (!StP.SplitePage || (!LNo.EnabledLineNo && LNo.NoOrder == LineOrders.从大到小))
+            if (!StP.SplitePage && (!LNo.EnabledLineNo || LNo.NoOrder != LineOrders.从大到小))
             {
                 return true;
             }
@@ -1736,7 +1737,8 @@ namespace SolteVex.Web.UI.WebControls
                                 });
                             }
                             typeids = typeids1.ToString().TrimStart(','); //去除开头的逗号
-                            tempReletionWhere = typeids.Contains(",") ? "[TypeId] in (" + typeids + ")" : "[TypeId]=" + typeids;
+                            string typeWhere = typeids.Contains(",") ? "[TypeId] in (" + typeids + ")" : "[TypeId]=" + typeids;
+                            tempReletionWhere += string.IsNullOrEmpty(tempReletionWhere) ? typeWhere : " and " + typeWhere;
                         }
                         else
                         {
@@ -1763,7 +1765,7 @@ namespace SolteVex.Web.UI.WebControls
                                 }
 
                             }
-                            temp = realInidForDb;
+                            temp = string.IsNullOrEmpty(realInidForDb) ? realInidForDb : "(" + realInidForDb + ")";
 
                             tempReletionWhere += string.IsNullOrEmpty(tempReletionWhere) ? temp : " and " + temp;
                         }
@@ -2347,8 +2349,8 @@ namespace SolteVex.Web.UI.WebControls
                 List<SolteVex.Site.Service.Base.IService> summarys = null;
                 if (BD.Type == BuissnessSummary.商品销售数量 || BD.Type == BuissnessSummary.商品兑换数量)
                 {
-                    // Only order details with a status above 1 count. PayType 2 separates exchange
-                    // quantities from sales quantities.
+                    // Only details of orders with a status above 1 count. The order's PayType 2
+                    // separates exchange quantities from sales quantities.
                     string condition = "[Status]>1";
                     if (BD.Type == BuissnessSummary.商品销售数量)
                     {
@@ -2358,8 +2360,8 @@ namespace SolteVex.Web.UI.WebControls
                     {
                         condition += " and [PayType]=" + 2;
                     }
-                    condition += " and [ProductId] in (" + idsCommand + ")";
-                    summarys = SolteVex.Site.Service.OrderDetailCollection.Create().Sum(new string[] { "Quantity" }, "Id in (select ProductId from F8_OrderDetails where " + condition + ")", new string[] { "ProductId" });
+                    condition = "[OrderId] in (select Id from F8_Orders where " + condition + ") and [ProductId] in (" + idsCommand + ")";
+                    summarys = SolteVex.Site.Service.OrderDetailCollection.Create().Sum(new string[] { "Quantity" }, condition, new string[] { "ProductId" });
                     foreach (IService item in dt)
                     {
                         // Each row scans the whole summary list, so the cost is rows × summaries.
