@@ -2167,7 +2167,12 @@ namespace SolteVex.Web.UI.WebControls
                 {
                     types = HttpUtility.UrlDecode(this.Page.Request["types"].ToString());
                 }
-                Bind(TypeId, key, pars, id, gid, types, "");
+                string rId = "";
+                if (this.Page.Request["rId"] != null)
+                {
+                    rId = HttpUtility.UrlDecode(this.Page.Request["rId"].ToString());
+                }
+                Bind(TypeId, key, pars, id, gid, types, rId);
             }
         }
         #endregion
@@ -3035,7 +3040,8 @@ namespace SolteVex.Web.UI.WebControls
                 int pIndex = 1;
                 if (eventArgument == "gopage")
                 {
-                    pIndex = PublicFunction.ParseToInt(this.Page.Request.Form["tbPage"].ToString(), this.CurrentPageIndex);
+                    string pageText = this.Page.Request.Form[tb.UniqueID];
+                    pIndex = PublicFunction.ParseToInt(pageText == null ? "" : pageText, this.CurrentPageIndex + 1);
                     if (pIndex > this.PageCount || pIndex < 1)
                     {
                         pIndex = this.CurrentPageIndex + 1;
@@ -3210,7 +3216,12 @@ namespace SolteVex.Web.UI.WebControls
             /*去掉< span .../>*/
             System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex("<span");
             strSrc = r.Replace(strSrc, "<div", 1);
-            strSrc = strSrc.Substring(0, strSrc.IndexOf("style") - 1) + strSrc.Substring(strSrc.IndexOf(">"));
+            int iStyle = strSrc.IndexOf("style");
+            int iTagEnd = strSrc.IndexOf(">");
+            if (iStyle > 0 && iStyle < iTagEnd)
+            {
+                strSrc = strSrc.Substring(0, iStyle - 1) + strSrc.Substring(iTagEnd);
+            }
 
             int iCount = 0;
             int iState = 0;//0,循环初始值,1标签<span>,2,标签</span>
