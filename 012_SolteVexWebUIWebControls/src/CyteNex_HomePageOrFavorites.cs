@@ -254,7 +254,7 @@ namespace SolteVex.Web.UI.WebControls
                 // several controls on one page don't collide. Every 1000 ms the cell is refilled
                 // from the browser's clock with toLocaleString, so the text follows the visitor's
                 // time and locale, not the server's.
-                builder.AppendLine("<td height=\"" + Height.ToString() + "\" width=\"" + TdDateWidth.ToString() + "%\" class=\"" + FontCss + "\" id=\"td_" + this.ClientID + "\"><script>setInterval('td_" + this.ClientID + ".innerHTML=new Date().toLocaleString();',1000);td_" + this.ClientID + ".innerHTML = td_" + this.ClientID + ".innerHTML.replace(\"年\",\"" + LblYear + "\").replace(\"月\",\"" + LblMonth + "\").replace(\"日\",\"" + LblDay + "\"); </script></td>");
+                builder.AppendLine("<td height=\"" + Height.ToString() + "\" width=\"" + TdDateWidth.ToString() + "%\" class=\"" + FontCss + "\" id=\"td_" + this.ClientID + "\"><script>setInterval('td_" + this.ClientID + ".innerHTML=new Date().toLocaleString().replace(\"年\",\"" + LblYear + "\").replace(\"月\",\"" + LblMonth + "\").replace(\"日\",\"" + LblDay + "\");',1000); </script></td>");
             }
             builder.AppendLine("</tr></table>");
             writer.Write(builder.ToString());
