@@ -233,10 +233,10 @@ namespace SolteVex.Web.UI.WebControls
             // must match the id written in the auto-height branch: "frame" + ClientID.
             StringBuilder sb = new StringBuilder();
             sb.Append("<script type=\"text/javascript\">");
-            sb.Append("window.onload(frame" + ClientID + "Click());\n");
+            sb.Append("if (window.addEventListener) window.addEventListener('load', frame" + ClientID + "Click, false); else window.attachEvent('onload', frame" + ClientID + "Click);\n");
             sb.Append("function frame" + ClientID + "Click()\n");
             sb.Append("{\n");
-            sb.Append("document.getElementById('frame" + ClientID + "').style.height=this.document.body.scrollHeight;");
+            sb.Append("document.getElementById('frame" + ClientID + "').style.height=this.document.body.scrollHeight + 'px';");
             sb.Append("}\n");
             sb.Append("</script>");
             sb.Append("<table border=\"0\" cellpadding=\"0\" width=\"" + Width + "\" height=\"" + Height + "\" cellspacing=\"0\">");
@@ -251,9 +251,8 @@ namespace SolteVex.Web.UI.WebControls
             }
             else
             {
-                // The scrolling attribute gets the bool's ToString(), so the output is "True" or
-                // "False" rather than "yes" or "no".
-                sb.Append("<iframe id=\"frameMain\" name=\"frameMain\" target=\"" + IsTarget.ToString() + "\" frameborder=\"0\" width=\"" + IFaWidth + "\" scrolling=\"" + IsAutoScroll + "\" height=\"" + IFaHeight + "\" src=\"" + IFaUrl + "\"></iframe>");
+                // The scrolling attribute is written as "yes" or "no" from IsAutoScroll.
+                sb.Append("<iframe id=\"frameMain\" name=\"frameMain\" target=\"" + IsTarget.ToString() + "\" frameborder=\"0\" width=\"" + IFaWidth + "\" scrolling=\"" + (IsAutoScroll ? "yes" : "no") + "\" height=\"" + IFaHeight + "\" src=\"" + IFaUrl + "\"></iframe>");
             }
             sb.Append("</td>");
             sb.Append("</tr>");
