@@ -243,7 +243,7 @@ namespace SolteVex.Web.UI.WebControls
                     builder.Append("<table width=\"100%\">");
 
                     builder.Append("<tr>");
-                    builder.Append("<td style=\"padding-left:" + NavPaddingLeft + "px;\" class=\"" + NavCss + "\";height=\"" + this.NavHeight + "px\">");
+                    builder.Append("<td style=\"padding-left:" + NavPaddingLeft + "px;\" class=\"" + NavCss + "\" height=\"" + this.NavHeight + "px\">");
                     // In a normal page the URL goes in href. In a frame page href is left empty
                     // and the onclick calls link(), so navigation goes through the top window.
                     if (!IsFrame)
@@ -253,7 +253,7 @@ namespace SolteVex.Web.UI.WebControls
                     }
                     else
                     {
-                        builder.Append("<a href=\"\" onclick=link('" + PublicFunction.FilterImageUrl(dtNav.Rows[i]["Url"].ToString()) + "') target=\"" + _isTarget + "\" style=\"cursor: hand\">");
+                        builder.Append("<a href=\"\" onclick=\"link('" + PublicFunction.FilterImageUrl(dtNav.Rows[i]["Url"].ToString()) + "');return false;\" target=\"" + _isTarget + "\" style=\"cursor: hand\">");
                         builder.Append(dtNav.Rows[i]["Name"].ToString() + "</a>");
                     }
 
