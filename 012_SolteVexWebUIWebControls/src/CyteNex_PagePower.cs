@@ -620,6 +620,11 @@ namespace SolteVex.Web.UI.WebControls
         /// </summary>
         private void GoDownLoadFile()
         {
+            //只有文件下载类型的页面可用
+            if (this.PageType != SolteVex.Web.UI.WebControls.Attribute.PageRule.pageType.文件下载)
+            {
+                return;
+            }
             //编号
             long id = _Convert.StrToLong(HttpContext.Current.Request[this.CParas.Id], -1);
 
