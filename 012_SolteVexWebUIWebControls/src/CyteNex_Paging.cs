@@ -2382,7 +2382,7 @@ namespace SolteVex.Web.UI.WebControls
         /// <summary>
         /// 当前页
         /// </summary>
-        private int _PageIndex = 2;
+        private int _PageIndex = 1;
         /// <summary>
         /// 总行数
         /// </summary>
@@ -3390,6 +3390,11 @@ namespace SolteVex.Web.UI.WebControls
         /// <param name="writer">HTML文本处理器</param>
         public override void RenderControl(HtmlTextWriter writer)
         {
+            if (!Visible)
+            {
+                return;
+            }
+
             StringBuilder bufRender = new StringBuilder();
             TextWriter tw = new StringWriter(bufRender);
             HtmlTextWriter writers = new HtmlTextWriter(tw);
