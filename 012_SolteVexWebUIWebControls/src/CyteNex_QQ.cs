@@ -158,7 +158,7 @@ namespace SolteVex.Web.UI.WebControls
         }
 
         /// <summary>
-        /// When false, Render writes no QQ rows at all, whether the number is online or offline.
+        /// When false, the row script writes nothing for a number reported offline.
         /// </summary>
         bool _isOffLineShow = true;
         /// <summary>
@@ -428,7 +428,6 @@ namespace SolteVex.Web.UI.WebControls
             {
                 DataRow row = dt.Rows[i];
 
-                if (this.IsOffLineShow)
                 {
                     string qq = row["QQ"].ToString();
                     // An empty alias falls back to showing the number.
@@ -443,9 +442,9 @@ namespace SolteVex.Web.UI.WebControls
                     // Only a value equal to 0 takes the offline branch, which also carries
                     // QQOffTitle as the title. Any other value, including undefined, shows the
                     // online icon.
-                    sb.Append("<script type='text/javascript'>if(online[" + i + "]==0) {\ndocument.write(\"" + offlineImage +
+                    sb.Append("<script type='text/javascript'>if(online[" + i + "]==0) {\ndocument.write(\"" + (this.IsOffLineShow ? offlineImage +
                         "<a target='blank' href=http://wpa.qq.com/msgrd?V=1&Uin=" + qq + "&Site=在线咨询&Menu=no title=" + this.QQOffTitle + ">&nbsp;" + name +
-                        "</a>\");}else {document.write(\"" + onlineImage +
+                        "</a>" : "") + "\");}else {document.write(\"" + onlineImage +
                         "<a target='blank' href=http://wpa.qq.com/msgrd?V=1&Uin=" + qq + "&Site=在线咨询&Menu=no >&nbsp;" + name +
                         "</a>\");}</script>");
                     sb.Append("</td>");
