@@ -182,8 +182,8 @@ namespace SolteVex.Web.UI.WebControls
 		{
 			get
 			{
-				// Splits GroupText on every call, so the index is only meaningful for items built
-				// from GroupText; with data-bound items an index beyond the split length throws.
+				// Returns the text of the selected item, whether it was built from GroupText or
+				// bound from data.
 				string[] text=GroupText.Split(',');
 				if(SelectedIndex==-1)
 				{
@@ -191,7 +191,7 @@ namespace SolteVex.Web.UI.WebControls
 				}
 				else
 				{
-					return text[SelectedIndex].ToString();
+					return Items[SelectedIndex].Text;
 				}
 			}
 			// Only the first exact match is selected; a value not found in GroupText leaves the
@@ -400,6 +400,7 @@ namespace SolteVex.Web.UI.WebControls
 			{
 				return;
 			}
+			string selectedText = SelectedText;
 			// Clearing first keeps repeated renders from duplicating the fixed choices.
 			Items.Clear();
 			string[] text=GroupText.Split(',');
@@ -410,12 +411,12 @@ namespace SolteVex.Web.UI.WebControls
 				ListItem item=new ListItem(text[i],text[i],true);
 				Items.Add(item);
 			}
-			// SelectedText is read after the items are rebuilt, so it reflects the posted or
+			// SelectedText is read before the items are rebuilt, so it reflects the posted or
 			// earlier selection; because it is split on commas, each part is matched against item
 			// text.
-			if(!string.IsNullOrEmpty(SelectedText))
+			if(!string.IsNullOrEmpty(selectedText))
 			{
-				string[] seLectedtext = SelectedText.Split(new char[] { ',' });
+				string[] seLectedtext = selectedText.Split(new char[] { ',' });
 				for(int i=0;i<seLectedtext.Length;i++)
 				{
 					for(int j=0;j<Items.Count;j++)
@@ -440,6 +441,13 @@ namespace SolteVex.Web.UI.WebControls
 		}
 		#endregion
 		#region "事件过程"
+		protected override void OnInit(EventArgs e)
+		{
+			base.OnInit(e);
+			// The GroupText buttons exist before the posted choice is loaded, so it selects one.
+			this.InitItems();
+		}
+
 		protected override void OnLoad(EventArgs e)
 		{
 			// Binding happens only on the first request; on postback the items come from view
