@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using SolteVex.Site.Business.Navigate.Base;
@@ -172,32 +173,32 @@ namespace SolteVex.Web.UI.WebControls
                     if (!string.IsNullOrEmpty(DS.QQTypeId) && TypeId == DS.QQTypeId)
                     {
                         // TableFiles names the column holding the account number and
-                        // TableFilesTitle names the column for the display text; both are inserted
-                        // into links without encoding.
-                        QQTalkTo1 = "http://wpa.qq.com/msgrd?v=1&uin=" + item.GetPropertyToString(DS.TableFiles) + "&site=" + item.GetPropertyToString(DS.TableFilesTitle) + "&menu=yes";
-                        QQTalkTo = "http://wpa.qq.com/pa?p=1:" + item.GetPropertyToString(DS.TableFiles) + ":4";
+                        // TableFilesTitle names the column for the display text; both are encoded
+                        // before being inserted into links.
+                        QQTalkTo1 = "http://wpa.qq.com/msgrd?v=1&uin=" + HttpUtility.UrlEncode(item.GetPropertyToString(DS.TableFiles)) + "&site=" + HttpUtility.UrlEncode(item.GetPropertyToString(DS.TableFilesTitle)) + "&menu=yes";
+                        QQTalkTo = "http://wpa.qq.com/pa?p=1:" + HttpUtility.UrlEncode(item.GetPropertyToString(DS.TableFiles)) + ":4";
 
                         output.WriteLine(@"<div class=""SaleChat_qqkfhm SaleChat_bgdh"">");
-                        output.WriteLine(@"<a target=""_blank"" href='" + QQTalkTo1 + "' target='_blank'><img src='" + QQTalkTo + "'  border='0' alt='QQ' />" + item.GetPropertyToString(DS.TableFilesTitle) + "</a>");
+                        output.WriteLine(@"<a target=""_blank"" href='" + HttpUtility.HtmlEncode(QQTalkTo1) + "' target='_blank'><img src='" + HttpUtility.HtmlEncode(QQTalkTo) + "'  border='0' alt='QQ' />" + HttpUtility.HtmlEncode(item.GetPropertyToString(DS.TableFilesTitle)) + "</a>");
                         output.WriteLine(@"</div>");
 
                     }
                     if (!string.IsNullOrEmpty(DS.MSNTypeId) && TypeId == DS.MSNTypeId)
                     {
                         output.WriteLine(@"<div class=""SaleChat_qqkfhm SaleChat_bgdh"">");
-                        output.WriteLine(@"<img src=""/Images/Control/salechat_msn.gif"" width=""18"" height=""17"" border=""0"" alt=""MSN"" /><a href=""msnim:chat?contact=" + item.GetPropertyToString(DS.TableFiles) + @""">" + item.GetPropertyToString(DS.TableFilesTitle) + "</a>");
+                        output.WriteLine(@"<img src=""/Images/Control/salechat_msn.gif"" width=""18"" height=""17"" border=""0"" alt=""MSN"" /><a href=""msnim:chat?contact=" + HttpUtility.HtmlEncode(item.GetPropertyToString(DS.TableFiles)) + @""">" + HttpUtility.HtmlEncode(item.GetPropertyToString(DS.TableFilesTitle)) + "</a>");
                         output.WriteLine(@"</div>");
                     }
                     if (!string.IsNullOrEmpty(DS.SKYPETypeId) && TypeId == DS.SKYPETypeId)
                     {
                         output.WriteLine(@"<div class=""SaleChat_qqkfhm SaleChat_bgdh"">");
-                        output.WriteLine(@"<a href=""skype:" + item.GetPropertyToString(DS.TableFiles) + @"?call"" on-click=""return skypeCheck();""><img src=http://mystatus.skype.com/smallclassic/" + item.GetPropertyToString(DS.TableFiles) + @" style=""border: none;"" alt=""Call me!"" /></a> ");
+                        output.WriteLine(@"<a href=""skype:" + HttpUtility.HtmlEncode(item.GetPropertyToString(DS.TableFiles)) + @"?call"" on-click=""return skypeCheck();""><img src=http://mystatus.skype.com/smallclassic/" + HttpUtility.UrlEncode(item.GetPropertyToString(DS.TableFiles)) + @" style=""border: none;"" alt=""Call me!"" /></a> ");
                         output.WriteLine(@"</div>");
                     }
                     if (!string.IsNullOrEmpty(DS.ALITypeId) && TypeId == DS.ALITypeId)
                     {
                         output.WriteLine(@"<div class=""SaleChat_qqkfhm SaleChat_bgdh"">");
-                        output.WriteLine(@"<a href=""http://amos1.taobao.com/msg.ww?v=2&uid=" + item.GetPropertyToString(DS.TableFiles) + @"&s=2"" target=""_blank""><img src=""http://amos1.taobao.com/online.ww?v=2&uid=" + item.GetPropertyToString(DS.TableFiles) + @"&s=2"" width=""16"" height=""16"" border=""0"" alt=""" + item.GetPropertyToString(DS.TableFilesTitle) + @""" />" + item.GetPropertyToString(DS.TableFilesTitle) + "</a>");
+                        output.WriteLine(@"<a href=""http://amos1.taobao.com/msg.ww?v=2&uid=" + HttpUtility.UrlEncode(item.GetPropertyToString(DS.TableFiles)) + @"&s=2"" target=""_blank""><img src=""http://amos1.taobao.com/online.ww?v=2&uid=" + HttpUtility.UrlEncode(item.GetPropertyToString(DS.TableFiles)) + @"&s=2"" width=""16"" height=""16"" border=""0"" alt=""" + HttpUtility.HtmlEncode(item.GetPropertyToString(DS.TableFilesTitle)) + @""" />" + HttpUtility.HtmlEncode(item.GetPropertyToString(DS.TableFilesTitle)) + "</a>");
                         output.WriteLine(@"</div>");
                     }
 
