@@ -548,9 +548,12 @@ namespace SolteVex.Web.UI.WebControls
 
             #region 一级类别绑定
 
-            // Only the first list is cleared; the others get their placeholder added on each load
-            // without being cleared.
+            // Every list is cleared before its placeholder is added on each load.
             OneLevel.Items.Clear();
+            TwoLevel.Items.Clear();
+            ThreeLevel.Items.Clear();
+            FourLevel.Items.Clear();
+            FiveLevel.Items.Clear();
             System.Collections.Generic.List<SolteVex.Site.Business.Navigate.Base.IService> ListOneLevel = null;
             // Each list starts with a "-1" placeholder so "no selection" has a fixed value.
             OneLevel.Items.Add(new ListItem(this.OneLevelFirstText, "-1"));
