@@ -105,7 +105,7 @@ namespace SolteVex.Web.UI.WebControls
                 {
                     emailMessage.Subject = Sender.SenderCompany+" 邮箱验证!";
                 }
-                emailMessage.Content = Sender.SenderEmailFormat.Replace("XXXXX", emailMessage.Content);
+                emailMessage.Content = string.IsNullOrEmpty(Sender.SenderEmailFormat) ? emailMessage.Content : Sender.SenderEmailFormat.Replace("XXXXX", emailMessage.Content);
                 emailMessage.From = Sender.SenderEmail;
             }
             else {
