@@ -941,9 +941,9 @@ namespace SolteVex.Web.UI.WebControls
                 tfStrOperators[0] = '[';
                 tfStrOperators[1] = '$';
                 tfStrOperators[2] = ']';
-                // The split is on each of the characters '[', '$' and ']' separately, with empty
-                // pieces dropped. For example, "a[$]b" gives ["a","b"], and page 2 returns "b".
-                String[] TF_Array = text.Split(tfStrOperators, StringSplitOptions.RemoveEmptyEntries);
+                // The split is on the whole marker "[$]", with empty pieces dropped. For example,
+                // "a[$]b" gives ["a","b"], and page 2 returns "b".
+                String[] TF_Array = text.Split(new string[] { new string(tfStrOperators) }, StringSplitOptions.RemoveEmptyEntries);
                 // A page number past the last piece returns an empty string. Page is at least 1
                 // because OnLoad rejects non-positive values.
                 if ((TF_Array != null) && (TF_Array.Length > 0) && (page <= TF_Array.Length))
@@ -1089,8 +1089,8 @@ namespace SolteVex.Web.UI.WebControls
                     this.OutErrorTip("请提供ID参数");
                     return;
                 }
-                where = "[Status]>1 and [PayType]<>2 and [ProductId]=" + id;
-                sum = SolteVex.Site.Service.OrderDetailCollection.Create().Sum(new string[] {"Quantity"}, "Id in (select ProductId from F8_OrderDetails where " + where + ")", null);
+                where = "[OrderId] in (select Id from F8_Orders where [Status]>1 and [PayType]<>2) and [ProductId]=" + id;
+                sum = SolteVex.Site.Service.OrderDetailCollection.Create().Sum(new string[] {"Quantity"}, where, null);
             }
             else if (EBusinessStatistics == EBussinessStatisticsType.已兑换礼品数量)
             {
@@ -1099,8 +1099,8 @@ namespace SolteVex.Web.UI.WebControls
                     this.OutErrorTip("请提供ID参数");
                     return;
                 }
-                where = "[Status]>1 and [PayType]=2 and [ProductId]=" + id;
-                sum = SolteVex.Site.Service.OrderDetailCollection.Create().Sum(new string[] { "Quantity" }, "Id in (select ProductId from F8_OrderDetails where " + where + ")", null);
+                where = "[OrderId] in (select Id from F8_Orders where [Status]>1 and [PayType]=2) and [ProductId]=" + id;
+                sum = SolteVex.Site.Service.OrderDetailCollection.Create().Sum(new string[] { "Quantity" }, where, null);
             }
             // When no summed row comes back, "0" is shown instead of an empty value.
             if (sum == null || sum.Count == 0)
