@@ -213,7 +213,7 @@ namespace SolteVex.Web.UI.WebControls
             {
                 Control btn = this.Page.Form.FindControl(this.DefaultButton);
                 if (btn != null)
-                    this.Attributes.Add("onkeypress", "if (window.event.keyCode == 13) {" + btn.UniqueID.Replace(':', '_') + ".click();}");
+                    this.Attributes.Add("onkeypress", "if (window.event.keyCode == 13) {document.getElementById('" + btn.ClientID + "').click();}");
             }
 
             //绑定用户
@@ -256,10 +256,10 @@ namespace SolteVex.Web.UI.WebControls
                     break;
                 case Enums.TextBoxInputLimit.只能输入英文字母和汉字:
                     inputLimit = "value=value.replace(/[\\d]/g,'') ";
-                    inputPaste = "clipboardData.setData('text',clipboardData.getData('text').replace(/[\\d]/g,'')";
+                    inputPaste = "clipboardData.setData('text',clipboardData.getData('text').replace(/[\\d]/g,''))";
                     break;
                 case Enums.TextBoxInputLimit.只能输入英文字母和数字:
-                    inputLimit = "value=value.replace(/[^\\d|chun]/g,'')";
+                    inputLimit = "value=value.replace(/[^a-zA-Z\\d]/g,'')";
                     break;
             }
             if (!string.IsNullOrEmpty(inputLimit))
