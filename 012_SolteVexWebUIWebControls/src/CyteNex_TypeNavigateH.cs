@@ -571,7 +571,7 @@ namespace SolteVex.Web.UI.WebControls
             string current_Link=string.Empty;
             if (string.IsNullOrEmpty(Target))
             {
-                Target = string.Empty;
+                Target = this.Target == LinkType._self ? string.Empty : " target=\"" + this.Target.ToString() + "\"";
             }
             else
             {
