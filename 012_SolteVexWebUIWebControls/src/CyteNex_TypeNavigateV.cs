@@ -1282,6 +1282,7 @@ namespace SolteVex.Web.UI.WebControls
                         for (int i = 0; i < BindData.Count; i++)
                         {
                             string typeid = BindData[i].ID.ToString();
+                            this.dataSplit = "";
                             int datacount = GetDataCount(BindData[i], ref error);
                             // The trailing " \">" closes the href left open by CreateLinkUrl.
                             // GetDataCount must run before GetOnesTable because it sets dataSplit.
@@ -1348,8 +1349,8 @@ namespace SolteVex.Web.UI.WebControls
                             catch (Exception ex)
                             {
                                 // An exception while listing one category's items ends the whole
-                                // rendering, with the exception text as output.
-                                writer.Write(ex.ToString());
+                                // rendering, and the exception goes to the site's error log.
+                                SolteVex.Site.Business.SitePublicFunction.RecordError(ex);
                                 BindData.Clear();
                                 VistedCssClass = null;
                                 NavigateUrl = null;
@@ -1939,6 +1940,7 @@ namespace SolteVex.Web.UI.WebControls
                         if (!string.IsNullOrEmpty(strContent.ToString()))
                         {
                             ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + (display ? str2 : str) + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
+                            ResultHTML.Append(strContent.ToString());
                         }
                         else
                         {
