@@ -90,8 +90,8 @@ namespace SolteVex.Web.UI.WebControls
         }
 
         /// <summary>
-        /// Loads data only on the first request. Postbacks keep whatever Src was set earlier in
-        /// that control instance.
+        /// Loads data only on the first request. Postbacks keep the Src restored from view
+        /// state.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
@@ -132,11 +132,13 @@ namespace SolteVex.Web.UI.WebControls
         {
             get
             {
-                return this._Src;
+                object src = this.ViewState["Src"];
+                return (src != null) ? (string)src : this._Src;
             }
             set
             {
                 this._Src = value;
+                this.ViewState["Src"] = value;
             }
         }
 
