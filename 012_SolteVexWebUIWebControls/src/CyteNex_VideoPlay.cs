@@ -37,6 +37,13 @@ namespace SolteVex.Web.UI.WebControls
 			}
 		}		
 
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			if(IsLogined && this.Page!=null && !SolteVex.Site.Service.User.Current().IsLogin)
+				this.Page.Response.Redirect(LoginPage);
+		}
+
 		/// <summary>
 		/// 控件宽度
 		/// </summary>
