@@ -304,14 +304,14 @@ namespace SolteVex.Web.UI.WebControls
                 orderby = string.Empty;
                 foreach (string order in orderbys)
                 {
-                    string temp_order = order;
+                    string temp_order = order.Trim();
                     if (temp_order.Contains(" "))
                     {
                         if (!order.Contains("["))
                         {
-                            // Split(' ') on a term with a leading space, as in "a, b desc", yields
-                            // an empty first word, giving "[] b".
-                            temp_order = "[" + order.Split(' ')[0] + "] " + order.Split(' ')[1];
+                            // The term is trimmed first, so "a, b desc" gives "[b] desc" for its
+                            // second term.
+                            temp_order = "[" + temp_order.Split(' ')[0] + "] " + temp_order.Split(' ')[1];
                         }
                     }
                     else if (!order.Contains("["))
@@ -339,6 +339,38 @@ namespace SolteVex.Web.UI.WebControls
             this.Attributes.Add("FoundField", FoundField);
             // The compare way is written as its numeric enum value, not its name.
             this.Attributes.Add("CompareWay", ((int)this.FoundCompareWay).ToString());
+        }
+
+        /// <summary>
+        /// Keeps each item's BindId with the view state, since item attributes are not kept.
+        /// </summary>
+        protected override object SaveViewState()
+        {
+            string[] ids = new string[this.Items.Count];
+            for (int i = 0; i < this.Items.Count; i++)
+            {
+                ids[i] = this.Items[i].Attributes["BindId"];
+            }
+            return new Pair(base.SaveViewState(), ids);
+        }
+
+        protected override void LoadViewState(object savedState)
+        {
+            Pair pair = savedState as Pair;
+            if (pair == null)
+            {
+                base.LoadViewState(savedState);
+                return;
+            }
+            base.LoadViewState(pair.First);
+            string[] ids = pair.Second as string[];
+            for (int i = 0; ids != null && i < ids.Length && i < this.Items.Count; i++)
+            {
+                if (ids[i] != null)
+                {
+                    this.Items[i].Attributes["BindId"] = ids[i];
+                }
+            }
         }
 
         /// <summary>
@@ -374,16 +406,18 @@ namespace SolteVex.Web.UI.WebControls
             {
                 condition = innercondition;
             }
-            // Each pass overwrites condition rather than adding to it, so only the last ID in
-            // businessID takes effect, and any condition built above is dropped.
+            // Each ID in businessID adds a match joined with OR, and the result is joined with
+            // AND to any condition built above.
             if (IsDownward)
             {
+                string downward = string.Empty;
                 for (int i = 0; i < businessID.Split(',').Length; i++)
                 {
                     // Doubling single quotes keeps an ID from closing the SQL string literal. The
                     // match is a substring LIKE on ParentIDList.
-                    condition = " ParentIDList like '%" + businessID.Split(',')[i].Replace("'", "''") + "%' ";
+                    downward += (string.IsNullOrEmpty(downward) ? string.Empty : " or ") + " ParentIDList like '%" + businessID.Split(',')[i].Replace("'", "''") + "%' ";
                 }
+                condition = string.IsNullOrEmpty(condition) ? "(" + downward + ")" : "(" + condition + ") and (" + downward + ")";
 
             }
             // The two zero arguments are passed unchanged to ChildrensByObject. The result may be
@@ -429,7 +463,7 @@ namespace SolteVex.Web.UI.WebControls
                     string value = ins.GetPropertyToString(this.ItemValue);
                     if (IsOpenPage)
                     {
-                        this.Items.Add(new ListItem(text, value.Contains("http://") ? value : "http://" + value));
+                        this.Items.Add(new ListItem(text, (value.Contains("http://") || value.Contains("https://")) ? value : "http://" + value));
                     }
                     else
                     {
