@@ -269,7 +269,8 @@ public class PublicFunction
         }
         else
         {
-            return Url;
+            string scheme = Regex.Replace(HttpUtility.HtmlDecode(Url), @"[\x00-\x20]", string.Empty);
+            return scheme.StartsWith("javascript:", StringComparison.OrdinalIgnoreCase) || scheme.StartsWith("vbscript:", StringComparison.OrdinalIgnoreCase) ? "about:blank" : Url;
         }
     }
 
@@ -451,8 +452,6 @@ public class PublicFunction
                         {
 
                             other += "[" + tempStr[i].Replace("]", "]]") + "] = 1 and ";
-
-                            other += "[" + tempStr[i].Replace("]", "]]") + "] and ";
 
                         }
 
