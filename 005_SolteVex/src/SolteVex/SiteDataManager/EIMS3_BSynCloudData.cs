@@ -225,7 +225,7 @@ namespace SolteVex.SiteDataManager
         {
             //判断是否存在应用授权用户列表，否则先要从远程获取
             string erMsg = string.Empty;
-            Factory factory = new FactoryManager().factory;
+            Factory factory = null;
             DataTable dt = null;
 
             #region 判断是否存在应用授权用户列表，否则先要从远程获取
@@ -276,6 +276,7 @@ namespace SolteVex.SiteDataManager
             dtApp.Columns.Add(new DataColumn("usercount", typeof(long)));//用户数量
             dtApp.AcceptChanges();
             #region 用户数量
+            factory = new FactoryManager().factory;
             try
             {
 
@@ -286,6 +287,10 @@ namespace SolteVex.SiteDataManager
             {
                 SitePublicFunction.SysError(er);
                 return false;
+            }
+            finally
+            {
+                factory.Close();
             }
             #endregion
 
