@@ -54,6 +54,33 @@ namespace SolteVex.Tests.Admin
         }
 
         [Fact]
+        public void Step45To46RegistersTheNewsCommentReply()
+        {
+            Prepare("create table T_NavigatePlans (Id integer primary key autoincrement, NavigateId integer);");
+            // a site of step 45: its news comments have no ReplyContent yet
+            NavigateDatabase.Execute("drop table T_NewsComments;"
+                + "create table T_NewsComments (Id integer primary key autoincrement, NewsId integer, Content text);"
+                + "create table if not exists T_ProductComments (Id integer primary key autoincrement, Content text);"
+                + "create table if not exists T_NewsTypes (Id integer primary key autoincrement, Name varchar(50));"
+                + "create table if not exists T_ProductTypes (Id integer primary key autoincrement, Name varchar(50));"
+                + "update T_UpgradeLog set SiteVersion='3.2.10,45';"
+                + "insert into T_Tables (Id, Name, AliasName) values (3, 'T_NewsComments', '新闻评论');");
+            try
+            {
+                EIMS3_Update update = new EIMS3_Update();
+                update.Update45_46(45, 46);
+
+                Assert.Equal("3.2.11,46", update.GetSiteVersion());
+                Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from pragma_table_info('T_NewsComments') where name='ReplyContent'")));
+                Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_TableColumns where TableId=3 and ColumnName='ReplyContent'")));
+            }
+            finally
+            {
+                NavigateDatabase.Execute("drop table T_NewsComments; drop table T_ProductComments; drop table T_NewsTypes; drop table T_ProductTypes;");
+            }
+        }
+
+        [Fact]
         public void SplitGivesEachLinkOneExtendRowPerDevice()
         {
             NavigateDatabase.Create();
