@@ -61,5 +61,18 @@ namespace SolteVex.Tests.TelviRen
             bar.GoWidth = 360;
             Assert.True(bar.Is_Ok);
         }
+
+        [Fact]
+        public void FullBarCollapsedToNoWidthKeepsItsPercent()
+        {
+            Shove_ProState bar = new Shove_ProState();
+            bar.GoWidth = 360;
+
+            // As docking collapses it: the resize sets the fill to the whole (zero) width.
+            bar.Width = 0;
+
+            Assert.Equal(0, bar.GoWidth);
+            Assert.Equal("100%", PercentLabel(bar).Text);
+        }
     }
 }
