@@ -1,7 +1,10 @@
 using System;
 using System.Data.SQLite;
+using System.Diagnostics;
 using System.IO;
 using ElbeMex.DatabaseFactory.Convert;
+using MySql.Data.MySqlClient;
+using SolteVex.Tests.Admin;
 using Xunit;
 
 namespace SolteVex.Tests.DatabaseConvert
@@ -10,8 +13,6 @@ namespace SolteVex.Tests.DatabaseConvert
     {
         private const string MySqlConnection = "server=127.0.0.1;port=3306;user id=soltevex;password=soltevex;database=soltevex_test;SslMode=None";
 
-        // The copy itself is not run here: Debian's MariaDB 10.11 lists collations with no id,
-        // which MySql.Data 6.9.12 cannot read when it opens a connection.
         private static string MakeSite()
         {
             string file = Path.Combine(Path.GetTempPath(), "convert_" + Guid.NewGuid().ToString("N") + ".db");
@@ -38,6 +39,38 @@ namespace SolteVex.Tests.DatabaseConvert
 
             Assert.False(ok);
             Assert.Equal("连接目标数据库发生错误，请检查连接字符串", description);
+        }
+
+        [Fact]
+        public void ViewJoiningTextKeepsTheTextOnMySql()
+        {
+            const string Target = "server=127.0.0.1;uid=root;pwd=;database=soltevex_conv;charset=utf8";
+            string file = MakeSite();
+            using (SQLiteConnection c = new SQLiteConnection("data source=" + file))
+            {
+                c.Open();
+                SQLiteCommand cmd = c.CreateCommand();
+                cmd.CommandText = "CREATE VIEW VT_Conv_Label AS SELECT ID, Title || '-' || Hits AS Label FROM T_Conv_News;";
+                cmd.ExecuteNonQuery();
+            }
+            using (Process server = MariaDb.Start())
+            {
+                try
+                {
+                    string description = null;
+                    Assert.True(new Converter().SQLiteToMySQL(file, Target, true, ref description), description);
+
+                    using (MySqlConnection conn = new MySqlConnection(Target))
+                    {
+                        conn.Open();
+                        Assert.Equal("first-3", Convert.ToString(new MySqlCommand("select Label from VT_Conv_Label where ID = 1", conn).ExecuteScalar()));
+                    }
+                }
+                finally
+                {
+                    server.Kill();
+                }
+            }
         }
     }
 }
