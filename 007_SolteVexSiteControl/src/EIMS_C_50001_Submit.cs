@@ -98,8 +98,9 @@ namespace SolteVex.Site.Control
 
             // 完成登录后跳转地址
             string strReturnUrl = Utility.FilteSqlInfusion(_Page.Request["ReturnUrl"]);
-            if (string.IsNullOrEmpty(strReturnUrl))
+            if (string.IsNullOrEmpty(strReturnUrl) || !IsLocalUrl(strReturnUrl))
             {
+                strReturnUrl = string.Empty;
                 var wcIsPostBack = _Page.Form.FindControl("EIMS_C_50001_IsPostBack") as Web.UI.WebControls.CyteNex_IsPostBack;
                 System.Collections.ArrayList attributeList = wcIsPostBack.AttributeList;
                 Web.UI.WebControls.AttributeItem ai = attributeList[0] as Web.UI.WebControls.AttributeItem;
@@ -119,6 +120,17 @@ namespace SolteVex.Site.Control
                 _Page.Response.Redirect(strReturnUrl);
             }
         }     
+
+        private bool IsLocalUrl(string url)
+        {
+            if (url.StartsWith("//") || url.StartsWith("/\\") || url.StartsWith("\\"))
+                return false;
+            Uri absolute;
+            if (!url.StartsWith("/") && Uri.TryCreate(url, UriKind.Absolute, out absolute))
+                return (absolute.Scheme == Uri.UriSchemeHttp || absolute.Scheme == Uri.UriSchemeHttps)
+                    && string.Equals(absolute.Host, _Page.Request.Url.Host, StringComparison.OrdinalIgnoreCase);
+            return true;
+        }
 
     }
 }
