@@ -404,10 +404,8 @@ namespace SolteVex.Site.Control
                 }
                 catch (Exception addError)
                 {
-                    // When saving fails, the collected lines and the encoded exception text are
-                    // written to the page.
-                    _Page.Response.Write(strlbl);
-                    _Page.Response.Write(HttpUtility.HtmlEncode(addError.ToString()));
+                    SitePublicFunction.RecordError(addError);
+                    SitePublicFunction.Alert(Page, isAlertFail);
                     return;
                 }
                 if (idc != null)
