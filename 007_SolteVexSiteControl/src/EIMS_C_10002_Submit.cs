@@ -146,7 +146,8 @@ namespace SolteVex.Site.Control
             }
             catch (Exception e1)
             {
-                this._Page.Response.Write(e1.ToString());
+                SitePublicFunction.RecordError(e1);
+                SitePublicFunction.Alert(this._Page, "留言提交失败");
                 return;
             }
             // The success alert, which redirects to the configured url, appears only when the
