@@ -152,9 +152,14 @@ namespace SolteVex.Site.Control
             }
             // The success alert, which redirects to the configured url, appears only when the
             // stored record has a positive ID.
-            if (content.ID > 0)
+            if (content != null && content.ID > 0)
             {
                 SitePublicFunction.Alert(this._Page, "留言提交成功", url);
+            }
+            else
+            {
+                SitePublicFunction.RecordMsg(message);
+                SitePublicFunction.Alert(this._Page, "留言提交失败");
             }
             #endregion
         }
