@@ -94,14 +94,12 @@ namespace SolteVex.Site.Control
                 isInCheckCode = (itemCheckCode.Value == null ? "true" : itemCheckCode.Value.ToString());
                 if (isInCheckCode == "false")
                 {
-                    // If the check code div is missing, this returns before the account is
-                    // prefilled and before _Logined is hidden.
-                    if (this._Page.Form.FindControl(_NameTag + "_DIV_CheckCode") == null)
+                    // A missing check code div is simply not hidden; the rest of the setup still runs.
+                    if (this._Page.Form.FindControl(_NameTag + "_DIV_CheckCode") != null)
                     {
-                        return;
+                        HtmlGenericControl checkControl =  (HtmlGenericControl)this._Page.Form.FindControl(_NameTag + "_DIV_CheckCode");
+                        checkControl.Style.Add("display", "none");
                     }
-                    HtmlGenericControl checkControl =  (HtmlGenericControl)this._Page.Form.FindControl(_NameTag + "_DIV_CheckCode");
-                    checkControl.Style.Add("display", "none");
                 }
                 CyteNex_TextBox txtAccount = this._Page.FindControl(_NameTag + "_LoginUser") as CyteNex_TextBox;
                 this._Page.FindControl(_NameTag + "_RecordName");
