@@ -115,6 +115,39 @@ namespace SolteVex.Tests.SiteControl
         }
 
         [Fact]
+        public void AMessageIsPostedWhenTheLoginSettingIsUnset()
+        {
+            const string Tag = "EIMS_C_1_1";
+            NewPage();
+            PostBack(Tag + "_IsPostBack", null, "false", "false", "10", "", "提交留言成功", "提交留言失败", "请先登录", "", "#", "");
+            HtmlGenericControl panel = new HtmlGenericControl("div") { ID = Tag + "Panel" };
+            _Form.Controls.Add(panel);
+            panel.Controls.Add(new CyteNex_TextBox() { ID = Tag + "_AuthorName", BindField = "AuthorName", Text = "王五" });
+            EIMS_C_1_Submit.Create(_Page, 1, Tag).Run();
+
+            Assert.Equal(1L, NavigateDatabase.Scalar("select count(*) from T_Advisorys where AuthorName = @p0", "王五"));
+        }
+
+        [Fact]
+        public void AnAdvisoryIsSavedUnderTheTypeChosenInTheForm()
+        {
+            const string Tag = "EIMS_C_10002_1";
+            NewPage();
+            PostBack(Tag + "_IsPostBack", "false", "/Login.aspx", "false", "/Advisory/Form.aspx", "1", "1");
+            HtmlGenericControl main = new HtmlGenericControl("div") { ID = Tag + "_Main" };
+            _Form.Controls.Add(main);
+            main.Controls.Add(new CyteNex_TextBox() { ID = Tag + "_AuthorName", BindField = "AuthorName", Text = "钱七" });
+            CyteNex_DropDownList type = new CyteNex_DropDownList() { ID = Tag + "_Type", BindField = "TypeId" };
+            type.Items.Add(new System.Web.UI.WebControls.ListItem("产品咨询", "1"));
+            type.Items.Add(new System.Web.UI.WebControls.ListItem("留言管理", "10"));
+            type.SelectedValue = "10";
+            main.Controls.Add(type);
+            EIMS_C_10002_Submit.Create(_Page, 1, Tag).Run();
+
+            Assert.Equal(1L, NavigateDatabase.Scalar("select count(*) from T_Advisorys a join T_AdvisoryExtends e on e.MasterId = a.Id where a.AuthorName = @p0 and e.TypeId = @p1", "钱七", 10));
+        }
+
+        [Fact]
         public void AJobApplicationIsSent()
         {
             const string Tag = "EIMS_C_27_1";
