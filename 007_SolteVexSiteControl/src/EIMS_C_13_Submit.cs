@@ -133,7 +133,7 @@ namespace SolteVex.Site.Control
             if (url.StartsWith("//") || url.StartsWith("/\\") || url.StartsWith("\\"))
                 return false;
             Uri absolute;
-            if (Uri.TryCreate(url, UriKind.Absolute, out absolute))
+            if (!url.StartsWith("/") && Uri.TryCreate(url, UriKind.Absolute, out absolute))
                 return (absolute.Scheme == Uri.UriSchemeHttp || absolute.Scheme == Uri.UriSchemeHttps)
                     && string.Equals(absolute.Host, _Page.Request.Url.Host, StringComparison.OrdinalIgnoreCase);
             return true;
