@@ -165,6 +165,23 @@ namespace SolteVex.Tests.SiteControl
         }
 
         [Fact]
+        public void AJobApplicationWithoutASexChosenIsSent()
+        {
+            const string Tag = "EIMS_C_27_1";
+            PostBack(Tag + "_IsPostBack", "false", "", "", "10", "#", "false");
+            _Form.Controls.Add(new CyteNex_Button() { ID = Tag + "_Submit", AttributeControlID = Tag + "_IsPostBack" });
+            TextBox(Tag + "_Name", null, "钱七");
+            System.Web.UI.WebControls.RadioButtonList sex = new System.Web.UI.WebControls.RadioButtonList() { ID = Tag + "_Sex" };
+            sex.Items.Add("男");
+            sex.Items.Add("女");
+            _Form.Controls.Add(sex);
+
+            EIMS_C_27_Submit.Create(_Page, 1, Tag).Run();
+
+            Assert.Equal("钱七|", NavigateDatabase.Scalar("select Name || '|' || ifnull(Sex, '') from T_Resumes"));
+        }
+
+        [Fact]
         public void AFileIsEnteredForDownload()
         {
             const string Tag = "EIMS_C_40021_1";
