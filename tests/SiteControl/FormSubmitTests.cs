@@ -37,9 +37,9 @@ namespace SolteVex.Tests.SiteControl
         }
 
         /// <summary>A page posted back (a new request) with its form, as the site's page makes it.</summary>
-        private void NewPage()
+        private void NewPage(string query = "")
         {
-            HttpContext context = FakeRequest.Create("Form.aspx", "", "a=1");
+            HttpContext context = FakeRequest.Create("Form.aspx", query, "a=1");
             _Page = new Page();
             _Form = new HtmlForm();
             // The request the page serves.
@@ -179,6 +179,22 @@ namespace SolteVex.Tests.SiteControl
             EIMS_C_27_Submit.Create(_Page, 1, Tag).Run();
 
             Assert.Equal("钱七|", NavigateDatabase.Scalar("select Name || '|' || ifnull(Sex, '') from T_Resumes"));
+        }
+
+        [Fact]
+        public void AnOrderOfANegativeCountIsRefused()
+        {
+            // Appointment/index.aspx opened for product 11 (stock 100), with the stock kept by the order.
+            const string Tag = "EIMS_C_2_1";
+            NavigateDatabase.Execute("update T_Products set Quantity = 100 where Id = @p0", 11);
+            NewPage("id=11");
+            PostBack(Tag + "_IPBonLoad", "YY", "#", "0", "-1", "10", "0", "#", "true", "Quantity", "false", "", "false", "", "");
+            _Form.Controls.Add(new System.Web.UI.WebControls.TextBox() { ID = Tag + "_num", Text = "-3" });
+            _Form.Controls.Add(new System.Web.UI.WebControls.TextBox() { ID = Tag + "_ordernum", Text = "YY-20240101000000" });
+
+            EIMS_C_2_Submit.Create(_Page, 1, Tag).Run();
+
+            Assert.Equal("100|0", NavigateDatabase.Scalar("select Quantity || '|' || (select count(*) from T_OrderDetails) from T_Products where Id = @p0", 11));
         }
 
         [Fact]
