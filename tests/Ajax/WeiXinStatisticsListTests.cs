@@ -36,6 +36,18 @@ namespace SolteVex.Tests.Ajax
             Assert.Equal("门店 2 1 1", string.Join(" ", new[] { "Name", "TDimIdCount", "ManCount", "GirlCount" }.Select(row.GetPropertyToString)));
         }
 
+        [Fact]
+        public void TheMessageStatisticsCountsEachMonthOfReceivedMessages()
+        {
+            // 消息统计 (WeiXinSatisticsMessage.aspx: DataList weixin -3) has a row a month of the messages received
+            NavigateDatabase.Execute("insert into T_WXMessage (DateTime, WXUserId, MsgDirection, IsDeleted) values ('2024-04-03 10:00:00', 1, 1, 0), ('2024-05-06 10:00:00', 1, 1, 0)");
+            FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Get", null);
+            DataListData list = new DataListData { Option = SitePublicEnum.Model.weixin, NavigateId = -3, EnabledPageing = true, PageSize = 20 };
+            list.Condition = DataListCondition.Create(SitePublicEnum.Model.weixin, string.Empty, -3).Execute();
+
+            Assert.Equal(2, list.weixinRowCount());
+        }
+
         /// <summary>One follower in 广东省 (of the provinces WeiXinStatisticsRegion offers) and one with none; answers 广东省's Id.</summary>
         private static long FollowersInGuangdongAndUnknown()
         {
