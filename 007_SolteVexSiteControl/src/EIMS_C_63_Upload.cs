@@ -96,11 +96,11 @@ namespace SolteVex.Site.Control
             string imgName = System.DateTime.Now.Ticks.ToString() + new Random().Next().ToString() + file.Extension;
             ctrHeadUpload.SaveAs(Path.Combine(HttpContext.Current.Request.MapPath("/Private/User/"), imgName));
 
-            if (File.Exists(Path.Combine(HttpContext.Current.Request.MapPath("/Private/User/"), oldUrl)))
+            if (File.Exists(Path.Combine(HttpContext.Current.Request.MapPath("/Private/User/"), Path.GetFileName(oldUrl))))
             {
                 try
                 {
-                    File.Delete(Path.Combine(HttpContext.Current.Request.MapPath("/Private/User/"), oldUrl));
+                    File.Delete(Path.Combine(HttpContext.Current.Request.MapPath("/Private/User/"), Path.GetFileName(oldUrl)));
                 }
                 catch { }
             }
