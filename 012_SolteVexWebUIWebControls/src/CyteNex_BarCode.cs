@@ -505,6 +505,11 @@ namespace SolteVex.Web.UI.WebControls
         /// <param name="writer"></param>
         public override void RenderControl(HtmlTextWriter writer)
         {
+            if (!Visible)
+            {
+                return;
+            }
+
             // Without a bind field there is nothing to encode, so a red hint is written in place
             // of the image.
             if (string.IsNullOrEmpty(this.BindField))
