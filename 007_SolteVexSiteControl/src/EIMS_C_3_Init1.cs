@@ -116,7 +116,7 @@ namespace SolteVex.Site.Control
                 m_Order = " Id Desc";
             }
             List<IDataContent> ContentList = navigate.ContentCollection.ChildrensByObject(m_Filter1, m_Order, 0, 0);
-            if (ContentList == null && ContentList.Count == 0)
+            if (ContentList == null || ContentList.Count == 0)
             {
                 return;
             }
