@@ -82,6 +82,11 @@ namespace SolteVex.Web.UI.WebControls
         /// <param name="output">HTML书写器，将服务器控件内容用HTML的格式输出</param>
         public override void RenderControl(HtmlTextWriter output)
         {
+            if (!Visible)
+            {
+                return;
+            }
+
             try
             {
                 // With no section id configured, nothing is rendered at all, not even the fallback
