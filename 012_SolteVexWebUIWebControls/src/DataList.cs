@@ -309,9 +309,10 @@ namespace SolteVex.Web.UI.WebControls
                     {
                         if (!order.Contains("["))
                         {
-                            // The term is trimmed first, so "a, b desc" gives "[b] desc" for its
-                            // second term.
-                            temp_order = "[" + temp_order.Split(' ')[0] + "] " + temp_order.Split(' ')[1];
+                            // The term is trimmed first and split on runs of spaces, so "a, b  desc" gives
+                            // "[b] desc" for its second term.
+                            string[] orderParts = temp_order.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                            temp_order = "[" + orderParts[0] + "] " + orderParts[1];
                         }
                     }
                     else if (!order.Contains("["))
