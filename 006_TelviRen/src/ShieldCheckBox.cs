@@ -110,7 +110,7 @@ namespace TelviRen
         /// </summary>
         void ShoveCheckTextBox_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 93)
+            if (e.KeyValue == (int)Keys.Apps)
             {
                 Clipboard.Clear();
             }
