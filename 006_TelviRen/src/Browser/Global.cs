@@ -10,6 +10,6 @@ namespace TelviRen.Browser
         /// <summary>
         /// False while a document load is pending.
         /// </summary>
-        public static bool flag = false;
+        public static bool documentLoaded = false;
     }
 }

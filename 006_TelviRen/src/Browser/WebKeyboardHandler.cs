@@ -89,7 +89,7 @@ namespace TelviRen.Browser
         /// </summary>
         public void Load()
         {
-            Global.flag = false;
+            Global.documentLoaded = false;
             if (Root != null)
             {
                 Root.ChildElements.Clear();
