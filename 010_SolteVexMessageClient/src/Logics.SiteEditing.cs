@@ -22,7 +22,7 @@ namespace SolteVex.MessageClient
 		/// Returns 0 on success, -3 when the connection cannot be kept, and -1 when the server call
 		/// fails; in both failure cases error_description holds the reason.
 		/// </summary>
-		public int edit_site_infomation(long user_id_123, long site_id, string name, string site_alias, string description, string company_name, int trade_type_id, int province_id, int city_id, int area_id, string domain_name, string m_domain_name, string ftp_ip, int ftp_port, string ftp_username, string ftp_password, string ftp_path, ref string error_description)
+		public int edit_site_infomation(long operator_id, long site_id, string name, string site_alias, string description, string company_name, int trade_type_id, int province_id, int city_id, int area_id, string domain_name, string m_domain_name, string ftp_ip, int ftp_port, string ftp_username, string ftp_password, string ftp_path, ref string error_description)
 		{
 			new Shove._IO.Log("Debug").Write(System.Reflection.MethodBase.GetCurrentMethod().Name + " called!");
 
@@ -43,7 +43,7 @@ namespace SolteVex.MessageClient
 				// Request 310 carries only the descriptive fields; domain and FTP settings go in a
 				// separate request 301 below, and the method returns 0 only when both succeed.
 				msgChl.ReloadRequest("310", "0", "1");
-				msgChl.AddReqArg(this.GetPath("user_id"), user_id_123.ToString());
+				msgChl.AddReqArg(this.GetPath("user_id"), operator_id.ToString());
 				msgChl.AddReqArg(this.GetPath("site_id"), site_id.ToString());
 				msgChl.AddReqArg(this.GetPath("name"), name);
 				msgChl.AddReqArg(this.GetPath("site_alias"), site_alias);
@@ -70,7 +70,7 @@ namespace SolteVex.MessageClient
 				}
 
 				msgChl.ReloadRequest("301", "0", "1");
-				msgChl.AddReqArg(this.GetPath("user_id"), user_id_123.ToString());
+				msgChl.AddReqArg(this.GetPath("user_id"), operator_id.ToString());
 				msgChl.AddReqArg(this.GetPath("site_id"), site_id.ToString());
 				msgChl.AddReqArg(this.GetPath("domain_name"), domain_name);
 				msgChl.AddReqArg(this.GetPath("m_domain_name"), m_domain_name);
@@ -89,7 +89,7 @@ namespace SolteVex.MessageClient
 			return RETURN_INT;
 		}
 
-		public int _____edit_site_ftp_infomation(long user_id_123, long site_id, string domain_name, string ftp_ip, int ftp_port, string ftp_username, string ftp_password, string ftp_path, ref string error_description)
+		public int _____edit_site_ftp_infomation(long operator_id, long site_id, string domain_name, string ftp_ip, int ftp_port, string ftp_username, string ftp_password, string ftp_path, ref string error_description)
 		{
 			new Shove._IO.Log("Debug").Write(System.Reflection.MethodBase.GetCurrentMethod().Name + " called!");
 
@@ -102,7 +102,7 @@ namespace SolteVex.MessageClient
 		/// <summary>
 		/// 编辑站点的FTP信息
 		/// </summary>
-		public int edit_site_ftp_infomation_ftp(long user_id_123, long site_id, string domain_name, string ftp_ip, int ftp_port, string ftp_username, string ftp_password, string ftp_path, ref string error_description)
+		public int edit_site_ftp_infomation_ftp(long operator_id, long site_id, string domain_name, string ftp_ip, int ftp_port, string ftp_username, string ftp_password, string ftp_path, ref string error_description)
 		{
 			new Shove._IO.Log("Debug").Write(System.Reflection.MethodBase.GetCurrentMethod().Name + " called!");
 
@@ -118,7 +118,7 @@ namespace SolteVex.MessageClient
 				// Same request code 301 as the second step of edit_site_infomation, but without
 				// m_domain_name.
 				msgChl.ReloadRequest("301", "0", "1");
-				msgChl.AddReqArg(this.GetPath("user_id"), user_id_123.ToString());
+				msgChl.AddReqArg(this.GetPath("user_id"), operator_id.ToString());
 				msgChl.AddReqArg(this.GetPath("site_id"), site_id.ToString());
 				msgChl.AddReqArg(this.GetPath("domain_name"), domain_name);
 				msgChl.AddReqArg(this.GetPath("ftp_ip"), ftp_ip);
@@ -136,7 +136,7 @@ namespace SolteVex.MessageClient
 			return RETURN_INT;
 		}
 
-		public int delete_site(long user_id_123, long site_id, ref string error_description)
+		public int delete_site(long operator_id, long site_id, ref string error_description)
 		{
 			new Shove._IO.Log("Debug").Write(System.Reflection.MethodBase.GetCurrentMethod().Name + " called!");
 
@@ -152,7 +152,7 @@ namespace SolteVex.MessageClient
 				msgChl.ReloadRequest("309", "0", "1");
 				// The caller's user id is sent under the soft_owner_id path here, not under
 				// user_id.
-				msgChl.AddReqArg(this.GetPath("soft_owner_id"), user_id_123.ToString());
+				msgChl.AddReqArg(this.GetPath("soft_owner_id"), operator_id.ToString());
 				msgChl.AddReqArg(this.GetPath("site_id"), site_id.ToString());
 
 				if (!msgChl.Do(out error_description))

@@ -133,13 +133,13 @@ namespace SolteVex.MessageClient
         /// <summary>
         /// 转移站点 并 让原拥有者成为管理员
         /// </summary>
-        /// <param name="user_id_123">操作人</param>
+        /// <param name="operator_id">操作人</param>
         /// <param name="site_id">站点编号</param>
         /// <param name="old_owner_id">原所有者编号</param>
         /// <param name="new_owner_id">新所有者编号</param>
         /// <param name="error_description">错误描述</param>
         /// <returns>link 操作状态: <para>0 成功</para><para>-1 失败</para><para>-3 连接建立失败</para></returns> 
-        public int transfer_and_add_user_for_site(long user_id_123,long site_id,long old_owner_id,long new_owner_id, ref string error_description)
+        public int transfer_and_add_user_for_site(long operator_id,long site_id,long old_owner_id,long new_owner_id, ref string error_description)
         {
             new Shove._IO.Log("Debug").Write(System.Reflection.MethodBase.GetCurrentMethod().Name + " called!");
             int idx = 0;
@@ -153,7 +153,7 @@ namespace SolteVex.MessageClient
                     return -3;
                 }
                 msgChl.ReloadRequest("313", "0", "1");
-                msgChl.AddReqArg(GetPath("user_id"), user_id_123.ToString());
+                msgChl.AddReqArg(GetPath("user_id"), operator_id.ToString());
                 msgChl.AddReqArg(GetPath("site_id"), site_id.ToString());
                 msgChl.AddReqArg(GetPath("old_owner_id"), old_owner_id.ToString());
                 msgChl.AddReqArg(GetPath("new_owner_id"), new_owner_id.ToString());
@@ -169,7 +169,7 @@ namespace SolteVex.MessageClient
         /// <summary>
         /// 修改站点服务平台基本信息
         /// </summary>
-        /// <param name="user_id_123">操作人编号</param>
+        /// <param name="operator_id">操作人编号</param>
         /// <param name="site_id">站点编号</param>
         /// <param name="company_name">公司名称</param>
         /// <param name="telephone">电话</param>
@@ -187,7 +187,7 @@ namespace SolteVex.MessageClient
         /// <param name="manager_email">E-Mail</param>
         /// <param name="error_description">错误描述</param>
         /// <returns>link 操作状态: <para>0 成功</para><para>-1 失败</para><para>-3 连接建立失败</para></returns> 
-        public int edit_site_infomation(long user_id_123,
+        public int edit_site_infomation(long operator_id,
                                         long site_id,
                                         string company_name,
                                         string telephone,
@@ -219,7 +219,7 @@ namespace SolteVex.MessageClient
                 }
 
                 msgChl.ReloadRequest("314", "0", "1");
-                msgChl.AddReqArg(GetPath("user_id"), user_id_123.ToString());
+                msgChl.AddReqArg(GetPath("user_id"), operator_id.ToString());
                 msgChl.AddReqArg(GetPath("site_id"), site_id.ToString());
                 msgChl.AddReqArg(GetPath("company_name"), company_name);
                 msgChl.AddReqArg(GetPath("telephone"), telephone);

@@ -158,7 +158,7 @@ namespace SolteVex.MessageClient
         /// <param name="error_description">处理中发生的异常</param>
         /// <returns>
         /// 返回:0数据获取成功.-1:程序执行出错.-3:还未和系统服务器建立连接</returns>
-        public int add_site_user(Int64 user_id_123, Int64 site_id, Int64 user_id, bool is_allow_design,
+        public int add_site_user(Int64 operator_id, Int64 site_id, Int64 user_id, bool is_allow_design,
             bool is_allow_edit_data, ref string error_description)
         {
             // Each public call logs its own method name to the Debug log before it waits on the
@@ -229,13 +229,13 @@ namespace SolteVex.MessageClient
         /// <summary>
         /// 获取站点授权使用的人员信息
         /// </summary>
-        /// <param name="user_id_123">操作员ID</param>
+        /// <param name="operator_id">操作员ID</param>
         /// <param name="site_id">要查询的站点</param>
         /// <param name="xml_result">获取到的记录集(XML格式)</param>
         /// <param name="error_description">处理中发生的异常</param>
         /// <returns>
         /// 返回:0数据获取成功.-1:程序执行出错.-3:还未和系统服务器建立连接</returns>
-        public int get_all_users_by_site_using(Int64 user_id_123, Int64 site_id, ref string xml_result, ref string error_description)
+        public int get_all_users_by_site_using(Int64 operator_id, Int64 site_id, ref string xml_result, ref string error_description)
         {
             new Log("Debug").Write(MethodBase.GetCurrentMethod().Name + " called!");
             lock (lockObj)
@@ -244,10 +244,10 @@ namespace SolteVex.MessageClient
                 if (!isConnectOK)
                     return -3;
 
-                // Request 305 lists a site's users. user_id_123 is sent as user_id, so here it
+                // Request 305 lists a site's users. operator_id is sent as user_id, so here it
                 // names the one asking.
                 msgChl.ReloadRequest("305", "0", "1");
-                msgChl.AddReqArg(GetPath("user_id"), user_id_123.ToString());
+                msgChl.AddReqArg(GetPath("user_id"), operator_id.ToString());
                 msgChl.AddReqArg(GetPath("site_id"), site_id.ToString());
 
                 isConnectOK = msgChl.Do(out error_description);
@@ -317,7 +317,7 @@ namespace SolteVex.MessageClient
         /// <param name="error_description">处理中发生的异常</param>
         /// <returns>
         /// 返回:0站点转让成功.-1:程序执行出错.-3:还未和系统服务器建立连接</returns>
-        public int transfer_site_owner(Int64 user_id_123, Int64 site_id, Int64 old_owner_id, Int64 new_owner_id, ref string error_description)
+        public int transfer_site_owner(Int64 operator_id, Int64 site_id, Int64 old_owner_id, Int64 new_owner_id, ref string error_description)
         {
             new Log("Debug").Write(MethodBase.GetCurrentMethod().Name + " called!");
             // ret is never reassigned, so a successful transfer always returns 0.
@@ -329,9 +329,9 @@ namespace SolteVex.MessageClient
                     return -3;
 
                 // Request 306 moves site ownership. Both the old and new owner IDs are sent
-                // alongside the requester's user_id_123.
+                // alongside the requester's operator_id.
                 msgChl.ReloadRequest("306", "0", "1");
-                msgChl.AddReqArg(GetPath("user_id"), user_id_123.ToString());
+                msgChl.AddReqArg(GetPath("user_id"), operator_id.ToString());
                 msgChl.AddReqArg(GetPath("site_id"), site_id.ToString());
                 msgChl.AddReqArg(GetPath("old_owner_id"), old_owner_id.ToString());
                 msgChl.AddReqArg(GetPath("new_owner_id"), new_owner_id.ToString());

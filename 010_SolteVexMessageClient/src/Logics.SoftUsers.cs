@@ -120,7 +120,7 @@ namespace SolteVex.MessageClient
         /// <summary>
         /// 创建软件用户
         /// </summary>
-        /// <param name="user_id_123">主帐户所有者ID</param>
+        /// <param name="operator_id">主帐户所有者ID</param>
         /// <param name="name">用户名</param>
         /// <param name="password">登录密码</param>
         /// <param name="company_name">公司名称</param>
@@ -135,7 +135,7 @@ namespace SolteVex.MessageClient
         /// <param name="soft_user_id">返回软件用户ID</param>
         /// <param name="error_description">交易错误信息</param>
         /// <returns>返回创建帐户是否成功</returns>
-        public int create_soft_user(long user_id_123, string name, string password, string company_name, string email, string telephone, string mobile, short sex, string short_company_name, string home_address, string office_telephone, string fax_number, ref long soft_user_id, ref string error_description)
+        public int create_soft_user(long operator_id, string name, string password, string company_name, string email, string telephone, string mobile, short sex, string short_company_name, string home_address, string office_telephone, string fax_number, ref long soft_user_id, ref string error_description)
         {
             // This method applies the same name, password length and email rules as
             // create_soft_owner and returns the same error codes.
@@ -172,7 +172,7 @@ namespace SolteVex.MessageClient
                 msgChl.ReloadRequest("614", "0", "1");
                 // The owning account's id is sent as "creater_id". This request also uses the
                 // field name "short_company_name", where create_soft_owner sends "short_com_name".
-                msgChl.AddReqArg(this.GetPath("creater_id"), user_id_123.ToString());
+                msgChl.AddReqArg(this.GetPath("creater_id"), operator_id.ToString());
                 msgChl.AddReqArg(this.GetPath("name"), name);
                 msgChl.AddReqArg(this.GetPath("password"), password);
                 msgChl.AddReqArg(this.GetPath("company_name"), company_name);

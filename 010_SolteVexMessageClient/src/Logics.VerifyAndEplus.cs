@@ -494,7 +494,7 @@ namespace SolteVex.MessageClient
         }
 
         /// <returns>0,成功；-1，参数错误（根据MSG LogicGuide.doc）；-2,通讯协议异常；-3，平台连接失败；-4，远程调用失败； -100，出现异常； -101，数据验证错误；-102，IP和SN校验未通过</returns>
-        public int edit_site_infomation(long user_id_12, long site_id, string site_alias, string company_name, string short_company_name, string domain_name, string m_domain_name,
+        public int edit_site_infomation(long operator_id, long site_id, string site_alias, string company_name, string short_company_name, string domain_name, string m_domain_name,
             string telephone, string fax, string postcode, string icp_number, string address, int trade_type_id, int province_id, int city_id, int area_id, ref string error_description)
         {
             int iRet = 0;
@@ -510,7 +510,7 @@ namespace SolteVex.MessageClient
                 // Argument order differs from the parameter order (m_domain_name is sent after
                 // province_id); field names, not order, carry the meaning here.
                 msgChl.ReloadRequest("318", "0", "1");
-                msgChl.AddReqArg(GetPath("user_id"), user_id_12.ToString());
+                msgChl.AddReqArg(GetPath("user_id"), operator_id.ToString());
                 msgChl.AddReqArg(GetPath("site_id"), site_id.ToString());
                 msgChl.AddReqArg(GetPath("site_alias"), site_alias);
                 msgChl.AddReqArg(GetPath("company_name"), company_name);
