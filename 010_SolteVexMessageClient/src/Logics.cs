@@ -87,8 +87,8 @@ namespace SolteVex.MessageClient
             {
                 // A reconnect is attempted only after _tcpTrySpanTime seconds have passed since
                 // _preTryErrorTime. Until then, requests go through the backup channel.
-                double nnn = (DateTime.Now - msgChl._preTryErrorTime).TotalSeconds;
-                if ((nnn > msgChl._tcpTrySpanTime) && (msgChl.Connect()))
+                double secondsSinceFailure = (DateTime.Now - msgChl._preTryErrorTime).TotalSeconds;
+                if ((secondsSinceFailure > msgChl._tcpTrySpanTime) && (msgChl.Connect()))
                 {
                     // The interval is halved only while it is above 30 seconds. At 30 or below it
                     // stays unchanged, so for example 120 becomes 60, then 30.
