@@ -157,9 +157,9 @@ namespace SolteVex.MessageClient
             // 1970-01-01. For example, 5000000 becomes 5 + 1261440000 seconds after that base.
             // Integer division drops anything under one unit of 1000000.
             long tt = timeStamp / 1000000 + 1261440000;
-            DateTime ddd = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-            ddd = ddd.AddSeconds(tt);
-            return ddd;
+            DateTime localTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
+            localTime = localTime.AddSeconds(tt);
+            return localTime;
         }
 
         private DateTime GetLocalTime(string timeStamp)
@@ -173,9 +173,9 @@ namespace SolteVex.MessageClient
             // This uses the same scale and offset as the long overload, so both overloads give the
             // same result for the same digits.
             tt = tt / 1000000 + 1261440000;
-            DateTime ddd = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-            ddd = ddd.AddSeconds(tt);
-            return ddd;
+            DateTime localTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
+            localTime = localTime.AddSeconds(tt);
+            return localTime;
         }
         private string GetTimeStamp(string timsStamp)
         {
