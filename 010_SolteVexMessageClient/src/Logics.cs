@@ -181,10 +181,10 @@ namespace SolteVex.MessageClient
         {
             DateTime t1 = DateTime.Parse(timsStamp);
             DateTime dt1970 = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-            long iiiii = (long)(t1 - dt1970).TotalSeconds;
+            long seconds = (long)(t1 - dt1970).TotalSeconds;
             // This is the inverse of GetLocalTime. Whole seconds from the local 1970 base, minus
             // 1261440000, times 1000000. Sub-second parts are truncated by the long cast.
-            long t2 = (iiiii - 1261440000) * 1000000;
+            long t2 = (seconds - 1261440000) * 1000000;
             return t2.ToString();
         }
 
@@ -200,8 +200,8 @@ namespace SolteVex.MessageClient
             }
 
             DateTime dt1970 = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-            long iiiii = (long)(t1 - dt1970).TotalSeconds;
-            long t2 = (iiiii - 1261440000) * 1000000;
+            long seconds = (long)(t1 - dt1970).TotalSeconds;
+            long t2 = (seconds - 1261440000) * 1000000;
             return t2;
         }
 
