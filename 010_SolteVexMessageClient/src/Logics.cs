@@ -184,8 +184,7 @@ namespace SolteVex.MessageClient
             long seconds = (long)(t1 - dt1970).TotalSeconds;
             // This is the inverse of GetLocalTime. Whole seconds from the local 1970 base, minus
             // 1261440000, times 1000000. Sub-second parts are truncated by the long cast.
-            long t2 = (seconds - 1261440000) * 1000000;
-            return t2.ToString();
+            return ((seconds - 1261440000) * 1000000).ToString();
         }
 
         private long GetTimeStamp_Ex(string timsStamp)
@@ -201,8 +200,7 @@ namespace SolteVex.MessageClient
 
             DateTime dt1970 = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
             long seconds = (long)(t1 - dt1970).TotalSeconds;
-            long t2 = (seconds - 1261440000) * 1000000;
-            return t2;
+            return (seconds - 1261440000) * 1000000;
         }
 
         public void setLocalClientVersion(string ver)
