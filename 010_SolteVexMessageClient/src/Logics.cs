@@ -369,10 +369,10 @@ namespace SolteVex.MessageClient
                     msgChl.AddReqArg(GetPath("default_identity"), identity.ToString());
                     // The site versions are sent as local date-time text, converted from the
                     // caller's stamp format by GetLocalTime.
-                    DateTime dd = GetLocalTime(Dict_Sites_Version);
-                    msgChl.AddReqArg(GetPath("site_ver"), dd.ToString("yyyy-MM-dd HH:mm:ss"));
-                    DateTime dd1 =  GetLocalTime(Dict_Siteslist_Version);
-                    msgChl.AddReqArg(GetPath("site_use_ver"), dd1.ToString("yyyy-MM-dd HH:mm:ss"));
+                    DateTime siteVersionTime = GetLocalTime(Dict_Sites_Version);
+                    msgChl.AddReqArg(GetPath("site_ver"), siteVersionTime.ToString("yyyy-MM-dd HH:mm:ss"));
+                    DateTime siteListVersionTime =  GetLocalTime(Dict_Siteslist_Version);
+                    msgChl.AddReqArg(GetPath("site_use_ver"), siteListVersionTime.ToString("yyyy-MM-dd HH:mm:ss"));
                     if (!msgChl.Do(out errDesc))
                     {
                         new Log("Error").Write("【心跳】获取服务器各项信息的最新版本失败。" + errDesc);
