@@ -338,7 +338,7 @@ namespace SolteVex.MessageClient
                     }
                 }
                 string user_login_count = msgChl.GetReplyArg(GetPath("message", "data", "login_count"));
-                string l_u_num = msgChl.GetReplyArg(GetPath("message", "data", "user_state"));
+                string reply_user_state = msgChl.GetReplyArg(GetPath("message", "data", "user_state"));
                 // login_count is a by-value parameter, so this parsed value is used only for the
                 // log line. The caller never sees it.
                 long.TryParse(user_login_count, out login_count);
@@ -352,7 +352,7 @@ namespace SolteVex.MessageClient
                 // The consumer can then read the same fixed set of elements either way.
                 if (!HostStateIsChange)//用户状态没有改变时，不需要同步数据
                 {
-                    heart_packet_1.Append("<get_current_user_state><t_users><user_state>" + l_u_num + "</user_state>");
+                    heart_packet_1.Append("<get_current_user_state><t_users><user_state>" + reply_user_state + "</user_state>");
                     heart_packet_1.Append("<login_count>" + user_login_count + "</login_count></t_users></get_current_user_state><get_notify></get_notify><get_current_user_msg></get_current_user_msg>");
                     heart_packet_1.Append("<get_all_sites></get_all_sites><get_all_sites_using></get_all_sites_using><get_control_types></get_control_types><get_applications></get_applications>");
                     heart_packet_1.Append("<get_controls></get_controls><get_trade_types></get_trade_types><get_provinces></get_provinces><get_citys></get_citys><get_areas></get_areas>");
