@@ -230,7 +230,7 @@ namespace SolteVex.MessageClient
         {
             heart_packet = string.Empty;
             errDesc = string.Empty;
-            StringBuilder heart_packet_1 = new StringBuilder();
+            StringBuilder heart_packet_builder = new StringBuilder();
             int result = 0;
             int call_result = 0;
 
@@ -352,13 +352,13 @@ namespace SolteVex.MessageClient
                 // The consumer can then read the same fixed set of elements either way.
                 if (!HostStateIsChange)//用户状态没有改变时，不需要同步数据
                 {
-                    heart_packet_1.Append("<get_current_user_state><t_users><user_state>" + reply_user_state + "</user_state>");
-                    heart_packet_1.Append("<login_count>" + user_login_count + "</login_count></t_users></get_current_user_state><get_notify></get_notify><get_current_user_msg></get_current_user_msg>");
-                    heart_packet_1.Append("<get_all_sites></get_all_sites><get_all_sites_using></get_all_sites_using><get_control_types></get_control_types><get_applications></get_applications>");
-                    heart_packet_1.Append("<get_controls></get_controls><get_trade_types></get_trade_types><get_provinces></get_provinces><get_citys></get_citys><get_areas></get_areas>");
-                    heart_packet_1.Append("<get_notify_types></get_notify_types><get_app_notify></get_app_notify>");
-                    new Log("Debug").Write("本次心跳不需要同步数据，服务器返回的消息为：" + heart_packet_1.ToString());
-                    heart_packet = heart_packet_1.ToString();
+                    heart_packet_builder.Append("<get_current_user_state><t_users><user_state>" + reply_user_state + "</user_state>");
+                    heart_packet_builder.Append("<login_count>" + user_login_count + "</login_count></t_users></get_current_user_state><get_notify></get_notify><get_current_user_msg></get_current_user_msg>");
+                    heart_packet_builder.Append("<get_all_sites></get_all_sites><get_all_sites_using></get_all_sites_using><get_control_types></get_control_types><get_applications></get_applications>");
+                    heart_packet_builder.Append("<get_controls></get_controls><get_trade_types></get_trade_types><get_provinces></get_provinces><get_citys></get_citys><get_areas></get_areas>");
+                    heart_packet_builder.Append("<get_notify_types></get_notify_types><get_app_notify></get_app_notify>");
+                    new Log("Debug").Write("本次心跳不需要同步数据，服务器返回的消息为：" + heart_packet_builder.ToString());
+                    heart_packet = heart_packet_builder.ToString();
                     return 0;
                 }
                 else
@@ -381,8 +381,8 @@ namespace SolteVex.MessageClient
 
                     string xml = GetPath("message", "data") + "/";
 
-                    heart_packet_1.Append("<get_current_user_state><t_users><user_state>" + (msgChl.GetReplyArg(xml + GetPath("user_state"))) + "</user_state>");
-                    heart_packet_1.Append("<login_count>" + (msgChl.GetReplyArg(xml + GetPath("login_count"))) + "</login_count></t_users></get_current_user_state>");
+                    heart_packet_builder.Append("<get_current_user_state><t_users><user_state>" + (msgChl.GetReplyArg(xml + GetPath("user_state"))) + "</user_state>");
+                    heart_packet_builder.Append("<login_count>" + (msgChl.GetReplyArg(xml + GetPath("login_count"))) + "</login_count></t_users></get_current_user_state>");
 
                     is_have_new_notify = msgChl.GetReplyArg(xml + GetPath("have_new_notify"))=="1" ? true : false;
                     is_have_msg = msgChl.GetReplyArg(xml + GetPath("have_msg"))=="1" ? true : false;
@@ -413,16 +413,16 @@ namespace SolteVex.MessageClient
             {
                 string notify_data = string.Empty;
                 if (get_notify(user_id, identity, ref notify_data, ref errDesc) == 0)//获取通知
-                    heart_packet_1.Append(notify_data);
+                    heart_packet_builder.Append(notify_data);
                 else
                 {
                     new Log("Error").Write("【心跳】获取通知失败。");
-                    heart_packet_1.Append("<get_notify></get_notify>");
+                    heart_packet_builder.Append("<get_notify></get_notify>");
                 }
             }
             else
             {
-                heart_packet_1.Append("<get_notify></get_notify>");
+                heart_packet_builder.Append("<get_notify></get_notify>");
             }
 
             #endregion
@@ -434,17 +434,17 @@ namespace SolteVex.MessageClient
                 string msg_data = string.Empty;
                 if (get_user_msg(user_id, ref msg_data, ref errDesc) == 0)//获取消息
                 {
-                    heart_packet_1.Append(msg_data);
+                    heart_packet_builder.Append(msg_data);
                 }
                 else
                 {
                     new Log("Error").Write("【心跳】获取用户消息失败。");
-                    heart_packet_1.Append("<get_current_user_msg></get_current_user_msg>");
+                    heart_packet_builder.Append("<get_current_user_msg></get_current_user_msg>");
                 }
             }
             else
             {
-                heart_packet_1.Append("<get_current_user_msg></get_current_user_msg>");
+                heart_packet_builder.Append("<get_current_user_msg></get_current_user_msg>");
             }
 
             #endregion
@@ -456,17 +456,17 @@ namespace SolteVex.MessageClient
                 string site_data = string.Empty;
                 if (get_all_sites(user_id, Dict_Sites_Version, ref site_data, ref errDesc) == 0)
                 {
-                    heart_packet_1.Append(site_data);
+                    heart_packet_builder.Append(site_data);
                 }
                 else
                 {
                     new Log("Error").Write("【心跳】获取用户站点失败。");
-                    heart_packet_1.Append("<get_all_sites></get_all_sites>");
+                    heart_packet_builder.Append("<get_all_sites></get_all_sites>");
                 }
             }
             else
             {
-                heart_packet_1.Append("<get_all_sites></get_all_sites>");
+                heart_packet_builder.Append("<get_all_sites></get_all_sites>");
             }
 
             #endregion
@@ -478,17 +478,17 @@ namespace SolteVex.MessageClient
                 string site_use_data = string.Empty;
                 if (get_all_sites_using(user_id, Dict_Siteslist_Version, ref site_use_data, ref errDesc) == 0)
                 {
-                    heart_packet_1.Append(site_use_data);
+                    heart_packet_builder.Append(site_use_data);
                 }
                 else
                 {
                     new Log("Error").Write("【心跳】获取正在使用中的所有站点失败。");
-                    heart_packet_1.Append("<get_all_sites_using></get_all_sites_using>");
+                    heart_packet_builder.Append("<get_all_sites_using></get_all_sites_using>");
                 }
             }
             else
             {
-                heart_packet_1.Append("<get_all_sites_using></get_all_sites_using>");
+                heart_packet_builder.Append("<get_all_sites_using></get_all_sites_using>");
             }
 
             #endregion
@@ -500,7 +500,7 @@ namespace SolteVex.MessageClient
             string ctl_types_data = string.Empty;
             call_result = get_control_types(Dict_Control_Types_Version, ref Dict_Control_Types_Version_new, ref ctl_types_data, ref errDesc);
             if (call_result != 0) new Log("Error").Write("【心跳】获取最新控件类型失败。");
-            heart_packet_1.Append(ctl_types_data);
+            heart_packet_builder.Append(ctl_types_data);
 
             #endregion
 
@@ -509,7 +509,7 @@ namespace SolteVex.MessageClient
             string applications_data = string.Empty;
             call_result = get_applications(Dict_Applications_Version, ref Dict_Applications_Version_new, ref applications_data, ref errDesc);
             if (call_result != 0) new Log("Error").Write("【心跳】获取最新应用失败。");
-            heart_packet_1.Append(applications_data);
+            heart_packet_builder.Append(applications_data);
 
             #endregion
 
@@ -518,7 +518,7 @@ namespace SolteVex.MessageClient
             string ctls_data = string.Empty;
             call_result = get_controls(Dict_Controls_Version, ref Dict_Controls_Version_new, ref ctls_data, ref errDesc);
             if (call_result != 0) new Log("Error").Write("【心跳】获取最新控件失败。");
-            heart_packet_1.Append(ctls_data);
+            heart_packet_builder.Append(ctls_data);
 
             #endregion
 
@@ -527,7 +527,7 @@ namespace SolteVex.MessageClient
             string trade_types_data = string.Empty;
             call_result = get_trade_types(Dict_Trade_Types_Version, ref Dict_Trade_Types_Version_new, ref trade_types_data, ref errDesc);
             if (call_result != 0) new Log("Error").Write("【心跳】获取最新行业类型失败。");
-            heart_packet_1.Append(trade_types_data);
+            heart_packet_builder.Append(trade_types_data);
 
             #endregion
 
@@ -536,7 +536,7 @@ namespace SolteVex.MessageClient
             string provinces_data = string.Empty;
             call_result = get_provinces(Dict_Provinces_Version, ref Dict_Provinces_Version_new, ref provinces_data, ref errDesc);
             if (call_result != 0) new Log("Error").Write("【心跳】获取最新省份列表失败。");
-            heart_packet_1.Append(provinces_data);
+            heart_packet_builder.Append(provinces_data);
 
             #endregion
 
@@ -545,7 +545,7 @@ namespace SolteVex.MessageClient
             string citys_data = string.Empty;
             call_result = get_citys(Dict_Citys_Version, ref Dict_Citys_Version_new, ref citys_data, ref errDesc);
             if (call_result != 0) new Log("Error").Write("【心跳】获取最新城市列表失败。");
-            heart_packet_1.Append(citys_data);
+            heart_packet_builder.Append(citys_data);
 
             #endregion
 
@@ -554,7 +554,7 @@ namespace SolteVex.MessageClient
             string areas_data = string.Empty;
             call_result = get_areas(Dict_Areas_Version, ref Dict_Areas_Version_new, ref areas_data, ref errDesc);
             if (call_result != 0) new Log("Error").Write("【心跳】获取最新区县列表失败。");
-            heart_packet_1.Append(areas_data);
+            heart_packet_builder.Append(areas_data);
 
             #endregion
 
@@ -563,7 +563,7 @@ namespace SolteVex.MessageClient
             string notify_types_data = string.Empty;
             call_result = get_notify_types(Dict_Notify_Types_Version, ref Dict_Notify_Types_Version_new, ref notify_types_data, ref errDesc);
             if (call_result != 0) new Log("Error").Write("【心跳】获取最新通知类型列表失败。");
-            heart_packet_1.Append(notify_types_data);
+            heart_packet_builder.Append(notify_types_data);
 
             #endregion
 
@@ -572,12 +572,12 @@ namespace SolteVex.MessageClient
             string app_notify_data = string.Empty;
             call_result = get_application_notify(user_id, ref app_notify_data, ref errDesc);
             if (call_result != 0) new Log("Error").Write("【心跳】获取最新通知列表失败。");
-            heart_packet_1.Append(app_notify_data);
+            heart_packet_builder.Append(app_notify_data);
             #endregion
 
             // result is never changed after it is set to 0, so a full heartbeat returns 0 even
             // when some sections failed.
-            heart_packet = string.Copy(heart_packet_1.ToString());
+            heart_packet = string.Copy(heart_packet_builder.ToString());
 
             return result;
         }
