@@ -123,7 +123,7 @@ namespace SolteVex.MessageClient
                 // Any line comment ("--") in it would then run on to the end of the whole
                 // statement.
                 SQLiteCommand com = new SQLiteCommand(sql.Replace("\n", "").Replace("\r", ""), conn);
-                bool boolexe = true;
+                bool succeeded = true;
                 try
                 {
                     com.ExecuteNonQuery();
@@ -132,13 +132,13 @@ namespace SolteVex.MessageClient
                 {
                     // Any execution error, including a constraint violation, becomes false with
                     // nothing logged.
-                    boolexe = false;
+                    succeeded = false;
                 }
                 finally
                 {
                     if (conn != null && conn.State == ConnectionState.Open) { conn.Close(); }
                 }
-                return boolexe;
+                return succeeded;
             }
 
         }
