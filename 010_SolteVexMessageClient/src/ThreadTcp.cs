@@ -44,9 +44,9 @@ namespace SolteVex.MessageClient
             TCP_Client tcpClient = new TCP_Client();
             try
             {
-                string ErroeID = Encoding.UTF8.GetString(SendData, 4, 9);
+                string messageTag = Encoding.UTF8.GetString(SendData, 4, 9);
 
-                if (ErroeID == "<message>")
+                if (messageTag == "<message>")
                 {
                     // 短消息获取
                     tcpClient.Connect(MessageClientFunction.m_ControllerAddress, MessageClientFunction.m_ControllerPort);
