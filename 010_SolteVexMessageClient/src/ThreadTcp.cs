@@ -175,13 +175,13 @@ namespace SolteVex.MessageClient
                 goto End;
             }
 
-            byte[] okey = msData.ToArray();
+            byte[] replyBytes = msData.ToArray();
 
             tcpClient.Disconnect();
 
             _IOLog.Write("通讯结束");
 
-            ReceiveData = okey;
+            ReceiveData = replyBytes;
 
         End:
 
