@@ -242,7 +242,7 @@ namespace SolteVex.MessageClient
 
         public int get_applicatoin_user(long user_id, ref string xml_result, ref string error_description)
         {
-            int Rerut = 0;
+            int result = 0;
 
             lock (lockObj)
             {
@@ -279,8 +279,8 @@ namespace SolteVex.MessageClient
                 #endregion
             }
 
-            // Rerut is never changed, so a completed request always returns 0.
-            return Rerut;
+            // result is never changed, so a completed request always returns 0.
+            return result;
         }
 
         #endregion
@@ -489,7 +489,7 @@ namespace SolteVex.MessageClient
         /// </summary>
         public int check_user_is_apps_user(long application_id, long user_id, ref bool return_is_user, ref string error_description)
         {
-            int Retunt = 0;
+            int result = 0;
             lock (lockObj)
             {
                 if (!KeepConnectOK(out error_description))
@@ -515,8 +515,8 @@ namespace SolteVex.MessageClient
 
                 #endregion
             }
-            // Retunt is never changed, so a completed request always returns 0.
-            return Retunt;
+            // result is never changed, so a completed request always returns 0.
+            return result;
         }
 
         #endregion
