@@ -360,21 +360,21 @@ namespace SolteVex.MessageClient
                 Array.Copy(head, 0, c_msg, 0, 4);
                 Array.Copy(Encoding.UTF8.GetBytes(sendMsg), 0, c_msg, 4, sendMsg.Length);
 
-                string m1 = Convert.ToBase64String(c_msg);
+                string requestBase64 = Convert.ToBase64String(c_msg);
 
                 cloud_public_webservice.PublicWebService webSvr = new cloud_public_webservice.PublicWebService();
                 webSvr.Url = MessageClientFunction.m_WebServerAddress;
 
                 try
                 {
-                    string m2 = webSvr.EIMS_MessageClient_Proxy(m1);
-                    if (m2 == null || m2 == "")
+                    string replyBase64 = webSvr.EIMS_MessageClient_Proxy(requestBase64);
+                    if (replyBase64 == null || replyBase64 == "")
                     {
                         _errReason = "网络情况异常，请重试！";
                         return false;
                     }
 
-                    recvMsg = Encoding.UTF8.GetString(Convert.FromBase64String(m2));
+                    recvMsg = Encoding.UTF8.GetString(Convert.FromBase64String(replyBase64));
                 }
                 catch (Exception err)
                 {
