@@ -420,17 +420,17 @@ namespace SolteVex.MessageClient
         {
             // Frame sent is the client id bytes immediately followed by the encrypted XML, with no
             // separator or length; the id is 12 ASCII bytes from GetTalkElements.
-            byte[] tmpStr = null;
+            byte[] clientIDBytes = null;
             try
             {
-                tmpStr = Encoding.UTF8.GetBytes(clientIDStr);
+                clientIDBytes = Encoding.UTF8.GetBytes(clientIDStr);
             }
             catch (Exception)
             {
                 CloseConnect();
                 return false;
             }
-            if (tmpStr == null || tmpStr.Length == 0)
+            if (clientIDBytes == null || clientIDBytes.Length == 0)
             {
                 Shove._IO.Log log = new Shove._IO.Log("Error");
                 log.Write("客户端的标识为空");
@@ -460,8 +460,8 @@ namespace SolteVex.MessageClient
 
             byte[] encryptBytes = new byte[encryptRstLen];
             msgSec.ses.Encrypt(requestXmlBytes, encryptBytes);
-            byte[] tmpBytes = new byte[tmpStr.Length + encryptBytes.Length];
-            tmpStr.CopyTo(tmpBytes, 0);
+            byte[] tmpBytes = new byte[clientIDBytes.Length + encryptBytes.Length];
+            clientIDBytes.CopyTo(tmpBytes, 0);
             encryptBytes.CopyTo(tmpBytes, tmpBytes.Length - encryptBytes.Length);
             if (!tcpCnt.SendDataFromBytes(tmpBytes))
             {
@@ -642,17 +642,17 @@ namespace SolteVex.MessageClient
 
         private bool doWorkISV()
         {
-            byte[] tmpStr = null;
+            byte[] clientIDBytes = null;
             try
             {
-                tmpStr = Encoding.UTF8.GetBytes(clientIDStr);
+                clientIDBytes = Encoding.UTF8.GetBytes(clientIDStr);
             }
             catch (Exception)
             {
                 CloseConnect();
                 return false;
             }
-            if (tmpStr == null || tmpStr.Length == 0)
+            if (clientIDBytes == null || clientIDBytes.Length == 0)
             {
                 Shove._IO.Log log = new Shove._IO.Log("Error");
                 log.Write("客户端的标识为空");
@@ -678,8 +678,8 @@ namespace SolteVex.MessageClient
             }
             byte[] encryptBytes = new byte[encryptRstLen];
             msgSec.ses.Encrypt(requestXmlBytes, encryptBytes);
-            byte[] tmpBytes = new byte[tmpStr.Length + encryptBytes.Length];
-            tmpStr.CopyTo(tmpBytes, 0);
+            byte[] tmpBytes = new byte[clientIDBytes.Length + encryptBytes.Length];
+            clientIDBytes.CopyTo(tmpBytes, 0);
             encryptBytes.CopyTo(tmpBytes, tmpBytes.Length - encryptBytes.Length);
 
             // Same 4-byte length prefix plus Base64 framing as the key request in GetTalkElements.
