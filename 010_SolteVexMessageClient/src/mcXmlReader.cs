@@ -87,8 +87,7 @@ namespace SolteVex.MessageClient
 
             // index is not range-checked: with 2 matches, index 2 makes Item return null and this
             // line throws.
-            string value = EncodeXml(nodeList.Item(index).InnerText);
-            return value;
+            return EncodeXml(nodeList.Item(index).InnerText);
         }
 
         public bool SetNodeValue(string path, string value)
