@@ -175,9 +175,7 @@ namespace SolteVex.MessageClient
                     return null;
                 }
 
-                byte[] recvData = GetReceiveData(ref tcpCnt, allLength);
-
-                return recvData;
+                return GetReceiveData(ref tcpCnt, allLength);
             }
             catch (SocketException er)
             {
