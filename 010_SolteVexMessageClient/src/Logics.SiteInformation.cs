@@ -208,7 +208,7 @@ namespace SolteVex.MessageClient
             new Shove._IO.Log("Debug").Write(System.Reflection.MethodBase.GetCurrentMethod().Name + " called!");
             int idx = 0;
 
-            string ms;
+            string manager_gender;
             lock (lockObj)
             {
                 bool connected = KeepConnectOK(out error_description);
@@ -227,8 +227,8 @@ namespace SolteVex.MessageClient
                 msgChl.AddReqArg(GetPath("postcode"), postcode);
                 msgChl.AddReqArg(GetPath("icp_num"), icp_number);
                 msgChl.AddReqArg(GetPath("manager_name"), manager_name);
-                ms = manager_sex == true ? "1" : "0";
-                msgChl.AddReqArg(GetPath("manager_gender"), ms);
+                manager_gender = manager_sex == true ? "1" : "0";
+                msgChl.AddReqArg(GetPath("manager_gender"), manager_gender);
                 msgChl.AddReqArg(GetPath("manager_eims_id"), manager_eims_id.ToString());
                 msgChl.AddReqArg(GetPath("manager_mobile"), manager_mobile);
                 msgChl.AddReqArg(GetPath("manager_phone"), manager_phone);
