@@ -1424,22 +1424,22 @@ namespace BrareLin
                                 // halves, and a result title containing either half counts. A
                                 // remainder "ABCDEF" gives "ABC" and "DEF"; with five characters
                                 // the first half gets 2 and the second 3.
-                                string str1 = dr["title"].ToString().Trim().Replace(strTitle.Trim(), "");
-                                string str2 = str1.Substring(0, str1.Length / 2);
-                                string str3 = str1.Substring((str1.Length / 2), (str1.Length - (str1.Length / 2)));
-                                string str4 = "";
-                                string str5 = "";
+                                string titleRest = dr["title"].ToString().Trim().Replace(strTitle.Trim(), "");
+                                string firstHalf = titleRest.Substring(0, titleRest.Length / 2);
+                                string secondHalf = titleRest.Substring((titleRest.Length / 2), (titleRest.Length - (titleRest.Length / 2)));
+                                string storedFirstPart = "";
+                                string storedSecondPart = "";
                                 try
                                 {
                                     // The comma parts of the stored title are compared as well. A
                                     // title without a comma leaves the second part as "".
-                                    str4 = dr["title"].ToString().Trim().Split(',')[0].Trim();
-                                    str5 = dr["title"].ToString().Trim().Split(',')[1].Trim();
+                                    storedFirstPart = dr["title"].ToString().Trim().Split(',')[0].Trim();
+                                    storedSecondPart = dr["title"].ToString().Trim().Split(',')[1].Trim();
                                 }
                                 catch
                                 {
                                 }
-                                if (strSTitle.Contains(dr["title"].ToString().Trim()) || strSTitle.Contains(str2) || strSTitle.Contains(str3) || (!string.IsNullOrEmpty(str4) && strSTitle.Contains(str4)) || (!string.IsNullOrEmpty(str5) && strSTitle.Contains(str5)))
+                                if (strSTitle.Contains(dr["title"].ToString().Trim()) || strSTitle.Contains(firstHalf) || strSTitle.Contains(secondHalf) || (!string.IsNullOrEmpty(storedFirstPart) && strSTitle.Contains(storedFirstPart)) || (!string.IsNullOrEmpty(storedSecondPart) && strSTitle.Contains(storedSecondPart)))
                                 {
                                     return true;
                                 }
@@ -1458,32 +1458,32 @@ namespace BrareLin
 
                                 strT = strT.Replace("】", "");
 
-                                string str6 = "";
-                                string str7 = "";
+                                string resultFirstPart = "";
+                                string resultSecondPart = "";
                                 try
                                 {
                                     // The comma parts of the result title, with dots removed, are
                                     // looked up as exact titles across the whole title table, not
                                     // only this release's rows.
-                                    str6 = strT.Split(',')[0].Trim().Replace(".", "");
-                                    str7 = strT.Split(',')[1].Trim().Replace(".", "");
+                                    resultFirstPart = strT.Split(',')[0].Trim().Replace(".", "");
+                                    resultSecondPart = strT.Split(',')[1].Trim().Replace(".", "");
                                 }
                                 catch
                                 {
                                 }
-                                if (!string.IsNullOrEmpty(str6))
+                                if (!string.IsNullOrEmpty(resultFirstPart))
                                 {
                                     // Single quotes are doubled so the value stays a valid
                                     // DataTable filter literal.
-                                    DataRow[] dr_tilte1 = dt_tilte.Select("title='" + str6.Trim().Replace("'", "''") + "' ");
+                                    DataRow[] dr_tilte1 = dt_tilte.Select("title='" + resultFirstPart.Trim().Replace("'", "''") + "' ");
                                     if (dr_tilte1.Length > 0)
                                     {
                                         return true;
                                     }
                                 }
-                                if (!string.IsNullOrEmpty(str7))
+                                if (!string.IsNullOrEmpty(resultSecondPart))
                                 {
-                                    DataRow[] dr_tilte1 = dt_tilte.Select("title='" + str7.Trim().Replace("'", "''") + "' ");
+                                    DataRow[] dr_tilte1 = dt_tilte.Select("title='" + resultSecondPart.Trim().Replace("'", "''") + "' ");
                                     if (dr_tilte1.Length > 0)
                                     {
                                         return true;
