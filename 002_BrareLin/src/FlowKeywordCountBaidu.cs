@@ -1522,12 +1522,12 @@ namespace BrareLin
                         {
                             if (!string.IsNullOrEmpty(dr["title"].ToString()))
                             {
-                                string str1 = dr["title"].ToString().Trim();
+                                string storedTitle = dr["title"].ToString().Trim();
                                 // Same half-title test as getTitle, but the keyword is not removed
                                 // first.
-                                string str2 = str1.Substring(0, str1.Length / 2);
-                                string str3 = str1.Substring((str1.Length / 2), (str1.Length - (str1.Length / 2)));
-                                if (strSTitle.Contains(dr["title"].ToString().Trim()) || strSTitle.Contains(str2) || strSTitle.Contains(str3))
+                                string firstHalf = storedTitle.Substring(0, storedTitle.Length / 2);
+                                string secondHalf = storedTitle.Substring((storedTitle.Length / 2), (storedTitle.Length - (storedTitle.Length / 2)));
+                                if (strSTitle.Contains(dr["title"].ToString().Trim()) || strSTitle.Contains(firstHalf) || strSTitle.Contains(secondHalf))
                                 {
                                     return true;
                                 }
