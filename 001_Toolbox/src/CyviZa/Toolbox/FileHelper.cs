@@ -431,11 +431,11 @@ namespace CyviZa.Toolbox
             {
 
                 //  枚举当前目录文件
-                foreach (string sariku in subFiles)
+                foreach (string subFile in subFiles)
                 {
-                    if (sariku.ToLower().EndsWith(".aspx") && sariku.ToLower().IndexOf("buildimage.aspx") < 0 && sariku.ToLower().IndexOf("default.aspx") < 0)
+                    if (subFile.ToLower().EndsWith(".aspx") && subFile.ToLower().IndexOf("buildimage.aspx") < 0 && subFile.ToLower().IndexOf("default.aspx") < 0)
                     {
-                        list.Add(sariku);
+                        list.Add(subFile);
                     }
                 }
             }
@@ -480,11 +480,11 @@ namespace CyviZa.Toolbox
                     {
                         subFiles = Directory.GetFiles(subDir);
 
-                        foreach (string sariku in subFiles)
+                        foreach (string subFile in subFiles)
                         {
-                            if (sariku.ToLower().EndsWith(".aspx") && sariku.ToLower().IndexOf("default.aspx") < 0)
+                            if (subFile.ToLower().EndsWith(".aspx") && subFile.ToLower().IndexOf("default.aspx") < 0)
                             {
-                                list.Add(sariku);
+                                list.Add(subFile);
                             }
                         }
                     }
