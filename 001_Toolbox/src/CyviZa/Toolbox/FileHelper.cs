@@ -870,23 +870,23 @@ namespace CyviZa.Toolbox
                         if (dest.ToLower().Contains("images"))
                         {
                             string[] dests = Directory.GetDirectories(dest);
-                            foreach (string dess in dests)
+                            foreach (string destSubDir in dests)
                             {
-                                if (dess.ToLower().EndsWith(@"\404")
-                                    || dess.ToLower().EndsWith(@"\control")
-                                    || dess.ToLower().EndsWith(@"\fileimgs")
-                                    || dess.ToLower().EndsWith(@"\files")
-                                    || dess.ToLower().EndsWith(@"\jsimg")
-                                    || dess.ToLower().EndsWith(@"\m")
-                                    || dess.ToLower().EndsWith(@"\newsimgs")
-                                    || dess.ToLower().EndsWith(@"\upload")
+                                if (destSubDir.ToLower().EndsWith(@"\404")
+                                    || destSubDir.ToLower().EndsWith(@"\control")
+                                    || destSubDir.ToLower().EndsWith(@"\fileimgs")
+                                    || destSubDir.ToLower().EndsWith(@"\files")
+                                    || destSubDir.ToLower().EndsWith(@"\jsimg")
+                                    || destSubDir.ToLower().EndsWith(@"\m")
+                                    || destSubDir.ToLower().EndsWith(@"\newsimgs")
+                                    || destSubDir.ToLower().EndsWith(@"\upload")
                                    )
                                 {
                                     continue;
                                 }
-                                if (Directory.Exists(dess))
+                                if (Directory.Exists(destSubDir))
                                 {
-                                    Directory.Delete(dess, true);
+                                    Directory.Delete(destSubDir, true);
                                 }
                             }
                         }
