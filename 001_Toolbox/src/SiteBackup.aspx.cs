@@ -153,8 +153,8 @@ public partial class m_StandardSite_SubPage_SiteBackup : System.Web.UI.Page
         update.ReplaceJavascriptCode(dir);
         CyviZa.Toolbox.Log.WriteLog(CyviZa.Toolbox.AppConfig.LogToolBoxMobile, "还原站点设置导航", "" + currentsiteid);
         SiteCreativeHelper creativeHelper = new SiteCreativeHelper();
-        creativeHelper.ExecuteConfigToNavigateData(2, currentsiteid);
-        creativeHelper.ExecuteConfigToNavigateShow(2, currentsiteid);
+        creativeHelper.ExecuteConfigToNavigateData(SiteDeviceType.MobilePhone, currentsiteid);
+        creativeHelper.ExecuteConfigToNavigateShow(SiteDeviceType.MobilePhone, currentsiteid);
 
         ClientScript.RegisterStartupScript(GetType(), "", "<script type=\"text/javascript\">parent.location.reload();</script>");
     }

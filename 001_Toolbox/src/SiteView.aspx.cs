@@ -1483,8 +1483,8 @@ public partial class Admin_StandardSite_SiteView : System.Web.UI.Page, System.We
                     obj.ExecuteConfigToNavigateShow(siteID);
                     Log.WriteLog("LastHandler", "结束处理PC", DateTime.Now.ToString("yyyy-MM-dd hh:mm:sss"));
 
-                    obj.ExecuteConfigToNavigateData(2, siteID);
-                    obj.ExecuteConfigToNavigateShow(2, siteID);
+                    obj.ExecuteConfigToNavigateData(SiteDeviceType.MobilePhone, siteID);
+                    obj.ExecuteConfigToNavigateShow(SiteDeviceType.MobilePhone, siteID);
                     Log.WriteLog("LastHandler", "结束处理手机", DateTime.Now.ToString("yyyy-MM-dd hh:mm:sss"));
 
                     Log.WriteLog("LastHandler", "开始处理二维码 URL:" + strdomain + "/Admin/Others/ReturnEditLogo.aspx?deviceType=2", DateTime.Now.ToString("yyyy-MM-dd hh:mm:sss"));

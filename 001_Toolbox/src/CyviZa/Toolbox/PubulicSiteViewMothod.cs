@@ -824,8 +824,8 @@ namespace CyviZa.Toolbox
       sch.ExecuteConfigToNavigateShow(siteID);
 
       //2012-03-19 适配手机站导航
-      sch.ExecuteConfigToNavigateData(2, siteID);
-      sch.ExecuteConfigToNavigateShow(2, siteID);
+      sch.ExecuteConfigToNavigateData(SiteDeviceType.MobilePhone, siteID);
+      sch.ExecuteConfigToNavigateShow(SiteDeviceType.MobilePhone, siteID);
       AppConfig.CanEditMobilePageElement = false;
 
       //-end.

@@ -1242,7 +1242,7 @@ namespace CyviZa.Toolbox
         /// <returns></returns>
         public bool ExecuteMConfigToNavigateData()
         {
-            return ExecuteConfigToNavigateData(2);
+            return ExecuteConfigToNavigateData(SiteDeviceType.MobilePhone);
         }
 
         /// <summary>
@@ -1328,7 +1328,7 @@ namespace CyviZa.Toolbox
         /// <returns></returns>
         public bool ExecuteMConfigToNavigateShow()
         {
-            return ExecuteConfigToNavigateShow(2);
+            return ExecuteConfigToNavigateShow(SiteDeviceType.MobilePhone);
         }
 
         /// <summary>
