@@ -501,8 +501,7 @@ namespace BrareLin
             GregorianCalendar gc = new GregorianCalendar();
             // With FirstDay, week 1 is the week holding 1 January, and weeks start on Monday. If 1
             // January is a Sunday, that day alone is week 1 and Monday 2 January is week 2.
-            int weekOfYear = gc.GetWeekOfYear(dt, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
-            return weekOfYear;
+            return gc.GetWeekOfYear(dt, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
         }
         public static void SetLog(string StrFileName, string strValue)
         {

@@ -528,8 +528,7 @@ namespace BrareLin
             GregorianCalendar gc = new GregorianCalendar();
             // FirstDay rule starting on Monday: the week holding 1 January is always week 1, even
             // if it has only one day. So the last days of December can fall in week 53 or 54.
-            int weekOfYear = gc.GetWeekOfYear(dt, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
-            return weekOfYear;
+            return gc.GetWeekOfYear(dt, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
         }
 
         /// <summary>

@@ -426,8 +426,7 @@ namespace BrareLin
         private int GetWeekOfYear(DateTime dt)
         {
             System.Globalization.GregorianCalendar gc = new System.Globalization.GregorianCalendar();
-            int weekOfYear = gc.GetWeekOfYear(dt, System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
-            return weekOfYear;
+            return gc.GetWeekOfYear(dt, System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
         }
         #endregion
 

@@ -320,8 +320,7 @@ namespace BrareLin
             System.Globalization.GregorianCalendar gc = new System.Globalization.GregorianCalendar();
             // Week 1 is the week containing 1 January, with weeks starting on Monday. If 1 January
             // is a Wednesday, Monday 6 January starts week 2.
-            int weekOfYear = gc.GetWeekOfYear(dt, System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
-            return weekOfYear;
+            return gc.GetWeekOfYear(dt, System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
         }
 
         public string StrId
