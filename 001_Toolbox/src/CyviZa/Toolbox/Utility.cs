@@ -797,8 +797,7 @@ namespace CyviZa.Toolbox
                 IService logic = DataFactory.CreateByTable(tbName).CreateGeneral(whereFieldValue);
                 logic.SetProperty(SitePublicEnum.DeviceDataType.PC数据, fieldName, fieldValue);
                 string strMsger = string.Empty;
-                bool b_isDo = logic.Update(out strMsger);
-                return b_isDo;
+                return logic.Update(out strMsger);
             }
             catch (Exception er)
             {
