@@ -628,8 +628,7 @@ namespace CyviZa.Toolbox
             get
             {
                 string path = FileHelper.PathCombine(AppConfig.SiteRoot, PageStyleFilePath);
-                string html = FileHelper.ReadAllText(path);
-                return html;
+                return FileHelper.ReadAllText(path);
             }
             set
             {
