@@ -106,7 +106,7 @@ namespace BrareLin
                     return "";
                 }
 
-                string jianJieLink = System.Web.HttpUtility.UrlEncode(keyword, Encoding.GetEncoding("utf-8"));
+                string encodedKeyword = System.Web.HttpUtility.UrlEncode(keyword, Encoding.GetEncoding("utf-8"));
                 HttpWebResponse webResponse = null;
                 Stream resStream;
                 HttpWebRequest wbreq = null;
@@ -121,11 +121,11 @@ namespace BrareLin
                     // a new Guid. The base must end with the query parameter name, for example
                     // "...?wd=". strPage should start with "&". The Guid makes every URL unique,
                     // so no cache can return an earlier page.
-                    wbreq = WebRequest.Create(string.Format("{0}{1}{2}{3}{4}", str, jianJieLink, strPage, "&r=", Guid.NewGuid().ToString())) as HttpWebRequest;
+                    wbreq = WebRequest.Create(string.Format("{0}{1}{2}{3}{4}", str, encodedKeyword, strPage, "&r=", Guid.NewGuid().ToString())) as HttpWebRequest;
                 }
                 else
                 {
-                    wbreq = WebRequest.Create(string.Format("{0}{1}{2}{3}{4}", str, jianJieLink, strPage, "&r=", Guid.NewGuid().ToString())) as HttpWebRequest;
+                    wbreq = WebRequest.Create(string.Format("{0}{1}{2}{3}{4}", str, encodedKeyword, strPage, "&r=", Guid.NewGuid().ToString())) as HttpWebRequest;
                 }
 
                 HttpRequestCachePolicy noCachePolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
@@ -171,12 +171,12 @@ namespace BrareLin
                                 if (str.StartsWith("https", StringComparison.OrdinalIgnoreCase))
                                 {
                                     System.Net.ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(CheckValidationResult);
-                                    wbreq = WebRequest.Create(string.Format("{0}{1}{2}{3}{4}", str, jianJieLink, strPage, "&r=", Guid.NewGuid().ToString())) as HttpWebRequest;
+                                    wbreq = WebRequest.Create(string.Format("{0}{1}{2}{3}{4}", str, encodedKeyword, strPage, "&r=", Guid.NewGuid().ToString())) as HttpWebRequest;
                                     wbreq.ProtocolVersion = HttpVersion.Version10;
                                 }
                                 else
                                 {
-                                    wbreq = WebRequest.Create(string.Format("{0}{1}{2}{3}{4}", str, jianJieLink, strPage, "&r=", Guid.NewGuid().ToString())) as HttpWebRequest;
+                                    wbreq = WebRequest.Create(string.Format("{0}{1}{2}{3}{4}", str, encodedKeyword, strPage, "&r=", Guid.NewGuid().ToString())) as HttpWebRequest;
                                 }
 
 
