@@ -87,7 +87,7 @@ namespace BrareLin
             for (int j = 0; j < array.Length; j++)
             {
                 b = array[j];
-                i *= ((int)(b)) + 1;
+                i *= b + 1;
             }
             return string.Format("{0:x}", i - DateTime.Now.Ticks);
         }
