@@ -630,8 +630,7 @@ namespace SolteVex.PublicClass
                     // during the rebuild.
                     foreach (string sql in sqlStrArr)
                     {
-                        string str11 = sql;
-                        string str2 = str11.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
+                        string str2 = sql.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
                         string colStr = str2.Split(new char[] { ' ' })[0];
                       
                         DataRow[] tRows = tTable.Select("ColumnName='" + colStr + "'");
@@ -652,8 +651,7 @@ namespace SolteVex.PublicClass
                     // its row updated with the source values, keyed by the target Id.
                     foreach (string sql1 in tsqlStrArr)//增删改平滑处理
                     {
-                        string str11 =sql1;
-                        string str2 = str11.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
+                        string str2 = sql1.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
                         string fName1 = "";
                         string fValues1 = "";
                         string colStr = str2.Split(new char[] { ' ' })[0];
@@ -748,11 +746,10 @@ namespace SolteVex.PublicClass
                         xSTr += string.IsNullOrEmpty(xSTr) ? "[" +drT["ColumnName"].ToString()+ "]" : ",[" + drT["ColumnName"].ToString() + "]";
                         foreach (string sql1 in sqlStrArr)//增删改平滑处理
                         {
-                            string str11 = sql1;
                             //全部为现有字段
-                            if ((str11.Contains("\"")&&str11.ToLower().Contains("\"" + drT["ColumnName"].ToString().ToLower() + "\"")) || (str11.Contains("[") && str11.ToLower().Contains("[" + drT["ColumnName"].ToString().ToLower() + "]")) || (str11.Contains("'") && str11.ToLower().Contains("'" + drT["ColumnName"].ToString().ToLower() + "'")) || (str11.Trim().Split(new char[] { ' ' })[0].ToLower() == drT["ColumnName"].ToString().ToLower()))
+                            if ((sql1.Contains("\"")&&sql1.ToLower().Contains("\"" + drT["ColumnName"].ToString().ToLower() + "\"")) || (sql1.Contains("[") && sql1.ToLower().Contains("[" + drT["ColumnName"].ToString().ToLower() + "]")) || (sql1.Contains("'") && sql1.ToLower().Contains("'" + drT["ColumnName"].ToString().ToLower() + "'")) || (sql1.Trim().Split(new char[] { ' ' })[0].ToLower() == drT["ColumnName"].ToString().ToLower()))
                             {
-                                sTr += string.IsNullOrEmpty(sTr) ? str11  : "," + str11;
+                                sTr += string.IsNullOrEmpty(sTr) ? sql1  : "," + sql1;
                             }
 
                         }
