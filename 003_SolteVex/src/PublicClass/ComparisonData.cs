@@ -630,8 +630,8 @@ namespace SolteVex.PublicClass
                     // during the rebuild.
                     foreach (string sql in sqlStrArr)
                     {
-                        string str2 = sql.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
-                        string colStr = str2.Split(new char[] { ' ' })[0];
+                        string plainDefinition = sql.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
+                        string colStr = plainDefinition.Split(new char[] { ' ' })[0];
                       
                         DataRow[] tRows = tTable.Select("ColumnName='" + colStr + "'");
                         if (tRows.Length == 0)
@@ -651,10 +651,10 @@ namespace SolteVex.PublicClass
                     // its row updated with the source values, keyed by the target Id.
                     foreach (string sql1 in tsqlStrArr)//增删改平滑处理
                     {
-                        string str2 = sql1.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
+                        string plainDefinition = sql1.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
                         string fName1 = "";
                         string fValues1 = "";
-                        string colStr = str2.Split(new char[] { ' ' })[0];
+                        string colStr = plainDefinition.Split(new char[] { ' ' })[0];
                        
                         DataRow[] sRows = sTable.Select("ColumnName='" + colStr + "'");//源表存在的字段
                         if(sRows.Length == 0)
@@ -907,15 +907,15 @@ namespace SolteVex.PublicClass
             // brackets and line breaks removed.
             foreach (string sql in sColumnStr.Split(new char[]{','}))
             {
-                string str1 = sql.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
-                string name1 = str1.Split(new char[] { ' ' })[0];
-                sTr += string.IsNullOrEmpty(sTr) ? name1 : "," + name1;
+                string plainDefinition = sql.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
+                string columnName = plainDefinition.Split(new char[] { ' ' })[0];
+                sTr += string.IsNullOrEmpty(sTr) ? columnName : "," + columnName;
             }
             foreach (string sql in tColumnStr.Split(new char[] { ',' }))
             {
-               string str1 = sql.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
-                string name1 = str1.Split(new char[] { ' ' })[0];
-                fSTr += string.IsNullOrEmpty(fSTr) ? name1 : "," + name1;
+               string plainDefinition = sql.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
+                string columnName = plainDefinition.Split(new char[] { ' ' })[0];
+                fSTr += string.IsNullOrEmpty(fSTr) ? columnName : "," + columnName;
             }
             if (!this.CompareString(sTr, fSTr))
             {//不相同
@@ -944,8 +944,8 @@ namespace SolteVex.PublicClass
                     {
                         foreach (string sql in sColumnStr.Split(new char[] { ',' }))
                         {
-                            string str1 = sql.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
-                            string name1 = str1.Split(new char[] { ' ' })[0];
+                            string plainDefinition = sql.Replace("\"", "").Replace("[", "").Replace("]", "").Replace("'", "").Replace("\n", "").Replace("\r", "").Trim();
+                            string columnName = plainDefinition.Split(new char[] { ' ' })[0];
                             if (sql.Contains("\"" + sTable.Columns[i].ColumnName + "\""))
                             {
                                 fSTr += string.IsNullOrEmpty(fSTr) ? sql : "," + sql;
@@ -958,7 +958,7 @@ namespace SolteVex.PublicClass
                             {
                                 fSTr += string.IsNullOrEmpty(fSTr) ? sql : "," + sql;
                             }
-                            else if (name1 == sTable.Columns[i].ColumnName)
+                            else if (columnName == sTable.Columns[i].ColumnName)
                             {
                                 fSTr += string.IsNullOrEmpty(fSTr) ? sql : "," + sql;
                             }
