@@ -95,12 +95,12 @@ namespace SolteVex.SystemForms
 
             string ServerV = SolteVex.PublicClass.UpgradeClass.GetSiteServerLastVersion(out lastVersion);
 
-            string str5 = SolteVex.PublicClass.UpgradeClass.GetRemoteWebVersion(SiteId, out oErr);
+            string remoteWebVersion = SolteVex.PublicClass.UpgradeClass.GetRemoteWebVersion(SiteId, out oErr);
 
-            if (!string.IsNullOrEmpty(ServerV) && (!string.IsNullOrEmpty(str5)))
+            if (!string.IsNullOrEmpty(ServerV) && (!string.IsNullOrEmpty(remoteWebVersion)))
             {
                 this.serverNum = Shove._Convert.StrToLong(ServerV.Split(new char[] { ',' })[1], 1L);
-                this.clientNum = Shove._Convert.StrToLong(str5.Split(new char[] { ',' })[1], 1L);
+                this.clientNum = Shove._Convert.StrToLong(remoteWebVersion.Split(new char[] { ',' })[1], 1L);
             }
         }
 
