@@ -533,16 +533,16 @@ namespace SolteVex.ManageDataBlock.QuicklyCreateResource
         /// "C:\\site\\Images\\x". If both attempts throw (null or invalid characters), the result
         /// is "".
         /// </summary>
-        public static string PathCombine(string str1,string str2)
+        public static string PathCombine(string path1,string path2)
         {
 
             string s = "";
             try
             {
-                str1 = str1.TrimEnd(new char[] { '\\' }).TrimEnd(new char[] { '/' });
-                str1 = string.Format("{0}\\", str1);
-                str2 = str2.TrimStart(new char[] { '\\' }).TrimStart(new char[] { '/' });
-                s = System.IO.Path.Combine(str1, str2);
+                path1 = path1.TrimEnd(new char[] { '\\' }).TrimEnd(new char[] { '/' });
+                path1 = string.Format("{0}\\", path1);
+                path2 = path2.TrimStart(new char[] { '\\' }).TrimStart(new char[] { '/' });
+                s = System.IO.Path.Combine(path1, path2);
                 // The round trip through "/" turns every separator into a backslash, including any
                 // inside the parts.
                 s = s.Replace("\\", "/");
@@ -554,7 +554,7 @@ namespace SolteVex.ManageDataBlock.QuicklyCreateResource
             {
                 try
                 {
-                    s = System.IO.Path.Combine(str1, str2.TrimStart(new char[] { '\\' }).TrimStart(new char[] { '/' }));
+                    s = System.IO.Path.Combine(path1, path2.TrimStart(new char[] { '\\' }).TrimStart(new char[] { '/' }));
                 }
                 catch 
                 {
