@@ -106,7 +106,7 @@ namespace SolteVex
                 // length before the timer starts. Once the stream is null or closed, Position
                 // throws, and the catch below fills the bar and stops the timer.
                 processBar1.proBar.Value = (int)m_pFileStream.Position;
-                processBar1.lblbfb.Text = GetPercent(processBar1.proBar.Maximum, processBar1.proBar.Value) + "%";
+                processBar1.lblPercent.Text = GetPercent(processBar1.proBar.Maximum, processBar1.proBar.Value) + "%";
                 processBar1.lblFileName.Text = "正在上传:" + currFileName;
                 this.Update();
             }

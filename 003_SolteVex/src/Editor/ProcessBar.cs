@@ -10,21 +10,21 @@ namespace SolteVex
     {
         public ProgressBar proBar;
         public Label lblFileName;
-        public Label lblbfb;
+        public Label lblPercent;
 
         public ProcessBar()
         {
             lblFileName = new Label();
             lblFileName.Dock = DockStyle.Top;
             lblFileName.Height = 14;
-            lblbfb = new Label();
-            lblbfb.Dock = DockStyle.Right;
-            lblbfb.Width = 40;
-            lblbfb.TextAlign = ContentAlignment.MiddleRight;
+            lblPercent = new Label();
+            lblPercent.Dock = DockStyle.Right;
+            lblPercent.Width = 40;
+            lblPercent.TextAlign = ContentAlignment.MiddleRight;
             proBar = new ProgressBar();
             proBar.Dock = DockStyle.Fill;
             Controls.Add(proBar);
-            Controls.Add(lblbfb);
+            Controls.Add(lblPercent);
             Controls.Add(lblFileName);
         }
     }
