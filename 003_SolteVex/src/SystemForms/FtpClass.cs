@@ -672,8 +672,7 @@ namespace SolteVex.SystemForms
         {
             string erMsg = "";
             // The error text is dropped; -1 still marks failure.
-            long i = GetFileSize(fileName, out erMsg);
-            return i;
+            return GetFileSize(fileName, out erMsg);
         }
 
         /// <summary>
