@@ -174,11 +174,11 @@ namespace SolteVex.SystemForms.Upgrade
                 return;
             }
 
-            // Only state 2 moves the bar and state 5 ends polling with the network message. Every
+            // Only Downloading moves the bar and Error ends polling with the network message. Every
             // other state leaves the timer running unchanged.
             switch (_UpdateETerrace.RunState)
             {
-                case 2:
+                case (int)ThreadUpdate.enumRunState.Downloading:
                     // Once the bar has passed its full width, further ticks change nothing.
                     if (this.UpProgress.GoWidth > this._StepWidth)
                     {
@@ -194,12 +194,12 @@ namespace SolteVex.SystemForms.Upgrade
                     }
 
                     break;
-                case 0:
-                case 1:
-                case 3:
-                case 4:
+                case (int)ThreadUpdate.enumRunState.Wait:
+                case (int)ThreadUpdate.enumRunState.Runing:
+                case (int)ThreadUpdate.enumRunState.Complete:
+                case (int)ThreadUpdate.enumRunState.CompleteProcess:
                     break;
-                case 5:
+                case (int)ThreadUpdate.enumRunState.Error:
                     ((System.Windows.Forms.Timer)sender).Stop();
                     // Setting the cancel flag makes any later tick stop its timer at once.
                     _CancelUpdate = true;
