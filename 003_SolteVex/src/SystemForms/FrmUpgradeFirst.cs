@@ -305,11 +305,11 @@ namespace SolteVex.SystemForms
 
             bool BeUpdate = false;
 
-            FrmUpgradeSecend.UpdateMessage msg1 = new FrmUpgradeSecend.UpdateMessage();
+            FrmUpgradeSecend.UpdateMessage terminalMsg = new FrmUpgradeSecend.UpdateMessage();
 
-            FrmUpgradeSecend.UpdateMessage msg2 = new FrmUpgradeSecend.UpdateMessage();
+            FrmUpgradeSecend.UpdateMessage serverWebMsg = new FrmUpgradeSecend.UpdateMessage();
 
-            FrmUpgradeSecend.UpdateMessage msg3 = new FrmUpgradeSecend.UpdateMessage();
+            FrmUpgradeSecend.UpdateMessage clientWebMsg = new FrmUpgradeSecend.UpdateMessage();
 
             // Compares the numbers after the comma, with -1 when they don't parse. With a server
             // value of "3.3.0,330" and installed "3.2.6,326", 330 > 326, so the client is
@@ -317,10 +317,10 @@ namespace SolteVex.SystemForms
             if (ECVersion.Tag != null
                 && Shove._Convert.StrToInt(PublicValue.systemConfig.server_version_num.Split(',')[1], -1) > Shove._Convert.StrToInt(ECVersion.Tag.ToString().Split(',')[1], -1))
             {
-                msg1.BeUpdate = true;
-                msg1.Message = "";
-                msg1.FullVersion = ECVersion.Tag.ToString();
-                msg1.Version = ECVersion.Text;
+                terminalMsg.BeUpdate = true;
+                terminalMsg.Message = "";
+                terminalMsg.FullVersion = ECVersion.Tag.ToString();
+                terminalMsg.Version = ECVersion.Text;
                 BeUpdate = true;
             }
             else
@@ -328,22 +328,22 @@ namespace SolteVex.SystemForms
                 if (ECVersion.Tag == null
                     || Shove._Convert.StrToInt(PublicValue.systemConfig.server_version_num.Split(',')[1], -1) != Shove._Convert.StrToInt(ECVersion.Tag.ToString().Split(',')[1], -1))
                 {
-                    msg1.Message = ECVersion.Text;
-                    msg1.FullVersion = ECVersion.Tag.ToString();
-                    msg1.BeUpdate = false;
+                    terminalMsg.Message = ECVersion.Text;
+                    terminalMsg.FullVersion = ECVersion.Tag.ToString();
+                    terminalMsg.BeUpdate = false;
                 }
                 else
                 {
-                    msg1.Message = "";
-                    msg1.FullVersion = ECVersion.Tag.ToString();
-                    msg1.Version = ECVersion.Text;
-                    msg1.BeUpdate = false;
+                    terminalMsg.Message = "";
+                    terminalMsg.FullVersion = ECVersion.Tag.ToString();
+                    terminalMsg.Version = ECVersion.Text;
+                    terminalMsg.BeUpdate = false;
                 }
             }
 
             // Asked first because a client upgrade restarts the program, and saying No abandons
             // all three upgrades.
-            if (msg1.BeUpdate)
+            if (terminalMsg.BeUpdate)
             {
                 ShoveMessageBox shoveMessageBox = new ShoveMessageBox("升级过程中将会重启客户端是否继续?", "系统提示", MessageBoxButtons.YesNo);
                 if (shoveMessageBox.ShowDialog() == DialogResult.No)
@@ -357,10 +357,10 @@ namespace SolteVex.SystemForms
             if (DSVersion.Tag != null && ESVersion.Tag != null
                 && Shove._Convert.StrToInt(ESVersion.Tag.ToString().Split(',')[1], -1) > Shove._Convert.StrToInt(DSVersion.Tag.ToString().Split(',')[1], -1))
             {
-                msg2.BeUpdate = true;
-                msg2.Message = "";
-                msg2.FullVersion = DSVersion.Tag.ToString();
-                msg2.Version = DSVersion.Text;
+                serverWebMsg.BeUpdate = true;
+                serverWebMsg.Message = "";
+                serverWebMsg.FullVersion = DSVersion.Tag.ToString();
+                serverWebMsg.Version = DSVersion.Text;
                 BeUpdate = true;
             }
             else
@@ -368,25 +368,25 @@ namespace SolteVex.SystemForms
                 if (DSVersion.Tag == null || ESVersion.Tag == null
                     || Shove._Convert.StrToInt(ESVersion.Tag.ToString().Split(',')[1], -1) != Shove._Convert.StrToInt(DSVersion.Tag.ToString().Split(',')[1], -1))
                 {
-                    msg2.Message = DSVersion.Text;
-                    msg2.BeUpdate = false;
+                    serverWebMsg.Message = DSVersion.Text;
+                    serverWebMsg.BeUpdate = false;
                 }
                 else
                 {
-                    msg2.Message = "";
-                    msg2.FullVersion = DSVersion.Tag.ToString();
-                    msg2.Version = DSVersion.Text;
-                    msg2.BeUpdate = false;
+                    serverWebMsg.Message = "";
+                    serverWebMsg.FullVersion = DSVersion.Tag.ToString();
+                    serverWebMsg.Version = DSVersion.Text;
+                    serverWebMsg.BeUpdate = false;
                 }
             }
 
             if (FDVersion.Tag != null && ESVersion.Tag != null
                 && Shove._Convert.StrToInt(ESVersion.Tag.ToString().Split(',')[1], -1) > Shove._Convert.StrToInt(FDVersion.Tag.ToString().Split(',')[1], -1))
             {
-                msg3.BeUpdate = true;
-                msg3.Message = "";
-                msg3.FullVersion = FDVersion.Tag.ToString();
-                msg3.Version = FDVersion.Text;
+                clientWebMsg.BeUpdate = true;
+                clientWebMsg.Message = "";
+                clientWebMsg.FullVersion = FDVersion.Tag.ToString();
+                clientWebMsg.Version = FDVersion.Text;
                 BeUpdate = true;
             }
             else
@@ -394,15 +394,15 @@ namespace SolteVex.SystemForms
                 if (FDVersion.Tag == null || ESVersion.Tag == null
                     || Shove._Convert.StrToInt(ESVersion.Tag.ToString().Split(',')[1], -1) != Shove._Convert.StrToInt(FDVersion.Tag.ToString().Split(',')[1], -1))
                 {
-                    msg3.Message = FDVersion.Text;
-                    msg3.BeUpdate = false;
+                    clientWebMsg.Message = FDVersion.Text;
+                    clientWebMsg.BeUpdate = false;
                 }
                 else
                 {
-                    msg3.Message = "";
-                    msg3.FullVersion = FDVersion.Tag.ToString();
-                    msg3.Version = FDVersion.Text;
-                    msg3.BeUpdate = false;
+                    clientWebMsg.Message = "";
+                    clientWebMsg.FullVersion = FDVersion.Tag.ToString();
+                    clientWebMsg.Version = FDVersion.Text;
+                    clientWebMsg.BeUpdate = false;
                 }
             }
 
@@ -439,7 +439,7 @@ namespace SolteVex.SystemForms
                 }
                 else
                 {
-                    FrmUpgradeSecend fus = new FrmUpgradeSecend(this.CorporationName.Text, PublicValue.systemConfig.server_version_num, msg1, msg2, msg3, false);
+                    FrmUpgradeSecend fus = new FrmUpgradeSecend(this.CorporationName.Text, PublicValue.systemConfig.server_version_num, terminalMsg, serverWebMsg, clientWebMsg, false);
                     // Hidden rather than closed so it stays alive as the owner context while the
                     // second dialog runs modally. It is closed afterwards.
                     this.Hide();
