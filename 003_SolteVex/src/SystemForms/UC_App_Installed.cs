@@ -504,14 +504,14 @@ namespace SolteVex.SystemForms
                 DataTable d_APPs = PublicClass.IsvClientFunction.GetApplications(PublicClass.IsvClientFunction.GetAppType.正常, true, false, appTypeId, null);
                 if (d_APPs != null)
                 {
-                    foreach (DataRow dr1 in d_APPs.Rows)
+                    foreach (DataRow appRow in d_APPs.Rows)
                     {
                         dr = dtAppList.NewRow();
-                        dr["site_alias"] = dr1["name"];
+                        dr["site_alias"] = appRow["name"];
                         dr["UnifyId"] = "-1";
                         dr["OwnerId"] = "10000";
-                        dr["CreateDate"] = dr1["DateTime"];
-                        dr["application_id"] = dr1["Id"];
+                        dr["CreateDate"] = appRow["DateTime"];
+                        dr["application_id"] = appRow["Id"];
                         dr["is_system"] = "1";
                         dtAppList.Rows.Add(dr);
                     }
@@ -527,14 +527,14 @@ namespace SolteVex.SystemForms
                 DataRow dr = null;
                 string sql = string.Format("{0}{1}", "", "");
                 DataTable d_APPs = SQLiteHelper.GetDataTable(sql);
-                foreach (DataRow dr1 in d_APPs.Rows)
+                foreach (DataRow appRow in d_APPs.Rows)
                 {
                     dr = dtAppList.NewRow();
-                    dr["site_alias"] = dr1["name"];
+                    dr["site_alias"] = appRow["name"];
                     dr["UnifyId"] = "-1";
                     dr["OwnerId"] = "10000";
-                    dr["CreateDate"] = dr1["DateTime"];
-                    dr["application_id"] = dr1["Id"];
+                    dr["CreateDate"] = appRow["DateTime"];
+                    dr["application_id"] = appRow["Id"];
                     dr["is_system"] = "1";
                     dtAppList.Rows.Add(dr);
                 }
