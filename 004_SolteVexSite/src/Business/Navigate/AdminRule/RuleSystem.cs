@@ -1,179 +1,196 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
+using SolteVex.Site.Log;
 using SolteVex.Site.Service.Base;
 using Shove.DatabaseFactory;
-using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
+using SolteVex.Site.Business.Navigate.Public;
+using System.Collections.Generic;
+using static Shove.DatabaseFactory.Factory;
+
 
 namespace SolteVex.Site.Business.Navigate.AdminRule
 {
     /// <summary>
-    /// Admin permission entry read from T_BPList.
+    /// 系统规则配置
     /// </summary>
-    public class RuleSystem : SolteVex.Site.Service.Base.Service, IRuleItem
+    public class RuleSystem : SolteVex.Site.Service.Base.Service,IRuleItem
     {
         public static readonly string TableName = "T_BPList";
-        public static string[] QueryFields = new string[] 
-		{ 
-			"Id",
-            "PowerName",
-			"Description",
-            "Order",
-            "Type",
-            "ParentId",
-		};
 
         /// <summary>
-        /// 该系统管理权限的名称
+        /// 查询字段列
+        /// </summary>
+        public static string[] QueryFields = new string[] { 
+				"Id","PowerName", "Description", "Order"
+				,"Type", "ParentId"};
+
+        /// <summary>
+        /// 系统规则名称
         /// </summary>
         public string Name { get; set; }
+
         /// <summary>
-        /// 对该管理权限组件的说明
+        /// 系统规则描述
         /// </summary>
         public string Description { get; set; }
 
+        /// <summary>
+        /// 系统规则排列号
+        /// </summary>
         public int Order { get; set; }
 
-        public int Type { get; set; }
         /// <summary>
-        /// 父Id
+        /// 此配置类型
+        /// </summary>
+        public int Type { get; set; }
+
+        /// <summary>
+        /// 父级规则
         /// </summary>
         public long ParentId { get; set; }
 
         /// <summary>
-        /// Ids below 1 give ID -1 without querying the database.
+        /// 构造函数
         /// </summary>
+        /// <param name="id">系统规则id</param>
         protected RuleSystem(long id)
         {
+            // IDs below 1 mark the object as not found (-1) without querying.
             base.TableName = TableName;
-
             if (id < 1)
             {
-                ID = -1;
-
+                this.ID = -1;
                 return;
             }
-
-            DataTable dtbData = null;
-
+            DataTable dtValue = null;
             try
             {
-                dtbData = Factory.Open(TableName, new FieldCollect(QueryFields), "Id=" + id, string.Empty, 0, 0);
+                // Opens through Factory without an OpenFactory call first, unlike the other
+                // loaders.
+                dtValue = this.Factory.Open(TableName, new FieldCollect(RuleSystem.QueryFields), "Id=" + id, string.Empty, 0, 0);
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                // Errors are logged and not thrown, so the caller gets an object without row data.
-                SitePublicFunction.RecordError(e);
-
+                // On error the connection is not closed here, and ID stays at its default.
+                SitePublicFunction.RecordError(ex);
                 return;
             }
-
-            CloseFactory(false);
-
-            // With no matching row the properties keep their defaults.
-            if (dtbData == null || dtbData.Rows.Count == 0)
+            this.CloseFactory(false);
+            if (dtValue == null || dtValue.Rows.Count == 0)
             {
-                if (dtbData != null)
-                {
-                    dtbData.Dispose();
-                }
-
+                if (dtValue != null) dtValue.Dispose();
                 return;
             }
-
-            Init(dtbData.Rows[0]);
-            dtbData.Dispose();
+            this.Init(dtValue.Rows[0]);
+            dtValue.Dispose();
         }
 
         /// <summary>
         /// 构造函数
         /// </summary>
-        /// <param name="rowInfo">该节点所对应的数据行</param>
+        /// <param name="rowInfo">DataRow对象</param>
         protected RuleSystem(DataRow rowInfo)
         {
             base.TableName = TableName;
-
-            Init(rowInfo);
+            this.Init(rowInfo);
         }
 
+        /// <summary>
+        /// 根据ID创建一个RuleSystem对像
+        /// </summary>
+        /// <param name="id">对象ID</param>
+        /// <returns>返回规则对象</returns>
         public static IRuleItem Create(long id)
         {
             return new RuleSystem(id);
         }
 
+        /// <summary>
+        /// 根椐一个DataRow对象创建一个RuleSystem对象 
+        /// </summary>
+        /// <param name="rowInfo">一个DataRow对象</param>
+        /// <returns>返回规则对象</returns>
         public static RuleSystem Create(DataRow rowInfo)
         {
             return new RuleSystem(rowInfo);
         }
 
-        /// <summary>
-        /// 初始化该节点的信息
-        /// </summary>
-        /// <param name="rowInfo">该节点所对应的数据行</param>
         protected void Init(DataRow rowInfo)
         {
             if (rowInfo == null)
             {
-                ID = -1;
-
+                this.ID = -1;
                 return;
             }
-
-            // Numeric columns that cannot be parsed become -1, so -1 marks a bad value rather than
-            // a real 0. Name is read from the PowerName column.
-            ID = Shove._Convert.StrToLong(rowInfo["Id"].ToString(), -1);
-            Name = rowInfo["PowerName"].ToString();
-            Description = rowInfo["Description"].ToString();
-            Order = Shove._Convert.StrToInt(rowInfo["Order"].ToString(), -1);
-            Type = Shove._Convert.StrToInt(rowInfo["Type"].ToString(), -1);
-            ParentId = Shove._Convert.StrToLong(rowInfo["ParentId"].ToString(), -1);
+            // Each missing or non-numeric field becomes -1, not 0.
+            this.ID = Shove._Convert.StrToLong(rowInfo["Id"].ToString(), -1);
+            this.Name = rowInfo["PowerName"].ToString();
+            this.Description = rowInfo["Description"].ToString();
+            this.Order = Shove._Convert.StrToInt(rowInfo["Order"].ToString(), -1);
+            this.Type = Shove._Convert.StrToInt(rowInfo["Type"].ToString(), -1);
+            this.ParentId = Shove._Convert.StrToLong(rowInfo["ParentId"].ToString(), -1);
         }
 
         /// <summary>
-        /// 根据条件得到该系统管理权限列表
+        /// 增加一个新对象的数据验证
         /// </summary>
-        /// <param name="condition">条件</param>
-        /// <param name="order">排序方式</param>
-        /// <param name="beginIndex">读取索引起始位(0表示从第一行开始读取)</param>
-        /// <param name="pageSize">读取的行数(0表示不限制行数)</param>
-        /// <param name="erMsg">出错时返回的错误原因</param>
-        /// <returns>成功返回该系统管理权限列表，失败返回长度为0的该系统管理权限列表</returns>
+        /// <param name="erMsg">错误提示</param>
+        /// <returns>true成功,false失败</returns>
+        public override bool VerifyAdd(out string erMsg)
+        {
+            erMsg = string.Empty;
+            return true;
+        }
+
+        /// <summary>
+        /// 修改字段方法
+        /// </summary>
+        /// <param name="erMsg">错误提示</param>
+        /// <returns>true成功,false失败</returns>
+        public override bool VerifyUpdate(out string erMsg)
+        {
+            erMsg = string.Empty;
+            // Update is allowed only for rows that were loaded.
+            if (this.ID < 1)
+            {
+                return false;
+            }
+            return true;
+        }
+
+
+
+        /// <summary>
+        /// Returns one page of rules. On an error the list is empty and erMsg holds the message.
+        /// The condition and order strings go into SQL unchanged.
+        /// </summary>
         public static List<RuleSystem> QueryByObject(string condition, string order, int beginIndex, int pageSize, out string erMsg)
         {
-            // Both a query error and a null table return an empty list, but erMsg is set only on
-            // an exception. Rows are wrapped with Create(DataRow), so there is no extra read per
-            // row.
             erMsg = string.Empty;
-            DataTable dtbData = null;
-            List<RuleSystem> records = new List<RuleSystem>();
-            DBFactory bg = DBFactory.Create(false);
-
+            DataTable value = null;
+            List<RuleSystem> list = new List<RuleSystem>();
+            DBFactory df = DBFactory.Create(false);
             try
             {
-                dtbData = bg.Factory.Open(TableName, new FieldCollect(QueryFields), condition, order, beginIndex, pageSize);
+                value = df.Factory.Open(TableName, new FieldCollect(QueryFields), condition, order, beginIndex, pageSize);
             }
-            catch (Exception e)
+            catch (System.Exception ex)
             {
-                bg.CloseFactory(true);
-                erMsg = e.Message;
-                SitePublicFunction.RecordError(e);
-
-                return records;
+                df.CloseFactory(true);
+                erMsg = ex.Message;
+                SitePublicFunction.RecordError(ex);
+                return list;
             }
-
-            bg.CloseFactory(false);
-
-            if (dtbData == null)
+            df.CloseFactory(false);
+            if (value == null)
             {
-                return records;
+                return list;
             }
-
-            foreach (DataRow rowItem in dtbData.Rows)
+            foreach (DataRow dr in value.Rows)
             {
-                records.Add(Create(rowItem));
+                list.Add(Create(dr));
             }
-
-            return records;
+            return list;
         }
     }
 }
