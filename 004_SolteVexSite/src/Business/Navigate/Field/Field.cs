@@ -1,114 +1,113 @@
 using System;
-using System.Linq;
-using System.Text;
 using System.Data;
+using System.Text;
+using Shove;
 using Shove.DatabaseFactory;
-using System.Data.Common;
+using System.Text.RegularExpressions;
+using SolteVex.Site.Business;
 using SolteVex.Site.Service.Base;
 using SolteVex.Site.Cache;
-using System.Web;
 using SolteVex.Site.Business.Navigate.Base;
-using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
-using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
 
 namespace SolteVex.Site.Business.Navigate.Field
 {
     /// <summary>
-    /// One column definition of a content table, with separate storage names for PC, mobile, WeChat
-    /// and App visitors.
+    /// 系统内部使用的字段数据对象
+    /// 此对象中封装了普通字段和虚拟字段的数据结构
+    /// 注意：该对象中已经对字段名称进行特殊处理，所以，不可以将该对象用于使用数据库表字段一一对应的操作
     /// </summary>
     public class Field
     {
-        #region ========变量及属性========
+        #region 查询字段
         /// <summary>
-        /// Column list for reading T_TableColumns and T_VirtualColumns by id.
+        /// Column list matching the configured-field query: the alias name comes from the config
+        /// row "a", every other column from the column definition "b". ColumnName is selected twice
+        /// so the PC name is also readable as PcColumnName.
         /// </summary>
-        public static string[] QueryFields = new string[] { "Id", "ColumnAliasName", "TableId", "ColumnName", "ColumnName", "MColumnName", "WeixinColumnName", "AppColumnName", "ColumnType", "ColumnLength", "ColumnRadixPoint", "ColumnInitValue", "ColumnEditType", "isSystem", "isShow", "IsMust", "IsReadOnly", "DisplayOrder", "Description", "Order", "PromptText" };
-        /// <summary>
-        /// 单查询tables用。请将查询命名如a.ColumnAliasName,b.[ColumnName] as ColumnAliasName
-        /// </summary>
-        public const string InfoField = "a.ColumnAliasName,b.Id,b.TableId,b.ColumnName,b.ColumnName as PcColumnName,b.MColumnName,b.WeixinColumnName,b.AppColumnName,b.ColumnType,b.ColumnLength,b.ColumnRadixPoint,b.ColumnInitValue,b.ColumnEditType,b.isSystem,b.isShow,b.IsMust,b.IsReadOnly,b.DisplayOrder,b.Description,b.[Order],b.PromptText";
-        public int ID;
+        public const string InfoField = "a.ColumnAliasName,a.Id as ConfigID,b.Id,b.TableId,b.ColumnName,b.ColumnName as PcColumnName,b.MColumnName,b.WeixinColumnName,b.AppColumnName,b.ColumnType,b.ColumnLength,b.ColumnRadixPoint,b.ColumnInitValue,b.ColumnEditType,b.isSystem,b.isShow,b.IsMust,b.IsReadOnly,b.DisplayOrder,b.Description,b.[Order],b.PromptText";
+
+        #endregion
+
+        public  int ID;
         public int TableId;
+        public string FiledsText;
+        /// <summary>
+        /// PC端字段名称
+        /// </summary>
         public string PCFieldsName = string.Empty;
         private string _MFieldsName = string.Empty;
         private string _WFieldsName = string.Empty;
         private string _AppFieldsName = string.Empty;
         /// <summary>
-        /// 根据当前浏览设备返回对应的字段名称
+        /// 获取设备类型可用的字段名称
+        /// 注意，此处使用当前页面可访问设备类型来判断是否可以使用对应的字段
         /// </summary>
         public string FieldsName
         {
             get
             {
-                // Picks the storage column for the current visitor's device. Any device value not
-                // listed falls back to the PC column.
+                // Chooses the column name for the device of the current request: 1 gives PC, 2
+                // gives mobile, 3 gives Weixin, 4 gives SDK. Any other value falls back to the PC
+                // name.
                 switch (SolteVex.Site.Cache.CachePage.CurrentVisitDevice)
                 {
-                    case (int)SitePublicEnum.DeviceDataType.PC数据:
-                        return PCFieldsName;
-                    case (int)SitePublicEnum.DeviceDataType.手机数据:
-                        return MFieldsName;
-                    case (int)SitePublicEnum.DeviceDataType.微信数据:
-                        return WFieldsName;
-                    case (int)SitePublicEnum.DeviceDataType.APP数据:
-                        return AppFieldsName;
+                    case 1:
+                            return this.PCFieldsName;
+
+                    case 2:
+                            return this.MFieldsName;
+
+                    case 3:
+                            return this.WFieldsName;
+
+                    case 4:
+                        return this.AppFieldsName;
+
                     default:
-                        return PCFieldsName;
+                        return this.PCFieldsName;
                 }
             }
         }
         /// <summary>
-        /// 手机端的字段名称，用于存储
+        /// 移动端字段名称
         /// </summary>
         public string MFieldsName
         {
             get
             {
-                // An empty mobile name means the mobile visitor shares the PC column. The WeChat
-                // and App getters below follow the same rule.
-                if (string.IsNullOrEmpty(_MFieldsName))
-                    return PCFieldsName;
+                // An unset mobile name resolves to the PC name. Because of this the getter never
+                // returns empty while PCFieldsName is set.
+                if (string.IsNullOrEmpty(_MFieldsName)) return this.PCFieldsName;
                 return _MFieldsName;
             }
-            set
-            {
-                _MFieldsName = value;
-            }
+            set { _MFieldsName = value; }
         }
         /// <summary>
-        /// 微信端的字段名称，用于存储
+        /// 微信端字段名称
         /// </summary>
         public string WFieldsName
         {
             get
             {
-                if (string.IsNullOrEmpty(_WFieldsName))
-                    return PCFieldsName;
+                // Same fallback as the mobile name: an empty Weixin name reads as the PC name.
+                if (string.IsNullOrEmpty(_WFieldsName)) return this.PCFieldsName;
                 return _WFieldsName;
             }
-            set
-            {
-                _WFieldsName = value;
-            }
+            set { _WFieldsName = value; }
         }
         /// <summary>
-        /// App端的字段名称，用于存储
+        /// SDK端字段名称
         /// </summary>
         public string AppFieldsName
         {
             get
             {
-                if (string.IsNullOrEmpty(_AppFieldsName))
-                    return PCFieldsName;
+                // Same fallback as the mobile name: an empty SDK name reads as the PC name.
+                if (string.IsNullOrEmpty(_AppFieldsName)) return this.PCFieldsName;
                 return _AppFieldsName;
             }
-            set
-            {
-                _AppFieldsName = value;
-            }
+            set { _AppFieldsName = value; }
         }
-        public string FiledsText;
         public string DataType;
         public string EditType;
         public string ColumnInitValue;
@@ -116,21 +115,15 @@ namespace SolteVex.Site.Business.Navigate.Field
         public int Point;
         public bool IsSystem;
         public bool IsMust;
-        bool _IsReadonly = false;
-        /// <summary>
-        /// 是否是只读。如果字段是工业数据总站的且不是工业数据总站的站点则返回true
-        /// </summary>
         public bool IsReadonly
         {
             get
             {
-                // On sites that are not the industry data master site, columns named IsMust or
-                // IsHide always read as read-only, whatever flag is stored. The setter only
-                // changes the stored flag.
+                // Outside the industry data master site, the IsMust and IsHide columns always
+                // report read-only, whatever value was stored.
                 if (!SitePublicValue.SiteConfig.IsIndustryDataMasterSite)
                 {
-                    if (this.PCFieldsName == "IsMust" || this.PCFieldsName == "IsHide")
-                        return true;
+                    if (this.PCFieldsName == "IsMust" || this.PCFieldsName == "IsHide") return true;
                 }
                 return _IsReadonly;
             }
@@ -139,382 +132,157 @@ namespace SolteVex.Site.Business.Navigate.Field
                 _IsReadonly = value;
             }
         }
-        public int DisplayOrder;
-        public int Order;
+        private bool _IsReadonly = false;
+        public int DisplayOrder = 0;
+        public int Order = 0;
         public bool IsShow;
+		public string PromptText;
         /// <summary>
-        /// 显示在填写界面中的提示信息
+        /// 在良性设备函数环境下使用加载字段信息
+        /// 注意默认加载PC字段
         /// </summary>
-        public string PromptText;
-        #endregion
-
-        public static Field Create(System.Data.DataRow rowInfo)
-        {
-            Field field = new Field(rowInfo);
-            // Cache key is "Field." plus TableId plus the lowercased PC name, e.g. TableId 12 and
-            // "Title" give "Field.12.title". Create(tableId, field) reads the same key.
-            string fieldCacheKey = string.Concat("Field.", field.TableId, ".", field.PCFieldsName.ToLower());
-            CacheData.Set(fieldCacheKey, field, 120);
-            return field;
-        }
-        public static Field CreateByConfigID(long configId)
-        {
-            DBFactory serviceFactory = DBFactory.Create(false);
-            if (!serviceFactory.OpenFactory(false))
-                return null;
-
-            DataTable dataTable = null;
-            try
-            {
-                // Joins the column config with both real and virtual columns. Real columns get
-                // DifferentiateTag 0, and the alias always comes from T_ColumnsConfig.
-                string sql = string.Concat(
-                    @"
-                    select * from (
-                        select  a.ColumnAliasName,b.Id,b.TableId,b.ColumnName,b.ColumnName as PcColumnName,b.MColumnName,b.WeixinColumnName,b.AppColumnName,b.ColumnType,b.ColumnLength,b.ColumnRadixPoint,b.ColumnInitValue,b.ColumnEditType,b.isSystem,b.isShow,b.IsMust,b.IsReadOnly,b.DisplayOrder,b.Description,b.[Order],b.PromptText,0 as DifferentiateTag 
-                        from T_ColumnsConfig a,T_TableColumns b 
-                        where a.Id=", configId, @" and a.ColumnId=b.Id
-                        union all
-                        select a.ColumnAliasName,b.Id,b.TableId,b.ColumnName,b.ColumnName as PcColumnName,b.MColumnName,b.WeixinColumnName,b.AppColumnName,b.ColumnType,b.ColumnLength,b.ColumnRadixPoint,b.ColumnInitValue,b.ColumnEditType,b.isSystem,b.isShow,b.IsMust,b.IsReadOnly,b.DisplayOrder,b.Description,b.[Order],b.PromptText,b.DifferentiateTag
-                        from T_ColumnsConfig a,T_VirtualColumns b 
-                        where a.Id=", configId, " and a.ColumnId=b.Id) as a"
-                );
-                dataTable = serviceFactory.Factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs(sql));
-            }
-            catch (Exception exception)
-            {
-                serviceFactory.CloseFactory(true);
-                SitePublicFunction.RecordError(exception);
-                return null;
-            }
-            serviceFactory.CloseFactory(false);
-
-            if (dataTable == null || dataTable.Rows.Count == 0)
-                return null;
-            // Only the first matching row is used, and this result is not cached.
-            return new Field(dataTable.Rows[0]);
-        }
-        /// <summary>
-        /// 单个创建项，包含虚拟类型的创建
-        /// </summary>
-        /// <param name="id"></param>
+        /// <param name="rowInfo"></param>
         /// <returns></returns>
-        public static Field Create(long id)
+        public static Field Create(DataRow rowInfo)
         {
-            DataTable dataTableFields = null;
-            Field field = new Field();
-            DBFactory serviceFactory = DBFactory.Create(false);
-            try
-            {
-                // Ids of 5000 and above belong to virtual column types stored in T_VirtualColumns.
-                if (id < 5000)
-                {
-                    dataTableFields = serviceFactory.Factory.Open("T_TableColumns", new FieldCollect(QueryFields), "Id=" + id, string.Empty, 0, 0);
-                }
-                else
-                {
-                    //虚拟栏目类型
-                    dataTableFields = serviceFactory.Factory.Open("T_VirtualColumns", new FieldCollect(QueryFields), "Id=" + id, string.Empty, 0, 0);
-                }
-            }
-            catch (Exception exception)
-            {
-                serviceFactory.CloseFactory(false);
-                SitePublicFunction.RecordError(exception);
-                return field;
-            }
-            serviceFactory.CloseFactory(false);
-
-            // On a miss or a query error the blank Field is returned with ID 0 and nothing is
-            // cached.
-            if (dataTableFields == null || dataTableFields.Rows.Count == 0)
-            {
-                if (dataTableFields != null)
-                    dataTableFields.Dispose();
-                return field;
-            }
-            field.Init(dataTableFields.Rows[0]);
-            dataTableFields.Dispose();
-
-            string fieldCacheKey = string.Concat("Field.", field.TableId, ".", field.PCFieldsName.ToLower());
-            CacheData.Set(fieldCacheKey, field, 120);
-            return field;
-        }
-        /// <summary>
-        /// 一次性创建多个类型，返回值顺序与Id参数顺序一致
-        /// </summary>
-        /// <param name="ids"></param>
-        /// <returns></returns>
-        public static Field[] Create(long[] ids)
-        {
-            DataTable dataTable1 = null;
-            DataTable dataTable2 = null;
-            // Each id list starts with -1 so the IN clause is never empty. For example, ids {3,
-            // 6000} give "-1,3" for the real table and "-1,6000" for the virtual one.
-            var sb = new System.Text.StringBuilder("-1");
-            for (var i = 0; i < ids.Length; i++)
-            {
-                // Ids below 5000 are read from T_TableColumns and ids from 5000 up are read from
-                // T_VirtualColumns, the same split used by Create(long id).
-                if (ids[i] < 5000)
-                    sb.Append(",").Append(ids[i]);
-            }
-            string ids1 = sb.ToString();
-            sb = new System.Text.StringBuilder("-1");
-            for (int i = 0; i < ids.Length; i++)
-            {
-                if (ids[i] >= 5000)
-                    sb.Append(",").Append(ids[i]);
-            }
-            string ids2 = sb.ToString();
-            sb = null;
-            DBFactory serviceFactory = DBFactory.Create(false);
-            try
-            {
-                dataTable1 = serviceFactory.Factory.Open("T_TableColumns", new FieldCollect(QueryFields), "Id in (" + ids1 + ")", string.Empty, 0, 0);
-                dataTable2 = serviceFactory.Factory.Open("T_VirtualColumns", new FieldCollect(QueryFields), "Id in (" + ids2 + ")", string.Empty, 0, 0);
-            }
-            catch (Exception exception)
-            {
-                serviceFactory.CloseFactory(false);
-                SitePublicFunction.RecordError(exception);
-                // On a query error an empty array is returned instead of one sized to ids.
-                return new Field[0];
-            }
-            serviceFactory.CloseFactory(false);
-
-            var fields = new Field[ids.Length];
-
-            int i0 = 0;
-            DataRow[] dataRows = null;
-            foreach (long ID in ids)
-            {
-                // Ids below 1 are skipped and take no entry.
-                if (ID < 1)
-                    continue;
-                if (ID < 5000)
-                    dataRows = dataTable1 == null ? null : dataTable1.Select("Id=" + ID);
-                else
-                    dataRows = dataTable2 == null ? null : dataTable2.Select("Id=" + ID);
-                if (dataRows == null || dataRows.Length == 0)
-                    continue;
-                fields[i0++] = Create(dataRows[0]);
-            }
-
-            if (dataTable1 != null)
-            {
-                dataTable1.Rows.Clear();
-                dataTable1.Dispose();
-            }
-            if (dataTable2 != null)
-            {
-                dataTable2.Rows.Clear();
-                dataTable2.Dispose();
-            }
-            return fields;
-        }
-        public static Field Create(long tableId, string field)
-        {
-            // The name is lowercased for the key, so a cached entry is found whatever case the
-            // caller uses.
-            string fieldCacheKey = string.Concat("Field.", tableId, ".", field.ToLower());
-            Field _field = CacheData.Get<Field>(fieldCacheKey);
-            if (_field != null)
-                return _field;
-
-            // Single quotes are doubled so the name can sit inside the quoted SQL literal below.
-            string safeField = field.Replace("'", "''");
-            DBFactory serviceFactory = DBFactory.Create(false);
-            DataTable dataTableFields = null;
-            try
-            {
-                if (SitePublicValue.DataProvider == "sqlite")
-                {
-                    // COLLATE NOCASE makes the SQLite match ignore case, in line with the
-                    // lowercased cache key.
-                    dataTableFields = serviceFactory.Factory.Open("T_TableColumns", null, "TableId=" + tableId + " and ColumnName='" + safeField + "' COLLATE NOCASE", string.Empty, 0, 0);
-                }
-                else
-                {
-                    dataTableFields = serviceFactory.Factory.Open("T_TableColumns", null, "TableId=" + tableId + " and ColumnName='" + safeField + "'", string.Empty, 0, 0);
-                }
-            }
-            catch (Exception exception)
-            {
-                serviceFactory.CloseFactory(true);
-                SitePublicFunction.RecordError(exception);
-                return null;
-            }
-            serviceFactory.CloseFactory(false);
-
-            // A missing column gives a Field with ID -1, while a query error gives null. Callers
-            // must check for both. Misses are not cached, so each one queries again.
-            if (dataTableFields == null || dataTableFields.Rows.Count == 0)
-                return new Field { ID = -1 };
-            _field = new Field(dataTableFields.Rows[0]);
-            dataTableFields.Dispose();
-
-            CacheData.Set(fieldCacheKey, _field, 120);
-
+            Field _field = new Field(rowInfo);
+            // Cache key is "Field.{TableId}.{lower-case PC name}", for example "Field.12.title".
+            // Create(tableId, field) reads the same key, so a field loaded here serves later
+            // lookups by name.
+            string key = "Field."+_field.TableId+"."+_field.PCFieldsName.ToLower();
+            // The cache time is 1200 * 87 = 104400 minutes, roughly 72.5 days.
+            CacheData.Set(key, _field, 1200 * 87);
             return _field;
         }
-        /// <summary>
-        /// Blank Field with ID 0, used to fill in values before Add.
-        /// </summary>
-        public static Field Create()
-        {
-            return new Field();
-        }
 
-        private Field()
-        {
-        }
+        private Field() { }
         private Field(DataRow rowInfo)
         {
             Init(rowInfo);
         }
+        /// <summary>
+        /// 初始化字段的查询数据
+        /// </summary>
+        /// <param name="rowInfo"></param>
         private void Init(DataRow rowInfo)
         {
-            // Unparsable Id or TableId become -1, which the Verify methods reject.
-            ID = Shove._Convert.StrToInt(rowInfo["Id"].ToString(), -1);
-            TableId = Shove._Convert.StrToInt(rowInfo["TableId"].ToString(), -1);
+            this.ID = _Convert.StrToInt(rowInfo["Id"].ToString(), -1);
+            this.TableId = _Convert.StrToInt(rowInfo["TableId"].ToString(), -1);
             this.PCFieldsName = rowInfo["ColumnName"].ToString().Trim();
-            // Rows come from queries with different column lists, so device names and PromptText
-            // are read only when present. ColumnAliasName, ColumnType and the other columns below
-            // must always be present.
-            if (rowInfo.Table.Columns.Contains("MColumnName"))
-                MFieldsName = rowInfo["MColumnName"].ToString().Trim();
-            if (rowInfo.Table.Columns.Contains("WeixinColumnName"))
-                WFieldsName = rowInfo["WeixinColumnName"].ToString().Trim();
-            if (rowInfo.Table.Columns.Contains("AppColumnName"))
-                AppFieldsName = rowInfo["AppColumnName"].ToString().Trim();
-            // If any device name differs from the PC name, ignoring case, each device name without
-            // its own prefix is rebuilt as prefix plus the PC name. For example, PC "Title",
-            // mobile "Title", WeChat "WxTitle" and App empty become "M_Title", "W_Title" and
-            // "App_Title". An empty App name reads back as "Title" and so does not trigger this by
-            // itself. When all names match, they stay shared with the PC column.
-            if (!PCFieldsName.Equals(MFieldsName, StringComparison.OrdinalIgnoreCase) || !PCFieldsName.Equals(WFieldsName, StringComparison.OrdinalIgnoreCase) || !PCFieldsName.Equals(AppFieldsName, StringComparison.OrdinalIgnoreCase))
+            // These device columns are optional in the row. When a column is missing, that device
+            // name stays empty and its getter falls back to the PC name.
+            if (rowInfo.Table.Columns.Contains("MColumnName")) this.MFieldsName = rowInfo["MColumnName"].ToString().Trim();
+            if (rowInfo.Table.Columns.Contains("WeixinColumnName")) this.WFieldsName = rowInfo["WeixinColumnName"].ToString().Trim();
+            if (rowInfo.Table.Columns.Contains("AppColumnName")) this.AppFieldsName = rowInfo["AppColumnName"].ToString().Trim();
+            //如果手机端、微信端或SDK端的字段名称和PC端不一样，那么字段要进行处理
+            if (!this.PCFieldsName.Equals(this.MFieldsName, StringComparison.OrdinalIgnoreCase)
+                || !this.PCFieldsName.Equals(this.WFieldsName, StringComparison.OrdinalIgnoreCase)
+                || !this.PCFieldsName.Equals(this.AppFieldsName, StringComparison.OrdinalIgnoreCase))
             {
-                //如果存储字段与属性名称不一致，修改兼容的字段
-                if (!this.MFieldsName.StartsWith("M_"))
-                    this.MFieldsName = "M_" + this.PCFieldsName;
-                if (!this.WFieldsName.StartsWith("W_"))
-                    this.WFieldsName = "W_" + this.PCFieldsName;
-                if (!this.AppFieldsName.StartsWith("App_"))
-                    this.AppFieldsName = "App_" + this.PCFieldsName;
+                // The getters in this check never return empty, so a device name equal to the PC
+                // name is also replaced here.
+                if (!this.MFieldsName.StartsWith("M_")) this.MFieldsName = "M_" + PCFieldsName;
+                if (!this.WFieldsName.StartsWith("W_")) this.WFieldsName = "W_" + PCFieldsName;
+                if (!this.AppFieldsName.StartsWith("App_")) this.AppFieldsName = "App_" + PCFieldsName;
             }
-            FiledsText = rowInfo["ColumnAliasName"].ToString().Trim();
-            DataType = rowInfo["ColumnType"].ToString();
-            EditType = rowInfo["ColumnEditType"].ToString();
-            ColumnInitValue = rowInfo["ColumnInitValue"].ToString();
-            Length = Shove._Convert.StrToInt(rowInfo["ColumnLength"].ToString(), 0);
-            IsSystem = Shove._Convert.StrToBool(rowInfo["isSystem"].ToString(), false);
-            IsMust = Shove._Convert.StrToBool(rowInfo["IsMust"].ToString(), false);
-            IsReadonly = Shove._Convert.StrToBool(rowInfo["IsReadOnly"].ToString(), false);
-            // A missing or unparsable isShow counts as shown, while the other flags default to
-            // false.
-            IsShow = Shove._Convert.StrToBool(rowInfo["isShow"].ToString(), true);
-            DisplayOrder = Shove._Convert.StrToInt(rowInfo["DisplayOrder"].ToString(), 0);
-            Order = Shove._Convert.StrToInt(rowInfo["Order"].ToString(), 0);
-            Point = Shove._Convert.StrToInt(rowInfo["ColumnRadixPoint"].ToString(), 0);
-            if (rowInfo.Table.Columns.Contains("PromptText"))
-                this.PromptText = rowInfo["PromptText"].ToString();
+            this.FiledsText = rowInfo["ColumnAliasName"].ToString().Trim();
+            this.DataType = rowInfo["ColumnType"].ToString();
+            this.EditType = rowInfo["ColumnEditType"].ToString();
+            this.ColumnInitValue = rowInfo["ColumnInitValue"].ToString();
+            this.Length = _Convert.StrToInt(rowInfo["ColumnLength"].ToString(), 0);
+            this.IsSystem = _Convert.StrToBool(rowInfo["isSystem"].ToString(), false);
+            this.IsMust = _Convert.StrToBool(rowInfo["IsMust"].ToString(), false);
+            // This stores the raw flag in _IsReadonly. The IsMust/IsHide override only acts when
+            // the value is read.
+            this.IsReadonly = _Convert.StrToBool(rowInfo["IsReadOnly"].ToString(), false);
+            this.IsShow = _Convert.StrToBool(rowInfo["isShow"].ToString(), true);
+            this.DisplayOrder = _Convert.StrToInt(rowInfo["DisplayOrder"].ToString(), 0);
+            this.Order = _Convert.StrToInt(rowInfo["Order"].ToString(), 0);
+            this.Point = _Convert.StrToInt(rowInfo["ColumnRadixPoint"].ToString(), 0);
+				// PromptText is optional in the row and stays null when the column is absent.
+				if (rowInfo.Table.Columns.Contains("PromptText"))
+					this.PromptText = rowInfo["PromptText"].ToString();
         }
-
         /// <summary>
-        /// 添加
+        /// 添加一个字段设置
         /// </summary>
+        /// <param name="erMsg"></param>
         /// <returns></returns>
         public bool Add(out string erMsg)
         {
             erMsg = string.Empty;
-            if (!VerifyAdd(out erMsg))
-                return false;
-            DBFactory serviceFactory = DBFactory.Create(false);
+            if (!this.VerifyAdd(out erMsg)) return false;
+            // Every failure path closes the factory with true and the success path closes it with
+            // false.
+            DBFactory _df = DBFactory.Create(false);
             try
             {
-                // The new id returned by Insert is stored back, so after a successful Add this
-                // object passes VerifyUpdate and VerifyDelete.
-                this.ID = (int)serviceFactory.Factory.Insert("T_TableColumns",
-                    new FieldCollect(new string[] { "TableId", "ColumnName", "ColumnAliasName", "ColumnType", "ColumnLength", "ColumnRadixPoint", "ColumnInitValue", "ColumnEditType", "isSystem", "isShow", "IsMust", "IsReadOnly", "DisplayOrder", "Order", "MColumnName", "WeixinColumnName", "AppColumnName", "PromptText" }),
-                    new FieldValueCollect(new object[] { TableId, PCFieldsName, FiledsText, DataType, Length, Point, ColumnInitValue, EditType, IsSystem, IsShow, IsMust, IsReadonly, DisplayOrder, Order, MFieldsName, WFieldsName, AppFieldsName, PromptText }));
+                // The insert writes the device column names after they have been resolved, so
+                // stored empty names come back as the PC name or a prefixed name.
+                this.ID = (int)_df.Factory.Insert("T_TableColumns", new Factory.FieldCollect("TableId", "ColumnName", "ColumnAliasName", "ColumnType", "ColumnLength", "ColumnRadixPoint", "ColumnInitValue", "ColumnEditType", "isSystem", "isShow", "IsMust", "IsReadOnly", "DisplayOrder", "Order", "MColumnName", "WeixinColumnName", "AppColumnName", "PromptText"), new Factory.FieldValueCollect(this.TableId, this.PCFieldsName, this.FiledsText, this.DataType, this.Length, this.Point, this.ColumnInitValue, this.EditType, this.IsSystem, this.IsShow, this.IsMust, this.IsReadonly, this.DisplayOrder, this.Order, this.MFieldsName, this.WFieldsName, this.AppFieldsName, this.PromptText));
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                serviceFactory.CloseFactory(true);
-                erMsg = ex.Message;
-                SitePublicFunction.RecordError(ex);
+                _df.CloseFactory(true);
+                erMsg = e.Message;
+                SitePublicFunction.RecordError(e);
                 return false;
             }
-            serviceFactory.CloseFactory(false);
-
+            _df.CloseFactory(false);
             return true;
         }
         /// <summary>
-        /// 修改
+        /// 更新一个字段设置
         /// </summary>
+        /// <param name="erMsg"></param>
         /// <returns></returns>
         public bool Update(out string erMsg)
         {
             erMsg = string.Empty;
-            if (!VerifyUpdate(out erMsg))
-                return false;
-            DBFactory serviceFactory = DBFactory.Create(false);
+            if (!this.VerifyUpdate(out erMsg)) return false;
+            DBFactory _df = DBFactory.Create(false);
             try
             {
-                // ColumnName and the device storage names are not in the update list, so they keep
-                // their inserted values even though VerifyUpdate still requires them.
-                serviceFactory.Factory.Update("T_TableColumns",
-                    new FieldCollect(new string[] { "TableId", "ColumnAliasName", "ColumnType", "ColumnLength", "ColumnRadixPoint", "ColumnInitValue", "ColumnEditType", "isSystem", "isShow", "IsMust", "IsReadOnly", "DisplayOrder", "Order", "PromptText" }),
-                    new FieldValueCollect(new object[] { TableId, FiledsText, DataType, Length, Point, ColumnInitValue, EditType, IsSystem, IsShow, IsMust, IsReadonly, DisplayOrder, Order, PromptText }),
-                    "Id=" + ID);
+                //注意字段不能设置显示名称
+                _df.Factory.Update("T_TableColumns", new Factory.FieldCollect("TableId", "ColumnAliasName", "ColumnType", "ColumnLength", "ColumnRadixPoint", "ColumnInitValue", "ColumnEditType", "isSystem", "isShow", "IsMust", "IsReadOnly", "DisplayOrder", "Order", "PromptText"), new Factory.FieldValueCollect(this.TableId, this.FiledsText, this.DataType, this.Length, this.Point, this.ColumnInitValue, this.EditType, this.IsSystem, this.IsShow, this.IsMust, this.IsReadonly, this.DisplayOrder, this.Order, this.PromptText), "Id=" + this.ID);
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                serviceFactory.CloseFactory(true);
-                erMsg = ex.Message;
-                SitePublicFunction.RecordError(ex);
+                _df.CloseFactory(true);
+                erMsg = e.Message;
+                SitePublicFunction.RecordError(e);
                 return false;
             }
-            serviceFactory.CloseFactory(false);
-
+            _df.CloseFactory(false);
             return true;
         }
         /// <summary>
-        /// 删除
+        /// 删除一个字段
         /// </summary>
         /// <returns></returns>
         public bool Delete(out string erMsg)
         {
             erMsg = string.Empty;
-            if (!VerifyDelete(out erMsg))
-                return false;
-            DBFactory serviceFactory = DBFactory.Create(false);
+            if (!this.VerifyDelete(out erMsg)) return false;
+            DBFactory _df = DBFactory.Create(false);
             try
             {
-                serviceFactory.Factory.Delete("T_TableColumns",
-                    "Id=" + ID);
+                _df.Factory.Delete("T_TableColumns", "Id=" + this.ID);
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                serviceFactory.CloseFactory(true);
-                erMsg = ex.Message;
-                SitePublicFunction.RecordError(ex);
+                _df.CloseFactory(true);
+                erMsg = e.Message;
+                SitePublicFunction.RecordError(e);
                 return false;
             }
-            serviceFactory.CloseFactory(false);
-
+            _df.CloseFactory(false);
             return true;
         }
-
-        /// <summary>
-        /// 验“添加”的相关数据
-        /// </summary>
-        /// <returns></returns>
         public bool VerifyAdd(out string erMsg)
         {
             erMsg = string.Empty;
-            // Only an unsaved Field (ID 0 or below) may be added.
+            // A positive ID means the column already exists, so adding it again is refused.
             if (this.ID > 0)
             {
                 erMsg = "当前字段数据不能作此操作";
@@ -525,24 +293,18 @@ namespace SolteVex.Site.Business.Navigate.Field
                 erMsg = "无效的TableId";
                 return false;
             }
-            // The device getters fall back to the PC name when empty, so this check fails only
-            // when PCFieldsName or one of the stored device names returns empty.
-            if (string.IsNullOrEmpty(PCFieldsName) || string.IsNullOrEmpty(MFieldsName) || string.IsNullOrEmpty(WFieldsName) || string.IsNullOrEmpty(AppFieldsName))
+            if (string.IsNullOrEmpty(this.PCFieldsName) || string.IsNullOrEmpty(this.MFieldsName) || string.IsNullOrEmpty(this.WFieldsName) || string.IsNullOrEmpty(this.AppFieldsName))
             {
                 erMsg = "字段名称存在问题";
                 return false;
             }
-            if (string.IsNullOrEmpty(FiledsText))
+            if (string.IsNullOrEmpty(this.FiledsText))
             {
                 erMsg = "字段显示名称存在问题";
                 return false;
             }
             return true;
         }
-        /// <summary>
-        /// 验“修改”的相关数据
-        /// </summary>
-        /// <returns></returns>
         public bool VerifyUpdate(out string erMsg)
         {
             erMsg = string.Empty;
@@ -556,22 +318,18 @@ namespace SolteVex.Site.Business.Navigate.Field
                 erMsg = "无效的TableId";
                 return false;
             }
-            if (string.IsNullOrEmpty(PCFieldsName) || string.IsNullOrEmpty(MFieldsName) || string.IsNullOrEmpty(WFieldsName) || string.IsNullOrEmpty(AppFieldsName))
+            if (string.IsNullOrEmpty(this.PCFieldsName) || string.IsNullOrEmpty(this.MFieldsName) || string.IsNullOrEmpty(this.WFieldsName) || string.IsNullOrEmpty(this.AppFieldsName))
             {
                 erMsg = "字段名称存在问题";
                 return false;
             }
-            if (string.IsNullOrEmpty(FiledsText))
+            if (string.IsNullOrEmpty(this.FiledsText))
             {
                 erMsg = "字段显示名称存在问题";
                 return false;
             }
             return true;
         }
-        /// <summary>
-        /// 验“删除”的相关数据
-        /// </summary>
-        /// <returns></returns>
         public bool VerifyDelete(out string erMsg)
         {
             erMsg = string.Empty;
@@ -582,28 +340,333 @@ namespace SolteVex.Site.Business.Navigate.Field
             }
             return true;
         }
-
         /// <summary>
-        /// 转换数据类型
+        /// 把字符串转换为当前字段要求的数据类型
         /// </summary>
         /// <param name="data"></param>
         /// <returns></returns>
         public object ConvertData(string data)
         {
-            // Patterns match anywhere in DataType and are tested in this order, with the first
-            // match winning. Unparsable data becomes 0, false or the current time.
-            if (System.Text.RegularExpressions.Regex.IsMatch(this.DataType, "float|double|decimal", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
-                return Shove._Convert.StrToDouble(data, 0);
-            else if (System.Text.RegularExpressions.Regex.IsMatch(this.DataType, "long|bigint", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
-                return Shove._Convert.StrToLong(data, 0);
-            else if (System.Text.RegularExpressions.Regex.IsMatch(this.DataType, "int|integer", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
-                return Shove._Convert.StrToInt(data, 0);
-            else if (System.Text.RegularExpressions.Regex.IsMatch(this.DataType, "bool|boolean|bit", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
-                return Shove._Convert.StrToBool(data, false);
-            else if (System.Text.RegularExpressions.Regex.IsMatch(this.DataType, "datetime|timestamp", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
-                return Shove._Convert.StrToDateTime(data, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            else
-                return data;
+            // Branches run in order and match anywhere in DataType. Because "float|double|decimal"
+            // is tested first, a type containing both a float word and "int" converts as a double.
+            if (Regex.IsMatch(DataType, "float|double|decimal", RegexOptions.IgnoreCase))
+            {
+                return _Convert.StrToDouble(data, 0);
+            }
+            else if (Regex.IsMatch(DataType, "int|integer", RegexOptions.IgnoreCase) && !Regex.IsMatch(DataType, "bigint", RegexOptions.IgnoreCase))
+            {
+                return _Convert.StrToInt(data, 0);
+            }
+            else if (Regex.IsMatch(DataType, "long|bigint", RegexOptions.IgnoreCase))
+            {
+                return _Convert.StrToLong(data, 0);
+            }
+            else if (Regex.IsMatch(DataType, "bool|boolean|bit", RegexOptions.IgnoreCase))
+            {
+                return _Convert.StrToBool(data, false);
+            }
+            else if (Regex.IsMatch(DataType, "datetime|timestamp", RegexOptions.IgnoreCase))
+            {
+                // A date that fails to parse falls back to the current time.
+                return _Convert.StrToDateTime(data, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            }
+            // Types that match none of the patterns are returned as the original string.
+            return data;
         }
+        /// <summary>
+        /// 通过数据类型,解析字段的搜索条件
+        /// </summary>
+        /// <param name="searchValue"></param>
+        /// <returns></returns>
+        public string BuildSearchCondition(string searchValue)
+        {
+            // Numbers are written with InvariantCulture so a decimal separator from the server
+            // culture cannot break the SQL, for example 3.5 rather than "3,5".
+            if (Regex.IsMatch(DataType, "float|double|decimal", RegexOptions.IgnoreCase))
+            {
+                return "["+this.PCFieldsName+"]=" + _Convert.StrToDouble(searchValue, 0).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            }
+            else if (Regex.IsMatch(DataType, "int|integer", RegexOptions.IgnoreCase))
+            {
+                // Values for int columns are parsed as long, so large input is not cut to the int
+                // range.
+                return "[" + this.PCFieldsName + "]=" + _Convert.StrToLong(searchValue, 0);
+            }
+            else if (Regex.IsMatch(DataType, "long|bigint", RegexOptions.IgnoreCase))
+            {
+                return "[" + this.PCFieldsName + "]=" + _Convert.StrToLong(searchValue, 0);
+            }
+            else if (Regex.IsMatch(DataType, "bool|boolean|bit", RegexOptions.IgnoreCase))
+            {
+                // A value that is false or cannot be parsed produces "not [col]", and a true value
+                // produces the bare column.
+                return (_Convert.StrToBool(searchValue, false)==false)?"not ["+this.PCFieldsName+"]":"["+this.PCFieldsName+"]";
+            }
+            else if (Regex.IsMatch(DataType, "datetime|timestamp", RegexOptions.IgnoreCase))
+            {
+                return "[" + this.PCFieldsName + "]='" + SitePublicFunction.FormatDateTimeToString(_Convert.StrToDateTime(searchValue, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"))) + "'";
+            }
+            else
+            {
+                // Text is matched with a contains-style LIKE. Doubling the single quotes keeps a
+                // quote in the value inside the SQL literal.
+                return "[" + this.PCFieldsName + "] like '%" + (searchValue ?? string.Empty).Replace("'", "''") + "%'";
+            }
+        }
+
+        #region 静态方法集
+        public static Field CreateByConfigID(long configID)
+        {
+			DBFactory _df = DBFactory.Create(false);
+			DataTable _dataTable = null;
+			try
+			{
+                // Unions real and virtual columns for the config id. Real rows get
+                // DifferentiateTag 0, virtual rows take their own tag. When both match, only the
+                // first row returned is used.
+                _dataTable = _df.Factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs(@"
+                    select * from (
+                        select  a.ColumnAliasName,a.Id as ConfigID,b.Id,b.TableId,b.ColumnName,b.ColumnName as PcColumnName,b.MColumnName,b.WeixinColumnName,b.AppColumnName,b.ColumnType,b.ColumnLength,b.ColumnRadixPoint,b.ColumnInitValue,b.ColumnEditType,b.isSystem,b.isShow,b.IsMust,b.IsReadOnly,b.DisplayOrder,b.Description,b.[Order],b.PromptText,0 as DifferentiateTag 
+                        from T_ColumnsConfig a,T_TableColumns b 
+                        where a.Id=" + configID + @" and a.ColumnId=b.Id
+                        union all
+                        select a.ColumnAliasName,a.Id as ConfigID,b.Id,b.TableId,b.ColumnName,b.ColumnName as PcColumnName,b.MColumnName,b.WeixinColumnName,b.AppColumnName,b.ColumnType,b.ColumnLength,b.ColumnRadixPoint,b.ColumnInitValue,b.ColumnEditType,b.isSystem,b.isShow,b.IsMust,b.IsReadOnly,b.DisplayOrder,b.Description,b.[Order],b.PromptText,b.DifferentiateTag
+                        from T_ColumnsConfig a,T_VirtualColumns b 
+                        where a.Id=" + configID + @" and a.ColumnId=b.Id) as a"));
+			}
+			catch (Exception ero)
+			{
+				_df.CloseFactory(true);
+				SitePublicFunction.RecordError(ero);
+				return null;
+			}
+			_df.CloseFactory(false);
+			// No match or a query error gives null, where Create(id) returns an empty Field
+			// instead.
+			if (_dataTable == null || _dataTable.Rows.Count == 0) return null;
+			Field _fileld1 = new Field(_dataTable.Rows[0]);
+			_dataTable.Dispose();
+			return _fileld1;
+        }
+
+        /// <summary>
+        /// Each config id is appended to the IN list without filtering. An empty array gives "in
+        /// ()".
+        /// </summary>
+        public static Field[] CreateByConfigID(long[] configIDS)
+        {
+            StringBuilder _sb = new StringBuilder();
+            foreach (long _id in configIDS)
+            {
+                _sb.Append(",").Append(_id);
+            }
+            string _condition = _sb.ToString().TrimStart(',');
+            DataTable _dataTable = null;
+            DBFactory _df = DBFactory.Create(false);
+            try
+            {
+                _dataTable = _df.Factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs(@"
+                    select * from (
+                        select  a.ColumnAliasName,a.Id as ConfigID,b.Id,b.TableId,b.ColumnName,b.ColumnName as PcColumnName,b.MColumnName,b.WeixinColumnName,b.AppColumnName,b.ColumnType,b.ColumnLength,b.ColumnRadixPoint,b.ColumnInitValue,b.ColumnEditType,b.isSystem,b.isShow,b.IsMust,b.IsReadOnly,b.DisplayOrder,b.Description,b.[Order],b.PromptText,0 as DifferentiateTag 
+                        from T_ColumnsConfig a,T_TableColumns b 
+                        where a.Id in (" + _condition + @") and a.ColumnId=b.Id
+                        union all
+                        select a.ColumnAliasName,a.Id as ConfigID,b.Id,b.TableId,b.ColumnName,b.ColumnName as PcColumnName,b.MColumnName,b.WeixinColumnName,b.AppColumnName,b.ColumnType,b.ColumnLength,b.ColumnRadixPoint,b.ColumnInitValue,b.ColumnEditType,b.isSystem,b.isShow,b.IsMust,b.IsReadOnly,b.DisplayOrder,b.Description,b.[Order],b.PromptText,b.DifferentiateTag
+                        from T_ColumnsConfig a,T_VirtualColumns b 
+                        where a.Id in (" + _condition + @") and a.ColumnId=b.Id) as a"));
+            }
+            catch (Exception ero)
+            {
+                _df.CloseFactory(true);
+                SitePublicFunction.RecordError(ero);
+                return new Field[0];
+            }
+            _df.CloseFactory(false);
+            if (_dataTable == null || _dataTable.Rows.Count == 0) return new Field[0];
+            // The result array has one slot per requested id, but skipped or unmatched ids leave
+            // null entries at the end. Callers must check each element for null.
+            Field[] _fields = new Field[configIDS.Length];
+            int i = 0;
+            DataRow[] _rows = null;
+            foreach (long _id in configIDS)
+            {
+                if (_id < 1) continue;
+                _rows = _dataTable.Select("ConfigID=" + _id.ToString());
+                if (_rows.Length == 0) continue;
+                // Going through Create(DataRow) caches each loaded field by table and PC name.
+                _fields[i++] = Field.Create(_rows[0]);
+            }
+            _dataTable.Rows.Clear();
+            _dataTable.Dispose();
+            return _fields;
+        }
+
+        /// <summary>
+        /// 根据字段ID获取指定的字段
+        /// </summary>
+        /// <param name="id"></param>
+        /// <returns></returns>
+        public static Field Create(long id)
+        {
+            DataTable _dataTable = null;
+            Field _field = new Field();
+            DBFactory _df = DBFactory.Create(false);
+            try
+            {
+                // Ids below 5000 are looked up in T_TableColumns. Ids of 5000 and above are looked
+                // up in T_VirtualColumns.
+                if (id<5000)
+                {
+                    _dataTable = _df.Factory.Open("T_TableColumns", new Factory.FieldCollect(QueryFields), "Id=" + id, string.Empty, 0, 0);
+                }
+                else
+                {
+                    _dataTable = _df.Factory.Open("T_VirtualColumns", new Factory.FieldCollect(QueryFields), "Id=" + id, string.Empty, 0, 0);
+                }
+            }
+            catch (Exception ero)
+            {
+                _df.CloseFactory(false);
+                SitePublicFunction.RecordError(ero);
+                // On error or no match this returns a blank Field with ID 0 rather than null.
+                return _field;
+            }
+            _df.CloseFactory(false);
+            if (_dataTable == null || _dataTable.Rows.Count == 0)
+            {
+                if (_dataTable != null) _dataTable.Dispose();
+                return _field;
+            }
+            _field.Init(_dataTable.Rows[0]);
+            _dataTable.Dispose();
+            string key = "Field." + _field.TableId + "." + _field.PCFieldsName.ToLower();
+            CacheData.Set(key, _field, 1200 * 87);
+            return _field;
+        }
+        /// <summary>
+        /// 从表中读取指定的多个字段
+        /// </summary>
+        /// <param name="ids"></param>
+        /// <returns></returns>
+        public static Field[] Create(long[] ids)
+        {
+            DataTable _dataTable = null;
+            DataTable _dataTable2 = null;
+            // Both IN lists start with -1, so neither is ever empty, even when all ids fall into
+            // one range.
+            StringBuilder _sb = new StringBuilder("-1");
+            foreach (long _id in ids)
+            {
+                // The same 5000 split as in Create(long id) sends each id to the real or the
+                // virtual column table.
+                if (_id < 5000) _sb.Append(",").Append(_id);
+            }
+            string _condition = _sb.ToString();
+            _sb = new StringBuilder("-1");
+            foreach (long _id in ids)
+            {
+                if (_id >= 5000) _sb.Append(",").Append(_id);
+            }
+            string _condition2 = _sb.ToString();
+            _sb = null;
+
+            DBFactory _df = DBFactory.Create(false);
+            try
+            {
+                _dataTable = _df.Factory.Open("T_TableColumns", new Factory.FieldCollect(QueryFields), "Id in (" + _condition + ")", string.Empty, 0, 0);
+                _dataTable2 = _df.Factory.Open("T_VirtualColumns", new Factory.FieldCollect(QueryFields), "Id in (" + _condition2 + ")", string.Empty, 0, 0);
+            }
+            catch (Exception ero)
+            {
+                _df.CloseFactory(false);
+                SitePublicFunction.RecordError(ero);
+                return new Field[0];
+            }
+            _df.CloseFactory(false);
+            // As with the config-id overload, unmatched or non-positive ids leave trailing null
+            // slots in the array.
+            Field[] _fields = new Field[ids.Length];
+            int i = 0;
+            DataRow[] _rows = null;
+            foreach (long _id in ids)
+            {
+                if (_id < 1) continue;
+                if (_id < 5000) _rows = _dataTable == null ? null : _dataTable.Select("Id=" + _id.ToString());
+                else _rows = _dataTable2 == null ? null : _dataTable2.Select("Id=" + _id.ToString());
+                if (_rows == null || _rows.Length == 0) continue;
+                _fields[i++] = Field.Create(_rows[0]);
+            }
+            if (_dataTable != null)
+            {
+                _dataTable.Rows.Clear();
+                _dataTable.Dispose();
+            }
+            if (_dataTable2 != null)
+            {
+                _dataTable2.Rows.Clear();
+                _dataTable2.Dispose();
+            }
+            return _fields;
+        }
+        /// <summary>
+        /// 使用TableId和Field名称自动查找一个字段
+        /// </summary>
+        /// <param name="tableId"></param>
+        /// <param name="field"></param>
+        /// <returns></returns>
+        public static Field Create(long tableId, string field)
+        {
+            // This is the same key format that Create(DataRow) writes, so a field cached by an id
+            // lookup is also found here. The lookup is case-insensitive because the name is
+            // lower-cased.
+            string key = "Field." + tableId + "." + field.ToLower();
+            Field _filed = CacheData.Get<Field>(key);
+            if (_filed != null) return _filed;
+            DataTable _dataTable = null;
+            DBFactory _df = DBFactory.Create(false);
+            // Single quotes are doubled so the name can sit inside the quoted SQL literal.
+            string _safeField = field.Replace("'", "''");
+            try
+            {
+                // The SQLite branch adds COLLATE NOCASE so matching by name ignores case, in line
+                // with the lower-cased cache key.
+                if (SitePublicValue.DataProvider == "sqlite")
+                {
+                    _dataTable = _df.Factory.Open("T_TableColumns", null, "TableId=" + tableId + " and ColumnName='" + _safeField + "' COLLATE NOCASE", string.Empty, 0, 0);
+                }
+                else
+                {
+                    _dataTable = _df.Factory.Open("T_TableColumns", null, "TableId=" + tableId + " and ColumnName='" + _safeField + "'", string.Empty, 0, 0);
+                }
+            }
+            catch (Exception ero)
+            {
+                // A database error returns null, while a missing column returns a Field with ID
+                // -1. Callers can tell the two apart.
+                _df.CloseFactory(true);
+                SitePublicFunction.RecordError(ero);
+                return null;
+            }
+            _df.CloseFactory(false);
+            // The not-found result is not cached, so every lookup of a missing name queries again.
+            if (_dataTable == null || _dataTable.Rows.Count == 0) return new Field() { ID = -1 };
+            _filed = new Field(_dataTable.Rows[0]);
+            _dataTable.Dispose();
+            CacheData.Set(key, _filed, 1200 * 87);
+            return _filed;
+        }
+        /// <summary>
+        /// 单纯的生成一个字段对象
+        /// </summary>
+        /// <returns></returns>
+        public static Field Create()
+        {
+            return new Field();
+        }
+        /// <summary>
+        /// "ColumnName" is listed twice, following the duplicated column in InfoField.
+        /// </summary>
+        public static string[] QueryFields = new string[] { "Id", "ColumnAliasName", "TableId", "ColumnName","ColumnName", "MColumnName", "WeixinColumnName", "AppColumnName", "ColumnType", "ColumnLength", "ColumnRadixPoint", "ColumnInitValue", "ColumnEditType", "isSystem", "isShow", "IsMust", "IsReadOnly", "DisplayOrder", "Description", "Order", "PromptText" };
+        #endregion
     }
 }
