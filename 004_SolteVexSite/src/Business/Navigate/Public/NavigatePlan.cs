@@ -1,350 +1,337 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using SolteVex.Site.Business.Navigate.Base;
-using SolteVex.Site.Business.Query;
-using Shove;
 using Shove.DatabaseFactory;
+using static Shove.DatabaseFactory.Factory;
+using Shove;
+using SolteVex.Site.Service.Base;
+using SolteVex.Site.Business;
+using SolteVex.Site.Cache;
 
 namespace SolteVex.Site.Business.Navigate.Public
 {
     /// <summary>
-    /// 文 件 名：NavigatePlan.cs
-    /// 文件功能描述：栏目方案
-    /// 创建标识：2014-8-15
+    /// NavigatePlan 导航对象关系统显示对象
     /// </summary>
     public class NavigatePlan : SolteVex.Site.Service.Base.Service
     {
-        #region 属性
-        #region 公共属性
+        #region NavigatePlan 静态成员
         /// <summary>
-        /// 所属栏目
+        /// 表名
+        /// </summary>
+        public static string TableName = "T_NavigateRelation";
+
+        /// <summary>
+        /// 查询字段列
+        /// </summary>
+        public static string[] QueryFields = new string[] { "Id", "NavigateId", "TableType", "ContentId", "YearPlan", "WeekPlan", "MonthPlan", "DayPlan", "Price1", "Price2", "Price3" };
+        #endregion
+
+        #region NavigatePlan 成员变量
+
+        /// <summary>
+        /// Only a flag. No resources are released.
+        /// </summary>
+        private bool isDispose = false;
+
+        /// <summary>
+        /// T_NavigateRelation.NavigateId字段描述
         /// </summary>
         public long NavigateId { get; set; }
+
         /// <summary>
-        /// 表类别
+        /// T_NavigateRelation.TableType字段描述
         /// </summary>
         public SitePublicEnum.TableType TableType { get; set; }
+
         /// <summary>
-        /// 多方案(Add:父Id;Edit:当前Id;Browse:当前Id;List:父Id;);
+        /// T_NavigateRelation.ContentId字段描述
         /// </summary>
         public long ContentId { get; set; }
+
         /// <summary>
-        /// 年方案
+        /// T_NavigateRelation.YearPlan字段描述
         /// </summary>
         public long YearPlan { get; set; }
+
         /// <summary>
-        /// 月方案
+        /// T_NavigateRelation.MonthPlan字段描述
         /// </summary>
         public long MonthPlan { get; set; }
+
         /// <summary>
-        /// 周方案
+        /// T_NavigateRelation.WeekPlan字段描述
         /// </summary>
         public long WeekPlan { get; set; }
+
         /// <summary>
-        /// 日方案
+        /// T_NavigateRelation.DayPlan字段描述
         /// </summary>
         public long DayPlan { get; set; }
-        /// <summary>
-        /// 经验值
-        /// </summary>
+
         public double Price1 { get; set; }
-        /// <summary>
-        /// 积分额
-        /// </summary>
         public double Price2 { get; set; }
-        /// <summary>
-        /// 积分
-        /// </summary>
         public double Price3 { get; set; }
         #endregion
-        #endregion
-        #region 构造
-        public static string TableName = "T_NavigateRelation";
+
+        #region NavigatePlan 构造函数
+        protected NavigatePlan()
+            : this(-1)
+        { }
+
         /// <summary>
-        /// 查询字段
+        /// IDs of 0 or less skip the database and leave the object empty.
         /// </summary>
-        public static string[] QueryFields = new string[] {"Id",
-                "NavigateId",
-                "TableType",
-                "ContentId",
-                "YearPlan",
-                "WeekPlan",
-                "MonthPlan",
-                "DayPlan",
-                "Price1",
-                "Price2",
-                "Price3"
-        };
-        /// <summary>
-        /// 构造
-        /// </summary>
-        protected NavigatePlan() : this(-1) { }
-        /// <summary>
-        /// 构造
-        /// </summary>
-        /// <param name="id">标识</param>
         protected NavigatePlan(long id)
         {
             base.TableName = TableName;
-            if (id <= 0)
-            {
-                return;
-            }
+            if (id <= 0) return;
 
-            if (!OpenFactory(false))
-            {
-                return;
-            }
-            DataTable dtResult = null;
+            if (!this.OpenFactory(false)) return;
+
+            DataTable dtValue = null;
             try
             {
-                dtResult = Factory.Open(TableName, new Factory.FieldCollect(QueryFields), "Id=" + id, string.Empty, 0, 0);
+                dtValue = this.Factory.Open(TableName, new FieldCollect(NavigatePlan.QueryFields),
+                    "Id=" + id, string.Empty, 0, 0);
             }
             catch (Exception ex)
             {
-                CloseFactory(true);
+                this.CloseFactory(true);
                 SitePublicFunction.RecordError(ex);
                 return;
             }
-            CloseFactory(false);
-            if (dtResult == null || dtResult.Rows.Count <= 0)
+            this.CloseFactory(false);
+            if (dtValue == null || dtValue.Rows.Count <= 0)
             {
-                if (dtResult != null)
-                {
-                    dtResult.Dispose();
-                }
+                if (dtValue != null) dtValue.Dispose();
                 return;
             }
-            Init(dtResult.Rows[0]);
-            dtResult.Dispose();
+            this.Init(dtValue.Rows[0]);
+            dtValue.Dispose();
         }
-        /// <summary>
-        /// 构造
-        /// </summary>
-        /// <param name="rowInfo">行信息</param>
+
         protected NavigatePlan(DataRow rowInfo)
         {
             base.TableName = TableName;
-            Init(rowInfo);
+            this.Init(rowInfo);
         }
-        /// <summary>
-        /// 初始
-        /// </summary>
-        /// <param name="rowInfo">行信息</param>
+
         private void Init(DataRow rowInfo)
         {
             if (rowInfo == null)
             {
-                ID = -1; return;
+                this.ID = -1;
+                return;
             }
 
-            ID = _Convert.StrToLong(rowInfo["Id"].ToString(), 0);
-            NavigateId = _Convert.StrToLong(rowInfo["NavigateId"].ToString(), 0);
-            TableType = (SitePublicEnum.TableType)_Convert.StrToInt(rowInfo["TableType"].ToString(), 0);
-            ContentId = _Convert.StrToLong(rowInfo["ContentId"].ToString(), 0);
-            WeekPlan = _Convert.StrToLong(rowInfo["WeekPlan"].ToString(), 0);
-            MonthPlan = _Convert.StrToLong(rowInfo["MonthPlan"].ToString(), 0);
-            DayPlan = _Convert.StrToLong(rowInfo["DayPlan"].ToString(), 0);
-            YearPlan = _Convert.StrToLong(rowInfo["YearPlan"].ToString(), 0);
-            Price1 = _Convert.StrToDouble(rowInfo["Price1"].ToString(), 0);
-            Price2 = _Convert.StrToDouble(rowInfo["Price2"].ToString(), 0);
-            Price3 = _Convert.StrToDouble(rowInfo["Price3"].ToString(), 0);
+            // Unlike null rows, which give -1, an unparseable Id here gives 0. Both fail the ID <
+            // 1 check in VerifyUpdate.
+            this.ID = Shove._Convert.StrToLong(rowInfo["Id"].ToString(), 0);
+            this.NavigateId = Shove._Convert.StrToLong(rowInfo["NavigateId"].ToString(), 0);
+            // A non-numeric TableType becomes enum value 0.
+            this.TableType = (SitePublicEnum.TableType)Shove._Convert.StrToInt(rowInfo["TableType"].ToString(), 0);
+            this.ContentId = Shove._Convert.StrToLong(rowInfo["ContentId"].ToString(), 0);
+            // Each missing or invalid plan value defaults to 0.
+            this.WeekPlan = Shove._Convert.StrToLong(rowInfo["WeekPlan"].ToString(), 0);
+            this.MonthPlan = Shove._Convert.StrToLong(rowInfo["MonthPlan"].ToString(), 0);
+            this.DayPlan = Shove._Convert.StrToLong(rowInfo["DayPlan"].ToString(), 0);
+            this.YearPlan = Shove._Convert.StrToLong(rowInfo["YearPlan"].ToString(), 0);
+            //价格 默认值
+            this.Price1 = Shove._Convert.StrToDouble(rowInfo["Price1"].ToString(), 0);
+            this.Price2 = Shove._Convert.StrToDouble(rowInfo["Price2"].ToString(), 0);
+            this.Price3 = Shove._Convert.StrToDouble(rowInfo["Price3"].ToString(), 0);
         }
+        #endregion
+
+        #region NavigatePlan 静态方法
+
         /// <summary>
-        /// 创建新对象
+        /// 创建一个空的NavigatePlan对像
         /// </summary>
-        /// <returns>对象</returns>
+        /// <returns>NavigatePlan对像</returns>		
         public static NavigatePlan Create()
         {
             return new NavigatePlan();
         }
+
         /// <summary>
-        /// 创建对象
+        /// 根据ID创建一个NavigatePlan对像
         /// </summary>
-        /// <param name="id">编号</param>
-        /// <returns>对象</returns>
+        /// <param name="id">对象ID</param>
+        /// <returns>NavigatePlan对像</returns>
         public static NavigatePlan Create(long id)
         {
-            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<NavigatePlan>(id, 120);
+            // Goes through the shared factory with 120 as the cache argument, so repeat calls may
+            // return a cached instance rather than a fresh read.
+            return ServiceFactoryCreator.Create<NavigatePlan>(id, 120);
         }
+
         /// <summary>
-        /// 创建栏目对象
+        ///  根椐一个datarow对象创建一个NavigatePlan对象 
         /// </summary>
-        /// <param name="rowInfo">行信息</param>
-        /// <returns>栏目对象</returns>
+        /// <param name="rowInfo">一个datarow对象</param>
+        /// <returns></returns>
         public static NavigatePlan Create(DataRow rowInfo)
         {
-            return SolteVex.Site.Service.Base.ServiceFactoryCreator.Create<NavigatePlan>(rowInfo, 120);
-        }           
+            return ServiceFactoryCreator.Create<NavigatePlan>(rowInfo, 120);
+        }
         #endregion
-        #region IDisposable 成员
-        private bool isDispose = false;
-        
+
+        #region NavigatePlan 虚构方法
         /// <summary>
-        /// 析构
+        /// The finalizer only sets the flag, so it has no external effect.
         /// </summary>
         ~NavigatePlan()
         {
-            _Dispose();
+            this._Dispose();
         }
+        #endregion 虚构方法
+
+        #region NavigatePlan 公有方法
+        /// <summary>
+        /// 释放
+        /// </summary>
         public void Dispose()
         {
-            _Dispose(); GC.SuppressFinalize(this);
+            this._Dispose();
+            System.GC.SuppressFinalize(this);
         }
+
+        /// <summary>
+        /// Idempotent: repeat calls do nothing.
+        /// </summary>
         private void _Dispose()
         {
-            if (isDispose)
-            {
+            if (this.isDispose)
                 return;
-            }
-            isDispose = true;
+            this.isDispose = true;
         }
-        #endregion
-        #region 公共方法
+
         /// <summary>
-        /// 添加数据
+        /// 增加数据
         /// </summary>
-        /// <param name="erMsg">返回错误信息</param>
-        /// <returns>操作是否成功</returns>
+        /// <param name="erMsg"></param>
+        /// <returns></returns>
         public bool Add(out string erMsg)
         {
             erMsg = string.Empty;
             if (!VerifyAdd(out erMsg))
-            {
                 return false;
-            }
-            if (!OpenFactory(false))
-            {
+            if (!this.OpenFactory(false))
                 return false;
-            }
             try
             {
-                Factory.FieldCollect fields = new Factory.FieldCollect()
-                {
-                    {"NavigateId"},
-                    {"TableType"},
-                    {"ContentId"},
-                    {"YearPlan"},
-                    {"WeekPlan"},
-                    {"MonthPlan"},
-                    {"DayPlan"},
-                    {"Price1"},
-                    {"Price2"},
-                    {"Price3"}
-                };
-                Factory.FieldValueCollect values = new Factory.FieldValueCollect() 
-                {
-                     {NavigateId},
-                    {(int)TableType},
-                    {ContentId},
-                    {YearPlan},
-                    {WeekPlan},
-                    {MonthPlan},
-                    {DayPlan},
-                    {Price1},
-                    {Price2},
-                    {Price3}
-                };
-
-                ID = Factory.Insert(TableName, fields, values);
+                // The field list and the value array must stay in the same order, one value per
+                // field. The new row's ID is written back to this object.
+                this.ID = this.Factory.Insert(TableName,
+                    new FieldCollect(new string[]{
+                    "NavigateId","TableType","ContentId","YearPlan","WeekPlan","MonthPlan","DayPlan","Price1","Price2","Price3"}),
+                    new FieldValueCollect(new object[]{this.NavigateId,(int)this.TableType,this.ContentId,this.YearPlan,this.WeekPlan,this.MonthPlan,this.DayPlan,this.Price1,this.Price2,this.Price3}));
             }
             catch (System.Exception ex)
             {
-                CloseFactory(true);
-                SitePublicFunction.RecordError(ex); 
+                this.CloseFactory(true);
+                SitePublicFunction.RecordError(ex);
                 erMsg = ex.Message;
                 return false;
             }
-            CloseFactory(false);
+            this.CloseFactory(false);
             return true;
         }
+
         /// <summary>
-        /// 更新数据
+        /// 修改
         /// </summary>
-        /// <param name="erMsg">返回错误信息</param>
-        /// <returns>操作是否成功</returns>
+        /// <param name="erMsg"></param>
+        /// <returns></returns>
         public bool Update(out string erMsg)
         {
             erMsg = string.Empty;
             if (!VerifyUpdate(out erMsg))
-            {
                 return false;
-            }
-            if (!OpenFactory(false))
-            {
+            // Update opens the factory explicitly, as Add does.
+            if (!this.OpenFactory(false))
                 return false;
-            }
             try
             {
-                Factory.FieldCollect fields = new Factory.FieldCollect()
-                {
-                    {"NavigateId"},
-                    {"TableType"},
-                    {"ContentId"},
-                    {"YearPlan"},
-                    {"WeekPlan"},
-                    {"MonthPlan"},
-                    {"DayPlan"},
-                    {"Price1"},
-                    {"Price2"},
-                    {"Price3"}
-                };
-                Factory.FieldValueCollect values = new Factory.FieldValueCollect() 
-                {
-                     {NavigateId},
-                    {(int)TableType},
-                    {ContentId},
-                    {YearPlan},
-                    {WeekPlan},
-                    {MonthPlan},
-                    {DayPlan},
-                    {Price1},
-                    {Price2},
-                    {Price3}
-                };
-                Factory.Update(TableName, fields, values, "Id=" + ID);
+                // Update writes all ten columns at once, so a property that was never loaded
+                // overwrites the stored value with its default.
+                this.Factory.Update(TableName,
+                new FieldCollect(new string[]{
+                    "NavigateId","TableType","ContentId","YearPlan","WeekPlan","MonthPlan","DayPlan","Price1","Price2","Price3"}),
+                    new FieldValueCollect(new object[] { this.NavigateId, (int)this.TableType, this.ContentId, this.YearPlan, this.WeekPlan, this.MonthPlan, this.DayPlan, this.Price1,this.Price2,this.Price3 }), "Id=" + this.ID);
             }
             catch (System.Exception ex)
             {
-                CloseFactory(true);
-                SitePublicFunction.RecordError(ex); 
+                this.CloseFactory(true);
+                SitePublicFunction.RecordError(ex);
                 erMsg = ex.Message;
                 return false;
             }
-            CloseFactory(false);           
+            this.CloseFactory(false);
+            return true;
+        }
+        /// <summary>
+        /// 新增
+        /// </summary>
+        /// <param name="erMsg"></param>
+        /// <returns></returns>
+        public override bool VerifyAdd(out string erMsg)
+        {
+            erMsg = string.Empty;
             return true;
         }
 
         /// <summary>
-        /// 删除
+        /// 更新
         /// </summary>
-        /// <param name="erMsg">错误信消息</param>
-        /// <returns>操作是否成功</returns>
-        public static bool Remove(string condition, out string erMsg)
+        /// <param name="erMsg"></param>
+        /// <returns></returns>
+        public override bool VerifyUpdate(out string erMsg)
         {
             erMsg = string.Empty;
-            DataTable dt = null;
-            SolteVex.Site.Service.Base.DBFactory dbf = SolteVex.Site.Service.Base.DBFactory.Create(false);
-            try
+            if (this.ID < 1)
             {
-                dt = dbf.Factory.Open(TableName, new Factory.FieldCollect { "Id" }, condition, string.Empty, 0, 0);
-                dbf.Factory.Delete(TableName, condition);
-            }
-            catch (System.Exception ex)
-            {
-                dbf.CloseFactory(true);
-                SitePublicFunction.RecordError(ex); 
-                erMsg = ex.Message;
                 return false;
-            }
-            dbf.CloseFactory(false);
-            foreach (DataRow dr in dt.Rows)
-            {
-                SolteVex.Site.Cache.CacheData.Remove("NavigatePlan." + dr["Id"].ToString());                
             }
             return true;
         }
-        #endregion
+
+        /// <summary>
+        /// 删除数据
+        /// </summary>
+        /// <param name="condition">删除条件</param>
+        /// <param name="erMsg">错误提示</param>
+        /// <returns></returns>
+        public static bool Remove(string condition, out string erMsg)
+        {
+            erMsg = string.Empty;
+            DataTable dtTmp = null;
+            DBFactory df = DBFactory.Create(false);
+            try
+            {
+                // The matching IDs are read before the delete so their cache entries can be
+                // removed afterwards.
+                dtTmp = df.Factory.Open(TableName, new FieldCollect(new string[] { "Id" }), condition, string.Empty, 0, 0);
+                df.Factory.Delete(TableName, condition);
+            }
+            catch (System.Exception ex)
+            {
+                df.CloseFactory(true);
+                SitePublicFunction.RecordError(ex);
+                erMsg = ex.Message;
+                return false;
+            }
+            df.CloseFactory(false);
+            // Entries are evicted by the key "NavigatePlan." + Id. Reads of those IDs after the
+            // delete then miss the cache.
+            foreach (DataRow dr in dtTmp.Rows)
+            {
+                CacheData.Remove("NavigatePlan." + dr["Id"].ToString());
+            }
+            return true;
+        }
+        #endregion 公有方法
     }
 }
