@@ -1,19 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Collections;
 using System.Data;
 using System.IO;
-
-using static Shove.DatabaseFactory.Factory;
 using Shove;
 using Shove.Gateways.Weixin.Gongzhong;
 using SolteVex.Site.Service.Base;
-using SolteVex.Site.Service;
+using SolteVex.Site.Business;
 using SolteVex.Site.Cache;
-using SolteVex.Site.Log;
-using SolteVex.Site.Business.Navigate.Base;
 using SolteVex.Site.Business.Navigate.Public;
-using SolteVex.MessageClient;
-
+using SolteVex.Site.Business.Navigate.Base;
+using SolteVex.Site.Service;
+using SolteVex.Site.Log;
+using FieldCollect = Shove.DatabaseFactory.Factory.FieldCollect;
+using FieldValueCollect = Shove.DatabaseFactory.Factory.FieldValueCollect;
+using ProductCollection = SolteVex.Site.Business.Navigate.Public.ProductCollection;
 namespace SolteVex.Site.Business.WeiXin
 {
     /// <summary>
@@ -21,23 +22,42 @@ namespace SolteVex.Site.Business.WeiXin
     /// </summary>
     public class WXMessageCollection : DBFactory, SolteVex.Site.Service.Base.ICollection<WXMessage>
     {
-
-        protected WXMessageCollection() { }
-
+        #region 构造器
+        /// <summary>
+        /// Protected so that instances are only obtained through Create.
+        /// </summary>
+        protected WXMessageCollection()
+            : base()
+        {
+        }
+        /// <summary>
+        /// 创建微信消息集合对象
+        /// </summary>
+        /// <returns></returns>
         public static WXMessageCollection Create()
         {
-            return new WXMessageCollection();
+            // Each call returns a new collection; nothing is cached or shared between callers.
+            WXMessageCollection c = new WXMessageCollection();
+            return c;
         }
+        #endregion
 
-        #region ICollection<WXMessage> 成员
-
+        /// <summary>
+        /// 增加微信消息
+        /// </summary>
+        /// <param name="t">微信消息对象</param>
+        /// <param name="erMsg"></param>
+        /// <returns>微信消息对象</returns>
         public WXMessage Add(WXMessage t, out string erMsg)
         {
             erMsg = string.Empty;
-
+            // Validation runs before any connection is opened, so an invalid message never touches
+            // the database and erMsg carries the validation text.
             if (!t.VerifyAdd(out erMsg))
                 return null;
 
+            // The order of these names must match the order of the values below one for one, since
+            // the insert pairs them by position.
             FieldCollect fields = new FieldCollect(
                 "DateTime",
                 "WXUserId",
@@ -59,7 +79,6 @@ namespace SolteVex.Site.Business.WeiXin
             );
 
             FieldValueCollect values = new FieldValueCollect(
-
                 SitePublicFunction.FormatDateTimeToString(t.DateTime),
                 t.WXUserId,
                 t.MsgType,
@@ -79,200 +98,289 @@ namespace SolteVex.Site.Business.WeiXin
                 t.IsDeleted
             );
 
-            long id = -1;
-
-            if (!OpenFactory(false))
+            // Stays -1 unless the insert returns an identity, so a failed insert is caught by the
+            // check below.
+            long iReturnId = -1;
+            // Opened with false, unlike Remove, which opens with true.
+            if (!this.OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsg.ServiceBusying);
+                erMsg = SitePublicFunction.BuildReturnMsg(ReturnCodeCollection.InError);
                 return null;
             }
 
             try
             {
-                id = Factory.Insert("T_WXMessage", fields, values);
+                iReturnId = Factory.Insert("T_WXMessage", fields, values);
             }
             catch (Exception ex)
             {
-                CloseFactory(true);
+                // Every failure path closes with true and only the success path closes with false,
+                // so a partial insert is not kept.
+                this.CloseFactory(true);
                 erMsg = ex.Message;
                 SitePublicFunction.RecordError(ex);
                 return null;
             }
 
-            t = WXMessage.Create(id);
-
-            if (id <= 0)
+            // The returned object is reloaded from the new identity instead of returning the
+            // caller's instance, so fields filled in by the database are present.
+            t = WXMessage.Create(iReturnId);
+            // An identity of zero or less counts as a failed insert even when no exception was
+            // raised; erMsg stays empty in that case.
+            if (iReturnId <= 0)
             {
-                CloseFactory(true);
+                this.CloseFactory(true);
                 return null;
             }
-                
 
-            CloseFactory(false);
-
+            this.CloseFactory(false);
             return t;
         }
 
+        /// <summary>
+        /// 按对象获取下级数据
+        /// </summary>
+        /// <param name="condition">
+        /// 查询条件。
+        /// 示例：condition=\"TypeId&lt;10 and State!=0\"
+        /// </param>
+        /// <param name="order">
+        /// 排序方式。
+        /// 示例：order=\"OrderNumber Desc\"
+        /// </param>
+        /// <param name="beginIndex">从第几天记录开始检索，如不限定检索范围请设置为0</param>
+        /// <param name="pageSize">检索记录数，如不限定检索范围请设置为0</param>
+        /// <param name="erMsg">错误信息</param>
+        /// <returns>集合对象列表</returns>
         public List<WXMessage> ChildrensByObject(string condition, string order, int beginIndex, int pageSize, out string erMsg)
         {
+            // On success erMsg stays empty; callers that test only erMsg cannot tell an empty
+            // result from a failure.
             erMsg = string.Empty;
-
             DataTable dt = null;
 
-            // 打开工厂
-            if (!OpenFactory(false))
+            // An open failure returns null, while a query exception below returns an empty list,
+            // so callers must handle both.
+            if (!this.OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsg.ServiceBusying);
+                erMsg = SitePublicFunction.BuildReturnMsg(ReturnCodeCollection.InError);
                 return null;
             }
 
             try
             {
-                dt = Factory.Open("T_WXMessage", new FieldCollect("Id"), condition, order, beginIndex, pageSize);
+                // Only the Id column is read; full objects are built afterwards from the ids.
+                // beginIndex and pageSize of 0 read every matching row.
+                dt = Factory.Open(
+                    "T_WXMessage",
+                    new FieldCollect("Id"),
+                    condition,
+                    order,
+                    beginIndex,
+                    pageSize
+                );
             }
             catch (Exception ex)
             {
-                CloseFactory(true);
+                this.CloseFactory(true);
                 erMsg = ex.Message;
                 SitePublicFunction.RecordError(ex);
+                // An empty list, not null, is returned here, unlike the open failure above.
                 return new List<WXMessage>();
             }
 
-            // 关闭工厂
-            CloseFactory(false);
+            this.CloseFactory(false);
 
-            if (dt == null || dt.Rows.Count == 0) return new List<WXMessage>();
+            // No rows gives an empty list rather than null.
+            if (dt == null || dt.Rows.Count == 0)
+                return new List<WXMessage>();
 
-            int i = 0;
-            long[] ids = new long[dt.Rows.Count];
+            long[] idArray = new long[dt.Rows.Count];
+            int index = 0;
             foreach (DataRow dr in dt.Rows)
-            {
-                ids[i++] = _Convert.StrToLong(dr["Id"].ToString(), 0);
-            }
+                idArray[index++] = Shove._Convert.StrToLong(dr["Id"].ToString(), 0);
 
             dt.Dispose();
-
-            return WXMessage.Create(ids);
+            // The list keeps the order of the query, so the order argument decides the order of
+            // the objects.
+            return new List<WXMessage>(WXMessage.Create(idArray));
         }
 
+        /// <summary>
+        /// 按对象获取下级表格数据
+        /// </summary>
+        /// <param name="condition">
+        /// 查询条件。
+        /// 示例：condition=\"TypeId&lt;10 and State!=0\"
+        /// </param>
+        /// <param name="order">
+        /// 排序方式。
+        /// 示例：order=\"OrderNumber Desc\"
+        /// </param>
+        /// <param name="beginIndex">从第几天记录开始检索，如不限定检索范围请设置为0</param>
+        /// <param name="pageSize">检索记录数，如不限定检索范围请设置为0</param>
+        /// <param name="erMsg">错误信息</param>
+        /// <returns>集合对象列表</returns>
         public DataTable ChildrensByTable(string condition, string order, int beginIndex, int pageSize, out string erMsg)
         {
             erMsg = string.Empty;
-
             DataTable dt = null;
 
-            // 打开工厂
-            if (!OpenFactory(false))
+            if (!this.OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsg.ServiceBusying);
+                erMsg = SitePublicFunction.BuildReturnMsg(ReturnCodeCollection.InError);
                 return null;
             }
 
             try
             {
-                dt = Factory.Open("T_WXMessage", new FieldCollect(WXMessage.QueryFields), condition, order, beginIndex, pageSize);
+                // Unlike ChildrensByObject, this reads the columns in WXMessage.QueryFields and
+                // hands back the raw table, returning null on any failure.
+                dt = Factory.Open(
+                    "T_WXMessage",
+                    new FieldCollect(WXMessage.QueryFields),
+                    condition,
+                    order,
+                    beginIndex,
+                    pageSize
+                );
             }
             catch (Exception ex)
             {
-                CloseFactory(true);
+                this.CloseFactory(true);
                 erMsg = ex.Message;
                 SitePublicFunction.RecordError(ex);
                 return null;
             }
 
-            // 关闭工厂
-            CloseFactory(false);
-
+            this.CloseFactory(false);
             return dt;
         }
 
+        /// <summary>
+        /// 删除当前类型下的所有微信消息
+        /// </summary>
+        /// <param name="erMsg"></param>
+        /// <returns></returns>
         public bool Clear(out string erMsg)
         {
             erMsg = string.Empty;
-            return Remove(string.Empty, out erMsg);
+            // An empty condition matches every row in T_WXMessage, so this deletes all messages.
+            return this.Remove(string.Empty, out erMsg);
         }
 
+        /// <summary>
+        /// 删除一条微信消息的信息
+        /// </summary>
+        /// <param name="obj">微信消息对象</param>
+        /// <param name="erMsg"></param>
+        /// <returns></returns>
         public bool Remove(WXMessage obj, out string erMsg)
         {
             erMsg = string.Empty;
-            return Remove("Id=" + obj.ID, out erMsg);
+            // Deletion goes through the condition overload, so the cache entry for this id is also
+            // removed.
+            return this.Remove("Id=" + obj.ID, out erMsg);
         }
 
+        /// <summary>
+        /// 按条件删除微信消息
+        /// </summary>
+        /// <param name="condition">
+        /// 删除条件。
+        /// 示例：condition=\"TypeId&lt;10 and State!=0\"
+        /// </param>
+        /// <param name="erMsg"></param>
+        /// <returns></returns>
         public bool Remove(string condition, out string erMsg)
         {
             erMsg = string.Empty;
-
-            // 打开工厂
-            if (!OpenFactory(true))
+            // Opened with true, unlike the other methods here, so the per-message deletes below
+            // run inside this outer open.
+            if (!this.OpenFactory(true))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsg.ServiceBusying);
+                erMsg = SitePublicFunction.BuildReturnMsg(ReturnCodeCollection.InError);
                 return false;
             }
 
-            List<WXMessage> tList = ChildrensByObject(condition, string.Empty, 0, 0, out erMsg);
+            // The matching ids are read first and each message is then removed one by one; an
+            // empty condition selects every row.
+            List<WXMessage> list = this.ChildrensByObject(condition, string.Empty, 0, 0, out erMsg);
 
             try
             {
-                foreach (WXMessage t in tList)
-                {
-                    Factory.Delete("T_WXMessage", "Id=" + t.ID);
-                }
+                foreach (WXMessage t in list)
+                    this.Factory.Delete("T_WXMessage", "Id=" + t.ID);
             }
             catch (Exception ex)
             {
-                CloseFactory(true);
+                this.CloseFactory(true);
                 erMsg = ex.Message;
                 SitePublicFunction.RecordError(ex);
                 return false;
             }
 
-            // 关闭工厂
-            CloseFactory(false);
+            // Cache entries are dropped only after a successful close, so a failed delete leaves
+            // the cache as it was.
+            this.CloseFactory(false);
 
-            // 共用一个公共实体集缓存区，只能根据ID进行移除不同的实体集缓存
-            foreach (WXMessage t in tList)
-            {
-                CacheData.Remove("WXMessage." + t.ID);
-            }
+            foreach (WXMessage t in list)
+                CacheData.Remove(string.Concat("WXMessage.",t.ID));
 
             return true;
         }
 
+        /// <summary>
+        /// 更新微信消息对象
+        /// </summary>
+        /// <param name="fields">字段集合</param>
+        /// <param name="values">值集合</param>
+        /// <param name="condition">更新条件。
+        /// 示例：condition=\"TypeId&lt;10 and State!=0\"</param>
+        /// <param name="erMsg">更新错误返回的错误信息</param>
+        /// <returns>如果更新成功返回true，否则返回false</returns>
         public bool Update(FieldCollect fields, FieldValueCollect values, string condition, out string erMsg)
         {
             erMsg = string.Empty;
-
-            if (!OpenFactory(false))
+            if (!this.OpenFactory(false))
             {
-                erMsg = SitePublicFunction.BuildReturnMsg(ReturnMsg.ServiceBusying);
+                erMsg = SitePublicFunction.BuildReturnMsg(ReturnCodeCollection.InError);
                 return false;
             }
 
             try
             {
+                // The number of affected rows is not checked, so a condition that matches nothing
+                // still returns true.
                 Factory.Update("T_WXMessage", fields, values, condition);
             }
             catch (Exception ex)
             {
-                CloseFactory(true);
+                this.CloseFactory(true);
                 erMsg = ex.Message;
                 SitePublicFunction.RecordError(ex);
                 return false;
             }
 
-            CloseFactory(false);
-
+            this.CloseFactory(false);
             return true;
         }
 
-        public int Count(string condition)
+        /// <summary>
+        /// 取记录条数(count(1))
+        /// </summary>
+        /// <param name="condition">条件
+        /// 示例：condition=\"TypeId&lt;10 and State!=0\"
+        /// </param>
+        /// <returns></returns>
+        public Int32 Count(string condition)
         {
             DataTable dt = null;
 
-            if (!OpenFactory(false))
-            {
+            // A failed open and a failed query both return 0, so 0 does not prove that no rows
+            // match.
+            if (!this.OpenFactory(false))
                 return 0;
-            }
 
             try
             {
@@ -280,408 +388,377 @@ namespace SolteVex.Site.Business.WeiXin
             }
             catch (Exception ex)
             {
-                CloseFactory(true);
+                this.CloseFactory(true);
                 SitePublicFunction.RecordError(ex);
                 return 0;
             }
 
-            CloseFactory(false);
+            this.CloseFactory(false);
 
+            // The check below reads condition, so a null condition throws here even after a
+            // successful query.
             if (dt.Rows == null || dt.Rows.Count == 0)
-            {
                 return 0;
-            }
 
+            // With a GROUP BY inside condition, count(1) yields one row per group, so the number
+            // of rows (the number of groups) is returned instead of the first cell. For example, 5
+            // users with 3 messages each gives 5, not 3.
             if (condition.ToLower().Contains("group by"))
-            {
                 return dt.Rows.Count;
-            }
 
-            return _Convert.StrToInt(dt.Rows[0][0].ToString(), 0);
+            // A value that does not parse falls back to 0.
+            return Shove._Convert.StrToInt(dt.Rows[0][0].ToString(), 0);
         }
 
-        public int BCount(string condition)
+        /// <summary>
+        /// 返回集合记录条数
+        /// </summary>
+        /// <param name="condition">
+        /// 查询条件。
+        /// 示例：condition=\"TypeId&lt;10 and State!=0\"
+        /// </param>
+        /// <returns>如果查询失败返回0，否则返回记录条数</returns>
+        public Int32 BCount(string condition)
         {
+            // Same result as Count, including 0 on any failure.
             return Count(condition);
         }
 
-        #endregion
-
-
         /// <summary>
-        /// 自动回复
+        /// 微信关键字自动回复
         /// </summary>
-        /// <param name="keyContent"></param>
-        /// <param name="fromUserOpenId"></param>
-        /// <param name="erMsg"></param>
-        /// <returns></returns>
+        /// <param name="keyContent">关键字内容</param>
+        /// <returns>返回消息类型列表</returns>
         public static List<Message> AutoReplyMsg(string keyContent, string fromUserOpenId, out string erMsg)
         {
+            // Returns null when the service is switched off or a save fails, and an empty list
+            // when no keyword matches.
             erMsg = string.Empty;
 
-            List<Message> messages = new List<Message>();
-            string replyId = string.Empty;
+            List<Message> msgLis = new List<Message>();
+            string response = string.Empty;
+
+
             int contentType = -1;
-            long upMessageId = -1;
-            bool isReply = false;
-            string replyContent = string.Empty;
-            string keyFilter = (keyContent ?? string.Empty).Replace("'", "''");
+            // -1 means no image-text head message has been saved yet. The news section reads this
+            // value to decide whether it must save its own head.
+            long ParentId = -1;
+            bool iSaveMessage = false; //是否保存消息
+            string textContent = string.Empty;
 
-            #region 消息入库 +
-            WXUsers wx = WXUsers.Create(fromUserOpenId);
-            List<WXMessage> wxmessages = new List<WXMessage>();
-            WXMessage msg = WXMessage.Create();
-            #endregion
+            // The sender is looked up by OpenId; the saved replies are tied to this user's ID.
+            WXUsers nWXUsers = WXUsers.Create(fromUserOpenId);
 
-            int isReplyAble = Option.GetInt((int)SystemOption.是否自动回复);
+            List<WXMessage> MsgList = new List<WXMessage>();//要保存的消息
 
-            if (isReplyAble == (int)SitePublicEnum.IsReplyAble.不自动回复)
+            WXMessage nWXMessage = WXMessage.Create();
+
+            #region 判断微信服务是否开启
+            // Checked before any search, so a disabled service neither queries nor saves anything.
+            int ItemVal = Option.GetInt((long)SitePublicEnum.OptionKeys.微信开启);
+            if (ItemVal == (int)SitePublicEnum.OptionEnabled.关闭)
                 return null;
+            #endregion
 
+            // Single quotes are doubled because the keyword is placed inside a quoted SQL literal
+            // below. For example, it's becomes it''s.
+            string safeKeyContent = (keyContent ?? string.Empty).Replace("'", "''");
 
-            #region 自动回复查找商品
-            List<SolteVex.Site.Business.Navigate.Base.IDataContent> products = ProductCollection.Create().ChildrensByObject(
-                SitePublicEnum.DeviceDataType.微信数据,
-                "IsShow and Keywords like '%" + keyFilter + "%'",
-                string.Empty,
-                0,
-                10
-            );
-
-            if (products.Count > 0)
+            #region 从微站数据中查找匹配
+            // At most 10 shown products whose Keywords contain the text are read. The content type
+            // of the first match decides the reply type for the whole group.
+            List<IDataContent> proData = ProductCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.微信数据, "IsShow and Keywords like '%"+safeKeyContent+"%'", string.Empty, 0, 10);
+            if (proData.Count > 0)
             {
-                IDataContent product = products[0];
-                contentType = product.GetPropertyToInteger(SitePublicEnum.DeviceDataType.微信数据, "ContentType");
-
-                if (contentType == (int)SitePublicEnum.ReplyContentType.图文消息)
+                IDataContent content = proData[0];
+                contentType = content.GetPropertyToInteger(SitePublicEnum.DeviceDataType.微信数据, "ContentType");
+                switch (contentType)
                 {
-                    isReply = true;
-
-                    for (int i = 0; i < products.Count; i++)
-                    {
-                        product = products[i];
-
-                        msg = WXMessage.Create();
-
-                        if (i == 0)
+                    case (int)SitePublicEnum.WXContentType.图文:
                         {
-
-                            //图文消息只能访问大图
-                            messages.Add(new ImageTextMessage(
-                            products.Count.ToString(),
-
-                            product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"),
-                            product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"),
-                            SitePublicFunction.GetDomain() + "/Private/ProductImg/Big/" + product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "BigImageUrl"),
-                            SitePublicFunction.GetDomain() + "/Admin/WeiXin/WeiXinImageTextDetail.aspx?nType=1&Id=" + product.ID
-                            ));
-                            //保存图文消息的第一条记录
-
-                            msg.MsgType = SitePublicEnum.WXMessageType.图文;
-                            msg.MsgDirection = 2;
-                            msg.Title = product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name");
-                            msg.FileName = "/Private/ProductImg/Big/" + product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "BigImageUrl");
-                            msg.WXUserId = wx.ID;
-
-                            if (!msg.Add(out erMsg))
+                            iSaveMessage = true;
+                            for (int i = 0; i < proData.Count; i++)
                             {
-                                RuntimeLog.Write.Error("微信自动回复,保存回复消息失败,原因：" + erMsg);
-                                return null;
+                                content = proData[i];
+                                nWXMessage = WXMessage.Create();
+                                // The first item uses the big image and is saved at once, so that
+                                // its new ID can become the ParentId of the items that follow it.
+                                if (i == 0)
+                                {
+                                    msgLis.Add(new ImageTextMessage(proData.Count.ToString(), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"), SitePublicFunction.GetDomain() + "/Private/ProductImg/Big/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "BigImageUrl"), SitePublicFunction.GetDomain() + "/Admin/WeiXin/WeiXinImageTextDetail.aspx?nType=1&Id=" + content.ID));
+                                    nWXMessage.MsgType = SitePublicEnum.WXMessageType.图文;
+                                    nWXMessage.MsgDirection = 2;
+                                    nWXMessage.Title = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name");
+                                    nWXMessage.FileName = "/Private/ProductImg/Big/"+content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "BigImageUrl");
+                                    nWXMessage.WXUserId = nWXUsers.ID;
+                                    if (!nWXMessage.Add(out erMsg))
+                                    {
+                                        RuntimeLog.Write.Error("微信自动回复,保存回复消息失败,原因：" + erMsg);
+                                        return null;
+                                    }
+                                    ParentId = nWXMessage.ID;
+                                }
+                                else
+                                {
+                                    // Later items use the small image and are only queued in
+                                    // MsgList with the head's ID as ParentId.
+                                    msgLis.Add(new ImageTextMessage(proData.Count.ToString(), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"), SitePublicFunction.GetDomain() + "/Private/ProductImg/Small/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl"), SitePublicFunction.GetDomain() + "/Admin/WeiXin/WeiXinImageTextDetail.aspx?nType=1&Id=" + content.ID));
+                                    nWXMessage.MsgType = SitePublicEnum.WXMessageType.图文;
+                                    nWXMessage.MsgDirection = 2;
+                                    nWXMessage.Title = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name");
+                                    //保存消息
+                                    nWXMessage.FileName = "/Private/ProductImg/Small/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl");
+                                    nWXMessage.ParentId = ParentId;
+                                    MsgList.Add(nWXMessage);
+                                }
                             }
-
-
-                            upMessageId = msg.ID;
-
+                            break;
                         }
-                        else
+                    case (int)SitePublicEnum.WXContentType.文本:
                         {
-                            messages.Add(new ImageTextMessage(
-                            products.Count.ToString(),
-
-                            product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"),
-                            product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"),
-                            SitePublicFunction.GetDomain() + "/Private/ProductImg/Small/" + product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl"),
-                            SitePublicFunction.GetDomain() + "/Admin/WeiXin/WeiXinImageTextDetail.aspx?nType=1&Id=" + product.ID
-                            ));
-
-                            msg.MsgType = SitePublicEnum.WXMessageType.图文;
-                            msg.MsgDirection = 2;
-                            msg.Title = product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name");
-                            msg.FileName = "/Private/ProductImg/Small/" + product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl");
-                            msg.ParentId = upMessageId;
-
-                            wxmessages.Add(msg);
+                            iSaveMessage = true;
+                            // Stored HTML line breaks are turned into newlines for the text reply,
+                            // while the saved copy below keeps the original markup.
+                            textContent = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Introduce").Replace("<br />","\n");
+                            msgLis.Add(new TextMessage(textContent));
+                            nWXMessage.TextContent = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Introduce");
+                            nWXMessage.MsgType = SitePublicEnum.WXMessageType.文字;
+                            nWXMessage.MsgDirection = 2;
+                            MsgList.Add(nWXMessage);
+                            break;
                         }
-                    }
-                }
-                else if (contentType == (int)SitePublicEnum.ReplyContentType.文字)
-                {
-                    isReply = true;
-                    replyContent = product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Introduce").Replace("<br />", "\n");
-
-                    messages.Add(new TextMessage(replyContent));
-
-                    msg.TextContent = product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Introduce");
-                    msg.MsgType = SitePublicEnum.WXMessageType.文字;
-                    msg.MsgDirection = 2;
-
-                    wxmessages.Add(msg);
-                }
-                else if (contentType == (int)SitePublicEnum.ReplyContentType.图片)
-                {
-                    isReply = true;
-
-                    messages.Add(new ImageTextMessage(
-                               "1",
-                               product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"),
-                               product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"),
-                               SitePublicFunction.GetDomain() + "/Private/WeiXin/Image/" + product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl"),
-                              ""
-                               ));
-
-                    msg.TextContent = product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Introduce");
-                    msg.MsgType = SitePublicEnum.WXMessageType.图片;
-                    msg.MsgDirection = 2;
-                    msg.FileName = "/Private/WeiXin/Image/" + product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl");
-
-                    wxmessages.Add(msg);
-                }
-                else if (contentType == (int)SitePublicEnum.ReplyContentType.语音)
-                {
-                    isReply = true;
-
-                    messages.Add(new VoiceMessage(product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify")));
-
-                    FileInfo file = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + "Private/WeiXin/Voice/" + product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Voice"));
-
-                    msg.WXIdentify = product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify");
-                    msg.MsgType = SitePublicEnum.WXMessageType.语音;
-                    msg.MsgDirection = 2;
-                    msg.FileName = "/Private/WeiXin/Voice/" + product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Voice");
-                    msg.FileSize = (int)(file.Length / 1024) + "K";
-
-                    wxmessages.Add(msg);
-                }
-                if (contentType == (int)SitePublicEnum.ReplyContentType.视频)
-                {
-                    isReply = true;
-
-                    messages.Add(new VideoMessage(product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify"), product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"), product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name")));
-
-                    FileInfo file = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + "Private/WeiXin/Video/" + product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Video"));
-
-                    msg.WXIdentify = product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify");
-                    msg.MsgType = SitePublicEnum.WXMessageType.视频;
-                    msg.MsgDirection = 2;
-                    msg.FileName = "/Private/WeiXin/Video/" + product.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Video");
-                    msg.ThumbnailUrl = "/Admin/Images/Weixin/defaultThumbnail.jpg";
-                    msg.FileSize = (int)(file.Length / 1024) + "K";
-
-                    wxmessages.Add(msg);
+                    case (int)SitePublicEnum.WXContentType.图片:
+                        {
+                            iSaveMessage = true; 
+                            msgLis.Add(new ImageTextMessage("1", content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"), SitePublicFunction.GetDomain() + "/Private/WeiXin/Image/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl"), ""));
+                            nWXMessage.TextContent = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Introduce");
+                            nWXMessage.MsgType = SitePublicEnum.WXMessageType.图片;
+                            nWXMessage.MsgDirection = 2;
+                            nWXMessage.FileName = "/Private/WeiXin/Image/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl");
+                            MsgList.Add(nWXMessage);
+                            break;
+                        }
+                    case (int)SitePublicEnum.WXContentType.语音:
+                        {
+                            iSaveMessage = true; 
+                            msgLis.Add(new VoiceMessage(content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify")));
+                            // The local file is opened only to read its size for the saved record.
+                            FileInfo fileInfo = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + "Private/WeiXin/Voice/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Voice"));
+                            nWXMessage.WXIdentify = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify");
+                            nWXMessage.MsgType = SitePublicEnum.WXMessageType.语音;
+                            nWXMessage.MsgDirection = 2;
+                            nWXMessage.FileName = "/Private/WeiXin/Voice/"+content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Voice");
+                            // The size is whole kilobytes, rounded down by integer division. For
+                            // example, 5000 bytes gives 4K and 1023 bytes gives 0K. A file that
+                            // does not exist makes Length throw.
+                            nWXMessage.FileSize = ((int)fileInfo.Length / 1024) + "K";
+                            MsgList.Add(nWXMessage);
+                            break;
+                        }
                 }
 
-
-
-                if (isReply)
+                // Video is handled after the switch, but it works the same way as the cases above.
+                if (contentType == (int)SitePublicEnum.WXContentType.视频)
                 {
-                    if (!GetSaveMessage(wx, wxmessages, out erMsg))
+                    iSaveMessage = true;
+                    msgLis.Add(new VideoMessage(content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify"), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name"), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Name")));
+                    FileInfo fileInfo = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + "Private/WeiXin/Video/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Video"));
+                    nWXMessage.WXIdentify = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify");
+                    nWXMessage.MsgType = SitePublicEnum.WXMessageType.视频;
+                    nWXMessage.MsgDirection = 2;
+                    nWXMessage.FileName = "/Private/WeiXin/Video/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Video");
+                    nWXMessage.ThumbnailUrl = "/Admin/Images/Weixin/defaultThumbnail.jpg";
+                    nWXMessage.FileSize = ((int)fileInfo.Length / 1024) + "K";
+                    MsgList.Add(nWXMessage);
+                }
+
+                // Queued messages are written only when a branch has set iSaveMessage, and a
+                // failed write discards the whole reply list.
+                if (iSaveMessage)
+                {
+                    if (!GetSaveMessage(nWXUsers, MsgList, out erMsg))
                     {
                         RuntimeLog.Write.Error("微信自动回复,保存回复消息失败,原因：" + erMsg);
                         return null;
                     }
-
-                    wxmessages.Clear();
+                    MsgList.Clear();
                 }
             }
             #endregion
 
-            #region 自动回复文章
-            List<SolteVex.Site.Business.Navigate.Base.IDataContent> news = NewsCollection.Create().ChildrensByObject(
-                    SitePublicEnum.DeviceDataType.微信数据,
-                    "IsShow and Keywords like '%" + keyFilter + "%'",
-                    string.Empty,
-                    0,
-                    10
-                );
-
-            if (news.Count > 0)
+            #region 从新闻动态中查找匹配
+            // News is searched whether or not a product matched, so the replies from both sources
+            // add up in msgLis.
+            List<IDataContent> NewsData = NewsCollection.Create().ChildrensByObject(SitePublicEnum.DeviceDataType.微信数据, "IsShow and Keywords like '%"+safeKeyContent+"%'", string.Empty, 0, 10);
+            if (NewsData.Count >0)
             {
-                IDataContent newsData = news[0];
-
-                contentType = newsData.GetPropertyToInteger(SitePublicEnum.DeviceDataType.微信数据, "ContentType");
-
-                if (contentType == (int)SitePublicEnum.ReplyContentType.图文消息)
+                IDataContent content = NewsData[0];
+                contentType = content.GetPropertyToInteger(SitePublicEnum.DeviceDataType.微信数据, "ContentType");
+                switch (contentType)
                 {
-                    isReply = true;
-
-                    for (int i = 0; i < news.Count && messages.Count <= 8; i++)
-                    {
-                        newsData = news[i];
-
-                        msg = WXMessage.Create();
-
-                        if (upMessageId == -1 && i == 0)
+                    case (int)SitePublicEnum.WXContentType.图文:
                         {
-
-                            //图文消息只能访问大图
-                            messages.Add(new ImageTextMessage(
-                            news.Count.ToString(),
-                            newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"),
-                            newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"),
-                            SitePublicFunction.GetDomain() + "/Private/NewsImgs/Big/" + newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "BigImageUrl"),
-                            SitePublicFunction.GetDomain() + "/Admin/WeiXin/WeiXinImageTextDetail.aspx?nType=2&Id=" + newsData.ID
-                            ));
-
-                            msg.MsgType = SitePublicEnum.WXMessageType.图文;
-                            msg.MsgDirection = 2;
-                            msg.Title = newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title");
-                            msg.FileName = "/Private/NewsImgs/Big/" + newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "BigImageUrl");
-                            msg.WXUserId = wx.ID;
-
-                            if (!msg.Add(out erMsg))
+                            iSaveMessage = true;
+                            // Stops once msgLis already holds 9 items. The product replies count
+                            // toward this limit.
+                            for (int i = 0; i < NewsData.Count && msgLis.Count <= 8; i++)
                             {
-                                RuntimeLog.Write.Error("微信自动回复,保存回复消息失败,原因：" + erMsg);
-                                return null;
+                                content = NewsData[i];
+                                nWXMessage = WXMessage.Create();
+                                // A news head is saved only when no product head exists. Otherwise
+                                // the news items become children of the product head.
+                                if (ParentId == -1 && i == 0)
+                                {
+                                    msgLis.Add(new ImageTextMessage(NewsData.Count.ToString(), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"), SitePublicFunction.GetDomain() + "/Private/NewsImgs/Big/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "BigImageUrl"), SitePublicFunction.GetDomain() + "/Admin/WeiXin/WeiXinImageTextDetail.aspx?nType=2&Id=" + content.ID));
+                                    nWXMessage.MsgType = SitePublicEnum.WXMessageType.图文;
+                                    nWXMessage.MsgDirection = 2;
+                                    nWXMessage.Title = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title");
+                                    nWXMessage.FileName = "/Private/NewsImgs/Big/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "BigImageUrl");
+                                    nWXMessage.WXUserId = nWXUsers.ID;
+                                    if (!nWXMessage.Add(out erMsg))
+                                    {
+                                        RuntimeLog.Write.Error("微信自动回复,保存回复消息失败,原因：" + erMsg);
+                                        return null;
+                                    }
+                                    ParentId = nWXMessage.ID;
+                                }
+                                else
+                                {
+                                    // The image path here is NewsImgs with no Small folder, unlike
+                                    // the product path above.
+                                    msgLis.Add(new ImageTextMessage(NewsData.Count.ToString(), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"), SitePublicFunction.GetDomain() + "/Private/NewsImgs/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl"), SitePublicFunction.GetDomain() + "/Admin/WeiXin/WeiXinImageTextDetail.aspx?nType=2&Id=" + content.ID));
+                                    nWXMessage.MsgType = SitePublicEnum.WXMessageType.图文;
+                                    nWXMessage.MsgDirection = 2;
+                                    nWXMessage.Title = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title");
+                                    //保存消息
+                                    nWXMessage.FileName = "/Private/NewsImgs/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl");
+                                    nWXMessage.ParentId = ParentId;
+                                    MsgList.Add(nWXMessage);
+                                }
                             }
-
-                            upMessageId = msg.ID;
+                            break;
                         }
-                        else
+                    case (int)SitePublicEnum.WXContentType.文本:
                         {
-                            messages.Add(new ImageTextMessage(
-                            news.Count.ToString(),
-                            newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"),
-                            newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"),
-                            SitePublicFunction.GetDomain() + "/Private/NewsImgs/" + newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl"),
-                            SitePublicFunction.GetDomain() + "/Admin/WeiXin/WeiXinImageTextDetail.aspx?nType=2&Id=" + newsData.ID
-                            ));
-
-                            msg.MsgType = SitePublicEnum.WXMessageType.图文;
-                            msg.MsgDirection = 2;
-                            msg.Title = newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title");
-                            msg.FileName = "/Private/NewsImgs/" + newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "SmallImageUrl");
-                            msg.ParentId = upMessageId;
-
-                            wxmessages.Add(msg);
+                            iSaveMessage = true;
+                            textContent = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Content").Replace("<br />", "\n");
+                            msgLis.Add(new TextMessage(textContent));
+                            nWXMessage.TextContent = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Content");
+                            nWXMessage.MsgType = SitePublicEnum.WXMessageType.文字;
+                            nWXMessage.MsgDirection = 2;
+                            MsgList.Add(nWXMessage);
+                            break;
                         }
-                    }
-                }
-                else if (contentType == (int)SitePublicEnum.ReplyContentType.文字)
-                {
-
-                    isReply = true;
-                    replyContent = newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Content").Replace("<br />", "\n");
-
-                    messages.Add(new TextMessage(replyContent));
-
-                    msg.TextContent = newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Content");
-                    msg.MsgType = SitePublicEnum.WXMessageType.文字;
-                    msg.MsgDirection = 2;
-
-                    wxmessages.Add(msg);
-                }
-                else if (contentType == (int)SitePublicEnum.ReplyContentType.图片)
-                {
-                    isReply = true;
-
-                    messages.Add(new ImageTextMessage(
-                               "1",
-                               newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"),
-                               newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"),
-                               SitePublicFunction.GetDomain() + "/Private/WeiXin/Image/" + newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "ImageUrl"),
-                              ""
-                               ));
-
-                    msg.MsgType = SitePublicEnum.WXMessageType.图文;
-                    msg.MsgDirection = 2;
-                    msg.Title = newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title");
-                    msg.FileName = "/Private/WeiXin/Image/" + newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "ImageUrl");
-
-                    wxmessages.Add(msg);
-                }
-                else if (contentType == (int)SitePublicEnum.ReplyContentType.语音)
-                {
-                    isReply = true;
-
-                    messages.Add(new VoiceMessage(newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify")));
-
-                    FileInfo file = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + "Private/WeiXin/Voice/" + newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Voice"));
-
-                    msg.MsgType = SitePublicEnum.WXMessageType.语音;
-                    msg.WXIdentify = newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify");
-                    msg.MsgDirection = 2;
-                    msg.FileName = "/Private/WeiXin/Voice/" + newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Voice");
-                    msg.FileSize = (int)(file.Length / 1024) + "K";
-
-                    wxmessages.Add(msg);
-                }
-                if (contentType == (int)SitePublicEnum.ReplyContentType.视频)
-                {
-                    isReply = true;
-
-                    messages.Add(new VideoMessage(newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify"), newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"), ""));
-
-                    FileInfo file = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + "Private/WeiXin/Video/" + newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Video"));
-
-                    msg.MsgType = SitePublicEnum.WXMessageType.视频;
-                    msg.WXIdentify = newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify");
-                    msg.MsgDirection = 2;
-                    msg.ThumbnailUrl = "/Admin/Images/Weixin/defaultThumbnail.jpg";
-                    msg.Title = newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title");
-                    msg.FileName = "/Private/WeiXin/Video/" + newsData.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Video");
-                    msg.FileSize = (int)(file.Length / 1024) + "K";
-
-                    wxmessages.Add(msg);
+                    case (int)SitePublicEnum.WXContentType.图片:
+                        {
+                            iSaveMessage = true;                           
+                            msgLis.Add(new ImageTextMessage("1", content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"), SitePublicFunction.GetDomain() + "/Private/WeiXin/Image/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "ImageUrl"), ""));
+                            // The message is recorded as image-text even though the content type
+                            // is picture, unlike the product branch.
+                            nWXMessage.MsgType = SitePublicEnum.WXMessageType.图文;
+                            nWXMessage.MsgDirection = 2;
+                            nWXMessage.Title = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title");
+                            nWXMessage.FileName = "/Private/WeiXin/Image/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "ImageUrl");
+                            MsgList.Add(nWXMessage);
+                            break;
+                        }
+                    case (int)SitePublicEnum.WXContentType.语音:
+                        {
+                            iSaveMessage = true;
+                            msgLis.Add(new VoiceMessage(content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify")));
+                            FileInfo fileInfo = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + "Private/WeiXin/Voice/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Voice"));
+                            nWXMessage.MsgType = SitePublicEnum.WXMessageType.语音;
+                            nWXMessage.WXIdentify = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify");
+                            nWXMessage.MsgDirection = 2;
+                            nWXMessage.FileName = "/Private/WeiXin/Voice/"+content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Voice");
+                            nWXMessage.FileSize = ((int)fileInfo.Length / 1024) + "K";
+                            MsgList.Add(nWXMessage);
+                            break;
+                        }
                 }
 
-
-                if (isReply)
+                if (contentType == (int)SitePublicEnum.WXContentType.视频)
                 {
-                    if (!GetSaveMessage(wx, wxmessages, out erMsg))
+                    iSaveMessage = true;
+                    // The second VideoMessage argument is the title and the third is left empty
+                    // here.
+                    msgLis.Add(new VideoMessage(content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify"), content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Title"), ""));
+                    FileInfo fileInfo = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + "Private/WeiXin/Video/" + content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Video"));
+                    nWXMessage.MsgType = SitePublicEnum.WXMessageType.视频;
+                    nWXMessage.WXIdentify = content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Identify");
+                    nWXMessage.MsgDirection = 2;
+                    nWXMessage.ThumbnailUrl = "/Admin/Images/Weixin/defaultThumbnail.jpg";
+                    nWXMessage.FileName = "/Private/WeiXin/Video/"+content.GetPropertyToString(SitePublicEnum.DeviceDataType.微信数据, "Video");
+                    nWXMessage.FileSize = ((int)fileInfo.Length / 1024) + "K";
+                    MsgList.Add(nWXMessage);
+                }
+
+                if (iSaveMessage)
+                {
+                    if (!GetSaveMessage(nWXUsers, MsgList, out erMsg))
                     {
                         RuntimeLog.Write.Error("微信自动回复,保存回复消息失败,原因：" + erMsg);
                         return null;
                     }
-
                 }
             }
             #endregion
+            return msgLis;
 
-            return messages;
+
         }
 
-
-
+        /// <summary>
+        /// 获取信息列表
+        /// </summary>
+        /// <param name="condition"></param>
+        /// <param name="beginIndex"></param>
+        /// <param name="pageSize"></param>
+        /// <param name="erMsg"></param>
+        /// <returns></returns>
         public static DataTable GetMessage(string condition, int beginIndex, int pageSize, out string erMsg)
         {
             erMsg = string.Empty;
+            DataTable dataTable = null;
 
-            #region Condition
-            DataTable dtMessage = null;
-
-            string cond = string.Empty;
-
-            if (!string.IsNullOrEmpty(condition))
-                cond = " where " + condition;
-            #endregion
+            // The condition is inserted before GROUP BY, so it filters message rows rather than
+            // groups.
+            condition = string.IsNullOrEmpty(condition) ? string.Empty : " where " + condition;
 
             DBFactory factory = DBFactory.Create(false);
-
-            #region Query From Database
             try
             {
-                dtMessage = factory.Factory.Open("\r\n                            (SELECT  \r\n\t                            VT_WXUsers.*,\r\n\t                            a.[DateTime] as MessageTime,\r\n\t                            count(*) as MessageCount\r\n                            FROM T_WXMessage as a\r\n                            LEFT JOIN VT_WXUsers ON a.WXUserId =VT_WXUsers.Id" + cond + "\r\n                            GROUP BY a.WXUserId \r\n                            ORDER BY MessageTime DESC) as X\r\n                        ", null, string.Empty, string.Empty, beginIndex, pageSize);
-
-                if (dtMessage == null || dtMessage.Rows.Count == 0)
+                // The grouped query is wrapped as the derived table X so that beginIndex and
+                // pageSize page over users, one row per user, with the newest message first.
+                dataTable = factory.Factory.Open(@"
+                            (SELECT  
+	                            VT_WXUsers.*,
+	                            a.[DateTime] as MessageTime,
+	                            count(*) as MessageCount
+                            FROM T_WXMessage as a
+                            LEFT JOIN VT_WXUsers ON a.WXUserId =VT_WXUsers.Id" + condition + @"
+                            GROUP BY a.WXUserId 
+                            ORDER BY MessageTime DESC) as X
+                        ",
+                    null,
+                    "",
+                    "",
+                    beginIndex,
+                    pageSize
+                );
+                // No rows gives null, the same result as a failure.
+                if (dataTable == null || dataTable.Rows.Count == 0)
                 {
                     factory.CloseFactory(false);
                     return null;
                 }
 
-                dtMessage.Columns.Add("WXUserMessageCount", typeof(string));
-                foreach (DataRow row in dtMessage.Rows)
+                dataTable.Columns.Add("WXUserMessageCount", typeof(string));
+                foreach (DataRow row in dataTable.Rows)
                 {
-                    row["WXUserMessageCount"] = row["Name"].ToString() + "(" + row["MessageCount"].ToString() + ")";
+                    // Builds a display label, for example a Name of Tom with a MessageCount of 3
+                    // gives "Tom(3)".
+                    row["WXUserMessageCount"] = row["Name"] + "(" + row["MessageCount"] + ")";
                 }
             }
             catch (Exception ex)
@@ -691,67 +768,52 @@ namespace SolteVex.Site.Business.WeiXin
                 return null;
             }
 
-            factory.CloseFactory(false);//工厂关闭
-            #endregion
-
-            return dtMessage;
+            factory.CloseFactory(false);
+            return dataTable;
         }
 
-
-
-
+        /// <summary>
+        /// 根据用户和消息保存到数据库，
+        /// </summary>
+        /// <param name="user"></param>
+        /// <param name="messages"></param>
+        /// <param name="erMsg"></param>
+        /// <returns></returns>
         public static bool GetSaveMessage(WXUsers user, List<WXMessage> messages, out string erMsg)
         {
             erMsg = string.Empty;
-
+            // A sender with no stored record returns false and leaves erMsg empty.
             if (user.ID < 1)
-            {
-                //用户无效退出
                 return false;
-            }
-           
 
-            //把数据保存保存到数据库
-            DBFactory wxMessageFactory = DBFactory.Create(true);//事务开启
-            #region 保存消息
+            DBFactory factory = DBFactory.Create(true);
             try
             {
-
-                //保存到数据库中
-                foreach (WXMessage wxmsg in messages)
+                foreach (WXMessage item in messages)
                 {
-                    //微信用户一定不能为空
-                    wxmsg.WXUserId = user.ID; 
-
-                    if (!wxmsg.Add(out erMsg))
-                    {
-                        //回退任意一条有问题就退出        
-                        wxMessageFactory.CloseFactory(true);
+                    // Every message is assigned to this user, overwriting any WXUserId already set
+                    // on it.
+                    item.WXUserId = user.ID;
+                    // The first failed add stops the loop; messages added before it are not
+                    // removed here.
+                    if (!item.Add(out erMsg))
                         return false;
-                    }
-                  
                 }
 
             }
             catch (Exception ex)
             {
-                wxMessageFactory.CloseFactory(true);//错误退出
-
+                factory.CloseFactory(true);
                 SitePublicFunction.RecordError(ex);
-
                 return false;
             }
-            wxMessageFactory.CloseFactory(false);//正确退出
 
-
-            #endregion
-
+            factory.CloseFactory(false);
             return true;
         }
 
-        #region 移动端群发消息
         /// <summary>
-        /// 群发消息
+        /// 群发信息给粉丝列表
         /// </summary>
         /// <param name="openIds"></param>
         /// <param name="messageType"></param>
@@ -761,48 +823,50 @@ namespace SolteVex.Site.Business.WeiXin
         public static bool SendFansListMessage(string openIds, string messageType, string mediaId, out string erMsg)
         {
             erMsg = string.Empty;
-            
+            // Only emptiness is checked; the openIds string is passed on unchanged.
             if (string.IsNullOrEmpty(openIds))
             {
                 erMsg = "无效的openId";
                 return false;
             }
-
             if (string.IsNullOrEmpty(mediaId))
             {
                 erMsg = "无效的图文素材Id";
                 return false;
             }
 
-           
+            string nMsgId = "";
+            bool Result;
+            // The message id returned by the gateway is not passed back to the caller.
+            Result = Shove.Gateways.Weixin.Gongzhong.UserMessage.SendFansListMessage(openIds, messageType, mediaId,ref nMsgId, ref erMsg);
 
-            string filterType = "";
-
-            return Shove.Gateways.Weixin.Gongzhong.UserMessage.SendFansListMessage(openIds, messageType, mediaId, ref filterType, ref erMsg);
+            return Result;
 
         }
 
-
         /// <summary>
-        /// 按分组群发消息
+        /// 群发信息给组成员
         /// </summary>
+        /// <param name="groupId"></param>
+        /// <param name="messageType"></param>
+        /// <param name="mediaId"></param>
+        /// <param name="erMsg"></param>
         /// <returns></returns>
         public static bool SendGroupMessage(string groupId, string messageType, string mediaId, out string erMsg)
         {
             erMsg = string.Empty;
-            string filterType = string.Empty;
+            string nMsgId = string.Empty;
             try
             {
-                return Shove.Gateways.Weixin.Gongzhong.UserMessage.SendGroupMessage( groupId, messageType, mediaId,ref filterType,ref erMsg);
-                
+                // No arguments are checked here, unlike SendFansListMessage. Gateway exceptions
+                // are logged and turned into false, and erMsg may stay empty.
+                return Shove.Gateways.Weixin.Gongzhong.UserMessage.SendGroupMessage(groupId, messageType, mediaId, ref nMsgId, ref erMsg);
             }
             catch (Exception ex)
             {
                 RuntimeLog.Write.Error("微信群发消息失败", ex);
                 return false;
             }
-
         }
-        #endregion
     }
 }
