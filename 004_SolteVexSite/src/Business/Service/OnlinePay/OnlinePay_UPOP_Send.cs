@@ -36,7 +36,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
             {
                 this.paygateurl = SitePublicValue.IsRunInBeta ? "http://www.epay.lxdns.com/UpopWeb/api/Pay.action" : "https://unionpaysecure.com/api/Pay.action";
                 User user = SolteVex.Site.Service.User.Current();
-                string str = string.Empty;
+                string errorMessage = string.Empty;
                 if ((user == null) || !user.IsLogin)
                 {
                     base.Response.Redirect("/Login.aspx", true);
@@ -47,15 +47,15 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                     if (Option.GetBoolean(11116))
                     {
                         this.money = Shove._Convert.StrToDouble(Shove._Web.Utility.GetRequest("PayMoney"), 0.0);
-                        int num2 = Shove._Convert.StrToInt(Shove._Web.Utility.GetRequest("OrderType"), -1);
-                        long num3 = Shove._Convert.StrToLong(Shove._Web.Utility.GetRequest("OrderId"), -1L);
-                        string request = Shove._Web.Utility.GetRequest("ResultURL");
-                        request = SitePublicFunction.MergeUrlParas(request, false, new string[] { "OrderId" }, new string[] { num3.ToString() });
-                        switch (num2)
+                        int orderType = Shove._Convert.StrToInt(Shove._Web.Utility.GetRequest("OrderType"), -1);
+                        long orderId = Shove._Convert.StrToLong(Shove._Web.Utility.GetRequest("OrderId"), -1L);
+                        string resultUrl = Shove._Web.Utility.GetRequest("ResultURL");
+                        resultUrl = SitePublicFunction.MergeUrlParas(resultUrl, false, new string[] { "OrderId" }, new string[] { orderId.ToString() });
+                        switch (orderType)
                         {
                             case 1:
                             {
-                                Order order = Order.Create(num3);
+                                Order order = Order.Create(orderId);
                                 if (order.ID < 1L)
                                 {
                                     SitePublicFunction.SysError(new Exception("无效的订单"));
@@ -79,13 +79,13 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                         this.bargainor_id = Option.GetString(11118);
                         this.key = Option.GetString(11119);
                         this.orderCurrency = Option.GetString(11120);
-                        double num4 = Shove._Convert.StrToDouble(Option.GetString(11121), 0.0) / 100.0;
-                        double num5 = Math.Round((double) (this.money * num4), 2);
-                        this.money += num5;
-                        UserPayDetail.GetNewPayNumber(userId, num3, "UPOP", this.money, num5, num2, request, out this.origQid, out str);
+                        double feeRate = Shove._Convert.StrToDouble(Option.GetString(11121), 0.0) / 100.0;
+                        double fee = Math.Round((double) (this.money * feeRate), 2);
+                        this.money += fee;
+                        UserPayDetail.GetNewPayNumber(userId, orderId, "UPOP", this.money, fee, orderType, resultUrl, out this.origQid, out errorMessage);
                         if (this.origQid < 1L)
                         {
-                            SitePublicFunction.SysError(new Exception(str));
+                            SitePublicFunction.SysError(new Exception(errorMessage));
                             return;
                         }
                         if (this.orderNo == "")
@@ -93,9 +93,9 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                             this.orderNo = this.origQid.ToString();
                         }
                         this.orderNo = this.orderNo.PadLeft(17, '0');
-                        string str4 = Shove._Security.Encrypt.EncryptSES(this.origQid + "," + userId.ToString(), SitePublicFunction.m_Key, "utf-8");
-                        this.return_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Receive.aspx?custom=" + HttpUtility.UrlEncode(str4);
-                        this.notify_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Notify.aspx?custom=" + HttpUtility.UrlEncode(str4);
+                        string custom = Shove._Security.Encrypt.EncryptSES(this.origQid + "," + userId.ToString(), SitePublicFunction.m_Key, "utf-8");
+                        this.return_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Receive.aspx?custom=" + HttpUtility.UrlEncode(custom);
+                        this.notify_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Notify.aspx?custom=" + HttpUtility.UrlEncode(custom);
                         this.customerIp = base.Request.UserHostAddress;
                         if (string.IsNullOrEmpty(this.bargainor_name) || string.IsNullOrEmpty(this.bargainor_id) || string.IsNullOrEmpty(this.key))
                         {
@@ -132,20 +132,20 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                             parameters.Add("merCode", "");
                             parameters.Add("signMethod", "MD5");
                             parameters.Add("signature", this.upop.GetSign(parameters, this.key, "utf-8"));
-                            StringBuilder builder2 = new StringBuilder();
-                            builder2.AppendLine("<html>").AppendLine("<head>");
-                            builder2.AppendLine("<meta http-equiv=\"Content-Type\" content=\"text/html; charset={0}\" />");
-                            builder2.AppendLine("</head>");
-                            builder2.AppendLine("<body onload=\"javascript:document.getElementById('pay_form').submit();\">");
-                            builder2.AppendLine("<form id=\"pay_form\" name=\"pay_form\" action=\"" + this.paygateurl + "\" method=\"POST\">");
-                            foreach (string str5 in parameters.Keys)
+                            StringBuilder formHtml = new StringBuilder();
+                            formHtml.AppendLine("<html>").AppendLine("<head>");
+                            formHtml.AppendLine("<meta http-equiv=\"Content-Type\" content=\"text/html; charset={0}\" />");
+                            formHtml.AppendLine("</head>");
+                            formHtml.AppendLine("<body onload=\"javascript:document.getElementById('pay_form').submit();\">");
+                            formHtml.AppendLine("<form id=\"pay_form\" name=\"pay_form\" action=\"" + this.paygateurl + "\" method=\"POST\">");
+                            foreach (string fieldName in parameters.Keys)
                             {
-                                builder2.AppendLine("<input type='hidden' name='" + str5 + "' id='" + str5 + "' value='" + HttpUtility.HtmlAttributeEncode(parameters[str5]).Replace("'", "&#39;") + "' />");
+                                formHtml.AppendLine("<input type='hidden' name='" + fieldName + "' id='" + fieldName + "' value='" + HttpUtility.HtmlAttributeEncode(parameters[fieldName]).Replace("'", "&#39;") + "' />");
                             }
-                            builder2.AppendLine("<input type=\"submit\" style=\"display:none;\" />");
-                            builder2.AppendLine("</form>");
-                            builder2.AppendLine("</body>").AppendLine("</html>");
-                            this.Page.Response.Write(builder2.ToString());
+                            formHtml.AppendLine("<input type=\"submit\" style=\"display:none;\" />");
+                            formHtml.AppendLine("</form>");
+                            formHtml.AppendLine("</body>").AppendLine("</html>");
+                            this.Page.Response.Write(formHtml.ToString());
                         }
                     }
                 }
