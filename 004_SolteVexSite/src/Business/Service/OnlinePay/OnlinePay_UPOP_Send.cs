@@ -74,13 +74,13 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                                 this.orderTime = DateTime.Now.ToString("yyyyMMddHHmmss");
                                 break;
                         }
-                        this.total_fee = (long) Math.Round((double) (this.money * 100.0), MidpointRounding.AwayFromZero);
+                        this.total_fee = (long) Math.Round(this.money * 100.0, MidpointRounding.AwayFromZero);
                         this.bargainor_name = Option.GetString(11117);
                         this.bargainor_id = Option.GetString(11118);
                         this.key = Option.GetString(11119);
                         this.orderCurrency = Option.GetString(11120);
                         double feeRate = Shove._Convert.StrToDouble(Option.GetString(11121), 0.0) / 100.0;
-                        double fee = Math.Round((double) (this.money * feeRate), 2);
+                        double fee = Math.Round(this.money * feeRate, 2);
                         this.money += fee;
                         UserPayDetail.GetNewPayNumber(userId, orderId, "UPOP", this.money, fee, orderType, resultUrl, out this.origQid, out errorMessage);
                         if (this.origQid < 1L)
