@@ -19,7 +19,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
         protected void Page_Load(object sender, EventArgs e)
         {
             User user = SolteVex.Site.Service.User.Current();
-            string str = string.Empty;
+            string errorMessage = string.Empty;
             if ((user == null) || !user.IsLogin)
             {
                 base.Response.Redirect("/Login.aspx", true);
@@ -29,60 +29,60 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 long userId = user.ID;
                 Option.GetBoolean(10015);
                 double payMoney = Shove._Convert.StrToDouble(Shove._Web.Utility.GetRequest("PayMoney"), 0.0);
-                int num2 = Shove._Convert.StrToInt(Shove._Web.Utility.GetRequest("OrderType"), -1);
-                long num3 = Shove._Convert.StrToLong(Shove._Web.Utility.GetRequest("OrderId"), -1L);
-                string source = HttpUtility.UrlDecode(Shove._Web.Utility.GetRequest("ResultURL"));
-                if (!source.Equals(""))
+                int orderType = Shove._Convert.StrToInt(Shove._Web.Utility.GetRequest("OrderType"), -1);
+                long orderId = Shove._Convert.StrToLong(Shove._Web.Utility.GetRequest("OrderId"), -1L);
+                string resultUrl = HttpUtility.UrlDecode(Shove._Web.Utility.GetRequest("ResultURL"));
+                if (!resultUrl.Equals(""))
                 {
-                    if (source.IndexOf("?") > 0)
+                    if (resultUrl.IndexOf("?") > 0)
                     {
-                        source = source + "&";
+                        resultUrl = resultUrl + "&";
                     }
                     else
                     {
-                        source = source + "?";
+                        resultUrl = resultUrl + "?";
                     }
                 }
-                source = source + "OrderID=" + num3.ToString();
+                resultUrl = resultUrl + "OrderID=" + orderId.ToString();
                 if (!base.IsPostBack)
                 {
                     string currentEncoding = "utf-8";
-                    double num5 = Option.GetDouble(10018) / 100.0;
-                    double num6 = Math.Round((double) (payMoney * num5), 2);
-                    payMoney += num6;
+                    double feeRate = Option.GetDouble(10018) / 100.0;
+                    double fee = Math.Round((double) (payMoney * feeRate), 2);
+                    payMoney += fee;
                     this.gateway = SitePublicValue.IsRunInBeta ? "https://www.sandbox.paypal.com/cgi-bin/webscr" : "https://www.paypal.com/cgi-bin/webscr";
                     this.partner = Option.GetString(10016);
-                    double num7 = System.Convert.ToDouble(payMoney.ToString());
-                    this.total_fee = num7.ToString();
-                    UserPayDetail.GetNewPayNumber(userId, num3, "Paypal", num7, num6, num2, source, out this.out_trade_no, out str);
+                    double payAmount = System.Convert.ToDouble(payMoney.ToString());
+                    this.total_fee = payAmount.ToString();
+                    UserPayDetail.GetNewPayNumber(userId, orderId, "Paypal", payAmount, fee, orderType, resultUrl, out this.out_trade_no, out errorMessage);
                     if (this.out_trade_no <= 0L)
                     {
-                        base.Response.Write(HttpUtility.HtmlEncode(str));
+                        base.Response.Write(HttpUtility.HtmlEncode(errorMessage));
                         return;
                     }
-                    decimal num8 = System.Convert.ToDecimal(this.total_fee);
-                    string str4 = Shove._Security.Encrypt.EncryptString("YOUR_ENCRYPTION_KEY", source + "|" + this.out_trade_no + "," + userId.ToString());
-                    this.return_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/Paypal/Receive.aspx?Params=" + HttpUtility.UrlEncode(str4);
+                    decimal amount = System.Convert.ToDecimal(this.total_fee);
+                    string receiveParams = Shove._Security.Encrypt.EncryptString("YOUR_ENCRYPTION_KEY", resultUrl + "|" + this.out_trade_no + "," + userId.ToString());
+                    this.return_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/Paypal/Receive.aspx?Params=" + HttpUtility.UrlEncode(receiveParams);
                     this.notify_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/Paypal/Notify.aspx";
-                    string str5 = "0";
-                    string str6 = Option.GetString(10019);
-                    string str7 = "";
-                    str7 = this.gateway;
-                    str7 = str7 + "?cmd=_cart";
-                    str7 = str7 + "&upload=1";
-                    str7 = str7 + "&business=" + this.partner;
-                    str7 = str7 + "&item_name_1=" + this.out_trade_no;
-                    str7 = (str7 + "&amount_1=") + $"{num8:0.00} ";
-                    str7 = str7 + "&quantity_1=1";
-                    str7 = (str7 + "&handling_1=") + decimal.Parse(str5);
-                    str7 = str7 + "&item_number=" + this.out_trade_no;
-                    str7 = str7 + "&currency_code=" + str6;
-                    str7 = str7 + "&lc=CN&undefined_quantity=0";
-                    str7 = str7 + "&rm=2&charset=" + currentEncoding;
-                    str7 = str7 + "&custom=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(this.out_trade_no + "," + userId.ToString(), SitePublicFunction.m_Key, "utf-8"));
-                    str7 = str7 + "&return=" + this.return_url;
-                    str7 = str7 + "&notify_url=" + this.notify_url;
-                    base.Response.Redirect(str7);
+                    string handling = "0";
+                    string currencyCode = Option.GetString(10019);
+                    string payUrl = "";
+                    payUrl = this.gateway;
+                    payUrl = payUrl + "?cmd=_cart";
+                    payUrl = payUrl + "&upload=1";
+                    payUrl = payUrl + "&business=" + this.partner;
+                    payUrl = payUrl + "&item_name_1=" + this.out_trade_no;
+                    payUrl = (payUrl + "&amount_1=") + $"{amount:0.00} ";
+                    payUrl = payUrl + "&quantity_1=1";
+                    payUrl = (payUrl + "&handling_1=") + decimal.Parse(handling);
+                    payUrl = payUrl + "&item_number=" + this.out_trade_no;
+                    payUrl = payUrl + "&currency_code=" + currencyCode;
+                    payUrl = payUrl + "&lc=CN&undefined_quantity=0";
+                    payUrl = payUrl + "&rm=2&charset=" + currentEncoding;
+                    payUrl = payUrl + "&custom=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(this.out_trade_no + "," + userId.ToString(), SitePublicFunction.m_Key, "utf-8"));
+                    payUrl = payUrl + "&return=" + this.return_url;
+                    payUrl = payUrl + "&notify_url=" + this.notify_url;
+                    base.Response.Redirect(payUrl);
                 }
             }
         }
