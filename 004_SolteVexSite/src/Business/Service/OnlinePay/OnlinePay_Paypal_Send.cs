@@ -48,7 +48,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 {
                     string currentEncoding = "utf-8";
                     double feeRate = Option.GetDouble(10018) / 100.0;
-                    double fee = Math.Round((double) (payMoney * feeRate), 2);
+                    double fee = Math.Round(payMoney * feeRate, 2);
                     payMoney += fee;
                     this.gateway = SitePublicValue.IsRunInBeta ? "https://www.sandbox.paypal.com/cgi-bin/webscr" : "https://www.paypal.com/cgi-bin/webscr";
                     this.partner = Option.GetString(10016);
