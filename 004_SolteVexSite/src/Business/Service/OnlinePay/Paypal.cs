@@ -18,21 +18,21 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
                 byte[] buffer = HttpContext.Current.Request.BinaryRead(HttpContext.Current.Request.ContentLength);
-                string str2 = Encoding.GetEncoding("gb2312").GetString(buffer);
-                string str3 = str2 + "&cmd=_notify-validate";
-                request.ContentLength = str3.Length;
+                string notification = Encoding.GetEncoding("gb2312").GetString(buffer);
+                string validateRequest = notification + "&cmd=_notify-validate";
+                request.ContentLength = validateRequest.Length;
                 StreamWriter writer = new StreamWriter(request.GetRequestStream(), Encoding.ASCII);
-                writer.Write(str3);
+                writer.Write(validateRequest);
                 writer.Close();
                 StreamReader reader = new StreamReader(request.GetResponse().GetResponseStream());
-                string str4 = reader.ReadToEnd();
+                string verifyResult = reader.ReadToEnd();
                 reader.Close();
-                bool flag = str4 == "VERIFIED";
-                if (!flag)
+                bool verified = verifyResult == "VERIFIED";
+                if (!verified)
                 {
-                    log.Info("NotifyResult：验证返回-" + str4);
+                    log.Info("NotifyResult：验证返回-" + verifyResult);
                 }
-                return flag;
+                return verified;
             }
             catch (Exception exception)
             {
