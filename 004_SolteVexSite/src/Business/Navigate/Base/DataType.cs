@@ -424,7 +424,7 @@ namespace SolteVex.Site.Business.Navigate.Base
             if (string.IsNullOrEmpty(fieldName)) return null;
 
             PropertyInfo pi = null;
-            SolteVex.Site.Service.Base.Service obj2 = null;
+            SolteVex.Site.Service.Base.Service deviceData = null;
 
             // The device prefixes "M_", "W_" and "App_" are stripped first so the name matches the
             // property names on the extend classes.
@@ -454,7 +454,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     if (pi != null)
                         return pi.GetValue(PCData, BindingFlags.Public, null, null, System.Globalization.CultureInfo.CurrentCulture);
                     else
-                        obj2 = (SolteVex.Site.Service.Base.Service)PCData;
+                        deviceData = (SolteVex.Site.Service.Base.Service)PCData;
 
                 }//如果是移动类型
                 else if (deviceType == SitePublicEnum.DeviceDataType.手机数据)
@@ -464,7 +464,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     if (pi != null)
                         return pi.GetValue(MobileData, BindingFlags.Public, null, null, System.Globalization.CultureInfo.CurrentCulture);
                     else
-                        obj2 = (SolteVex.Site.Service.Base.Service)MobileData;
+                        deviceData = (SolteVex.Site.Service.Base.Service)MobileData;
                 }
                 else if (deviceType == SitePublicEnum.DeviceDataType.微信数据)
                 {
@@ -473,7 +473,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     if (pi != null)
                         return pi.GetValue(WeixinData, BindingFlags.Public, null, null, System.Globalization.CultureInfo.CurrentCulture);
                     else
-                        obj2 = (SolteVex.Site.Service.Base.Service)WeixinData;
+                        deviceData = (SolteVex.Site.Service.Base.Service)WeixinData;
                 }
                 else if (deviceType == SitePublicEnum.DeviceDataType.APP数据)
                 {
@@ -482,7 +482,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     if (pi != null)
                         return pi.GetValue(AppData, BindingFlags.Public, null, null, System.Globalization.CultureInfo.CurrentCulture);
                     else
-                        obj2 = (SolteVex.Site.Service.Base.Service)AppData;
+                        deviceData = (SolteVex.Site.Service.Base.Service)AppData;
                 }
 
                 //如果不是附加属性，就是默认存在属性
@@ -493,7 +493,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     return pi.GetValue(this, null);
 
                 //如果上述都不符合要求，则认为是文章类型定义的附加的属性
-                object obj1;
+                object cachedValue;
 
                 // Keys of OtherPropertys are lower case; SetProperty lowercases the same way, so
                 // both sides meet on one key.
@@ -503,8 +503,8 @@ namespace SolteVex.Site.Business.Navigate.Base
                 lock (OtherPropertys)
                 {
                     //添加缓存参考
-                    if (this.OtherPropertys.TryGetValue(fn, out obj1))
-                        return obj1;
+                    if (this.OtherPropertys.TryGetValue(fn, out cachedValue))
+                        return cachedValue;
 
                     //判断条件以提高速度
                     if (ID < 1 || null == TableName || fieldName.StartsWith("__") || fieldName.Contains(".") || fn == "lineno")
@@ -529,7 +529,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                         // The row is keyed by the device extend object's ID, not this category's
                         // ID. "]" is doubled so the name stays inside the bracket quoting. Query
                         // errors are recorded and yield null rather than being thrown.
-                        result2 = Factory.ExecuteScalar(SitePublicFunction.ConvertSqlForDbs("select [" + fieldName.Replace("]", "]]") + "] from [" + tableName + "] where Id=" + obj2.ID));
+                        result2 = Factory.ExecuteScalar(SitePublicFunction.ConvertSqlForDbs("select [" + fieldName.Replace("]", "]]") + "] from [" + tableName + "] where Id=" + deviceData.ID));
                     }
                     catch (Exception ex)
                     {
@@ -548,7 +548,7 @@ namespace SolteVex.Site.Business.Navigate.Base
             finally
             {
                 pi = null;
-                obj2 = null;
+                deviceData = null;
             }
         }
 
@@ -613,7 +613,7 @@ namespace SolteVex.Site.Business.Navigate.Base
             if (string.IsNullOrEmpty(fieldName)) return;
 
             PropertyInfo pi = null;
-            SolteVex.Site.Service.Base.Service obj2 = null;
+            SolteVex.Site.Service.Base.Service deviceData = null;
 
             try
             {
@@ -635,9 +635,9 @@ namespace SolteVex.Site.Business.Navigate.Base
                 //如果是PC类型
                 if (deviceType == SitePublicEnum.DeviceDataType.PC数据)
                 {
-                    // obj2 is taken before the lookup so the fallback at the end can write extra
+                    // deviceData is taken before the lookup so the fallback at the end can write extra
                     // values onto this device's object.
-                    obj2 = (SolteVex.Site.Service.Base.Service)PCData;
+                    deviceData = (SolteVex.Site.Service.Base.Service)PCData;
 
                     pi = PCData.GetType().GetProperty(fieldName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
 
@@ -647,7 +647,7 @@ namespace SolteVex.Site.Business.Navigate.Base
 
                         // ChangedAttribute and DataChanged tell the later save which columns to
                         // write.
-                        obj2.ChangedAttribute.Add(fieldName);
+                        deviceData.ChangedAttribute.Add(fieldName);
 
                         PCData.DataChanged = true;
 
@@ -658,7 +658,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                 }//如果是移动类型
                 else if (deviceType == SitePublicEnum.DeviceDataType.手机数据)
                 {
-                    obj2 = (SolteVex.Site.Service.Base.Service)MobileData;
+                    deviceData = (SolteVex.Site.Service.Base.Service)MobileData;
 
                     pi = MobileData.GetType().GetProperty(fieldName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
 
@@ -666,7 +666,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     {
                         pi.SetValue(MobileData, value, null);
 
-                        obj2.ChangedAttribute.Add(fieldName);
+                        deviceData.ChangedAttribute.Add(fieldName);
 
                         MobileData.DataChanged = true;
 
@@ -675,7 +675,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                 }
                 else if (deviceType == SitePublicEnum.DeviceDataType.微信数据)
                 {
-                    obj2 = (SolteVex.Site.Service.Base.Service)WeixinData;
+                    deviceData = (SolteVex.Site.Service.Base.Service)WeixinData;
 
                     pi = WeixinData.GetType().GetProperty(fieldName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
 
@@ -683,7 +683,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     {
                         pi.SetValue(WeixinData, value, null);
 
-                        obj2.ChangedAttribute.Add(fieldName);
+                        deviceData.ChangedAttribute.Add(fieldName);
 
                         WeixinData.DataChanged = true;
 
@@ -692,7 +692,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                 }
                 else if (deviceType == SitePublicEnum.DeviceDataType.APP数据)
                 {
-                    obj2 = (SolteVex.Site.Service.Base.Service)AppData;
+                    deviceData = (SolteVex.Site.Service.Base.Service)AppData;
 
                     pi = AppData.GetType().GetProperty(fieldName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
 
@@ -700,7 +700,7 @@ namespace SolteVex.Site.Business.Navigate.Base
                     {
                         pi.SetValue(AppData, value, null);
 
-                        obj2.ChangedAttribute.Add(fieldName);
+                        deviceData.ChangedAttribute.Add(fieldName);
 
                         AppData.DataChanged = true;
 
@@ -727,23 +727,23 @@ namespace SolteVex.Site.Business.Navigate.Base
                 fieldName = fieldName.ToLower();
 
                 // Add-or-replace, so setting the same extra field twice keeps the last value.
-                if (!obj2.OtherPropertys.ContainsKey(fieldName))
+                if (!deviceData.OtherPropertys.ContainsKey(fieldName))
                 {
-                    obj2.OtherPropertys.Add(fieldName, value);
+                    deviceData.OtherPropertys.Add(fieldName, value);
                 }
                 else
                 {
-                    obj2.OtherPropertys[fieldName] = value;
+                    deviceData.OtherPropertys[fieldName] = value;
                 }
 
-                obj2.ChangedAttribute.Add(fieldName);
+                deviceData.ChangedAttribute.Add(fieldName);
 
-                ((IDataExtend)obj2).DataChanged = true;
+                ((IDataExtend)deviceData).DataChanged = true;
             }
             finally
             {
                 pi = null;
-                obj2 = null;
+                deviceData = null;
             }
         }
 
