@@ -104,10 +104,10 @@ namespace SolteVex.Site.Business.API
                 cookieData = cookieData.DefaultView.ToTable();
                 for (int i = 0; i < cookieData.Rows.Count; i++)
                 {
-                    string str2 = cookieData.Rows[i][0].ToString();
-                    HttpCookie cookie = new HttpCookie(str2);
+                    string cookieName = cookieData.Rows[i][0].ToString();
+                    HttpCookie cookie = new HttpCookie(cookieName);
                     cookie.Domain = domain;
-                    if (cookieData.Select("cookie='" + str2 + "'").Length == 1)
+                    if (cookieData.Select("cookie='" + cookieName + "'").Length == 1)
                     {
                         cookie.Value = cookieData.Rows[i][2].ToString();
                     }
@@ -115,7 +115,7 @@ namespace SolteVex.Site.Business.API
                     {
                         while (i < cookieData.Rows.Count)
                         {
-                            if (cookieData.Rows[i][0].ToString() == str2)
+                            if (cookieData.Rows[i][0].ToString() == cookieName)
                             {
                                 cookie.Values[cookieData.Rows[i][1].ToString()] = cookieData.Rows[i][2].ToString();
                             }
