@@ -301,7 +301,7 @@ namespace SolteVex.Site.Business
                     }
                     else
                     {
-                        double rate = ((double)(NewUsersTransactionTotalMoney) / TransactionNum) * 100;
+                        double rate = (NewUsersTransactionTotalMoney / TransactionNum) * 100;
                         rate = System.Math.Round(rate, 2, MidpointRounding.AwayFromZero);
                         dr["NewUsersRate"] = rate.ToString() + "%";
                         dr["OldUsersRate"] = (100 - rate).ToString() + "%";
@@ -317,7 +317,7 @@ namespace SolteVex.Site.Business
                     }
                     else
                     {
-                        double EachConsumer = (double)(TransactionNum) / (double)(TransactionOrdersSum);
+                        double EachConsumer = TransactionNum / (double)(TransactionOrdersSum);
                         dr["EachConsumer"] = System.Math.Round(EachConsumer, 2, MidpointRounding.AwayFromZero);
                     }
 
@@ -332,7 +332,7 @@ namespace SolteVex.Site.Business
                     {
                         double EachUserNum = (double)(TransactionOrdersSum) / (double)(TransactionUserNum);
                         dr["EachUserNum"] = System.Math.Round(EachUserNum, 2, MidpointRounding.AwayFromZero);
-                        double EachUserMoney = (double)(TransactionNum) / (TransactionUserNum);
+                        double EachUserMoney = TransactionNum / (TransactionUserNum);
                         dr["EachUserMoney"] = System.Math.Round(EachUserMoney, 2, MidpointRounding.AwayFromZero);
                     }
                 }
