@@ -486,7 +486,7 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
             dbf.CloseFactory(false);
             foreach (DataRow dr in dt.Rows)
             {
-                CacheData.Remove((string)("AdminUser." + dr["Id"].ToString()));
+                CacheData.Remove("AdminUser." + dr["Id"].ToString());
             }
         }
     }
