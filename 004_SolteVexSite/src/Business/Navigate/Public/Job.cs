@@ -60,7 +60,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <returns></returns>
         public static Job Create(long id)
         {
-            Job item = ServiceFactoryCreator.Create<Job>(id, 120);
+            Job item = ServiceFactoryCreator.Create<Job>(id, (int)SitePublicEnum.DataCacheTime.栏目工作);
             return item;
         }
         /// <summary>
@@ -70,7 +70,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <returns></returns>
         public static Job Create(DataRow rowInfo)
         {
-            Job Job = ServiceFactoryCreator.Create<Job>(rowInfo, 120);
+            Job Job = ServiceFactoryCreator.Create<Job>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目工作);
             return Job;
         }
         /// <summary>
