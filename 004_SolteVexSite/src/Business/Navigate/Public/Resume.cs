@@ -143,7 +143,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         {
             // This is cached for 120 seconds under "Resume.{id}". Ids below 1 return an uncached
             // instance with ID -1.
-            return ServiceFactoryCreator.Create<Resume>( id, 120 );
+            return ServiceFactoryCreator.Create<Resume>( id, (int)SitePublicEnum.DataCacheTime.栏目简历 );
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <param name="rowInfo">数据行</param>
         public static Resume Create( DataRow rowInfo )
         {
-            return ServiceFactoryCreator.Create<Resume>( rowInfo, 120 );
+            return ServiceFactoryCreator.Create<Resume>( rowInfo, (int)SitePublicEnum.DataCacheTime.栏目简历 );
         }
 
         /// <summary>
