@@ -65,7 +65,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         {
             // This is cached for 120 seconds under "Link.{id}". Ids below 1 return an uncached
             // instance with ID -1.
-            return ServiceFactoryCreator.Create<Link>( id, 120 );
+            return ServiceFactoryCreator.Create<Link>( id, (int)SitePublicEnum.DataCacheTime.栏目链接 );
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <returns>友情链接实例</returns>
         public static Link Create( DataRow rowInfo )
         {
-            return ServiceFactoryCreator.Create<Link>( rowInfo, 120 );
+            return ServiceFactoryCreator.Create<Link>( rowInfo, (int)SitePublicEnum.DataCacheTime.栏目链接 );
         }
 
         public static List<IDataContent> Create( long[] ids )
