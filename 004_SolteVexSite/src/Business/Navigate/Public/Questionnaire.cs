@@ -59,7 +59,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// </returns>
         public static Questionnaire Create(long id)
         {
-            return ServiceFactoryCreator.Create<Questionnaire>(id, 120);
+            return ServiceFactoryCreator.Create<Questionnaire>(id, (int)SitePublicEnum.DataCacheTime.栏目调查问卷);
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// </returns>
         public static Questionnaire Create(DataRow rowInfo)
         {
-            return ServiceFactoryCreator.Create<Questionnaire>(rowInfo, 120);
+            return ServiceFactoryCreator.Create<Questionnaire>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目调查问卷);
         }
 
         /// <param name="ids">ID数组</param>
