@@ -164,7 +164,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         {
             // Goes through the shared factory with 120 as the cache argument, so repeat calls may
             // return a cached instance rather than a fresh read.
-            return ServiceFactoryCreator.Create<NavigatePlan>(id, 120);
+            return ServiceFactoryCreator.Create<NavigatePlan>(id, (int)SitePublicEnum.DataCacheTime.栏目计划);
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <returns></returns>
         public static NavigatePlan Create(DataRow rowInfo)
         {
-            return ServiceFactoryCreator.Create<NavigatePlan>(rowInfo, 120);
+            return ServiceFactoryCreator.Create<NavigatePlan>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目计划);
         }
         #endregion
 
