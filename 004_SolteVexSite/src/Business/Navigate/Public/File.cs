@@ -446,12 +446,12 @@ namespace SolteVex.Site.Business.Navigate.Public
 
         public static Advisory Create(long id)
         {
-            return ServiceFactoryCreator.Create<Advisory>(id, 120);
+            return ServiceFactoryCreator.Create<Advisory>(id, (int)SitePublicEnum.DataCacheTime.栏目留言);
         }
 
         public static Advisory Create(DataRow rowInfo)
         {
-            return ServiceFactoryCreator.Create<Advisory>(rowInfo, 120);
+            return ServiceFactoryCreator.Create<Advisory>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目留言);
         }
 
         public static List<IDataContent> Create(long[] ids)
