@@ -170,7 +170,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         {
             // 104400 is passed to the factory unexplained, and both single-object Create overloads
             // use the same value.
-            return ServiceFactoryCreator.Create<NewsType>(id, 104400);
+            return ServiceFactoryCreator.Create<NewsType>(id, (int)SitePublicEnum.DataCacheTime.栏目新闻类型);
         }
 
         /// <Summary>创建NewsType List集，可选择从cache或数据库中读取</Summary>
@@ -186,7 +186,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <Returns>NewsType对象</Returns> 
         public static NewsType Create(DataRow rowInfo)
         {
-            return ServiceFactoryCreator.Create<NewsType>(rowInfo, 104400);
+            return ServiceFactoryCreator.Create<NewsType>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目新闻类型);
         }
 
         /// <Summary>创建NewsType List集，可选择从cache或数据库中读取</Summary>
