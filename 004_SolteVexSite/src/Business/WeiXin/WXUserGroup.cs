@@ -129,7 +129,7 @@ namespace SolteVex.Site.Business.WeiXin
         /// <returns>新的对象</returns>
         static public WXUserGroup Create(Int64 id)
         {
-            return ServiceFactoryCreator.Create<WXUserGroup>(id, 104400);
+            return ServiceFactoryCreator.Create<WXUserGroup>(id, (int)SitePublicEnum.DataCacheTime.微信会员组);
         }
 
         static public WXUserGroup CreateByWXGroupID(Int64 wxgroupid)
@@ -178,7 +178,7 @@ namespace SolteVex.Site.Business.WeiXin
         /// <returns>新的对象</returns>
         static public WXUserGroup Create(DataRow rowInfo)
         {
-            return ServiceFactoryCreator.Create<WXUserGroup>(rowInfo, 104400);
+            return ServiceFactoryCreator.Create<WXUserGroup>(rowInfo, (int)SitePublicEnum.DataCacheTime.微信会员组);
         }
 
         /// <summary>
