@@ -30,8 +30,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         {
             // This calls the constructor directly rather than ServiceFactoryCreator, so every call
             // builds a new instance.
-            AdvisoryTypeExtend extend = new AdvisoryTypeExtend(deviceType, masterId);
-            return extend;
+            return new AdvisoryTypeExtend(deviceType, masterId);
         }
         /// <summary>
         /// 构造函数

@@ -348,8 +348,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         {
             // The constructors are protected, so instances come from here. Nothing is loaded from
             // a row.
-            var item = new FileExtend(deviceType, masterId);
-            return item;
+            return new FileExtend(deviceType, masterId);
         }
     }
 }

@@ -37,8 +37,7 @@ namespace SolteVex.Site.Business.Navigate.Device
 		/// <returns>扩展实例</returns>
         public static FileTypeExtend Create(SitePublicEnum.DeviceDataType deviceType, long masterId)
         {
-            FileTypeExtend data = new FileTypeExtend(deviceType, masterId);
-            return data;
+            return new FileTypeExtend(deviceType, masterId);
         }
 
         /// <summary>

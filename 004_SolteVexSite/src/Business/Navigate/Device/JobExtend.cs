@@ -33,8 +33,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         {
             // Check ID after creating: -1 means no row for this device and master, and 0 means the
             // load threw.
-            JobExtend obj = new JobExtend(deviceType,  masterId);
-            return obj;
+            return new JobExtend(deviceType,  masterId);
         }
 
         /// <summary>

@@ -55,8 +55,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         /// <returns></returns>
         public static JobTypeExtend Create(SitePublicEnum.DeviceDataType deviceType, long masterId)
         {
-            JobTypeExtend v = new JobTypeExtend(deviceType, masterId);
-            return v;
+            return new JobTypeExtend(deviceType, masterId);
         }
 
         /// <summary>

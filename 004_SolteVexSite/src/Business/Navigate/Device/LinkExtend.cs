@@ -27,8 +27,7 @@ namespace SolteVex.Site.Business.Navigate.Device
 
         public static LinkExtend Create(SitePublicEnum.DeviceDataType deviceType, long masterId)
         {
-            LinkExtend link = new LinkExtend(deviceType, masterId);
-            return link;
+            return new LinkExtend(deviceType, masterId);
         }
 
         #endregion

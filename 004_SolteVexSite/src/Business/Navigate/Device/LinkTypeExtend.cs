@@ -61,8 +61,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         /// <returns></returns>
         public static LinkTypeExtend Create(SitePublicEnum.DeviceDataType deviceType, long masterId)
         {
-            LinkTypeExtend extend = new LinkTypeExtend(deviceType, masterId);
-            return extend;
+            return new LinkTypeExtend(deviceType, masterId);
         }
         #endregion
         #region 构造函数

@@ -111,8 +111,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         /// </summary>
         public static NavigateExtend Create(SitePublicEnum.DeviceDataType deviceType, long masterId)
         {
-            NavigateExtend n = new NavigateExtend(deviceType,masterId);
-            return n;
+            return new NavigateExtend(deviceType,masterId);
         }
 
         /// <summary>

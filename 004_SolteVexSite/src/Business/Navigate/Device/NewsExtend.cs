@@ -101,8 +101,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         /// <returns></returns>
         public static NewsExtend Create(SitePublicEnum.DeviceDataType deviceType, long masterId)
         {
-            NewsExtend news = new NewsExtend(deviceType, masterId);
-            return news;
+            return new NewsExtend(deviceType, masterId);
         }
 
         /// <summary>

@@ -346,8 +346,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         {
             // The constructors are protected, so instances come from here. The object is built
             // from the device type and master id alone, and nothing is read from a row.
-            var item = new NewsTypeExtend(deviceType, masterId);
-            return item;
+            return new NewsTypeExtend(deviceType, masterId);
         }
     }
 }

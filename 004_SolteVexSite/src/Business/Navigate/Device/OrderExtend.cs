@@ -22,8 +22,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         /// </summary>
         public static OrderExtend Create(SitePublicEnum.DeviceDataType deviceType, long masterId)
         {
-            OrderExtend order = new OrderExtend(deviceType, masterId);
-            return order;
+            return new OrderExtend(deviceType, masterId);
         }
 
         /// <summary>

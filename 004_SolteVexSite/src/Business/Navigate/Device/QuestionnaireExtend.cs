@@ -34,8 +34,7 @@ namespace SolteVex.Site.Business.Navigate.Device
 		/// <returns></returns>
         public static QuestionnaireExtend Create(SitePublicEnum.DeviceDataType deviceType, long masterId)
         {
-            QuestionnaireExtend data = new QuestionnaireExtend(deviceType, masterId);
-            return data;
+            return new QuestionnaireExtend(deviceType, masterId);
         }
 
         /// <summary>

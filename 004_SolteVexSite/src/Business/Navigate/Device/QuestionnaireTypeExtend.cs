@@ -55,8 +55,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         public static QuestionnaireTypeExtend Create(SitePublicEnum.DeviceDataType deviceType, long masterId)
         {
 
-            QuestionnaireTypeExtend navDataInstance = new QuestionnaireTypeExtend(deviceType, masterId);
-            return navDataInstance;
+            return new QuestionnaireTypeExtend(deviceType, masterId);
         }
 
         /// <summary>

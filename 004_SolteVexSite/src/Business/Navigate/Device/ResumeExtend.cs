@@ -62,8 +62,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         {
             // Only builds the object for this device and master ID; loading and saving happen in
             // the base class.
-            ResumeExtend resume = new ResumeExtend(deviceType, masterId);
-            return resume;
+            return new ResumeExtend(deviceType, masterId);
         }
 
         /// <summary>

@@ -66,8 +66,7 @@ namespace SolteVex.Site.Business.Navigate.Device
         {
             // The row is not loaded or saved here; the base class handles that for this device and
             // master ID.
-            ResumeTypeExtend resume = new ResumeTypeExtend(deviceType, masterId);
-            return resume;
+            return new ResumeTypeExtend(deviceType, masterId);
         }
 
         /// <summary>
