@@ -23,8 +23,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         #region 静态方法
         public static AdvisoryTypeCollection Create()
         {
-            AdvisoryTypeCollection list = new AdvisoryTypeCollection();
-            return list;
+            return new AdvisoryTypeCollection();
         }
         #endregion
         public IDataType Add(IDataType obj, out string erMsg)

@@ -50,8 +50,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <returns></returns>
         public static Job Create()
         {
-            Job item = new Job(-1);
-            return item;
+            return new Job(-1);
         }
         /// <summary>
         /// 从ID创建一个目录
@@ -60,8 +59,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <returns></returns>
         public static Job Create(long id)
         {
-            Job item = ServiceFactoryCreator.Create<Job>(id, (int)SitePublicEnum.DataCacheTime.栏目工作);
-            return item;
+            return ServiceFactoryCreator.Create<Job>(id, (int)SitePublicEnum.DataCacheTime.栏目工作);
         }
         /// <summary>
         /// 从数据记录创建一个目录
@@ -70,8 +68,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <returns></returns>
         public static Job Create(DataRow rowInfo)
         {
-            Job Job = ServiceFactoryCreator.Create<Job>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目工作);
-            return Job;
+            return ServiceFactoryCreator.Create<Job>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目工作);
         }
         /// <summary>
         /// 创建所有类型的数据

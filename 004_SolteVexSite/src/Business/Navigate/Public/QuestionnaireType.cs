@@ -496,8 +496,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <param name="id">id标识</param>
         public static OrderType Create(long id)
         {
-            OrderType ret = ServiceFactoryCreator.Create<OrderType>(id, (int)SitePublicEnum.DataCacheTime.栏目订单类型);
-            return ret;
+            return ServiceFactoryCreator.Create<OrderType>(id, (int)SitePublicEnum.DataCacheTime.栏目订单类型);
         }
 
         /// <summary>
@@ -522,8 +521,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         /// <param name="rowInfo">数据行</param>
         public static OrderType Create(DataRow rowInfo)
         {
-            OrderType ret = ServiceFactoryCreator.Create<OrderType>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目订单类型);
-            return ret;
+            return ServiceFactoryCreator.Create<OrderType>(rowInfo, (int)SitePublicEnum.DataCacheTime.栏目订单类型);
         }
 
         ~OrderType()

@@ -66,8 +66,7 @@ namespace SolteVex.Site.Business.Navigate.Public
         {
             // Passing -1 makes the constructor return before any database access, which leaves an
             // empty instance with ID -1.
-            Virtual article = new Virtual(-1);
-            return article;
+            return new Virtual(-1);
         }
         /// <summary>
         /// 创建实例
