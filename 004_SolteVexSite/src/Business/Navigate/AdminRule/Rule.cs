@@ -203,8 +203,7 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
         /// <returns></returns>
         public static Rule Create(long id)
         {
-            Rule rTemp = new Rule(id);
-            return rTemp;
+            return new Rule(id);
         }
 
         /// <summary>
@@ -214,8 +213,7 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
         /// <returns></returns>
         public static Rule Create(DataRow rowInfo)
         {
-            Rule rTemp = new Rule(rowInfo);
-            return rTemp;
+            return new Rule(rowInfo);
         }
 
         /// <summary>
