@@ -33,8 +33,7 @@ namespace SolteVex.Site.Business.WeiXin
         /// <returns>返回当前WXMaterialCollection类的实例对象</returns>
         public static WXMaterialCollection Create()
         {
-            WXMaterialCollection WXMaterialCollection = new WXMaterialCollection();
-            return WXMaterialCollection;
+            return new WXMaterialCollection();
         }
 
 

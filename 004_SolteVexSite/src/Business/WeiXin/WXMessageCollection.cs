@@ -37,8 +37,7 @@ namespace SolteVex.Site.Business.WeiXin
         public static WXMessageCollection Create()
         {
             // Each call returns a new collection; nothing is cached or shared between callers.
-            WXMessageCollection c = new WXMessageCollection();
-            return c;
+            return new WXMessageCollection();
         }
         #endregion
 
