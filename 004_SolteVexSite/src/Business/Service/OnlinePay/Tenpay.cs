@@ -59,8 +59,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                 }
             }
             sb.Append("key=" + key);
-            string sign = Encrypt.MD5(sb.ToString(), encoding).ToLower();
-            return sign;
+            return Encrypt.MD5(sb.ToString(), encoding).ToLower();
         }
 
         /// <summary>
