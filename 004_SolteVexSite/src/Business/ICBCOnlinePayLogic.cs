@@ -375,8 +375,7 @@ namespace SolteVex.Site.Business
                 {
                     char[] base64CharArray = base64.ToCharArray();
                     byte[] toByteSteam = Convert.FromBase64CharArray(base64CharArray, 0, base64CharArray.Length);
-                    string str = Encoding.Default.GetString(toByteSteam);
-                    return str;
+                    return Encoding.Default.GetString(toByteSteam);
                 }
                 return "";
             }
@@ -391,8 +390,7 @@ namespace SolteVex.Site.Business
                 if (str != "" && str != null)
                 {
                     byte[] b = Encoding.Default.GetBytes(str);
-                    string Base64 = Convert.ToBase64String(b);
-                    return Base64;
+                    return Convert.ToBase64String(b);
                 }
                 return "";
             }
