@@ -238,7 +238,7 @@ namespace SolteVex.Site.Business
           return false;
         }
 
-        var array = _Convert.StrToLong(Shove._Security.Encrypt.DecryptSES(check, SitePublicFunction.PublicKey, @"utf-8"), -1);
+        var cpsUrlId = _Convert.StrToLong(Shove._Security.Encrypt.DecryptSES(check, SitePublicFunction.PublicKey, @"utf-8"), -1);
         var money = 0.0;
         var integral = 0;
 
@@ -248,7 +248,7 @@ namespace SolteVex.Site.Business
 
         try
         {
-          result = myTransaction.Update(@"F8_CPSUrl", new Database.Factory.FieldCollect(@"Status"), new Database.Factory.FieldValueCollect(2), @"Id=" + array.ToString() + @" and UrlType=2 and Status=1");
+          result = myTransaction.Update(@"F8_CPSUrl", new Database.Factory.FieldCollect(@"Status"), new Database.Factory.FieldValueCollect(2), @"Id=" + cpsUrlId.ToString() + @" and UrlType=2 and Status=1");
           if (result <= 0)
           {
             FactoryTranscation.CloseConnection(myTransaction, _isOpenTransaction, true, true);
@@ -256,7 +256,7 @@ namespace SolteVex.Site.Business
             return false;
           }
 
-          var dt = myTransaction.Open(@"F8_CPSUrl", null, @"Id=" + array.ToString(), @"", 0, 1);
+          var dt = myTransaction.Open(@"F8_CPSUrl", null, @"Id=" + cpsUrlId.ToString(), @"", 0, 1);
           if (dt == null || dt.Rows.Count == 0)
           {
             FactoryTranscation.CloseConnection(myTransaction, _isOpenTransaction, true, true);
@@ -290,7 +290,7 @@ namespace SolteVex.Site.Business
           }
 
           //注册记录插入
-          result = myTransaction.Insert(@"F8_CPSRegister", new Database.Factory.FieldCollect(@"RegisterFrom", @"GiveUserMoney", @"UserId", @"CpsUrlId", @"RegisterIp"), new Database.Factory.FieldValueCollect(registerFrom, money, userId, array, registerIp));
+          result = myTransaction.Insert(@"F8_CPSRegister", new Database.Factory.FieldCollect(@"RegisterFrom", @"GiveUserMoney", @"UserId", @"CpsUrlId", @"RegisterIp"), new Database.Factory.FieldValueCollect(registerFrom, money, userId, cpsUrlId, registerIp));
           if (result <= 0)
           {
             FactoryTranscation.CloseConnection(myTransaction, _isOpenTransaction, true, true);
@@ -362,7 +362,7 @@ namespace SolteVex.Site.Business
           return false;
         }
 
-        var array = _Convert.StrToLong(Shove._Security.Encrypt.DecryptSES(check, SitePublicFunction.PublicKey, @"utf-8"), -1);
+        var cpsUrlId = _Convert.StrToLong(Shove._Security.Encrypt.DecryptSES(check, SitePublicFunction.PublicKey, @"utf-8"), -1);
         var money = 0.0;
         var integral = 0;
 
@@ -372,7 +372,7 @@ namespace SolteVex.Site.Business
 
         try
         {
-          var dt = myTransaction.Open(@"F8_CPSUrl", null, @"Id=" + array.ToString(), @"", 0, 1);
+          var dt = myTransaction.Open(@"F8_CPSUrl", null, @"Id=" + cpsUrlId.ToString(), @"", 0, 1);
           if (dt == null || dt.Rows.Count == 0)
           {
             FactoryTranscation.CloseConnection(myTransaction, _isOpenTransaction, true, true);
@@ -422,7 +422,7 @@ namespace SolteVex.Site.Business
 
           //注册记录插入
           result = myTransaction.Insert(@"F8_CPSRegister", new Database.Factory.FieldCollect(@"RegisterFrom", @"UserId", @"CpsUrlId", @"CpsGetMoney", @"RegisterIp"),
-            new Database.Factory.FieldValueCollect(registerFrom, userId, array, money, registerIp));
+            new Database.Factory.FieldValueCollect(registerFrom, userId, cpsUrlId, money, registerIp));
 
           //赠送积分
           if (integral > 0)
