@@ -140,7 +140,7 @@ namespace SiteDataManager.Content
             long columnValue = Shove._Convert.StrToLong(Request["Id"], -1);
             // When op is 2, the editors start empty instead of reading the content's current
             // values.
-            bool flag2 = Shove._Convert.StrToLong(Request["op"], -1) == 2L;
+            bool isAdd = Shove._Convert.StrToLong(Request["op"], -1) == 2L;
             SitePublicEnum.DeviceDataType dataType = (SitePublicEnum.DeviceDataType)
                 Shove._Convert.StrToInt(Request["dataType"], 1);
             Field[] columns = null;
@@ -279,25 +279,25 @@ namespace SiteDataManager.Content
                         }
                         continue;
                     }
-                    string[] textArray1 = new string[] { string.Empty };
+                    string[] values = new string[] { string.Empty };
                     string controlType = colunmInfo.EditType.ToString();
                     string[] columnName = new string[] { colunmInfo.FieldsName.ToString() };
                     string columcontrlInitValue = colunmInfo.ColumnInitValue.ToString();
-                    bool flag = colunmInfo.IsReadonly;
+                    bool readOnly = colunmInfo.IsReadonly;
                     int columcontrlLength = colunmInfo.Length;
                     bool validation = colunmInfo.IsMust;
-                    if (!flag2)
+                    if (!isAdd)
                     {
-                        textArray1 = new string[] { dataContent.GetPropertyToString(columnName[0]) };
+                        values = new string[] { dataContent.GetPropertyToString(columnName[0]) };
                     }
                     if (colunmInfo.FieldsName.ToLower() == "parentid")
                     {
-                        textArray1 = new string[] { columnValue.ToString() };
+                        values = new string[] { columnValue.ToString() };
                         continue;
                     }
                     if (colunmInfo.FieldsName.ToLower() == "navigateid")
                     {
-                        textArray1 = new string[] { nId.ToString() };
+                        values = new string[] { nId.ToString() };
                         continue;
                     }
                     // In the ProductSort model, typeid is rendered as a category list built from
@@ -315,13 +315,13 @@ namespace SiteDataManager.Content
                         {
                             cell.InnerHtml = colunmInfo.FiledsText;
                         }
-                        if (flag2)
+                        if (isAdd)
                         {
                             cell2.Controls.Add(this.BindDropDownList(navigate, string.Empty));
                         }
                         else
                         {
-                            cell2.Controls.Add(this.BindDropDownList(navigate, textArray1[0]));
+                            cell2.Controls.Add(this.BindDropDownList(navigate, values[0]));
                         }
                         row.Cells.Add(cell2);
                         control.Rows.Add(row);
@@ -335,12 +335,12 @@ namespace SiteDataManager.Content
                             option,
                             cell2,
                             controlType,
-                            flag2,
+                            isAdd,
                             columnName,
-                            textArray1,
+                            values,
                             columcontrlInitValue,
                             columcontrlLength,
-                            flag, validation, rowIndex, colunmInfo.PromptText))
+                            readOnly, validation, rowIndex, colunmInfo.PromptText))
                         {
                             if (colunmInfo.IsMust)
                             {
@@ -361,12 +361,12 @@ namespace SiteDataManager.Content
                             option,
                             cell2,
                             controlType,
-                            flag2,
+                            isAdd,
                             columnName,
-                            textArray1,
+                            values,
                             columcontrlInitValue,
                             columcontrlLength,
-                            flag,
+                            readOnly,
                             validation,
                             rowIndex,
                             colunmInfo.PromptText))
@@ -408,19 +408,19 @@ namespace SiteDataManager.Content
                 string.Empty,
                 0,
                 0);
-            DropDownList list2 = new DropDownList();
-            list2.Items.Clear();
-            list2.Items.Add("请选择类别");
-            list2.Items[list2.Items.Count - 1].Value = "-1";
+            DropDownList typeList = new DropDownList();
+            typeList.Items.Clear();
+            typeList.Items.Add("请选择类别");
+            typeList.Items[typeList.Items.Count - 1].Value = "-1";
             EIMS3_BPublicFunction.DropDownAddSubType<IDataType>
-                (list2, list, -1L, 0, "Id", "Name");
+                (typeList, list, -1L, 0, "Id", "Name");
             // A non-empty selected value must match the Id of an item in the list. An empty one
             // keeps the "select" entry.
             if (!string.IsNullOrEmpty(selected))
             {
-                list2.SelectedValue = selected;
+                typeList.SelectedValue = selected;
             }
-            return list2;
+            return typeList;
         }
 
         private void AddVirtualColumn(SitePublicEnum.Model option, int nId, int typeId, long lineId)
