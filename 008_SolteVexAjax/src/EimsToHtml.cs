@@ -546,16 +546,16 @@ namespace SolteVex.Ajax
 		/// Joins two path parts with exactly one separator and returns forward slashes. Example:
 		/// "a\" + "/b.html" gives "a/b.html".
 		/// </summary>
-		public static string UrlCombine(string str1, string str2)
+		public static string UrlCombine(string basePath, string subPath)
 		{
 			string temp = "";
 			try
 			{
-				str1 = str1.TrimEnd('\\').TrimEnd('/');
+				basePath = basePath.TrimEnd('\\').TrimEnd('/');
 
-				str1 = string.Format("{0}\\", str1);
-				str2 = str2.TrimStart('\\').TrimStart('/');
-				temp = Path.Combine(str1, str2);
+				basePath = string.Format("{0}\\", basePath);
+				subPath = subPath.TrimStart('\\').TrimStart('/');
+				temp = Path.Combine(basePath, subPath);
 				temp = temp.Replace("\\", "/");
 				return temp;
 			}
@@ -563,12 +563,12 @@ namespace SolteVex.Ajax
 			{
 				try
 				{
-					temp = Path.Combine(str1, str2.TrimStart('\\').TrimStart('/'));
+					temp = Path.Combine(basePath, subPath.TrimStart('\\').TrimStart('/'));
 				}
 				catch
 				{
-					temp = str1 + str2;
-					AppConfig.WriteErrLog("EimsToHtml - > UrlCombine",str1 + "\r\n" + str2);
+					temp = basePath + subPath;
+					AppConfig.WriteErrLog("EimsToHtml - > UrlCombine",basePath + "\r\n" + subPath);
 				}
 			}
 			return temp;
