@@ -781,18 +781,18 @@ namespace SolteVex.Ajax
         /// Joins two parts with exactly one separator and returns backslashes, for example
         /// "C:\\site\\" and "/Images/a.jpg" give "C:\\site\\Images\\a.jpg".
         /// </summary>
-        private string PathCombine(string str1, string str2)
+        private string PathCombine(string basePath, string subPath)
         {
             string ret = "";
 
             try
             { 
-                str1 = str1.TrimEnd('\\');
-                str1 = str1.TrimEnd('/');
-                str1 += @"\";
-                str2 = str2.TrimStart('\\');
-                str2 = str2.TrimStart('/');
-                ret = Path.Combine(str1, str2);
+                basePath = basePath.TrimEnd('\\');
+                basePath = basePath.TrimEnd('/');
+                basePath += @"\";
+                subPath = subPath.TrimStart('\\');
+                subPath = subPath.TrimStart('/');
+                ret = Path.Combine(basePath, subPath);
                 ret = ret.Replace("\\", "/");
                 if (!string.IsNullOrEmpty(ret))
                 {
@@ -804,7 +804,7 @@ namespace SolteVex.Ajax
             {
                 try
                 {
-                    ret = Path.Combine(str1, str2.TrimStart('\\').TrimStart('/'));
+                    ret = Path.Combine(basePath, subPath.TrimStart('\\').TrimStart('/'));
                 }
                 catch
                 {
