@@ -27,7 +27,7 @@ namespace SolteVex.Ajax.Admin
             if (_context.Request["DataType"] == null)
                 return;
 
-            Site.Business.SitePublicEnum.Model model = (Site.Business.SitePublicEnum.Model)Shove._Convert.StrToInt(_context.Request["Option"], (int)0);
+            Site.Business.SitePublicEnum.Model model = (Site.Business.SitePublicEnum.Model)Shove._Convert.StrToInt(_context.Request["Option"], 0);
             int navigateId = Shove._Convert.StrToInt(_context.Request["NavigateId"], -1);
             if (navigateId < 1 && navigateId != -100 && (model == Site.Business.SitePublicEnum.Model.Account || model == Site.Business.SitePublicEnum.Model.MyEnterpriseInfo))
             {
@@ -37,8 +37,8 @@ namespace SolteVex.Ajax.Admin
             int pageSize = Shove._Convert.StrToInt(_context.Request["PageSize"], -1);
             int pageIndex = Shove._Convert.StrToInt(_context.Request["PageIndex"], -1);
             bool enablePaging = Shove._Convert.StrToBool(_context.Request["EnablePaging"], false);
-            SitePublicEnum.DeviceDataType dataType = (SitePublicEnum.DeviceDataType)_Convert.StrToInt(_context.Request["DataType"], (int)1);
-            int type = Shove._Convert.StrToInt(_context.Request["Type"], (int)-1);
+            SitePublicEnum.DeviceDataType dataType = (SitePublicEnum.DeviceDataType)_Convert.StrToInt(_context.Request["DataType"], (int)SitePublicEnum.DeviceDataType.PC);
+            int type = Shove._Convert.StrToInt(_context.Request["Type"], -1);
             long typeId = Shove._Convert.StrToLong(_context.Request["TypeId"], -1);
 
             string condition = Shove._Web.Utility.FilteSqlInfusion(_context.Request["Condition"]);
@@ -57,8 +57,8 @@ namespace SolteVex.Ajax.Admin
 
         public void Delete()
         {
-            Site.Business.SitePublicEnum.Model option = (Site.Business.SitePublicEnum.Model)_Convert.StrToInt(_context.Request["Option"], (int)1);
-            Site.Business.SitePublicEnum.DeviceDataType dataType = (Site.Business.SitePublicEnum.DeviceDataType)_Convert.StrToInt(_context.Request["DataType"], (int)1);
+            Site.Business.SitePublicEnum.Model option = (Site.Business.SitePublicEnum.Model)_Convert.StrToInt(_context.Request["Option"], 1);
+            Site.Business.SitePublicEnum.DeviceDataType dataType = (Site.Business.SitePublicEnum.DeviceDataType)_Convert.StrToInt(_context.Request["DataType"], (int)Site.Business.SitePublicEnum.DeviceDataType.PC);
             string deleteId = Shove._Web.Utility.FilteSqlInfusion(_context.Request["DeleteId"]);
             bool syncRealyDelete = Shove._Convert.StrToBool(_context.Request["SyncRealyDelete"], false);
             int navigateId = Shove._Convert.StrToInt(_context.Request["NavigateId"], -1);
