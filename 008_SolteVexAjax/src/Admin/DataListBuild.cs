@@ -976,7 +976,7 @@ namespace SolteVex.Ajax.Admin
         {
             this.EnabledPageing = false;
             string bindTable = "T_OrderDetails";
-            Field[] bindFields = FieldFactory.Create(Model.SalesAnalysisPror, this.NavigateId).GetColumns(1, (long)-1L, this.DataType);
+            Field[] bindFields = FieldFactory.Create(Model.SalesAnalysisPror, this.NavigateId).GetColumns(1, -1L, this.DataType);
             DataField config = DataField.Create(this.Context);
             DataListField.BindCommand[] bindCommands = config.prolistCommands();
             DataListField.BindCommand[] bindToolCmd = config.prolistToolCmd();
