@@ -25,7 +25,7 @@ public class Admin_Edit_AddCloumnConfig : System.Web.UI.Page
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
-        SitePublicEnum.Model option = (SitePublicEnum.Model)(_Convert.StrToInt(Request["option"], (int)-1));
+        SitePublicEnum.Model option = (SitePublicEnum.Model)(_Convert.StrToInt(Request["option"], -1));
 
         if (option == SitePublicEnum.Model.CourseEdit)//课件模块
         {
