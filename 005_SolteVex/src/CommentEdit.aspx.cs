@@ -47,7 +47,7 @@ public class CommentEdit : AdminBasePage
     {
         // A missing or non-numeric option becomes -1. A value matching neither case skips the
         // service checks and leaves DataType at -1.
-        SitePublicEnum.Model option = (SitePublicEnum.Model)(_Convert.StrToInt(Request["option"], (int)-1));
+        SitePublicEnum.Model option = (SitePublicEnum.Model)(_Convert.StrToInt(Request["option"], -1));
         long nid = _Convert.StrToInt(Request["nId"], -1);
         long id = _Convert.StrToLong(Request["Id"], -1);
 
@@ -151,7 +151,7 @@ public class CommentEdit : AdminBasePage
     /// </summary>
     protected void lbSubmit_Click(object sender, EventArgs e)
     {
-        SitePublicEnum.Model option = (SitePublicEnum.Model)(_Convert.StrToInt(Request["option"], (int)-1));
+        SitePublicEnum.Model option = (SitePublicEnum.Model)(_Convert.StrToInt(Request["option"], -1));
         int nid = Request["nId"] == null ? -1 : _Convert.StrToInt(Request["nId"].ToString(), -1);
         long id = Request["Id"] == null ? -1 : _Convert.StrToLong(Request["Id"].ToString(), -1);
         string table = string.Empty;
