@@ -1307,7 +1307,7 @@ public class EIMS3_AjaxMethod
     public void BatchRegulateTheinventory()
     {
         int type = Convert.StrToInt(_context.Request["OperationType"], -1);
-        int num = Convert.StrToInt(_context.Request["InputValue"], -1);
+        int quantity = Convert.StrToInt(_context.Request["InputValue"], -1);
         string selectIds = _context.Request["Ids"];
         string dataCondition = DataListCondition.Create(SitePublicEnum.Model.商品, selectIds, -1).Execute();
         string condition = string.Empty;
@@ -1318,11 +1318,11 @@ public class EIMS3_AjaxMethod
             {
                 if (type == 1)
                 {
-                    item.Quantity += num;
+                    item.Quantity += quantity;
                 }
                 else if (type == 2)
                 {
-                    item.Quantity -= num;
+                    item.Quantity -= quantity;
                     if (item.Quantity < 0)
                     {
                         item.Quantity = 0;
@@ -1330,7 +1330,7 @@ public class EIMS3_AjaxMethod
                 }
                 else if (type == 3)
                 {
-                    item.Quantity = num;
+                    item.Quantity = quantity;
                 }
                 if (!item.Update(out condition))
                 {
