@@ -2673,9 +2673,9 @@ public class EIMS3_AjaxMethod
     /// <returns></returns>
     CommonWebService GetService(int industryId)
     {
-        int num = 2;
+        int attempts = 2;
         CommonWebService webService = null;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < attempts; i++)
         {
             try
             {
@@ -2717,9 +2717,9 @@ public class EIMS3_AjaxMethod
     /// <returns></returns>
     DataTable SyncRemoteData(CommonWebService service, string method, params object[] p)
     {
-        int num = 3;
+        int attempts = 3;
         object objResult = null;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < attempts; i++)
         {
             try
             {
