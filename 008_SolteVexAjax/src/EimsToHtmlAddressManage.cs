@@ -541,8 +541,7 @@ namespace SolteVex.Ajax
 		{
 			try
 			{
-				string temp = "select IsAutoCreateHtml from t_options where id = 1";
-				object o = factory.ExecuteScalar(temp);
+				object o = factory.ExecuteScalar("select IsAutoCreateHtml from t_options where id = 1");
 				if (o != null)
 				{
 					// Accepts "1" as well as any text StrToBool reads as true. Anything else, a
@@ -573,8 +572,7 @@ namespace SolteVex.Ajax
 		{
 			try
 			{
-				string temp = "select SleepMillisecond from t_options where id = 1";
-				object o = factory.ExecuteScalar(temp);
+				object o = factory.ExecuteScalar("select SleepMillisecond from t_options where id = 1");
 				if (o != null)
 				{
 					// Non-numeric values, a null result and query errors all give 0.
