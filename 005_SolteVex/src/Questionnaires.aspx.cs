@@ -127,8 +127,7 @@ public partial class Admin_Edit_Questionnaires : AdminBasePage
     {
         Questionnaire bill = new Questionnaire();
         string query = string.Empty;
-        DataTable dt = bill.GetQuestionnaireByCondition(condition, 0, 0, out query);
-        return dt;
+        return bill.GetQuestionnaireByCondition(condition, 0, 0, out query);
     }
     /// <summary>
     /// 获取统计结果列表
