@@ -64,8 +64,7 @@ public partial class Admin_SubManagers_SEOPageHtmlSet : System.Web.UI.Page
     /// <returns></returns>
     public string GetNavigateChild(string nId)
     {
-        string lids = string.Empty;
-        return lids;
+        return string.Empty;
     }
 
     /// <summary>
