@@ -1297,8 +1297,7 @@ namespace SolteVex.Ajax.Admin
         {
             string AllCount = string.Empty;
             string condition = this.Condition;
-            List<IService> iService = SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, string.Empty, this.BeginIndex, this.PageSize, out AllCount));
-            return iService;
+            return SitePublicFunction.ToBaseIService<UserGroup>(UserGroupCollection.Create().ChildrensByObject(condition, string.Empty, this.BeginIndex, this.PageSize, out AllCount));
         }
 
         public long bdgpowerRowCount()
