@@ -1097,8 +1097,7 @@ namespace SolteVex.Ajax
 
             SiteFrontBaseLogic.ShoppingCart shopping = new SolteVex.Site.Business.SiteFrontBaseLogic.ShoppingCart();
             string strError = string.Empty;
-            DataTable dt = shopping.GetDepartmentsTypes(condition, out strError);
-            return dt;
+            return shopping.GetDepartmentsTypes(condition, out strError);
         }
 
         [AjaxMethod]
@@ -1106,8 +1105,7 @@ namespace SolteVex.Ajax
         {
             string strError = string.Empty;
             SiteFrontBaseLogic.ShoppingCart shopping = new SolteVex.Site.Business.SiteFrontBaseLogic.ShoppingCart();
-            DataTable dt = shopping.GetDepartments(typeId, out strError);
-            return dt;
+            return shopping.GetDepartments(typeId, out strError);
         }
 
         [AjaxMethod]
@@ -1115,8 +1113,7 @@ namespace SolteVex.Ajax
         {
             string strError = string.Empty;
             SiteFrontBaseLogic.ShoppingCart shopping = new SolteVex.Site.Business.SiteFrontBaseLogic.ShoppingCart();
-            DataTable dt = shopping.GetDepartmentInfo(id, out strError);
-            return dt;
+            return shopping.GetDepartmentInfo(id, out strError);
         }
         #endregion
 
