@@ -54,8 +54,7 @@ namespace SolteVex.Ajax
 			{
 				if (dt.Rows.Count > 0)
 				{
-					EimsToHtmlAddressManage toHtml = new EimsToHtmlAddressManage(dt);
-					return toHtml;
+					return new EimsToHtmlAddressManage(dt);
 				}
 			}
 			// Null means no matching row, or a failed query that returned an empty table.
