@@ -692,7 +692,7 @@ namespace SolteVex
 			{
 				// The local site folder is _sitePath up to its last backslash; a path with no
 				// backslash makes Substring throw. DownFile uses the same rule.
-				string str = _sitePath.Substring(0, _sitePath.LastIndexOf("\\"));
+				string siteFolder = _sitePath.Substring(0, _sitePath.LastIndexOf("\\"));
 				FtpClient client = new FtpClient(site.FtpIp, site.FtpUser, site.FtpPass, site.FtpPort, site.FtpRootDir);
 				FTP_Client client2 = new FTP_Client();
 				if (client.Connect(ref client2))
@@ -704,21 +704,21 @@ namespace SolteVex
 						// Listed names come from the server; any name that resolves outside the
 						// local site folder, such as "..", is skipped before a directory is
 						// created or a file is written.
-						if (!IsInsideFolder(str, str + "/" + item.Name))
+						if (!IsInsideFolder(siteFolder, siteFolder + "/" + item.Name))
 						{
 							continue;
 						}
 						if (item.IsDir)
 						{
-							if (!Directory.Exists(str + "/" + item.Name))
+							if (!Directory.Exists(siteFolder + "/" + item.Name))
 							{
-								Directory.CreateDirectory(str + "/" + item.Name);
+								Directory.CreateDirectory(siteFolder + "/" + item.Name);
 							}
-							this.LoadAllFiles(client, client2, "/" + item.Name + "/", str + "/" + item.Name + "/");
+							this.LoadAllFiles(client, client2, "/" + item.Name + "/", siteFolder + "/" + item.Name + "/");
 						}
 						else
 						{
-							client2.GetFile(item.Name, str + "/" + item.Name);
+							client2.GetFile(item.Name, siteFolder + "/" + item.Name);
 						}
 					}
 					ffile.lblTip.Text = "站点下载完成 " + stv.SelectedNode.Text;
@@ -751,28 +751,28 @@ namespace SolteVex
 					else if (client.Connect(ref client2))
 					{
 						FTP_ListItem[] items = client.GetList(client2, "/" + ctl.SelectedNode.Name.Substring(2) + "/");
-						string str2 = this._sitePath.Substring(0, this._sitePath.LastIndexOf("\\"));
-						if (!Directory.Exists(str2 + "/" + ctl.SelectedNode.Name.Substring(2)))
+						string siteFolder = this._sitePath.Substring(0, this._sitePath.LastIndexOf("\\"));
+						if (!Directory.Exists(siteFolder + "/" + ctl.SelectedNode.Name.Substring(2)))
 						{
-							Directory.CreateDirectory(str2 + "/" + ctl.SelectedNode.Name.Substring(2));
+							Directory.CreateDirectory(siteFolder + "/" + ctl.SelectedNode.Name.Substring(2));
 						}
 						foreach (FTP_ListItem item in items)
 						{
-							if (!IsInsideFolder(str2 + "/" + ctl.SelectedNode.Name.Substring(2), str2 + "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name))
+							if (!IsInsideFolder(siteFolder + "/" + ctl.SelectedNode.Name.Substring(2), siteFolder + "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name))
 							{
 								continue;
 							}
 							if (item.IsDir)
 							{
-								if (!Directory.Exists(str2 + "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name))
+								if (!Directory.Exists(siteFolder + "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name))
 								{
-									Directory.CreateDirectory(str2 + "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name);
+									Directory.CreateDirectory(siteFolder + "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name);
 								}
-								this.LoadAllFiles(client, client2, "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name + "/", str2 + "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name + "/");
+								this.LoadAllFiles(client, client2, "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name + "/", siteFolder + "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name + "/");
 							}
 							else
 							{
-								client.DownFile("/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name, str2 + "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name);
+								client.DownFile("/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name, siteFolder + "/" + ctl.SelectedNode.Name.Substring(2) + "/" + item.Name);
 							}
 						}
 					}
