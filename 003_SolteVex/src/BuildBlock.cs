@@ -352,17 +352,17 @@ namespace SolteVex
         {
             string targetFileFullPath = @"E:\My Work Spaces\SolteVex_Designer\PageTEST\" + this.tbFile.Text;
             string writeContent = GetInnerHtml(targetFileFullPath, System.Text.Encoding.UTF8);
-            WebBrowser web2 = new WebBrowser();
-            web2.Navigate("about:blank");
-            while (web2.ReadyState != WebBrowserReadyState.Complete)
+            WebBrowser scratchBrowser = new WebBrowser();
+            scratchBrowser.Navigate("about:blank");
+            while (scratchBrowser.ReadyState != WebBrowserReadyState.Complete)
             {
                 Application.DoEvents();
             }
-            web2.ScriptErrorsSuppressed = true;
-            web2.Document.Write(writeContent);
-            string str2 = web2.DocumentText;
-            if (!str2.StartsWith("<HTML></HTML>", StringComparison.OrdinalIgnoreCase) || str2.Length > 15)
-                SetInnerHtml(targetFileFullPath, str2, System.Text.Encoding.UTF8);
+            scratchBrowser.ScriptErrorsSuppressed = true;
+            scratchBrowser.Document.Write(writeContent);
+            string documentText = scratchBrowser.DocumentText;
+            if (!documentText.StartsWith("<HTML></HTML>", StringComparison.OrdinalIgnoreCase) || documentText.Length > 15)
+                SetInnerHtml(targetFileFullPath, documentText, System.Text.Encoding.UTF8);
             webBuild.DocumentText = writeContent;
         }
         private void wc_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
