@@ -755,17 +755,17 @@ namespace SolteVex
                             continue;
                         }
                         xmlDoc.Load(path);
-                        XmlNodeList list1 = xmlDoc.GetElementsByTagName("Project");
+                        XmlNodeList projectNodes = xmlDoc.GetElementsByTagName("Project");
                         // Only the first Project element's unifyId is read; an unparsable value
                         // gives -1, which matches no row.
-                        long recentUnifyId = Shove._Convert.StrToLong(((XmlElement)list1[0]).GetAttribute("unifyId"), -1);
+                        long recentUnifyId = Shove._Convert.StrToLong(((XmlElement)projectNodes[0]).GetAttribute("unifyId"), -1);
                         // application_id > 1 and the creator or owner check keep only sites this
                         // user still holds, so the site just deleted is never picked.
                         string sql = "select * from t_sites where application_id > 1 and unifyId='" + recentUnifyId.ToString() + "' and (CreaterId='" + PublicValue.currentLoginedUser.ID + "' or ownerId='" + PublicValue.currentLoginedUser.ID + "')";//20140526修改 权限判断
                         DataTable dt = SQLiteHelper.GetDataTable(sql, PublicValue.currentLoginedUser.ID);
                         if (dt.Rows.Count > 0)
                         {
-                            site = Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(((XmlElement)list1[0]).GetAttribute("unifyId"), -1), PublicValue.currentLoginedUser.ID);
+                            site = Sites.GetSiteInformationByUnifyId(Shove._Convert.StrToLong(((XmlElement)projectNodes[0]).GetAttribute("unifyId"), -1), PublicValue.currentLoginedUser.ID);
 
                             PublicValue.nowSite.SiteId = site.UnifyId.ToString();
                             PublicValue.nowSite.SiteName = site.Name;
