@@ -245,7 +245,7 @@ namespace SolteVex
             {
                 if (baidu_isLogin == 1)
                 {
-                    DControlVisible Visl = new DControlVisible(ControlVisible);
+                    DControlVisible setVisible = new DControlVisible(ControlVisible);
                     DataTable dt_baidu_Info = null;
                     if (this.baidu_Info != null)
                     {
@@ -259,13 +259,13 @@ namespace SolteVex
                     int siteid = 0;
                     if (dt_baidu_Info == null)
                     {
-                        this.BeginInvoke(Visl, new object[] { leftlayout_baiduvisited, false });
-                        this.BeginInvoke(Visl, new object[] { visitedbaidu_trend, false });
-                        this.BeginInvoke(Visl, new object[] { visitedbaidu_from, false });
-                        this.BeginInvoke(Visl, new object[] { visitedbaidu_page, false });
-                        this.BeginInvoke(Visl, new object[] { visitedbaidu_customer, false });
-                        this.BeginInvoke(Visl, new object[] { visitedbaidu_customized, false });
-                        this.BeginInvoke(Visl, new object[] { visitedbaidu_optimize, false });
+                        this.BeginInvoke(setVisible, new object[] { leftlayout_baiduvisited, false });
+                        this.BeginInvoke(setVisible, new object[] { visitedbaidu_trend, false });
+                        this.BeginInvoke(setVisible, new object[] { visitedbaidu_from, false });
+                        this.BeginInvoke(setVisible, new object[] { visitedbaidu_page, false });
+                        this.BeginInvoke(setVisible, new object[] { visitedbaidu_customer, false });
+                        this.BeginInvoke(setVisible, new object[] { visitedbaidu_customized, false });
+                        this.BeginInvoke(setVisible, new object[] { visitedbaidu_optimize, false });
 
                         return;
                     }
