@@ -80,8 +80,7 @@ namespace SolteVex
             // The result looks like "{SDUrlPageBlock}?p=index.aspx&dt=638...&os=0", where os is
             // the integer value of OsEnum. dt is the current tick count, so each call builds a
             // different URL.
-            string destUrl = string.Format("{0}?p={1}&dt={2}&os={3}", url,mPageName,dt, (int)this.mOsView);
-            return destUrl;
+            return string.Format("{0}?p={1}&dt={2}&os={3}", url,mPageName,dt, (int)this.mOsView);
         }
         private void btnTest_Click(object sender, EventArgs e)
         {
