@@ -242,8 +242,7 @@ namespace SolteVex
         public FTP_ListItem[] GetList(FTP_Client client, string path)
         {
             // Exceptions from the listing reach the caller.
-            FTP_ListItem[] items = client.GetList(path);
-            return items;
+            return client.GetList(path);
         }
 
         /// <summary>
