@@ -1388,8 +1388,7 @@ namespace SolteVex
         public static bool ClientNetWorkIsConnected()
         {
             int Description = 0;
-            bool ConState = InternetGetConnectedState(out Description, 0);            
-            return ConState;
+            return InternetGetConnectedState(out Description, 0);
         }
 
         public static string GetCallCert()
