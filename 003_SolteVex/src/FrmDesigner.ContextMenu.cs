@@ -209,8 +209,7 @@ namespace SolteVex
 			// The delimiters are regex patterns, not literal text, and ".*" with Singleline is
 			// greedy, so the match runs from the first SplitBegin to the last SplitEnd, across
 			// lines. Returns an empty string when nothing matches.
-			string temp = getRegex(str,SplitBegin + ".*" + SplitEnd );
-			return temp;
+			return getRegex(str,SplitBegin + ".*" + SplitEnd );
 		}
 		/// <summary>
 		/// Cuts length characters from the front and length + 1 from the end. For "[[abc]]]" with
