@@ -198,13 +198,13 @@ namespace SolteVex
             }
             try
             {
-                if (registerSite.Source == 0 || registerSite.Source == 2)
+                if (registerSite.Source == (int)AppConfig.YunTypeInstance.ZZCMS || registerSite.Source == (int)AppConfig.YunTypeInstance.ECSHOP)
                 {
                     FtpHelper.UpProjectVersionToString(ref registerSite);
                     SolteVex.SystemForms.FrmUpgradeFirst fr = new SolteVex.SystemForms.FrmUpgradeFirst();
                     fr.ShowDialog(owner);
                 }
-                else if (registerSite.Source == 1)
+                else if (registerSite.Source == (int)AppConfig.YunTypeInstance.SELDATRO)
                 {
                     SolteVex.SystemForms.TorneniaUpdate.TorneniaUpgradeFirst frTornenia = new SolteVex.SystemForms.TorneniaUpdate.TorneniaUpgradeFirst();
                     frTornenia.ShowDialog(owner);
