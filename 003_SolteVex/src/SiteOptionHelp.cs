@@ -889,7 +889,7 @@ namespace SolteVex
                     fd.Show();
                 }
             }
-            else if (site != null && site.Source == 1)
+            else if (site != null && site.Source == (int)AppConfig.YunTypeInstance.SELDATRO)
             {
                 // Source 1 sites are designed in an embedded browser instead of FrmDesigner.
                 string url = AppConfig.DesignUrl;
