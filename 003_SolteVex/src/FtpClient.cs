@@ -52,7 +52,7 @@ namespace SolteVex
         public bool Connect(ref FTP_Client client)
         {
             conn_error = false;
-            bool flag = true;
+            bool succeeded = true;
             // Only FTP_ClientException is caught. Other exceptions reach the caller.
             try
             {
@@ -68,19 +68,19 @@ namespace SolteVex
                  AppConfig.App_System_Ftp_Error +=  ftpe.Message;
                  AppConfig.App_System_Ftp_IsExitFtpEvent = true;
                  AppConfig.App_System_Ftp_Error += "EIMS Error NO:501  FTP连接失败!请检查FTP信息是否填写正确，网络设备工作是否正常。";
-                flag = false;
+                succeeded = false;
             }
-            return flag;
+            return succeeded;
         }
         /// <summary>
         /// 文件上传
         /// </summary>
         public bool UpLoadFile(string sourcePath, string storePath)
         {
-            bool flag = true;
+            bool succeeded = true;
             FTP_Client client = new FTP_Client();
-            flag = Connect(ref client);
-            if (flag)
+            succeeded = Connect(ref client);
+            if (succeeded)
             {
                 try
                 {
@@ -89,7 +89,7 @@ namespace SolteVex
                 catch (FTP_ClientException ftpe)
                 {
                     AppConfig.App_System_Ftp_Error += ftpe.Message;
-                    flag = false;
+                    succeeded = false;
                 }
                 finally
                 {
@@ -98,7 +98,7 @@ namespace SolteVex
                     DisConnect(client);
                 }
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace SolteVex
         /// </summary>
         public bool UpLoadFile(string sourcePath, string storePath, FTP_Client client)
         {
-            bool flag = true;
+            bool succeeded = true;
            
                 try
                 {
@@ -115,10 +115,10 @@ namespace SolteVex
                 catch (FTP_ClientException ftpe)
                 {
                     AppConfig.App_System_Ftp_Error += ftpe.Message;
-                    flag = false;
+                    succeeded = false;
                 }
 
-            return flag;
+            return succeeded;
         }
         /// <summary>
         /// Returns 0 when done or when nothing was sent, -1 on FTP failure and -3 for seek -3.
@@ -162,10 +162,10 @@ namespace SolteVex
         /// </summary>
         public bool DownFile(string sourcePath, string storePath)
         {
-            bool flag = true;
+            bool succeeded = true;
             FTP_Client client = new FTP_Client();
-            flag = Connect(ref client);
-            if (flag)
+            succeeded = Connect(ref client);
+            if (succeeded)
             {
                 try
                 {
@@ -174,19 +174,19 @@ namespace SolteVex
                 catch (FTP_ClientException ftpe)
                 {
                     AppConfig.App_System_Ftp_Error += ftpe.Message;
-                    flag = false;
+                    succeeded = false;
                 }
                 finally
                 {
                     DisConnect(client);
                 }
             }
-            return flag;
+            return succeeded;
         }
 
         public bool DownFile(string sourcePath, string storePath, FTP_Client client)
         {
-            bool flag = true;
+            bool succeeded = true;
       
                 try
                 {
@@ -195,10 +195,10 @@ namespace SolteVex
                 catch (FTP_ClientException ftpe)
                 {
                     AppConfig.App_System_Ftp_Error += ftpe.Message;
-                    flag = false;
+                    succeeded = false;
                 }
       
-            return flag;
+            return succeeded;
         }
         /// <summary>
         /// 断点续下载
