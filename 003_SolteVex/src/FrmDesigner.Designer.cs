@@ -442,8 +442,8 @@ namespace SolteVex
             AppConfig.Initizlize_SSC();
             _sitePath = ((ToolStripMenuItem)sender).Text;
             _sitePath = PublicFunction.UpDateProj(_sitePath);
-            string str = PublicFunction.GetUnifyId(_sitePath);
-            site = Sites.GetSiteInformationByUnifyId(Convert.ToInt32(str), PublicValue.currentLoginedUser.ID);
+            string unifyId = PublicFunction.GetUnifyId(_sitePath);
+            site = Sites.GetSiteInformationByUnifyId(Convert.ToInt32(unifyId), PublicValue.currentLoginedUser.ID);
             if (site == null)
             {
                 ShoveMessageBox smb = new ShoveMessageBox("获取网站信息失败，Site为Null", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
