@@ -538,27 +538,27 @@ namespace SolteVex
         /// <param name="tip">判断标志</param>
         private void CheckFormIsOpen(int tip)
         {
-            bool flag = false;//用来判断窗口是否已打开的标志
+            bool alreadyOpen = false;//用来判断窗口是否已打开的标志
             //获取当前程序中打开的窗口集合
             Form frm = null;
             foreach (Form form in Application.OpenForms)
             {
                 if (form.Name == "ControlShop" && tip == 1)
                 {
-                    flag = true;
+                    alreadyOpen = true;
                     frm = form;//找到相同类型的窗口后将这个窗口保存起来备用
                     ControlShop cs = (ControlShop)form;
                     cs.Activate();//激活这个窗口
                 }
                 else if (form.Name == "frmUsercontrols" && tip == 2)
                 {
-                    flag = true;
+                    alreadyOpen = true;
                     frm = form;//找到相同类型的窗口后将这个窗口保存起来备用
                     frmUsercontrols fu = (frmUsercontrols)form;
                     fu.Activate();//激活这个窗口
                 }
             }
-            if (!flag)// 如果不存在相同的窗口
+            if (!alreadyOpen)// 如果不存在相同的窗口
             {
                 //创建一个相应类型的窗口
                 if (tip == 1)
