@@ -76,7 +76,7 @@ namespace SolteVex.Site.Service
         {
             get
             {
-                return Country.Create((long)CountryId);
+                return Country.Create(CountryId);
             }
         }
         ///<summary>
@@ -88,7 +88,7 @@ namespace SolteVex.Site.Service
         {
             get
             {
-                return SolteVex.Site.Business.Navigate.Others.Province.Create((long)ProvinceId);
+                return SolteVex.Site.Business.Navigate.Others.Province.Create(ProvinceId);
             }
         }
         ///<summary>
@@ -100,7 +100,7 @@ namespace SolteVex.Site.Service
         {
             get
             {
-                return SolteVex.Site.Business.Navigate.Others.City.Create((long)CityId);
+                return SolteVex.Site.Business.Navigate.Others.City.Create(CityId);
             }
         }
         ///<summary>
@@ -112,7 +112,7 @@ namespace SolteVex.Site.Service
         {
             get
             {
-                return SolteVex.Site.Business.Navigate.Others.Area.Create((long)AreaId);
+                return SolteVex.Site.Business.Navigate.Others.Area.Create(AreaId);
             }
         }
         ///<summary>
