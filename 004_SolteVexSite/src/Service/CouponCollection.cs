@@ -30,13 +30,11 @@ namespace SolteVex.Site.Service
 
         public static CouponCollection Create(SolteVex.Site.Business.SitePublicEnum.CouponType couponType)
         {
-            CouponCollection collection = new CouponCollection(couponType);
-            return collection;
+            return new CouponCollection(couponType);
         }
         public static CouponCollection Create(User user, SolteVex.Site.Business.SitePublicEnum.CouponType couponType)
         {
-            CouponCollection collection = new CouponCollection(user,couponType);
-            return collection;
+            return new CouponCollection(user,couponType);
         }
         /// <summary>
         /// 添加

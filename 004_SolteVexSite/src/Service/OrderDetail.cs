@@ -326,8 +326,7 @@ namespace SolteVex.Site.Service
         /// <returns>订单详情对象</returns>
         public static OrderDetail Create()
         {
-            OrderDetail orderDetail = new OrderDetail();
-            return orderDetail;
+            return new OrderDetail();
         }
 
         /// <summary>
@@ -355,8 +354,7 @@ namespace SolteVex.Site.Service
         /// <returns>订单详情对象</returns>
         public static OrderDetail Create(DataRow rowInfo)
         {
-            OrderDetail orderDetail = new OrderDetail(rowInfo);
-            return orderDetail;
+            return new OrderDetail(rowInfo);
         }
         #endregion
 

@@ -179,8 +179,7 @@ namespace SolteVex.Site.Service.Base
                 // Ids below 1 bypass the cache and are never stored. For the types shown, that
                 // constructor sets ID to -1 without a query.
                 ConstructorInfo ctorInfo1 = type.GetConstructor( BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof( long ) }, null );
-                T t2 = (T) ctorInfo1.Invoke( new object[] { id } );
-                return t2;
+                return (T) ctorInfo1.Invoke( new object[] { id } );
             }
 
             // 从缓存中尝试获取
