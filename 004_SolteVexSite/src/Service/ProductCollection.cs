@@ -179,8 +179,8 @@ namespace SolteVex.Site.Service
             erMsg = string.Empty;
             DataTable table = null;
             condition = condition.Replace("(", "").Replace(")", "").Replace("[DeviceType]", "C.[DeviceType]").Replace("[DateTime]", "F.[DateTime]").Replace("[TypeId]", "C.[TypeId]");
-            string[] strArray = condition.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            int i = (strArray.Length > 1) ? Shove._Convert.StrToInt(strArray[1], 1) : 1;
+            string[] conditionParts = condition.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            int typeLevel = (conditionParts.Length > 1) ? Shove._Convert.StrToInt(conditionParts[1], 1) : 1;
             if (!base.OpenFactory(false))
             {
                 erMsg = SitePublicFunction.BuildReturnMsg(1);
@@ -191,48 +191,48 @@ namespace SolteVex.Site.Service
                 condition += string.IsNullOrEmpty(condition) ? "F.[Status]>1" : " and F.[Status]>1";
 
                 string dataProvider = SitePublicFunction.GetDataProvider(out erMsg);
-                string str3 = string.Empty;
+                string dateExpression = string.Empty;
                 if (dataProvider == "mssql")
                 {
-                    str3 = "convert(date,F.[DateTime])";
+                    dateExpression = "convert(date,F.[DateTime])";
                 }
                 else if (dataProvider == "mysql")
                 {
-                    str3 = "date(F.`DateTime`)";
+                    dateExpression = "date(F.`DateTime`)";
                 }
                 else
                 {
-                    str3 = "date(F.[DateTime])";
+                    dateExpression = "date(F.[DateTime])";
                 }
-                string str4 = string.Empty;
-                if (i == 1)
+                string typeIds = string.Empty;
+                if (typeLevel == 1)
                 {
-                    str4 = "-1";
+                    typeIds = "-1";
                 }
                 else
                 {
-                    if (i > 1)
+                    if (typeLevel > 1)
                     {
-                        DataTable table2 = base.Factory.Open("T_ProductTypes", new FieldCollect(new string[] { "Id" }), "ParentId=-1", "", 0, 0);
-                        foreach (DataRow row in table2.Rows)
+                        DataTable topTypes = base.Factory.Open("T_ProductTypes", new FieldCollect(new string[] { "Id" }), "ParentId=-1", "", 0, 0);
+                        foreach (DataRow row in topTypes.Rows)
                         {
-                            str4 = str4 + "," + row["Id"].ToString();
+                            typeIds = typeIds + "," + row["Id"].ToString();
                         }
                     }
-                    str4 = str4.TrimStart(new char[] { ',' });
-                    if (i > 2)
+                    typeIds = typeIds.TrimStart(new char[] { ',' });
+                    if (typeLevel > 2)
                     {
-                        string[] strArray2 = str4.Split(new char[] { ',' });
-                        str4 = string.Empty;
-                        foreach (string str5 in strArray2)
+                        string[] parentIds = typeIds.Split(new char[] { ',' });
+                        typeIds = string.Empty;
+                        foreach (string parentId in parentIds)
                         {
-                            DataTable table3 = base.Factory.Open("T_ProductTypes", new FieldCollect(new string[] { "Id" }), "ParentId=" + str5, "", 0, 0);
-                            foreach (DataRow row2 in table3.Rows)
+                            DataTable childTypes = base.Factory.Open("T_ProductTypes", new FieldCollect(new string[] { "Id" }), "ParentId=" + parentId, "", 0, 0);
+                            foreach (DataRow childType in childTypes.Rows)
                             {
-                                str4 = str4 + "," + row2["Id"].ToString();
+                                typeIds = typeIds + "," + childType["Id"].ToString();
                             }
                         }
-                        str4 = str4.TrimStart(new char[] { ',' });
+                        typeIds = typeIds.TrimStart(new char[] { ',' });
                     }
                 }
 
@@ -240,7 +240,7 @@ namespace SolteVex.Site.Service
                 string _from = "(\r\n" +
                                    " SELECT sum(A.Quantity) as SumOrderNum,sum(A.ActualPrice) as SumActualPrice, \r\n" +
                                  " sum(B.Quantity) as StockQty ,E.Name as InTypePath,D.Id as ProductTypeId,\r\n" +
-                                " D.Id as Id,max(B.MasterId) as MasterId, " + str3 + " as DateTime,E.Name as GroupName\r\n" +
+                                " D.Id as Id,max(B.MasterId) as MasterId, " + dateExpression + " as DateTime,E.Name as GroupName\r\n" +
                                 " from F8_OrderDetails as A\r\n" +
                                 " LEFT JOIN T_Products AS B ON A.ProductId=B.Id\r\n" +
                                 " LEFT JOIN T_ProductExtends as C on B.Id=C.MasterId\r\n" +
@@ -248,7 +248,7 @@ namespace SolteVex.Site.Service
                                 " left join T_ProductTypeExtends AS E ON D.Id=E.MasterId and E.DeviceType=C.DeviceType\r\n" +
                                 " INNER JOIN F8_Orders AS F ON A.OrderId=F.Id\r\n" +
                                 " where  " + condition + "\r\n" +
-                                " group by D.Id,E.Name," + str3 + ") as A";
+                                " group by D.Id,E.Name," + dateExpression + ") as A";
 
                 table = base.Factory.Open(_from, null, "", "[DateTime] desc,ProductTypeId", beginIndex, pageSize);
             }
@@ -270,36 +270,36 @@ namespace SolteVex.Site.Service
             table.Columns.Add("Day", typeof(int));
             table.Columns.Add("SumProductsNum", typeof(int));
             table.AcceptChanges();
-            foreach (DataRow row3 in table.Rows)
+            foreach (DataRow saleRow in table.Rows)
             {
-                DateTime time = Shove._Convert.StrToDateTime(row3["DateTime"].ToString(), DateTime.Now.ToString());
-                row3["Year"] = time.Year;
-                row3["Month"] = time.Month;
-                row3["Day"] = time.Day;
-                row3["SumActualPrice"] = Math.Round(Shove._Convert.StrToDouble(row3["SumActualPrice"].ToString(), 0.0), 2, MidpointRounding.AwayFromZero);
+                DateTime time = Shove._Convert.StrToDateTime(saleRow["DateTime"].ToString(), DateTime.Now.ToString());
+                saleRow["Year"] = time.Year;
+                saleRow["Month"] = time.Month;
+                saleRow["Day"] = time.Day;
+                saleRow["SumActualPrice"] = Math.Round(Shove._Convert.StrToDouble(saleRow["SumActualPrice"].ToString(), 0.0), 2, MidpointRounding.AwayFromZero);
                 //统计
-                if (!string.IsNullOrEmpty(row3["Id"].ToString()))
+                if (!string.IsNullOrEmpty(saleRow["Id"].ToString()))
                 {
                     //获取某产品分类当天的销售数量
                     string start = time.ToString("yyyy-MM-ddT00:00:00");
-                    DateTime time2 = time.AddDays(1.0);
-                    string end = time2.ToString("yyyy-MM-ddT00:00:00");
+                    DateTime nextDay = time.AddDays(1.0);
+                    string end = nextDay.ToString("yyyy-MM-ddT00:00:00");
                     string _condition = "B.[DateTime] between '" + start + "' and '" + end + "'";
 
 
-                    DataTable table4 = base.Factory.Open("(\r\n" +
+                    DataTable daySales = base.Factory.Open("(\r\n" +
                             "SELECT A.Quantity as Quantity FROM F8_OrderDetails AS A \r\n" +
                             "INNER JOIN F8_Orders AS B ON B.Id=A.OrderId\r\n" +
                         "LEFT JOIN T_Products as C on A.ProductId=C.Id\r\n" +
                         "LEFT JOIN T_ProductExtends as D on c.Id=D.MasterId\r\n" +
                         "LEFT JOIN T_ProductTypes as E on D.TypeId=E.Id\r\n" +
-                            "where B.[Status]>1 and " + _condition + " and ProductId in (select Id from T_Products where TypeId in (select Id from T_ProductTypes where Id=" + row3["ProductTypeId"].ToString() + " OR ParentIDList like '%," + row3["ProductTypeId"].ToString() + ",%'))) as x"
+                            "where B.[Status]>1 and " + _condition + " and ProductId in (select Id from T_Products where TypeId in (select Id from T_ProductTypes where Id=" + saleRow["ProductTypeId"].ToString() + " OR ParentIDList like '%," + saleRow["ProductTypeId"].ToString() + ",%'))) as x"
 
                         , new FieldCollect(new string[] { "count(Quantity) as [RowCount]" }), "", "", 0, 0);
                     //获取某类产品当天的销售记录条数
-                    if ((table4 != null) && (table4.Rows.Count != 0))
+                    if ((daySales != null) && (daySales.Rows.Count != 0))
                     {
-                        row3["SumProductsNum"] = table4.Rows[0]["RowCount"].ToString();
+                        saleRow["SumProductsNum"] = daySales.Rows[0]["RowCount"].ToString();
                     }
 
                 }
