@@ -1022,12 +1022,12 @@ namespace SolteVex.Site.Service
 
                 foreach (DataRow row in dt.Rows)
                 {
-                    string dt1 = row["DateTime"].ToString();
-                    DateTime dt2 = DateTime.Now;
-                    DateTime dt3 = _Convert.StrToDateTime(dt1,dt2.ToString());
-                    row["Year"] = dt3.Year;
-                    row["Month"] = dt3.Month;
-                    row["Day"] = dt3.Day;
+                    string dateText = row["DateTime"].ToString();
+                    DateTime now = DateTime.Now;
+                    DateTime rowDate = _Convert.StrToDateTime(dateText,now.ToString());
+                    row["Year"] = rowDate.Year;
+                    row["Month"] = rowDate.Month;
+                    row["Day"] = rowDate.Day;
                     row["TotalMoneySum"] = Math.Round(_Convert.StrToDouble(row["TotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
                     row["ActualTotalMoneySum"] = Math.Round(_Convert.StrToDouble(row["ActualTotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
                     DataTable sumByPayType = spFactory.Factory.Open("F8_Orders", new FieldCollect("[PayType] as PayType", "sum(ActualTotalMoney) as ActualTotalMoney"), strSelectDate + "='" + (row["DateTime"] is DateTime ? ((DateTime)row["DateTime"]).ToString("yyyy-MM-dd") : row["DateTime"].ToString().Substring(0, 10)) + "' and [Status]>1 group by PayType", "", 0, 0);
@@ -1152,11 +1152,11 @@ namespace SolteVex.Site.Service
                 dt.AcceptChanges();
                 foreach (DataRow row in dt.Rows)
                 {
-                    string dt1 = row["DateTime"].ToString()+"-01";
-                    DateTime dt2 = DateTime.Now;
-                    DateTime dt3 = _Convert.StrToDateTime(dt1, dt2.ToString());
-                    row["Year"] = dt3.Year;
-                    row["Month"] = dt3.Month;
+                    string dateText = row["DateTime"].ToString()+"-01";
+                    DateTime now = DateTime.Now;
+                    DateTime rowDate = _Convert.StrToDateTime(dateText, now.ToString());
+                    row["Year"] = rowDate.Year;
+                    row["Month"] = rowDate.Month;
                     row["TotalMoneySum"] = Math.Round(_Convert.StrToDouble(row["TotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
                     row["ActualTotalMoneySum"] = Math.Round(_Convert.StrToDouble(row["ActualTotalMoneySum"].ToString(), 0), 2, MidpointRounding.AwayFromZero);
                     DataTable sumByPayType = spFactory.Factory.Open("F8_Orders", new FieldCollect("[PayType] as PayType", "sum(ActualTotalMoney) as ActualTotalMoney"), strSelectDate + "='" + row["DateTime"].ToString().Substring(0, 7) + "' and [Status]>1 group by PayType", "", 0, 0);
