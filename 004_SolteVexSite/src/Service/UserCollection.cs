@@ -425,12 +425,12 @@ namespace SolteVex.Site.Service
                 dt.Columns.Add("ConsumeMoneyRatioMobile", typeof(string));
                 dt.AcceptChanges();
 
-                DataTable dt2 = null;
+                DataTable moneyByDevice = null;
                 foreach (DataRow row in dt.Rows)
                 {
                     row["Name"] = User.Create(Shove._Convert.StrToLong(row["Id"].ToString(), -1)).Name;
 
-                    dt2 = Factory.Open(_source, new FieldCollect(
+                    moneyByDevice = Factory.Open(_source, new FieldCollect(
                         "sum(ActualTotalMoney) AS TempMoney",
                         "DeviceType as DeviceType"
                         ), condition +
@@ -440,17 +440,17 @@ namespace SolteVex.Site.Service
                     row["ConsumeMoneyRatioAPP"] = "0%";
                     row["ConsumeMoneyRatioMobile"] = "0%";
 
-                    if (dt2 != null && dt2.Rows.Count != 0)
+                    if (moneyByDevice != null && moneyByDevice.Rows.Count != 0)
                     {
-                        foreach (DataRow row_T in dt2.Rows)
+                        foreach (DataRow deviceRow in moneyByDevice.Rows)
                         {
-                            int s = Shove._Convert.StrToInt(row_T["DeviceType"].ToString(), 0);
-                            float result = Shove._Convert.StrToFloat(row_T["TempMoney"].ToString(), 0) * 100 / Shove._Convert.StrToFloat(row["ActualTotalMoney"].ToString(), 0);
-                            if (s == (int)MobileOrderFrom.PC_Browser)
+                            int deviceType = Shove._Convert.StrToInt(deviceRow["DeviceType"].ToString(), 0);
+                            float result = Shove._Convert.StrToFloat(deviceRow["TempMoney"].ToString(), 0) * 100 / Shove._Convert.StrToFloat(row["ActualTotalMoney"].ToString(), 0);
+                            if (deviceType == (int)MobileOrderFrom.PC_Browser)
                             { row["ConsumeMoneyRatioPC"] = result.ToString("#0.00") + "%"; }
-                            else if (s == (int)MobileOrderFrom.Mobile_Browser)
+                            else if (deviceType == (int)MobileOrderFrom.Mobile_Browser)
                             { row["ConsumeMoneyRatioMobile"] = result.ToString("#0.00") + "%"; }
-                            else if (s == (int)MobileOrderFrom.App_Android)
+                            else if (deviceType == (int)MobileOrderFrom.App_Android)
                             { row["ConsumeMoneyRatioAPP"] = result.ToString("#0.00") + "%"; }
                         }
                     }
@@ -560,12 +560,12 @@ namespace SolteVex.Site.Service
 
                     if (!string.IsNullOrEmpty(row["Id"].ToString()))
                     {
-                        DataTable dt1 = Factory.Open("VT_Users", new FieldCollect("[Name] as Name", "[GroupName] as GroupName"), "[Id]=" + row["Id"].ToString(), "", 0, 0);
+                        DataTable userNames = Factory.Open("VT_Users", new FieldCollect("[Name] as Name", "[GroupName] as GroupName"), "[Id]=" + row["Id"].ToString(), "", 0, 0);
 
-                        if (dt1 != null && dt1.Rows.Count != 0)
+                        if (userNames != null && userNames.Rows.Count != 0)
                         {
-                            row["UsersName"] = dt1.Rows[0]["Name"].ToString();
-                            row["GroupName"] = dt1.Rows[0]["GroupName"].ToString();
+                            row["UsersName"] = userNames.Rows[0]["Name"].ToString();
+                            row["GroupName"] = userNames.Rows[0]["GroupName"].ToString();
                         }
                     }
                 }
