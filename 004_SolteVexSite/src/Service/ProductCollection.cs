@@ -486,170 +486,170 @@ namespace SolteVex.Site.Service
         {
             erMsg = string.Empty;
             count = 0;
-            string[] strArray = new string[3];
-            string[] strArray2 = new string[3];
+            string[] filterParts = new string[3];
+            string[] saleFilterParts = new string[3];
             List<Product> list = new List<Product>();
-            string[] strArray3 = proPropertyIds.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            string[] strArray4 = salePropertyIds.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            if (strArray3.Length > 0)
+            string[] searchValueIds = proPropertyIds.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] saleValueIds = salePropertyIds.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (searchValueIds.Length > 0)
             {
-                StringBuilder builder1 = new StringBuilder();
-                foreach (string str in strArray3)
+                StringBuilder searchFilter = new StringBuilder();
+                foreach (string searchValueId in searchValueIds)
                 {
-                    if (builder1.Length > 0)
+                    if (searchFilter.Length > 0)
                     {
-                        builder1.Append(" and ");
+                        searchFilter.Append(" and ");
                     }
-                    builder1.Append("MasterId in (select ProductId from T_SearchPropertys where PropertyValueId=").Append(Shove._Convert.StrToLong(str, -1L)).Append(")");
+                    searchFilter.Append("MasterId in (select ProductId from T_SearchPropertys where PropertyValueId=").Append(Shove._Convert.StrToLong(searchValueId, -1L)).Append(")");
                 }
-                strArray[0] = builder1.ToString();
+                filterParts[0] = searchFilter.ToString();
             }
-            if (strArray4.Length > 0)
+            if (saleValueIds.Length > 0)
             {
-                StringBuilder builder2 = new StringBuilder();
-                StringBuilder builder3 = new StringBuilder();
-                if (strArray3.Length <= 0)
+                StringBuilder saleFilter = new StringBuilder();
+                StringBuilder saleJoinFilter = new StringBuilder();
+                if (searchValueIds.Length <= 0)
                 {
-                    builder2.Append("MasterId in (select MasterId from T_Propertys where ");
+                    saleFilter.Append("MasterId in (select MasterId from T_Propertys where ");
                 }
-                builder3.Append("MasterId in (select MasterId from T_Propertys where ");
+                saleJoinFilter.Append("MasterId in (select MasterId from T_Propertys where ");
                 ProductType type = ProductType.Create(typeId);
-                string[] strArray5 = string.IsNullOrEmpty(type.SalePropertyIDS) ? new string[] { "-10" } : type.SalePropertyIDS.Split(new char[] { ',' });
-                string str2 = string.Empty;
-                string str3 = string.Empty;
-                long num = Shove._Convert.StrToLong(strArray4[0], -1L);
-                long num2 = (strArray4.Length == 1) ? -10L : Shove._Convert.StrToLong(strArray4[1], -1L);
+                string[] saleKeyIds = string.IsNullOrEmpty(type.SalePropertyIDS) ? new string[] { "-10" } : type.SalePropertyIDS.Split(new char[] { ',' });
+                string firstKeyValueId = string.Empty;
+                string secondKeyValueId = string.Empty;
+                long firstPickedId = Shove._Convert.StrToLong(saleValueIds[0], -1L);
+                long secondPickedId = (saleValueIds.Length == 1) ? -10L : Shove._Convert.StrToLong(saleValueIds[1], -1L);
                 foreach (ProductPropertyKey key in type.SalePropertys)
                 {
-                    if (key.ID == Shove._Convert.StrToLong(strArray5[0], 0L))
+                    if (key.ID == Shove._Convert.StrToLong(saleKeyIds[0], 0L))
                     {
-                        foreach (ProductPropertyKey key2 in key.Childrens)
+                        foreach (ProductPropertyKey child in key.Childrens)
                         {
-                            if (key2.ID == num)
+                            if (child.ID == firstPickedId)
                             {
-                                str2 = num.ToString();
+                                firstKeyValueId = firstPickedId.ToString();
                                 break;
                             }
-                            if (key2.ID == num2)
+                            if (child.ID == secondPickedId)
                             {
-                                str2 = num2.ToString();
+                                firstKeyValueId = secondPickedId.ToString();
                                 break;
                             }
                         }
                     }
-                    else if (key.ID == Shove._Convert.StrToLong(strArray5[1], 0L))
+                    else if (key.ID == Shove._Convert.StrToLong(saleKeyIds[1], 0L))
                     {
-                        foreach (ProductPropertyKey key3 in key.Childrens)
+                        foreach (ProductPropertyKey child in key.Childrens)
                         {
-                            if (key3.ID == num)
+                            if (child.ID == firstPickedId)
                             {
-                                str3 = num.ToString();
+                                secondKeyValueId = firstPickedId.ToString();
                                 break;
                             }
-                            if (key3.ID == num2)
+                            if (child.ID == secondPickedId)
                             {
-                                str3 = num2.ToString();
+                                secondKeyValueId = secondPickedId.ToString();
                                 break;
                             }
                         }
                     }
                 }
-                if (!string.IsNullOrEmpty(str2))
+                if (!string.IsNullOrEmpty(firstKeyValueId))
                 {
-                    if (strArray3.Length <= 0)
+                    if (searchValueIds.Length <= 0)
                     {
-                        builder2.Append("PropertyId=").Append(str2).Append(")");
+                        saleFilter.Append("PropertyId=").Append(firstKeyValueId).Append(")");
                     }
-                    builder3.Append("PropertyId=").Append(str2).Append(")");
+                    saleJoinFilter.Append("PropertyId=").Append(firstKeyValueId).Append(")");
                 }
-                if (!string.IsNullOrEmpty(str3))
+                if (!string.IsNullOrEmpty(secondKeyValueId))
                 {
-                    if (!string.IsNullOrEmpty(str2))
+                    if (!string.IsNullOrEmpty(firstKeyValueId))
                     {
-                        if (strArray3.Length <= 0)
+                        if (searchValueIds.Length <= 0)
                         {
-                            builder2.Append(" and MasterId in (select MasterId from T_Propertys where PropertyId=").Append(str3).Append(")");
+                            saleFilter.Append(" and MasterId in (select MasterId from T_Propertys where PropertyId=").Append(secondKeyValueId).Append(")");
                         }
-                        builder3.Append(" and MasterId in (select MasterId from T_Propertys where PropertyId=").Append(str3).Append(")");
+                        saleJoinFilter.Append(" and MasterId in (select MasterId from T_Propertys where PropertyId=").Append(secondKeyValueId).Append(")");
                     }
                     else
                     {
-                        if (strArray3.Length <= 0)
+                        if (searchValueIds.Length <= 0)
                         {
-                            builder2.Append("PropertyId=").Append(str3).Append(")");
+                            saleFilter.Append("PropertyId=").Append(secondKeyValueId).Append(")");
                         }
-                        builder3.Append("PropertyId=").Append(str3).Append(")");
+                        saleJoinFilter.Append("PropertyId=").Append(secondKeyValueId).Append(")");
                     }
                 }
-                if (strArray3.Length <= 0)
+                if (searchValueIds.Length <= 0)
                 {
-                    strArray[1] = builder2.ToString();
+                    filterParts[1] = saleFilter.ToString();
                 }
-                strArray2[1] = builder3.ToString();
+                saleFilterParts[1] = saleJoinFilter.ToString();
             }
             if (!string.IsNullOrEmpty(productCondition))
             {
-                StringBuilder builder4 = new StringBuilder();
-                StringBuilder builder5 = new StringBuilder();
+                StringBuilder productFilter = new StringBuilder();
+                StringBuilder saleProductFilter = new StringBuilder();
                 if (productCondition.Contains(" or ") || productCondition.Contains(" OR "))
                 {
-                    builder4.Append("(").Append(productCondition).Append(")");
-                    builder5.Append("(").Append(productCondition).Append(")");
+                    productFilter.Append("(").Append(productCondition).Append(")");
+                    saleProductFilter.Append("(").Append(productCondition).Append(")");
                 }
                 else
                 {
-                    builder4.Append(productCondition);
-                    builder5.Append(productCondition);
+                    productFilter.Append(productCondition);
+                    saleProductFilter.Append(productCondition);
                 }
-                strArray[2] = builder4.ToString();
-                strArray2[2] = builder5.ToString();
+                filterParts[2] = productFilter.ToString();
+                saleFilterParts[2] = saleProductFilter.ToString();
             }
-            StringBuilder builder6 = new StringBuilder();
-            foreach (string str4 in strArray)
+            StringBuilder whereFilter = new StringBuilder();
+            foreach (string part in filterParts)
             {
-                if (!string.IsNullOrEmpty(str4))
+                if (!string.IsNullOrEmpty(part))
                 {
-                    if (builder6.Length > 0)
+                    if (whereFilter.Length > 0)
                     {
-                        builder6.Append(" and ");
+                        whereFilter.Append(" and ");
                     }
-                    builder6.Append(str4);
+                    whereFilter.Append(part);
                 }
             }
-            StringBuilder builder7 = new StringBuilder();
-            if ((strArray3.Length > 0) && (strArray4.Length > 0))
+            StringBuilder saleWhereFilter = new StringBuilder();
+            if ((searchValueIds.Length > 0) && (saleValueIds.Length > 0))
             {
-                foreach (string str5 in strArray2)
+                foreach (string salePart in saleFilterParts)
                 {
-                    if (!string.IsNullOrEmpty(str5))
+                    if (!string.IsNullOrEmpty(salePart))
                     {
-                        if (builder7.Length > 0)
+                        if (saleWhereFilter.Length > 0)
                         {
-                            builder7.Append(" and ");
+                            saleWhereFilter.Append(" and ");
                         }
-                        builder7.Append(str5);
+                        saleWhereFilter.Append(salePart);
                     }
                 }
             }
                 DataTable table = null;
                 string commandText = string.Empty;
-                string str5Sql = string.Empty;
+                string deviceCommandText = string.Empty;
                 if (!base.OpenFactory(false))
                 {
                     erMsg = SitePublicFunction.BuildReturnMsg(1);
                     return new List<Product>();
                 }
-                if ((strArray3.Length > 0) && (strArray4.Length > 0))
+                if ((searchValueIds.Length > 0) && (saleValueIds.Length > 0))
                 {
-                commandText = "select pro1.MasterId from (select MasterId from T_Products where " + builder6.ToString() + " ) pro1 inner join (select MasterId from T_Products where " + builder7.ToString() + " group by MasterId) pro2 on pro1.MasterId = pro2.MasterId";
+                commandText = "select pro1.MasterId from (select MasterId from T_Products where " + whereFilter.ToString() + " ) pro1 inner join (select MasterId from T_Products where " + saleWhereFilter.ToString() + " group by MasterId) pro2 on pro1.MasterId = pro2.MasterId";
                 }
                 else
                 {
-                commandText = "select count(1) from T_Products where " + builder6.ToString() + " group by MasterId";
+                commandText = "select count(1) from T_Products where " + whereFilter.ToString() + " group by MasterId";
                 }
-                str5Sql = commandText.Replace("T_Products", "VT_Products_" + CachePage.CurrentVisitDevice).Replace("T_ProductTypes", "VT_ProductTypes_" + CachePage.CurrentVisitDevice);
+                deviceCommandText = commandText.Replace("T_Products", "VT_Products_" + CachePage.CurrentVisitDevice).Replace("T_ProductTypes", "VT_ProductTypes_" + CachePage.CurrentVisitDevice);
 
-                table = base.Factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs(str5Sql));
+                table = base.Factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs(deviceCommandText));
                 count = table.Rows.Count;
                 if (count <= 0)
                 {
@@ -658,29 +658,29 @@ namespace SolteVex.Site.Service
                 }
                 try
                 {
-                    if ((strArray3.Length > 0) && (strArray4.Length > 0))
+                    if ((searchValueIds.Length > 0) && (saleValueIds.Length > 0))
                     {
                     if (string.IsNullOrEmpty(productOrder))
                     {
-                    commandText = "select pro2.MasterId as Mid  from (select MasterId from T_Products where " + builder6.ToString() + " ) pro1 INNER JOIN (select MasterId from T_Products where " + builder7.ToString() + " group by MasterId) pro2 on pro1.MasterId = pro2.MasterId limit " + ((beginIndex - 1) * pageSize) + "," + pageSize;
+                    commandText = "select pro2.MasterId as Mid  from (select MasterId from T_Products where " + whereFilter.ToString() + " ) pro1 INNER JOIN (select MasterId from T_Products where " + saleWhereFilter.ToString() + " group by MasterId) pro2 on pro1.MasterId = pro2.MasterId limit " + ((beginIndex - 1) * pageSize) + "," + pageSize;
                     }
                     else
                     {
-                    commandText = "select pro2.MasterId as Mid  from (select MasterId from T_Products where " + builder6.ToString() + " ) pro1 INNER JOIN (select MasterId from T_Products where " + builder7.ToString() + " group by MasterId order by " + productOrder + ") pro2 on pro1.MasterId = pro2.MasterId limit " + ((beginIndex - 1) * pageSize) + "," + pageSize;
+                    commandText = "select pro2.MasterId as Mid  from (select MasterId from T_Products where " + whereFilter.ToString() + " ) pro1 INNER JOIN (select MasterId from T_Products where " + saleWhereFilter.ToString() + " group by MasterId order by " + productOrder + ") pro2 on pro1.MasterId = pro2.MasterId limit " + ((beginIndex - 1) * pageSize) + "," + pageSize;
                     }
                     }
                     else if (string.IsNullOrEmpty(productOrder))
                     {
-                    commandText = "select MasterId from T_Products where " + builder6.ToString() + " group by MasterId limit " + ((beginIndex - 1) * pageSize) + "," + pageSize;
+                    commandText = "select MasterId from T_Products where " + whereFilter.ToString() + " group by MasterId limit " + ((beginIndex - 1) * pageSize) + "," + pageSize;
                     }
                     else
                     {
-                    commandText = "select MasterId from T_Products where " + builder6.ToString() + " group by MasterId order by " + productOrder + " limit " + ((beginIndex - 1) * pageSize) + "," + pageSize;
+                    commandText = "select MasterId from T_Products where " + whereFilter.ToString() + " group by MasterId order by " + productOrder + " limit " + ((beginIndex - 1) * pageSize) + "," + pageSize;
                     }
 
-                    str5Sql = commandText.Replace("T_Products", "VT_Products_" + CachePage.CurrentVisitDevice).Replace("T_ProductTypes", "VT_ProductTypes_" + CachePage.CurrentVisitDevice);
+                    deviceCommandText = commandText.Replace("T_Products", "VT_Products_" + CachePage.CurrentVisitDevice).Replace("T_ProductTypes", "VT_ProductTypes_" + CachePage.CurrentVisitDevice);
 
-                    table = base.Factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs(str5Sql));
+                    table = base.Factory.ExecuteQuery(SitePublicFunction.ConvertSqlForDbs(deviceCommandText));
                 }
                 catch (Exception exception)
                 {
@@ -698,7 +698,7 @@ namespace SolteVex.Site.Service
                     return new List<Product>();
                 }
                 StringBuilder builder = new StringBuilder();
-                if ((strArray3.Length > 0) && (strArray4.Length > 0))
+                if ((searchValueIds.Length > 0) && (saleValueIds.Length > 0))
                 {
                     foreach (DataRow row in table.Rows)
                     {
