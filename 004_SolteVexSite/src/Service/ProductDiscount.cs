@@ -11,7 +11,7 @@ namespace SolteVex.Site.Service
     /// </summary>
     public class ProductDiscount:Base.Service,IDisposable{
 
-private double _Discount = (double)0.0;
+private double _Discount = 0.0;
 public double Discount
 {
 get
@@ -50,7 +50,7 @@ this._DiscountWay = value;
 }
 }
 
-private long _RelationId = (long)-1;
+private long _RelationId = -1;
 public long RelationId
 {
 get
@@ -63,7 +63,7 @@ this._RelationId = value;
 }
 }
 
-private long _RelationType = (long)-1;
+private long _RelationType = -1;
 public long RelationType
 {
 get
