@@ -84,7 +84,7 @@ namespace SolteVex.Site.Cache.Base
         /// <returns>缓存对象个数</returns>
         public override long Count()
         {
-            return (long)HttpRuntime.Cache.Count;
+            return HttpRuntime.Cache.Count;
         }
 
         /// <summary>
