@@ -1,137 +1,141 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using System.Threading;
-
-using Shove._Web;
-
-using SolteVex.Site.Service.Base;
+using Shove;
+using SolteVex.Site.Log;
 
 namespace SolteVex.Site.Cache.Base
 {
     /// <summary>
-    /// 内存缓存
+    /// Process-wide cache kept in one static Hashtable, shared by every instance and every request.
     /// </summary>
     public class CacheHashtable : Cache
     {
-        #region 变量
-
-        /// <summary>
-        /// Static, so all instances share one table for the life of the process. Entries never
-        /// expire.
-        /// </summary>
         private static Hashtable _CacheInfo = new Hashtable();
-
-        #endregion
-
-        #region 构造函数
-
-        public CacheHashtable()
+        /// <summary>
+        /// 缓存数据集
+        /// </summary>
+        public static Hashtable Datas
         {
-
+            get
+            {
+                return _CacheInfo;
+            }
         }
 
-
-        #endregion
-
-        #region 功能函数
         /// <summary>
-        /// 得到缓存数据
+        /// 获取内容
         /// </summary>
-        /// <typeparam name="T">重载数据类型</typeparam>
-        /// <param name="key">键</param>
+        /// <typeparam name="T">缓存内容类</typeparam>
+        /// <param name="key">key值</param>
+        /// <param name="T">要返回的类型</param>
+        /// <returns>值</returns>
         public override T Get<T>(string key)
         {
-            object buffer;
-            buffer = _CacheInfo[key];
-            // A missing key and a stored null both give default(T). A value of another type makes
-            // the cast throw.
-            if (buffer == null) return default(T);
-            else return (T)buffer;
-        }
-
-
-        /// <summary>
-        /// 从缓存中移除数据
-        /// </summary>
-        /// <param name="key">键</param>
-        public override void Remove(string key)
-        {
-            try
+            // A missing key and a stored null both give default(T). A value of another type throws
+            // InvalidCastException.
+            object value = _CacheInfo[key];
+            if (value == null)
             {
-                // Hashtable ignores a missing key. A null key throws, and that exception is
-                // swallowed here.
-                lock (_CacheInfo) _CacheInfo.Remove(key);
-            }
-            catch
-            { }
-        }
-
-        /// <summary>
-        /// 设置缓存
-        /// </summary>
-        /// <param name="key">键名</param>
-        /// <param name="value">键值</param>
-        /// <param name="cacheTime">过期时间 单位：分钟</param>
-        public override void Set(string key, object value, int cacheTime)
-        {
-            // Always throws, so callers must use the two-argument Set.
-            throw new Exception("暂不支持此方法");
-        }
-
-
-        /// <summary>
-        /// 写入缓存
-        /// </summary>
-        /// <param name="key">键名</param>
-        /// <param name="value">键值</param>
-        public override void Set(string key, object value)
-        {
-            if (_CacheInfo.ContainsKey(key))
-            {
-                lock (_CacheInfo) _CacheInfo[key] = value;
-                return;
+                return default(T);
             }
             else
             {
-                Monitor.Enter(_CacheInfo);
-                try
-                {
-                    // Add throws if the key is already present. The retry waits 50 to 99 ms, since
-                    // Next excludes 100. If the key is still there, the second failure is
-                    // swallowed and this value is not stored.
-                    _CacheInfo.Add(key, value);
-                }
-                catch
-                {
-                    try
-                    {
-                        Int32 rand = new Random().Next(50, 100);
-                        System.Threading.Thread.Sleep(rand);
-                        _CacheInfo.Add(key, value);
-                    }
-                    catch
-                    { }
-                }
-                finally
-                {
-                    Monitor.Exit(_CacheInfo);
-                }
+                return (T)value;
+            }
+        }
+
+
+        /// <summary>
+        /// 清除缓存
+        /// </summary>
+        /// <param name="key">key值</param>
+        public override void Remove(string key)
+        {
+            // Errors are swallowed, so removing a missing key is a no-op.
+            try
+            {
+                lock (_CacheInfo) _CacheInfo.Remove(key);
+            }
+            catch
+            {
             }
         }
 
         /// <summary>
-        /// 键是否存在
+        /// 设置内容
         /// </summary>
-        /// <param name="key">键</param>
-        /// <returns>存在则返回true，否则返回false</returns>
+        /// <param name="key">key值</param>
+        /// <param name="value">值</param>
+        public override void Set(string key, object value, int cacheTime)
+        {
+            // Timed entries are not supported. Callers must use the two-argument Set.
+            throw new Exception("暂不支持此方法");
+        }
+
+        /// <summary>
+        /// 设置内容
+        /// </summary>
+        /// <param name="key">key值</param>
+        /// <param name="value">值</param>
+        public override void Set(string key, object value)
+        {
+            // Replacing an existing key is done under the same lock as adding.
+            if (_CacheInfo.ContainsKey(key))
+            {
+                lock (_CacheInfo)
+                {
+                    _CacheInfo[key] = value;
+                }
+            }
+            else
+            {
+                int i;
+                lock (_CacheInfo)
+                {
+                    try
+                    {
+                        // Add throws if another thread has inserted the same key since the
+                        // ContainsKey check. The retry after a random 50-99 ms pause fails the
+                        // same way and is ignored, so the value from the first writer stays.
+                        _CacheInfo.Add(key, value);
+                    }
+                    catch
+                    {
+                        try
+                        {
+                            Random rd = new Random();
+                            i = rd.Next(50, 100);
+                            System.Threading.Thread.Sleep(i);
+                            _CacheInfo.Add(key, value);
+                        }
+                        catch
+                        {
+                        }
+                    }
+
+                }
+            }
+        }
+        /// <summary>
+        /// 缓存情况
+        /// </summary>
+        /// <param name="key"></param>
+        /// <returns></returns>
         public bool Exit(string key)
         {
-            // Also true for a key stored with a null value.
+            // Reports whether the key is present, even when it is stored with a null value.
             return _CacheInfo.ContainsKey(key);
         }
 
-
-        #endregion
+        public override long Count()
+        {
+            return _CacheInfo.Count;
+        }
+        public override bool Clear()
+        {
+            lock (_CacheInfo) _CacheInfo.Clear();
+            return true;
+        }
     }
 }
