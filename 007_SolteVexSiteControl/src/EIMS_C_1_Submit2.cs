@@ -75,38 +75,38 @@ namespace SolteVex.Site.Control
                 // submit, 5 success message, 6 failure message, 7 message for a visitor who is not
                 // logged in, 8 navigate id, 9 jump URL, 10 advisory id field. Reordering them
                 // changes the meaning; fewer than eleven throws.
-                AttributeItem item1 = (AttributeItem)attributeList[0];
-                AttributeItem item2 = (AttributeItem)attributeList[1];
-                AttributeItem item3 = (AttributeItem)attributeList[2];
-                AttributeItem item4 = (AttributeItem)attributeList[3];
-                AttributeItem item5 = (AttributeItem)attributeList[4];
-                AttributeItem item6 = (AttributeItem)attributeList[5];
-                AttributeItem item7 = (AttributeItem)attributeList[6];
-                AttributeItem item8 = (AttributeItem)attributeList[7];
-                AttributeItem item9 = (AttributeItem)attributeList[8];
-                AttributeItem item10 = (AttributeItem)attributeList[9];
-                AttributeItem item11 = (AttributeItem)attributeList[10];
-                if (item5.Value != null)
+                AttributeItem syncUserItem = (AttributeItem)attributeList[0];
+                AttributeItem sendEmailItem = (AttributeItem)attributeList[1];
+                AttributeItem needCheckItem = (AttributeItem)attributeList[2];
+                AttributeItem typeIdItem = (AttributeItem)attributeList[3];
+                AttributeItem submitAfterItem = (AttributeItem)attributeList[4];
+                AttributeItem alertSuccessItem = (AttributeItem)attributeList[5];
+                AttributeItem alertFailItem = (AttributeItem)attributeList[6];
+                AttributeItem noSensitiveItem = (AttributeItem)attributeList[7];
+                AttributeItem navigateIdItem = (AttributeItem)attributeList[8];
+                AttributeItem jumpUrlItem = (AttributeItem)attributeList[9];
+                AttributeItem advisoryIdFieldItem = (AttributeItem)attributeList[10];
+                if (submitAfterItem.Value != null)
                 {
-                    submitAfter = item5.Value.ToString().Trim();
+                    submitAfter = submitAfterItem.Value.ToString().Trim();
                 }
                 //获取分类ID
-                if (item4.Value != null && item4.Value != "")
+                if (typeIdItem.Value != null && typeIdItem.Value != "")
                 {
-                    typeId = PublicFunction.ParseToInt(item4.Value, -1);
+                    typeId = PublicFunction.ParseToInt(typeIdItem.Value, -1);
                 }
                 else if (Page.Form.FindControl("EIMS_C_1_1_IndustryType") != null)
                 {
                     CyteNex_DropDownList IndustryType = (CyteNex_DropDownList)Page.Form.FindControl("EIMS_C_1_1_IndustryType");
                     typeId = PublicFunction.ParseToInt(IndustryType.SelectedValue, -1);
                 }
-                if (item2.Value != null)
+                if (sendEmailItem.Value != null)
                 {
-                    sendEmail = item2.Value.ToString().Trim();
+                    sendEmail = sendEmailItem.Value.ToString().Trim();
                 }
-                if (item3.Value != null)
+                if (needCheckItem.Value != null)
                 {
-                    need_chk = item3.Value.ToString().Trim();
+                    need_chk = needCheckItem.Value.ToString().Trim();
                 }
                 // Only the exact lowercase "true" saves the inquiry with isShow false.
                 if (need_chk == "true")
@@ -114,34 +114,34 @@ namespace SolteVex.Site.Control
                     isShow = false;
                 }
                 // Any value other than exactly "true" or "false" leaves IsSyncUser as "false".
-                if (item1.Value != null && (item1.Value.ToString().Trim() == "true" || item1.Value.ToString().Trim() == "false"))
+                if (syncUserItem.Value != null && (syncUserItem.Value.ToString().Trim() == "true" || syncUserItem.Value.ToString().Trim() == "false"))
                 {
-                    IsSyncUser = item1.Value.ToString().Trim();
+                    IsSyncUser = syncUserItem.Value.ToString().Trim();
                 }
 
-                if (item6.Value != null)
+                if (alertSuccessItem.Value != null)
                 {
-                    isAlertString = item6.Value.ToString().Trim();
+                    isAlertString = alertSuccessItem.Value.ToString().Trim();
                 }
-                if (item7.Value != null)
+                if (alertFailItem.Value != null)
                 {
-                    isAlertFail = item7.Value.ToString().Trim();
+                    isAlertFail = alertFailItem.Value.ToString().Trim();
                 }
-                if (item8.Value != null)
+                if (noSensitiveItem.Value != null)
                 {
-                    noSensitive = item8.Value.ToString().Trim();
+                    noSensitive = noSensitiveItem.Value.ToString().Trim();
                 }
-                if (item9.Value != null)
+                if (navigateIdItem.Value != null)
                 {
-                    nId = PublicFunction.ParseToInt(item9.Value.ToString(), -1);
+                    nId = PublicFunction.ParseToInt(navigateIdItem.Value.ToString(), -1);
                 }
-                if (item10.Value != null)
+                if (jumpUrlItem.Value != null)
                 {
-                    jumpUrl = item10.Value.ToString().Trim();
+                    jumpUrl = jumpUrlItem.Value.ToString().Trim();
                 }
-                if (item11.Value != null)
+                if (advisoryIdFieldItem.Value != null)
                 {
-                    AdvisoryIdField = item11.Value.ToString();
+                    AdvisoryIdField = advisoryIdFieldItem.Value.ToString();
                 }
                 //验证码
                 HtmlGenericControl _chk = _Page.Form.FindControl(this._NameTag + "_CHK") as HtmlGenericControl;
