@@ -51,7 +51,7 @@ namespace SolteVex.Site.Control
             string submitAfter = string.Empty;
             string isAlertString = string.Empty;
             string isAlertFail = string.Empty;
-            string noSensitive = string.Empty;
+            string loginMsg = string.Empty;
             int nId = -1;
             string jumpUrl = "#";
             string realIp = PublicFunction.GetRealIP();
@@ -82,7 +82,7 @@ namespace SolteVex.Site.Control
                 AttributeItem submitAfterItem = (AttributeItem)attributeList[4];
                 AttributeItem alertSuccessItem = (AttributeItem)attributeList[5];
                 AttributeItem alertFailItem = (AttributeItem)attributeList[6];
-                AttributeItem noSensitiveItem = (AttributeItem)attributeList[7];
+                AttributeItem loginMsgItem = (AttributeItem)attributeList[7];
                 AttributeItem navigateIdItem = (AttributeItem)attributeList[8];
                 AttributeItem jumpUrlItem = (AttributeItem)attributeList[9];
                 AttributeItem advisoryIdFieldItem = (AttributeItem)attributeList[10];
@@ -127,9 +127,9 @@ namespace SolteVex.Site.Control
                 {
                     isAlertFail = alertFailItem.Value.ToString().Trim();
                 }
-                if (noSensitiveItem.Value != null)
+                if (loginMsgItem.Value != null)
                 {
-                    noSensitive = noSensitiveItem.Value.ToString().Trim();
+                    loginMsg = loginMsgItem.Value.ToString().Trim();
                 }
                 if (navigateIdItem.Value != null)
                 {
@@ -246,7 +246,7 @@ namespace SolteVex.Site.Control
                 // and the current path is reloaded.
                 if (IsSyncUser == "true" && userId <= 0)
                 {
-                    PublicFunction.Alert(Page, noSensitive, Page.Request.ServerVariables["PATH_INFO"].ToString());
+                    PublicFunction.Alert(Page, loginMsg, Page.Request.ServerVariables["PATH_INFO"].ToString());
                     return;
                 }
                 string _address = "地址";
