@@ -52,26 +52,26 @@ namespace SolteVex.Site.Control
             }
 
             //判断验证的有效性
-            string str2="";
+            string checkInfo="";
             if (s[1] == "mobile") {
-                str2 = Business.SitePublicFunction.GetCookieParas("_MobileCheckInfo", true);
+                checkInfo = Business.SitePublicFunction.GetCookieParas("_MobileCheckInfo", true);
             }
             else if (s[1] == "email") { 
-                str2=Business.SitePublicFunction.GetCookieParas("_EmailCheckInfo", true);
+                checkInfo=Business.SitePublicFunction.GetCookieParas("_EmailCheckInfo", true);
             }
-            if (string.IsNullOrEmpty(str2))
+            if (string.IsNullOrEmpty(checkInfo))
             {
                 Business.SitePublicFunction.SysError(new Exception("非法参数"));
                 return;
             }
-            string[] arrstr2 = str2.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            if (arrstr2.Length < 4)
+            string[] checkInfoParts = checkInfo.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (checkInfoParts.Length < 4)
             {
                 Business.SitePublicFunction.SysError( new Exception("无效的参数"));
                 return;
             }
-            DateTime dt1=Shove._Convert.StrToDateTime(arrstr2[2].ToString(),DateTime.Now.ToString());
-            if (DateTime.Now.Subtract(dt1).TotalMinutes > 20) {
+            DateTime issuedAt=Shove._Convert.StrToDateTime(checkInfoParts[2].ToString(),DateTime.Now.ToString());
+            if (DateTime.Now.Subtract(issuedAt).TotalMinutes > 20) {
                 Business.SitePublicFunction.SysError(new Exception("对不起你的找回密码链接已经失效！如需找回请再次申请!"));
                 return;
             }
