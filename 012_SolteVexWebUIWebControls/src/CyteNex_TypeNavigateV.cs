@@ -1656,30 +1656,30 @@ namespace SolteVex.Web.UI.WebControls
             // ShowLevelNumber limits depth. With the default of 4, levels 0 to 3 are drawn.
             if (Level > ShowLevelNumber - 1)
             { return; }
-            string str = "<span>&nbsp;</span>";
-            string str2 = "<span>&nbsp;</span>";
-            // str is the "collapsed" marker (EC_Text1 or EC_ImgUrl1) and str2 is the "expanded"
+            string collapsedMarker = "<span>&nbsp;</span>";
+            string expandedMarker = "<span>&nbsp;</span>";
+            // The collapsed marker shows EC_Text1 or EC_ImgUrl1, the expanded one EC_Text2 or EC_ImgUrl2.
             // marker. When a marker is not set, both fall back to an empty span.
             switch (this.LabelTypes)
             {
                 case LabelType.字符:
                     if (!string.IsNullOrEmpty(this.EC_Text1))
                     {
-                        str = "<span class=\"TypeNavigateClass_Span\" style=\"cursor:pointer;\" Type=\"text\" OnClick=\"SolteVex_NavigateMenu(this,'text','" + this.EC_Text1 + "','" + this.EC_Text2 + "','" + ecClass + "','" + conClass + "')\">" + this.EC_Text1 + "</span>";
+                        collapsedMarker = "<span class=\"TypeNavigateClass_Span\" style=\"cursor:pointer;\" Type=\"text\" OnClick=\"SolteVex_NavigateMenu(this,'text','" + this.EC_Text1 + "','" + this.EC_Text2 + "','" + ecClass + "','" + conClass + "')\">" + this.EC_Text1 + "</span>";
                     }
                     if (!string.IsNullOrEmpty(this.EC_Text2))
                     {
-                        str2 = "<span class=\"TypeNavigateClass_Span\" Type=\"text\" OnClick=\"SolteVex_NavigateMenu(this,'text','" + this.EC_Text1 + "','" + this.EC_Text2 + "','" + ecClass + "','" + conClass + "')\">" + this.EC_Text2 + "</span>";
+                        expandedMarker = "<span class=\"TypeNavigateClass_Span\" Type=\"text\" OnClick=\"SolteVex_NavigateMenu(this,'text','" + this.EC_Text1 + "','" + this.EC_Text2 + "','" + ecClass + "','" + conClass + "')\">" + this.EC_Text2 + "</span>";
                     }
                     break;
                 case LabelType.图片:
                     if (!string.IsNullOrEmpty(this.EC_ImgUrl1))
                     {
-                        str = "<span class=\"TypeNavigateClass_Span\" Type=\"img\" style=\"cursor:pointer;\" OnClick=\"SolteVex_NavigateMenu(this,'img','" + this.EC_ImgUrl1 + "','" + this.EC_ImgUrl2 + "','" + ecClass + "','" + conClass + "')\"><img src=\"" + this.EC_ImgUrl1 + "\"></span>";
+                        collapsedMarker = "<span class=\"TypeNavigateClass_Span\" Type=\"img\" style=\"cursor:pointer;\" OnClick=\"SolteVex_NavigateMenu(this,'img','" + this.EC_ImgUrl1 + "','" + this.EC_ImgUrl2 + "','" + ecClass + "','" + conClass + "')\"><img src=\"" + this.EC_ImgUrl1 + "\"></span>";
                     }
                     if (!string.IsNullOrEmpty(this.EC_ImgUrl2))
                     {
-                        str2 = "<span class=\"TypeNavigateClass_Span\" Type=\"img\" OnClick=\"SolteVex_NavigateMenu(this,'img','" + this.EC_ImgUrl1 + "','" + this.EC_ImgUrl2 + "','" + ecClass + "','" + conClass + "')\"><img src=\"" + this.EC_ImgUrl2 + "\"></span>";
+                        expandedMarker = "<span class=\"TypeNavigateClass_Span\" Type=\"img\" OnClick=\"SolteVex_NavigateMenu(this,'img','" + this.EC_ImgUrl1 + "','" + this.EC_ImgUrl2 + "','" + ecClass + "','" + conClass + "')\"><img src=\"" + this.EC_ImgUrl2 + "\"></span>";
                     }
                     break;
                 default:
@@ -1795,11 +1795,11 @@ namespace SolteVex.Web.UI.WebControls
 
                     if (OpenOrContraction)
                     {
-                        ResultHTML.Append("<li id=\"TypeNavigateClass_" + navigate.ID + "_" + Level + "\" class=\"" + liClass + "\">" + str2 + "<a " + Url + " >" + (navigate.GetPropertyToString("Name")) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(navigate) + ")</span>" : "") + "</a>");
+                        ResultHTML.Append("<li id=\"TypeNavigateClass_" + navigate.ID + "_" + Level + "\" class=\"" + liClass + "\">" + expandedMarker + "<a " + Url + " >" + (navigate.GetPropertyToString("Name")) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(navigate) + ")</span>" : "") + "</a>");
                     }
                     else
                     {
-                        ResultHTML.Append("<li id=\"TypeNavigateClass_" + navigate.ID + "_" + Level + "\" class=\"" + liClass + "\">" + str + "<a " + Url + " >" + (navigate.GetPropertyToString("Name")) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(navigate) + ")</span>" : "") + "</a>");
+                        ResultHTML.Append("<li id=\"TypeNavigateClass_" + navigate.ID + "_" + Level + "\" class=\"" + liClass + "\">" + collapsedMarker + "<a " + Url + " >" + (navigate.GetPropertyToString("Name")) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(navigate) + ")</span>" : "") + "</a>");
                     }
 
                     //绑定子类
@@ -1818,7 +1818,7 @@ namespace SolteVex.Web.UI.WebControls
                     }
                     // Without categories, the navigate is drawn as a leaf and always shows the
                     // expanded marker.
-                    ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + navigate.ID + "\" class=\"" + str6 + "\">" + str2 + "<a " + Url + " >" + (navigate.GetPropertyToString("Name")) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(navigate) + ")</span>" : "") + "</a>");
+                    ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + navigate.ID + "\" class=\"" + str6 + "\">" + expandedMarker + "<a " + Url + " >" + (navigate.GetPropertyToString("Name")) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(navigate) + ")</span>" : "") + "</a>");
                 }
 
                 ResultHTML.Append("</li>\n</ul>\n</div>");
@@ -1869,28 +1869,28 @@ namespace SolteVex.Web.UI.WebControls
             {
                 ResultHTML.Append("<div id=\"TypeNavigateClass_" + NavId + "_" + Level + "\"  >\n<ul>");
             }
-            string str = "<span>&nbsp;</span>";
-            string str2 = "<span>&nbsp;</span>";
+            string collapsedMarker = "<span>&nbsp;</span>";
+            string expandedMarker = "<span>&nbsp;</span>";
             switch (this.LabelTypes)
             {
                 case LabelType.字符:
                     if (!string.IsNullOrEmpty(this.EC_Text1))
                     {
-                        str = "<span class=\"TypeNavigateClass_Span\" style=\"cursor:pointer;\" Type=\"text\" OnClick=\"SolteVex_OpenOrContraction(this,'text','" + this.EC_Text1 + "','" + this.EC_Text2 + "','" + ecClass + "','" + conClass + "')\">" + this.EC_Text1 + "</span>";
+                        collapsedMarker = "<span class=\"TypeNavigateClass_Span\" style=\"cursor:pointer;\" Type=\"text\" OnClick=\"SolteVex_OpenOrContraction(this,'text','" + this.EC_Text1 + "','" + this.EC_Text2 + "','" + ecClass + "','" + conClass + "')\">" + this.EC_Text1 + "</span>";
                     }
                     if (!string.IsNullOrEmpty(this.EC_Text2))
                     {
-                        str2 = "<span class=\"TypeNavigateClass_Span\" Type=\"text\" OnClick=\"SolteVex_OpenOrContraction(this,'text','" + this.EC_Text1 + "','" + this.EC_Text2 + "','" + ecClass + "','" + conClass + "')\">" + this.EC_Text2 + "</span>";
+                        expandedMarker = "<span class=\"TypeNavigateClass_Span\" Type=\"text\" OnClick=\"SolteVex_OpenOrContraction(this,'text','" + this.EC_Text1 + "','" + this.EC_Text2 + "','" + ecClass + "','" + conClass + "')\">" + this.EC_Text2 + "</span>";
                     }
                     break;
                 case LabelType.图片:
                     if (!string.IsNullOrEmpty(this.EC_ImgUrl1))
                     {
-                        str = "<span class=\"TypeNavigateClass_Span\" Type=\"img\" style=\"cursor:pointer;\" OnClick=\"SolteVex_OpenOrContraction(this,'img','" + this.EC_ImgUrl1 + "','" + this.EC_ImgUrl2 + "','" + ecClass + "','" + conClass + "')\"><img src=\"" + this.EC_ImgUrl1 + "\"></span>";
+                        collapsedMarker = "<span class=\"TypeNavigateClass_Span\" Type=\"img\" style=\"cursor:pointer;\" OnClick=\"SolteVex_OpenOrContraction(this,'img','" + this.EC_ImgUrl1 + "','" + this.EC_ImgUrl2 + "','" + ecClass + "','" + conClass + "')\"><img src=\"" + this.EC_ImgUrl1 + "\"></span>";
                     }
                     if (!string.IsNullOrEmpty(this.EC_ImgUrl2))
                     {
-                        str2 = "<span class=\"TypeNavigateClass_Span\" Type=\"img\" OnClick=\"SolteVex_OpenOrContraction(this,'img','" + this.EC_ImgUrl1 + "','" + this.EC_ImgUrl2 + "','" + ecClass + "','" + conClass + "')\"><img src=\"" + this.EC_ImgUrl2 + "\"></span>";
+                        expandedMarker = "<span class=\"TypeNavigateClass_Span\" Type=\"img\" OnClick=\"SolteVex_OpenOrContraction(this,'img','" + this.EC_ImgUrl1 + "','" + this.EC_ImgUrl2 + "','" + ecClass + "','" + conClass + "')\"><img src=\"" + this.EC_ImgUrl2 + "\"></span>";
                     }
                     break;
                 default:
@@ -1939,14 +1939,14 @@ namespace SolteVex.Web.UI.WebControls
 
                         if (!string.IsNullOrEmpty(strContent.ToString()))
                         {
-                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + (display ? str2 : str) + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
+                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + (display ? expandedMarker : collapsedMarker) + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
                             ResultHTML.Append(strContent.ToString());
                         }
                         else
                         {
                             // When no items are found, the content list is not appended and the
                             // item shows the expanded marker.
-                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + str2 + "<a " + Url + " >" + ((item.GetPropertyToString("Name"))) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
+                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + expandedMarker + "<a " + Url + " >" + ((item.GetPropertyToString("Name"))) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
                         }
                     }
                     else
@@ -1963,11 +1963,11 @@ namespace SolteVex.Web.UI.WebControls
                         }
                         if (display)
                         {
-                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + str2 + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
+                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + expandedMarker + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
                         }
                         else
                         {
-                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + str + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
+                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + collapsedMarker + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
                         }
 
                         // The recursion passes display down, so the children's wrapper is hidden
@@ -2005,12 +2005,12 @@ namespace SolteVex.Web.UI.WebControls
                         this.GetChildContent(NavId, int.Parse(typeId),display, Level + 1, ref strContent);
                         if (!string.IsNullOrEmpty(strContent.ToString()))
                         {
-                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + str6 + "\">" + (display ? str2 : str) + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
+                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + str6 + "\">" + (display ? expandedMarker : collapsedMarker) + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
                             ResultHTML.Append(strContent.ToString());
                         }
                         else
                         {
-                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + str6 + "\">" + str2 + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
+                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + str6 + "\">" + expandedMarker + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
                         }
                     }
                     else
@@ -2026,7 +2026,7 @@ namespace SolteVex.Web.UI.WebControls
                         }
 
 
-                        ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + str6 + "\">" + str2 + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
+                        ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + str6 + "\">" + expandedMarker + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
                     }
                 }
                 ResultHTML.Append("</li>");
