@@ -1807,18 +1807,18 @@ namespace SolteVex.Web.UI.WebControls
                 }
                 else
                 {
-                    string str6 = string.Empty;
+                    string liClass = string.Empty;
                     if (Level >= NormalClass.Length)
                     {
-                        str6 = "TypeNavigateClass_" + navigate.ID + "_" + Level;
+                        liClass = "TypeNavigateClass_" + navigate.ID + "_" + Level;
                     }
                     else
                     {
-                        str6 = NormalClass[Level];
+                        liClass = NormalClass[Level];
                     }
                     // Without categories, the navigate is drawn as a leaf and always shows the
                     // expanded marker.
-                    ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + navigate.ID + "\" class=\"" + str6 + "\">" + expandedMarker + "<a " + Url + " >" + (navigate.GetPropertyToString("Name")) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(navigate) + ")</span>" : "") + "</a>");
+                    ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + navigate.ID + "\" class=\"" + liClass + "\">" + expandedMarker + "<a " + Url + " >" + (navigate.GetPropertyToString("Name")) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(navigate) + ")</span>" : "") + "</a>");
                 }
 
                 ResultHTML.Append("</li>\n</ul>\n</div>");
@@ -1977,22 +1977,22 @@ namespace SolteVex.Web.UI.WebControls
                 }
                 else
                 {
-                    string str6 = string.Empty;
+                    string liClass = string.Empty;
 
                     if (ContentType == ShowContentType.内容)
                     {
                         if (Level <= NormalClass.Length && !string.IsNullOrEmpty(VistedCssClass[Level]) && (typeId == TypeId.ToString() || ParentIDList.Contains("," + typeId + ",")))
                         {
-                            str6 = VistedCssClass[Level];
+                            liClass = VistedCssClass[Level];
                         }
                         else{
                             if (Level >= NormalClass.Length)
                             {
-                                str6 = "TypeNavigateClass_" + NavId + "_" + Level;
+                                liClass = "TypeNavigateClass_" + NavId + "_" + Level;
                             }
                             else
                             {
-                                str6 = NormalClass[Level];
+                                liClass = NormalClass[Level];
                             }
                         }
 
@@ -2005,12 +2005,12 @@ namespace SolteVex.Web.UI.WebControls
                         this.GetChildContent(NavId, int.Parse(typeId),display, Level + 1, ref strContent);
                         if (!string.IsNullOrEmpty(strContent.ToString()))
                         {
-                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + str6 + "\">" + (display ? expandedMarker : collapsedMarker) + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
+                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + (display ? expandedMarker : collapsedMarker) + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
                             ResultHTML.Append(strContent.ToString());
                         }
                         else
                         {
-                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + str6 + "\">" + expandedMarker + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
+                            ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + expandedMarker + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
                         }
                     }
                     else
@@ -2018,15 +2018,15 @@ namespace SolteVex.Web.UI.WebControls
                         if (Level < NormalClass.Length)
                         {
                             // Here the visited class is used even when it is empty.
-                            str6 = TypeId.ToString() == typeId ? VistedCssClass[Level] : NormalClass[Level];
+                            liClass = TypeId.ToString() == typeId ? VistedCssClass[Level] : NormalClass[Level];
                         }
                         else
                         {
-                            str6 = "TypeNavigateClass_" + NavId + "_" + Level;
+                            liClass = "TypeNavigateClass_" + NavId + "_" + Level;
                         }
 
 
-                        ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + str6 + "\">" + expandedMarker + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
+                        ResultHTML.Append("<li id=\"TypeNavigateClass_" + NavId + "_" + Level + "_" + typeId + "\" class=\"" + liClass + "\">" + expandedMarker + "<a " + Url + " >" + (strName) + (isShowCount && IsDisplayCount ? "<span class=\"" + this.DataCountCssClass + "\">(" + GetDataCount(item, ref error) + ")</span>" : "") + "</a>");
                     }
                 }
                 ResultHTML.Append("</li>");
