@@ -1699,8 +1699,7 @@ namespace SolteVex.Web.UI.WebControls
                     {
                         for (int i = 0; i < typeList.Count; i++)
                         {
-                            string str4 = ParentIDList;
-                            ParentIDList = str4 + ((!string.IsNullOrEmpty(ParentIDList)) ? (typeList[i].ID + ",") : ("," + typeList[i].ID + ","));
+                            ParentIDList = ParentIDList + ((!string.IsNullOrEmpty(ParentIDList)) ? (typeList[i].ID + ",") : ("," + typeList[i].ID + ","));
                         }
                     }
 
