@@ -1332,7 +1332,7 @@ namespace SolteVex.Web.UI.WebControls
                                                     {
                                                         // For example, with NameLength 5, "ABCDEFG" becomes
                                                         // "ABCDE..".
-                                                        str1 = str1.Substring(0, (int)NameLength) + "..";
+                                                        str1 = str1.Substring(0, NameLength) + "..";
                                                     }
                                                     writer.Write("<a Class=\"" + ColumnACSS + "\" href=" + ColumnPage + "?TypeId=" + typeid + "&Tag=" + typeid + "&Id=" + ContentData[j].ID.ToString() + ">" + str1 + "</a>");
                                                     // The separator goes only between items on the same
