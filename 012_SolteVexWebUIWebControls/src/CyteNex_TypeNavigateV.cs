@@ -1327,14 +1327,14 @@ namespace SolteVex.Web.UI.WebControls
                                                     {
                                                         break;
                                                     }
-                                                    string str1 = ContentData[j].GetPropertyToString("Name");
-                                                    if (str1.Length > NameLength)
+                                                    string contentName = ContentData[j].GetPropertyToString("Name");
+                                                    if (contentName.Length > NameLength)
                                                     {
                                                         // For example, with NameLength 5, "ABCDEFG" becomes
                                                         // "ABCDE..".
-                                                        str1 = str1.Substring(0, NameLength) + "..";
+                                                        contentName = contentName.Substring(0, NameLength) + "..";
                                                     }
-                                                    writer.Write("<a Class=\"" + ColumnACSS + "\" href=" + ColumnPage + "?TypeId=" + typeid + "&Tag=" + typeid + "&Id=" + ContentData[j].ID.ToString() + ">" + str1 + "</a>");
+                                                    writer.Write("<a Class=\"" + ColumnACSS + "\" href=" + ColumnPage + "?TypeId=" + typeid + "&Tag=" + typeid + "&Id=" + ContentData[j].ID.ToString() + ">" + contentName + "</a>");
                                                     // The separator goes only between items on the same
                                                     // row, never after the last column or the last item.
                                                     if(c!=(ColumnCount-1)&&j<ContentData.Count-1)
