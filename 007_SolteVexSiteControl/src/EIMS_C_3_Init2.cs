@@ -218,7 +218,7 @@ namespace SolteVex.Site.Control
             for (int i = 0; i < dtInfos.Count; i++)
             {
 
-                long regdinfos = (long)dtInfos[i].ID;
+                long regdinfos = dtInfos[i].ID;
 
                 if (regdinfos.ToString().Trim() == Id.ToString())
                 {
