@@ -218,9 +218,9 @@ namespace SolteVex.Site.Control
             for (int i = 0; i < dtInfos.Count; i++)
             {
 
-                long regdinfos = dtInfos[i].ID;
+                long contentId = dtInfos[i].ID;
 
-                if (regdinfos.ToString().Trim() == Id.ToString())
+                if (contentId.ToString().Trim() == Id.ToString())
                 {
                     if (i == 0)
                     {
