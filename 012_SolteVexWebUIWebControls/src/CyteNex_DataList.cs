@@ -1333,8 +1333,8 @@ namespace SolteVex.Web.UI.WebControls
             Shove.DatabaseFactory.Factory _Factory = new Shove.DatabaseFactory.FactoryManager().factory;
             if (this.Rt == SolteVex.Web.UI.WebControls.DataListEnum.RelatedType.显示关联产品)
             {
-                DataTable dt1 = _Factory.Open(tableName, new Factory.FieldCollect(new string[] { "RelatedProductIds" }), "Id = " + id.ToString(), "", 0, 1);
-                if (dt1 != null && dt1.Rows.Count > 0)
+                DataTable relatedTable = _Factory.Open(tableName, new Factory.FieldCollect(new string[] { "RelatedProductIds" }), "Id = " + id.ToString(), "", 0, 1);
+                if (relatedTable != null && relatedTable.Rows.Count > 0)
                 {
                     string sqlProvider = string.Empty;
                     string dataProvider = SolteVex.Site.Business.SitePublicFunction.GetDataProvider(out sqlProvider);
@@ -1342,20 +1342,20 @@ namespace SolteVex.Web.UI.WebControls
                     {
                         dt = _Factory.Open(tableName, new Factory.FieldCollect(selCols.Split(
                             new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)),
-                            "LOCATE (CONCAT(',',Id,','),'" + dt1.Rows[0][0].ToString() + "') > 0", dataOrder, 0, 0);
+                            "LOCATE (CONCAT(',',Id,','),'" + relatedTable.Rows[0][0].ToString() + "') > 0", dataOrder, 0, 0);
                     }
                     else if (dataProvider == "sqlite")
                     {
                         dt = _Factory.Open(tableName, new Factory.FieldCollect
                             (selCols.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)),
-                            "charindex (','||Id||',','" + dt1.Rows[0][0].ToString() + "') > 0"
+                            "charindex (','||Id||',','" + relatedTable.Rows[0][0].ToString() + "') > 0"
                             , dataOrder, 0, 0);
                     }
                     else  if (dataProvider == "mssql")
                     {
                         dt = _Factory.Open(tableName, new Factory.FieldCollect
                             (selCols.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)),
-                            "charindex (','+rtrim(convert(nchar,Id))+',','" + dt1.Rows[0][0].ToString() + "') > 0"
+                            "charindex (','+rtrim(convert(nchar,Id))+',','" + relatedTable.Rows[0][0].ToString() + "') > 0"
                             , dataOrder, 0, 0);
                     }
 
@@ -1365,13 +1365,13 @@ namespace SolteVex.Web.UI.WebControls
             else if (this.Rt == SolteVex.Web.UI.WebControls.DataListEnum.RelatedType.显示相关小图)
             {
                 //显示相关小图
-                DataTable dt1 = _Factory.Open(tableName, new Factory.FieldCollect(new string[] { "RelatedImages" }), "Id = " + id.ToString(), "", 0, 1);
-                if (dt1 != null && dt1.Rows.Count > 0)
+                DataTable relatedTable = _Factory.Open(tableName, new Factory.FieldCollect(new string[] { "RelatedImages" }), "Id = " + id.ToString(), "", 0, 1);
+                if (relatedTable != null && relatedTable.Rows.Count > 0)
                 {
                     dt = new DataTable();
                     DataColumn dc1 = new DataColumn("SmallImageUrl", typeof(string));
                     dt.Columns.Add(dc1);
-                    string[] names = dt1.Rows[0][0].ToString().Split(new char[] { ',' });
+                    string[] names = relatedTable.Rows[0][0].ToString().Split(new char[] { ',' });
                     if (names != null && names.Length > 0)
                     {
                         DataRow dr1 = null;
@@ -1931,12 +1931,12 @@ namespace SolteVex.Web.UI.WebControls
                     if (dl != null)
                     {
                         Shove.DatabaseFactory.Factory _Factory = new Shove.DatabaseFactory.FactoryManager().factory;
-                        DataTable dt1 = _Factory.Open(this.TbName, null, "[ParentId] = " + dr["Id"].ToString() + " and [isShow] = 1"
+                        DataTable childTypes = _Factory.Open(this.TbName, null, "[ParentId] = " + dr["Id"].ToString() + " and [isShow] = 1"
                             , this.SortOrder, 0, ChildDataSize);
                         _Factory.Close();
-                        if (dt1 != null)
+                        if (childTypes != null)
                         {
-                            dl.DataSource = dt1;
+                            dl.DataSource = childTypes;
                             dl.DataBind();
                         }
                     }
@@ -1952,12 +1952,12 @@ namespace SolteVex.Web.UI.WebControls
                     if (dl != null)
                     {
                         string tName = "";
-                        DataTable dt1 = null;
+                        DataTable childData = null;
                         if (this.Nt == DataListEnum.NestedType.评论信息)
                         {
                             tName = TbName.ToLower().Contains("product") ? "T_ProductComments" : "T_NewsComments";
                             Shove.DatabaseFactory.Factory _Factory = new Shove.DatabaseFactory.FactoryManager().factory;
-                            dt1 = _Factory.Open(tName, null,
+                            childData = _Factory.Open(tName, null,
                                 (TbName.ToLower().Contains("product") ? "ProductID" : "NewsId") + " = " + dr["Id"].ToString() + " and isShow = 1",
                                 this.SortOrder, 0, ChildDataSize);
                             _Factory.Close();
@@ -1966,15 +1966,15 @@ namespace SolteVex.Web.UI.WebControls
                         {
                             //显示相关小图
                             Shove.DatabaseFactory.Factory _Factory = new Shove.DatabaseFactory.FactoryManager().factory;
-                            DataTable dt2 = _Factory.Open(TbName, new Factory.FieldCollect(new string[] { "RelatedImages" }),
+                            DataTable relatedTable = _Factory.Open(TbName, new Factory.FieldCollect(new string[] { "RelatedImages" }),
                                 "Id = " + dr["Id"].ToString(), this.SortOrder, 0, 1);
                             _Factory.Close();
-                            if (dt2 != null && dt2.Rows.Count > 0)
+                            if (relatedTable != null && relatedTable.Rows.Count > 0)
                             {
-                                dt1 = new DataTable();
+                                childData = new DataTable();
                                 DataColumn dc1 = new DataColumn("SmallImageUrl", typeof(string));
-                                dt1.Columns.Add(dc1);
-                                string[] names = dt2.Rows[0][0].ToString().Split(new char[] { ',' });
+                                childData.Columns.Add(dc1);
+                                string[] names = relatedTable.Rows[0][0].ToString().Split(new char[] { ',' });
                                 if (names != null && names.Length > 0)
                                 {
                                     DataRow dr1 = null;
@@ -1982,13 +1982,13 @@ namespace SolteVex.Web.UI.WebControls
                                     {
                                         if (name != "")
                                         {
-                                            if (dt1.Rows.Count > this.ChildDataSize)
+                                            if (childData.Rows.Count > this.ChildDataSize)
                                             {
                                                 break;
                                             }
-                                            dr1 = dt1.NewRow();
+                                            dr1 = childData.NewRow();
                                             dr1["SmallImageUrl"] = name;
-                                            dt1.Rows.Add(dr1);
+                                            childData.Rows.Add(dr1);
                                         }
                                     }
                                 }
@@ -1998,25 +1998,25 @@ namespace SolteVex.Web.UI.WebControls
                         {
                             //显示关联产品
                             Shove.DatabaseFactory.Factory _Factory = new Shove.DatabaseFactory.FactoryManager().factory;
-                            DataTable dt2 = _Factory.Open(TbName, new Factory.FieldCollect(new string[] { "RelatedProductIds" }),
+                            DataTable relatedTable = _Factory.Open(TbName, new Factory.FieldCollect(new string[] { "RelatedProductIds" }),
                                 "Id = " + dr["Id"].ToString(), "", 0, 1);
-                            if (dt2 != null && dt2.Rows.Count > 0)
+                            if (relatedTable != null && relatedTable.Rows.Count > 0)
                             {
                                 string sqlProvider = string.Empty;
                                 string dataProvider = SolteVex.Site.Business.SitePublicFunction.GetDataProvider(out sqlProvider);
                                 if (dataProvider == "mysql")
                                 {
-                                    dt1 = _Factory.Open(TbName, null, "LOCATE (CONCAT(',',Id,','),'" + dt2.Rows[0][0].ToString() + "') > 0"
+                                    childData = _Factory.Open(TbName, null, "LOCATE (CONCAT(',',Id,','),'" + relatedTable.Rows[0][0].ToString() + "') > 0"
                                         , SortOrder, 0, ChildDataSize);
                                 }
                                 else if (dataProvider == "sqlite")
                                 {
-                                    dt1 = _Factory.Open(TbName, null, "charindex (','||Id||',','" + dt2.Rows[0][0].ToString() + "') > 0"
+                                    childData = _Factory.Open(TbName, null, "charindex (','||Id||',','" + relatedTable.Rows[0][0].ToString() + "') > 0"
                                         , SortOrder, 0, ChildDataSize);
                                 }
                                 else if (dataProvider == "mssql")
                                 {
-                                    dt1 = _Factory.Open(TbName, null, "charindex (','+rtrim(convert(nchar,Id))+',','" + dt2.Rows[0][0].ToString() + "') > 0"
+                                    childData = _Factory.Open(TbName, null, "charindex (','+rtrim(convert(nchar,Id))+',','" + relatedTable.Rows[0][0].ToString() + "') > 0"
                                         , SortOrder, 0, ChildDataSize);
                                 }
 
@@ -2050,18 +2050,18 @@ namespace SolteVex.Web.UI.WebControls
                                 if (this.IsShowByChildTypeContent)
                                 {
                                     tempCondition = " [typeId] in (select id from " + TbName + " where id=" + dr["Id"].ToString() + " or ParentIDList like '%," + dr["Id"].ToString() + ",%' and isShow=1) and  " + showCondition;
-                                    dt1 = _Factory.Open(tName, null, tempCondition, this.SortOrder, 0, ChildDataSize);
+                                    childData = _Factory.Open(tName, null, tempCondition, this.SortOrder, 0, ChildDataSize);
                                 }
                                 else
                                 {
-                                    dt1 = _Factory.Open(tName, null, tempCondition, this.SortOrder, 0, ChildDataSize);
+                                    childData = _Factory.Open(tName, null, tempCondition, this.SortOrder, 0, ChildDataSize);
                                 }
                                 _Factory.Close();
                             }
                         }
-                        if (dt1 != null)
+                        if (childData != null)
                         {
-                            dl.DataSource = dt1;
+                            dl.DataSource = childData;
                             dl.DataBind();
                         }
                     }
