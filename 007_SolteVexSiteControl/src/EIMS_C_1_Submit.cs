@@ -100,28 +100,28 @@ namespace SolteVex.Site.Control
             string loginTable = string.Empty;
             var allAttributeList = isPostBack.AttributeList;
             AttributeItem adminattribute = (AttributeItem)allAttributeList[0];
-            AttributeItem attribute1 = (AttributeItem)allAttributeList[1];
-            AttributeItem attribute2 = (AttributeItem)allAttributeList[2];
-            AttributeItem attribute3 = (AttributeItem)allAttributeList[3];
-            AttributeItem attribute4 = (AttributeItem)allAttributeList[4];
-            AttributeItem attribute5 = (AttributeItem)allAttributeList[5];
-            AttributeItem attribute6 = (AttributeItem)allAttributeList[6];
-            AttributeItem attribute7 = (AttributeItem)allAttributeList[7];
-            AttributeItem attribute8 = (AttributeItem)allAttributeList[8];
-            AttributeItem attribute9 = (AttributeItem)allAttributeList[9];
-            AttributeItem attribute10 = (AttributeItem)allAttributeList[10];
+            AttributeItem sendMailAttribute = (AttributeItem)allAttributeList[1];
+            AttributeItem hideMessageAttribute = (AttributeItem)allAttributeList[2];
+            AttributeItem typeIdAttribute = (AttributeItem)allAttributeList[3];
+            AttributeItem goToUrlAttribute = (AttributeItem)allAttributeList[4];
+            AttributeItem alertAttribute = (AttributeItem)allAttributeList[5];
+            AttributeItem failAlertAttribute = (AttributeItem)allAttributeList[6];
+            AttributeItem loginAlertAttribute = (AttributeItem)allAttributeList[7];
+            AttributeItem resumeNavigateIdAttribute = (AttributeItem)allAttributeList[8];
+            AttributeItem errorUrlAttribute = (AttributeItem)allAttributeList[9];
+            AttributeItem loginTableAttribute = (AttributeItem)allAttributeList[10];
 
-            if (attribute4.Value != null)
+            if (goToUrlAttribute.Value != null)
             {
-                goToUrl = attribute4.Value.ToString().Trim();
+                goToUrl = goToUrlAttribute.Value.ToString().Trim();
             }
 
             typeId = _Convert.StrToInt(_Page.Request["TypeId"], -1);//从URl上获取TypeID
             if (typeId == -1)
             {
-                if (attribute3.Value != null && attribute3.Value != "")
+                if (typeIdAttribute.Value != null && typeIdAttribute.Value != "")
                 {
-                    typeId = PublicFunction.ParseToInt(attribute3.Value, -1);//从绑定字段中获取typeid
+                    typeId = PublicFunction.ParseToInt(typeIdAttribute.Value, -1);//从绑定字段中获取typeid
                 }
                 if (this._Page.Form.FindControl(this._NameTag + "_IndustryType") != null)
                 {
@@ -134,13 +134,13 @@ namespace SolteVex.Site.Control
                 }
 
             }
-            if (attribute1.Value != null)
+            if (sendMailAttribute.Value != null)
             {
-                isSendMail = attribute1.Value.ToString().Trim();
+                isSendMail = sendMailAttribute.Value.ToString().Trim();
             }
-            if (attribute2.Value != null)
+            if (hideMessageAttribute.Value != null)
             {
-                hideMessage = attribute2.Value.ToString().Trim();
+                hideMessage = hideMessageAttribute.Value.ToString().Trim();
             }
             if (hideMessage == "true")
             {
@@ -150,30 +150,30 @@ namespace SolteVex.Site.Control
             {
                 openLogin = adminattribute.Value.ToString().Trim();
             }
-            if (attribute5.Value != null)
+            if (alertAttribute.Value != null)
             {
-                strAlert = attribute5.Value.ToString().Trim();
+                strAlert = alertAttribute.Value.ToString().Trim();
             }
-            if (attribute6.Value != null)
+            if (failAlertAttribute.Value != null)
             {
-                failAlert = attribute6.Value.ToString().Trim();
+                failAlert = failAlertAttribute.Value.ToString().Trim();
             }
-            if (attribute7.Value != null)
+            if (loginAlertAttribute.Value != null)
             {
-                loginAlert = attribute7.Value.ToString().Trim();
+                loginAlert = loginAlertAttribute.Value.ToString().Trim();
             }
-            if (attribute8.Value != null)
+            if (resumeNavigateIdAttribute.Value != null)
             {
-                reSumeNId = PublicFunction.ParseToInt(attribute8.Value.ToString(), -1);
+                reSumeNId = PublicFunction.ParseToInt(resumeNavigateIdAttribute.Value.ToString(), -1);
             }
-            if (attribute9.Value != null)
+            if (errorUrlAttribute.Value != null)
             {
-                errUrl = attribute9.Value.ToString().Trim();
+                errUrl = errorUrlAttribute.Value.ToString().Trim();
             }
 
-            if (attribute10.Value != null)
+            if (loginTableAttribute.Value != null)
             {
-                loginTable = attribute10.Value.ToString();
+                loginTable = loginTableAttribute.Value.ToString();
             }
 
             //提交留言vali
