@@ -28,20 +28,20 @@ namespace SolteVex.Site.Control
                 CyteNex_IsPostBack postBack = (CyteNex_IsPostBack)this._Page.Form.FindControl(strControlId);
                 var allAttributeList = postBack.AttributeList;
 
-                AttributeItem attribute2 = (AttributeItem)allAttributeList[8];
-                AttributeItem attribute5 = (AttributeItem)allAttributeList[3];
+                AttributeItem typeIdAttribute = (AttributeItem)allAttributeList[8];
+                AttributeItem branchIdAttribute = (AttributeItem)allAttributeList[3];
 
                 int typeID = -1;
                 int branchID = -1;
 
-                if (attribute2.Value != null)
+                if (typeIdAttribute.Value != null)
                 {
-                    typeID = PublicFunction.ParseToInt(attribute2.Value.ToString(), -1);
+                    typeID = PublicFunction.ParseToInt(typeIdAttribute.Value.ToString(), -1);
                 }
 
-                if (attribute5.Value != null)
+                if (branchIdAttribute.Value != null)
                 {
-                    branchID = PublicFunction.ParseToInt(attribute5.Value.ToString(), -1);
+                    branchID = PublicFunction.ParseToInt(branchIdAttribute.Value.ToString(), -1);
                 }
 
             }
