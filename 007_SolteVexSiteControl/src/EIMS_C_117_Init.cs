@@ -39,12 +39,12 @@ namespace SolteVex.Site.Control
 
             var allAttributeList = postBack.AttributeList;
 
-            AttributeItem attribute0 = (AttributeItem)allAttributeList[0];
-            AttributeItem attribute1 = (AttributeItem)allAttributeList[1];
+            AttributeItem redirectAttribute = (AttributeItem)allAttributeList[0];
+            AttributeItem defaultUserImageAttribute = (AttributeItem)allAttributeList[1];
 
-            string redirect = attribute0.Value == null ? string.Empty : attribute0.Value;
+            string redirect = redirectAttribute.Value == null ? string.Empty : redirectAttribute.Value;
 
-            string defautUserImg = attribute1.Value == null ? "EIMS_CI_63_HeadImg.png" : attribute1.Value;
+            string defautUserImg = defaultUserImageAttribute.Value == null ? "EIMS_CI_63_HeadImg.png" : defaultUserImageAttribute.Value;
             User tmpUser = User.Current();
             if (!tmpUser.IsLogin)
             {
