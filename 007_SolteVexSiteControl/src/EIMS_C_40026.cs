@@ -30,8 +30,8 @@ namespace SolteVex.Site.Control
             int timeOut = 24;
             var allAttributeList = postBack.AttributeList;
             //超时时长
-            AttributeItem attribute0 = (AttributeItem)allAttributeList[0];
-            timeOut = _Convert.StrToInt(attribute0.Value, -1);
+            AttributeItem timeOutAttribute = (AttributeItem)allAttributeList[0];
+            timeOut = _Convert.StrToInt(timeOutAttribute.Value, -1);
 
             string strActive = this._Page.Request["active"] == null ? string.Empty : this._Page.Request["active"].ToString();
             if (string.IsNullOrEmpty(strActive)) return;
@@ -72,14 +72,14 @@ namespace SolteVex.Site.Control
             }
             string currentDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             DateTime ss = _Convert.StrToDateTime(currentDateTime, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            TimeSpan target1 = new TimeSpan(sendDateTime.Ticks);
-            TimeSpan target2 = new TimeSpan(ss.Ticks);
-            TimeSpan target3 = target1.Subtract(target2).Duration();
+            TimeSpan sentTime = new TimeSpan(sendDateTime.Ticks);
+            TimeSpan currentTime = new TimeSpan(ss.Ticks);
+            TimeSpan elapsed = sentTime.Subtract(currentTime).Duration();
             if (user.IsEmailValided)
             {
                 return;
             }
-            if (target3.TotalMinutes > (double)timeOut * 60.0)
+            if (elapsed.TotalMinutes > (double)timeOut * 60.0)
             {
                 SitePublicFunction.Alert(_Page, "激活已过期,请重新激活");
                 return;
