@@ -69,50 +69,50 @@ namespace SolteVex.Web.UI.WebControls
             string str = string.Empty;
             if (!string.IsNullOrEmpty(this._RF.SearchOne))
             {
-                string[] strArray = this._RF.SearchOne.Split(new char[] { ',' });
+                string[] searchOneFields = this._RF.SearchOne.Split(new char[] { ',' });
                 // Entries that do not split into exactly two parts are skipped and never reach the
                 // button.
-                if (strArray.Length == 2)
+                if (searchOneFields.Length == 2)
                 {
                     // The StartsWith check keeps an already-prefixed id unchanged, so a second
                     // render does not prefix it again.
-                    strArray[0] = strArray[0].Trim().StartsWith(this.ClientID) ? strArray[0].Trim() : (this.ClientID + "_" + strArray[0].Trim());
-                    strArray[1] = strArray[1].Trim().StartsWith(this.ClientID) ? strArray[1].Trim() : (this.ClientID + "_" + strArray[1].Trim());
+                    searchOneFields[0] = searchOneFields[0].Trim().StartsWith(this.ClientID) ? searchOneFields[0].Trim() : (this.ClientID + "_" + searchOneFields[0].Trim());
+                    searchOneFields[1] = searchOneFields[1].Trim().StartsWith(this.ClientID) ? searchOneFields[1].Trim() : (this.ClientID + "_" + searchOneFields[1].Trim());
                     // The prefixed value is stored back into RF, so later reads see client ids.
-                    this._RF.SearchOne = strArray[0] + "," + strArray[1];
+                    this._RF.SearchOne = searchOneFields[0] + "," + searchOneFields[1];
                     str = this._RF.SearchOne;
                 }
             }
             if (!string.IsNullOrEmpty(this._RF.SearchTwo))
             {
-                string[] strArray2 = this._RF.SearchTwo.Split(new char[] { ',' });
-                if (strArray2.Length == 2)
+                string[] searchTwoFields = this._RF.SearchTwo.Split(new char[] { ',' });
+                if (searchTwoFields.Length == 2)
                 {
-                    strArray2[0] = strArray2[0].Trim().StartsWith(this.ClientID) ? strArray2[0].Trim() : (this.ClientID + "_" + strArray2[0].Trim());
-                    strArray2[1] = strArray2[1].Trim().StartsWith(this.ClientID) ? strArray2[1].Trim() : (this.ClientID + "_" + strArray2[1].Trim());
-                    this._RF.SearchTwo = strArray2[0] + "," + strArray2[1];
+                    searchTwoFields[0] = searchTwoFields[0].Trim().StartsWith(this.ClientID) ? searchTwoFields[0].Trim() : (this.ClientID + "_" + searchTwoFields[0].Trim());
+                    searchTwoFields[1] = searchTwoFields[1].Trim().StartsWith(this.ClientID) ? searchTwoFields[1].Trim() : (this.ClientID + "_" + searchTwoFields[1].Trim());
+                    this._RF.SearchTwo = searchTwoFields[0] + "," + searchTwoFields[1];
                     str = str + ";" + this._RF.SearchTwo;
                 }
             }
             if (!string.IsNullOrEmpty(this._RF.SearchThree))
             {
-                string[] strArray3 = this._RF.SearchThree.Split(new char[] { ',' });
-                if (strArray3.Length == 2)
+                string[] searchThreeFields = this._RF.SearchThree.Split(new char[] { ',' });
+                if (searchThreeFields.Length == 2)
                 {
-                    strArray3[0] = strArray3[0].Trim().StartsWith(this.ClientID) ? strArray3[0].Trim() : (this.ClientID + "_" + strArray3[0].Trim());
-                    strArray3[1] = strArray3[1].Trim().StartsWith(this.ClientID) ? strArray3[1].Trim() : (this.ClientID + "_" + strArray3[1].Trim());
-                    this._RF.SearchThree = strArray3[0] + "," + strArray3[1];
+                    searchThreeFields[0] = searchThreeFields[0].Trim().StartsWith(this.ClientID) ? searchThreeFields[0].Trim() : (this.ClientID + "_" + searchThreeFields[0].Trim());
+                    searchThreeFields[1] = searchThreeFields[1].Trim().StartsWith(this.ClientID) ? searchThreeFields[1].Trim() : (this.ClientID + "_" + searchThreeFields[1].Trim());
+                    this._RF.SearchThree = searchThreeFields[0] + "," + searchThreeFields[1];
                     str = str + ";" + this._RF.SearchThree;
                 }
             }
             if (!string.IsNullOrEmpty(this._RF.SearchFour))
             {
-                string[] strArray4 = this._RF.SearchFour.Split(new char[] { ',' });
-                if (strArray4.Length == 2)
+                string[] searchFourFields = this._RF.SearchFour.Split(new char[] { ',' });
+                if (searchFourFields.Length == 2)
                 {
-                    strArray4[0] = strArray4[0].Trim().StartsWith(this.ClientID) ? strArray4[0].Trim() : (this.ClientID + "_" + strArray4[0].Trim());
-                    strArray4[1] = strArray4[1].Trim().StartsWith(this.ClientID) ? strArray4[1].Trim() : (this.ClientID + "_" + strArray4[1].Trim());
-                    this._RF.SearchFour = strArray4[0] + "," + strArray4[1];
+                    searchFourFields[0] = searchFourFields[0].Trim().StartsWith(this.ClientID) ? searchFourFields[0].Trim() : (this.ClientID + "_" + searchFourFields[0].Trim());
+                    searchFourFields[1] = searchFourFields[1].Trim().StartsWith(this.ClientID) ? searchFourFields[1].Trim() : (this.ClientID + "_" + searchFourFields[1].Trim());
+                    this._RF.SearchFour = searchFourFields[0] + "," + searchFourFields[1];
                     str = str + ";" + this._RF.SearchFour;
                 }
             }
