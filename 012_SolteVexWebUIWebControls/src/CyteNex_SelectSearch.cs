@@ -66,7 +66,7 @@ namespace SolteVex.Web.UI.WebControls
         /// </summary>
         protected override void Render(HtmlTextWriter writer)
         {
-            string str = string.Empty;
+            string rangeFieldIds = string.Empty;
             if (!string.IsNullOrEmpty(this._RF.SearchOne))
             {
                 string[] searchOneFields = this._RF.SearchOne.Split(new char[] { ',' });
@@ -80,7 +80,7 @@ namespace SolteVex.Web.UI.WebControls
                     searchOneFields[1] = searchOneFields[1].Trim().StartsWith(this.ClientID) ? searchOneFields[1].Trim() : (this.ClientID + "_" + searchOneFields[1].Trim());
                     // The prefixed value is stored back into RF, so later reads see client ids.
                     this._RF.SearchOne = searchOneFields[0] + "," + searchOneFields[1];
-                    str = this._RF.SearchOne;
+                    rangeFieldIds = this._RF.SearchOne;
                 }
             }
             if (!string.IsNullOrEmpty(this._RF.SearchTwo))
@@ -91,7 +91,7 @@ namespace SolteVex.Web.UI.WebControls
                     searchTwoFields[0] = searchTwoFields[0].Trim().StartsWith(this.ClientID) ? searchTwoFields[0].Trim() : (this.ClientID + "_" + searchTwoFields[0].Trim());
                     searchTwoFields[1] = searchTwoFields[1].Trim().StartsWith(this.ClientID) ? searchTwoFields[1].Trim() : (this.ClientID + "_" + searchTwoFields[1].Trim());
                     this._RF.SearchTwo = searchTwoFields[0] + "," + searchTwoFields[1];
-                    str = str + ";" + this._RF.SearchTwo;
+                    rangeFieldIds = rangeFieldIds + ";" + this._RF.SearchTwo;
                 }
             }
             if (!string.IsNullOrEmpty(this._RF.SearchThree))
@@ -102,7 +102,7 @@ namespace SolteVex.Web.UI.WebControls
                     searchThreeFields[0] = searchThreeFields[0].Trim().StartsWith(this.ClientID) ? searchThreeFields[0].Trim() : (this.ClientID + "_" + searchThreeFields[0].Trim());
                     searchThreeFields[1] = searchThreeFields[1].Trim().StartsWith(this.ClientID) ? searchThreeFields[1].Trim() : (this.ClientID + "_" + searchThreeFields[1].Trim());
                     this._RF.SearchThree = searchThreeFields[0] + "," + searchThreeFields[1];
-                    str = str + ";" + this._RF.SearchThree;
+                    rangeFieldIds = rangeFieldIds + ";" + this._RF.SearchThree;
                 }
             }
             if (!string.IsNullOrEmpty(this._RF.SearchFour))
@@ -113,12 +113,12 @@ namespace SolteVex.Web.UI.WebControls
                     searchFourFields[0] = searchFourFields[0].Trim().StartsWith(this.ClientID) ? searchFourFields[0].Trim() : (this.ClientID + "_" + searchFourFields[0].Trim());
                     searchFourFields[1] = searchFourFields[1].Trim().StartsWith(this.ClientID) ? searchFourFields[1].Trim() : (this.ClientID + "_" + searchFourFields[1].Trim());
                     this._RF.SearchFour = searchFourFields[0] + "," + searchFourFields[1];
-                    str = str + ";" + this._RF.SearchFour;
+                    rangeFieldIds = rangeFieldIds + ";" + this._RF.SearchFour;
                 }
             }
             // Pairs are joined with ";". When the first pair is skipped, the leading ";" is
             // removed. For example, ";ss1_a,ss1_b" becomes "ss1_a,ss1_b".
-            str = str.TrimStart(new char[] { ';' });
+            rangeFieldIds = rangeFieldIds.TrimStart(new char[] { ';' });
             // With Enter search, the wrapper gets id ClientID_Div and forwards Enter to the button
             // ClientID_btn. Otherwise the wrapper carries the plain ClientID.
             if (this.EnterSearch)
@@ -131,7 +131,7 @@ namespace SolteVex.Web.UI.WebControls
             }
             base.Render(writer);
             // The button id must stay ClientID_btn, because the keydown handler above targets it.
-            writer.Write(string.Concat(new object[] { "<div class=\"", this.ClientID, "_btndiv\"><input type=\"button\" id=\"", this.ClientID, "_btn\" value=\"", this.SearchBtnText, "\" onclick=\"SelectSearch('", this.ClientID, "','", this.ResultPage, "','", str, "',", this.IsResultInNewWindow ? "true" : "false", ")\" /></div>" }));
+            writer.Write(string.Concat(new object[] { "<div class=\"", this.ClientID, "_btndiv\"><input type=\"button\" id=\"", this.ClientID, "_btn\" value=\"", this.SearchBtnText, "\" onclick=\"SelectSearch('", this.ClientID, "','", this.ResultPage, "','", rangeFieldIds, "',", this.IsResultInNewWindow ? "true" : "false", ")\" /></div>" }));
             writer.WriteLine("</div>");
         }
 
