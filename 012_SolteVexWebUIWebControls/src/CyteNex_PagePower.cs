@@ -430,22 +430,22 @@ namespace SolteVex.Web.UI.WebControls
                 bool havethisPower = false;
                 //栏目ID
 
-                SolteVex.Site.Business.Navigate.Public.Navigate nv1 = SolteVex.Site.Business.Navigate.Public.Navigate.Create(_Convert.StrToLong(this.DF.NavigateId, -1));
+                SolteVex.Site.Business.Navigate.Public.Navigate navigate = SolteVex.Site.Business.Navigate.Public.Navigate.Create(_Convert.StrToLong(this.DF.NavigateId, -1));
 
                 #region 判断当前栏目是什么类型的，内容类型栏目还是产品等等 必须为相应类型才能转换下去
-                if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.内容数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).ContentTable))
+                if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.内容数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)navigate).ContentTable))
                 {
                     //获取栏目表的ID
-                    types = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).ContentTableId;
+                    types = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)navigate).ContentTableId;
 
                 }
-                else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.类别数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).TypeTable))
+                else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.类别数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)navigate).TypeTable))
                 {
                     //获取栏目表的ID
-                    types = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).TypeTableId;
+                    types = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)navigate).TypeTableId;
                 }
                 //当导航类型是栏目类型的时候和其他两种相比因为的是栏目所以有所不同
-                else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.栏目数据 && !string.IsNullOrEmpty(((SolteVex.Site.Service.Base.Service)nv1).GetPropertyToString("Name")))
+                else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.栏目数据 && !string.IsNullOrEmpty(((SolteVex.Site.Service.Base.Service)navigate).GetPropertyToString("Name")))
                 {
                     //获取栏目表的ID
                     currentRowId = _Convert.StrToLong(this.DF.NavigateId, -1);
@@ -634,23 +634,23 @@ namespace SolteVex.Web.UI.WebControls
                 return;
             }
             //加载业务逻辑工厂对象
-            SolteVex.Site.Business.Navigate.Public.Navigate nv1 = SolteVex.Site.Business.Navigate.Public.Navigate.Create(_Convert.StrToLong(this.DF.NavigateId, -1));
+            SolteVex.Site.Business.Navigate.Public.Navigate navigate = SolteVex.Site.Business.Navigate.Public.Navigate.Create(_Convert.StrToLong(this.DF.NavigateId, -1));
 
             long recordConetentTable = -1;
             SolteVex.Site.Business.Navigate.Base.IService downRow = null;
 
             #region 判断当前栏目是什么类型的，内容类型栏目还是产品等等 必须为相应类型才能转换下去
-            if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.内容数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).ContentTable))
+            if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.内容数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)navigate).ContentTable))
             {
                 //获取栏目表的ID
-                recordConetentTable = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).ContentTableId;
-                downRow = nv1.CreateContent(id);
+                recordConetentTable = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)navigate).ContentTableId;
+                downRow = navigate.CreateContent(id);
             }
-            else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.类别数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).TypeTable))
+            else if (this.DF.TableType == SolteVex.Web.UI.WebControls.Enums.TableType.类别数据 && !string.IsNullOrEmpty(((SolteVex.Site.Business.Navigate.Base.DataNavigate)navigate).TypeTable))
             {
                 //获取栏目表的ID
-                recordConetentTable = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)nv1).TypeTableId;
-                downRow = nv1.CreateType(id);
+                recordConetentTable = ((SolteVex.Site.Business.Navigate.Base.DataNavigate)navigate).TypeTableId;
+                downRow = navigate.CreateType(id);
             }
             if (downRow == null || downRow.ID < 1)
             {
