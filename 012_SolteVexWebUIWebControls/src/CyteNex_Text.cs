@@ -756,8 +756,8 @@ namespace SolteVex.Web.UI.WebControls
                             string tids = typeIdList.ToString();
                             where = (tids.Contains(",") ? "[TypeId] in (" + tids + ")" : "[TypeId]=" + tids);
                             typeIdList = null;
-                            List<IDataContent> include2 = DataCollectionFactory.CreateByTable(table).CreateContentCollection().ChildrensByObject(where, "[Order],[DateTime] desc", 0, 1);
-                            include = include2.Count == 0 ? null : include2[0];
+                            List<IDataContent> matches = DataCollectionFactory.CreateByTable(table).CreateContentCollection().ChildrensByObject(where, "[Order],[DateTime] desc", 0, 1);
+                            include = matches.Count == 0 ? null : matches[0];
                         }
                         else
                         {
@@ -778,8 +778,8 @@ namespace SolteVex.Web.UI.WebControls
                                     where = sqlTypeS;
                                 }
                             }
-                            List<SolteVex.Site.Business.Navigate.Base.IService> include3 = DataCollectionFactory.CreateByTable(table).CreateGeneral().ChildrensByObject(where, order, 0, 1);
-                            include = include3.Count == 0 ? null : include3[0];
+                            List<SolteVex.Site.Business.Navigate.Base.IService> matches = DataCollectionFactory.CreateByTable(table).CreateGeneral().ChildrensByObject(where, order, 0, 1);
+                            include = matches.Count == 0 ? null : matches[0];
                         }
                     }
                 }
@@ -804,8 +804,8 @@ namespace SolteVex.Web.UI.WebControls
                             where = sqlTypeS;
                         }
                     }
-                    List<SolteVex.Site.Business.Navigate.Base.IService> include4 = DataCollectionFactory.CreateByTable(table).CreateGeneral().ChildrensByObject(where, order, 0, 1);
-                    include = include4.Count == 0 ? null : include4[0];
+                    List<SolteVex.Site.Business.Navigate.Base.IService> matches = DataCollectionFactory.CreateByTable(table).CreateGeneral().ChildrensByObject(where, order, 0, 1);
+                    include = matches.Count == 0 ? null : matches[0];
                 }
             }
             #endregion
