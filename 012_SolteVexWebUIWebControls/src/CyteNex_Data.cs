@@ -997,16 +997,16 @@ namespace SolteVex.Web.UI.WebControls
                             List<IDataType> childrens = naviColl.TypeCollection.ChildrensByObject(
                                 TermCondition + " and " + (typeId.Length == 1 ? "Id=" + typeId[0] : "Id in (" + string.Join(",", typeId) + ")")
                                 , string.Empty, 0, 0);
-                            StringBuilder typeids1 = new StringBuilder();
+                            StringBuilder typeIdList = new StringBuilder();
                             foreach (IDataType type in childrens)
                             {
-                                typeids1.Append(",").Append(type.ID);
+                                typeIdList.Append(",").Append(type.ID);
                                 type.ChildrensWithSub(string.Empty).ForEach(item =>
                                 {
-                                    typeids1.Append(",").Append(item.ID);
+                                    typeIdList.Append(",").Append(item.ID);
                                 });
                             }
-                            typeids = typeids1.ToString().TrimStart(','); //去除开头的逗号
+                            typeids = typeIdList.ToString().TrimStart(','); //去除开头的逗号
                             if (string.IsNullOrEmpty(typeids))
                             {
                                 // "1>2" is always false. When the requested categories resolve to
@@ -1027,7 +1027,7 @@ namespace SolteVex.Web.UI.WebControls
                     string[] typeId = DS.TypeId.Split(',');
                     List<IDataType> childrens = naviColl.TypeCollection.ChildrensByObject(TermCondition + (typeId.Length == 0 ? string.Empty : " and Id in (" + string.Join(",", typeId) + ")"),
                         string.Empty, 0, 0);
-                    StringBuilder typeids1 = new StringBuilder();
+                    StringBuilder typeIdList = new StringBuilder();
                     foreach (IDataType type in childrens)
                     {
                         // In category-table mode only the descendants are collected, not the
@@ -1035,10 +1035,10 @@ namespace SolteVex.Web.UI.WebControls
                         // yields the "1>2" empty result.
                         type.ChildrensWithSub(string.Empty).ForEach(item =>
                         {
-                            typeids1.Append(",").Append(item.ID);
+                            typeIdList.Append(",").Append(item.ID);
                         });
                     }
-                    typeids = typeids1.ToString().TrimStart(','); //去除开头的逗号
+                    typeids = typeIdList.ToString().TrimStart(','); //去除开头的逗号
                     if (string.IsNullOrEmpty(typeids))
                     {
                         Condition = "1>2";
@@ -1722,7 +1722,7 @@ namespace SolteVex.Web.UI.WebControls
                         if (value[2].ToLower() == "typeid")
                         {//类别字段,则需关联所有子类别所在的字段,也就是需要计算所有孙子类
                             string typeids = string.Empty;
-                            StringBuilder typeids1 = new StringBuilder();
+                            StringBuilder typeIdList = new StringBuilder();
                             string[] typeRealInId = inIdsGroup[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                             foreach (string strId in typeRealInId)
                             {
@@ -1730,13 +1730,13 @@ namespace SolteVex.Web.UI.WebControls
                                 // its descendants, as in the category filter built in
                                 // BindNaviData.
                                 IDataType type = DataFactory.Create(((DataNavigate)navi).DataTypeId).CreateType(Shove._Convert.StrToLong(strId, -1));
-                                typeids1.Append(",").Append(type.ID);
+                                typeIdList.Append(",").Append(type.ID);
                                 type.ChildrensWithSub(string.Empty).ForEach(item =>
                                 {
-                                    typeids1.Append(",").Append(item.ID);
+                                    typeIdList.Append(",").Append(item.ID);
                                 });
                             }
-                            typeids = typeids1.ToString().TrimStart(','); //去除开头的逗号
+                            typeids = typeIdList.ToString().TrimStart(','); //去除开头的逗号
                             string typeWhere = typeids.Contains(",") ? "[TypeId] in (" + typeids + ")" : "[TypeId]=" + typeids;
                             tempReletionWhere += string.IsNullOrEmpty(tempReletionWhere) ? typeWhere : " and " + typeWhere;
                         }
