@@ -287,7 +287,7 @@ namespace SolteVex.Site.Control
             {
                 return false;
             }
-            System.Web.UI.Control div2 = page.FindControl(this._NameTag + "_DIV_CheckCode");
+            System.Web.UI.Control checkCodeDiv = page.FindControl(this._NameTag + "_DIV_CheckCode");
             controlSize = page.FindControl(this._NameTag + "_DIV_CheckCode").Controls.Count;
             checkBoxID = string.Empty;
             try
@@ -295,12 +295,12 @@ namespace SolteVex.Site.Control
                 for (int i = 0; i < controlSize; i++)
                 {
                     ClientControl cc = new ClientControl();
-                    cc.TypeName = div2.Controls[i].GetType().Name;
-                    cc.ID = div2.Controls[i].ID;
-                    cc.WebControl = div2.Controls[i];
+                    cc.TypeName = checkCodeDiv.Controls[i].GetType().Name;
+                    cc.ID = checkCodeDiv.Controls[i].ID;
+                    cc.WebControl = checkCodeDiv.Controls[i];
                     if (cc.TypeName == "CyteNex_CheckCode" && boolCheckCode == "true")
                     {
-                        SolteVex.Web.UI.WebControls.CyteNex_CheckCode swc = (SolteVex.Web.UI.WebControls.CyteNex_CheckCode)div2.Controls[i];
+                        SolteVex.Web.UI.WebControls.CyteNex_CheckCode swc = (SolteVex.Web.UI.WebControls.CyteNex_CheckCode)checkCodeDiv.Controls[i];
                         cc.BindTarget = swc.BindCheckBox;
                         cc.IsCheckCode = true;
                         checkBoxID = swc.BindCheckBox;
