@@ -40,12 +40,12 @@ namespace SolteVex.Site.Control
         {
             HiddenField txtValue;
             TextBox txtBox;
-            CyteNex_IsPostBack wcIPBOnLoad2 = _Page.Form.FindControl(_NameTag + "_IsPostBack") as CyteNex_IsPostBack;
-            if (wcIPBOnLoad2 == null)
+            CyteNex_IsPostBack postBack = _Page.Form.FindControl(_NameTag + "_IsPostBack") as CyteNex_IsPostBack;
+            if (postBack == null)
             {
                 return;
             }
-            ArrayList al = wcIPBOnLoad2.AttributeList;
+            ArrayList al = postBack.AttributeList;
 
             // Attribute positions: 1 is the address used when not logged in, 2 the address after a
             // successful save, 3 the comma-separated fields that must be filled, and 4 the points
