@@ -130,7 +130,7 @@ namespace SolteVex.Web.UI.WebControls
                             break;
                     }
                     //如果为口算题验证码
-                    if (validateType == 1)
+                    if (validateType == (int)Enums.CheckCodeType.数学运算问题)
                     {
                         validateCode = PublicFunction.GetRandNum(6);
                     }
@@ -197,7 +197,7 @@ namespace SolteVex.Web.UI.WebControls
             int lineNum = rand.Next(4, 8);
             int circleNum = rand.Next(15, 25);
             //生成图片
-            if (validateType == 1)
+            if (validateType == (int)Enums.CheckCodeType.数学运算问题)
             {
                 //算术
                 DateTime currDateTime = System.DateTime.Now;
