@@ -202,9 +202,9 @@ namespace SolteVex.Web.UI.WebControls
                 //算术
                 DateTime currDateTime = System.DateTime.Now;
                 Random randTemp = new Random(currDateTime.Millisecond);
-                int t1 = randTemp.Next(Shove._Convert.StrToInt(validateCode, 0));
-                int t2 = Shove._Convert.StrToInt(validateCode, 0) - t1;
-                validateCode = t1 + "+" + t2 + "=";
+                int firstTerm = randTemp.Next(Shove._Convert.StrToInt(validateCode, 0));
+                int secondTerm = Shove._Convert.StrToInt(validateCode, 0) - firstTerm;
+                validateCode = firstTerm + "+" + secondTerm + "=";
                 imgWidth = Math.Max(imgWidth,90);
                 imgHeight = Math.Max(imgHeight, 40);
                 lineNum = rand.Next(6, 10);
