@@ -235,24 +235,24 @@ namespace SolteVex.Web.UI.WebControls
             {
                 Pen pen = new System.Drawing.Pen(brushFore);
                 pen.DashStyle = DashStyle.Dash;
-                Point a0 = new Point();
-                Point a1 = new Point();
+                Point lineStart = new Point();
+                Point lineEnd = new Point();
                 for (int i = 0; i < lineNum; i++)
                 {
-                    a0.X = rand.Next(imgWidth);
-                    a0.Y = rand.Next(imgHeight);
-                    a1.X = rand.Next(imgWidth);
-                    a1.Y = rand.Next(imgHeight);
-                    graph.DrawLine(pen, a0, a1);
+                    lineStart.X = rand.Next(imgWidth);
+                    lineStart.Y = rand.Next(imgHeight);
+                    lineEnd.X = rand.Next(imgWidth);
+                    lineEnd.Y = rand.Next(imgHeight);
+                    graph.DrawLine(pen, lineStart, lineEnd);
                 }
 
                 for (int i = 0; i < circleNum; i++)
                 {
-                    a0.X = rand.Next(imgWidth - 1);
-                    a0.Y = rand.Next(imgHeight - 1);
-                    a1.X = a0.X + 1;
-                    a1.Y = a0.Y + 1;
-                    graph.DrawLine(pen, a0, a1);
+                    lineStart.X = rand.Next(imgWidth - 1);
+                    lineStart.Y = rand.Next(imgHeight - 1);
+                    lineEnd.X = lineStart.X + 1;
+                    lineEnd.Y = lineStart.Y + 1;
+                    graph.DrawLine(pen, lineStart, lineEnd);
                 }
             }
             graph.DrawString(validateCode, font, brushFore, new RectangleF(0, 0, imgWidth, imgHeight)); //画验证码
