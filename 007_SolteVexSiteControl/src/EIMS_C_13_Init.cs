@@ -64,7 +64,7 @@ this._NameTag = nameTag;
             }
             ArrayList arrayList = p.AttributeList;
             AttributeItem item = (AttributeItem)arrayList[3];
-            AttributeItem item2 = (AttributeItem)arrayList[4];
+            AttributeItem openUserGroupItem = (AttributeItem)arrayList[4];
             AttributeItem defaultUserG = (AttributeItem)arrayList[5];
 
             // This id, like the group row's, has no underscore after the name tag.
@@ -76,9 +76,9 @@ this._NameTag = nameTag;
             // A null setting shows the check code; only exactly "false" hides it. The group switch
             // below is lowercased first, but this one is not.
             this.IsInCheckCode = (item.Value == null) ? "true" : item.Value.ToString();
-            if (!string.IsNullOrEmpty(item2.Value))
+            if (!string.IsNullOrEmpty(openUserGroupItem.Value))
             {
-                this.IsOpenUserGroup = item2.Value.ToLower();
+                this.IsOpenUserGroup = openUserGroupItem.Value.ToLower();
             }
             if (!string.IsNullOrEmpty(defaultUserG.Value))
             {
