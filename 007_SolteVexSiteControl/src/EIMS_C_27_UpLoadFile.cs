@@ -49,17 +49,17 @@ namespace SolteVex.Site.Control
                     {
                         Directory.CreateDirectory(path + "Files");
                     }
-                    string path1 = _Page.Server.MapPath("~/Private/Files/");
-                    if (File.Exists(path1 + FileUrl))
+                    string filesPath = _Page.Server.MapPath("~/Private/Files/");
+                    if (File.Exists(filesPath + FileUrl))
                     {
-                        File.Delete(path1 + FileUrl);
+                        File.Delete(filesPath + FileUrl);
                     }
-                    hfFile.PostedFile.SaveAs(path1 + FileUrl);
+                    hfFile.PostedFile.SaveAs(filesPath + FileUrl);
                     //---------删除原文件，写入新文件
                     HtmlInputHidden hfFileName = (HtmlInputHidden)_Page.Form.FindControl(_NameTag + "_hfFileUrl");
-                    if (hfFileName.Value != "" && Path.GetFileName(hfFileName.Value) == hfFileName.Value && File.Exists(path1 + hfFileName.Value))
+                    if (hfFileName.Value != "" && Path.GetFileName(hfFileName.Value) == hfFileName.Value && File.Exists(filesPath + hfFileName.Value))
                     {
-                        File.Delete(path1 + hfFileName.Value);
+                        File.Delete(filesPath + hfFileName.Value);
                     }
                     hfFileName.Value = FileUrl;
 
