@@ -550,7 +550,7 @@ namespace SolteVex.Site.Control
 
             DataTable dt = null;
             Shove.DatabaseFactory.Factory factory = new Shove.DatabaseFactory.FactoryManager().factory;
-            string andOP2 = string.Empty;
+            string extendTable = string.Empty;
 
             try
             {
@@ -560,17 +560,17 @@ namespace SolteVex.Site.Control
                     string strNid = separator[i].ToString();
                     Navigate navigate = Navigate.Create(int.Parse(strNid));
 
-                    andOP2 = string.Empty;
+                    extendTable = string.Empty;
                     switch (navigate.ContentTable.ToLower())
                     {
                         case "t_products":
-                            andOP2 = "T_ProductExtends";
+                            extendTable = "T_ProductExtends";
                             break;
                         case "t_news":
-                            andOP2 = "T_NewExtends";
+                            extendTable = "T_NewExtends";
                             break;
                         case "t_files":
-                            andOP2 = "T_FileExtends";
+                            extendTable = "T_FileExtends";
                             break;
                         default:
                             break;
@@ -617,11 +617,11 @@ namespace SolteVex.Site.Control
 
                             if (string.IsNullOrEmpty(cmdText))
                             {
-                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showProFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.SmallImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP3;
+                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showProFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.SmallImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP3;
                             }
                             else
                             {
-                                cmdText = cmdText + " UNION select a.Id,b.TypeId,b.isShow," + showProFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.SmallImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP3;
+                                cmdText = cmdText + " UNION select a.Id,b.TypeId,b.isShow," + showProFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.SmallImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP3;
                             }
                             #endregion
                             break;
@@ -639,11 +639,11 @@ namespace SolteVex.Site.Control
                             }
                             if (string.IsNullOrEmpty(cmdText))
                             {
-                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + NewFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP4;
+                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + NewFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP4;
                             }
                             else
                             {
-                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + NewFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP4;
+                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + NewFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP4;
                             }
                             #endregion
                             break;
@@ -664,11 +664,11 @@ namespace SolteVex.Site.Control
 
                             if (string.IsNullOrEmpty(cmdText))
                             {
-                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + FileFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP5;
+                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + FileFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP5;
                             }
                             else
                             {
-                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + FileFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + andOP2 + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP5;
+                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + FileFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP5;
                             }
                             #endregion
                             break;
@@ -850,25 +850,25 @@ namespace SolteVex.Site.Control
                 andOP = string.IsNullOrEmpty(condition) ? andOP : condition + " and " + andOP + tempCnd;
 
                 string fileForm = fileField + ",'" + pageUrl + "' as PageUrl";
-                string andOP2 = string.Empty;
+                string extendTable = string.Empty;
                 switch (navigate.ContentTable.ToLower())
                 {
                     case "t_products":
                         fileForm += ",a.Alianame as Name ";
-                        andOP2 = "T_ProductExtends";
+                        extendTable = "T_ProductExtends";
                         break;
                     case "t_news":
                         fileForm += ",a.Title as Name ";
-                        andOP2 = "T_NewExtends";
+                        extendTable = "T_NewExtends";
                         break;
                     case "t_files":
-                        andOP2 = "T_FileExtends";
+                        extendTable = "T_FileExtends";
                         break;
                     default:
                         break;
                 }
                 StringBuilder strSql = new StringBuilder();
-                strSql.AppendFormat("select *, {0} from {1} a , {2} b where a.Id=b.MasterId and b.deviceType=" + CachePage.CurrentVisitDevice + "  and ", fileForm, navigate.ContentTable, andOP2);
+                strSql.AppendFormat("select *, {0} from {1} a , {2} b where a.Id=b.MasterId and b.deviceType=" + CachePage.CurrentVisitDevice + "  and ", fileForm, navigate.ContentTable, extendTable);
                 strSql.AppendFormat(" {0}", andOP);
 
                 dt = factory.ExecuteQuery(strSql.ToString());
@@ -1038,17 +1038,17 @@ namespace SolteVex.Site.Control
                     strAndOp = string.IsNullOrEmpty(strAndOp) ? strAndOp : " and (" + strAndOp + ")";                    //最终的查询SQLl块
 
 
-                    string andOP2 = string.Empty;
+                    string extendTable = string.Empty;
                     switch (navigate.ContentTable.ToLower())
                     {
                         case "t_products":
-                            andOP2 = "T_ProductExtends";
+                            extendTable = "T_ProductExtends";
                             break;
                         case "t_news":
-                            andOP2 = "T_NewExtends";
+                            extendTable = "T_NewExtends";
                             break;
                         case "t_files":
-                            andOP2 = "T_FileExtends";
+                            extendTable = "T_FileExtends";
                             break;
                         default:
                             break;
@@ -1056,7 +1056,7 @@ namespace SolteVex.Site.Control
 
 
                     StringBuilder strSql = new StringBuilder();
-                    strSql.AppendFormat("select count(*) as count from {0} a , {1} b where a.id=b.masterid and b.deviceType=" + CachePage.CurrentVisitDevice, navigate.ContentTable, andOP2);
+                    strSql.AppendFormat("select count(*) as count from {0} a , {1} b where a.id=b.masterid and b.deviceType=" + CachePage.CurrentVisitDevice, navigate.ContentTable, extendTable);
                     strSql.AppendFormat(" and b.typeid in(select id from {0} where NavigateId={1}) ", navigate.TypeTable, separator[i].ToString());
                     strSql.AppendFormat(" {0}", strAndOp);
 
@@ -1129,21 +1129,21 @@ namespace SolteVex.Site.Control
                     strAndOp = string.IsNullOrEmpty(condition) ? strAndOp : string.IsNullOrEmpty(strAndOp) ? condition : condition + " and (" + strAndOp + ")"; //条件和关键字组合
                     strAndOp = string.IsNullOrEmpty(strAndOp) ? strAndOp : " and (" + strAndOp + ")";                    //最终的查询SQLl块
 
-                    string andOP2 = string.Empty;
-                    string cmdTA2 = string.Empty;
+                    string extendTable = string.Empty;
+                    string typeExtendTable = string.Empty;
                     switch (navigate.ContentTable.ToLower())
                     {
                         case "t_products":
-                            andOP2 = "T_ProductExtends";
-                            cmdTA2 = "T_ProductTypeExtends";
+                            extendTable = "T_ProductExtends";
+                            typeExtendTable = "T_ProductTypeExtends";
                             break;
                         case "t_news":
-                            andOP2 = "T_NewExtends";
-                            cmdTA2 = "T_NewsTypeExtends";
+                            extendTable = "T_NewExtends";
+                            typeExtendTable = "T_NewsTypeExtends";
                             break;
                         case "t_files":
-                            andOP2 = "T_FileExtends";
-                            cmdTA2 = "T_FileTypeExtends";
+                            extendTable = "T_FileExtends";
+                            typeExtendTable = "T_FileTypeExtends";
                             break;
                         default:
                             break;
@@ -1151,14 +1151,14 @@ namespace SolteVex.Site.Control
 
 
 
-                    string cmdText = string.Format("select a.[Name] from {0} as a,{1} as b where b.Id=a.MasterId AND b.deviceType=" + CachePage.CurrentVisitDevice + " AND b.id={2}", cmdTA2, navigate.TypeTable, separator[i]);
+                    string cmdText = string.Format("select a.[Name] from {0} as a,{1} as b where b.Id=a.MasterId AND b.deviceType=" + CachePage.CurrentVisitDevice + " AND b.id={2}", typeExtendTable, navigate.TypeTable, separator[i]);
 
                     DataTable nameDt = factory.ExecuteQuery(cmdText);
 
                     if (nameDt != null && nameDt.Rows.Count > 0)
                     {
                         StringBuilder strSql = new StringBuilder();
-                        strSql.AppendFormat("select count(*) as count from {0} a , {1} b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice, navigate.ContentTable, andOP2);
+                        strSql.AppendFormat("select count(*) as count from {0} a , {1} b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice, navigate.ContentTable, extendTable);
                         strSql.AppendFormat(" AND b.TypeId in (select Id from {0} where Id={1} or ParentIDList like '%,{1},%')  ", navigate.TypeTable, separator[i].ToString());
                         strSql.AppendFormat(" {0}", strAndOp);
 
