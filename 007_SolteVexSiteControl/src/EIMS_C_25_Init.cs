@@ -602,13 +602,13 @@ namespace SolteVex.Site.Control
                         case 1:
                             #region 产品
                             string showProFields = BuildShowFields(navigate.DataTypeId, ShowColumnList);   //获取导航和搜索表的对应字段
-                            string andOP3 = BuildFindFields(navigate.DataTypeId, key);                                  //搜索产品内容
+                            string productCondition = BuildFindFields(navigate.DataTypeId, key);                                  //搜索产品内容
 
 
 
 
-                            andOP3 = string.IsNullOrEmpty(condition) ? andOP3 : string.IsNullOrEmpty(andOP3) ? condition : condition + " and (" + andOP3 + ")";
-                            andOP3 = string.IsNullOrEmpty(andOP3) ? andOP3 : " and (" + andOP3 + ") ";
+                            productCondition = string.IsNullOrEmpty(condition) ? productCondition : string.IsNullOrEmpty(productCondition) ? condition : condition + " and (" + productCondition + ")";
+                            productCondition = string.IsNullOrEmpty(productCondition) ? productCondition : " and (" + productCondition + ") ";
 
                             if (string.IsNullOrEmpty(labelUrl))
                             {
@@ -617,21 +617,21 @@ namespace SolteVex.Site.Control
 
                             if (string.IsNullOrEmpty(cmdText))
                             {
-                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showProFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.SmallImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP3;
+                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showProFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.SmallImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + productCondition;
                             }
                             else
                             {
-                                cmdText = cmdText + " UNION select a.Id,b.TypeId,b.isShow," + showProFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.SmallImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP3;
+                                cmdText = cmdText + " UNION select a.Id,b.TypeId,b.isShow," + showProFields + ",'" + labelUrl + "' as PageUrl,'" + ProFilePath + "' as " + this.UnityFilePath + " ,b.SmallImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + productCondition;
                             }
                             #endregion
                             break;
                         case 2:
                             #region 新闻
                             string showNewFields = BuildShowFields(navigate.DataTypeId, ShowColumnList);
-                            string andOP4 = BuildFindFields(navigate.DataTypeId, key);
+                            string newsCondition = BuildFindFields(navigate.DataTypeId, key);
 
-                            andOP4 = string.IsNullOrEmpty(condition) ? andOP4 : string.IsNullOrEmpty(andOP4) ? condition : condition + " and (" + andOP4 + ")";
-                            andOP4 = string.IsNullOrEmpty(andOP4) ? andOP4 : " and (" + andOP4 + ") ";
+                            newsCondition = string.IsNullOrEmpty(condition) ? newsCondition : string.IsNullOrEmpty(newsCondition) ? condition : condition + " and (" + newsCondition + ")";
+                            newsCondition = string.IsNullOrEmpty(newsCondition) ? newsCondition : " and (" + newsCondition + ") ";
 
                             if (string.IsNullOrEmpty(labelUrl))
                             {
@@ -639,11 +639,11 @@ namespace SolteVex.Site.Control
                             }
                             if (string.IsNullOrEmpty(cmdText))
                             {
-                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + NewFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP4;
+                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + NewFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + newsCondition;
                             }
                             else
                             {
-                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + NewFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP4;
+                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showNewFields + ",'" + labelUrl + "' as PageUrl,'" + NewFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + newsCondition;
                             }
                             #endregion
                             break;
@@ -651,10 +651,10 @@ namespace SolteVex.Site.Control
                             #region 附件
 
                             string showFileFields = BuildShowFields(navigate.DataTypeId, ShowColumnList); ;
-                            string andOP5 = BuildFindFields(navigate.DataTypeId, key);
+                            string fileCondition = BuildFindFields(navigate.DataTypeId, key);
 
-                            andOP5 = string.IsNullOrEmpty(condition) ? andOP5 : string.IsNullOrEmpty(andOP5) ? condition : condition + " and (" + andOP5 + ")";
-                            andOP5 = string.IsNullOrEmpty(andOP5) ? andOP5 : " and (" + andOP5 + ") ";
+                            fileCondition = string.IsNullOrEmpty(condition) ? fileCondition : string.IsNullOrEmpty(fileCondition) ? condition : condition + " and (" + fileCondition + ")";
+                            fileCondition = string.IsNullOrEmpty(fileCondition) ? fileCondition : " and (" + fileCondition + ") ";
 
 
                             if (string.IsNullOrEmpty(labelUrl))
@@ -664,11 +664,11 @@ namespace SolteVex.Site.Control
 
                             if (string.IsNullOrEmpty(cmdText))
                             {
-                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + FileFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP5;
+                                cmdText = cmdText + " select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + FileFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + fileCondition;
                             }
                             else
                             {
-                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + FileFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + andOP5;
+                                cmdText = cmdText + " UNION  select a.Id,b.TypeId,b.isShow," + showFileFields + ",'" + labelUrl + "' as PageUrl,'" + FileFilePath + "' as " + this.UnityFilePath + " ,b.ImageUrl as ImageUrl,a.[DateTime],b.[Order]  from " + navigate.ContentTable + " a , " + extendTable + " b where a.id=b.masterid  and b.deviceType=" + CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(strNid), -1) + ") and b.isShow " + tempCnd + fileCondition;
                             }
                             #endregion
                             break;
