@@ -3149,7 +3149,7 @@ namespace SolteVex.Web.UI.WebControls
                 {
                     base.RenderContents(hw);
                 }
-                string strResult = Regexec(tr.ToString());
+                string strResult = ReplaceSpanTags(tr.ToString());
 
                 if (this.ShowPager)
                 {
@@ -3210,7 +3210,7 @@ namespace SolteVex.Web.UI.WebControls
         /// </summary>
         /// <param name="Source"></param>
         /// <returns></returns>
-        private string Regexec(string Source)
+        private string ReplaceSpanTags(string Source)
         {
             string strSrc = Source;
             /*去掉< span .../>*/
