@@ -103,7 +103,7 @@ namespace SolteVex.Site.Control
 
             Navigate navigate = Navigate.Create(int.Parse(m_Navigate));
             string sqlContentTable = "Name";
-            if (navigate.DataTypeId == 2)
+            if (navigate.DataTypeId == (int)Business.SitePublicEnum.NavigateDataType.新闻)
             {
                 sqlContentTable = "Title";
             }
