@@ -293,7 +293,7 @@ namespace SolteVex.Site.Control
                         {
                             NavigateList = SolteVex.Site.Business.Navigate.Public.Navigate.Create(NavigateLongArr).FindAll(delegate(SolteVex.Site.Business.Navigate.Public.Navigate n)
                             {
-                                return (n.DataTypeId == 1 || n.DataTypeId == 2 || n.DataTypeId == 3);
+                                return (n.DataTypeId == (int)SitePublicEnum.NavigateDataType.产品 || n.DataTypeId == (int)SitePublicEnum.NavigateDataType.新闻 || n.DataTypeId == (int)SitePublicEnum.NavigateDataType.文件);
                             });
                         }
                         catch (Exception e)
@@ -432,7 +432,7 @@ namespace SolteVex.Site.Control
                     }
                     else
                     {
-                        if (ndata.DataTypeId != 1 && ndata.DataTypeId != 2 && ndata.DataTypeId != 3)
+                        if (ndata.DataTypeId != (int)SitePublicEnum.NavigateDataType.产品 && ndata.DataTypeId != (int)SitePublicEnum.NavigateDataType.新闻 && ndata.DataTypeId != (int)SitePublicEnum.NavigateDataType.文件)
                         {
                             return;
                         }
@@ -599,7 +599,7 @@ namespace SolteVex.Site.Control
 
                     switch (navigate.DataTypeId)
                     {
-                        case 1:
+                        case (int)SitePublicEnum.NavigateDataType.产品:
                             #region 产品
                             string showProFields = BuildShowFields(navigate.DataTypeId, ShowColumnList);   //获取导航和搜索表的对应字段
                             string productCondition = BuildFindFields(navigate.DataTypeId, key);                                  //搜索产品内容
@@ -625,7 +625,7 @@ namespace SolteVex.Site.Control
                             }
                             #endregion
                             break;
-                        case 2:
+                        case (int)SitePublicEnum.NavigateDataType.新闻:
                             #region 新闻
                             string showNewFields = BuildShowFields(navigate.DataTypeId, ShowColumnList);
                             string newsCondition = BuildFindFields(navigate.DataTypeId, key);
@@ -647,7 +647,7 @@ namespace SolteVex.Site.Control
                             }
                             #endregion
                             break;
-                        case 3:
+                        case (int)SitePublicEnum.NavigateDataType.文件:
                             #region 附件
 
                             string showFileFields = BuildShowFields(navigate.DataTypeId, ShowColumnList); ;
@@ -828,17 +828,17 @@ namespace SolteVex.Site.Control
             {
                 string pageUrl = string.Empty;
                 string fileField = string.Empty;
-                if (navigate.DataTypeId == 1)
+                if (navigate.DataTypeId == (int)SitePublicEnum.NavigateDataType.产品)
                 {
                     fileField = "'" + ProFilePath + "' as " + this.UnityFilePath;
                     pageUrl = ShowProUrl;
                 }
-                else if (navigate.DataTypeId == 2)
+                else if (navigate.DataTypeId == (int)SitePublicEnum.NavigateDataType.新闻)
                 {
                     fileField = "'" + NewFilePath + "' as " + this.UnityFilePath;
                     pageUrl = ShowNewUrl;
                 }
-                else if (navigate.DataTypeId == 3)
+                else if (navigate.DataTypeId == (int)SitePublicEnum.NavigateDataType.文件)
                 {
                     fileField = "'" + FileFilePath + "' as " + this.UnityFilePath;
                     pageUrl = ShowFileUrl;
