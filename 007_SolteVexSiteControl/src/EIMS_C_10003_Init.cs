@@ -337,7 +337,7 @@ namespace SolteVex.Site.Control
                     {
                         try
                         {
-                            cc = Site.Business.Navigate.Public.Navigate.Create(navIdArr).FindAll(delegate(Site.Business.Navigate.Public.Navigate n) { return n.DataTypeId == 1 || n.DataTypeId == 2 || n.DataTypeId == 3; });
+                            cc = Site.Business.Navigate.Public.Navigate.Create(navIdArr).FindAll(delegate(Site.Business.Navigate.Public.Navigate n) { return n.DataTypeId == (int)SitePublicEnum.NavigateDataType.产品 || n.DataTypeId == (int)SitePublicEnum.NavigateDataType.新闻 || n.DataTypeId == (int)SitePublicEnum.NavigateDataType.文件; });
                         }
                         catch (Exception ex)
                         {
@@ -500,7 +500,7 @@ namespace SolteVex.Site.Control
                             return;
                         }
                     }
-                    else if (nav.DataTypeId != 1 && nav.DataTypeId != 2 && nav.DataTypeId != 3)
+                    else if (nav.DataTypeId != (int)SitePublicEnum.NavigateDataType.产品 && nav.DataTypeId != (int)SitePublicEnum.NavigateDataType.新闻 && nav.DataTypeId != (int)SitePublicEnum.NavigateDataType.文件)
                     {
                         return;
                     }
@@ -933,7 +933,7 @@ namespace SolteVex.Site.Control
                     if (string.IsNullOrEmpty(typeList))
                         typeList = "-1";
 
-                    if (nav.DataTypeId == 1)
+                    if (nav.DataTypeId == (int)SitePublicEnum.NavigateDataType.产品)
                     {
                         string naviFields = BuildShowFields(nav.DataTypeId, ShowColumnList);
 
@@ -961,7 +961,7 @@ namespace SolteVex.Site.Control
                                 + "and b.deviceType=" + SolteVex.Site.Cache.CachePage.CurrentVisitDevice + " and b.TypeId in (" + GetTypeTableIdList(int.Parse(naviId), -1) + ") and b.isShow " + tempCnd + whereFields;
                         }
                     }
-                    else if (nav.DataTypeId == 2)
+                    else if (nav.DataTypeId == (int)SitePublicEnum.NavigateDataType.新闻)
                     {
                         string naviFields = BuildShowFields(nav.DataTypeId, ShowColumnList);
                         string whereFields = BuildFindFields(nav.DataTypeId, key);
@@ -987,7 +987,7 @@ namespace SolteVex.Site.Control
                         }
                     }
 
-                    else if (nav.DataTypeId == 3)
+                    else if (nav.DataTypeId == (int)SitePublicEnum.NavigateDataType.文件)
                     {
                         string naviFields = BuildShowFields(nav.DataTypeId, ShowColumnList);
                         string whereFields = BuildFindFields(nav.DataTypeId, key);
@@ -1185,17 +1185,17 @@ namespace SolteVex.Site.Control
                 string naviFields = string.Empty;
 
                 string pageUrl = string.Empty;
-                if (nav.DataTypeId == 1)
+                if (nav.DataTypeId == (int)SitePublicEnum.NavigateDataType.产品)
                 {
                     naviFields = "'" + ProFilePath + "' as " + UnityFilePath;
                     pageUrl = ShowProUrl;
                 }
-                else if (nav.DataTypeId == 2)
+                else if (nav.DataTypeId == (int)SitePublicEnum.NavigateDataType.新闻)
                 {
                     naviFields = "'" + NewFilePath + "' as " + UnityFilePath;
                     pageUrl = ShowNewUrl;
                 }
-                else if (nav.DataTypeId == 3)
+                else if (nav.DataTypeId == (int)SitePublicEnum.NavigateDataType.文件)
                 {
                     naviFields = "'" + FileFilePath + "' as " + UnityFilePath;
                     pageUrl = ShowFileUrl;
