@@ -2379,11 +2379,11 @@ namespace SolteVex.Web.UI.WebControls
                 else if (BD.Type == BuissnessSummary.评论个数功能)
                 {
                     Navigate nv = Navigate.Create(Int64.Parse(DS.NavigateId.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)[0]));
-                    if (((DataNavigate)nv).DataTypeId == 1)
+                    if (((DataNavigate)nv).DataTypeId == (int)SitePublicEnum.NavigateDataType.产品)
                     {//商品栏目
                         summarys = SolteVex.Site.Service.ProductCommentCollection.Create().Count("ProductID in (" + idsCommand + ")", new string[] { "ProductID" });
                     }
-                    else if (((DataNavigate)nv).DataTypeId == 2)
+                    else if (((DataNavigate)nv).DataTypeId == (int)SitePublicEnum.NavigateDataType.新闻)
                     {//新闻栏目
                         summarys = SolteVex.Site.Business.Navigate.Public.NewsCommentCollection.Create().Count("NewsId in (" + idsCommand + ")", new string[] { "ProductID" });
                     }
