@@ -1053,11 +1053,11 @@ namespace SolteVex.Web.UI.WebControls
                     this.OutErrorTip("请提供ID参数");
                     return;
                 }
-                if (((SolteVex.Site.Business.Navigate.Base.DataNavigate)nNavigate).DataTypeId == 1)
+                if (((SolteVex.Site.Business.Navigate.Base.DataNavigate)nNavigate).DataTypeId == (int)SitePublicEnum.NavigateDataType.产品)
                 {
                     count = SolteVex.Site.Service.ProductCommentCollection.Create(SolteVex.Site.Service.Product.Create(id)).Count(string.Empty);
                 }
-                else if (((SolteVex.Site.Business.Navigate.Base.DataNavigate)nNavigate).DataTypeId == 2)
+                else if (((SolteVex.Site.Business.Navigate.Base.DataNavigate)nNavigate).DataTypeId == (int)SitePublicEnum.NavigateDataType.新闻)
                 {
                     count = SolteVex.Site.Business.Navigate.Public.NewsCommentCollection.Create(SolteVex.Site.Business.Navigate.Public.News.Create(id)).Count(string.Empty);
                 }
