@@ -1063,8 +1063,7 @@ namespace SolteVex.Web.UI.WebControls
         public List<IDataType> GetDataTable(long pID)
         {
             // Loads the children of pID from tbName and keeps only those whose IsShow is true.
-            List<IDataType> dtt = DataFactory.CreateByTable(tbName).CreateType(pID).Childrens;
-            return dtt.FindAll(item => item.GetPropertyToBool("IsShow"));
+            return DataFactory.CreateByTable(tbName).CreateType(pID).Childrens.FindAll(item => item.GetPropertyToBool("IsShow"));
 
         }
 
