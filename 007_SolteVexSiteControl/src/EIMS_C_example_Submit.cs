@@ -35,8 +35,8 @@ namespace SolteVex.Site.Control
         public void Run()
         {
             // Nothing is edited or saved unless the request carries posted data.
-            IData data2 = WebRequestHelper.GetDataByPost();
-            if (data2 == null)
+            IData postedData = WebRequestHelper.GetDataByPost();
+            if (postedData == null)
             {
                 return;
             }
@@ -57,11 +57,11 @@ namespace SolteVex.Site.Control
             item = DataCollectionFactory.Create(navigate.DataTypeId).CreateContentCollection().Add(item, out sMessage);
             News.Current();
             SitePublicFunction.BuildReturnMsg(1, new string[0]);
-            List<IDataType> list2 = navigate.TypeCollection.ChildrensByObject("navigateid=3", string.Empty, 0, 0);
+            List<IDataType> childTypes = navigate.TypeCollection.ChildrensByObject("navigateid=3", string.Empty, 0, 0);
             // Seeding with -1 keeps the list non-empty: no children gives "-1", while children 5
             // and 7 give "-1,5,7".
             StringBuilder sb = new StringBuilder("-1");
-            list2.ForEach(delegate(IDataType idt) {
+            childTypes.ForEach(delegate(IDataType idt) {
                 sb.Append(",").Append(idt.ID);
             });
         }
