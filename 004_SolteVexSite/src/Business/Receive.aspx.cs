@@ -51,9 +51,10 @@ namespace SolteVex.Site.Business
                     long payId = Shove._Convert.StrToLong((Request.Form["merVAR"] ?? ""), 0);
                     string merSerialNo = dt.Rows[0]["TranSerialNo"].ToString().Trim();
                     double amount = Shove._Convert.StrToDouble(dt.Rows[0]["amount"] + "", 0) / 100;
+                    string orderNo = ds.Tables["subOrderInfo"].Rows[0]["orderid"].ToString().Trim();//签名数据中的订单编号
 
                     SolteVex.Site.Service.UserPayDetail userPayDetail = SolteVex.Site.Service.UserPayDetail.Create(payId);
-                    if (userPayDetail == null || userPayDetail.ID < 1)
+                    if (userPayDetail == null || userPayDetail.ID < 1 || SolteVex.Site.Service.Order.Create(userPayDetail.OrderId).OrderNo != orderNo)
                     {
                         log.Fatal("支付信息不对称,返回信息为:自已交易号(" + payId.ToString() + "),工商银行交易号(" + merSerialNo + "),支付金额(" + amount.ToString() + ")");
                         return;
