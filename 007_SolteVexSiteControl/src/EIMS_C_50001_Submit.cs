@@ -75,16 +75,6 @@ namespace SolteVex.Site.Control
                 hgcTips.InnerText = Business.SitePublicFunction.BuildReturnMsg(10001);
                 return;
             }
-            if (!userCollection[0].Login(userPwd, out msg))
-            {
-                hgcTips.InnerText = msg;
-                if (hgcCheckCodeDiv != null)
-                {
-                    hgcCheckCodeDiv.Visible = true;
-                }
-                return;
-            }
-
             HtmlInputText htCode = _Page.Form.FindControl("EIMS_C_50001_InCode") as HtmlInputText;
             Web.UI.WebControls.CyteNex_CheckCode wcCode = _Page.Form.FindControl("EIMS_C_50001_CheckCode") as Web.UI.WebControls.CyteNex_CheckCode;
             string strValidCode=htCode.Value;
@@ -95,6 +85,16 @@ namespace SolteVex.Site.Control
             }            
             htCode.Dispose();
             wcCode.Dispose();
+
+            if (!userCollection[0].Login(userPwd, out msg))
+            {
+                hgcTips.InnerText = msg;
+                if (hgcCheckCodeDiv != null)
+                {
+                    hgcCheckCodeDiv.Visible = true;
+                }
+                return;
+            }
 
             // 完成登录后跳转地址
             string strReturnUrl = Utility.FilteSqlInfusion(_Page.Request["ReturnUrl"]);
