@@ -275,7 +275,7 @@ namespace SolteVex.Web.UI.WebControls
                 bool Show = this.DefaultShow;
                 string CheckCode = "";
 
-                string CheckCodeOR = "";//此处定义代表输入的验证码的值，是根据一定的规则从控件中得来
+                CyteNex_CheckCode CheckCodeOR = null;//此处定义页面上的验证码控件，输入的验证码由它校验
 
 
                 //实例化变量
@@ -360,13 +360,13 @@ namespace SolteVex.Web.UI.WebControls
                         CyteNex_CheckCode code = (CyteNex_CheckCode)this.Page.Form.FindControl(fi.CtrlId);
                         if (code != null)
                         {
-                            CheckCodeOR = "ShoveImageButton";
+                            CheckCodeOR = code;
                         }
                     }
                 }
 
 
-                if (CheckCode.ToUpper() != CheckCodeOR.ToUpper())
+                if (CheckCodeOR != null ? CheckCodeOR.Valid(CheckCode) < 1 : CheckCode != "")
                 {
                     PublicFunction.Alert(this.Page, "验证码错误!");
                     return;
@@ -514,7 +514,7 @@ namespace SolteVex.Web.UI.WebControls
                 bool Show = this.DefaultShow;
                 string CheckCode = "";
 
-                string CheckCodeOR = "";//此处定义代表输入的验证码的值，是根据一定的规则从控件中得来
+                CyteNex_CheckCode CheckCodeOR = null;//此处定义页面上的验证码控件，输入的验证码由它校验
 
 
                 //实例化变量
@@ -550,13 +550,13 @@ namespace SolteVex.Web.UI.WebControls
                         CyteNex_CheckCode code = (CyteNex_CheckCode)this.Page.Form.FindControl(fi.CtrlId);
                         if (code != null)
                         {
-                            CheckCodeOR = "ShoveImageButton";
+                            CheckCodeOR = code;
                         }
                     }
                 }
 
 
-                if (CheckCode.ToUpper() != CheckCodeOR.ToUpper())
+                if (CheckCodeOR != null ? CheckCodeOR.Valid(CheckCode) < 1 : CheckCode != "")
                 {
                     PublicFunction.Alert(this.Page, "验证码错误!");
                     return;
@@ -596,7 +596,7 @@ namespace SolteVex.Web.UI.WebControls
                 string Content = "";
                 bool Show = this.DefaultShow;
                 string CheckCode = "";
-                string CheckCodeOR = "";//此处定义代表输入的验证码的值，是根据一定的规则从控件中得来
+                CyteNex_CheckCode CheckCodeOR = null;//此处定义页面上的验证码控件，输入的验证码由它校验
 
 
                 //实例化变量
@@ -632,13 +632,13 @@ namespace SolteVex.Web.UI.WebControls
                         CyteNex_CheckCode code = (CyteNex_CheckCode)this.Page.Form.FindControl(fi.CtrlId);
                         if (code != null)
                         {
-                            CheckCodeOR = "ShoveImageButton";
+                            CheckCodeOR = code;
                         }
                     }
                 }
 
 
-                if (CheckCode.ToUpper() != CheckCodeOR.ToUpper())
+                if (CheckCodeOR != null ? CheckCodeOR.Valid(CheckCode) < 1 : CheckCode != "")
                 {
                     PublicFunction.Alert(this.Page, "验证码错误!");
                     return;
