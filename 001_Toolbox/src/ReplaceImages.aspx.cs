@@ -12,29 +12,29 @@ public partial class Admin_StandardSite_SubPage_ReplaceImages : System.Web.UI.Pa
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        string siteid = EIMS3_BPublicFunction.GetCookieParas(CyviZa.Toolbox.SiteEnum.GetCookieName(CyviZa.Toolbox.SiteEnum.CookieParaments.当前站点编号));
+        string eimsid = EIMS3_BPublicFunction.GetCookieParas(CyviZa.Toolbox.SiteEnum.GetCookieName(CyviZa.Toolbox.SiteEnum.CookieParaments.登录者EIMSID));
+
+        try
         {
-            string siteid = EIMS3_BPublicFunction.GetCookieParas(CyviZa.Toolbox.SiteEnum.GetCookieName(CyviZa.Toolbox.SiteEnum.CookieParaments.当前站点编号));
-            string eimsid = EIMS3_BPublicFunction.GetCookieParas(CyviZa.Toolbox.SiteEnum.GetCookieName(CyviZa.Toolbox.SiteEnum.CookieParaments.登录者EIMSID));
+            long siteId = SitePublicValue.SiteId;
+            int ownerId = SitePublicValue.SiteInfo.OwnerId;
+            string strOwnerId = ownerId.ToString();
 
-            try
+            if (!(strOwnerId == eimsid && siteId == _Convert.StrToLong(siteid, -1)))
             {
-                long siteId = SitePublicValue.SiteId;
-                int ownerId = SitePublicValue.SiteInfo.OwnerId;
-                string strOwnerId = ownerId.ToString();
-
-                if (!(strOwnerId == eimsid && siteId == _Convert.StrToLong(siteid, -1)))
-                {
-                    Response.Redirect("/Admin/StandardSite/Error.aspx?errorInfo=action.101, competence error。");
-                    return;
-                }
-            }
-            catch (Exception ex)
-            {
-                Response.Redirect("/Admin/StandardSite/Error.aspx?errorInfo=用户信息丢失或权限不足。");
-                Log.WriteLog(AppConfig.LogToolBox, "[action=101]", "用户权限不足/验证工程文件信息错误，详情：" + ex.ToString());
+                Response.Redirect("/Admin/StandardSite/Error.aspx?errorInfo=action.101, competence error。");
                 return;
             }
+        }
+        catch (Exception ex)
+        {
+            Response.Redirect("/Admin/StandardSite/Error.aspx?errorInfo=用户信息丢失或权限不足。");
+            Log.WriteLog(AppConfig.LogToolBox, "[action=101]", "用户权限不足/验证工程文件信息错误，详情：" + ex.ToString());
+            return;
+        }
+        if (!IsPostBack)
+        {
             string img = Shove._Web.Utility.GetRequest("p");
             if (String.IsNullOrEmpty(img))
             {
@@ -60,7 +60,7 @@ public partial class Admin_StandardSite_SubPage_ReplaceImages : System.Web.UI.Pa
         }
         string img = Shove._Web.Utility.GetRequest("p");
         img = System.IO.Path.Combine(AppConfig.SiteRoot, img.StartsWith("/") ? img.Substring(1) : img);
-        if (!IsWithinSiteRoot(img) || !System.IO.File.Exists(img))
+        if (!IsWithinSiteRoot(img) || !IsImage(img) || !System.IO.File.Exists(img))
         {
             JavaScript.Alert(this, "源图片不存在。");
             return;
@@ -116,5 +116,10 @@ public partial class Admin_StandardSite_SubPage_ReplaceImages : System.Web.UI.Pa
         {
             return false;
         }
+    }
+
+    private static bool IsImage(string path)
+    {
+        return Array.IndexOf(new string[] { ".jpg", ".gif", ".bmp", ".png" }, Path.GetExtension(path).ToLowerInvariant()) >= 0;
     }
 }
