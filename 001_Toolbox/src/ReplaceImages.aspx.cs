@@ -94,7 +94,7 @@ public partial class Admin_StandardSite_SubPage_ReplaceImages : System.Web.UI.Pa
     protected void lbDownload_Click(object sender, EventArgs e)
     {
         string img = System.IO.Path.Combine(AppConfig.SiteRoot, hidImageurl.Value.StartsWith("/") ? hidImageurl.Value.Substring(1) : hidImageurl.Value);
-        if (!IsWithinSiteRoot(img) || !System.IO.File.Exists(img))
+        if (!IsWithinSiteRoot(img) || !IsImage(img) || !System.IO.File.Exists(img))
         {
             JavaScript.Alert(this, "图片未找到。");
             return;

@@ -48,6 +48,25 @@ namespace SolteVex.Tests.Toolbox
         }
 
         [Fact]
+        public void DownloadSendsNoFileButAPicture()
+        {
+            SolteVex.Tests.MessageClient.CloudFixture.Start();
+            WebRootTests.Serve(8097, login =>
+            {
+                using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
+                {
+                    string url = "http://127.0.0.1:8097/Admin/StandardSite/SubPage/ReplaceImages.aspx?p=/Images/ad.png";
+                    NameValueCollection form = OwnersForm(client, url, "下载");
+                    // the page's hidden picture path, changed to the site's settings file
+                    form["hidImageurl"] = "/web.config";
+
+                    string repo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..");
+                    Assert.NotEqual(File.ReadAllBytes(Path.Combine(repo, "web", "web.config")), client.UploadValues(url, form));
+                }
+            });
+        }
+
+        [Fact]
         public void UploadKeepsAPageNamedInPFromBeingWritten()
         {
             SolteVex.Tests.MessageClient.CloudFixture.Start();
