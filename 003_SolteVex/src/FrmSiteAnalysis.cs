@@ -24,7 +24,7 @@ namespace SolteVex
         int baidu_Way = 1;             //绑定方式，为1时为用户名密码绑定，2为标记绑定(相关系数)
         string siteUrl = string.Empty;
         string baidu_InputUserName = string.Empty;  //填写的百度账号
-        string baidu_InputPassword = string.Empty;  //填写的百度密码
+        string baidu_InputPassword = string.Empty;  //填写的百度密码（站点保存的加密形式）
 
         string errorUrl = "";
 

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using SolteVex.Site.Business;
-using Shove._Security;
 using Shove;
 using static SolteVex.Site.Business.SiteBackGroundLogic;
 
@@ -50,7 +49,6 @@ public partial class Admin_VisitSatistics_FlowStatisticsCode : System.Web.UI.Pag
             bdName=Request.QueryString["bdName"];
             bdPassWord=Request.QueryString["bdPassWord"];
         }
-        bdPassWord = Encrypt.EncryptSES(bdPassWord,SitePublicFunction.PublicKey);
         string info=String.Empty;
         EBOption ebOption = new EBOption();
         EBOption.Option[] options = new EBOption.Option[6];

@@ -49,5 +49,24 @@ namespace SolteVex.Tests.Admin
             Assert.Equal("bduser|secret|a@example.com|12|34", Convert.ToString(NavigateDatabase.Scalar(
                 "select group_concat(Value, '|') from (select Value from F8_Options where [Key] like 'Baidu_Visit_%' and [Key] <> 'Baidu_Visit_Script' order by Id)")));
         }
+
+        [Fact]
+        public void SavingTheAccountStoresThePasswordInTheFormTheDesktopReadIt()
+        {
+            NavigateDatabase.Create();
+            NavigateDatabase.Execute("create table if not exists F8_Options (Id integer primary key, Name nvarchar(50), [Group] nvarchar(50), Remark nvarchar(200), [Key] nvarchar(100), Value nvarchar(500), IsCanEdit boolean, IsPassword boolean);"
+                + "delete from F8_Options where [Key] like 'Baidu_Visit_%';"
+                + "insert into F8_Options (Id, Name, [Key], Value, IsCanEdit, IsPassword) values (11128, '11128', 'Baidu_Visit_UserName', '', 1, 0),"
+                + " (11129, '11129', 'Baidu_Visit_Password', '', 1, 1), (11130, '11130', 'Baidu_Visit_Email', '', 1, 0),"
+                + " (11131, '11131', 'Baidu_Visit_UserId', '', 1, 0), (11132, '11132', 'Baidu_Visit_SiteId', '', 1, 0), (11133, '11133', 'Baidu_Visit_Script', '', 1, 0);");
+            // the desktop's site analysis passes the password as the site's options gave it (GetBaiduVisitSatisticsConfig)
+            string stored = Shove._Security.Encrypt.EncryptSES("secret", SolteVex.Site.Business.SitePublicFunction.PublicKey);
+            HttpContext context = FakeRequest.Create("Admin/VisitSatistics/FlowStatisticsCode.aspx", "bdEmail=a%40example.com&bdUserID=12&bdSiteID=34&bdName=bduser&bdPassWord=" + stored, "");
+            context.ApplicationInstance = new HttpApplication();
+
+            new CodePage().Save(context, "<script>new</script>");
+
+            Assert.Equal(stored, Convert.ToString(NavigateDatabase.Scalar("select Value from F8_Options where [Key] = 'Baidu_Visit_Password'")));
+        }
     }
 }
