@@ -132,7 +132,7 @@ namespace SolteVex.MessageTrans {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
                 string msgKey = Encrypt.EncryptSES(this._xmlDocObj1.InnerXml, this._guid1, CommFunction.SecurityCharset);
-                return System.Web.HttpUtility.UrlEncode(msgKey + Encrypt.MD5(msgKey,CommFunction.SecurityCharset) + Encrypt.MD5(this._guid1,CommFunction.SecurityCharset), System.Text.Encoding.UTF8);
+                return System.Web.HttpUtility.UrlEncode(msgKey + Encrypt.MD5(msgKey + this._guid1,CommFunction.SecurityCharset) + Encrypt.MD5(this._guid1,CommFunction.SecurityCharset), System.Text.Encoding.UTF8);
             }
         }
         public string _guid {

@@ -72,7 +72,7 @@ namespace SolteVex.MessageTrans {
             try {
                 if (encryptMessage.Length > 64 && Encrypt.MD5(guid, CommFunction.SecurityCharset) == encryptMessage.Substring(encryptMessage.Length - 32, 32)) {
 
-                    if (Encrypt.MD5(this._encryptMessage1.Substring(0, this._encryptMessage1.Length - 64), CommFunction.SecurityCharset) == this._encryptMessage1.Substring(this._encryptMessage1.Length - 64, 32)) {
+                    if (Encrypt.MD5(this._encryptMessage1.Substring(0, this._encryptMessage1.Length - 64) + guid, CommFunction.SecurityCharset) == this._encryptMessage1.Substring(this._encryptMessage1.Length - 64, 32)) {
                         this._decryptMessage1 = Encrypt.DecryptSES(this._encryptMessage1.Substring(0, this._encryptMessage1.Length - 64), guid, CommFunction.SecurityCharset);
                         this._decryptXML1.LoadXml(this._decryptMessage1);
                     } else {

@@ -44,5 +44,17 @@ namespace SolteVex.Tests.MessageTrans
 
             Assert.True(get._isError);
         }
+
+        [Fact]
+        public void ChangedCipherWithItsPlainDigestIsRefused()
+        {
+            // a cipher that the builder did not sign, followed by its plain MD5 and the site's guid digest
+            string cipher = Shove._Security.Encrypt.EncryptSES("<InfoTrans><Table/></InfoTrans>", SiteGuid, CommFunction.SecurityCharset);
+            string message = cipher + Shove._Security.Encrypt.MD5(cipher, CommFunction.SecurityCharset) + Shove._Security.Encrypt.MD5(SiteGuid, CommFunction.SecurityCharset);
+
+            GetMessage get = new GetMessage(SiteGuid, message);
+
+            Assert.True(get._isError);
+        }
     }
 }
