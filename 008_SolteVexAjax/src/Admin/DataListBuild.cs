@@ -1067,7 +1067,14 @@ namespace SolteVex.Ajax.Admin
             if ((this.NavigateId == -1L) || (this.NavigateId == -2L))
             {
                 condition = string.IsNullOrEmpty(condition) ? condition : ("WXUserId IN (SELECT Id FROM t_wxusers WHERE " + condition + ")");
-                string startTimeCla = this.Context.Request["DateTime"];
+                // DateTime: the messages' first and last day as "first,last" (either may be empty), the last one whole
+                string[] days = (this.Context.Request["DateTime"] ?? string.Empty).Split(',');
+                DateTime day;
+                string startTimeCla = DateTime.TryParse(days[0], out day) ? "[DateTime]>='" + day.ToString("yyyy-MM-dd") + "'" : string.Empty;
+                if ((days.Length > 1) && DateTime.TryParse(days[1], out day))
+                {
+                    startTimeCla = startTimeCla + (string.IsNullOrEmpty(startTimeCla) ? string.Empty : " and ") + "[DateTime]<='" + day.ToString("yyyy-MM-dd") + "T23:59:59'";
+                }
                 if (!string.IsNullOrEmpty(startTimeCla))
                 {
                     condition = condition + (string.IsNullOrEmpty(condition) ? startTimeCla : (" and " + startTimeCla));

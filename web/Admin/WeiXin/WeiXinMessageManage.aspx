@@ -10,10 +10,9 @@
 <div id="dataList"></div>
 </form>
 <script type="text/javascript">DataList.Load('dataList');
-// The messages' days from and to (yyyy-MM-dd, the last one whole: the dates are kept as yyyy-MM-ddTHH:mm:ss) as the
-// list's DateTime, which 008 DataListBuild.weixin adds to its SQL as it comes: only dates of that form are sent.
+// The messages' days from and to (yyyy-MM-dd) as the list's DateTime "from,to", of which 008 DataListBuild.weixin
+// makes its date span (the last day whole: the dates are kept as yyyy-MM-ddTHH:mm:ss); a day of another form is left out.
 function MessageSearch() {
     var b = document.getElementById('beginAll').value, e = document.getElementById('endAll').value, d = /^\d{4}-\d{2}-\d{2}$/;
-    var t = [d.test(b) ? "[DateTime]>='" + b + "'" : '', d.test(e) ? "[DateTime]<='" + e + "T23:59:59'" : ''];
-    DataList.Load('dataList', { DateTime: t.join(t[0] && t[1] ? ' and ' : '') });
+    DataList.Load('dataList', { DateTime: (d.test(b) ? b : '') + ',' + (d.test(e) ? e : '') });
 }</script>
