@@ -31,8 +31,8 @@ namespace SolteVex.Ajax
         [AjaxMethod]
         public DataTable EIMS3_GetDataTable(string tbname, string columns, string condition, string order, int startindex, int endindex)
         {        
-            //首先判断表名是否安全
-            if (!tbname.ToLower().StartsWith("t_") || SitePublicValue.Service.IsOpenCps
+            //首先判断后台用户是否登录、表名是否安全
+            if (Shove._Convert.StrToLong(SitePublicFunction.GetCookieParas("loginid"), -1) == -1 || !tbname.ToLower().StartsWith("t_") || SitePublicValue.Service.IsOpenCps
             || SitePublicValue.Service.IsOpenFinaceReport || SitePublicValue.Service.IsOpenFinanceMgr || SitePublicValue.Service.IsOpenInnerLetter
             || SitePublicValue.Service.IsOpenIntegralSet || SitePublicValue.Service.IsOpenMember || SitePublicValue.Service.IsOpenShoppingCar
             || SitePublicValue.Service.IsOpenCashCoupon || SitePublicValue.Service.IsOpenGiftCoupon)//防御ajax相关攻击
@@ -56,8 +56,8 @@ namespace SolteVex.Ajax
         [AjaxMethod]
         public long EIMS3_DataUpdate(string tbname, string columns, string values, string condition)
         {
-            //首先判断表名是否安全
-            if (!tbname.ToLower().StartsWith("t_") || SitePublicValue.Service.IsOpenCps
+            //首先判断后台用户是否登录、表名是否安全
+            if (Shove._Convert.StrToLong(SitePublicFunction.GetCookieParas("loginid"), -1) == -1 || !tbname.ToLower().StartsWith("t_") || SitePublicValue.Service.IsOpenCps
             || SitePublicValue.Service.IsOpenFinaceReport || SitePublicValue.Service.IsOpenFinanceMgr || SitePublicValue.Service.IsOpenInnerLetter
             || SitePublicValue.Service.IsOpenIntegralSet || SitePublicValue.Service.IsOpenMember || SitePublicValue.Service.IsOpenShoppingCar
             || SitePublicValue.Service.IsOpenCashCoupon || SitePublicValue.Service.IsOpenGiftCoupon)//防御ajax相关攻击
