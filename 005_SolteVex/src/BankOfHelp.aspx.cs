@@ -42,7 +42,8 @@ public partial class Admin_Others_BankOfHelp : System.Web.UI.Page
         string result = "errorpost";
         try
         {
-            if (Request["webcon"] != null)
+            // The version above is open (the desktop reads it); the switch takes a logged-in back office user, as AdminBasePage checks.
+            if (Request["webcon"] != null && Shove._Convert.StrToLong(EIMS3_BPublicFunction.GetCookieParas("loginid"), -1) != -1)
             {
                 bool writeValue = Request["webcon"].ToString().Trim() == "true" ? true : false;
                 try
