@@ -847,7 +847,7 @@ public class EIMS3_AjaxMethod
             DataTable tempUser = null;
             try
             {
-                tempUser = dbFac.Factory.Open(CloudTempTableName.T_TempImpowerUser.ToString(), null, ("id=" + item), "", 0, 1);
+                tempUser = dbFac.Factory.Open(CloudTempTableName.T_TempImpowerUser.ToString(), null, ("id=" + Convert.StrToLong(item, 0)), "", 0, 1);
             }
             catch (Exception dbEx)
             {
