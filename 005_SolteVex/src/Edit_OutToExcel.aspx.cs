@@ -155,7 +155,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
                 if (!string.IsNullOrEmpty(Request["cnd"]))
                 {
-                    condition = Request["cnd"].ToString();
+                    condition = SitePublicFunction.GetUrlConditonPara();
                 }
             }
             else if (nId == 2 || nId == 3)
@@ -190,7 +190,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
             if (!string.IsNullOrEmpty(Request["cnd"]))
             {
-                condition = Request["cnd"].ToString() + " and Status IN (2,3) order by [DateTime] desc";
+                condition = SitePublicFunction.GetUrlConditonPara() + " and Status IN (2,3) order by [DateTime] desc";
             }
             else
             {
@@ -205,7 +205,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
             if (!string.IsNullOrEmpty(Request["cnd"]))
             {
-                condition = Request["cnd"].ToString() + " and Status=4 order by [DateTime] desc";
+                condition = SitePublicFunction.GetUrlConditonPara() + " and Status=4 order by [DateTime] desc";
             }
             else
             {
@@ -220,7 +220,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
             if (!string.IsNullOrEmpty(Request["cnd"]))
             {
-                condition = Request["cnd"].ToString() + " and Status=5 order by [DateTime] desc";
+                condition = SitePublicFunction.GetUrlConditonPara() + " and Status=5 order by [DateTime] desc";
             }
             else
             {
@@ -235,7 +235,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
             if (!string.IsNullOrEmpty(Request["cnd"]))
             {
-                condition = Request["cnd"].ToString() + " and Status=-1 order by [DateTime] desc";
+                condition = SitePublicFunction.GetUrlConditonPara() + " and Status=-1 order by [DateTime] desc";
             }
             else
             {
@@ -309,7 +309,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
             //订单详情
             if (nId == 25 && !System.String.IsNullOrEmpty(Request["cnd"]))
             {
-                condition = Request["cnd"].ToString();
+                condition = SitePublicFunction.GetUrlConditonPara();
             }
 
             enabledCol = FieldCustomer.Create(option, DeviceDataType.OrderDetail, nId, condition).Execute();
@@ -321,7 +321,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
             //个人积分动态
             if (nId == 31 && !System.String.IsNullOrEmpty(Request["cnd"]))
             {
-                condition = Request["cnd"].ToString();
+                condition = SitePublicFunction.GetUrlConditonPara();
             }
 
             enabledCol = FieldCustomer.Create(option, dataType, nId, condition).Execute();
@@ -512,7 +512,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                     }
                     if (!string.IsNullOrEmpty(Request["cnd"]))
                     {
-                        condition = Request["cnd"].ToString();
+                        condition = SitePublicFunction.GetUrlConditonPara();
                     }
                     string sql = string.Empty;
                     if (nId == 26)
@@ -989,7 +989,8 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
 
             if (!string.IsNullOrEmpty(Request["cnd"]))
             {
-                condition = Request["cnd"].ToString();
+                // 30 takes two dates (start|end), read as dates below; the others a condition of the URL's form.
+                condition = nId == 30 ? Request["cnd"].ToString() : SitePublicFunction.GetUrlConditonPara();
             }
             string tmpCount = string.Empty;
             SolteVex.Site.Business.SiteBackGroundLogic.FinanceReport report_1 = new SolteVex.Site.Business.SiteBackGroundLogic.FinanceReport();
