@@ -356,6 +356,11 @@ public class EIMS3_AjaxMethod
     /// </summary>
     public void GetNaviData()
     {
+        //条件与排序直接进入查询，只答复已登录的后台用户
+        if (Convert.StrToLong(EIMS3_BPublicFunction.GetCookieParas("loginid"), -1) == -1)
+        {
+            return;
+        }
         NavigateId = Convert.StrToInt(_context.Request["NavigateId"], -1);
         SitePublicEnum.Model type = (SitePublicEnum.Model)Convert.StrToInt(_context.Request["Option"], 0);
         string overall_condition = _context.Request["Condition"];
