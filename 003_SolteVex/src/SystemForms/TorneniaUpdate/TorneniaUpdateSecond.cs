@@ -700,7 +700,13 @@ namespace SolteVex.SystemForms.TorneniaUpdate
 					}));
                     if (service != null)
                     {
-                        this.AccessAPI(service, "CancelUpdateDataVersion", new object[0]);
+                        // Signed as UpdateDataVersion is: the timestamp, then MD5 of it and PublicKey.
+                        string dateTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                        this.AccessAPI(service, "CancelUpdateDataVersion", new object[]
+						{
+							dateTime,
+							Encrypt.MD5(dateTime + SitePublicFunction.PublicKey)
+						});
                     }
                 }
                 // BeginInvoke returns at once, so this thread does not sit waiting on ShowMsg.

@@ -553,8 +553,23 @@ namespace SolteVex.Site.Business.API
         /// </summary>
         /// <returns></returns>
         [WebMethod]
-        public DataTable CancelUpdateDataVersion()
+        public DataTable CancelUpdateDataVersion(string timestamp, string sign)
         {
+            //时间戳检查
+            try
+            {
+                DateTime time = DateTime.Parse(timestamp);
+                if (time.AddMinutes(15) < DateTime.Now)
+                    return APIMethod.dtResult("-1001", "签名错误");
+            }
+            catch
+            {
+                return APIMethod.dtResult("-1005", "时间格式不正确");
+            }
+            //检查签名
+            if (!SitePublicFunction.CheckSign(sign, SitePublicFunction.PublicKey, timestamp))
+                return APIMethod.dtResult("-1001", "签名错误");
+
             _isCancelUpdate = true;
             _isUpdateFinish = true;
             RuntimeLog.Write.Info("#Update -->CancelUpdateDataVersion 取消升级，已有进度:" + (_updateProcess / 15.0).ToString());
