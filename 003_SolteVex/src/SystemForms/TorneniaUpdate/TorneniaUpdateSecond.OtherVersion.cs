@@ -649,7 +649,8 @@ namespace SolteVex.SystemForms.TorneniaUpdate
                     SolteVex.PublicClass.CommonWebService _adoHelper = this.GetService(domain);
                     if (_adoHelper != null)
                     {
-                        this.AccessAPI(_adoHelper, "CancelUpdateDataVersion");
+                        string date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                        this.AccessAPI(_adoHelper, "CancelUpdateDataVersion", date, Shove._Security.Encrypt.MD5(date + PublicFunction.m_Key));
                     }
                 }
                 if (this.IsHandleCreated)

@@ -859,8 +859,31 @@ namespace SolteVex.Site.Business.API
         /// </summary>
         /// <returns></returns>
         [WebMethod]
-        public DataTable CancelUpdateDataVersion()
+        public DataTable CancelUpdateDataVersion(string timestamp, string sign)
         {
+            #region 验证:时间戳有效性，签名正确性
+
+            try
+            {
+                DateTime clientTime = DateTime.Parse(timestamp);
+                if (clientTime.AddMinutes(15) < DateTime.Now)
+                {
+                    return APIMethod.dtResult("-1001", "签名错误");
+                }
+            }
+
+            catch
+            {
+                return APIMethod.dtResult("-1005", "时间格式不正确");
+            }
+
+            // 签名正确性
+            if (!SitePublicFunction.CheckSign(sign, SitePublicFunction.PublicKey, new string[] { timestamp }))
+            {
+                return APIMethod.dtResult("-1001", "签名错误");
+            }
+            #endregion 验证:时间戳有效性，签名正确性
+
             _isCancelUpdate = true;
             _isUpdateFinish = true;
 
