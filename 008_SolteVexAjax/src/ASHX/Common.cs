@@ -40,6 +40,9 @@ namespace SolteVex.Ajax.ASHX
             string actionMsg = string.Empty;
 
             string field = _context.Request.Form["field"];
+            //只累加点击次数字段(可带设备前缀)
+            if (field == null || !System.Text.RegularExpressions.Regex.IsMatch(field, "^((M|W|App)_)?ClickCount$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                return;
 
             int nId = _Convert.StrToInt(_context.Request.Form["nid"], -1);
             int id = _Convert.StrToInt(_context.Request.Form["id"], -1);
