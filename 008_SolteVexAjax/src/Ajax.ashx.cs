@@ -2673,7 +2673,8 @@ namespace SolteVex.Ajax
         public bool UpdateCustomerData(int tableId, string fields, string values, string condition)
         {
             tableId -= 10000;//客户资料库表ID
-            if (tableId <= 0 || string.IsNullOrEmpty(fields) || string.IsNullOrEmpty(values)) return false;
+            //后台用户未登录时退出
+            if (Shove._Convert.StrToLong(SitePublicFunction.GetCookieParas("loginid"), -1) == -1 || tableId <= 0 || string.IsNullOrEmpty(fields) || string.IsNullOrEmpty(values)) return false;
             if (!(",10,17,2,5,7,25,26,12,18,3,6,27,28,29,30,11,16,84,".Contains("," + tableId + ",")))
             {
                 return false;
@@ -2692,6 +2693,13 @@ namespace SolteVex.Ajax
                 string sql = string.Empty;
                 for (int i = 0; i < fieldsList.Length; i++)
                 {
+                    //字段须为列名，值须为数字、true/false或该字段加减乘除一个数字
+                    if (!System.Text.RegularExpressions.Regex.IsMatch(fieldsList[i], "^\\w+$") || !System.Text.RegularExpressions.Regex.IsMatch(valuesList[i],
+                        "^(true|false|-?\\d+(\\.\\d+)?|" + fieldsList[i] + "\\s*[-+*/]\\s*\\d+(\\.\\d+)?)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                    {
+                        fac.Close();
+                        return false;
+                    }
                     if (System.Text.RegularExpressions.Regex.IsMatch(valuesList[i], "[+-\\\\*/]"))
                     {
                         sql += ",[" + fieldsList[i] + "]= case when " + fieldsList[i] + " is null then " + valuesList[i].ToLower().Replace(fieldsList[i].ToLower(), "0") + " else " + valuesList[i] + " end";
