@@ -2815,7 +2815,8 @@ namespace SolteVex.Ajax
         public bool DeleteCustomerData(int tableId, string condition)
         {
             tableId -= 10000;//客户资料库表ID
-            if (tableId <= 0) return false;
+            //后台用户未登录时退出
+            if (Shove._Convert.StrToLong(SitePublicFunction.GetCookieParas("loginid"), -1) == -1 || tableId <= 0) return false;
             condition = SitePublicFunction.GetUrlConditonPara(condition);
             if (String.IsNullOrEmpty(condition)) return false;
             if (!(",10,17,2,5,7,25,26,12,18,3,6,27,28,29,30,".Contains("," + tableId + ",")))

@@ -10,8 +10,8 @@ using Xunit;
 namespace SolteVex.Tests.Ajax
 {
     /// <summary>
-    /// The AjaxPro method UpdateCustomerData (SolteVex.Ajax.Ajax) as AjaxPro's
-    /// handler runs it, on the seeded site database: the news of table 10 (sent as 10010) changed
+    /// The AjaxPro methods UpdateCustomerData and DeleteCustomerData (SolteVex.Ajax.Ajax) as AjaxPro's
+    /// handler runs them, on the seeded site database: the news of table 10 (sent as 10010) changed
     /// for a back-office user.
     /// </summary>
     public class AjaxCustomerDataTests : SiteDatabaseTests
@@ -47,6 +47,16 @@ namespace SolteVex.Tests.Ajax
             // Another column is no value: the count stays.
             Assert.Equal(false, Invoke("UpdateCustomerData", "{\"tableId\":10010,\"fields\":\"ClickCount\",\"values\":\"TypeId\",\"condition\":\"Id:1\"}", Login));
             Assert.Equal(6L, ClickCount());
+        }
+
+        [Fact]
+        public void OnlyABackOfficeUserDeletes()
+        {
+            Assert.Equal(false, Invoke("DeleteCustomerData", "{\"tableId\":10010,\"condition\":\"Id:3\"}", null));
+            Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_News where Id = 3")));
+
+            Assert.Equal(true, Invoke("DeleteCustomerData", "{\"tableId\":10010,\"condition\":\"Id:3\"}", Login));
+            Assert.Equal(0L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_News where Id = 3")));
         }
     }
 }
