@@ -2906,6 +2906,9 @@ namespace SolteVex.Ajax
                 savePath = System.IO.Path.Combine(tempPath
                     , System.DateTime.Now.ToString("yyyyMMddHHmmss_ffff", System.Globalization.DateTimeFormatInfo.InvariantInfo) + ".jpg");
             }
+            //保存路径须在上传目录内
+            string uploadPath = System.IO.Path.GetFullPath(System.Web.HttpContext.Current.Server.MapPath("/Images/Upload")).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            if (!System.IO.Path.GetFullPath(System.Web.HttpContext.Current.Server.MapPath(savePath)).StartsWith(uploadPath, StringComparison.OrdinalIgnoreCase)) return string.Empty;
             int width = 0;
             int height = 0;
             if (SolteVex.Site.Business.SitePublicFunction.WordToImage(str, font, color, savePath, out width, out height))
