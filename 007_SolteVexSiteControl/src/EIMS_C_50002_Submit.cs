@@ -95,8 +95,8 @@ namespace SolteVex.Site.Control
 
             #region 验证验证码是否正确
 
-            // Valid returns 1 on success, -1 for a wrong code, 0 when expired and 2 when refreshed
-            // too often. Any other value stops silently.
+            // Valid returns 1 on success, -1 for a wrong code, 0 when expired or already used, and 2
+            // when refreshed too often. Any other value stops silently.
             int code = ckCode.Valid(inCheckCode.Value);//验证返回状态
             switch (code)
             {

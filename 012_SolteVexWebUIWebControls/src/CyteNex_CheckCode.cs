@@ -271,7 +271,7 @@ namespace SolteVex.Web.UI.WebControls
         /// 验证输入值是否合法,验证码登录
         /// </summary>
         /// <param name="input">验证的字符</param>
-        /// <returns>0:验证码无效;1:验证码正确;-1:验证失败</returns>
+        /// <returns>0:验证码无效(过期或已用过);1:验证码正确;-1:验证失败</returns>
         public int Valid(string input)
         {
             return Valid(input, SitePublicFunction.GetCookieParas("Code" + CachePage.RequestUrlKey, false));
@@ -293,13 +293,21 @@ namespace SolteVex.Web.UI.WebControls
                 {
 
                     if (_Convert.StrToInt(input.Trim().ToLower(), 0) == _Convert.StrToInt(strCode[0].ToLower(), 0))
-                        return 1;
+                        return UseUp(Code);
                 }
                 else if (input.Trim().ToLower() == strCode[0].ToLower())
-                    return 1;
+                    return UseUp(Code);
             }
             catch { }
             return -1;
+        }
+
+        /// <summary>
+        /// 一个验证码只能用一次:第一次答对时记下(在它有效的5分钟内),再用时返回0
+        /// </summary>
+        private static int UseUp(string Code)
+        {
+            return HttpRuntime.Cache.Add("CheckCode" + Code, true, null, DateTime.Now.AddMinutes(5), Cache.NoSlidingExpiration, CacheItemPriority.NotRemovable, null) == null ? 1 : 0;
         }
 
         protected override void Render(HtmlTextWriter output)

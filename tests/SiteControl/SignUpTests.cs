@@ -91,15 +91,16 @@ namespace SolteVex.Tests.SiteControl
 
         /// <summary>
         /// The page as the browser posts it back after the check-code image was shown: with the
-        /// check-code cookie (code 1234) the image set, and the code typed in.
+        /// check-code cookie (the code given) the image set, and the code typed in. A code is good
+        /// for one sign-up, so each sign-up comes with its own.
         /// </summary>
-        private static SignUpTests WithCheckCode()
+        private static SignUpTests WithCheckCode(string typed)
         {
             FakeRequest.Create("EIMS_C_40001.aspx", "", "a=1");
             string name = "Code" + CachePage.RequestUrlKey + SitePublicFunction.GetSiteId();
-            string code = new Shove._Security.Encrypt().EncryptString("1234," + DateTime.Now.ToString());
+            string code = new Shove._Security.Encrypt().EncryptString(typed + "," + DateTime.Now.ToString());
             SignUpTests test = new SignUpTests(name + "=" + HttpUtility.UrlEncode(code));
-            test.Input("_inCheckCode").Value = "1234";
+            test.Input("_inCheckCode").Value = typed;
             test._Form.Controls.Add(new CyteNex_CheckCode() { ID = Tag + "_CheckCode" });
             return test;
         }
@@ -151,11 +152,11 @@ namespace SolteVex.Tests.SiteControl
         public void ASignUpWritesTheUserAndASecondOfTheSameNameIsRefused()
         {
             CreateDatabase();
-            SignUpTests first = WithCheckCode();
+            SignUpTests first = WithCheckCode("4321");
             Assert.Equal("||", first.Run("member01", "secret1", "secret1") + first.Tip("_checkCodeTip"));
             Assert.Equal(1L, NavigateDatabase.Scalar("select count(*) from T_Users where Name='member01'"));
 
-            SignUpTests second = WithCheckCode();
+            SignUpTests second = WithCheckCode("5678");
             Assert.Equal("该账户名已被注册||", second.Run("member01", "secret2", "secret2"));
             Assert.Equal(1L, NavigateDatabase.Scalar("select count(*) from T_Users where Name='member01'"));
         }

@@ -47,6 +47,15 @@ namespace SolteVex.Tests.WebControls
         }
 
         [Fact]
+        public void ARightCodeIsAcceptedOnlyOnce()
+        {
+            CyteNex_CheckCode check = new CyteNex_CheckCode();
+            string code = Issued("Q7ZW", DateTime.Now);
+            Assert.Equal(1, check.Valid("Q7ZW", code));
+            Assert.Equal(0, check.Valid("Q7ZW", code));
+        }
+
+        [Fact]
         public void ValueThatIsNoIssuedCodeIsRefused()
         {
             CyteNex_CheckCode check = new CyteNex_CheckCode();
