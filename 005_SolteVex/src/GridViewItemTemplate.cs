@@ -341,6 +341,7 @@ public class GridViewItemTemplate : ITemplate
             {
                 box.Text = Regex.Replace(box.Text, "<.*?>", "");
             }
+            box.Text = System.Web.HttpUtility.HtmlEncode(box.Text);
         }
     }
 
@@ -355,6 +356,7 @@ public class GridViewItemTemplate : ITemplate
             {
                 box.Text = Regex.Replace(box.Text, "<.*?>", "");
             }
+            box.Text = System.Web.HttpUtility.HtmlEncode(box.Text);
         }
     }
     private void IndentImagesDataBinding(object sender, EventArgs e)//等级图片绑定

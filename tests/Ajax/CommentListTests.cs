@@ -84,5 +84,28 @@ namespace SolteVex.Tests.Ajax
 
             Assert.Equal(0L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_NewsComments")));
         }
+
+        /// <summary>
+        /// The list of the news column's comments (DataList.Get through EIMS_DataList1.ascx) shows a comment as
+        /// the visitor wrote it: the marks in its text are text, not markup of the back office page.
+        /// </summary>
+        [Fact]
+        public void ACommentsTextIsListedAsText()
+        {
+            string msg = string.Empty;
+            Assert.True(SolteVex.Web.UI.WebControls.PublicFunction.NewsComment(DateTime.Now.ToString("s"), "Ann", -1, 1, "I <i>like</i> it", true, ref msg), msg);
+            // LoadControl takes the list's class from where the web host's compiler leaves it
+            object built = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(System.Web.Compilation.BuildManager).Assembly.GetType("System.Web.Compilation.BuildManagerCacheItem"));
+            built.GetType().GetField("Type").SetValue(built, typeof(WeiXinMessageListTests.Grid));
+            ((System.Collections.IDictionary)typeof(System.Web.Compilation.BuildManager).GetField("buildCache", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))["/Admin/Controls/EIMS_DataList1.ascx"] = built;
+
+            HttpContext context = FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Get",
+                "Option=" + (int)SitePublicEnum.Model.comment + "&DataType=1&NavigateId=1&PageSize=20&PageIndex=1&EnablePaging=true&Condition=");
+            new EIMS3_AjaxHandler().ProcessRequest(context);
+            context.Response.Flush();
+            string list = PageAjaxHandlerTests.Output(context);
+
+            Assert.Contains("I &lt;i&gt;like&lt;/i&gt; it", list);
+        }
     }
 }

@@ -18,7 +18,7 @@ namespace SolteVex.Tests.Ajax
     public class WeiXinMessageListTests : SiteDatabaseTests
     {
         /// <summary>The list control (Admin/Controls/EIMS_DataList1.ascx) with the controls of its markup.</summary>
-        private class Grid : EIMS_DataGrid1
+        internal class Grid : EIMS_DataGrid1
         {
             public Grid()
             {
