@@ -366,9 +366,9 @@ namespace SolteVex
                                 baidu_IsMove = false;
                             }
                             baidu_InputUserName = GetBaiduInfo(11128);
-                            baidu_InputPassword = Shove._Security.Encrypt.DecryptSES(GetBaiduInfo(11129), SolteVex.Site.Business.SitePublicFunction.PublicKey, "utf-8");
+                            baidu_InputPassword = GetBaiduInfo(11129);
                             baidu_Code = GetBaiduInfo(11133);
-                            url = siteUrl + "/Admin/VisitSatistics/FlowStatisticsCode.aspx?bdEmail=" + PublicValue.currentLoginedUser.email + "&bdUserID=" + bd_userId + "&bdSiteID=" + bd_siteid + "&bdName=" + baidu_InputUserName + "&bdPassWord=" + baidu_InputPassword;
+                            url = siteUrl + "/Admin/VisitSatistics/FlowStatisticsCode.aspx?bdEmail=" + Uri.EscapeDataString(PublicValue.currentLoginedUser.email ?? "") + "&bdUserID=" + bd_userId + "&bdSiteID=" + bd_siteid + "&bdName=" + Uri.EscapeDataString(baidu_InputUserName) + "&bdPassWord=" + Uri.EscapeDataString(baidu_InputPassword);
                         }
                     }
                     else
