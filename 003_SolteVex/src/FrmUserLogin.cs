@@ -398,7 +398,8 @@ namespace SolteVex
             // database, saved last user and history all key on the server's id.
             _eimsid = soft_user_id;
 
-            tbEIMSID.Text = _eimsid.ToString();
+            // Controls are touched on the form's own thread, as this method runs on a worker.
+            this.Invoke(new Methoddelegate(delegate { tbEIMSID.Text = _eimsid.ToString(); }));
 
             // Both counters start one past the server result, e.g. re = 4 gives 5.
             AppConfig.App_Login_Count_Server = Convert.ToInt32(re) + 1;
@@ -474,8 +475,10 @@ namespace SolteVex
             PublicValue.systemConfig.last_login_user = _eimsid.ToString();
             // The password is stored encrypted only when remember password is checked, and
             // is_record_password decides whether Check_Auto_Login and tbEIMSID_TextChanged read it back.
-            PublicValue.systemConfig.is_record_password = cbRember.Checked ? Int16.Parse("1") : Int16.Parse("0");
-            PublicValue.systemConfig.last_login_password = cbRember.Checked ? MessageClient.Security.EncryptSES(_password, PublicFunction.m_Key) : "";
+            bool remember = false;
+            this.Invoke(new Methoddelegate(delegate { remember = cbRember.Checked; }));
+            PublicValue.systemConfig.is_record_password = remember ? Int16.Parse("1") : Int16.Parse("0");
+            PublicValue.systemConfig.last_login_password = remember ? MessageClient.Security.EncryptSES(_password, PublicFunction.m_Key) : "";
             PublicValue.systemConfig.Save();
             PublicValue.currentLoginedUser.SetLoginedState(_eimsid, soft_owner_id, soft_user_id, site_owner_id,
                     name, reality_name, default_identity, soft_type, Shove._Convert.StrToDateTime(register_time, DateTime.Now.ToString()), Shove._Convert.StrToDateTime(last_login_time, DateTime.Now.ToString()), last_login_ip,

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using SolteVex.Tests.MessageClient;
+using Xunit;
+
+namespace SolteVex.Tests.Desktop
+{
+    /// <summary>
+    /// The login form (FrmUserLogin): Login hands "id,password" to DoLogin on a worker thread, which
+    /// logs in at the cloud server (the stand-in, started in the test process) while the form's own
+    /// thread keeps its message loop.
+    /// </summary>
+    public class UserLoginTests
+    {
+        public UserLoginTests()
+        {
+            CloudFixture.Start();
+        }
+
+        [Fact]
+        public void LoginPutsTheServersIdInTheBoxOnTheFormsThread()
+        {
+            string userDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ElbeMex Data", "10001");
+            string history = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "History.xml");
+            bool hadUserDir = Directory.Exists(userDir), hadHistory = File.Exists(history);
+            string lastUser = PublicValue.systemConfig.last_login_user, lastPassword = PublicValue.systemConfig.last_login_password;
+            short recordPassword = PublicValue.systemConfig.is_record_password;
+
+            FrmUserLogin form = null;
+            int formThread = 0, changedOn = 0;
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Thread ui = new Thread(() =>
+            {
+                form = new FrmUserLogin();
+                IntPtr handle = form.Handle;
+                Control id = (Control)typeof(FrmUserLogin).GetField("tbEIMSID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                // The id as typed, with a space after it (Login trims it before it logs in).
+                id.Text = "10001 ";
+                id.TextChanged += delegate { changedOn = Thread.CurrentThread.ManagedThreadId; };
+                formThread = Thread.CurrentThread.ManagedThreadId;
+                ready.Set();
+                Application.Run();
+            });
+            ui.IsBackground = true;
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ready.WaitOne();
+            try
+            {
+                // This test's thread is the worker that Login starts.
+                typeof(FrmUserLogin).GetMethod("DoLogin", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { "10001,demo123" });
+
+                Assert.True(form.flag);
+                Assert.Equal(formThread, changedOn);
+            }
+            finally
+            {
+                form.Invoke((MethodInvoker)delegate { form.Dispose(); Application.ExitThread(); });
+                PublicValue.systemConfig.last_login_user = lastUser;
+                PublicValue.systemConfig.last_login_password = lastPassword;
+                PublicValue.systemConfig.is_record_password = recordPassword;
+                PublicValue.systemConfig.Save();
+                if (!hadUserDir && Directory.Exists(userDir)) Directory.Delete(userDir, true);
+                if (!hadHistory) File.Delete(history);
+            }
+        }
+    }
+}
