@@ -1083,6 +1083,7 @@ namespace SolteVex
             this.lnkLast.TabStop = true;
             this.lnkLast.Tag = "last";
             this.lnkLast.Text = "末 页";
+            this.lnkLast.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkFirst_LinkClicked);
             // 
             // lnkPrev
             // 
@@ -1094,6 +1095,7 @@ namespace SolteVex
             this.lnkPrev.TabStop = true;
             this.lnkPrev.Tag = "prev";
             this.lnkPrev.Text = "上一页";
+            this.lnkPrev.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkFirst_LinkClicked);
             // 
             // lnkFirst
             // 
@@ -1105,6 +1107,7 @@ namespace SolteVex
             this.lnkFirst.TabStop = true;
             this.lnkFirst.Tag = "first";
             this.lnkFirst.Text = "首 页";
+            this.lnkFirst.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkFirst_LinkClicked);
             // 
             // lnkNext
             // 
@@ -1116,6 +1119,7 @@ namespace SolteVex
             this.lnkNext.TabStop = true;
             this.lnkNext.Tag = "next";
             this.lnkNext.Text = "下一页";
+            this.lnkNext.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkFirst_LinkClicked);
             // 
             // imageList1
             // 
