@@ -615,13 +615,21 @@ namespace SolteVex
         }
 
         /// <summary>
-        /// Strips every occurrence of each unit text anywhere in the string, not only a trailing
-        /// suffix, to leave the numeric part. For example, "12px" gives "12" and "1.5em" gives
-        /// "1.5". Callers then recover the unit by removing this result from the original text.
+        /// Strips the unit text that ends the value right after its number, to leave the numeric
+        /// part. For example, "12px" gives "12" and "1.5em" gives "1.5", while a keyword such as
+        /// "inherit" comes back whole. Callers then recover the unit by removing this result from
+        /// the original text.
         /// </summary>
         private string ReplaceUnit(string value)
         {
-            return value.Replace("px", "").Replace("pt", "").Replace("in", "").Replace("cm", "").Replace("mm", "").Replace("pc", "").Replace("em", "").Replace("ex", "").Replace("%", "");
+            foreach (string unit in new string[] { "px", "pt", "in", "cm", "mm", "pc", "em", "ex", "%" })
+            {
+                if (value.Length > unit.Length && value.EndsWith(unit) && char.IsDigit(value[value.Length - unit.Length - 1]))
+                {
+                    return value.Substring(0, value.Length - unit.Length);
+                }
+            }
+            return value;
         }
 
         private void cbZindex_TextUpdate(object sender, EventArgs e)

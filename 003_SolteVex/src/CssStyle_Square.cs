@@ -582,12 +582,19 @@ namespace SolteVex
         }
 
         /// <summary>
-        /// Removes every unit token wherever it occurs in the string, leaving the number. Example:
-        /// "12em" gives "12". "auto" contains no token and comes back unchanged.
+        /// Removes the unit token that ends the value right after its number, leaving the number.
+        /// Example: "12em" gives "12". A keyword such as "auto" or "inherit" comes back unchanged.
         /// </summary>
         private string ReplaceUnit(string value)
         {
-            return value.Replace("px", "").Replace("pt", "").Replace("in", "").Replace("cm", "").Replace("mm", "").Replace("pc", "").Replace("em", "").Replace("ex", "").Replace("%", ""); ;
+            foreach (string unit in new string[] { "px", "pt", "in", "cm", "mm", "pc", "em", "ex", "%" })
+            {
+                if (value.Length > unit.Length && value.EndsWith(unit) && char.IsDigit(value[value.Length - unit.Length - 1]))
+                {
+                    return value.Substring(0, value.Length - unit.Length);
+                }
+            }
+            return value;
         }
 
         /// <summary>
