@@ -47,14 +47,14 @@ namespace SolteVex
             {
                 return;
             }
-            // Run() is only called when the thread reports Running. If it is in another state,
-            // only JumpSleep is set. A task that is not running is never restarted from here.
-            if (PublicValue.threadUpdate.ThreadState == System.Threading.ThreadState.Running)
+            // Run() is called when the task has not been started (state 0). A running task (1) is
+            // left as it is, and only JumpSleep is set.
+            if (PublicValue.threadUpdate.ThreadState == 0)
             {
                 PublicValue.threadUpdate.Run();
             }
-            // Set on every load, not just in the Running branch, so a sleeping update task is
-            // woken as soon as the popup opens.
+            // Set on every load, not just when the task is started here, so a sleeping update
+            // task is woken as soon as the popup opens.
             PublicValue.threadUpdate.JumpSleep = true;
         }
 

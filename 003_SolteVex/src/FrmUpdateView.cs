@@ -218,7 +218,7 @@ namespace SolteVex
             // With no update thread there is nothing to show, and the thread is not touched.
             if (PublicValue.threadUpdate == null) return;
 
-            if (PublicValue.threadUpdate.ThreadState == 1) // ThreadUpdate keeps its state as an int: 1 running
+            if (PublicValue.threadUpdate.ThreadState == 0) // ThreadUpdate keeps its state as an int: 0 not started, 1 running
             {
                 PublicValue.threadUpdate.Run();
             }
