@@ -1110,7 +1110,9 @@ namespace SolteVex.PublicClass
                 {
                 // Server restore steps run in order, each tried whether or not an earlier one
                 // succeeded, so a backup that does not exist is skipped. When the connection could
-                // not be made, it is closed and the whole pass starts again with a new connection.
+                // not be made, it is closed and the whole pass starts again with a new connection,
+                // at most three passes, so an unreachable server ends the rollback.
+                int passes = 0;
                 l1:
                     bool boolRet = true;
                     string clientTag = site.UnifyId.ToString() + "_" + SolteVex.MessageClient.Security.MD5(site.UnifyId.ToString() + site.FtpIp + site.FtpUser + site.FtpPass + site.FtpPort.ToString()).ToLower();
@@ -1156,7 +1158,7 @@ namespace SolteVex.PublicClass
                     remote.CloseConnect();
                     remote.Dispose();
                     System.Threading.Thread.Sleep(100);
-                    if (!boolRet && !connected)
+                    if (!boolRet && !connected && ++passes < 3)
                         goto l1;
                 }
             }

@@ -1305,7 +1305,9 @@ namespace SolteVex.PublicClass
                     bool HasError;
                     // HasError is true while every rename so far succeeded. The do-while repeats
                     // the whole FTP pass, with a new connection each time, until one pass has all
-                    // renames succeed. There is no limit on the number of passes.
+                    // renames succeed, at most three passes, so an unreachable server ends the
+                    // rollback.
+                    int passes = 0;
                     do
                     {
                         HasError = true;
@@ -1368,7 +1370,7 @@ namespace SolteVex.PublicClass
                         ftp.Dispose();
                         System.Threading.Thread.Sleep(100);
                     }
-                    while (!HasError);                    
+                    while (!HasError && ++passes < 3);                    
                 }
             }
 
