@@ -100,9 +100,8 @@ namespace SolteVex
             {
                 if (client.Connect(ref f))
                 {
-                    client.UpLoadFile(clientpath, remoterpath);
+                    flag = client.UpLoadFile(clientpath, remoterpath);
                 }
-                flag = true;
             }
             catch
             {
@@ -137,9 +136,8 @@ namespace SolteVex
                     // fail on a missing directory.
                     if (!Directory.Exists(Path.GetDirectoryName(clientpath)))
                         Directory.CreateDirectory(Path.GetDirectoryName(clientpath));
-                    client.DownFile(remoterpath, clientpath);
+                    flag = client.DownFile(remoterpath, clientpath);
                 }
-                flag = true;
             }
             catch
             {
@@ -501,10 +499,9 @@ namespace SolteVex
         {
             try
             {
-                // A successful fetch allows download without comparing versions.
-                if (GetFtpProjectFile(site)) return true;
-                // Reached only when the fetch failed. The server side then reads whatever
-                // temporary copy exists, or -1.
+                // Without the server's project file there is nothing to download. With it, the
+                // local version must not be above the server's.
+                if (!GetFtpProjectFile(site)) return false;
                 if (GetClientVersionForFTP(site) <= GetFtpVersionForFTP(site))
                 {
                     return true;
