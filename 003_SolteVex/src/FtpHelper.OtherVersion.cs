@@ -96,11 +96,8 @@ namespace SolteVex
             {
                 if (client.Connect(ref c))
                 {
-                    client.UpLoadFile(clientpath, remoterpath);
+                    bUpDateFile = client.UpLoadFile(clientpath, remoterpath);
                 }
-                // Set to true even when Connect returns false, so a failed connection still
-                // reports success.
-                bUpDateFile = true;
             }
             catch
             {
@@ -128,10 +125,8 @@ namespace SolteVex
                     {
                         Directory.CreateDirectory(Path.GetDirectoryName(clientpath));
                     }
-                    client.DownFile(remoterpath, clientpath);
+                    bDownLoadFile = client.DownFile(remoterpath, clientpath);
                 }
-                // Same as upload: true whenever no exception was thrown, connected or not.
-                bDownLoadFile = true;
             }
             catch
             {
@@ -489,11 +484,11 @@ namespace SolteVex
         {
             try
             {
-                // A successful download alone allows download; versions are compared only when it
-                // returned false.
-                if (GetFtpProjectFile(site))
+                // Without the server's project file there is nothing to download. With it, the
+                // local version must not be above the server's.
+                if (!GetFtpProjectFile(site))
                 {
-                    return true;
+                    return false;
                 }
                 if (GetClientVersionForFTP(site) <= GetFtpVersionForFTP(site))
                 {
