@@ -105,6 +105,7 @@ namespace SolteVex.SystemForms
             _Identifying = identifying;
 
             _ftpServerIP = ftpServerIP;
+            _ftpServerPort = ftpServerPort;
             _ftpUserID = ftpUserID;
             _ftpPassword = ftpPassword;
             _ftpRootPath = ftpRootPath;
