@@ -57,19 +57,27 @@ namespace SolteVex.Tests.Desktop
             return free;
         }
 
-        [Fact]
-        public void A_rollback_whose_FTP_server_does_not_answer_ends()
+        private void AddSite(string ftpIp, int ftpPort, string ftpUser, string ftpPass)
         {
             using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + Path.Combine(userDir, "eims3.s3db")))
             using (SQLiteCommand cmd = new SQLiteCommand("insert into t_sites ([UnifyId],[Name],[company_name],[OwnerId],[CreaterId],[Source],[ftp_ip],[ftp_port],[ftp_username],[ftp_password],[FtpRootDir]) "
-                + "values (@id, 'upgraded', 'Example Co', @user, @user, 1, '127.0.0.1', @port, 'demo', 'demo', '/www')", conn))
+                + "values (@id, 'upgraded', 'Example Co', @user, @user, 1, @ip, @port, @ftpuser, @ftppass, '/www')", conn))
             {
                 conn.Open();
                 cmd.Parameters.AddWithValue("@id", SiteId);
                 cmd.Parameters.AddWithValue("@user", LocalUser);
-                cmd.Parameters.AddWithValue("@port", FreePort());
+                cmd.Parameters.AddWithValue("@ip", ftpIp);
+                cmd.Parameters.AddWithValue("@port", ftpPort);
+                cmd.Parameters.AddWithValue("@ftpuser", ftpUser);
+                cmd.Parameters.AddWithValue("@ftppass", ftpPass);
                 cmd.ExecuteNonQuery();
             }
+        }
+
+        [Fact]
+        public void A_rollback_whose_FTP_server_does_not_answer_ends()
+        {
+            AddSite("127.0.0.1", FreePort(), "demo", "demo");
 
             // As TorneniaUpdateSecond builds it for a server site upgrade, which the update gateway refused.
             UpgradeClass upgrade = new UpgradeClass(null, null, null, false, false, true);
@@ -77,6 +85,17 @@ namespace SolteVex.Tests.Desktop
             rollback.Start();
 
             Assert.True(rollback.Join(TimeSpan.FromSeconds(60)));
+            Assert.True(upgrade.CancelUpdate);
+        }
+
+        [Fact]
+        public void A_rollback_of_a_site_without_FTP_settings_ends()
+        {
+            AddSite("", 21, "", "");
+
+            UpgradeClass upgrade = new UpgradeClass(null, null, null, false, false, true);
+            upgrade.RollbackOption();
+
             Assert.True(upgrade.CancelUpdate);
         }
     }

@@ -188,7 +188,9 @@ namespace SolteVex.SystemForms
 
             // After this, AllFinishedPercent returns 0 and _ChangeTransStatus does nothing.
             _TansStatusList = null;
-            _RefreshStatus.Stop();
+            // Without server, user or password the constructor made no timer.
+            if (_RefreshStatus != null)
+                _RefreshStatus.Stop();
         }
 
         #endregion
