@@ -147,16 +147,19 @@ namespace SolteVex
         }
 
         /// <summary>
-        /// Deletes every listed unit text anywhere in the string, not only at the end. For example,
-        /// "12pt" becomes "12" and "50%" becomes "50".
+        /// Deletes the listed unit text that ends the value right after its number. For example,
+        /// "12pt" becomes "12" and "50%" becomes "50", while "inherit" stays whole.
         /// </summary>
         private string ReplaceUnit(string value)
         {
-           return  value.Replace("px", "").Replace("pt", "")
-                        .Replace("in", "").Replace("cm", "")
-                        .Replace("mm", "").Replace("pc", "")
-                        .Replace("em", "").Replace("ex", "")
-                        .Replace("%", "");
+            foreach (string unit in new string[] { "px", "pt", "in", "cm", "mm", "pc", "em", "ex", "%" })
+            {
+                if (value.Length > unit.Length && value.EndsWith(unit) && char.IsDigit(value[value.Length - unit.Length - 1]))
+                {
+                    return value.Substring(0, value.Length - unit.Length);
+                }
+            }
+            return value;
         }
 
         /// <summary>

@@ -561,12 +561,19 @@ namespace SolteVex
         }
 
         /// <summary>
-        /// Removes each unit token wherever it occurs, in the order listed. Example: "12px" gives
-        /// "12" and "50%" gives "50".
+        /// Removes the unit token that ends the value right after its number. Example: "12px" gives
+        /// "12" and "50%" gives "50"; a keyword such as "inherit" comes back unchanged.
         /// </summary>
         private string ReplaceUnit(string value)
         {
-            return value.Replace("px", "").Replace("pt", "").Replace("in", "").Replace("cm", "").Replace("mm", "").Replace("pc", "").Replace("em", "").Replace("ex", "").Replace("%", "");
+            foreach (string unit in new string[] { "px", "pt", "in", "cm", "mm", "pc", "em", "ex", "%" })
+            {
+                if (value.Length > unit.Length && value.EndsWith(unit) && char.IsDigit(value[value.Length - unit.Length - 1]))
+                {
+                    return value.Substring(0, value.Length - unit.Length);
+                }
+            }
+            return value;
         }
 
         /// <summary>

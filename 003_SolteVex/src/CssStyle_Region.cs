@@ -149,13 +149,19 @@ namespace SolteVex
         }
 
         /// <summary>
-        /// Strips every listed unit substring wherever it occurs, not only a suffix. "em" is
-        /// removed before "ex".
+        /// Strips the listed unit that ends the value right after its number; a keyword such as
+        /// "inherit" comes back whole.
         /// </summary>
         private string ReplaceUnit(string value)
         {
-            return value.Replace("px", "").Replace("pt", "").Replace("in", "").Replace("cm", "")
-                .Replace("mm", "").Replace("pc", "").Replace("em", "").Replace("ex", "").Replace("%", "");
+            foreach (string unit in new string[] { "px", "pt", "in", "cm", "mm", "pc", "em", "ex", "%" })
+            {
+                if (value.Length > unit.Length && value.EndsWith(unit) && char.IsDigit(value[value.Length - unit.Length - 1]))
+                {
+                    return value.Substring(0, value.Length - unit.Length);
+                }
+            }
+            return value;
         }
 
         /// <summary>

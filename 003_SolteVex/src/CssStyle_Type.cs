@@ -133,9 +133,16 @@ namespace SolteVex {
         /// <param name="value">记录值</param>
         /// <returns>只包含数值的值</returns>
         private string ReplaceUnit( string value ) {
-           // Removes each unit text wherever it appears in the value, not just at the end. For
-           // example, "14pt" gives "14" and "1.5em" gives "1.5".
-           return value.Replace( "px", "" ).Replace( "pt", "" ).Replace( "in", "" ).Replace( "cm", "" ).Replace( "mm", "" ).Replace( "pc", "" ).Replace( "em", "" ).Replace( "ex", "" ).Replace( "%", "" );
+           // Removes the unit text that ends the value right after its number. For example, "14pt"
+           // gives "14" and "1.5em" gives "1.5", while a keyword such as "inherit" comes back whole.
+           foreach (string unit in new string[] { "px", "pt", "in", "cm", "mm", "pc", "em", "ex", "%" })
+           {
+               if (value.Length > unit.Length && value.EndsWith(unit) && char.IsDigit(value[value.Length - unit.Length - 1]))
+               {
+                   return value.Substring(0, value.Length - unit.Length);
+               }
+           }
+           return value;
         }
 
         /// <summary>
