@@ -29,36 +29,36 @@ namespace SolteVex.Tests.Desktop
             string lastUser = PublicValue.systemConfig.last_login_user, lastPassword = PublicValue.systemConfig.last_login_password;
             short recordPassword = PublicValue.systemConfig.is_record_password;
 
-            FrmUserLogin form = null;
-            int formThread = 0, changedOn = 0;
-            ManualResetEvent ready = new ManualResetEvent(false);
-            Thread ui = new Thread(() =>
+            // The form lives on this test's thread, which pumps its messages while a worker runs
+            // DoLogin, as Login starts it.
+            FrmUserLogin form = new FrmUserLogin();
+            IntPtr handle = form.Handle;
+            Control id = (Control)typeof(FrmUserLogin).GetField("tbEIMSID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            // The id as typed, with a space after it (Login trims it before it logs in).
+            id.Text = "10001 ";
+            int formThread = Thread.CurrentThread.ManagedThreadId, changedOn = 0;
+            id.TextChanged += delegate { changedOn = Thread.CurrentThread.ManagedThreadId; };
+            Exception failure = null;
+            Thread worker = new Thread(() =>
             {
-                form = new FrmUserLogin();
-                IntPtr handle = form.Handle;
-                Control id = (Control)typeof(FrmUserLogin).GetField("tbEIMSID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                // The id as typed, with a space after it (Login trims it before it logs in).
-                id.Text = "10001 ";
-                id.TextChanged += delegate { changedOn = Thread.CurrentThread.ManagedThreadId; };
-                formThread = Thread.CurrentThread.ManagedThreadId;
-                ready.Set();
-                Application.Run();
+                try { typeof(FrmUserLogin).GetMethod("DoLogin", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { "10001,demo123" }); }
+                catch (Exception ex) { failure = ex; }
             });
-            ui.IsBackground = true;
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            ready.WaitOne();
+            worker.Start();
             try
             {
-                // This test's thread is the worker that Login starts.
-                typeof(FrmUserLogin).GetMethod("DoLogin", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { "10001,demo123" });
-
+                while (worker.IsAlive)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.Null(failure);
                 Assert.True(form.flag);
                 Assert.Equal(formThread, changedOn);
             }
             finally
             {
-                form.Invoke((MethodInvoker)delegate { form.Dispose(); Application.ExitThread(); });
+                form.Dispose();
                 PublicValue.systemConfig.last_login_user = lastUser;
                 PublicValue.systemConfig.last_login_password = lastPassword;
                 PublicValue.systemConfig.is_record_password = recordPassword;
