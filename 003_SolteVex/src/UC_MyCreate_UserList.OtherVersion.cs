@@ -130,6 +130,11 @@ namespace SolteVex
 
         private void bt_CreateEIMSID_Click(object sender, EventArgs e)
         {
+            if (this._frmDeskUserSetting == null)
+            {
+                this._frmDeskSystemSetting.DisplayPanel(new UC_AddUser(this._frmDeskSystemSetting, this._frmAppDesk));
+                return;
+            }
             UC_AddUser user = new UC_AddUser(this._frmDeskUserSetting, this._frmAppDesk);
             this._frmDeskUserSetting.DisplayPanel(user);
         }

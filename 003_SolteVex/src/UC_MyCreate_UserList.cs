@@ -475,8 +475,14 @@ namespace SolteVex
 
         private void bt_CreateEIMSID_Click(object sender, EventArgs e)
         {
+            // _frmDeskUserSetting is only set by the first constructor; the second sets
+            // _frmDeskSystemSetting, and the new page is shown in that form.
+            if (_frmDeskUserSetting == null)
+            {
+                _frmDeskSystemSetting.DisplayPanel(new UC_AddUser(_frmDeskSystemSetting, _frmAppDesk));
+                return;
+            }
             UC_AddUser ucAddUser = new UC_AddUser(_frmDeskUserSetting,_frmAppDesk);
-            // _frmDeskUserSetting is only set by the first constructor.
             _frmDeskUserSetting.DisplayPanel(ucAddUser);
         }
         private void btnGo_Click(object sender, EventArgs e)
