@@ -295,7 +295,7 @@ namespace SolteVex.Site.Business.Navigate.AdminRule
                 {
                     deviceAttribte = "IsWeixin";
                 }
-                else if (CachePage.CurrentVisitDevice == 3)
+                else if (CachePage.CurrentVisitDevice == 4)
                 {
                     deviceAttribte = "IsApp";
                 }
