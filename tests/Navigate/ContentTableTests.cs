@@ -42,6 +42,14 @@ namespace SolteVex.Tests.Navigate
         }
 
         [Fact]
+        public void AddColumnRegistersASystemColumnAsSystem()
+        {
+            Assert.True(TableFactory.Create(2).AddColumn("Remark", "备注", "varchar", "text", 50, 0, string.Empty, true, false, string.Empty, false, false, false));
+
+            Assert.Equal(1L, Convert.ToInt64(NavigateDatabase.Scalar("select isSystem from T_TableColumns where ColumnName='Remark'")));
+        }
+
+        [Fact]
         public void AddColumnOfAnExistingColumnRegistersNothing()
         {
             Assert.True(TableFactory.Create(2).AddColumn("Title", "标题", "varchar", "text", 100, 0, string.Empty, false, false, string.Empty, true, false, false));

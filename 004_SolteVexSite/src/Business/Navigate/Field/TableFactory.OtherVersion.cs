@@ -423,7 +423,7 @@ namespace SolteVex.Site.Business.Navigate.Field
                 field.EditType = editType;
                 field.DataType = type;
                 field.ColumnInitValue = config;
-                field.IsShow = isSystem;
+                field.IsSystem = isSystem;
                 field.IsMust = isMust;
                 field.Order = iOrder++;
                 field.IsShow = isShow;

@@ -296,7 +296,7 @@ namespace SolteVex.Site.Business.Navigate.Field
 		/// <param name="length">长度(当Type类型为bool时,默认为10)</param>
 		/// <param name="point">浮点数小数点位数</param>
 		/// <param name="config">前段编辑器的配置信息</param>
-		/// <param name="isSystem">当添加系统字段时这个字段是否显示在列表中，否则忽略</param>
+		/// <param name="isSystem">是否系统字段</param>
 		/// <param name="isMust">是否必须字段</param>
 		/// <param name="defaultValue">字段默认值</param>
 		/// <param name="isShow">字段是否显示在列表中</param>
@@ -318,7 +318,7 @@ namespace SolteVex.Site.Business.Navigate.Field
 		/// <param name="length">长度(当Type类型为bool时,默认为10)</param>
 		/// <param name="point">浮点数小数点位数</param>
 		/// <param name="config">前段编辑器的配置信息</param>
-		/// <param name="isSystem">当添加系统字段时这个字段是否显示在列表中，否则忽略</param>
+		/// <param name="isSystem">是否系统字段</param>
 		/// <param name="isMust">是否必须字段</param>
 		/// <param name="defaultValue">字段默认值</param>
 		/// <param name="isShow">字段是否显示在列表中</param>
@@ -403,7 +403,7 @@ namespace SolteVex.Site.Business.Navigate.Field
 				theF.EditType = editType;
 				theF.DataType = type;
 				theF.ColumnInitValue = config;
-				theF.IsShow = isSystem;// 只有系统字段才关心这个属性
+				theF.IsSystem = isSystem;
 				theF.IsMust = isMust;
 				theF.Order = newOrder++;
 				theF.IsShow = isShow;
