@@ -331,9 +331,9 @@ namespace SolteVex.Site.Business.Navigate.Public
             // Ids below 1 are never cached, and the caller gets a fresh instance marked invalid.
             if (id < 1) return new Navigate() { ID = -1 };
             Navigate navigate;
-            // The cache is checked first without the lock, so a hit costs no database call. The
-            // static QueryFields array is the lock object that all cache writes share.
-            if (_Navigate.TryGetValue(id, out navigate)) return navigate;
+            // The cache is checked first, so a hit costs no database call. The static QueryFields
+            // array is the lock object that all cache reads and writes share.
+            lock (QueryFields) if (_Navigate.TryGetValue(id, out navigate)) return navigate;
             lock (QueryFields)
             {
                 navigate = new Navigate(id);
@@ -373,7 +373,7 @@ namespace SolteVex.Site.Business.Navigate.Public
             Navigate navigate;
             foreach (long id in ids)
             {
-                if (_Navigate.TryGetValue(id, out navigate)) cached[index] = navigate;
+                lock (QueryFields) if (_Navigate.TryGetValue(id, out navigate)) cached[index] = navigate;
                 if (cached[index] == null)
                 {
                     // Missing ids are collected in a single array so that they can be fetched in

@@ -353,12 +353,15 @@ namespace SolteVex.Site.Business.Navigate.Public
 
             Navigate navigate;
 
-            // Checked once without the lock for the common cached case, then again inside it, so
-            // two threads missing together do not both build the instance and make Add throw on a
-            // duplicate key.
-            if (_Navigate.TryGetValue(id, out navigate))
+            // Checked once for the common cached case, then again while building, each time under
+            // the lock that the writes take, so two threads missing together do not both build the
+            // instance and make Add throw on a duplicate key.
+            lock (_Navigate)
             {
-                return navigate;
+                if (_Navigate.TryGetValue(id, out navigate))
+                {
+                    return navigate;
+                }
             }
 
             lock (_Navigate)
@@ -403,9 +406,12 @@ namespace SolteVex.Site.Business.Navigate.Public
             // ids, and count says how many slots are filled.
             foreach (Int64 id in ids)
             {
-                if (Navigate._Navigate.TryGetValue(id, out navigate))
+                lock (_Navigate)
                 {
-                    navigates[index] = navigate;
+                    if (Navigate._Navigate.TryGetValue(id, out navigate))
+                    {
+                        navigates[index] = navigate;
+                    }
                 }
 
                 if (navigates[index] == null)
