@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data.SQLite;
 using SolteVex.Site.Service;
 using SolteVex.Site.Service.Base;
 using Xunit;
@@ -70,6 +71,18 @@ namespace SolteVex.Tests.Site
 
             Assert.False(ProductPropertyKey.Remove(parent, out erMsg));
             Assert.Equal("属性'颜色'存在子属性", erMsg);
+        }
+
+        [Fact]
+        public void AnEntityThatNamesOnlyItsTableFindsTheTableId()
+        {
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + SiteDatabase.Create()))
+            {
+                conn.Open();
+                new SQLiteCommand("insert or replace into T_Tables (Id, Name, AliasName) values (98, 'F8_TaxInvoice', '增值税发票')", conn).ExecuteNonQuery();
+            }
+
+            Assert.Equal(98, TaxInvoice.Create(null).TableID);
         }
 
         [Fact]

@@ -57,10 +57,9 @@ namespace SolteVex.Site.Service.Base
         {
             get
             {
-                // The lookup passes _TableID, which is still -1 at this point, not TableName.
                 if (_TableID == -1 && !string.IsNullOrEmpty(TableName))
                 {
-                    Table table = Table.Create(this._TableID);
+                    Table table = Table.Create(TableName);
                     _TableID = table.ID;
                 }
                 return _TableID;

@@ -58,7 +58,7 @@ namespace SolteVex.Site.Service.Base
             {
                 if (_TableID == -1 && !string.IsNullOrEmpty(TableName))
                 {
-                    _TableID = Table.Create(_TableID).ID;
+                    _TableID = Table.Create(TableName).ID;
                 }
                 return _TableID;
             }
