@@ -94,7 +94,7 @@ namespace SolteVex.Site.Business.Service.OnlinePay
                         }
                         this.orderNo = this.orderNo.PadLeft(17, '0');
                         string custom = Shove._Security.Encrypt.EncryptSES(this.origQid + "," + userId.ToString(), SitePublicFunction.m_Key, "utf-8");
-                        this.return_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Receive.aspx?custom=" + HttpUtility.UrlEncode(custom);
+                        this.return_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Receive.aspx?custom=" + HttpUtility.UrlEncode(custom) + "&params=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES(resultUrl, SitePublicFunction.PublicKey, "utf-8"));
                         this.notify_url = Shove._Web.Utility.GetUrl() + "/OnlinePay1/UPOP/Notify.aspx?custom=" + HttpUtility.UrlEncode(custom);
                         this.customerIp = base.Request.UserHostAddress;
                         if (string.IsNullOrEmpty(this.bargainor_name) || string.IsNullOrEmpty(this.bargainor_id) || string.IsNullOrEmpty(this.key))
