@@ -265,7 +265,7 @@ public partial class ContentOrder : AdminBasePage
                     bool mustww = field.IsMust;
                     bool display = field.IsShow;
                     if (!IsAdd)
-                        value = dt.Rows[0][fieldsName].ToString();//修改
+                        value = content.GetPropertyToString(fieldsName);//修改
 
 
                     // parentid and navigateid never get a row of their own.

@@ -16,7 +16,8 @@ namespace SolteVex.Tests.Ajax
     /// The back office's orders on the site database that build/web.sh makes (build/site-schema.sql and
     /// build/site-seed.sql), with two orders of the seeded member: 待付款订单 (OrderManger.aspx with its
     /// option, notpayorder: DataList's data for it) and 发货 (OrderSend.aspx's
-    /// button: OrderAjax.SendOrder through the page Ajax handler). The file is removed afterwards.
+    /// button: OrderAjax.SendOrder through the page Ajax handler), and an order's 详细 in a 订购 column (ContentOrder.aspx).
+    /// The file is removed afterwards.
     /// </summary>
     public class OrderManagerTests : SiteDatabaseTests
     {
@@ -71,6 +72,39 @@ namespace SolteVex.Tests.Ajax
             Assert.Equal("4,2,SF1001", NavigateDatabase.Scalar("select Status || ',' || CarriageCompanyId || ',' || CarriageNo from F8_Orders where Id = 902"));
             // 待确认 goes to the order's mobile as number###text, for the site's message thread to send
             Assert.Equal("13800000001###订单ORDER-PAID-902待确认", NavigateDatabase.Scalar("select Parameters from F8_Thread"));
+        }
+
+        private class OrderPage : ContentOrder
+        {
+            public OrderPage()
+            {
+                foreach (FieldInfo field in typeof(ContentOrder).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+                {
+                    if (typeof(System.Web.UI.Control).IsAssignableFrom(field.FieldType))
+                        field.SetValue(this, Activator.CreateInstance(field.FieldType));
+                }
+            }
+        }
+
+        /// <summary>
+        /// 详细 of an order in a 订购 column's 内容管理 (ContentOrder.aspx with the order's Id) shows a field of the
+        /// column's own, one without a fixed place on the page, with the order's value.
+        /// </summary>
+        [Fact]
+        public void AnOrdersOwnFieldIsShownWithItsValue()
+        {
+            NavigateDatabase.Execute("insert into T_Navigates (Id, TypeId, RelatedContent, RelatedType, ParentId, DeviceP) values (20, 7, '15', '30', -1, 1);"
+                + "insert into T_TableColumns (Id, TableId, ColumnName, ColumnAliasName, ColumnEditType, isSystem, IsShow) values (900, 15, 'ClientIp', '下单IP:', '单行输入', 0, 1);"
+                + "insert into T_ColumnsConfig ([Option], NavigateId, TypeId, DataType, ColumnId, Enabled) values (18, 20, -1, 1, 900, 1);"
+                + "insert into T_Orders (Id, OrderNumber, ClientIp) values (1, 'NO-1001', '10.0.0.7')");
+            OrderPage page = new OrderPage();
+            SolteVex.Tests.Admin.AddUserGroupTests.Open(page, "Admin/Edit/ContentOrder.aspx", "option=18&nId=20&dataType=1&typeId=-1&Id=1");
+            typeof(ContentOrder).GetMethod("CreatePage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { SitePublicEnum.Model.content, 20, -1 });
+
+            // the row's editor: the table, its row, its right cell, the box
+            var table = (System.Web.UI.HtmlControls.HtmlTable)((System.Web.UI.Control)typeof(ContentOrder).GetField("E_PlaceHolder", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).Controls[0];
+            Assert.Equal(1, table.Rows.Count);
+            Assert.Equal("10.0.0.7", Assert.IsAssignableFrom<System.Web.UI.WebControls.TextBox>(table.Rows[0].Cells[1].Controls[0]).Text);
         }
     }
 }
