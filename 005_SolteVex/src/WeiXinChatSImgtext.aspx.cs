@@ -32,7 +32,7 @@ public partial class WeixinChatSImgtext : AdminBasePage
         if (op == "del")
         {
             long lId = Shove._Convert.StrToInt(Page.Request["id"], -1);
-            if (!WXMaterialCollection.Create().Remove("Id=" + lId + " or ParentId=" + lId, out strErr))
+            if (lId > 0 && !WXMaterialCollection.Create().Remove("Id=" + lId + " or ParentId=" + lId, out strErr))
             {
                 return;
             }
