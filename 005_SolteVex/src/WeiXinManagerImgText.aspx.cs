@@ -27,7 +27,7 @@ public partial class Admin_WeiXin_WeiXinUploadImgText : AdminBasePage
         if (op == "del")
         {
             id = Shove._Convert.StrToInt(this.Page.Request["id"], -1);
-            if (WXMaterialCollection.Create().Remove("Id=" + id + " or ParentId=" + id, out strInfo))
+            if (id > 0 && WXMaterialCollection.Create().Remove("Id=" + id + " or ParentId=" + id, out strInfo))
             {
                 SolteVex.Site.Business.SitePublicFunction.Alert(this.Page, "删除成功", "WeiXinManagerImgText.aspx?option=3&nId=-12&dataType=3");
                 return;
