@@ -246,7 +246,7 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
                 }
                 if (Option == SitePublicEnum.Model.Information)
                 {
-                    if (DropDowmCtl != null && DropDowmCtl.ToolTip == "审核")
+                    if (Ctl == DropDowmCtl && DropDowmCtl.ToolTip == "审核")
                     {
                         if (!item.GetPropertyToBool("__EnabledAllowAudit"))
                         {

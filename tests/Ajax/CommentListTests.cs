@@ -107,5 +107,30 @@ namespace SolteVex.Tests.Ajax
 
             Assert.Contains("I &lt;i&gt;like&lt;/i&gt; it", list);
         }
+
+        /// <summary>
+        /// A row's 评论 that follows the row's 审核 choice in a list's operations (EIMS_DataGrid1, option Information)
+        /// is hidden where the row takes no comments.
+        /// </summary>
+        [Fact]
+        public void ACommentAfterTheAuditChoiceIsHiddenWhereTheRowTakesNone()
+        {
+            SolteVex.Site.Service.Base.IService item = new SolteVex.Site.Business.Navigate.Base.Common();
+            item.SetProperty("__EnabledAllowAudit", true);
+            item.SetProperty("__EnabledAllowComments", false);
+            System.Web.UI.WebControls.GridViewRow row = new System.Web.UI.WebControls.GridViewRow(0, 0, System.Web.UI.WebControls.DataControlRowType.DataRow, System.Web.UI.WebControls.DataControlRowState.Normal) { DataItem = item };
+            row.Cells.Add(new System.Web.UI.WebControls.TableCell());
+            System.Web.UI.WebControls.DropDownList audit = new System.Web.UI.WebControls.DropDownList { ToolTip = "审核" };
+            audit.Items.Add("1");
+            audit.Items.Add("0");
+            System.Web.UI.WebControls.LinkButton comment = new System.Web.UI.WebControls.LinkButton { CommandName = "评论" };
+            row.Cells[0].Controls.Add(audit);
+            row.Cells[0].Controls.Add(comment);
+
+            typeof(EIMS_DataGrid1).GetMethod("ResetOptions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(new WeiXinMessageListTests.Grid { Option = SitePublicEnum.Model.Information }, new object[] { row });
+
+            Assert.False(comment.Visible);
+        }
     }
 }
