@@ -392,7 +392,7 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
         }
         else
         {
-            lists = SolteVex.Site.Service.UserGroupCollection.Create().ChildrensByObject("ParentId=-1 and BackUGroupId=" + loginUser.ID + " or BackUGroupId is null", string.Empty, 0, 0, out strSqlKey);
+            lists = SolteVex.Site.Service.UserGroupCollection.Create().ChildrensByObject("ParentId=-1 and (BackUGroupId=" + loginUser.ID + " or BackUGroupId is null)", string.Empty, 0, 0, out strSqlKey);
         }
         fristType.DataSource = lists;
 
