@@ -104,7 +104,7 @@ public partial class Admin_Controls_EIMS_Department : System.Web.UI.UserControl,
                 areaList.Controls.Add(ddSubDepartment);
             }
         }
-        this.area.DataSource = DepartmentTypeCollection.Create().ChildrensByObject("ParentId==-1", string.Empty, 0, 0,out strKey);
+        this.area.DataSource = DepartmentTypeCollection.Create().ChildrensByObject("ParentId=-1", string.Empty, 0, 0,out strKey);
         this.area.DataTextField = "Name";
         this.area.DataValueField = "Id";
         this.area.DataBind();

@@ -22,7 +22,7 @@ namespace SolteVex.Tests.Site
     /// The site database that build/web.sh makes (build/site-schema.sql and build/site-seed.sql) as
     /// the site's test file, with the code's own jobs run on it: the pay-way form's save read back by
     /// the gateway, and a news column (a top column) with one article added the way AddNavigate
-    /// and ContentEdit do it, and an article's 编辑 saved on the seed switched to MariaDB (where its title's field stays required, the column's edit field list lists it, an application's JobId stays text, and a comment on it and one on a product are counted by their 评论 lists). The file is removed afterwards, so the
+    /// and ContentEdit do it, and an article's 编辑 saved on the seed switched to MariaDB (where its title's field stays required, the column's edit field list lists it, an application's JobId stays text, and a comment on it and one on a product are counted by their 评论 lists, and a form's store choice lists the top store areas). The file is removed afterwards, so the
     /// other tests lay out their own tables again.
     /// </summary>
     public class SiteSeedTests : SiteDatabaseTests
@@ -130,6 +130,18 @@ namespace SolteVex.Tests.Site
             Assert.Equal("后端工程师|5", Convert.ToString(NavigateDatabase.Scalar("select Name || '|' || Number from T_Jobs where Id = 5")));
         }
 
+        private class StoreChoice : Admin_Controls_EIMS_Department
+        {
+            public StoreChoice()
+            {
+                area = new System.Web.UI.WebControls.DropDownList();
+                areaList = new System.Web.UI.HtmlControls.HtmlGenericControl();
+                hdDepartment = new System.Web.UI.WebControls.HiddenField();
+            }
+
+            public System.Web.UI.WebControls.DropDownList Areas { get { return area; } }
+        }
+
         [Fact]
         public void AnArticleIsSavedOnMySql()
         {
@@ -175,6 +187,11 @@ namespace SolteVex.Tests.Site
                     comments = new SolteVex.Ajax.Admin.DataListData { Option = SitePublicEnum.Model.comment, NavigateId = 10 };
                     comments.Condition = SolteVex.Ajax.Admin.DataListCondition.Create(SitePublicEnum.Model.comment, "<Condition><Span Name=\"Id\" Value=\"11\"/></Condition>", 10).Execute() + " and DataType=1";
                     Assert.Equal(1, comments.commentRowCount());
+                    // A form's store choice (门店选择, EIMS_Department.ascx): its first list holds the top store areas.
+                    converted.ExecuteNonQuery("insert into F8_DepartmentsTypes (Id, ParentId, Name) values (1, -1, '华东'), (2, 1, '上海')");
+                    StoreChoice stores = new StoreChoice();
+                    typeof(Admin_Controls_EIMS_Department).GetMethod("BindData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(stores, null);
+                    Assert.Equal("请选择,华东", string.Join(",", stores.Areas.Items.Cast<System.Web.UI.WebControls.ListItem>().Select(i => i.Text)));
                 }
                 finally
                 {
