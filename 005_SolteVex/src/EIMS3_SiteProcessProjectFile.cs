@@ -58,8 +58,8 @@ public class EIMS3_SiteProcessProjectFile
             for (int i = _Nodes.Count - 1; i >= 0; i--)
             {
                 _Xe = (XmlElement)_Nodes[i];
-                //根据路径为标志节点删除，(匹配开头路径)
-                if (_Xe.GetAttribute("path").StartsWith(nodepath))
+                //根据路径为标志节点删除，(匹配该目录本身及其下的路径)
+                if (_Xe.GetAttribute("path") == nodepath || _Xe.GetAttribute("path").StartsWith(nodepath + "\\"))
                     xmldoc.DocumentElement.ChildNodes[0].RemoveChild(_Xe);
             }
         }
@@ -83,6 +83,9 @@ public class EIMS3_SiteProcessProjectFile
         xmldoc.Load(xmlpath);
         XmlNodeList _Nodes = xmldoc.SelectSingleNode("Project").ChildNodes.Item(0).ChildNodes;
         XmlElement _Xe = null;
+        //只替换路径中最后一处旧名称，上级目录中相同的文字不变
+        int _Index = path.LastIndexOf(oldname);
+        string _NewPath = _Index < 0 ? path : path.Substring(0, _Index) + newname + path.Substring(_Index + oldname.Length);
         if (isDir)
         {
 
@@ -90,9 +93,9 @@ public class EIMS3_SiteProcessProjectFile
             {
                 _Xe = (XmlElement)_Nodes[i];
                 if (_Xe.GetAttribute("path").Trim() == path)
-                    _Xe.SetAttribute("path", path.Replace(oldname, newname));
-                else if (_Xe.GetAttribute("path").Trim().StartsWith(path))
-                    _Xe.SetAttribute("path", path.Replace(oldname, newname) + _Xe.GetAttribute("path").Trim().Substring(path.Length));
+                    _Xe.SetAttribute("path", _NewPath);
+                else if (_Xe.GetAttribute("path").Trim().StartsWith(path + "\\"))
+                    _Xe.SetAttribute("path", _NewPath + _Xe.GetAttribute("path").Trim().Substring(path.Length));
             }
         }
         else
@@ -101,7 +104,7 @@ public class EIMS3_SiteProcessProjectFile
             {
                 _Xe = (XmlElement)_Nodes[i];
                 if (_Xe.GetAttribute("path").Trim() == path)
-                    _Xe.SetAttribute("path", path.Replace(oldname, newname));
+                    _Xe.SetAttribute("path", _NewPath);
             }
         }
         xmldoc.Save(xmlpath);

@@ -67,5 +67,19 @@ namespace SolteVex.Tests.Admin
 
             Assert.Equal(new[] { "images", "style", "style\\site.css" }, Paths());
         }
+
+        [Fact]
+        public void AFolderNamedLikeItsParentOrASiblingIsRenamedAndDeletedAlone()
+        {
+            EIMS3_SiteProcessProjectFile.AddNode(_xml, "css\\css2", "dir");
+            EIMS3_SiteProcessProjectFile.AddNode(_xml, "css\\css", "dir");
+            EIMS3_SiteProcessProjectFile.Rename(_xml, "css\\css", "css", "old", true);
+            Assert.Equal(new[] { "images", "css", "css\\old", "css\\css2", "css\\site.css" }, Paths());
+
+            EIMS3_SiteProcessProjectFile.AddNode(_xml, "images\\a2", "dir");
+            EIMS3_SiteProcessProjectFile.AddNode(_xml, "images\\a", "dir");
+            EIMS3_SiteProcessProjectFile.DeleteNode(_xml, "images\\a", true);
+            Assert.Equal(new[] { "images", "images\\a2", "css", "css\\old", "css\\css2", "css\\site.css" }, Paths());
+        }
     }
 }
