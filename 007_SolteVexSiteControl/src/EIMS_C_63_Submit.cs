@@ -293,8 +293,8 @@ namespace SolteVex.Site.Control
 
         /// <summary>
         /// DBNull and String pass through unchanged. Boolean falls back to false, and DateTime
-        /// falls back to now and is returned as a formatted string. Any other type goes through
-        /// int.Parse, which throws on empty or non-numeric text.
+        /// falls back to now and is returned as a formatted string. Any other type is read as an
+        /// int that falls back to 0, so empty or non-numeric text saves 0.
         /// </summary>
         private object ConvertType(string fieldValue, Type dataType)
         {
@@ -310,7 +310,7 @@ namespace SolteVex.Site.Control
             {
                 return SitePublicFunction.FormatDateTimeToString(_Convert.StrToDateTime(fieldValue, DateTime.Now.ToString()));
             }
-            return int.Parse(fieldValue);
+            return _Convert.StrToInt(fieldValue, 0);
         }
 
         /// <summary>

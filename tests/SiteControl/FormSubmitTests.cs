@@ -100,6 +100,25 @@ namespace SolteVex.Tests.SiteControl
         }
 
         [Fact]
+        public void TheMemberSavesTheProfileWithANumberFieldLeftEmpty()
+        {
+            User member = User.Create(1);
+            member.IsLogin = true;
+            CacheRequest.Set("User.Current", member);
+
+            const string Tag = "EIMS_C_63_1";
+            PostBack(Tag + "_IsPostBack", "", "/Login.aspx", "/Member/Profile.aspx", "", "0", "", "", "", "", "");
+            HtmlGenericControl div = new HtmlGenericControl("div") { ID = Tag + "_DIV" };
+            _Form.Controls.Add(div);
+            div.Controls.Add(new CyteNex_TextBox() { ID = Tag + "_RealityName", BindField = "RealityName", Text = "李四" });
+            div.Controls.Add(new CyteNex_TextBox() { ID = Tag + "_ProvinceId", BindField = "ProvinceId", Text = "" });
+
+            EIMS_C_63_Submit.Create(_Page, 1, Tag).Run();
+
+            Assert.Equal("李四|0", NavigateDatabase.Scalar("select RealityName || '|' || ProvinceId from T_Users where Id = @p0", 1));
+        }
+
+        [Fact]
         public void AMessageIsPostedOnTheBoard()
         {
             const string Tag = "EIMS_C_1_1";
