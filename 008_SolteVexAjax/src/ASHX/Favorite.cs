@@ -52,10 +52,10 @@ namespace SolteVex.Ajax.ASHX
             SolteVex.Site.Service.Favorite fav = SolteVex.Site.Service.Favorite.Create();
             fav.ProductId = proId;
             fav.Description = description;
-            // This count is filtered by product only, not by user. Two or more existing favourites
-            // block the add, so a single one does not.
-            List<SolteVex.Site.Service.Favorite> temp = SolteVex.Site.Service.FavoriteCollection.Create().ChildrensByObject("ProductId=" + proId, string.Empty, 0, 0, out errMsg);
-            if (temp.Count > 1)
+            // This count is filtered by product and by this user, so a product the user has
+            // favourited already is refused, whoever else has it.
+            List<SolteVex.Site.Service.Favorite> temp = SolteVex.Site.Service.FavoriteCollection.Create(user).ChildrensByObject("ProductId=" + proId, string.Empty, 0, 0, out errMsg);
+            if (temp.Count > 0)
             {
                 _context.Response.Write(AjaxMethod.BuildReturnMsg(0, SitePublicFunction.BuildReturnMsg(30013)));
                 return;
