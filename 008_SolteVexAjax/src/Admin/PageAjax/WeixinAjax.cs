@@ -266,7 +266,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     }
                     imageMsg = new Shove.Gateways.Weixin.Gongzhong.ImageServiceMessage(mediaId, openID);
                     result = Shove.Gateways.Weixin.Gongzhong.UserMessage.SendMessage(imageMsg, ref strErrorMsg);
-                    if (result < 0)
+                    if (result >= 0)
                     {
                         wxaterial.WXIdentify = mediaId;
                         if (!wxaterial.Update(out strErrorMsg))
@@ -275,6 +275,11 @@ namespace SolteVex.Ajax.Admin.PageAjax
                             _context.Response.Write(AjaxMethod.BuildReturnMsg(-6, strErrorMsg));
                             return;
                         }
+                    }
+                    else
+                    {
+                        _context.Response.Write(AjaxMethod.BuildReturnMsg(-4, strErrorMsg));
+                        return;
                     }
                 }
                
@@ -378,7 +383,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     }
                     videoMsg = new Shove.Gateways.Weixin.Gongzhong.VideoServiceMessage(mediaId, thumbnailMediaId, openID);
                     result = Shove.Gateways.Weixin.Gongzhong.UserMessage.SendMessage(videoMsg, ref strErrorMsg);
-                    if (result < 0)
+                    if (result >= 0)
                     {
                         wxMaterial.WXIdentify = mediaId;
                         if (!wxMaterial.Update(out strErrorMsg))
@@ -394,6 +399,11 @@ namespace SolteVex.Ajax.Admin.PageAjax
                             return;
                         }
 
+                    }
+                    else
+                    {
+                        _context.Response.Write(AjaxMethod.BuildReturnMsg(-5, strErrorMsg));
+                        return;
                     }
                 }
             }
@@ -482,7 +492,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     }
                     imageMsg = new Shove.Gateways.Weixin.Gongzhong.VoiceServiceMessage(mediaId, openID);
                     result = Shove.Gateways.Weixin.Gongzhong.UserMessage.SendMessage(imageMsg, ref strErrorMsg);
-                    if (result < 0)
+                    if (result >= 0)
                     {
                         wxMaterial.WXIdentify = mediaId;
                         if (!wxMaterial.Update(out strErrorMsg))
@@ -490,6 +500,11 @@ namespace SolteVex.Ajax.Admin.PageAjax
                             _context.Response.Write(AjaxMethod.BuildReturnMsg(-6, strErrorMsg));
                             return;
                         }
+                    }
+                    else
+                    {
+                        _context.Response.Write(AjaxMethod.BuildReturnMsg(-4, strErrorMsg));
+                        return;
                     }
                 }
 
