@@ -97,7 +97,7 @@ namespace SolteVex.MessageClient
                             "<source>" + msgChl.GetReplyArg(strRootPath + GetPath("source")) + "</source>" +
                         "</v_sites>";
                 }
-                xml_result += "</get_all_sites>";
+                xml_result += "</DocumentElement>";
             }
 
             return 0;

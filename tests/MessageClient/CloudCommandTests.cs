@@ -26,5 +26,17 @@ namespace SolteVex.Tests.MessageClient
             Assert.Equal("1", groups.Rows[0]["menber_counts"].ToString());
             Assert.Equal("demo-site", groups.Rows[0]["site_name"].ToString());
         }
+
+        [Fact]
+        public void OwnedSiteListIsOneDocument()
+        {
+            string xml = "", error = "";
+
+            Assert.Equal(0, logics.get_all_sites_owner(10001, ref xml, ref error));
+
+            DataTable sites = Shove._Convert.XMLToDataTable(xml);
+            Assert.True(sites != null && sites.Rows.Count == 1, xml);
+            Assert.Equal("demo-site", sites.Rows[0]["name"].ToString());
+        }
     }
 }
