@@ -271,8 +271,8 @@ namespace SolteVex.MessageClient
 					string _node = GetPath( "message", "data", "site" ) + "s/" + GetPath( "site" ) + _row + "/";
 
 					// Each site becomes one v_sites element. Every reply value goes through
-					// XmlText before it is placed between tags, so characters such as < or & in a
-					// name cannot break the document. m_expire, m_on and m_style are fixed
+					// XmlText before it is placed between tags; GetReplyArg has already escaped it,
+					// so characters such as < or & in a name cannot break the document. m_expire, m_on and m_style are fixed
 					// literals rather than reply values, so callers always see the same three
 					// values whatever the server holds. data_version goes through GetTimeStamp
 					// instead of XmlText, so it is written in timestamp form rather than as the
@@ -345,15 +345,14 @@ namespace SolteVex.MessageClient
 		}
 
 		/// <summary>
-		/// Escapes reply text for embedding as XML element content.
+		/// Reply text for embedding as XML element content.
 		/// </summary>
 		private static string XmlText( string value )
 		{
-			// SecurityElement.Escape replaces the five XML-special characters (<, >, &, " and ')
-			// with entities. For example, A&B <x> becomes A&amp;B &lt;x&gt;. It returns null for
-			// null input, and concatenating null adds nothing, so a missing reply value produces
-			// an empty element.
-			return System.Security.SecurityElement.Escape( value );
+			// GetReplyArg's text comes escaped from mcXmlReader.GetNodeValue (A&B <x> is
+			// A&amp;B &lt;x&gt;), so it is placed as it is: escaping it again made the sites'
+			// company name A&amp;B in the desktop's t_sites.
+			return value;
 		}
 
 		

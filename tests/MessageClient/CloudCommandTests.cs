@@ -1,4 +1,5 @@
 using System.Data;
+using System.Linq;
 using SolteVex.Business;
 using SolteVex.MessageClient;
 using Xunit;
@@ -37,6 +38,24 @@ namespace SolteVex.Tests.MessageClient
             DataTable sites = Shove._Convert.XMLToDataTable(xml);
             Assert.True(sites != null && sites.Rows.Count == 1, xml);
             Assert.Equal("demo-site", sites.Rows[0]["name"].ToString());
+        }
+
+        [Fact]
+        public void SiteListKeepsACompanyNameWithAnAmpersand()
+        {
+            CloudServer.Record site = CloudFixture.Start().Store.Table("sites").First(x => x.Get("id") == "20001");
+            string company = site["company_name"], xml = "", error = "";
+            site["company_name"] = "A&B <Co>";
+            try
+            {
+                Assert.Equal(0, logics.get_all_sites(10001, 0, ref xml, ref error));
+
+                Assert.Equal("A&B <Co>", Shove._Convert.XMLToDataTable(xml).Rows[0]["company_name"].ToString());
+            }
+            finally
+            {
+                site["company_name"] = company;
+            }
         }
     }
 }
