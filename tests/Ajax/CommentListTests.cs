@@ -33,6 +33,21 @@ namespace SolteVex.Tests.Ajax
             Assert.Equal("写得好", Assert.Single(list.commentData()).GetPropertyToString("Content"));
         }
 
+        /// <summary>A comment row's 删除 (EditAjax.DelComment) takes its own comment; without a line id it takes none.</summary>
+        [Fact]
+        public void ACommentsDeleteTakesThatCommentAndNoneWithoutAnId()
+        {
+            string msg = string.Empty;
+            Assert.True(SolteVex.Web.UI.WebControls.PublicFunction.NewsComment(DateTime.Now.ToString("s"), "Ann", -1, 1, "写得好", true, ref msg), msg);
+            Assert.True(SolteVex.Web.UI.WebControls.PublicFunction.NewsComment(DateTime.Now.ToString("s"), "Bob", -1, 1, "不错", true, ref msg), msg);
+            string first = NavigateDatabase.Scalar("select min(Id) from T_NewsComments").ToString();
+
+            PageAjaxHandlerTests.Run("type=editajax&method=DelComment", "nId=1");
+            Assert.Equal("true", PageAjaxHandlerTests.Output(PageAjaxHandlerTests.Run("type=editajax&method=DelComment", "nId=1&lineId=" + first)));
+
+            Assert.Equal("不错", NavigateDatabase.Scalar("select group_concat(Content) from T_NewsComments"));
+        }
+
         private class CommentListPage : Admin_Edit_CommentList
         {
             public CommentListPage() { OneLineTip = new System.Web.UI.HtmlControls.HtmlGenericControl("div"); }

@@ -586,7 +586,7 @@ namespace SolteVex.Ajax.Admin.PageAjax
                     _context.Response.Write("false");
                     return;
                 }
-                lret = df.Factory.Delete(table, "Id=" + lineId + " or ParentId=" + lineId);
+                lret = lineId > 0 ? df.Factory.Delete(table, "Id=" + lineId + " or ParentId=" + lineId) : -1;
                 df.CloseFactory(false);
             }
             catch (Exception ex)
