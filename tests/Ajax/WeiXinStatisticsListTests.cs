@@ -7,6 +7,7 @@ using NPOI.SS.UserModel;
 using SolteVex.Ajax.Admin;
 using SolteVex.Site.Business;
 using SolteVex.Site.Business.Navigate.Others;
+using SolteVex.Site.Business.WeiXin;
 using SolteVex.Tests.Admin;
 using SolteVex.Tests.Navigate;
 using SolteVex.Tests.Site;
@@ -67,6 +68,19 @@ namespace SolteVex.Tests.Ajax
 
             Assert.Equal(1, list.weixinRowCount());
             Assert.Equal("1 100%", string.Join(" ", new[] { "rowCount", "AccountedRatio" }.Select(Assert.Single(list.weixinData()).GetPropertyToString)));
+        }
+
+        [Fact]
+        public void ARegionWithoutFollowersLeavesNoDataFactoryOpen()
+        {
+            // 按地区统计 (-8) of a province with no follower counts no row, and closes the factory it opened
+            long guangdong = Province.QueryByObject("[Name]='广东省'", string.Empty, 0, 0).Single().ID;
+            FakeRequest.Create("Admin/AjaxMethod.ashx", "class=DataList&method=Get", null);
+            DataListData list = new DataListData { Option = SitePublicEnum.Model.weixin, NavigateId = -8, EnabledPageing = true, PageSize = 20 };
+            list.Condition = DataListCondition.Create(SitePublicEnum.Model.weixin, "<Condition><Span Name=\"ProvinceId\" Type=\"3\" Value=\"" + guangdong + "\"/></Condition>", -8).Execute();
+
+            Assert.Equal(0, list.weixinRowCount());
+            Assert.Null(WXUsersCollection.Create().Factory);
         }
 
         private class ExportPage : Edit_OutToExcel

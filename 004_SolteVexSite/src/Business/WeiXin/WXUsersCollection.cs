@@ -612,6 +612,7 @@ namespace SolteVex.Site.Business.WeiXin
 
             if ((dt == null) || (dt.Rows.Count == 0))
             {
+                this.CloseFactory(false);
                 return 0;
             }
             this.CloseFactory(false);
