@@ -35,5 +35,26 @@ namespace SolteVex.Tests.Admin
             Assert.Equal("", columns.Rows[1]["ColumnAliasName"].ToString());
             Assert.Equal("订单商品总金额:", columns.Rows[1]["DefaultAliasName"].ToString());
         }
+
+        [Fact]
+        public void ASettingAddedThroughTheColumnsCollectionIsStored()
+        {
+            NavigateDatabase.Create();
+            NavigateDatabase.Execute("drop table if exists T_ColumnsConfig; create table T_ColumnsConfig (Id integer primary key autoincrement, [Option] integer, NavigateId integer,"
+                + " TypeId integer, DataType integer, ColumnId integer, ColumnAliasName varchar(50), Enabled boolean, ShowInList boolean, EnabledOriginal boolean, ShowInListOriginal boolean)");
+            FieldConfig config = FieldConfig.Create(-1);
+            config.Option = SitePublicEnum.Model.sendorder;
+            config.NavigateId = config.TypeId = -1;
+            config.ColumnId = 151;
+            config.ColumnAliasName = "订单号";
+            config.Enabled = config.ShowInList = true;
+            config.DeviceType = SitePublicEnum.DeviceDataType.PC数据;
+
+            string message;
+            FieldConfig added = FieldConfigCollection.Create(-1).Add(config, out message);
+            Assert.NotNull(added);
+            FieldConfig stored = FieldConfig.Create(added.ID);
+            Assert.Equal("151 订单号 True", stored.ColumnId + " " + stored.ColumnAliasName + " " + stored.ShowInList);
+        }
     }
 }

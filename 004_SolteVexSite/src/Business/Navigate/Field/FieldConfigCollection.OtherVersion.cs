@@ -51,8 +51,8 @@ namespace SolteVex.Site.Business.Navigate.Field
             {
                 t.ID = Factory.Insert(
                                     "T_ColumnsConfig",
-                                    new FieldCollect(new string[0]),
-                                    new FieldValueCollect(new object[0]));
+                                    new FieldCollect("Option", "NavigateId", "ColumnId", "ColumnAliasName", "Enabled", "ShowInList", "TypeId", "DataType", "EnabledOriginal", "ShowInListOriginal"),
+                                    new FieldValueCollect((int)t.Option, t.NavigateId, t.ColumnId, t.ColumnAliasName, t.Enabled, t.ShowInList, t.TypeId, (int)t.DeviceType, t.EnabledOriginal, t.ShowInListOriginal));
             }
             catch (System.Exception e)
             {

@@ -56,8 +56,8 @@ namespace SolteVex.Site.Business.Navigate.Field
             {
                 try
                 {
-                    // Only the new ID is taken from this insert. No values from t are part of it.
-                    t.ID = Factory.Insert("T_ColumnsConfig", new Factory.FieldCollect(), new Factory.FieldValueCollect());
+                    // The column list and the value list are matched by position, as in FieldConfig.Add.
+                    t.ID = Factory.Insert("T_ColumnsConfig", new Factory.FieldCollect("Option", "NavigateId", "ColumnId", "ColumnAliasName", "Enabled", "ShowInList", "TypeId", "DataType", "EnabledOriginal", "ShowInListOriginal"), new Factory.FieldValueCollect((int)t.Option, t.NavigateId, t.ColumnId, t.ColumnAliasName, t.Enabled, t.ShowInList, t.TypeId, (int)t.DeviceType, t.EnabledOriginal, t.ShowInListOriginal));
                     if (t.ID < 1)
                     {
                         CloseFactory(true);
