@@ -582,6 +582,12 @@ namespace SolteVex.Site.Service
                 }
                 condition += ")";
             }
+            else
+            {
+                // No id names a top-level item: nothing is removed.
+                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicFunction.SystemReturnCode.通过ID删除购物车详情失败);
+                return false;
+            }
 
             long i2 = -1;
 

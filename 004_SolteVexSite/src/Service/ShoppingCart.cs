@@ -481,6 +481,12 @@ namespace SolteVex.Site.Service
                 }
                 condition += ")";
             }
+            else
+            {
+                // No id names a top-level item: nothing is removed.
+                erMsg = SitePublicFunction.BuildReturnMsg(SitePublicEnum.ReturnMsgType.清空购物车失败);
+                return false;
+            }
             ids = null;
 
             scart = null;
