@@ -30,6 +30,20 @@ namespace SolteVex.Site.Business.Service.OnlinePay
 
             resHandler.setKey(key);
 
+            // custom is the encrypted "pay number,user id" that the send page gives the return address.
+            try
+            {
+                String[] customArr = Shove._Security.Encrypt.DecryptSES(custom, SitePublicFunction.PublicKey, "utf-8").Split(new char[] { ',' });
+                if (customArr.Length == 2)
+                {
+                    outTradeNo = _Convert.StrToLong(customArr[0], -1);
+                    userId = _Convert.StrToLong(customArr[1], -1);
+                }
+            }
+            catch
+            {
+            }
+
             //判断签名
             SolteVex.Site.Log.OnlinePayLog log = SolteVex.Site.Log.OnlinePayLog.Create("OnlinePay_Tenpay");
             if (resHandler.isTenpaySign())
