@@ -12,6 +12,7 @@ namespace SolteVex.Tests.Ajax
     /// <summary>
     /// The WeChat QR-code list's 批量删除 (DataField.weixinToolCmd of list -13: DataList.DelMultiLines with its
     /// option) through DataList.Delete takes the two ticked codes away, on the seeded site database.
+    /// And the site's own code, saved again from 微信API设置, with the WeChat stand-in on 127.0.0.1:8091.
     /// </summary>
     public class WeiXinTwoDimensionListTests : SiteDatabaseTests
     {
@@ -29,6 +30,26 @@ namespace SolteVex.Tests.Ajax
             new EIMS3_AjaxHandler().ProcessRequest(context);
 
             Assert.Equal(0L, Convert.ToInt64(NavigateDatabase.Scalar("select count(*) from T_WXTwoDimension")));
+        }
+
+        /// <summary>
+        /// The site's code (type 2, permanent as Add makes it) renamed and updated as Option.SetWeixinAPIInfoStep2
+        /// does on a second save is fetched afresh from WeChat: its picture file is a new one.
+        /// </summary>
+        [Fact]
+        public void TheSiteCodeSavedAgainIsFetchedAfresh()
+        {
+            NavigateDatabase.Execute("insert into T_WXTwoDimension (Id, Name, Type, IsSystemData, FileName) values (5, '示例', 2, 1, 'old.jpg')");
+            FakeRequest.Create("Admin/WeiXin/WeiXinSetupAPI.aspx", "", null);
+            SolteVex.Tests.Admin.WeiXinCallbackTests.WithGateway("wxcode", () =>
+            {
+                SolteVex.Site.Business.WeiXin.WXTwoDimension code = SolteVex.Site.Business.WeiXin.WXTwoDimension.GetDefaultTwoDimension();
+                code.Name = "示例科技";
+                string erMsg;
+                Assert.True(code.Update(out erMsg), erMsg);
+            });
+
+            Assert.NotEqual("old.jpg", NavigateDatabase.Scalar("select FileName from T_WXTwoDimension where Id = 5"));
         }
     }
 }

@@ -367,8 +367,8 @@ namespace SolteVex.Site.Business.WeiXin
             // 调用微信接口
             try
             {
-                // 永久二维码
-                if (Type == 1)
+                // 永久二维码 (type 2, as Add makes it)
+                if (Type == 2)
                 {
                     // The record ID is sent as the scene value; scencid receives the identifier
                     // that DownLoad uses to fetch the image.
