@@ -193,6 +193,26 @@ namespace SolteVex.Tests.Desktop
         }
 
         [Fact]
+        public void An_upload_of_a_missing_file_queues_nothing_and_the_next_file_is_sent_under_its_own_row()
+        {
+            FtpClass ftp = new FtpClass("S1_missing", "127.0.0.1", port, "/www", "anonymous", "guest", true);
+            try
+            {
+                Assert.Throws<FileNotFoundException>(() => ftp.UploadFile("gone.html", Path.Combine(site, "gone.html")));
+                ftp.UploadFile("index.html", Path.Combine(site, "index.html"));
+                WaitForTransfers(ftp);
+
+                Assert.False(ftp.IsHaveError);
+                Assert.Equal("完成", ftp.TansList.Rows[0]["Status"]);
+                Assert.True(File.Exists(Path.Combine(serverRoot, "www", "index.html")));
+            }
+            finally
+            {
+                ftp.Dispose();
+            }
+        }
+
+        [Fact]
         public void An_upload_to_a_server_that_does_not_answer_is_reported_failed()
         {
             FtpClass ftp = new FtpClass("S1_down", "127.0.0.1", FreePort(), "/www", "anonymous", "guest", true);

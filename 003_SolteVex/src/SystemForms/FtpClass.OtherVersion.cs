@@ -1095,7 +1095,7 @@ namespace SolteVex.SystemForms
             ftpPath = ReBuilUrl(ftpPath);
             // FileInfo.Length throws if the local file is missing. The task is then neither
             // updated nor added.
-            FileInfo fi = new FileInfo(localFileName);
+            long fileSize = new FileInfo(localFileName).Length;
             for (int i = 0; i < PublicValue.FtpTask.Count; i++)
             {
                 TaskItem task = PublicValue.FtpTask[i];
@@ -1103,7 +1103,7 @@ namespace SolteVex.SystemForms
                 {
                     task.TransferInstruct = Instruct.Resum;
                     // Re-queuing resets the row to 0% and refreshes its size from the local file.
-                    _ChangeTransStatus(task.Identifiers, task.TransferStatus, fi.Length, 0f);
+                    _ChangeTransStatus(task.Identifiers, task.TransferStatus, fileSize, 0f);
                     return;
                 }
             }
@@ -1114,7 +1114,7 @@ namespace SolteVex.SystemForms
                 true, false, false, 800, localFileName, ftpPath, Direction.Up, Instruct.Resum);
 
             PublicValue.FtpTask.Add(newTask);
-            _AddTransLine(_TansStatusList, localFileName, ftpPath, newTask.TransferDirection, newTask.TransferStatus, fi.Length);
+            _AddTransLine(_TansStatusList, localFileName, ftpPath, newTask.TransferDirection, newTask.TransferStatus, fileSize);
         }
 
 

@@ -1192,9 +1192,9 @@ namespace SolteVex.SystemForms
             // row.
             ftpPath = ReBuilUrl(ftpPath);
             string ftpFileName = ftpPath;
-            // The Length reads below throw FileNotFoundException when the local file does not
+            // The Length read here throws FileNotFoundException when the local file does not
             // exist, before anything is queued.
-            FileInfo fileInfo = new FileInfo(localFileName);
+            long fileSize = new FileInfo(localFileName).Length;
 
             for (int i = 0; i < PublicValue.FtpTask.Count; i++)
             {
@@ -1203,7 +1203,7 @@ namespace SolteVex.SystemForms
                 {
                     tItem.TransferInstruct = Shove._Net.Ftp.Instruct.Continue;
                     // A re-queued upload refreshes the row size with the current local length.
-                    _ChangeTransStatus(tItem.Identifiers, tItem.TransferStatus, fileInfo.Length, 0);
+                    _ChangeTransStatus(tItem.Identifiers, tItem.TransferStatus, fileSize, 0);
                     return;
                 }
             }
@@ -1216,7 +1216,7 @@ namespace SolteVex.SystemForms
 
             PublicValue.FtpTask.Add(tItem1);
 
-            _AddTransLine(_TansStatusList, localFileName, ftpPath, tItem1.TransferDirection, tItem1.TransferStatus, fileInfo.Length);
+            _AddTransLine(_TansStatusList, localFileName, ftpPath, tItem1.TransferDirection, tItem1.TransferStatus, fileSize);
         }
 
         /// <summary>
