@@ -2122,11 +2122,21 @@ namespace SolteVex.Web.UI.WebControls
                         // so each NavId value gets its own cached markup.
                         this.DS.NavigateId = navid.ToString();
                     }
-                    // The cache key is an MD5 of page name, device, ClientID and NavigateId. The
-                    // page name is cut at its first '.', so a name without a dot makes Substring
-                    // throw. Leading 'm', '/' and '\' characters are trimmed as a run, so
-                    // "m/news.aspx" yields "news".
-                    controlCacheName = Shove._Security.Encrypt.MD5(controlCacheName.Substring(0, controlCacheName.IndexOf(".")) + "_" + CachePage.RequestDevice+"_" + this.ClientID+"_"+this.DS.NavigateId, System.Text.Encoding.UTF8);
+                    // NId, TypeId and FId change the markup too, so each value passed is added to
+                    // the key. A request without them keeps the key of the page's scan.
+                    string paras = string.Empty;
+                    foreach (string para in new string[3] { ReceiveNId ? _CParas.NId : null, ReceiveTypeId ? _CParas.TypeId : null, ReceiveFId ? _CParas.FId : null })
+                    {
+                        if (para != null && HttpContext.Current.Request[para] != null)
+                        {
+                            paras += "_" + para + "=" + HttpContext.Current.Request[para];
+                        }
+                    }
+                    // The cache key is an MD5 of page name, device, ClientID, NavigateId and those
+                    // parameters. The page name is cut at its first '.', so a name without a dot
+                    // makes Substring throw. Leading 'm', '/' and '\' characters are trimmed as a
+                    // run, so "m/news.aspx" yields "news".
+                    controlCacheName = Shove._Security.Encrypt.MD5(controlCacheName.Substring(0, controlCacheName.IndexOf(".")) + "_" + CachePage.RequestDevice+"_" + this.ClientID+"_"+this.DS.NavigateId+paras, System.Text.Encoding.UTF8);
                     //这边可以过滤出来现在一共用到多少个页面缓存
                     Dictionary<string, string> keys = PageControl.Create().KeyList;
                     string oldKey = string.Empty;
