@@ -1023,7 +1023,7 @@ namespace BrareLin
                                                                                 if (str_URL.Contains(str_CooperationURLD))
                                                                                 {
                                                                                     //判断合作平台是否属于属于本身所在的父目录以下
-                                                                                    if (str_URL.Contains(str_cooperation_platform) || str_cooperation_platform.Contains(str_cooperation_platform.Substring(0, 4)))
+                                                                                    if (str_URL.Contains(str_cooperation_platform) || str_URL.Contains(str_cooperation_platform.Substring(0, 4)))
                                                                                     {
                                                                                         dr_Cooperation = dr;
                                                                                         bIsDT = true;

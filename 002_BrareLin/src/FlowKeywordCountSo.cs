@@ -836,7 +836,7 @@ namespace BrareLin
                                                                             if (!string.IsNullOrEmpty(drTest2["url"].ToString()))
                                                                             {
                                                                                 string UrlRealm = UrlRealmName(drTest2["url"].ToString());
-                                                                                if (strUrl.Contains(UrlRealm) && (strUrl.Contains(str_cooperation_platform) || str_cooperation_platform.Contains(str_cooperation_platform.Substring(0,4))))
+                                                                                if (strUrl.Contains(UrlRealm) && (strUrl.Contains(str_cooperation_platform) || strUrl.Contains(str_cooperation_platform.Substring(0,4))))
                                                                                 {
                                                                                     row2 = drTest2;
                                                                                     bIs2 = true;

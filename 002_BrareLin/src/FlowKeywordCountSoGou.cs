@@ -674,7 +674,7 @@ namespace BrareLin
                                                                                 // together with the marker check on
                                                                                 // str_cooperation_platform. The first platform row
                                                                                 // that passes is the only one checked by title.
-                                                                                if (str_href.Contains(str_realm) && (str_href.Contains(str_cooperation_platform) || str_cooperation_platform.Contains(str_cooperation_platform.Substring(0, 4))))
+                                                                                if (str_href.Contains(str_realm) && (str_href.Contains(str_cooperation_platform) || str_href.Contains(str_cooperation_platform.Substring(0, 4))))
                                                                                 {
                                                                                     dr_platform = dr_str_url;
                                                                                     b_platform_url = true;
