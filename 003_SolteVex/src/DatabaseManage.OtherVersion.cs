@@ -1453,9 +1453,12 @@ namespace SolteVex
                     insertColInfos = String.Format(insertColInfos, tableID);
                     ExeSqls(insertColInfos);
                     currentPage.TableEditeState = ShoveSQLiteTabPage.EditeState.Show;
+                    currentPage.TableState = ShoveSQLiteTabPage.ShowState.Edit;
                     currentPage.IsDirty = false;
                     currentPage.Text = "表 - " + ct.TableName;
                     currentPage.TableName = ct.TableName;
+                    // The grid is bound again as 编辑表 binds it, so each column keeps the stored name its edits update.
+                    BindEditTableColumns(currentPage, dgv, dgv.Columns["ColType"] as DataGridViewComboBoxColumn);
                     RefreshTreeView();
                 }
                 else

@@ -1722,9 +1722,12 @@ namespace SolteVex
 
                     //将当前页修改成 Edit状态，使用户可以进一步修改编辑表
                     currentPage.TableEditeState = ShoveSQLiteTabPage.EditeState.Show;
+                    currentPage.TableState = ShoveSQLiteTabPage.ShowState.Edit;
                     currentPage.IsDirty = false;
                     currentPage.Text = "表 - " + f.TableName;
                     currentPage.TableName = f.TableName;
+                    // The grid is bound again as 编辑表 binds it, so each column keeps the stored name its edits update.
+                    BindEditTableColumns(currentPage, dgv, dgv.Columns["ColType"] as DataGridViewComboBoxColumn);
                     RefreshTreeView();
                 }
                 else

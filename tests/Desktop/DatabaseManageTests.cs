@@ -175,5 +175,50 @@ namespace SolteVex.Tests.Desktop
             Assert.Equal(new[] { "ID ID", "Title " }, Strings("select ColumnName || ' ' || ColumnAliasName from T_TableColumns"
                 + " where TableId = (select Id from T_Tables where Name = 'T_Notes') order by Id"));
         }
+
+        [Fact]
+        public void ATableJustCreatedSavesItsNextEditAsAnUpdate()
+        {
+            using (DatabaseManage form = new DatabaseManage(project))
+            {
+                form.Show();
+                Application.DoEvents();
+                TreeView tv = Find<TreeView>(form);
+                tv.SelectedNode = tv.Nodes[0].Nodes[0];
+                Click(form, "CreateTable_Click");
+                ShoveSQLiteTabPage page = Assert.IsType<ShoveSQLiteTabPage>(Find<TabControl>(form).SelectedTab);
+                DataGridView gv = page.GvEditeTable;
+                DataGridViewRow row = gv.Rows[gv.Rows.Add()];
+                row.Cells["ColName"].Value = "Title";
+                row.Cells["ColType"].Value = "TEXT";
+                // Each name dialog is answered: the first with T_Notes and 确定, any later one with 取消.
+                int dialogs = 0;
+                EventHandler answer = (s, e) =>
+                {
+                    CreateTable dialog = Application.OpenForms.OfType<CreateTable>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    if (++dialogs == 1) dialog.Controls.OfType<TextBox>().First().Text = "T_Notes";
+                    dialog.Controls.OfType<Button>().First(b => b.Text == (dialogs == 1 ? "确定" : "取消")).PerformClick();
+                };
+                Application.Idle += answer;
+                try
+                {
+                    // Ctrl+S in the grid, then again after 别名 of Title is changed on the same page.
+                    MethodInfo keyDown = typeof(DatabaseManage).GetMethod("gv_PreviewKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                    keyDown.Invoke(form, new object[] { gv, new PreviewKeyDownEventArgs(Keys.Control | Keys.S) });
+                    row = gv.Rows.Cast<DataGridViewRow>().Single(r => "Title".Equals(r.Cells["ColName"].Value));
+                    row.Cells["ColAlias"].Value = "标题";
+                    page.IsDirty = true;
+                    keyDown.Invoke(form, new object[] { gv, new PreviewKeyDownEventArgs(Keys.Control | Keys.S) });
+                }
+                finally
+                {
+                    Application.Idle -= answer;
+                }
+                Assert.Equal(1, dialogs);
+            }
+            Assert.Equal(new[] { "ID ID", "Title 标题" }, Strings("select ColumnName || ' ' || ColumnAliasName from T_TableColumns"
+                + " where TableId = (select Id from T_Tables where Name = 'T_Notes') order by Id"));
+        }
     }
 }
