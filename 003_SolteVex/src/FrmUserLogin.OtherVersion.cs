@@ -512,7 +512,10 @@ namespace SolteVex
             // last user and the history entry are all keyed by it, even when the typed number
             // differs (the box label allows a phone number).
             _eimsid = soft_user_id;
-            this.Invoke(new Methoddelegate(delegate { tbEIMSID.Text = _eimsid.ToString(); }));
+            // The remember box is read before the id goes in, as the id box's TextChanged unticks
+            // it for an id other than the saved last user's.
+            bool remember = false;
+            this.Invoke(new Methoddelegate(delegate { remember = cbRember.Checked; tbEIMSID.Text = _eimsid.ToString(); }));
 
             // The count is stored as the returned value plus one, e.g. 4 becomes 5.
             AppConfig.App_Login_Count_Server = Convert.ToInt32(login_count) + 1;
@@ -567,8 +570,6 @@ namespace SolteVex
             { }
 
             PublicValue.systemConfig.last_login_user = _eimsid.ToString();
-            bool remember = false;
-            this.Invoke(new Methoddelegate(delegate { remember = cbRember.Checked; }));
             PublicValue.systemConfig.is_record_password = remember ? Int16.Parse("1") : Int16.Parse("0");
             // The password is stored encrypted only when remember password is checked, and
             // is_record_password decides whether Check_Auto_Login and tbEIMSID_TextChanged decrypt
@@ -637,6 +638,10 @@ namespace SolteVex
 
             long _eimsid = _Convert.StrToLong(tbEIMSID.Text.Trim(), -1);
             _eimsid = soft_user_id;
+            // Read before the id goes in: the id box's TextChanged unticks remember and clears
+            // Transfer_Pwd for an id other than the saved last user's.
+            bool remember = cbRember.Checked;
+            string password = Transfer_Pwd;
             tbEIMSID.Text = _eimsid.ToString();
 
             AppConfig.App_Login_Count_Server = Convert.ToInt32(result) + 1;
@@ -680,8 +685,8 @@ namespace SolteVex
             { }
 
             PublicValue.systemConfig.last_login_user = tbEIMSID.Text;
-            PublicValue.systemConfig.is_record_password = cbRember.Checked ? Int16.Parse("1") : Int16.Parse("0");
-            PublicValue.systemConfig.last_login_password = Security.EncryptSES(Transfer_Pwd, PublicFunction.m_Key);
+            PublicValue.systemConfig.is_record_password = remember ? Int16.Parse("1") : Int16.Parse("0");
+            PublicValue.systemConfig.last_login_password = Security.EncryptSES(password, PublicFunction.m_Key);
             PublicValue.systemConfig.Save();
 
             _eimsid = _Convert.StrToLong(tbEIMSID.Text.Trim(), -1);

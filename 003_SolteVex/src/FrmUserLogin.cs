@@ -398,8 +398,11 @@ namespace SolteVex
             // database, saved last user and history all key on the server's id.
             _eimsid = soft_user_id;
 
-            // Controls are touched on the form's own thread, as this method runs on a worker.
-            this.Invoke(new Methoddelegate(delegate { tbEIMSID.Text = _eimsid.ToString(); }));
+            // Controls are touched on the form's own thread, as this method runs on a worker. The
+            // remember box is read before the id goes in, as the id box's TextChanged unticks it
+            // for an id other than the saved last user's.
+            bool remember = false;
+            this.Invoke(new Methoddelegate(delegate { remember = cbRember.Checked; tbEIMSID.Text = _eimsid.ToString(); }));
 
             // Both counters start one past the server result, e.g. re = 4 gives 5.
             AppConfig.App_Login_Count_Server = Convert.ToInt32(re) + 1;
@@ -475,8 +478,6 @@ namespace SolteVex
             PublicValue.systemConfig.last_login_user = _eimsid.ToString();
             // The password is stored encrypted only when remember password is checked, and
             // is_record_password decides whether Check_Auto_Login and tbEIMSID_TextChanged read it back.
-            bool remember = false;
-            this.Invoke(new Methoddelegate(delegate { remember = cbRember.Checked; }));
             PublicValue.systemConfig.is_record_password = remember ? Int16.Parse("1") : Int16.Parse("0");
             PublicValue.systemConfig.last_login_password = remember ? MessageClient.Security.EncryptSES(_password, PublicFunction.m_Key) : "";
             PublicValue.systemConfig.Save();
@@ -1001,6 +1002,10 @@ namespace SolteVex
 
             long _eimsid = _Convert.StrToLong(tbEIMSID.Text.Trim(), -1);
             _eimsid = soft_user_id;
+            // Read before the id goes in: the id box's TextChanged unticks remember and clears
+            // Transfer_Pwd for an id other than the saved last user's.
+            bool remember = cbRember.Checked;
+            string password = Transfer_Pwd;
             tbEIMSID.Text = _eimsid.ToString();
 
             AppConfig.App_Login_Count_Server = Convert.ToInt32(result) + 1;
@@ -1044,8 +1049,8 @@ namespace SolteVex
             { }
 
             PublicValue.systemConfig.last_login_user = tbEIMSID.Text;
-            PublicValue.systemConfig.is_record_password = cbRember.Checked ? Int16.Parse("1") : Int16.Parse("0");
-            PublicValue.systemConfig.last_login_password = cbRember.Checked ? MessageClient.Security.EncryptSES(Transfer_Pwd, PublicFunction.m_Key) : "";
+            PublicValue.systemConfig.is_record_password = remember ? Int16.Parse("1") : Int16.Parse("0");
+            PublicValue.systemConfig.last_login_password = remember ? MessageClient.Security.EncryptSES(password, PublicFunction.m_Key) : "";
             PublicValue.systemConfig.Save();
 
             _eimsid = _Convert.StrToLong(tbEIMSID.Text.Trim(), -1);
