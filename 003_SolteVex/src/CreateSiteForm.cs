@@ -1728,10 +1728,10 @@ namespace SolteVex
                     other = "";
                     break;
                 case 1:
-                    other = "isFree = 0";
+                    other = "isFree = 1";
                     break;
                 case 2:
-                    other = "isFree = 1";
+                    other = "isFree = 0";
                     break;
                 case 3:
                     other = "Language = 1";
