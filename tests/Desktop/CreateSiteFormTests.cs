@@ -57,5 +57,18 @@ namespace SolteVex.Tests.Desktop
                 Assert.Equal(1, Field<ComboBox>(form, "cbPages").SelectedIndex);
             }
         }
+
+        [Fact]
+        public void PaidModelsListsOnlyThePaidModel()
+        {
+            Execute("insert into T_Sites ([ModelType],[SiteName],[TypeId],[SmallImage],[Introduce],[isFree]) values (2,'paging-paid',1,'none.jpg','',0)");
+            using (CreateSiteForm form = new CreateSiteForm(null))
+            {
+                Field<ComboBox>(form, "cbCondition").SelectedIndex = 2; // 收费模型
+                typeof(CreateSiteForm).GetMethod("btnSearch_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+
+                Assert.Equal(1, Field<ComboBox>(form, "cbPages").Items.Count);
+            }
+        }
     }
 }
