@@ -293,7 +293,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                     {
                         newEnabledCol[j] = enabledCol[j];
                     }
-                    Field[] fields = new Field[1];
+                    Field[] fields = new Field[] { Field.Create() };
                     fields[0].PCFieldsName = "BarCodeImage";
                     fields[0].FiledsText = "BarCodeImage";
                     fields[0].DataType = "NVARCHAR";
@@ -1025,6 +1025,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                         dt = report_1.GetUserConsumptionOutOrder(0, 0, out tmpCount);
 
                         enabledCol = new Field[14];
+                        for (int k = 0; k < enabledCol.Length; k++) enabledCol[k] = Field.Create();
 
                         enabledCol[0].PCFieldsName = "UserId";
                         enabledCol[0].FiledsText = "会员编号";
@@ -1067,6 +1068,7 @@ public class Edit_OutToExcel : AdminBasePage, System.Web.SessionState.IRequiresS
                         dt = report_1.GetUserConsumptionOutIntegral(0, 0, out tmpCount);
 
                         enabledCol = new Field[10];
+                        for (int k = 0; k < enabledCol.Length; k++) enabledCol[k] = Field.Create();
 
                         enabledCol[0].PCFieldsName = "UserId";
                         enabledCol[0].FiledsText = "会员编号";
