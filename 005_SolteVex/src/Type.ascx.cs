@@ -412,10 +412,11 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
         // SubUserType inserts the ancestor lists and returns the id to select here.
         fristType.SelectedValue = SubUserType(typeId, 0);
 
-        // Only children whose BackUGroupId is the signed-in user's id are offered.
+        // The owner is offered every child, other users the children bound to them or to no one, as
+        // GetSubType offers them.
         List<SolteVex.Site.Service.UserGroup> children = SolteVex.Site.Service.UserGroup.Create(typeId).Childrens.FindAll(item =>
         {
-            return item.BackUGroupId == loginUser.ID;
+            return loginUser.IsOwer || item.BackUGroupId < 1 || item.BackUGroupId == loginUser.ID;
         });
 
         if (children != null && children.Count > 0)
@@ -435,8 +436,8 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
     }
 
     /// <summary>
-    /// Walks from id toward the root. Each step inserts a list of the parent's children, limited to
-    /// the user's groups, with id selected, then recurses on the parent. Each insert goes in front
+    /// Walks from id toward the root. Each step inserts a list of the parent's children that the
+    /// user is offered, with id selected, then recurses on the parent. Each insert goes in front
     /// of the last, so lists end up root side first: 9 under 4 under root 1 adds the list selecting
     /// 4 before the one selecting 9 and returns "1".
     /// </summary>
@@ -456,7 +457,7 @@ public partial class Admin_Controls_EIMS_Type : System.Web.UI.UserControl, IUser
         AdminUser loginUser = AdminUser.Current();
         List<SolteVex.Site.Service.UserGroup> childrens = current.Parent.Childrens.FindAll(item =>
         {
-            return item.BackUGroupId == loginUser.ID;
+            return loginUser.IsOwer || item.BackUGroupId < 1 || item.BackUGroupId == loginUser.ID;
         });
 
         DropDownList ddSub = new DropDownList();

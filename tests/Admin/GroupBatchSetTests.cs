@@ -42,7 +42,22 @@ namespace SolteVex.Tests.Admin
                     if (typeof(System.Web.UI.Control).IsAssignableFrom(field.FieldType))
                         field.SetValue(this, Activator.CreateInstance(field.FieldType));
                 }
+                // the markup's typeList: the first list between two line breaks
+                typeList.Controls.Add(new System.Web.UI.LiteralControl("\n"));
+                typeList.Controls.Add(fristType);
+                typeList.Controls.Add(new System.Web.UI.LiteralControl("\n"));
             }
+        }
+
+        /// <summary>Account 7's group choice (EIMS_Type.ascx, option UserExtend) for a member of the group, bound.</summary>
+        private static GroupChoice AccountsChoice(string group)
+        {
+            NavigateDatabase.Execute("insert into T_TempImpowerUser (Id, name) values (7, 'editor')");
+            SolteVex.Tests.Ajax.FakeRequest.Create("Admin/Edit/ContentEdit.aspx", "option=" + (int)SitePublicEnum.Model.UserExtend, null,
+                "loginid" + SitePublicFunction.GetSiteId() + "=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES("7", SitePublicFunction.m_Key, "utf-8")));
+            GroupChoice choice = new GroupChoice { BindValue = new[] { group } };
+            typeof(Admin_Controls_EIMS_Type).GetMethod("BindUserType", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(choice, null);
+            return choice;
         }
 
         /// <summary>
@@ -53,15 +68,24 @@ namespace SolteVex.Tests.Admin
         public void AnAccountsGroupChoiceListsTopGroupsOnly()
         {
             NavigateDatabase.Execute("insert into T_UserGroup (Id, Name, ParentId, BackUGroupId) values (2, '金牌会员', 1, null), (3, '编辑组', -1, 7), (4, '销售组', -1, 8)");
-            NavigateDatabase.Execute("insert into T_TempImpowerUser (Id, name) values (7, 'editor')");
-            SolteVex.Tests.Ajax.FakeRequest.Create("Admin/Edit/ContentEdit.aspx", "option=" + (int)SitePublicEnum.Model.UserExtend, null,
-                "loginid" + SitePublicFunction.GetSiteId() + "=" + HttpUtility.UrlEncode(Shove._Security.Encrypt.EncryptSES("7", SitePublicFunction.m_Key, "utf-8")));
-            GroupChoice choice = new GroupChoice();
-
-            typeof(Admin_Controls_EIMS_Type).GetMethod("BindUserType", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(choice, null);
+            GroupChoice choice = AccountsChoice("");
 
             DropDownList first = (DropDownList)typeof(Admin_Controls_EIMS_Type).GetField("fristType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(choice);
             Assert.Equal("-1,1,3", string.Join(",", first.Items.Cast<ListItem>().Select(i => i.Value)));
+        }
+
+        /// <summary>
+        /// The choice for a member of 金牌会员, a subgroup of 普通会员 bound to nobody, shows 普通会员 and, in the list
+        /// after it, 金牌会员.
+        /// </summary>
+        [Fact]
+        public void AnAccountsGroupChoiceShowsAMembersSubgroup()
+        {
+            NavigateDatabase.Execute("insert into T_UserGroup (Id, Name, ParentId, BackUGroupId) values (2, '金牌会员', 1, null)");
+            GroupChoice choice = AccountsChoice("2");
+
+            System.Web.UI.Control typeList = (System.Web.UI.Control)typeof(Admin_Controls_EIMS_Type).GetField("typeList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(choice);
+            Assert.Equal("1,2", string.Join(",", typeList.Controls.OfType<DropDownList>().Select(list => list.SelectedValue)));
         }
     }
 }
