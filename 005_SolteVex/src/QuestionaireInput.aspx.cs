@@ -150,6 +150,7 @@ public partial class Admin_QuestionaireInput : System.Web.UI.Page
                     if (typeInsertId <= 0 || factory.Insert("T_QuestionnaireTypeExtends", new Factory.FieldCollect("DeviceType", "MasterId", "Name", "IsShow"), new Factory.FieldValueCollect(1, typeInsertId, dt.Rows[i][1].ToString(), true)) <= 0)
                     {
                         factory.RollbackTranscation();
+                        factory.Close();
                         EIMS3_BPublicFunction.Alert(this.Page, "导入数据失败");
                         return;
                     }
@@ -177,6 +178,7 @@ public partial class Admin_QuestionaireInput : System.Web.UI.Page
                         if (insertId < 0 || factory.Insert("T_QuestionnaireExtends", new Factory.FieldCollect("DeviceType", "MasterId", "TypeId", "Order", "IsShow"), new Factory.FieldValueCollect(1, insertId, typeInsertId, j - i, true)) <= 0)
                         {
                             factory.RollbackTranscation();
+                            factory.Close();
                             EIMS3_BPublicFunction.Alert(this.Page, "导入数据失败");
                             return;
                         }
@@ -197,6 +199,7 @@ public partial class Admin_QuestionaireInput : System.Web.UI.Page
                     if (realCount != answer.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length)
                     {
                         factory.RollbackTranscation();
+                        factory.Close();
                         EIMS3_BPublicFunction.Alert(this.Page, "行" + (index + 2).ToString() + "答案不正确");
                         return;
                     }
@@ -205,6 +208,7 @@ public partial class Admin_QuestionaireInput : System.Web.UI.Page
                     if (factory.Update("T_QuestionnaireTypes", new Factory.FieldCollect("AnswerIds"), new Factory.FieldValueCollect(answerIds), "Id=" + typeInsertId.ToString()) <= 0)
                     {
                         factory.RollbackTranscation();
+                        factory.Close();
                         EIMS3_BPublicFunction.Alert(this.Page, "导入数据失败");
                         return;
                     }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -53,27 +55,50 @@ namespace SolteVex.Tests.Admin
             public void Import() { btn_ok_Click(this, EventArgs.Empty); }
         }
 
-        [Fact]
-        public void AnImportedQuestionIsListed()
+        /// <summary>A sheet of one question (A filled, B the question, D its answer, E its score) and its two answers.</summary>
+        private static DataTable Sheet(string answer)
         {
-            // one question (A filled, B the question, D its answer, E its score) and its two answers
             DataTable sheet = new DataTable();
             foreach (string c in new[] { "A", "B", "C", "D", "E" }) sheet.Columns.Add(c);
-            sheet.Rows.Add("1", "价格是否合理", "", "A", "10");
+            sheet.Rows.Add("1", "价格是否合理", "", answer, "10");
             sheet.Rows.Add("", "A", "合理", "", "");
             sheet.Rows.Add("", "B", "偏高", "", "");
+            return sheet;
+        }
+
+        /// <summary>格式化导入数据's 导入 of the sheet: the page opened on a POST that carries it.</summary>
+        private void Import(DataTable sheet)
+        {
             Directory.CreateDirectory(Path.Combine(_Private, "Files"));
             string file = Path.Combine(_Private, "q.xls");
             Shove._Excel.NPOIExcelHelper.RenderToExcel(sheet, file);
-
-            // the page opened on a POST that carries the sheet
             ImportPage page = new ImportPage();
             AddUserGroupTests.Open(page, SolteVex.Tests.Ajax.FakeRequest.Create(new Upload(System.IO.File.ReadAllBytes(file))));
             typeof(Page).GetField("isPostBack", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, true);
             page.Import();
+        }
+
+        [Fact]
+        public void AnImportedQuestionIsListed()
+        {
+            Import(Sheet("A"));
 
             Assert.Equal("价格是否合理", NavigateDatabase.Scalar("select Name from VT_QuestionnaireTypes_1 where NavigateId=11 and ParentId=1"));
             Assert.Equal(2L, NavigateDatabase.Scalar("select count(*) from VT_Questionnaires_1 where TypeId in (select Id from VT_QuestionnaireTypes_1 where ParentId=1)"));
+        }
+
+        [Fact]
+        public void AnImportRefusedForAWrongAnswerClosesItsConnection()
+        {
+            // the answer C names neither of the question's two answers, so the import is rolled back
+            List<SQLiteConnection> opened = new List<SQLiteConnection>();
+            SQLiteConnectionEventHandler track = (sender, e) => { if (e.EventType == SQLiteConnectionEventType.Opened) opened.Add((SQLiteConnection)sender); };
+            SQLiteConnection.Changed += track;
+            try { Import(Sheet("C")); }
+            finally { SQLiteConnection.Changed -= track; }
+
+            Assert.All(opened, connection => Assert.Equal(ConnectionState.Closed, connection.State));
+            Assert.Equal(0L, NavigateDatabase.Scalar("select count(*) from T_QuestionnaireTypes where Name='价格是否合理'"));
         }
 
         private static QuestionnaireType AddType(long parentId, string name)
