@@ -299,8 +299,9 @@ public partial class EIMS_MultiImage : System.Web.UI.UserControl, IUserControl
         }
         set
         {
-            // Normalises slashes: "img/pro" and "/img/pro/" both become "/img/pro/".
-            value = "/" + value.Trim('/') + "/";
+            // Normalises slashes: "img/pro" and "/img/pro/" both become "/img/pro/". An empty value
+            // stays empty, so the default folder is used.
+            if (!string.IsNullOrEmpty(value)) value = "/" + value.Trim('/') + "/";
             _SaveFolder = value;
         }
     }

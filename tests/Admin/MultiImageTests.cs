@@ -27,5 +27,17 @@ namespace SolteVex.Tests.Admin
                 }
             });
         }
+
+        /// <summary>
+        /// A 多图 column whose setting names no SaveFolder (EIMS3_UniversalPage hands the control its alias and the
+        /// setting) keeps its pictures in the control's default folder.
+        /// </summary>
+        [Fact]
+        public void AListWhoseSettingNamesNoFolderUsesTheDefaultOne()
+        {
+            SolteVex.Tests.Ajax.FakeRequest.Create("Admin/Edit/ContentEdit.aspx", "option=18&nId=10", null);
+            EIMS_MultiImage images = new EIMS_MultiImage { InitValue = "多图上传|<Config></Config>" };
+            Assert.Equal("/Private/ProductImg/Other/", images.SaveFolder);
+        }
     }
 }
