@@ -753,6 +753,8 @@ public partial class EIMS_DataGrid1 : System.Web.UI.UserControl,
         // The column order built below is relied on elsewhere: checkbox at index 0 when shown,
         // serial number next, bound fields, and operations last.
         gridList.AutoGenerateColumns = false;
+        // A second bind in the same request (a row's delete after Page_Load) builds them anew.
+        gridList.Columns.Clear();
         gridList.BorderWidth = 0;
         gridList.Attributes.Add("AjaxCall", AjaxCall);
         gridList.HorizontalAlign = HorizontalAlign.Center;

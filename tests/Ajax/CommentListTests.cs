@@ -147,5 +147,28 @@ namespace SolteVex.Tests.Ajax
 
             Assert.False(comment.Visible);
         }
+
+        /// <summary>
+        /// A row's delete postback (EIMS_DataGrid1.gridList_RowDeleting) binds the list again after its Page_Load
+        /// bound it: the comment list keeps one set of columns.
+        /// </summary>
+        [Fact]
+        public void ARowDeleteAfterTheLoadKeepsOneSetOfColumns()
+        {
+            string msg = string.Empty;
+            Assert.True(SolteVex.Web.UI.WebControls.PublicFunction.NewsComment(DateTime.Now.ToString("s"), "Ann", -1, 1, "写得好", true, ref msg), msg);
+            FakeRequest.Create("Admin/CommentList.aspx", "PageIndex=1", null);
+            WeiXinMessageListTests.Grid grid = new WeiXinMessageListTests.Grid { Option = SitePublicEnum.Model.comment, NavigateId = 1, DataType = SitePublicEnum.DeviceDataType.PC数据, PageSize = 20, EnabledPageing = true };
+            grid.BindFields = SolteVex.Site.Business.Navigate.Field.FieldCustomer.Create(SitePublicEnum.Model.comment, grid.DataType, 1, "").Execute();
+            System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            System.Web.UI.WebControls.GridView list = (System.Web.UI.WebControls.GridView)typeof(EIMS_DataGrid1).GetField("gridList", own).GetValue(grid);
+
+            typeof(EIMS_DataGrid1).GetMethod("Page_Load", own).Invoke(grid, new object[] { grid, EventArgs.Empty });
+            int columns = list.Columns.Count;
+            typeof(EIMS_DataGrid1).GetMethod("gridList_RowDeleting", own).Invoke(grid, new object[] { list, new System.Web.UI.WebControls.GridViewDeleteEventArgs(0) });
+
+            Assert.NotEqual(0, columns);
+            Assert.Equal(columns, list.Columns.Count);
+        }
     }
 }
