@@ -73,6 +73,15 @@ namespace SolteVex.Tests.Admin
             }
         }
 
+        /// <summary>Gives the page or control a new instance of each control that its markup declares (type's control fields).</summary>
+        public static void Markup(Control control, Type type)
+        {
+            foreach (FieldInfo f in type.GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+            {
+                if (typeof(Control).IsAssignableFrom(f.FieldType)) f.SetValue(control, Activator.CreateInstance(f.FieldType));
+            }
+        }
+
         private class GroupPage : Edit_AddUserGroup
         {
         }

@@ -37,11 +37,7 @@ namespace SolteVex.Tests.Admin
         {
             public GroupChoice()
             {
-                foreach (FieldInfo field in typeof(Admin_Controls_EIMS_Type).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-                {
-                    if (typeof(System.Web.UI.Control).IsAssignableFrom(field.FieldType))
-                        field.SetValue(this, Activator.CreateInstance(field.FieldType));
-                }
+                AddUserGroupTests.Markup(this, typeof(Admin_Controls_EIMS_Type));
                 // the markup's typeList: the first list between two line breaks
                 typeList.Controls.Add(new System.Web.UI.LiteralControl("\n"));
                 typeList.Controls.Add(fristType);

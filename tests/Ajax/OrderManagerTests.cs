@@ -78,11 +78,7 @@ namespace SolteVex.Tests.Ajax
         {
             public OrderPage()
             {
-                foreach (FieldInfo field in typeof(ContentOrder).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-                {
-                    if (typeof(System.Web.UI.Control).IsAssignableFrom(field.FieldType))
-                        field.SetValue(this, Activator.CreateInstance(field.FieldType));
-                }
+                SolteVex.Tests.Admin.AddUserGroupTests.Markup(this, typeof(ContentOrder));
             }
         }
 

@@ -22,11 +22,7 @@ namespace SolteVex.Tests.Ajax
         {
             public Grid()
             {
-                foreach (FieldInfo field in typeof(EIMS_DataGrid1).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-                {
-                    if (typeof(Control).IsAssignableFrom(field.FieldType))
-                        field.SetValue(this, Activator.CreateInstance(field.FieldType));
-                }
+                SolteVex.Tests.Admin.AddUserGroupTests.Markup(this, typeof(EIMS_DataGrid1));
                 gridList.RowDataBound += gridList_RowDataBound;
                 Controls.Add(gridList);
             }

@@ -27,11 +27,7 @@ namespace SolteVex.Tests.Site
         {
             public ChatImgTextPage()
             {
-                foreach (FieldInfo field in typeof(WeixinChatSImgtext).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-                {
-                    if (typeof(System.Web.UI.Control).IsAssignableFrom(field.FieldType))
-                        field.SetValue(this, Activator.CreateInstance(field.FieldType));
-                }
+                AddUserGroupTests.Markup(this, typeof(WeixinChatSImgtext));
             }
         }
 
